@@ -1,0 +1,9 @@
+using Fennorix.Common;
+
+namespace Fennorix.Backend.API.Interfaces
+{
+	public interface IWithLicenseAttribute
+	{
+		LicenseItem[] ValidateOnUserBasedLicensing { get; }
+	}
+}

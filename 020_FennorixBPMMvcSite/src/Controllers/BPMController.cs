@@ -1,0 +1,30 @@
+using Fennorix.BPM.Mvc.Actions;
+using Fennorix.BPM.Mvc.SessionManagement;
+using Fennorix.Shared.Mvc.Site.Controllers;
+using Qframework.Web.Mvc;
+
+namespace Fennorix.BPM.Mvc.Site.Controllers
+{
+    public abstract class BPMController : LayoutBaseController<BPMSessionManager, BPMSession>
+    {
+        private PackageActions packageActions;
+        private BPMSecurityActions bpmSecurityActions;
+        private DataSourceActions dataSourceActions;
+
+        protected static BackendActions BackendActions => BackendActions.Instance;
+
+        protected static IntegrationActions IntegrationActions => IntegrationActions.Instance;
+
+        protected static BuiltInIntegrationActions BuiltInIntegrationActions => BuiltInIntegrationActions.Instance;
+
+        /// <summary>
+        /// Created on first use and kept for this controller instance with its SessionManager,
+        /// while the static properties above return shared instances.
+        /// </summary>
+        protected PackageActions PackageActions => packageActions ?? (packageActions = new PackageActions(SessionManager));
+
+        protected BPMSecurityActions BPMSecurityActions => bpmSecurityActions ?? (bpmSecurityActions = new BPMSecurityActions(SessionManager));
+
+        protected DataSourceActions DataSourceActions => dataSourceActions ?? (dataSourceActions = new DataSourceActions(SessionManager));
+    }
+}

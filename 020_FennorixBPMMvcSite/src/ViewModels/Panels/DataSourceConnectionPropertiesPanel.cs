@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Qframework.Common;
+
+namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
+{
+    /// <summary>
+    /// Base class for connection panels that report a data source type.
+    /// </summary>
+    public abstract class DataSourceConnectionPropertiesPanel : BPMPanel
+    {
+        private readonly DataSourceType _dataSourceType;
+
+        /// <summary>
+        /// Serialized as the enum name, not its number, for the client.
+        /// </summary>
+        [JsonConverter(typeof(StringEnumConverter))]
+        public virtual DataSourceType DataSourceType => _dataSourceType;
+    }
+}

@@ -1,0 +1,13 @@
+using Fennorix.BPM.Mvc.Site.Properties;
+
+namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
+{
+    /// <summary>
+    /// Same as the package properties panel, with only its icon and module name overridden.
+    /// </summary>
+    public class TemplateVersionPropertiesPanel : PackagePropertiesPanel
+    {
+        public override string HeaderIconClass => "bpmnSolution";
+        public override string ModuleName => "BPTemplateVersionProperties";
+    }
+}

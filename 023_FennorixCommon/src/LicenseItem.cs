@@ -1,0 +1,11 @@
+namespace Fennorix.Common;
+
+/// <summary>
+/// Kinds of quantity a licence limits.
+/// </summary>
+public enum LicenseItem
+{
+    Users,
+    Storage,
+    Points
+}

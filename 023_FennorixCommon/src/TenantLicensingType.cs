@@ -1,0 +1,10 @@
+namespace Fennorix.Common;
+
+/// <summary>
+/// How a tenant is billed: by consumption or per user.
+/// </summary>
+public enum TenantLicensingType
+{
+    ConsumptionBased,
+    UserBased,
+}

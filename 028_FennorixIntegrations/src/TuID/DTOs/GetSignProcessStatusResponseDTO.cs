@@ -1,0 +1,10 @@
+namespace Fennorix.Integrations.TuID.DTOs
+{
+    /// <summary>
+    /// Wraps the status of a sign process.
+    /// </summary>
+    public class GetSignProcessStatusResponseDTO
+    {
+        public SingProcessStatusDTO Status { get; set; }
+    }
+}

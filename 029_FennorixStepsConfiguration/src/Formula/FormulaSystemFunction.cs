@@ -1,0 +1,17 @@
+namespace Fennorix.Steps.Configuration.Formula
+{
+	/// <summary>
+	/// Defines a set of system functions
+	/// </summary>
+	public enum FormulaSystemFunction
+	{
+		/// <summary>
+		/// Retrieves the current date
+		/// </summary>
+		GetDate,
+		/// <summary>
+		/// Retrieves the empty value
+		/// </summary>
+		GetEmptyValue
+	}
+}

@@ -1,0 +1,15 @@
+namespace Fennorix.Steps.Configuration
+{
+	using System;
+
+	/// <summary>
+	/// XThreadsEnded relies on a separate count of ended threads.
+	/// </summary>
+	[Serializable]
+	public enum JoinContinueBehaviour
+	{
+		AllThreadsEnded,
+		XThreadsEnded,
+		SelectedThreadsEnded
+	}
+}

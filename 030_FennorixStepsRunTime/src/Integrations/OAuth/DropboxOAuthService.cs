@@ -1,0 +1,40 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Net.Http;
+
+namespace Fennorix.Steps.RunTime.Integrations.OAuth
+{
+    public class DropboxOAuthService : OAuthServiceBase
+    {
+        readonly string tokenUrl = "https://api.dropboxapi.com/oauth2/token";
+
+        public DropboxOAuthService() : base() { }
+
+        public async override System.Threading.Tasks.Task<GetAccessTokenResponse> GetAccessToken(string refreshToken)
+        {
+            HttpClient httpClient = new HttpClient();
+
+            HttpResponseMessage response = await httpClient.SendAsync(BuildAccessTokenRequest(refreshToken));
+
+            string responseContent = await response.Content.ReadAsStringAsync();
+
+            return JsonConvert.DeserializeObject<GetAccessTokenResponse>(responseContent);
+        }
+
+        HttpRequestMessage BuildAccessTokenRequest(string refreshToken)
+        {
+            List<KeyValuePair<string, string>> parameters = new List<KeyValuePair<string, string>>()
+            {
+                new KeyValuePair<string, string>("client_id", Configuration.ClientId),
+                new KeyValuePair<string, string>("client_secret", Configuration.ClientSecret),
+                new KeyValuePair<string, string>("refresh_token", refreshToken),
+                new KeyValuePair<string, string>("grant_type", "refresh_token"),
+            };
+
+            return new HttpRequestMessage(HttpMethod.Post, tokenUrl)
+            {
+                Content = new FormUrlEncodedContent(parameters)
+            };
+        }
+    }
+}

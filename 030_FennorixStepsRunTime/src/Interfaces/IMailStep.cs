@@ -1,0 +1,7 @@
+namespace Fennorix.Steps.RunTime.Interfaces
+{
+    public interface IMailStep
+    {
+        string Subject { get; }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Web.Mvc;
+using Fennorix.Common.Security;
+using Fennorix.Web.Mvc.Site.Properties;
+using Fennorix.Web.Mvc.Site.ViewModels;
+
+namespace Fennorix.Web.Mvc.Site.Handlers
+{
+    public sealed class GuestErrorHandlerAttribute : FilterAttribute, IExceptionFilter
+    {
+        public void OnException(ExceptionContext filterContext)
+        {
+            Exception exception = filterContext.Exception;
+            string message = exception.Message;
+
+            if (exception is ExpiredTokenException)
+            {
+                message = Resources.YourTimeToAccessTaskExpiredMustAuthenticateAgain;
+            }
+
+            filterContext.Controller.ViewData.Model = new JsonResultViewModel
+                                                      {
+                                                          Result = JsonResultType.Error,
+                                                          Message = message
+                                                      };
+
+            filterContext.Result = new ViewResult
+                                   {
+                                       ViewName = "GuestErrorResult",
+                                       ViewData = filterContext.Controller.ViewData,
+                                       MasterName = null
+                                   };
+            filterContext.ExceptionHandled = true;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Qframework.Common.Configuration
+{
+    public class OAuthConfiguration
+    {
+        public string ClientId { get; set; }
+        /// <summary>
+        /// Secret paired with ClientId for the sign-in client.
+        /// </summary>
+        public string ClientSecret { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using Fennorix.Steps.Configuration;
+
+namespace Fennorix.Bpmn.Configuration.Artifacts
+{
+    /// <summary>
+    /// Diagram artifact with no settings beyond the shared step settings.
+    /// </summary>
+    [Serializable]
+    public class DataStoreReferenceConfiguration : StepConfigBase
+    {
+    }
+}

@@ -1,0 +1,183 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using Fennorix.Bpmn.Configuration.Activities;
+using Fennorix.Bpmn.Design.Activities.Forms;
+using Fennorix.Bpmn.Design.Properties;
+using Fennorix.Steps.Configuration;
+using Fennorix.Steps.Design;
+using Fennorix.Steps.Design.Forms;
+using Fennorix.Windows.Controls.GraphDesign;
+using Fennorix.Windows.Controls.GraphDesign.Attributes;
+using Qframework.Common;
+
+namespace Fennorix.Bpmn.Design.Activities
+{
+    /// <summary>
+    /// Interface Control of FormulaTask
+    /// </summary>
+    [Serializable]
+    [FennorixStepAttribute("BE665563-92FF-4A3B-8991-77C325A30685")]
+    public class FormulaTask : StepDesignBase
+    {
+        #region Private Fields
+
+        /// <summary>
+        /// Cached per class and shared by every instance, so all formula shapes hand out the same
+        /// Bitmap objects.
+        /// </summary>
+        private static Bitmap _largeThumbnail, _smallThumbnail;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public FormulaTask()
+            : base(new FormulaTaskConfiguration())
+        {
+            // Any side may be marked as the error connector, which is limited to one by the
+            // validation below.
+            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Out, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Out, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Out, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Out, true).AllowError = true;
+            // Minimum size is 150 by 56, and the shape does not resize when its text changes.
+            MinSize = new SizeF(150F, 56F);
+            NodeColor = Color.FromArgb(237, 255, 178);
+        }
+
+        public override bool ResizeOnTextChange
+        {
+            get { return false; }
+        }
+
+        #endregion
+
+        #region Overriden methods
+
+        /// <summary>
+        /// Draw the Node in a Device Context (Graphics)
+        /// </summary>
+        /// <param name="g">The System.Drawing.Graphics to draw the node</param>
+        protected override void DrawStep(Graphics g)
+        {
+            DrawTask(g);
+        }
+
+        protected override void OnConfigurationLoaded()
+        {
+            // Restores the error flag from the saved side name, and does so only when that name is
+            // not null or empty.
+            var errorConnection = ((FormulaTaskConfiguration) Configuration).ErrorConnector;
+            if (!string.IsNullOrEmpty(errorConnection))
+            {
+                Connectors.GetConnector(errorConnection.ParseEnum<ConnectorLocation>()).IsError = true;
+            }
+        }
+
+        public override void SaveConfiguration()
+        {
+            var configuration = (FormulaTaskConfiguration) Configuration;
+            // When no error connector is marked, the saved value becomes null.
+            var errorConnector = Connectors["_Error"];
+
+            configuration.ErrorConnector = errorConnector?.ConnectorLocation.ToString();
+        }
+
+        #endregion
+
+        #region Properties + Methods
+
+        /// <summary>
+        /// Validateion method. When overriden in a child classe, stores validation errors depending on configuration parameters
+        /// </summary>
+        /// <returns><see cref="ValidationResult" /> object containing validation errors</returns>
+        public override ValidationResult ValidateNode()
+        {
+            // Only the connection rules are checked here; the operations themselves are not
+            // validated in this method.
+            var result = base.ValidateNode();
+
+            ServiceTask.ValidateTaskConnections(result);
+            ServiceTask.ValidateErrorConnections(result);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Bitmap for large toolbox representation
+        /// </summary>
+        public override Bitmap StepLargeThumbnail
+        {
+            get
+            {
+                // A cached bitmap whose PixelFormat is DontCare is reloaded, as it is when null.
+                if (_largeThumbnail == null || (_largeThumbnail.PixelFormat == PixelFormat.DontCare))
+                {
+                    _largeThumbnail = Resources.FormulaTaskLarge;
+                }
+                return _largeThumbnail;
+            }
+        }
+
+        /// <summary>
+        /// Bitmap for toolbox representation
+        /// </summary>
+        public override Bitmap StepThumbnail
+        {
+            get
+            {
+                if (_smallThumbnail == null || (_smallThumbnail.PixelFormat == PixelFormat.DontCare))
+                {
+                    _smallThumbnail = Resources.FormulaTaskSmall;
+                }
+                return _smallThumbnail;
+            }
+        }
+
+        /// <summary>
+        /// Shape description
+        /// </summary>
+        public override string ShapeDescription
+        {
+            get { return Resources.FormulaTaskDescription; }
+        }
+
+        public override string ShapeName
+        {
+            get { return Resources.FormulaTask; }
+        }
+
+        public override string ShapeCategory => Resources.Activities;
+
+        /// <summary>
+        /// Construct the Windows Forms containing properties editor.
+        /// </summary>
+        /// <returns>The System.Windows.Forms.Form object for configure this graphic object</returns>
+        public override FrmStepBase GetConfigForm()
+        {
+            return new FrmFormulaTask();
+        }
+
+        /// <summary>
+        /// ChangeStepConfigurationIds
+        /// </summary>
+        /// <param name="guidCopyManager">guidCopyManager</param>
+        public override void ChangeStepConfigurationIds(GuidCopyManager guidCopyManager)
+        {
+            // Each operation in the configuration gets to remap its own stored ids through the
+            // same GuidCopyManager, so ids shared between operations map the same way.
+            var configuration = (FormulaTaskConfiguration) Configuration;
+            // Does nothing when the list has no operations; the list itself must not be null.
+            foreach (var operation in configuration.Operations)
+            {
+                operation.ChangeStepConfigurationIds(guidCopyManager);
+            }
+        }
+
+        #endregion
+    }
+}

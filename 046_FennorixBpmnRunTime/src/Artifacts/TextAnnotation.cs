@@ -1,0 +1,35 @@
+using Fennorix.BusinessLayer.Flows;
+using Fennorix.Bpmn.Configuration.Artifacts;
+using Fennorix.Common;
+using Fennorix.Steps.Configuration;
+using Fennorix.Steps.RunTime;
+using Fennorix.Steps.RunTime.Properties;
+
+namespace Fennorix.Bpmn.RunTime.Artifacts
+{
+    /// <summary>
+    /// A text annotation only documents the diagram and cannot run, so reaching it fails the
+    /// thread.
+    /// </summary>
+    public class TextAnnotation : StepBase
+    {
+        public TextAnnotation()
+            : base(new TextAnnotationConfiguration())
+        {
+        }
+        
+        public override FlowStepConnection Execute(FlowThread thread, System.Guid tenantId)
+        {
+            // Failing here stops the branch; null means no connection is followed.
+            thread.ThreadStatus = ThreadStatus.Failed;
+            thread.ErrorMessage.AppendLine(Resources.NotAnExecutableStep);
+
+            return null;
+        }
+
+        protected override void SetExecutionPoints(StepConfigBase configuration)
+        {
+            CurrentExecutionPoints = 0;
+        }
+    }
+}

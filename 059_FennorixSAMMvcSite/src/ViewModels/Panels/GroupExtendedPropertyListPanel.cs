@@ -1,0 +1,26 @@
+using Fennorix.SAM.Mvc.Site.Properties;
+
+namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
+{
+    /// <summary>
+    /// List panel for group extended properties, routed to the group controller for deletes.
+    /// </summary>
+    public class GroupExtendedPropertyListPanel : ExtendedPropertyListPanel
+    {
+        public override string ModuleName
+        {
+            get
+            {
+                return "GroupExtensions";
+            }
+        }
+
+        /// <summary>
+        /// Format placeholders: {0} is the property key, {1} is filled by the caller.
+        /// </summary>
+        protected override string GetDeleteUrl()
+        {
+            return "/SAM/Group/DeleteExtendedProperty?key={0}&h={1}";
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fennorix.Web.ServicesAPI.Messages
+{
+	public class ChartDataItem
+	{
+		public ChartDataValue MeasureValue { get; set; }
+		public ChartDataValue[] DimensionValues { get; set; }
+	}
+}

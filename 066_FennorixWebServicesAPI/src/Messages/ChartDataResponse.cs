@@ -1,0 +1,8 @@
+namespace Fennorix.Web.ServicesAPI.Messages
+{
+	public class ChartDataResponse
+	{
+		public ChartDataItem[] Items { get; set; }
+		public ChartDimensionInfo[] DimensionsInfo { get; set; }
+	}
+}

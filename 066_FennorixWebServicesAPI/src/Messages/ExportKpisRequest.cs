@@ -1,0 +1,9 @@
+using System;
+
+namespace Fennorix.Web.ServicesAPI.Messages
+{
+    public class ExportKpisRequest
+    {
+        public Guid[] KpiIds { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Fennorix.Web.ServicesAPI.Messages
+{
+    public class ExportViewsRequest
+    {
+        public Guid[] ViewIds { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fennorix.Web.ServicesAPI.Messages
+{
+    #region Member
+
+    public class SecurityMembersByExtenderPropertiesMessage
+    {
+        public ExtendedPropertyMessage[] Properties { get; set; }
+        public bool IncludeDisabled { get; set; }
+    }
+
+    #endregion
+}

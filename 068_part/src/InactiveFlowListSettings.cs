@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+using Fennorix.Common;
+
+public sealed class InactiveFlowListSettings: SortableListBase
+{
+    public override List<ListColumnType> GetDefaultColumns()
+    {
+        // The first entry, CreationDate, is the column the initial descending sort uses.
+        return new List<ListColumnType>
+            {ListColumnType.CreationDate, ListColumnType.ModificationDate, ListColumnType.FlowRef, ListColumnType.DueDate, ListColumnType.CheckPoint, ListColumnType.PackageTitle, ListColumnType.FlowTitle, ListColumnType.Check};
+    }
+
+    protected override FlowStatus? GetStatusFilter()
+    {
+        // This list shows only flows that are on hold.
+        return FlowStatus.OnHold;
+    }
+
+    public override List<ListColumnType> GetAvailableColumns()
+    {
+        // The same as the default columns, with TaskTitle added in front.
+        return new List<ListColumnType>
+            {ListColumnType.TaskTitle, ListColumnType.CreationDate, ListColumnType.ModificationDate, ListColumnType.FlowRef, ListColumnType.DueDate, ListColumnType.CheckPoint, ListColumnType.PackageTitle, ListColumnType.FlowTitle, ListColumnType.Check};
+    }
+}
