@@ -12,6 +12,18 @@ namespace Qframework.BackEnd.BusinessActions
         private Guid _actionGuid;
         private Guid _tenantId;
 
+        protected BaseAction()
+        {
+        }
+
+        /// <summary>
+        /// Initializes the action for the pipeline call identified by actionId.
+        /// </summary>
+        protected BaseAction(Guid actionId)
+        {
+            Initialize(actionId);
+        }
+
         /// <inheritdoc/>
         public virtual void Initialize(Guid actionId)
         {

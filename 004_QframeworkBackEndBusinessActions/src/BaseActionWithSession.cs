@@ -9,6 +9,14 @@ namespace Qframework.BackEnd.BusinessActions
         private Guid _sessionId;
         private NameValueCollection _params;
 
+        public BaseActionWithSession()
+        {
+        }
+
+        public BaseActionWithSession(Guid actionId) : base(actionId)
+        {
+        }
+
         protected Guid UserId { get => _userId; set => _userId = value; }
 
         protected Guid SessionId { get => _sessionId; set => _sessionId = value; }

@@ -13,6 +13,10 @@ namespace Fennorix.Common
         ModerationError,
         GenerationError,
         ServerError,
-        CancelledByUser
+        CancelledByUser,
+        Failure,
+        Error,
+        Cancelled,
+        InsufficientCredits
     }
 }

@@ -2,6 +2,11 @@ using System;
 
 namespace Fennorix.Common
 {
+    public enum BotNotificationType
+    {
+        Queue,
+        NServiceBus
+    }
     /// <summary>
     /// Enum with the operator for a CAML filter
     /// </summary>
@@ -108,13 +113,39 @@ namespace Fennorix.Common
         MyCurrentTasks,
         MyFlows,
         MyTemplatesVersions,
-        MyNotifications
+        MyNotifications,
+        ActionDoughnutChart,
+        ActionTimeline,
+        ActionLineChart,
+        ActionLoadVsCompletionLineChart,
+        TaskDoughnutChart,
+        FlowLoadVsCompletionBarChart,
+        FlowDiagram,
+        ActionTypeSummary,
+        ActionLoadVsCompletionBarChart,
+        FlowLoadVsCompletionLineChart,
+        FlowDistribution,
+        FlowLineChart,
+        FlowOverview,
+        TaskTimeline,
+        FlowTypeTimeline,
+        FlowDoughnutChart,
+        TaskLineChart,
+        FlowTypeSummary,
+        TaskTypeSummary
     }
     public enum CheckoutStatus
     {
         ReadOnly,
         Unlocked,
-        Locked
+        Locked,
+        CheckedOut,
+        NotCheckedOut,
+        CheckedOutByMe,
+        CheckedIn,
+        _Self,
+        None,
+        CheckoutByMe
     }
     public enum CodeHandlerType
     {
@@ -132,6 +163,7 @@ namespace Fennorix.Common
         HTTPS,
         HTTP,
         MessageQueue,
+        All
     }
     [CLSCompliant(true)]
     public enum CustomDashboardLayout
@@ -186,11 +218,16 @@ namespace Fennorix.Common
         ThreadFinalize,
         ThreadError,
         ThreadStatusChange,
+        Signal
     }
     public enum ExportFileFormat
     {
         Native,
-        BpmnXml
+        BpmnXml,
+        Xml,
+        Bpmn,
+        JSON,
+        BPMN
     }
     /// <summary>
     /// Extensions are written without a leading dot.
@@ -231,7 +268,8 @@ namespace Fennorix.Common
         Empty = -1,
         High = 2,
         Normal = 1,
-        Low = 0
+        Low = 0,
+        Urgent = 3
     }
     public enum FlowInformationTag
     {
@@ -272,11 +310,17 @@ namespace Fennorix.Common
         AdminFinalized,
         HasWaitingThread,
         HasErrorThread,
+        Consulted,
+        Finished,
+        Aborted,
+        InProgress,
+        OnHold
     }
     public enum FormType
     {
         FlowForm,
-        FlowEditForm
+        FlowEditForm,
+        InletForm
     }
     public enum GatewayBehavior
     {
@@ -286,6 +330,8 @@ namespace Fennorix.Common
         Undefined = 0,
         Diverging = 1,
         Converging = 2,
+        Divergence = 3,
+        Convergence = 4
     }
     [CLSCompliant(true)]
     public enum GraphicChartType
@@ -323,7 +369,9 @@ namespace Fennorix.Common
     public enum GuestActionType
     {
         StartFlow,
-        RespondTask
+        RespondTask,
+        Response,
+        ExecuteStep
     }
     [CLSCompliant(true)]
     public enum HandlerType
@@ -332,11 +380,18 @@ namespace Fennorix.Common
         SynchronicHandler,
         AsynchronicHandler,
         ExternalNotificationHandler,
+        Synchronous,
+        Asynchronous
     }
     public enum InstallationType
     {
         Cloud,
         OnPremise,
+        On_Premises,
+        Managed,
+        BPMServer,
+        Configuration,
+        SaaS
     }
     public enum IntegrationCallType
     {
@@ -408,7 +463,13 @@ namespace Fennorix.Common
         Not,
 
         //For updates
-        GetDate
+        GetDate,
+        None,
+        FormVariableValue,
+        CaseVariableValue,
+        StepExtraField,
+        Max,
+        Min
     }
     /// <summary>
     /// Same members, in the same order, as ChartType.
@@ -435,7 +496,24 @@ namespace Fennorix.Common
         MyCurrentTasks,
         MyFlows,
         MyTemplatesVersions,
-        MyNotifications
+        MyNotifications,
+        ActionCount,
+        ActionDistribution,
+        AverageTaskDuration,
+        AverageTaskDurationInDays,
+        CurrentFlows,
+        MaximumTaskDuration,
+        MaximumTaskDurationInDays,
+        MinimumTaskDuration,
+        MinimumTaskDurationInDays,
+        ResolvedFlows,
+        ResolvedFlowsDistribution,
+        ResolvedFlowsDurationInDays,
+        ResolvedTasks,
+        ResolvedTasksDistribution,
+        ResolvedTasksDurationInDays,
+        ResolvedTasksTraceDurationInDays,
+        TotalActions
     }
     public enum ListColumnType
     {
@@ -551,7 +629,96 @@ namespace Fennorix.Common
         FlowAttachmentText = 65,
         FlowTextAnywhere = 66,
 
-        UserParticipated = 71
+        UserParticipated = 71,
+        WfFlowId = 86,
+        WfTasTaskId = 87,
+        WfTasAccessingId = 88,
+        WfTasTaskToId = 89,
+        Status = 90,
+        Importance = 91,
+        ActionType = 92,
+        StepStatus = 93,
+        ToStatus = 94,
+        StageStatus = 95,
+        ProcessApplicationDataColumn = 96,
+        ProcessTemplateRoleColumn = 97,
+        FlowStepId = 98,
+        FlowStepActionId = 99,
+        VisibleColumnByName = 100,
+        CreationDateTime = 101,
+        CreationColumnByName = 102,
+        PackageName = 103,
+        FlowNumber = 104,
+        Age = 105,
+        TaskNumber = 106,
+        VersionName = 107,
+        TaskCreationDateTime = 108,
+        ActionsTakenVersion = 109,
+        ActionsTakenCreationDateTime = 110,
+        ActionTakenVersion = 111,
+        ActionTakenCreationDateTime = 112,
+        WorkgroupName = 113,
+        ActionTakenCreator = 114,
+        ActionTakenStepName = 115,
+        ResponseDateTime = 116,
+        Performer = 117,
+        WorkGroups = 118,
+        Actors = 119,
+        Id = 120,
+        State = 121,
+        StateUniqueId = 122,
+        TaskType = 123,
+        TaskHandlerId = 124,
+        PackageTemplateId = 125,
+        PackageId = 126,
+        Name = 127,
+        PdfTemplateFilePath = 128,
+        Ad = 129,
+        Creator = 130,
+        LastModification = 131,
+        LastModify = 132,
+        LastModifyFullname = 133,
+        TemplateData = 134,
+        Description = 135,
+        Created = 136,
+        DestinationFlowStepId = 137,
+        DestinationFlowId = 138,
+        StepToStatus = 139,
+        CreationDateRaw = 140,
+        Fill6 = 141,
+        LockedById = 142,
+        LockedBy = 143,
+        StepId = 144,
+        RelatedInstance = 145,
+        RelatedPackageInstance = 146,
+        StepTemplateId = 147,
+        PackageInstanceTemplateId = 148,
+        StepTemplateName = 149,
+        NodeType = 150,
+        PackageInstanceReferenceId = 151,
+        PackageInstanceName = 152,
+        PackageInstanceStatus = 153,
+        UserName = 154,
+        FirstName = 155,
+        LastName = 156,
+        PackageInstanceTemplateData = 157,
+        PackageInstanceTemplateName = 158,
+        PackageInstanceSecurityString = 159,
+        FlowStepToId = 160,
+        FlowStepToViewReference = 161,
+        FlowStepToViewId = 162,
+        FlowStepToViewVerId = 163,
+        Sequence = 164,
+        TakenBy = 165,
+        CreationDate = 166,
+        ModificationDate = 167,
+        FlowRef = 168,
+        DueDate = 169,
+        CheckPoint = 170,
+        PackageTitle = 171,
+        FlowTitle = 172,
+        Check = 173,
+        TaskTitle = 174
     }
     public enum MiscelaneousInformationTag
     {
@@ -573,6 +740,15 @@ namespace Fennorix.Common
         AuditItem,
         ManageSecurity,
         Undefined,
+        Update,
+        Create,
+        Delete,
+        Read,
+        Statistics,
+        Assign,
+        Execute,
+        Edit,
+        UpdatePermissions
     }
     public enum PackageLinkType
     {
@@ -597,7 +773,20 @@ namespace Fennorix.Common
         /// The numbers are stored identifiers and are not in declaration order: new members must
         /// take an unused value, and existing values must never be renumbered or reused.
         /// </summary>
-        MyLinksContainer
+        MyLinksContainer,
+        Filter,
+        Divider,
+        FlowTemplate,
+        SystemDashboard,
+        FlowsOverview,
+        TasksOverview,
+        NotificationsOverview,
+        WorkQueues,
+        Indicators,
+        Links,
+        MyLinks,
+        Group,
+        NotSelected
     }
     public enum PackageOperation
     {
@@ -622,6 +811,54 @@ namespace Fennorix.Common
         ManageCustomDashboards,
         StartFlowAsGuest,
         RespondTaskAsGuest,
+        Read,
+        Edit,
+        Open,
+        Respond,
+        GetPlayerInfo,
+        GetTemplateDiffData,
+        FullPermission,
+        EditPackage,
+        EditTemplate,
+        MyTask,
+        SendToFlow,
+        ReadTemplateConfiguration,
+        ReadGraphQuery,
+        CreatePublish,
+        ManageDashboards,
+        EditSystemFlowConfiguration,
+        View,
+        Run,
+        Publish,
+        RunAsGuest,
+        PublishAsGuest,
+        Export,
+        READ,
+        Update,
+        Create,
+        Delete,
+        AssignSecurity,
+        __Owner,
+        EditSystemDashboards,
+        ManagePersonalPreferences,
+        ViewSelfFlow,
+        FennorixFlowsAdmin,
+        EditCustomizationSettings,
+        ViewChart,
+        ManageListView,
+        ViewKpi,
+        ViewDashboard,
+        PackageProperties,
+        DoOperationToFlowsAndTasks,
+        Preview,
+        PackageView,
+        PackageManage,
+        PackageModify,
+        PackageDelete,
+        PackagePublish,
+        CaseContribute,
+        CaseOwn,
+        FormCaseArchiving
     }
     public enum PackageOperationsCondition
     {
@@ -633,7 +870,11 @@ namespace Fennorix.Common
     {
         Container,
         Template,
-        Version
+        Version,
+        Undefined,
+        Form,
+        FormVersion,
+        Package
     }
     public enum PermissionSourceType
     {
@@ -641,6 +882,10 @@ namespace Fennorix.Common
         UserRole,
         GroupPrivateRole,
         GroupRole,
+        SecurityRoleOfGroup,
+        GroupMembership,
+        SecurityRoleOfMember,
+        Member
     }
     public enum PointOfTime
     {
@@ -651,13 +896,15 @@ namespace Fennorix.Common
     {
         Day,
         Hour,
-        Minute
+        Minute,
+        Month
     }
     public enum PushNotificationPreference
     {
         Undefined,
         Accepted,
-        Denied
+        Denied,
+        BrowserPushNotificationsDisabled
     }
     /// <summary>
     /// Member names are lowercase and differ from FennorixWebTool, so a value of one cannot be
@@ -678,7 +925,8 @@ namespace Fennorix.Common
         FennorixWebSite,
         FennorixBPMWeb,
         FennorixGARVAVIK,
-        FennorixSAMWeb
+        FennorixSAMWeb,
+        Workflow
     }
     public enum SearchPackageItemLocation
     {
@@ -691,7 +939,12 @@ namespace Fennorix.Common
         SMTP,
         ExtendedMAPI,
         ExchangeWS,
-        FcmPushNotifications
+        FcmPushNotifications,
+        Email,
+        GenericSmtp,
+        ExchangeWebServices,
+        SPR,
+        Firebase
     }
     public enum ServiceStatus
     {
@@ -699,13 +952,15 @@ namespace Fennorix.Common
         Warning,
         Error,
         Processing,
-        Pending
+        Pending,
+        Ok
     }
     public enum SessionEventType
     {
         LoginSuccess,
         LoginFail,
-        Logout
+        Logout,
+        LogOut
     }
     /// <summary>
     /// Same members, in the same order, as FlowInformationTag plus Now from
@@ -746,7 +1001,9 @@ namespace Fennorix.Common
         WithAlert = 2,
         OutOfTime = 3,
         StepDelegated = 4,
-        StepFinalized = 9
+        StepFinalized = 9,
+        OnProgress = 10,
+        Ended = 11
     }
     /// <summary>
     /// Finalized is 16 rather than 2; existing stored values depend on these exact numbers.
@@ -755,7 +1012,12 @@ namespace Fennorix.Common
     {
         Normal = 0,
         Filed = 1,
-        Finalized = 16
+        Finalized = 16,
+        Sended = 17,
+        Assigned = 18,
+        ResponseSent = 19,
+        Waiting = 20,
+        Available = 21
     }
     public enum StepToType
     {
@@ -839,7 +1101,9 @@ namespace Fennorix.Common
         Validation,
         Bot,
         ApplicationParameter,
-        Undefined
+        Undefined,
+        Parameter,
+        Step
     }
     [CLSCompliant(true)]
     public enum TemplateParameterType
@@ -851,6 +1115,16 @@ namespace Fennorix.Common
         SharePointConnection,
         SharePointOnlineConnection,
         IntegrationConnection,
+        Database,
+        WebService,
+        SharePoint,
+        SharePointOnline,
+        BuiltIn,
+        bpmInputConnectionParameter,
+        Integration,
+        TextParameter,
+        WebServiceConnectionParameter,
+        DatabaseConnection
     }
     [CLSCompliant(true)]
     public enum TemplateRoleMemberRestrictionRule
@@ -861,11 +1135,14 @@ namespace Fennorix.Common
         MembersOf,
         VisualizersOf,
         ActuatorsOf,
+        AllowLimited
     }
     public enum ThreadOperationType
     {
         RetryThreadExecution,
         StepBack,
+        Retry,
+        Hold
     }
     /// <summary>
     /// Running to Error take 0 to 4 implicitly, and Paused and Finalized are pinned to 5 and 9 to
@@ -884,6 +1161,22 @@ namespace Fennorix.Common
         /// </summary>
         Paused = 5,
         Finalized = 9,
+        Stopped,
+        Pending,
+        Failed,
+        Executing,
+        Wait,
+        Active,
+        Ready,
+        Ended,
+        Finished,
+        AbortedError,
+        Cancelled,
+        CheckPointTreatment,
+        OnHold,
+        OnError,
+        Completed,
+        WaitingEvents
     }
     [CLSCompliant(true)]
     public enum TimeInfoType
@@ -891,7 +1184,13 @@ namespace Fennorix.Common
         FixedDate,
         VariableDate,
         TimeSpan,
-        VariableTimeSpan
+        VariableTimeSpan,
+        Relative,
+        Environmentual,
+        FixedDateTime,
+        Duration,
+        DateData,
+        NumericData
     }
     [CLSCompliant(true)]
     public enum TimeUnit
@@ -899,7 +1198,9 @@ namespace Fennorix.Common
         Seconds,
         Minutes,
         Hours,
-        Days
+        Days,
+        Day,
+        Hour
     }
 
     public enum ToolOperation
@@ -908,6 +1209,39 @@ namespace Fennorix.Common
         AuditItem,
         ManageSecurity,
         ManageConfiguration,
+        Designer,
+        Read,
+        Write,
+        WebSite,
+        ToolConfiguration,
+        Post,
+        READ,
+        Execute,
+        Templates,
+        Worklets,
+        EditSettings,
+        Qops,
+        Admin,
+        View,
+        EditProperties,
+        ReadOnly,
+        Audit,
+        Consultation,
+        ChangeToolProperties,
+        Open,
+        Delete,
+        History,
+        Update,
+        None,
+        Add,
+        Edit,
+        ShowListView,
+        EditItems,
+        ToolPermissionsManagement,
+        Create,
+        ViewTools,
+        Monitoring,
+        Modification
     }
     [CLSCompliant(true)]
     public enum ViewType
@@ -934,6 +1268,30 @@ namespace Fennorix.Common
         AllActionsTo,
         AllMyTasks,
         AllMyActions,
-        WorkQueueInbox
+        WorkQueueInbox,
+        None,
+        Summary,
+        ActionDiagram,
+        FlowOverview,
+        ActionsDashboard,
+        FlowsDashboard,
+        ProcessOverview,
+        TasksDashboard,
+        FlowsOverview,
+        MyWork,
+        TasksOverview,
+        TaskDiagram,
+        FlowDiagram,
+        IndividualAssignment,
+        TasksMine,
+        RunningFlowsInstances,
+        Templates,
+        TemplatesMine,
+        Instances,
+        ViewMyOpenTasks,
+        ViewPackageInstanceTasks,
+        ViewTemplates,
+        ViewMyTemplates,
+        ViewPackageInstances
     }
 }

@@ -7,5 +7,8 @@ public enum LicenseItem
 {
     Users,
     Storage,
-    Points
+    Points,
+    ActiveFlows,
+    FlowOnlineAvailable,
+    EmailTasks
 }

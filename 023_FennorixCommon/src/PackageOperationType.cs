@@ -18,4 +18,7 @@ public enum PackageOperationType
     Bot,
     Step,
     Graph,
+    TemplateData,
+    TemplateRoles,
+    DataDomains
 }

@@ -7,4 +7,5 @@ public enum TenantLicensingType
 {
     ConsumptionBased,
     UserBased,
+    User
 }

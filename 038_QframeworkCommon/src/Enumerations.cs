@@ -4,6 +4,13 @@ using System.Xml.Serialization;
 namespace Qframework.Common
 {
 
+	#region AggregateFunction
+	public enum AggregateFunction
+	{
+		Distinct
+	}
+	#endregion
+
 	#region AttachAccess
 	/// <summary>
 	/// Values are implicit and ordered from no access up to full control, so inserting a member
@@ -16,7 +23,8 @@ namespace Qframework.Common
 		ListOnly,
 		ReadOnly,
 		Editor,
-		FullControl
+		FullControl,
+		READ
 	}
 	#endregion
 
@@ -35,7 +43,8 @@ namespace Qframework.Common
 		/// spelled JavaScript; renaming either breaks stored XML.
 		/// </summary>
 		[XmlEnum("Javascript")] JavaScript,
-		VBScript
+		VBScript,
+		C
 	}
 	#endregion
 
@@ -45,7 +54,9 @@ namespace Qframework.Common
 		Remoting,
 		WebServices,
 		MessageQueue,
-		RESTWebServices
+		RESTWebServices,
+		WCF,
+		ClassicWS
 	}
 	#endregion
 
@@ -70,7 +81,28 @@ namespace Qframework.Common
 		CheckBoxList,
 		TimePicker,
 		DateTimePicker,
-		Document
+		Document,
+		Date,
+		EntityBrowser,
+		SearchControl,
+		List,
+		ListBox,
+		Combo,
+		Autocomplete,
+		Grid,
+		RichTextArea,
+		DateTimeFieldDateOnly,
+		DropDown,
+		LookUp,
+		LU,
+		Boolean,
+		Radio,
+		HTML,
+		Image,
+		Wysiwyg,
+		MultiSelect,
+		File,
+		DateOnlyPicker
 	}
 	#endregion
 
@@ -116,7 +148,13 @@ namespace Qframework.Common
 		/// None is pinned to 10 so the other members can grow without colliding with it; new
 		/// members must stay below 10 or skip it.
 		/// </summary>
-		None = 10
+		None = 10,
+		DomainList,
+		SharePoint,
+		SharePointOnline,
+		RestWebServiceDataSource,
+		SharePointListDataSource,
+		SharePointOnlineListDataSource
 	}
 	#endregion
 
@@ -151,7 +189,13 @@ namespace Qframework.Common
 		Ldap,
 		OAuth,
 		AzureActiveDirectory,
-		Fennorix
+		Fennorix,
+		FennorixAuth,
+		Microsoft,
+		GoogleActiveDirectory,
+		LDAP,
+		GoogleDirectory,
+		Local
 	}
 	#endregion
 
@@ -169,6 +213,12 @@ namespace Qframework.Common
 		/// The trailing comma is legal C# and adds no member.
 		/// </summary>
 		Integer,
+		Date,
+		Bool,
+		Number,
+		Text,
+		File,
+		PersistentFile
 	}
 	#endregion
 
@@ -187,7 +237,10 @@ namespace Qframework.Common
 		/// <summary>
 		/// Unknown is last, so its numeric value changes whenever an action is added before it.
 		/// </summary>
-		Unknown
+		Unknown,
+		Formula,
+		Script,
+		RoleResponse
 	}
 	#endregion
 
@@ -217,7 +270,9 @@ namespace Qframework.Common
 		ReadOnly,
 		ReadOnlyEditable,
 		Editable,
-		Required
+		Required,
+		EditForm,
+		None
 	}
 	#endregion
 
@@ -229,7 +284,12 @@ namespace Qframework.Common
 		DateTime,
 		Boolean,
 		SecurityMember,
-		ItemList
+		ItemList,
+		Bool,
+		Text,
+		Date,
+		List,
+		Number
 	}
 	#endregion
 
@@ -249,7 +309,12 @@ namespace Qframework.Common
 	{
 		Deny,
 		Allow,
-		Require
+		Require,
+		AllowGuestUser,
+		AllowEndingTask,
+		Basic,
+		TenantAware,
+		FailIfNotAuthenticated
 	}
 	#endregion
 
@@ -287,7 +352,72 @@ namespace Qframework.Common
 		Hidden,
 		ReadOnly,
 		Editable,
-		Required
+		Required,
+		Public,
+		System,
+		Instance,
+		Create,
+		Edit,
+		All,
+		View,
+		NotForPropertiesEditor,
+		Admin,
+		NotForCustomFormEditor,
+		OnlyForPropertiesEditor,
+		VersionLevel,
+		NonVersionLevel,
+		SolutionLevel,
+		Design,
+		Template,
+		GeneralInfo,
+		ViewModeOnly,
+		EditOnly,
+		MultiEdit,
+		AvoResource,
+		TemplateShape,
+		Private,
+		Mandatory,
+		Optional,
+		Selectable,
+		None,
+		FormAndList,
+		Form,
+		Read,
+		Instantiation,
+		Property,
+		Execution,
+		Write,
+		Row,
+		allForReadOnly,
+		onlyForReadOnly,
+		all,
+		readOnly,
+		Runtime,
+		DesignReadOnly,
+		Default,
+		Header,
+		Edition,
+		Transaction,
+		Tab,
+		Group,
+		Panel,
+		Custom,
+		Collapsed,
+		SimpleEdit,
+		New,
+		List,
+		NotVisible,
+		InDetail,
+		InDetailAndEdit,
+		Writeable,
+		ReadWrite,
+		FirstChild,
+		MiddleChild,
+		Readonly,
+		Node,
+		Groups,
+		Columns3,
+		Columns6
 	}
 	#endregion
 
@@ -298,7 +428,18 @@ namespace Qframework.Common
 		Unmodified,
 		New,
 		Deleted,
-		Unspecified
+		Unspecified,
+		None,
+		Fetched,
+		Done,
+		Updated,
+		Active,
+		ToCreate,
+		Created,
+		Changed,
+		Unchanged,
+		OldInvalid,
+		OldValid
 	}
 	#endregion
 
@@ -343,7 +484,14 @@ namespace Qframework.Common
 		In,
 		NotIn,
 		IsNull,
-		IsNotNull
+		IsNotNull,
+		Equal,
+		TextContains,
+		Like,
+		EqualsAny,
+		EqualTo,
+		Different,
+		Null
 	}
 	#endregion
 
@@ -387,7 +535,8 @@ namespace Qframework.Common
 	public enum ScriptingLanguage
 	{
 		CSharp,
-		VB
+		VB,
+		NotSpecified
 	}
 	#endregion
 
@@ -406,7 +555,10 @@ namespace Qframework.Common
 	public enum SortDirection
 	{
 		Ascending,
-		Descending
+		Descending,
+		Ascendant,
+		Descendant,
+		Asc
 	}
 	#endregion
 
@@ -416,7 +568,10 @@ namespace Qframework.Common
 	{
 		SlackTime,
 		OnTime,
-		Delayed
+		Delayed,
+		Late,
+		LateExcess,
+		Pending
 	}
 	#endregion
 
@@ -432,7 +587,14 @@ namespace Qframework.Common
 		Percentage,
 		Boolean,
 		Enumeration,
-		Node
+		Node,
+		Flow,
+		List,
+		Number64,
+		DateTime,
+		File,
+		LargeText,
+		LargeTextAndDescription
 	}
 	#endregion
 
@@ -443,7 +605,11 @@ namespace Qframework.Common
 		Int,
 		Boolean,
 		FileUploader,
-		ComboBox
+		ComboBox,
+		Bool,
+		Float,
+		File,
+		List
 	}
 	#endregion
 
@@ -470,7 +636,8 @@ namespace Qframework.Common
 		WithLeastTasks,
 		WithLeastTasksForTemplate,
 		DirectManager,
-		RoundRobin
+		RoundRobin,
+		All
 	}
 	#endregion
 
@@ -489,6 +656,7 @@ namespace Qframework.Common
 	{
 		Local,
 		ExternalDB,
+		Internal
 	}
 	#endregion
 
@@ -499,7 +667,8 @@ namespace Qframework.Common
 		Email,
 		Phone,
 		Number,
-		Password
+		Password,
+		PasswordToggle
 	}
 	#endregion
 
@@ -513,7 +682,9 @@ namespace Qframework.Common
 		None,
 		Exceptions,
 		Info,
-		Verbose
+		Verbose,
+		Warning,
+		Debug
 	}
 	#endregion
 
@@ -524,7 +695,8 @@ namespace Qframework.Common
 		ManagedByCurrentUser,
 		CurrentUserAndManaged,
 		SubstitutedByCurrentUser,
-		CurrentUserAndSubstituted
+		CurrentUserAndSubstituted,
+		Creator
 	}
 	#endregion
 
@@ -533,7 +705,9 @@ namespace Qframework.Common
 	{
 		All,
 		SharedViews,
-		PersonalViews
+		PersonalViews,
+		Public,
+		Private
 	}
 	#endregion
 
@@ -543,6 +717,9 @@ namespace Qframework.Common
 		Visualize,
 		Actuate,
 		Sign,
+		Use,
+		View,
+		Manage
 	}
 	#endregion
 

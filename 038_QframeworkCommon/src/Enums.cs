@@ -16,7 +16,8 @@ namespace Qframework.Common
 		/// <summary>
 		/// Flow Request
 		/// </summary>
-		Flow = 1
+		Flow = 1,
+		Public = 2
 	}
 
     /// <summary>
@@ -83,7 +84,12 @@ namespace Qframework.Common
         User = 0x0001,
         Group = 0x0002,
         OrganizationNode = 0x004,
-        WorkQueue = 0x0008
+        WorkQueue = 0x0008,
+        OrgStructureNode = 0x0010,
+        Unknown = 0x0020,
+        Node = 0x0040,
+        OrganizationalPosition = 0x0080,
+        Computer = 0x0100
     }
 
     /// <summary>
@@ -101,6 +107,20 @@ namespace Qframework.Common
         User = 0x0002,
         Group = 0x0004,
         WorkQueue = 0x0005,
-        OrganizationNode = 0x0006
+        OrganizationNode = 0x0006,
+        DynamicOrganizationalRole = 0x0007,
+        UserInRole = 0x0008,
+        GroupInRole = 0x0009,
+        Person = 0x000A,
+        UserGroup = 0x000B,
+        Everyone = 0x000C,
+        Groups = 0x000D,
+        Technical = 0x000E,
+        Workstation = 0x000F,
+        System = 0x0010,
+        External = 0x0011,
+        Business = 0x0012,
+        Normal = 0x0013,
+        Custom = 0x0014
     }
 }

@@ -52,8 +52,8 @@ public abstract partial class FennorixToken
     /// </summary>
     protected virtual SecurityTokenDescriptor GetDescriptor() => new()
     {
-        NotBefore = TimestampFactory.Instance.UtcNow,
-        Expires = ValidTo ?? TimestampFactory.Instance.UtcNow.Add(MaxDuration),
+        NotBefore = TimestampFactory.Instance.UTCNow,
+        Expires = ValidTo ?? TimestampFactory.Instance.UTCNow.Add(MaxDuration),
         SigningCredentials = GetSigningCredentials(),
         Claims = new Dictionary<string, object>
         {
@@ -80,7 +80,7 @@ public abstract partial class FennorixToken
         // handler's own time check.
         if (ValidTo.HasValue)
         {
-            if (ValidTo.Value < TimestampFactory.Instance.UtcNow)
+            if (ValidTo.Value < TimestampFactory.Instance.UTCNow)
                 throw new ExpiredTokenException();
         }
     }

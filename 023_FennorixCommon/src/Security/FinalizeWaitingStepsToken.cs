@@ -9,6 +9,14 @@ namespace Fennorix.Common.Security;
 /// </summary>
 public class FinalizeWaitingStepsToken : FennorixToken
 {
+    public FinalizeWaitingStepsToken()
+    {
+    }
+
+    public FinalizeWaitingStepsToken(string token) : base(token)
+    {
+    }
+
     public Guid TenantId { get; set; }
 
     public Guid FlowId { get; set; }

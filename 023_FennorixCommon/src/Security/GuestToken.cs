@@ -9,6 +9,14 @@ namespace Fennorix.Common.Security;
 /// </summary>
 public class GuestToken : FennorixToken
 {
+    public GuestToken()
+    {
+    }
+
+    public GuestToken(string token) : base(token)
+    {
+    }
+
     public string Email { get; set; } = null!;
 
     public Guid TenantId { get; set; }

@@ -9,6 +9,14 @@ namespace Fennorix.Common.Security;
 /// </summary>
 public class QformToken : FennorixToken
 {
+    public QformToken()
+    {
+    }
+
+    public QformToken(string token) : base(token)
+    {
+    }
+
     public Guid TenantId { get; set; }
 
     public Guid UserId { get; set; }
@@ -22,7 +30,7 @@ public class QformToken : FennorixToken
 
         // For security reasons this token might not be trusted for resources that do not check for scope due to backward compatibility. 
         // Hence introducing a new token scope while we have a plan to extend other services to be scope aware.
-        descriptor.Claims.Add(JwtConstants.ApiTokenSettings.ApiTokenScopesKey, JwtConstants.ApiTokenScopes.QFormApiScope);
+        descriptor.Claims[JwtConstants.ApiTokenSettings.ApiTokenScopesKey] = JwtConstants.ApiTokenScopes.QFormApiScope;
         // The scope is written under both scope keys, so services reading either key see the form
         // scope.
         descriptor.Claims.Add(JwtConstants.ApiTokenClaimScopes.ScopesKey, JwtConstants.ApiTokenScopes.QFormApiScope);

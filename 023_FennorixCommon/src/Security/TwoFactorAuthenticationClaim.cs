@@ -83,9 +83,8 @@ public class TwoFactorAuthenticationClaim
 
     private static long deserializeCounter(string value)
     {
-        // Needs at least two counter digits, so "r5" is rejected though Serialize writes it for
-        // counter 5.
-        if (value.Length < 3)
+        // Needs at least one counter digit after the letter.
+        if (value.Length < 2)
             throw new MalformedTokenException();
 
         if (long.TryParse(value.Substring(1), out long parsedValue))

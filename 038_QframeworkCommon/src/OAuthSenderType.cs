@@ -1,0 +1,8 @@
+namespace Qframework.Common
+{
+	public enum OAuthSenderType
+	{
+		Google,
+		Microsoft
+	}
+}

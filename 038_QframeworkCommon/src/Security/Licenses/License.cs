@@ -1,0 +1,9 @@
+using System;
+
+namespace Qframework.Common.Security.Licenses
+{
+	[Serializable]
+	public class License
+	{
+	}
+}
