@@ -6,10 +6,9 @@ export MONO_IOMAP=all
 dotnet build Fennorix.slnx -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 status=0
-mono "${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/Fennorix.Tests/bin/Debug/Fennorix.Tests.dll \
+mono "${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/*/bin/Debug/*.Tests.dll \
   -noshadow -parallel none | tee /tmp/fennorix-tests.out || status=$?
-sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' /tmp/fennorix-tests.out |
-  while read -r total errors failed skipped; do
-    echo "$((total - errors - failed - skipped)) passed, $((errors + failed)) failed, $skipped skipped"
-  done
+awk '/ Total: / && !/GRAND TOTAL/ { sub(/.* Total: /, ""); gsub(/[^0-9,]/, ""); split($0, n, ",");
+       t += n[1]; e += n[2]; f += n[3]; s += n[4] }
+     END { print t - e - f - s " passed, " e + f " failed, " s " skipped" }' /tmp/fennorix-tests.out
 exit $status

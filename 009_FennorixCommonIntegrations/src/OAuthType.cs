@@ -1,7 +1,7 @@
 namespace Fennorix.Common.Integrations
 {
     /// <summary>
-    /// Members take the implicit values 0 to 3, so reordering them changes what stored numeric text
+    /// Members take the implicit values 0 to 4, so reordering them changes what stored numeric text
     /// parses to.
     /// </summary>
     public enum OAuthType
@@ -9,6 +9,7 @@ namespace Fennorix.Common.Integrations
         GoogleDrive,
         Dropbox,
         OneDrive,
-        Outlook
+        Outlook,
+        SharePoint
     }
 }

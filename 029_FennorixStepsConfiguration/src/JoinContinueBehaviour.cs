@@ -10,6 +10,11 @@ namespace Fennorix.Steps.Configuration
 	{
 		AllThreadsEnded,
 		XThreadsEnded,
-		SelectedThreadsEnded
+		SelectedThreadsEnded,
+		// Members used by the BPMN gateway configuration and run time.
+		Any,
+		Particular,
+		NumberOfThreads,
+		WaitAll
 	}
 }

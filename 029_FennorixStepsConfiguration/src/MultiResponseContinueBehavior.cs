@@ -29,6 +29,11 @@ namespace Fennorix.Steps.Configuration
 		/// <remarks>
 		/// If the workflow ends before the amount of needed replies is reached, the workflow with throw an exception that it can't be continued.
 		/// </remarks>
-		AtLeastXUsersPercentageHasAnswered
+		AtLeastXUsersPercentageHasAnswered,
+		// Members used by the BPMN user task run time.
+		Any,
+		All,
+		Number,
+		Percentage
 	}
 }

@@ -143,5 +143,13 @@ namespace Fennorix.Steps.Configuration
 				_Validations = value;
 			}
 		}
+
+		public string HelpText { get; set; }
+
+		[XmlAttribute]
+		public bool RequiresSignature { get; set; }
+
+		[XmlAttribute]
+		public bool SendsNotifications { get; set; }
 	}
 }

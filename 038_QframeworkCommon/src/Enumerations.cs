@@ -314,7 +314,8 @@ namespace Qframework.Common
 		AllowEndingTask,
 		Basic,
 		TenantAware,
-		FailIfNotAuthenticated
+		FailIfNotAuthenticated,
+		AlwaysRequired
 	}
 	#endregion
 

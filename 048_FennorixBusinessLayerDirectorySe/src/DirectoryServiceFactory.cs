@@ -1,6 +1,6 @@
 using System;
 using Fennorix.BusinessLayer.DirectoryServices.Interfaces;
-using Fennorix.BusinessLayer.Messages.Security.SecurityProviderMessage;
+using Fennorix.BusinessLayer.Messages.Security;
 using Qframework.Common;
 using System.Xml;
 

@@ -13,7 +13,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration
 	/// Describes one database connection to the code generator: its name, the classes it offers,
 	/// and the code that creates a DatabaseHelper at run time.
 	/// </summary>
-	public class DatabaseComponent : IIntegrationComponent
+	public partial class DatabaseComponent : IIntegrationComponent
 	{
 		private string format;
 		private List<IIntegrationClass> classes;

@@ -4,7 +4,7 @@ using Fennorix.ComponentIntegration.Interfaces;
 
 namespace Fennorix.ComponentIntegration.DatabaseIntegration
 {
-    public abstract class DatabaseIntegrationCall : IIntegrationCall
+    public abstract partial class DatabaseIntegrationCall : IIntegrationCall
     {
         /// <summary>
         /// Filled on first read and kept for the life of the call, so schema changes made after
@@ -22,7 +22,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration
                     // its column layout; the catalog listing tables are then appended to the same
                     // set as copies.
                     tableSchema = DatabaseComponent.ExecuteQuery("SELECT * FROM " + SqlFriendlyTargetName);
-                    foreach (DataTable dt in DatabaseComponent.ExecuteQuery("SELECT TABLE_CATALOG + '].[' + TABLE_SCHEMA + '].[' + TABLE_NAME AS CatalogSchema, TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, TABLE_TYPE FROM INFORMATION_SchemaA.TABLES WHERE TABLE_TYPE <> 'SYSTEM VIEW'").Tables)
+                    foreach (DataTable dt in DatabaseComponent.ExecuteQuery("SELECT TABLE_CATALOG + '].[' + TABLE_SCHEMA + '].[' + TABLE_NAME AS CatalogSchema, TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, TABLE_TYPE FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_TYPE <> 'SYSTEM VIEW'").Tables)
                     {
                         table = dt;
                         // A table can belong to only one DataSet, so it is copied before being

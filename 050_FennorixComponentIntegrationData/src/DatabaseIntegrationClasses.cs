@@ -35,6 +35,11 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration.DatabaseIntegrationC
 {
     public class QueriesClass : DatabaseIntegrationClass
     {
+        public QueriesClass(DatabaseComponent component)
+        {
+            DatabaseComponent = component;
+        }
+
         public override string ClassName
         {
             get
@@ -57,6 +62,11 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration.DatabaseIntegrationC
 
     public class StoredProceduresClass : DatabaseIntegrationClass
     {
+        public StoredProceduresClass(DatabaseComponent component)
+        {
+            DatabaseComponent = component;
+        }
+
         public override string ClassName => "Procedures";
 
         public override IEnumerable<IIntegrationCall> GetMembers()
@@ -74,6 +84,11 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration.DatabaseIntegrationC
 
     public class UpsertsClass : DatabaseIntegrationClass
     {
+        public UpsertsClass(DatabaseComponent component)
+        {
+            DatabaseComponent = component;
+        }
+
         public override string ClassName
         {
             get

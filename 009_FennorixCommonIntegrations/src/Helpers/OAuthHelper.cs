@@ -20,7 +20,7 @@ namespace Fennorix.Common.Integrations.Helpers
                 case OAuthType.Outlook:
                     return "OutlookIntegration";
 
-                // Reached by any integer cast to OAuthType that isn't one of the four members.
+                // Reached by SharePoint and by any integer cast to OAuthType that isn't a member.
                 default:
                     throw new ArgumentOutOfRangeException();
             }

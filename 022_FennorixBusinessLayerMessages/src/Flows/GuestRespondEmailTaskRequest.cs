@@ -41,5 +41,14 @@ namespace Fennorix.BusinessLayer.Messages.Flows
             Email = packed.Email;
 
         }
+
+        /// <summary>
+        /// The token content is the guest's e-mail, tenant and task, as for the other guest task
+        /// messages.
+        /// </summary>
+        public ITokenContent GetTokenContent()
+        {
+            return new Fennorix.BusinessLayer.Messages.Security.Tokens.GuestTaskTokenContent(Email, TenantId, FlowId, FlowStepId, FlowStepToId);
+        }
     }
 }

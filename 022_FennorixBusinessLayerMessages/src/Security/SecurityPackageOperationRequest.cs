@@ -12,6 +12,17 @@ namespace Fennorix.BusinessLayer.Messages.Security
     [Serializable]
     public class SecurityPackageOperationRequest : BaseRequestWithSession, IPackageRequest
     {
+        public SecurityPackageOperationRequest()
+        {
+        }
+
+        public SecurityPackageOperationRequest(Guid packageId, SecurityRoleMessage roles = null)
+        {
+            this.packageId = packageId;
+            this.roles = roles;
+            this.operations = new List<string>();
+        }
+
         public SecurityRoleMessage Roles
         {
             get { return this.roles; }

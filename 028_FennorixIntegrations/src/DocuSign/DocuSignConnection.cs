@@ -5,7 +5,7 @@ using System.Text;
 using DocuSign.eSign.Api;
 using DocuSign.eSign.Client;
 using DocuSign.eSign.Client.Auth;
-using DocuSign.eSign.Client.Auth.OAuth;
+using static DocuSign.eSign.Client.Auth.OAuth;
 using static DocuSign.eSign.Client.Auth.OAuth.UserInfo;
 using Fennorix.Integrations.Properties;
 using Qframework.Common.Exceptions;
@@ -13,6 +13,8 @@ using System.IO;
 
 namespace Fennorix.Integrations.DocuSign
 {
+    using OAuth = global::DocuSign.eSign.Client.Auth.OAuth;
+
     public class DocuSignConnection: IDocuSignConnection
     {
         private OAuthToken _accessToken;

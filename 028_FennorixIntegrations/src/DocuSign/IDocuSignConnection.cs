@@ -7,6 +7,8 @@ using System.Security.Cryptography.X509Certificates;
 
 namespace Fennorix.Integrations.DocuSign
 {
+    using OAuth = global::DocuSign.eSign.Client.Auth.OAuth;
+
     /// <summary>
     /// The Initialize methods set up state on the implementation. They likely have to run before
     /// the envelope calls that use it.

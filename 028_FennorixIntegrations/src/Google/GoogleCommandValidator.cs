@@ -5,7 +5,7 @@ namespace Fennorix.Integrations.Google
     using global::Fennorix.Integrations.Properties;
     using global::Qframework.Common;
     using global::Qframework.Common.Exceptions;
-    using Microsoft.IdentityModel.Tokens;
+    using global::Microsoft.IdentityModel.Tokens;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -550,5 +550,209 @@ namespace Fennorix.Integrations.Properties {
                 return ResourceManager.GetString("ValueGivenForXIsInvalid", resourceCulture);
             }
         }
+        
+        public static string AtLeastOneFileMustBeSelected {
+            get {
+                return ResourceManager.GetString("AtLeastOneFileMustBeSelected", resourceCulture);
+            }
+        }
+        
+        public static string OneDriveInvalidContent {
+            get {
+                return ResourceManager.GetString("OneDriveInvalidContent", resourceCulture);
+            }
+        }
+        
+        public static string OneDriveInvalidFileName {
+            get {
+                return ResourceManager.GetString("OneDriveInvalidFileName", resourceCulture);
+            }
+        }
+        
+        public static string SummarizerPostSummarizeError {
+            get {
+                return ResourceManager.GetString("SummarizerPostSummarizeError", resourceCulture);
+            }
+        }
+        
+        public static string TuID_DocumentNotSignedMessage {
+            get {
+                return ResourceManager.GetString("TuID_DocumentNotSignedMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_DocumentWithoutContentMessage {
+            get {
+                return ResourceManager.GetString("TuID_DocumentWithoutContentMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_EmptyConfigurationParametersMessage {
+            get {
+                return ResourceManager.GetString("TuID_EmptyConfigurationParametersMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_EmptyDocumentIdMessage {
+            get {
+                return ResourceManager.GetString("TuID_EmptyDocumentIdMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_EmptyDocumentsInResponseMessage {
+            get {
+                return ResourceManager.GetString("TuID_EmptyDocumentsInResponseMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_EmptyPendingTasksMessage {
+            get {
+                return ResourceManager.GetString("TuID_EmptyPendingTasksMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_EmptySignProcessIdMessage {
+            get {
+                return ResourceManager.GetString("TuID_EmptySignProcessIdMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidFontSizeMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidFontSizeMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidPageMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidPageMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidSignatureHeightMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidSignatureHeightMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidSignatureWidthMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidSignatureWidthMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidSignatureXMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidSignatureXMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidSignatureYMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidSignatureYMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_InvalidStyleMessage {
+            get {
+                return ResourceManager.GetString("TuID_InvalidStyleMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_NotSuccessStatusCodeMessage {
+            get {
+                return ResourceManager.GetString("TuID_NotSuccessStatusCodeMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_SignatureDetailDateTitle {
+            get {
+                return ResourceManager.GetString("TuID_SignatureDetailDateTitle", resourceCulture);
+            }
+        }
+        
+        public static string TuID_SignatureDetailNameTitle {
+            get {
+                return ResourceManager.GetString("TuID_SignatureDetailNameTitle", resourceCulture);
+            }
+        }
+        
+        public static string TuID_SignatureFieldEmptyOrInvalidMessage {
+            get {
+                return ResourceManager.GetString("TuID_SignatureFieldEmptyOrInvalidMessage", resourceCulture);
+            }
+        }
+        
+        public static string TuID_SignatureFieldInvalidJsonFormatMessage {
+            get {
+                return ResourceManager.GetString("TuID_SignatureFieldInvalidJsonFormatMessage", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppErrorFetchingStatus {
+            get {
+                return ResourceManager.GetString("WhatsAppErrorFetchingStatus", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppInvalidAuthToken {
+            get {
+                return ResourceManager.GetString("WhatsAppInvalidAuthToken", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppInvalidFromPhoneNomber {
+            get {
+                return ResourceManager.GetString("WhatsAppInvalidFromPhoneNomber", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppInvalidSid {
+            get {
+                return ResourceManager.GetString("WhatsAppInvalidSid", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppInvalidSids {
+            get {
+                return ResourceManager.GetString("WhatsAppInvalidSids", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppNoBody {
+            get {
+                return ResourceManager.GetString("WhatsAppNoBody", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppNoContentTemplateId {
+            get {
+                return ResourceManager.GetString("WhatsAppNoContentTemplateId", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppNoMessageSent {
+            get {
+                return ResourceManager.GetString("WhatsAppNoMessageSent", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppNoMessageStatusObtained {
+            get {
+                return ResourceManager.GetString("WhatsAppNoMessageStatusObtained", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppNoRecipients {
+            get {
+                return ResourceManager.GetString("WhatsAppNoRecipients", resourceCulture);
+            }
+        }
+        
+        public static string WhatsAppNumberNotInE164Format {
+            get {
+                return ResourceManager.GetString("WhatsAppNumberNotInE164Format", resourceCulture);
+            }
+        }
     }
 }

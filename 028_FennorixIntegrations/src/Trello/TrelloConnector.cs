@@ -122,7 +122,7 @@ namespace Fennorix.Integrations.Trello
             // passes.
             if (string.IsNullOrEmpty(text))
             {
-                throw new FunctionalException(string.Format(Properties.Resources.ValueGivenForXIsInvalid, Common.Integrations.Properties.Resources.TrelloText));
+                throw new FunctionalException(string.Format(Properties.Resources.ValueGivenForXIsInvalid, Fennorix.Common.Integrations.Properties.Resources.TrelloText));
             }
 
             var response = await _trelloConection.AddCommentToCard(cardId, text);
@@ -311,7 +311,7 @@ namespace Fennorix.Integrations.Trello
         {
             if (string.IsNullOrEmpty(cardId))
             {
-                throw new FunctionalException(string.Format(Properties.Resources.ValueGivenForXIsInvalid, Common.Integrations.Properties.Resources.TrelloCardId));
+                throw new FunctionalException(string.Format(Properties.Resources.ValueGivenForXIsInvalid, Fennorix.Common.Integrations.Properties.Resources.TrelloCardId));
             }
         }
 

@@ -26,6 +26,30 @@ namespace Fennorix.Steps.Configuration.Formula
 		Mid,
 		LeftTrim,
 		RightTrim,
-		Trim
+		Trim,
+		// Members used by the formula evaluators.
+		AllTrim,
+		GetMinute,
+		GetSecond,
+		GetNumber,
+		Maximum,
+		Middle,
+		Unknown,
+		AddDays,
+		AddHours,
+		AddMinutes,
+		AddMonths,
+		AddSeconds,
+		AddYears,
+		Avg,
+		Day,
+		Default,
+		Hour,
+		LTrim,
+		Minute,
+		Month,
+		RTrim,
+		Second,
+		Year
 	}
 }

@@ -20,6 +20,14 @@ namespace Fennorix.Steps.Configuration.Formula
 		/// <summary>
 		///  Uses a value from the next step
 		/// </summary>
-		TemplateRole
+		TemplateRole,
+		// Members used by the formula evaluators and the formula designer.
+		Constant,
+		Field,
+		Role,
+		Data,
+		Static,
+		System,
+		StepField
 	}
 }

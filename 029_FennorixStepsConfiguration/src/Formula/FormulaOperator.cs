@@ -23,6 +23,21 @@ namespace Fennorix.Steps.Configuration.Formula
 		Substract = 5,
 		Muliply,
 		Divide,
-		Module
+		Module,
+		// Members used by the formula evaluators and the formula designer.
+		Not = 15,
+		Subtract,
+		Multiply,
+		Unknown,
+		LogicalAnd,
+		LogicalOr,
+		Modulus,
+		AddDays,
+		AddHours,
+		AddMonths,
+		AddYears,
+		Default,
+		Union,
+		Except
 	}
 }

@@ -12,6 +12,10 @@ namespace Fennorix.Steps.Configuration.Formula
 		/// <summary>
 		/// Retrieves the empty value
 		/// </summary>
-		GetEmptyValue
+		GetEmptyValue,
+		// Members used by the formula evaluators.
+		Now,
+		Empty,
+		Null
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Threading.Tasks;
 
 namespace Fennorix.Steps.Configuration.Scripting
 {

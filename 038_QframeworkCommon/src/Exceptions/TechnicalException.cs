@@ -18,6 +18,15 @@ namespace Qframework.Common.Exceptions
 		{
 		}
 
+		/// <summary>
+		/// traceException false leaves tracing to the caller, which has traced the cause already.
+		/// </summary>
+		public TechnicalException(string message, bool traceException) : base(message)
+		{
+			if (traceException)
+				Tracer.Instance.Trace(message, this);
+		}
+
 		protected TechnicalException(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}

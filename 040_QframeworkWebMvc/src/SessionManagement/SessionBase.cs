@@ -1,4 +1,5 @@
 using System;
+using Qframework.BackEnd.Messages.Security;
 
 namespace Qframework.Web.Mvc.SessionManagement {
     /// <summary>
@@ -6,6 +7,23 @@ namespace Qframework.Web.Mvc.SessionManagement {
     /// is validated.
     /// </summary>
     public class SessionBase {
+        public SessionBase() {
+        }
+
+        /// <summary>
+        /// Copies the session the back end opened.
+        /// </summary>
+        public SessionBase(SessionResponse session) {
+            SessionId = session.SessionId;
+            UserId = session.UserId;
+            UserName = session.UserName;
+            CultureName = session.CultureName;
+            SecurityDescriptor = session.SecurityDescriptor;
+            TenantId = session.TenantId;
+            UserEmail = session.UserEmail;
+            ExpirationDate = session.SessionExpiresOn;
+        }
+
         public Guid SessionId { get; set; }
 
         public Guid UserId { get; set; }

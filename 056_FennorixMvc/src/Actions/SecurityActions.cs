@@ -43,8 +43,7 @@ namespace Fennorix.Mvc.Actions
                 PackageOperation.PackagePublish,
                 PackageOperation.CaseContribute,
                 PackageOperation.CaseOwn,
-                PackageOperation.FormCaseArchiving },
-            true
+                PackageOperation.FormCaseArchiving }
         );
 
         /// <summary>
@@ -78,6 +77,19 @@ namespace Fennorix.Mvc.Actions
                 }
                 return identifyTenantsByBasePathUrl.Value;
             }
+        }
+
+        /// <summary>
+        /// The id of the system's time zone, the public system parameter SystemTimeZone.
+        /// </summary>
+        public string GetSystemTimeZoneId()
+        {
+            return SessionManager.Connector.AnonymousGet<string>("GetPublicSystemParameter",
+                new
+                {
+                    parameterName = "SystemTimeZone",
+                    tenantId = SessionManager.ResolveTenantId()
+                });
         }
 
         public async Task<List<PackageOperation>> GetMyPackageSecurityDescriptorAsync(Guid packageId)

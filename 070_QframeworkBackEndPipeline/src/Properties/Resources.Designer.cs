@@ -209,5 +209,28 @@ namespace Qframework.BackEnd.Pipeline.Properties {
                 return ResourceManager.GetString("UnExistentHandler", resourceCulture);
             }
         }
+            public static string ActionError {
+            get {
+                return ResourceManager.GetString("ActionError", resourceCulture);
+            }
+        }
+
+        public static string NoActionsDefined {
+            get {
+                return ResourceManager.GetString("NoActionsDefined", resourceCulture);
+            }
+        }
+
+        public static string CannotLoadBusinessAction {
+            get {
+                return ResourceManager.GetString("CannotLoadBusinessAction", resourceCulture);
+            }
+        }
+
+        public static string CannotGetMethodInfo {
+            get {
+                return ResourceManager.GetString("CannotGetMethodInfo", resourceCulture);
+            }
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Fennorix.Installers.Database.Common;
 using Qframework.BusinessLayer;
 using Qframework.Common;
 using Qframework.Common.Configuration;
@@ -32,7 +31,7 @@ namespace Fennorix.Tests.Base
             Assert.True(accessor.GetSystemParameter("LinkShortenerEnabled", false));
             Assert.Equal("fallback", accessor.GetSystemParameter("Absent", "fallback"));
             Assert.Throws<TechnicalException>(() => accessor.GetExternalServiceConfigurationNode("Absent"));
-            Assert.Equal(new[] { "30", "x" }, DatabaseHelper.GetSystemParameterFromFile(file).Select(p => p.Value));
+            Assert.Equal(new[] { "30", "x" }, Fennorix.Installers.Database.Common.DatabaseHelper.GetSystemParameterFromFile(file).Select(p => p.Value));
         }
 
         [Fact]

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Fennorix.BusinessLayer.Messages.Qform.Organization;
-using Fennorix.BusinessLayer.Messages.Templates.ScopeMessage;
+using static Fennorix.BusinessLayer.Messages.Templates.ScopeMessage;
 using Qframework.Common;
 
 #endregion

@@ -44,5 +44,14 @@ namespace Fennorix.BusinessLayer.Messages.Qform.Tasks
         /// </summary>
         public void UnpackToken()
         { }
+
+        /// <summary>
+        /// The token content is the guest's e-mail, tenant and task, as for the other guest task
+        /// messages.
+        /// </summary>
+        public ITokenContent GetTokenContent()
+        {
+            return new Fennorix.BusinessLayer.Messages.Security.Tokens.GuestTaskTokenContent(Email, TenantId, FlowId, FlowStepId, FlowStepToId);
+        }
     }
 }

@@ -3,7 +3,7 @@ using Qframework.Common;
 using System;
 using System.Xml;
 
-namespace Fennorix.BusinessLayer.Messages.Templates.Control_Types
+namespace Fennorix.BusinessLayer.Messages.Templates.Actions
 {
     /// <summary>
     /// Used both to create and to update a data domain through the same message.

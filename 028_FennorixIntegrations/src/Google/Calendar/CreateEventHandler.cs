@@ -6,7 +6,7 @@ namespace Fennorix.Integrations.Google.Calendar
     using global::Qframework.Common.Exceptions;
     using global::Google;
     using global::Google.Apis.Calendar.v3.Data;
-    using Microsoft.IdentityModel.Tokens;
+    using global::Microsoft.IdentityModel.Tokens;
     using System;
     using System.Threading.Tasks;
 

@@ -1,4 +1,4 @@
-using Fennorix.BusinessLayer.Messages.Templates.ScopeMessage;
+using static Fennorix.BusinessLayer.Messages.Templates.ScopeMessage;
 using System;
 using System.Collections.Generic;
 

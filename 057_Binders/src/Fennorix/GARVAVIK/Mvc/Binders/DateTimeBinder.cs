@@ -39,8 +39,8 @@ namespace Fennorix.GARVAVIK.Mvc.Binders
                 var attributesAdded = containerType.GetProperty(propertyName).GetCustomAttributes(true).Cast<Attribute>();
                 // UTCDate is checked before UserPreferenceDate, so a property marked with both is
                 // only relabelled as UTC and is never converted from the user's zone.
-                var utcDate = attributesAdded.Any(x => x.GetType().IsEquivalentTo(typeof(UTCDate)));
-                var userDate = attributesAdded.Any(x => x.GetType().IsEquivalentTo(typeof(UserPreferenceDate)));
+                var utcDate = attributesAdded.Any(x => x is UTCDate);
+                var userDate = attributesAdded.Any(x => x is UserPreferenceDate);
 
                 if (utcDate)
                 {

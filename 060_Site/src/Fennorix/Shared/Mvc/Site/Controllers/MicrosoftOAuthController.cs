@@ -6,6 +6,7 @@ using Qframework.Common.Exceptions;
 using Qframework.Web.Mvc.SessionManagement;
 using System;
 using System.Net.Http;
+using HttpMethod = System.Net.Http.HttpMethod;
 using System.Net.Http.Headers;
 using System.Security.Authentication;
 using System.Threading.Tasks;

@@ -9,6 +9,7 @@ using Qframework.Web.Mvc.SessionManagement;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using HttpMethod = System.Net.Http.HttpMethod;
 using System.Security.Authentication;
 using System.Threading.Tasks;
 using System.Web;

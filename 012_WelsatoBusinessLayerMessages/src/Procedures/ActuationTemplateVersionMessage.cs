@@ -1,0 +1,12 @@
+using System;
+
+namespace Welsato.BusinessLayer.Messages.Procedures
+{
+    /// <summary>
+    /// An actuation template version allowed in a procedure version.
+    /// </summary>
+    [Serializable]
+    public class ActuationTemplateVersionMessage
+    {
+    }
+}

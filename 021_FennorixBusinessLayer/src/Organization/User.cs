@@ -1,0 +1,58 @@
+using System;
+using System.Globalization;
+
+namespace Fennorix.BusinessLayer.Organization
+{
+    /// <summary>
+    /// A user of a tenant: its logon, contact, state and the cultures its sessions take.
+    /// </summary>
+    public class User
+    {
+        public User()
+        {
+        }
+
+        public User(Guid id)
+        {
+            Id = id;
+        }
+
+        public Guid Id { get; set; }
+
+        public Guid TenantId { get; set; }
+
+        public string Name { get; set; }
+
+        public string LoginName { get; set; }
+
+        public string Email { get; set; }
+
+        public bool Enabled { get; set; }
+
+        /// <summary>
+        /// The hash of the password of a user that logs on against the platform itself; null for a
+        /// directory user.
+        /// </summary>
+        public string PasswordHash { get; set; }
+
+        public string CultureName { get; set; }
+
+        public string UICultureName { get; set; }
+
+        /// <summary>
+        /// The culture named by CultureName, or the invariant culture when none is set.
+        /// </summary>
+        public CultureInfo Culture
+        {
+            get { return string.IsNullOrEmpty(CultureName) ? CultureInfo.InvariantCulture : CultureInfo.GetCultureInfo(CultureName); }
+        }
+
+        /// <summary>
+        /// The culture named by UICultureName, or the invariant culture when none is set.
+        /// </summary>
+        public CultureInfo UICulture
+        {
+            get { return string.IsNullOrEmpty(UICultureName) ? CultureInfo.InvariantCulture : CultureInfo.GetCultureInfo(UICultureName); }
+        }
+    }
+}

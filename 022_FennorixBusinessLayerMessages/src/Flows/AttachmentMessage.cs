@@ -1,0 +1,33 @@
+using System;
+using System.Xml.Serialization;
+using Qframework.BusinessLayer.Messages.Interaction;
+using Fennorix.BusinessLayer.Messages.Interfaces;
+
+namespace Fennorix.BusinessLayer.Messages.Flows
+{
+    /// <summary>
+    /// An attachment of a flow, with the task it is added or changed from.
+    /// </summary>
+    [Serializable]
+    public class AttachmentMessage : AttachmentMessageBase, IAttachmentRequest, IFlowRequest, ITaskRequest
+    {
+        [XmlAttribute]
+        public Guid FlowId { get; set; }
+
+        [XmlAttribute]
+        public Guid FlowStepId { get; set; }
+
+        [XmlAttribute]
+        public Guid FlowStepToId { get; set; }
+
+        Guid IAttachmentRequest.AttachId
+        {
+            get { return AttachId; }
+        }
+
+        string IAttachmentRequest.Name
+        {
+            get { return Name; }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+
+namespace Fennorix.BusinessLayer.Messages.Templates
+{
+    /// <summary>
+    /// A package with its content: its template data, roles, data domains and custom forms, and the packages under it.
+    /// </summary>
+    [Serializable]
+    public class PackageRequestResponse : SimplePackageRequestResponse
+    {
+        public PackageRequestResponse()
+        {
+        }
+
+        public PackageRequestResponse(Guid packageId) : base(packageId)
+        {
+        }
+
+        public TemplateDataMessage TemplateData { get; set; }
+
+        public CustomFormMessage CustomForms { get; set; }
+
+        public TemplateRoleMessage TemplateRoles { get; set; }
+
+        public DataDomainMessage DataDomains { get; set; }
+
+        public List<PackageRequestResponse> SubItems { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace Fennorix.BusinessLayer.Messages.Templates
+{
+    /// <summary>
+    /// A template with its content and its versions (as SubItems).
+    /// </summary>
+    [Serializable]
+    public class TemplateRequestResponse : PackageRequestResponse
+    {
+        public Guid ProductionVersionId { get; set; }
+
+        public bool NotifyErrorFlows { get; set; }
+
+        public bool IsBpmn { get; set; }
+
+        public Guid StageCalendarId { get; set; }
+    }
+}

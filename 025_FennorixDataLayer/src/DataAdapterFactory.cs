@@ -1,0 +1,30 @@
+using System;
+using Fennorix.DataLayer.Organization.UserDataAdapters;
+using Fennorix.DataLayer.Security.SessionDataAdapters;
+using Fennorix.DataLayer.Security.TenantDataAdapter;
+
+namespace Fennorix.DataLayer
+{
+    /// <summary>
+    /// Makes a tenant's data adapters for the configured data provider.
+    /// </summary>
+    public class DataAdapterFactory
+    {
+        public static DataAdapterFactory Instance { get; } = new DataAdapterFactory();
+
+        public ISessionDataAdapter GetSessionDataAdapter(Guid tenantId)
+        {
+            return new SessionDataAdapter { TenantId = tenantId };
+        }
+
+        public UserDataAdapter GetUserDataAdapter(Guid tenantId)
+        {
+            return new UserDataAdapter { TenantId = tenantId };
+        }
+
+        public TenantDataAdapter GetTenantDataAdapter()
+        {
+            return new TenantDataAdapter();
+        }
+    }
+}

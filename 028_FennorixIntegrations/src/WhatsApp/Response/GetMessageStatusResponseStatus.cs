@@ -1,0 +1,9 @@
+namespace Fennorix.Integrations.WhatsApp.Response
+{
+    public enum GetMessageStatusResponseStatus
+    {
+        Ok,
+        PartiallyOk,
+        Error
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fennorix.Integrations.WhatsApp.Response
+{
+    public enum SendMessageResponseStatus
+    {
+        Sent,
+        PartiallySent,
+        Error
+    }
+}

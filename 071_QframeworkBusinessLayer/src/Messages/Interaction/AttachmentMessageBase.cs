@@ -1,0 +1,32 @@
+using System;
+using System.Xml.Serialization;
+using Qframework.Common;
+
+namespace Qframework.BusinessLayer.Messages.Interaction
+{
+    /// <summary>
+    /// An attachment of an interaction, identified by its id and name.
+    /// </summary>
+    [Serializable]
+    public class AttachmentMessageBase
+    {
+        [XmlAttribute]
+        public Guid AttachId { get; set; }
+
+        public string Name { get; set; }
+
+        [XmlAttribute]
+        public int AttachVersion { get; set; }
+
+        public byte[] Content { get; set; }
+
+        [XmlAttribute]
+        public ItemStatus Status { get; set; }
+
+        [XmlAttribute]
+        public Guid CreatedBy { get; set; }
+
+        [XmlAttribute]
+        public Guid ModifiedBy { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Qframework.Common.DataLayer
+{
+	public enum DataProvider
+	{
+		None,
+		SqlServer,
+		Oracle,
+		Odbc,
+		PostgreSql
+	}
+}
