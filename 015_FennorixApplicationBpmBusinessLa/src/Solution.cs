@@ -35,7 +35,7 @@ namespace Fennorix.Application.Bpm.BusinessLayer
                 {
                     // A package's templates are yielded in place, before any later sibling, so the
                     // output follows the list order.
-                    foreach (SolutionTemplate temp in ((SolutionPackage)item).GetTemplates())
+                    foreach (SolutionTemplate temp in ((SolutionPackage)item).GetEnumerator())
                     {
                         yield return temp;
                     }
@@ -62,7 +62,7 @@ namespace Fennorix.Application.Bpm.BusinessLayer
             {
                 if (item is SolutionPackage)
                 {
-                    foreach (SolutionTemplate temp in ((SolutionPackage)item).GetTemplates())
+                    foreach (SolutionTemplate temp in ((SolutionPackage)item).GetEnumerator())
                     {
                         yield return temp;
                     }

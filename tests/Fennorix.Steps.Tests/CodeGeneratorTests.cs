@@ -100,7 +100,7 @@ namespace Fennorix.Steps.Tests
             Assert.StartsWith("public srv01ATSalesDB.__RowBase Orders Call\n{\n    get\n", code);
             Assert.Contains("if (Qframework.Common.DatabaseHelper.CompareColumns(this._Customer.Provider, this.Customer.@Customer) && _Orders.Validate(", code);
             Assert.Contains("Name = \"@Customer\", DbType = DbType.String, Value = customer})", code);
-            Assert.Contains("if (((orderId?)orderId:null))", code);
+            Assert.Contains("Orders __CurrentOrders = this._Orders.GetDirtyRecord(Id, Customer, this.@Id, this.@Customer);", code);
             Assert.DoesNotContain("Total", code);
             Assert.All(calls, c => Assert.Equal(new[] { "System.Data.SqlClient", ConnectionString, "Sales_DB" }, c.Take(3)));
         }
@@ -168,13 +168,53 @@ namespace Fennorix.Steps.Tests
         }
 
         [Fact]
-        public void RestCallIsGeneratedFromTheConfiguredObjectsAndNeedsAReachableService()
+        public void SharePointMetadataIsReadFromTheSiteWithoutAHook()
         {
-            int port;
+            Guid listId = Guid.NewGuid();
+            int port = FreePort();
+            var paths = new List<string>();
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                Task serve = Task.Run(() =>
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
+                        paths.Add(path);
+                        string json = path.EndsWith("/contenttypes")
+                            ? "{\"value\":[{\"Id\":{\"StringValue\":\"0x0120\"},\"Name\":\"Folder\"},{\"Id\":{\"StringValue\":\"0x0101\"},\"Name\":\"Document\"}]}"
+                            : "{\"value\":[{\"Id\":\"" + listId + "\",\"Title\":\"Shared.Documents\"}]}";
+                        byte[] body = Encoding.UTF8.GetBytes(json);
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+                var component = new SharePointComponent("http://127.0.0.1:" + port + "/sites/hr", false, @"CORP\svc", "secret", listId);
+
+                Assert.Equal(new[] { "Document", "Folder" }, component.Classes.Skip(1).Select(c => c.ClassName));
+                Assert.Equal("Shared_Documents", component.CodeFriendlyComponentName);
+                serve.Wait();
+            }
+            Assert.Equal(new[] { "/sites/hr/_api/web/lists(guid'" + listId + "')/contenttypes", "/sites/hr/_api/web/lists" }, paths);
+        }
+
+        private static int FreePort()
+        {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void RestCallIsGeneratedFromTheConfiguredObjectsAndNeedsAReachableService()
+        {
+            int port = FreePort();
             var config = new Dictionary<string, string>
             {
                 ["Url"] = "http://127.0.0.1:" + port + "/api/orders/",

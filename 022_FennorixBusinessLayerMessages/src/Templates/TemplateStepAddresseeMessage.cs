@@ -1,0 +1,9 @@
+using System;
+
+namespace Fennorix.BusinessLayer.Messages.Templates
+{
+    [Serializable]
+    public class TemplateStepAddresseeMessage
+    {
+    }
+}
