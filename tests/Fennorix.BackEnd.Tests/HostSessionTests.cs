@@ -72,7 +72,7 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(AdministratorId, info.UserId);
 
             dispatcher.ExecuteSync("CloseSession", new CloseSessionRequest { SessionId = session.SessionId, ToolName = "BPA" }, typeof(void));
-            Assert.Throws<FunctionalException>(() => dispatcher.ExecuteSync<SessionResponse>("GetSessionInfo", session.SessionId));
+            Assert.Throws<SessionExpiredException>(() => dispatcher.ExecuteSync<SessionResponse>("GetSessionInfo", session.SessionId));
         }
 
         [Fact]

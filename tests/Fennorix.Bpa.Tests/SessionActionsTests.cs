@@ -60,7 +60,7 @@ namespace Fennorix.Bpa.Tests
 
             SessionActions.LogOffUser();
             Assert.Null(ToolSession.Session);
-            Assert.Throws<FunctionalException>(() => dispatcher.ExecuteSync<SessionResponse>("GetSessionInfo", session.SessionId));
+            Assert.Throws<SessionExpiredException>(() => dispatcher.ExecuteSync<SessionResponse>("GetSessionInfo", session.SessionId));
         }
 
         [Fact]

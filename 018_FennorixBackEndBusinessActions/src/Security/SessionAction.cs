@@ -96,7 +96,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             {
                 DataAdapterFactory.Instance.GetSessionDataAdapter(Guid.Empty).Fill(session, context);
                 if (session.UserId == Guid.Empty)
-                    throw new FunctionalException(Qframework.Common.Properties.Resources.SessionExpired);
+                    throw new SessionExpiredException(Qframework.Common.Properties.Resources.SessionExpired);
                 var user = new User { Id = session.UserId };
                 DataAdapterFactory.Instance.GetUserDataAdapter(session.TenantId).Fill(user, context);
                 return ToResponse(session, user);
