@@ -5,7 +5,7 @@ set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 as_postgres() { if [ "$(id -un)" = postgres ]; then "$@"; else su postgres -c "$(printf '%q ' "$@")"; fi; }
 as_postgres psql -v ON_ERROR_STOP=1 -q <<'SQL'
-DROP DATABASE IF EXISTS fennorix;
+DROP DATABASE IF EXISTS fennorix WITH (FORCE);
 DO $$ BEGIN
   IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'fennorix') THEN
     CREATE ROLE fennorix LOGIN PASSWORD 'fennorix';
