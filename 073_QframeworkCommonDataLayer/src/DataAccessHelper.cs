@@ -25,7 +25,6 @@ namespace Qframework.Common.DataLayer
 					configuration = new DataAccessConfiguration(SystemConfiguration.Instance.GetSectionSingleNode(DataAccessSection));
 				return configuration;
 			}
-			set { configuration = value; }
 		}
 
 		public static DataProvider ProviderType
