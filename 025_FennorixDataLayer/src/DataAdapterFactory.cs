@@ -6,9 +6,10 @@ using Fennorix.DataLayer.Security.TenantDataAdapter;
 namespace Fennorix.DataLayer
 {
     /// <summary>
-    /// Makes a tenant's data adapters for the configured data provider.
+    /// Makes a tenant's data adapters for the configured data provider. Each back-end area adds its
+    /// adapters in its own part of this class (DataAdapterFactory.&lt;Area&gt;.cs).
     /// </summary>
-    public class DataAdapterFactory
+    public partial class DataAdapterFactory
     {
         public static DataAdapterFactory Instance { get; } = new DataAdapterFactory();
 

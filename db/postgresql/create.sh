@@ -14,6 +14,8 @@ END $$;
 CREATE DATABASE fennorix OWNER fennorix;
 SQL
 export PGPASSWORD=fennorix
-psql -h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q -f "$here/schema.sql"
-psql -h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q -f "$here/seed.sql"
+# The base files first, then each back-end area's own tables and seed rows.
+for f in "$here/schema.sql" "$here"/schema-*.sql "$here/seed.sql" "$here"/seed-*.sql; do
+  [ -f "$f" ] && psql -h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q -f "$f"
+done
 echo "database fennorix created"
