@@ -1,7 +1,12 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Qframework.Client.Session;
+using Qframework.Common.Exceptions;
+using Qframework.Common.Forms;
 using Qframework.Common.Session;
+
+[assembly: InternalsVisibleTo("Fennorix.Bpa.Tests")]
 
 namespace Fennorix.Client.SecurityServices
 {
@@ -41,16 +46,33 @@ namespace Fennorix.Client.SecurityServices
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            // A refused logon throws before the result is set: the program's exception handler
-            // shows the host's message and the dialog stays open.
-            SessionActions.LogOn(toolName, new ServerInfo
+            string refusal = LogOn();
+            if (refusal != null)
+                MessageBoxHelper.ShowWarning(refusal);
+        }
+
+        /// <summary>
+        /// Logs the user on with the dialog's fields. A refused logon leaves the result unset, so the
+        /// dialog stays open, and returns the host's message.
+        /// </summary>
+        internal string LogOn()
+        {
+            try
             {
-                ServerName = serverNameCombo.Text.Trim(),
-                Port = portField.Text.Trim(),
-                UserName = usernameField.Text,
-                Password = passwordField.Text
-            });
+                SessionActions.LogOn(toolName, new ServerInfo
+                {
+                    ServerName = serverNameCombo.Text.Trim(),
+                    Port = portField.Text.Trim(),
+                    UserName = usernameField.Text,
+                    Password = passwordField.Text
+                });
+            }
+            catch (FunctionalException ex)
+            {
+                return ex.Message;
+            }
             DialogResult = DialogResult.OK;
+            return null;
         }
     }
 }

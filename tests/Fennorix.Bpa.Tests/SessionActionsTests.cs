@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Reflection;
+using System.Windows.Forms;
 using Fennorix.Client.SecurityServices;
 using Qframework.BackEnd.Messages.Security;
 using Qframework.Client;
@@ -69,6 +70,22 @@ namespace Fennorix.Bpa.Tests
             FunctionalException refused = Assert.Throws<FunctionalException>(() => SessionActions.LogOn("BPA", Server("wrong")));
             Assert.StartsWith("You must supply valid credentials", refused.Message);
             Assert.Null(ToolSession.Session);
+        }
+
+        [Fact]
+        public void LogOnDialogKeepsItselfOpenOnAWrongPasswordAndReportsTheHostsMessage()
+        {
+            using (var dialog = new LogOnDialog("BPA"))
+            {
+                dialog.Controls["serverNameCombo"].Text = ConfigurationManager.AppSettings["backEndServer"];
+                dialog.Controls["portField"].Text = ConfigurationManager.AppSettings["backEndPort"];
+                dialog.Controls["usernameField"].Text = "administrator";
+                dialog.Controls["passwordField"].Text = "wrong";
+
+                Assert.StartsWith("You must supply valid credentials", dialog.LogOn());
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+                Assert.Null(ToolSession.Session);
+            }
         }
     }
 }
