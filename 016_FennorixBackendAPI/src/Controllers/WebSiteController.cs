@@ -28,7 +28,7 @@ using Fennorix.BackEnd.BusinessActions.Configuration;
 
 namespace Fennorix.Backend.API.Controllers
 {
-    public class WebSiteController : BaseController
+    public partial class WebSiteController : BaseController
     {
         protected SecurityRoleAction SecurityRoleAction { get { return new SecurityRoleAction(ActionId); } }
         protected SecurityMemberAction SecurityMemberAction { get { return new SecurityMemberAction(ActionId); } }
@@ -47,6 +47,8 @@ namespace Fennorix.Backend.API.Controllers
         protected StageAction StageAction { get { return new StageAction(ActionId); } }
         protected ConfigurationAction ConfigurationAction { get { return new ConfigurationAction(ActionId); } }
         protected SecurityProviderAction SecurityProviderAction { get { return new SecurityProviderAction(ActionId); } }
+        protected ChartAction ChartAction { get { return new ChartAction(ActionId); } }
+        protected CustomDashboardAction CustomDashboardAction { get { return new CustomDashboardAction(ActionId); } }
 
         #region UserAction
 

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Fennorix.Backend.API.WebApiApplication" Language="C#" %>

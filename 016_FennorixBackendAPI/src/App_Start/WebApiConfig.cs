@@ -1,0 +1,28 @@
+using System.Net.Http.Formatting;
+using System.Web.Http;
+using Fennorix.Backend.API.Filters;
+using Fennorix.Backend.API.Handlers;
+using Newtonsoft.Json.Serialization;
+
+namespace Fennorix.Backend.API
+{
+    /// <summary>
+    /// Operations are reached by name: {controller}/{action}. The session operations answer under
+    /// every controller's name, as the sites' session manager posts them to its own controller.
+    /// Replies are JSON with the members' own names, as the Connector reads them.
+    /// </summary>
+    public static class WebApiConfig
+    {
+        public static void Register(HttpConfiguration config)
+        {
+            config.MessageHandlers.Add(new ActionHandler());
+            config.Filters.Add(new ExceptionStatusFilterAttribute());
+
+            config.Routes.MapHttpRoute("Session", "{site}/{action}", new { controller = "Session" }, new { action = "^(GetNewSession|GetSessionInfo|CloseSession)$" });
+            config.Routes.MapHttpRoute("Operations", "{controller}/{action}");
+
+            config.Formatters.Remove(config.Formatters.XmlFormatter);
+            ((JsonMediaTypeFormatter)config.Formatters.JsonFormatter).SerializerSettings.ContractResolver = new DefaultContractResolver();
+        }
+    }
+}
