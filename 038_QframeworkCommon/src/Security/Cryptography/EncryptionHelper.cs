@@ -48,6 +48,27 @@ namespace Qframework.Common.Security.Cryptography
 			}
 		}
 
+		/// <summary>
+		/// The text of a value encrypted with the installation key, such as the token of an older
+		/// guest-task link; null when the value is not one.
+		/// </summary>
+		public static string DecryptToStringWithKey(this string encryptedText)
+		{
+			if (string.IsNullOrEmpty(encryptedText))
+			{
+				return null;
+			}
+
+			try
+			{
+				return DecryptToString(encryptedText);
+			}
+			catch (Exception ex) when (ex is FormatException || ex is CryptographicException || ex is ArgumentException)
+			{
+				return null;
+			}
+		}
+
 		private static Aes CreateAes()
 		{
 			Aes aes = Aes.Create();
