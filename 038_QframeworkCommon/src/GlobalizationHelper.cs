@@ -11,8 +11,23 @@ namespace Qframework.Common
 	/// Culture-invariant conversions between values and the text they are stored as, and the
 	/// friendly names shown for enum values and data types.
 	/// </summary>
-	public static class GlobalizationHelper
+	public class GlobalizationHelper
 	{
+		private readonly ResourceManager resourceManager;
+
+		/// <summary>
+		/// A helper that names enum values from the given resources.
+		/// </summary>
+		public GlobalizationHelper(ResourceManager resourceManager)
+		{
+			this.resourceManager = resourceManager;
+		}
+
+		public static string GetFriendlyName(object value, GlobalizationHelper helper)
+		{
+			return GetFriendlyName(value, helper.resourceManager);
+		}
+
 		private static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 		private const string DateFormat = "yyyy-MM-ddTHH:mm:ss";
 		private const string DateOnlyFormat = "yyyy-MM-dd";

@@ -26,5 +26,35 @@ namespace Qframework.Common.Forms
                 yield return new ListViewItemWithEvents<Enum>(GlobalizationHelper.GetFriendlyName(val, ghelper), val);
             }
         }
+
+        /// <summary>
+        /// Fits each column to the wider of its header and its texts.
+        /// </summary>
+        public static void AdjustColumnWidths(ListView listView)
+        {
+            listView.AutoResizeColumns(ColumnHeaderAutoResizeStyle.HeaderSize);
+        }
+
+        /// <summary>
+        /// Leaves a form open to look only: texts become read-only and the other input controls,
+        /// the cancel button aside, are disabled; containers and lists stay usable.
+        /// </summary>
+        public static void MakeFormReadOnly(Form form)
+        {
+            MakeControlsReadOnly(form.Controls, form.CancelButton as Control);
+        }
+
+        private static void MakeControlsReadOnly(Control.ControlCollection controls, Control cancelButton)
+        {
+            foreach (Control control in controls)
+            {
+                if (control is TextBoxBase textBox)
+                    textBox.ReadOnly = true;
+                else if (control is ButtonBase || control is ComboBox || control is ListBox || control is UpDownBase || control is DateTimePicker)
+                    control.Enabled = control == cancelButton;
+                else
+                    MakeControlsReadOnly(control.Controls, cancelButton);
+            }
+        }
     }
 }

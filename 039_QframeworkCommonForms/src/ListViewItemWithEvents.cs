@@ -5,7 +5,7 @@ namespace Qframework.Common.Forms
     /// <summary>
     /// A list view item that carries the object it shows.
     /// </summary>
-    public class ListViewItemWithEvents<T> : ListViewItem
+    public class ListViewItemWithEvents<T> : ListViewItemWithEvents
     {
         public ListViewItemWithEvents(string text, T value)
             : base(text)

@@ -183,7 +183,7 @@ namespace Fennorix.DataSource.Design.Forms
                 var ds = DBDataSource.ExecuteQuery(_providerInvarianName, _connectionString, _databaseName, "SELECT TABLE_SCHEMA, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION FROM INFORMATION_SCHEMA.COLUMNS order by TABLE_SCHEMA,TABLE_NAME,ORDINAL_POSITION").Tables[0];
 
 
-                foreach (ListViewItemWithEvents item in lvAllTables.CheckedItems)
+                foreach (ListViewItem item in lvAllTables.CheckedItems)
                 {
                     // Single quotes are doubled so the table name stays one literal inside the
                     // DataTable.Select filter. Matching is on TABLE_NAME alone, so tables of the

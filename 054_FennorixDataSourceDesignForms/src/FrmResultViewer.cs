@@ -13,6 +13,14 @@ namespace Fennorix.DataSource.Design.Forms {
         private System.Windows.Forms.Button btnClose;
 
         /// <summary>
+        /// Shows the rows of a query's result.
+        /// </summary>
+        public FrmResultViewer(System.Data.DataTable result) {
+            InitializeComponent();
+            dataGridView1.DataSource = result;
+        }
+
+        /// <summary>
         /// btnClose is also the accept and cancel button and carries DialogResult.Cancel, so Enter,
         /// Esc or a click all close the viewer the same way.
         /// </summary>

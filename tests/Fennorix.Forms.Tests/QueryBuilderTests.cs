@@ -1,0 +1,45 @@
+using System.Configuration;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Fennorix.DataSource.Configuration;
+using Fennorix.DataSource.Design;
+using Fennorix.DataSource.Design.Forms;
+using Xunit;
+
+namespace Fennorix.Forms.Tests
+{
+    public class QueryBuilderTests : IClassFixture<Display>
+    {
+        private static T Control<T>(Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        [Fact]
+        public void QueryOverTwoJoinedTablesRunsOnTheDatabase()
+        {
+            ConnectionStringSettings database = ConfigurationManager.ConnectionStrings["fennorix"];
+            var config = new DBDataSourceConfig { ProviderInvariantName = database.ProviderName, ConnectionString = database.ConnectionString, Database = "fennorix" };
+            using (var builder = new FrmQueryBuilder(config))
+            {
+                builder.Show();
+                ListView tables = Control<ListView>(builder, "lvAllTables");
+                foreach (string table in new[] { "app_user", "tenant" })
+                    tables.Items.Cast<ListViewItem>().Single(item => item.Text == table).Checked = true;
+                ListView columns = Control<ListView>(builder, "lvColumns");
+                foreach (string column in new[] { "app_user.login_name", "tenant.name" })
+                    columns.Items.Cast<ListViewItem>().Single(item => item.Text == column).Checked = true;
+                Control<ComboBox>(builder, "cboTable1").SelectedItem = "app_user.tenant_id";
+                Control<ComboBox>(builder, "cboValue").Text = "tenant.id";
+                Control<Button>(builder, "btnAddJoin").PerformClick();
+
+                string query = builder.GetQuery();
+                Assert.Equal("SELECT app_user.login_name,tenant.name FROM app_user,tenant WHERE app_user.tenant_id = tenant.id", query);
+                DataRow row = DBDataSource.ExecuteQuery(config.ProviderInvariantName, config.ConnectionString, config.Database, query).Tables[0].Rows[0];
+                Assert.Equal(new object[] { "administrator", "Default" }, row.ItemArray);
+            }
+        }
+    }
+}
