@@ -9,7 +9,7 @@ using System.CodeDom.Compiler;
 // with the /str option, or rebuild your VS project.
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal sealed class LocalizedStrings
+internal sealed partial class LocalizedStrings
 {
     private static global::System.Resources.ResourceManager resourceMan;
     private static global::System.Globalization.CultureInfo resourceCulture;
