@@ -1,0 +1,157 @@
+-- Packages area: the package tree (containers, templates, versions) and the items of templates.
+-- package holds every node of the tree; template and template_version add their own columns.
+CREATE TABLE package (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    container_id uuid REFERENCES package (id),
+    package_type varchar(16) NOT NULL,           -- PackageType: Container, Template, Version
+    correlative_id bigserial NOT NULL,
+    name varchar(256) NOT NULL,
+    description text,
+    owner_id uuid,
+    created_by uuid,
+    modified_by uuid,
+    checkout_by uuid,
+    checkout_date timestamp,
+    time_created timestamp NOT NULL DEFAULT now(),
+    time_last_modified timestamp NOT NULL DEFAULT now(),
+    temp text,                                   -- the checked-out working copy (PackageRequestResponse XML)
+    temp_last_modified timestamp
+);
+CREATE INDEX package_container ON package (tenant_id, container_id);
+
+CREATE TABLE template (
+    id uuid PRIMARY KEY REFERENCES package (id) ON DELETE CASCADE,
+    production_version_id uuid,
+    notify_error_flows boolean NOT NULL DEFAULT false,
+    is_bpmn boolean NOT NULL DEFAULT false,
+    is_ai_generated boolean NOT NULL DEFAULT false,
+    stage_calendar_id uuid
+);
+
+CREATE TABLE template_version (
+    id uuid PRIMARY KEY REFERENCES package (id) ON DELETE CASCADE,
+    template_id uuid NOT NULL REFERENCES template (id) ON DELETE CASCADE,
+    is_draft boolean NOT NULL DEFAULT true,
+    is_bpmn boolean NOT NULL DEFAULT false,
+    is_ai_generated boolean NOT NULL DEFAULT false,
+    allow_start_as_guest boolean NOT NULL DEFAULT false,
+    flow_form_config text,
+    flow_edit_form_config text
+);
+
+-- The data of a package (template data): the values a flow of its templates carries.
+CREATE TABLE template_data (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    name varchar(256) NOT NULL,
+    description text,
+    is_array boolean NOT NULL DEFAULT false,
+    default_value text,
+    domain_id uuid,
+    group_name varchar(256),
+    line_block varchar(256),
+    label varchar(256),
+    tab_order smallint NOT NULL DEFAULT 0,
+    tool_tip text,
+    format varchar(256)
+);
+
+CREATE TABLE template_role (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    name varchar(256) NOT NULL,
+    description text,
+    is_system boolean NOT NULL DEFAULT false,
+    is_multi_user boolean NOT NULL DEFAULT false,
+    restricts_member_selection boolean NOT NULL DEFAULT false,
+    rule text,
+    label varchar(256),
+    tab_order smallint NOT NULL DEFAULT 0,
+    tool_tip text
+);
+
+CREATE TABLE template_role_member (
+    role_id uuid NOT NULL REFERENCES template_role (id) ON DELETE CASCADE,
+    member_id uuid NOT NULL,
+    member_type varchar(32) NOT NULL,
+    name varchar(256),
+    PRIMARY KEY (role_id, member_id)
+);
+
+CREATE TABLE data_domain (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    name varchar(256) NOT NULL,
+    description text,
+    data_type varchar(64),
+    domain_type varchar(64),
+    min_value numeric,
+    max_value numeric,
+    max_length integer,
+    requires_data_description boolean NOT NULL DEFAULT false,
+    data_source_type varchar(64),
+    configuration text,
+    data_source_configuration text
+);
+
+-- Stages of a template and the steps of a version's graph with the connections between them.
+CREATE TABLE template_stage (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    template_id uuid NOT NULL REFERENCES template (id) ON DELETE CASCADE,
+    name varchar(256) NOT NULL,
+    description text,
+    stage_order integer NOT NULL DEFAULT 0,
+    duration integer
+);
+
+CREATE TABLE template_step (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    version_id uuid NOT NULL REFERENCES template_version (id) ON DELETE CASCADE,
+    step_class_id uuid NOT NULL,
+    name varchar(256) NOT NULL,
+    description text,
+    configuration text,
+    graphic_configuration text,
+    responses text,
+    scope text,
+    parent_step_id uuid,
+    stage_id uuid,
+    referenced_worklet_id uuid,
+    custom_form_id uuid
+);
+
+CREATE TABLE template_step_to (
+    version_id uuid NOT NULL REFERENCES template_version (id) ON DELETE CASCADE,
+    from_step_id uuid NOT NULL REFERENCES template_step (id) ON DELETE CASCADE,
+    to_step_id uuid NOT NULL REFERENCES template_step (id) ON DELETE CASCADE,
+    response varchar(256) NOT NULL DEFAULT '',
+    PRIMARY KEY (from_step_id, to_step_id, response)
+);
+
+CREATE TABLE custom_form (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    name varchar(256) NOT NULL,
+    description text,
+    from_designer_id uuid
+);
+
+CREATE TABLE package_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL,
+    source varchar(64),
+    action_name varchar(64) NOT NULL,
+    user_id uuid,
+    ip_address varchar(64),
+    mac_address varchar(64),
+    comment text,
+    logged_at timestamp NOT NULL DEFAULT now()
+);
