@@ -126,12 +126,20 @@ CREATE TABLE template_step (
     custom_form_id uuid
 );
 
-CREATE TABLE template_step_to (
+CREATE TABLE template_step_connection (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
     version_id uuid NOT NULL REFERENCES template_version (id) ON DELETE CASCADE,
+    name varchar(256),
     from_step_id uuid NOT NULL REFERENCES template_step (id) ON DELETE CASCADE,
+    from_connector varchar(256),
     to_step_id uuid NOT NULL REFERENCES template_step (id) ON DELETE CASCADE,
-    response varchar(256) NOT NULL DEFAULT '',
-    PRIMARY KEY (from_step_id, to_step_id, response)
+    to_connector varchar(256),
+    is_default boolean NOT NULL DEFAULT false,
+    is_error boolean NOT NULL DEFAULT false,
+    is_timeout boolean NOT NULL DEFAULT false,
+    is_association boolean NOT NULL DEFAULT false,
+    graphic_configuration text
 );
 
 CREATE TABLE custom_form (

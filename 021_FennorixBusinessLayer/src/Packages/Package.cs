@@ -1,14 +1,17 @@
 using System;
-using Fennorix.BusinessLayer.Organization;
 
 namespace Fennorix.BusinessLayer.Packages
 {
     /// <summary>
-    /// A package of the solution tree (a folder, a template or a version) inside its container, with
-    /// its owner and who created, changed and checked it out.
+    /// A folder of the solution tree: a package that holds templates and other packages.
     /// </summary>
-    public class Package
+    public class Package : PackageBase
     {
+        /// <summary>
+        /// The root of every tenant's tree (NewPackageRequest.RootPackageId).
+        /// </summary>
+        public static readonly Package RootPackage = new Package(new Guid("e4e28a10-960c-4078-bec7-6f9a3f93e940"));
+
         public Package()
         {
         }
@@ -25,22 +28,9 @@ namespace Fennorix.BusinessLayer.Packages
             Description = description;
         }
 
-        public Guid Id { get; set; }
-
-        public Package Container { get; set; }
-
-        public string Name { get; set; }
-
-        public string Description { get; set; }
-
-        public User Owner { get; set; }
-
-        public User CreatedBy { get; set; }
-
-        public User ModifiedBy { get; set; }
-
-        public User CheckoutBy { get; set; }
-
-        public DateTime TimeLastModified { get; set; }
+        public override Fennorix.Common.PackageType PackageType
+        {
+            get { return Fennorix.Common.PackageType.Container; }
+        }
     }
 }
