@@ -7,7 +7,12 @@ namespace Qframework.Common
 	#region AggregateFunction
 	public enum AggregateFunction
 	{
-		Distinct
+		Distinct,
+		Count,
+		Sum,
+		Average,
+		Minimum,
+		Maximum
 	}
 	#endregion
 
