@@ -6,6 +6,7 @@ using Fennorix.DataLayer.Templates.CustomDashboardDataAdapters;
 using Fennorix.DataLayer.Templates.PackageLinkDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateChartDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateKpiDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateTrayViewDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateViewDataAdapters;
 using Qframework.Common.DataLayer;
 
@@ -20,6 +21,11 @@ namespace Fennorix.DataLayer
         public TemplateViewDataAdapter GetTemplateViewDataAdapter(Guid tenantId)
         {
             return new TemplateViewDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateTrayViewDataAdapterPostgreSql GetTemplateTrayViewDataAdapter(Guid tenantId)
+        {
+            return new TemplateTrayViewDataAdapterPostgreSql { TenantId = tenantId };
         }
 
         public TemplateChartDataAdapter GetTemplateChartDataAdapter(Guid tenantId)

@@ -21,8 +21,21 @@ namespace Fennorix.DataLayer
             DropImplementation(entity, context);
         }
 
+        /// <summary>
+        /// Stores the entity: inserts it, or replaces the stored one.
+        /// </summary>
+        public void Update(TEntity entity, DataAccessContext context)
+        {
+            UpdateImplementation(entity, context);
+        }
+
         protected abstract void FillImplementation(TEntity persistibleObject, DataAccessContext context);
 
         protected abstract void DropImplementation(TEntity persistibleObject, DataAccessContext context);
+
+        protected virtual void UpdateImplementation(TEntity persistibleObject, DataAccessContext context)
+        {
+            throw new NotSupportedException(GetType().Name);
+        }
     }
 }

@@ -123,6 +123,34 @@ namespace Qframework.Common.DataLayer
 		}
 
 		/// <summary>
+		/// A boolean as a literal of the provider's SQL.
+		/// </summary>
+		public static string GetString(bool value)
+		{
+			if (ProviderType == DataProvider.PostgreSql)
+				return value ? "true" : "false";
+			return value ? "1" : "0";
+		}
+
+		/// <summary>
+		/// The select expression that reads an XML column of a table as text, under the column's
+		/// own name.
+		/// </summary>
+		public static string SelectXmlField(string field, string table)
+		{
+			string column = table + "." + field;
+			switch (ProviderType)
+			{
+				case DataProvider.SqlServer:
+					return "CONVERT(nvarchar(max), " + column + ") AS " + field;
+				case DataProvider.Oracle:
+					return column + ".getClobVal() AS " + field;
+				default:
+					return "CAST(" + column + " AS text) AS " + field;
+			}
+		}
+
+		/// <summary>
 		/// A stored date-time offset as a UTC DateTime.
 		/// </summary>
 		public static DateTime ReadDateTimeOffsetAsUTC(object value)

@@ -68,6 +68,22 @@ namespace Fennorix.DataLayer.Lists
         }
 
         /// <summary>
+        /// The roles a user is a member of.
+        /// </summary>
+        public static List<Guid> GetUserRoles(Guid tenantId, Guid userId, DataAccessContext context)
+        {
+            var roles = new List<Guid>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT m.role_id FROM security_role_member m JOIN security_role r ON r.id = m.role_id WHERE r.tenant_id = @tenant AND m.user_id = @user", context,
+                DataAccessHelper.CreateParameter(context, "tenant", tenantId),
+                DataAccessHelper.CreateParameter(context, "user", userId)))
+            {
+                while (reader.Read())
+                    roles.Add(reader.GetGuid(0));
+            }
+            return roles;
+        }
+
+        /// <summary>
         /// "column IN (@p0, @p1, ...)" with a parameter per value; false for no values.
         /// </summary>
         public static string InList(string column, IEnumerable<Guid> values, List<IDataParameter> parameters, DataAccessContext context)

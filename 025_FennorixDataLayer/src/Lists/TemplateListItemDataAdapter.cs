@@ -51,7 +51,7 @@ namespace Fennorix.DataLayer.Lists
         /// <summary>
         /// Inserts the item, or replaces the stored one with the same id, with its permissions.
         /// </summary>
-        public virtual void Update(TEntity entity, DataAccessContext context)
+        protected override void UpdateImplementation(TEntity entity, DataAccessContext context)
         {
             ListItemRow row = ToRow(entity);
             IDataParameter[] parameters =

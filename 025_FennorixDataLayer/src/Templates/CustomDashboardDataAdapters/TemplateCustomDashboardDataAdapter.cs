@@ -49,7 +49,7 @@ namespace Fennorix.DataLayer.Templates.CustomDashboardDataAdapters
         /// Inserts the dashboard, or replaces the stored one with the same id, with its
         /// permissions; its items are kept.
         /// </summary>
-        public virtual void Update(TemplateCustomDashboard dashboard, DataAccessContext context)
+        protected override void UpdateImplementation(TemplateCustomDashboard dashboard, DataAccessContext context)
         {
             Func<IDataParameter[]> parameters = () => new[]
             {

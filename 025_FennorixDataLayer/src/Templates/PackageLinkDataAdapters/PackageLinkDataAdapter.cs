@@ -45,7 +45,7 @@ namespace Fennorix.DataLayer.Templates.PackageLinkDataAdapters
         /// Inserts the link, or replaces the stored one with the same id, with its permissions; a
         /// new link goes after its siblings.
         /// </summary>
-        public virtual void Update(PackageLink link, DataAccessContext context)
+        protected override void UpdateImplementation(PackageLink link, DataAccessContext context)
         {
             Func<IDataParameter[]> parameters = () => new[]
             {
@@ -71,6 +71,13 @@ namespace Fennorix.DataLayer.Templates.PackageLinkDataAdapters
                     "@name, @description, @url, @target, @type, @icon, @restrict)", context, parameters());
             }
             ListItemPermissions.Write(TenantId, ObjectType, link.Id, link.Permissions, context);
+        }
+
+        public virtual bool Exists(Guid linkId, DataAccessContext context)
+        {
+            return DataAccessHelper.ExecuteScalar("SELECT 1 FROM package_link WHERE tenant_id = @tenant AND id = @id", context,
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId),
+                DataAccessHelper.CreateParameter(context, "id", linkId)) != null;
         }
 
         /// <summary>
