@@ -181,14 +181,14 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             TemplateCustomDashboard dashboard = Fill(dashboardId, context);
             if (dashboard.MemberId != UserId)
-                throw new NotAuthorizedException(Resources.NotAuthorizedToAccessDashboard.Replace("[name]", dashboard.Name));
+                throw new FunctionalException(Resources.NotAuthorizedToAccessDashboard.Replace("[name]", dashboard.Name));
             return dashboard;
         }
 
         private void CheckAccess(TemplateCustomDashboard dashboard, DashboardOperation operation, DataAccessContext context)
         {
             if (!Adapter.IsUserAllowedToAccessCustomDashboard(CurrentUser, dashboard, operation, SubstitutedMembers, context))
-                throw new NotAuthorizedException(operation == DashboardOperation.Modify ? Resources.CustomDashboardBelongsToAnotherUser
+                throw new FunctionalException(operation == DashboardOperation.Modify ? Resources.CustomDashboardBelongsToAnotherUser
                     : Resources.NotAuthorizedToAccessDashboard.Replace("[name]", dashboard.Name));
         }
 
@@ -226,7 +226,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                     exists = false;
                 }
                 if (exists && mine && stored.MemberId != UserId)
-                    throw new NotAuthorizedException(Resources.CustomDashboardBelongsToAnotherUser);
+                    throw new FunctionalException(Resources.CustomDashboardBelongsToAnotherUser);
                 if (exists && checkModify)
                     CheckAccess(stored, DashboardOperation.Modify, context);
 

@@ -181,7 +181,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             var link = new PackageLink { Id = linkId };
             Adapter.Fill(link, context);
             if (mine && link.Owner != UserId)
-                throw new NotAuthorizedException(Resources.InsufficientPermissions);
+                throw new FunctionalException(Resources.InsufficientPermissions);
             return link;
         }
 

@@ -120,7 +120,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 TemplateChart chart = Fill(chartId, context);
                 if (chart.Owner != UserId)
-                    throw new NotAuthorizedException(Resources.NotAuthorizedToAccessChart.Replace("[name]", chart.Name));
+                    throw new FunctionalException(Resources.NotAuthorizedToAccessChart.Replace("[name]", chart.Name));
                 return chart;
             }
         }
@@ -131,7 +131,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 TemplateChart chart = Fill(chartId, context);
                 if (!Adapter.IsUserAllowedToAccessChart(CurrentUser, chart, SubstitutedMembers, context))
-                    throw new NotAuthorizedException(Resources.NotAuthorizedToAccessChart.Replace("[name]", chart.Name));
+                    throw new FunctionalException(Resources.NotAuthorizedToAccessChart.Replace("[name]", chart.Name));
                 return chart;
             }
         }

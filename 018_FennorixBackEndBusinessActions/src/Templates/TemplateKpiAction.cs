@@ -223,7 +223,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 TemplateKpi kpi = Fill(kpiId, context);
                 if (kpi.Owner != UserId)
-                    throw new NotAuthorizedException(Resources.NotAuthorizedToAccessKpi.Replace("[name]", kpi.Name));
+                    throw new FunctionalException(Resources.NotAuthorizedToAccessKpi.Replace("[name]", kpi.Name));
                 return kpi;
             }
         }
@@ -234,7 +234,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 TemplateKpi kpi = Fill(kpiId, context);
                 if (!Adapter.IsUserAllowedToAccessKpi(CurrentUser, kpi, SubstitutedMembers, context))
-                    throw new NotAuthorizedException(Resources.NotAuthorizedToAccessKpi.Replace("[name]", kpi.Name));
+                    throw new FunctionalException(Resources.NotAuthorizedToAccessKpi.Replace("[name]", kpi.Name));
                 return kpi;
             }
         }

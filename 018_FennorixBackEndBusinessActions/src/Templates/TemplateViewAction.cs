@@ -183,7 +183,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 TemplateView view = Fill(viewId, context);
                 if (view.Owner != UserId)
-                    throw new NotAuthorizedException(Resources.NotAuthorizedToAccessView.Replace("[name]", view.Name));
+                    throw new FunctionalException(Resources.NotAuthorizedToAccessView.Replace("[name]", view.Name));
                 return view;
             }
         }
@@ -194,7 +194,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 TemplateView view = Fill(viewId, context);
                 if (!Adapter.IsUserAllowedToAccessView(CurrentUser, view, SubstitutedMembers, context))
-                    throw new NotAuthorizedException(Resources.NotAuthorizedToAccessView.Replace("[name]", view.Name));
+                    throw new FunctionalException(Resources.NotAuthorizedToAccessView.Replace("[name]", view.Name));
                 return view;
             }
         }
