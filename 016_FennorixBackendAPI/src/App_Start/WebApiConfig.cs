@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System.Net.Http.Formatting;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
@@ -9,7 +10,9 @@ namespace Fennorix.Backend.API
     /// <summary>
     /// Operations are reached by name: {controller}/{action}. The session operations answer under
     /// every controller's name, as the sites' session manager posts them to its own controller.
-    /// Replies are JSON with the members' own names, as the Connector reads them.
+    /// The Connector sends the arguments of GET and DELETE in the query string, so their request
+    /// objects bind from it; replies are JSON with the members' own names, as the Connector reads
+    /// them.
     /// </summary>
     public static class WebApiConfig
     {
@@ -20,6 +23,10 @@ namespace Fennorix.Backend.API
 
             config.Routes.MapHttpRoute("Session", "{site}/{action}", new { controller = "Session" }, new { action = "^(GetNewSession|GetSessionInfo|CloseSession)$" });
             config.Routes.MapHttpRoute("Operations", "{controller}/{action}");
+
+            config.ParameterBindingRules.Insert(0, parameter => parameter.ParameterBinderAttribute == null
+                && (parameter.ActionDescriptor.SupportedHttpMethods.Contains(HttpMethod.Get) || parameter.ActionDescriptor.SupportedHttpMethods.Contains(HttpMethod.Delete))
+                ? new FromUriAttribute().GetBinding(parameter) : null);
 
             config.Formatters.Remove(config.Formatters.XmlFormatter);
             ((JsonMediaTypeFormatter)config.Formatters.JsonFormatter).SerializerSettings.ContractResolver = new DefaultContractResolver();
