@@ -77,8 +77,15 @@ namespace WebHost
             catch (Exception ex)
             {
                 Console.Error.WriteLine(ex);
-                context.Response.StatusCode = 500;
-                context.Response.Close();
+                try
+                {
+                    context.Response.StatusCode = 500;
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The reply was already sent or the client has gone.
+                }
             }
         }
 
