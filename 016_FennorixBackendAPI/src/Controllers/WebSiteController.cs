@@ -48,7 +48,6 @@ namespace Fennorix.Backend.API.Controllers
         protected ConfigurationAction ConfigurationAction { get { return new ConfigurationAction(ActionId); } }
         protected SecurityProviderAction SecurityProviderAction { get { return new SecurityProviderAction(ActionId); } }
         protected ChartAction ChartAction { get { return new ChartAction(ActionId); } }
-        protected CustomDashboardAction CustomDashboardAction { get { return new CustomDashboardAction(ActionId); } }
 
         #region UserAction
 
