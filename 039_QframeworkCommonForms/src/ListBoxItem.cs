@@ -15,6 +15,19 @@ namespace Qframework.Common.Forms
 
         public T Value { get; set; }
 
+        /// <summary>
+        /// Two entries are equal when they carry equal values, so a list finds an entry by its value.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj is ListBoxItem<T> other && Equals(Value, other.Value);
+        }
+
+        public override int GetHashCode()
+        {
+            return Value == null ? 0 : Value.GetHashCode();
+        }
+
         public override string ToString()
         {
             return Text;

@@ -22,5 +22,10 @@ namespace Qframework.Common.Forms
             : base(items, imageIndex)
         {
         }
+
+        public ListViewItemWithEvents(string[] items, string imageKey)
+            : base(items, imageKey)
+        {
+        }
     }
 }

@@ -19,6 +19,12 @@ namespace Qframework.Common.Forms
             Value = value;
         }
 
+        public ListViewItemWithEvents(string[] items, T value, string imageKey)
+            : base(items, imageKey)
+        {
+            Value = value;
+        }
+
         public T Value { get; private set; }
     }
 }

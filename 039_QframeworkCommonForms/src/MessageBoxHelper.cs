@@ -9,9 +9,19 @@ namespace Qframework.Common.Forms
     {
         public static string MessageBoxCaption { get; set; }
 
+        public static DialogResult Show(string message)
+        {
+            return MessageBox.Show(message, MessageBoxCaption);
+        }
+
         public static DialogResult ShowWarning(string message)
         {
             return MessageBox.Show(message, MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        public static DialogResult ShowConfirmation(string message)
+        {
+            return MessageBox.Show(message, MessageBoxCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         }
 
         public static DialogResult ShowError(string message)

@@ -5,7 +5,7 @@
 // class via a tool like ResGen or Visual Studio.
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal sealed class LocalizedStrings {
+internal sealed partial class LocalizedStrings {
     
     private static global::System.Resources.ResourceManager resourceMan;
     

@@ -5,7 +5,7 @@ using Fennorix.BusinessLayer.Messages.Organization;
 /// <summary>
 /// Tree node that holds an organization node response.
 /// </summary>
-internal sealed class OrganizationTreeNode : TreeNode
+internal sealed partial class OrganizationTreeNode : TreeNode
 {
    private OrganizationNodeRequestResponse m_TreeNode;
 }

@@ -13,6 +13,8 @@ namespace Welsato.BusinessLayer.Messages.Procedures
     {
         public ProcedureAlertMessage()
         {
+            // A new alert starts at the shortest timeout its editor allows.
+            Timeout = 1;
             OtherAddressees = new List<SimpleSecurityMemberMessage>();
         }
 

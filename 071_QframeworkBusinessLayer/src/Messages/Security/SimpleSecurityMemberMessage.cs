@@ -7,7 +7,7 @@ namespace Qframework.BusinessLayer.Messages.Security
     /// A security member in short form: a user, a group, an organization node or a work queue.
     /// </summary>
     [Serializable]
-    public class SimpleSecurityMemberMessage
+    public partial class SimpleSecurityMemberMessage
     {
         public SimpleSecurityMemberMessage()
         {

@@ -1,0 +1,15 @@
+using System;
+
+namespace Welsato.BusinessLayer.Messages.Procedures
+{
+    /// <summary>
+    /// An actuation template a procedure path element can allow or require.
+    /// </summary>
+    [Serializable]
+    public class ActuationTemplateMessage
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+    }
+}
