@@ -1,11 +1,18 @@
 using System;
 using System.Diagnostics;
+using Xunit;
 
 namespace Fennorix.Forms.Tests
 {
     /// <summary>
-    /// WinForms under Mono needs an X display: without one, the tests start their own Xvfb.
+    /// WinForms under Mono needs an X display: without one, the tests start their own Xvfb, one for
+    /// all the tests that show forms, since the program stays connected to the first.
     /// </summary>
+    [CollectionDefinition("Display")]
+    public sealed class DisplayCollection : ICollectionFixture<Display>
+    {
+    }
+
     public sealed class Display : IDisposable
     {
         private readonly Process xvfb;

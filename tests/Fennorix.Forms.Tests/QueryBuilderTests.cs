@@ -10,7 +10,8 @@ using Xunit;
 
 namespace Fennorix.Forms.Tests
 {
-    public class QueryBuilderTests : IClassFixture<Display>
+    [Collection("Display")]
+    public class QueryBuilderTests
     {
         private static T Control<T>(Form form, string name)
         {
