@@ -228,6 +228,8 @@ namespace Welsato.Common.Forms
                 ppem.RequiredActuations = this.GetActuations(this.listBoxRequiredActuations);
             }
 
+            // A new message holds no lists.
+            ppem.Alerts = new List<ProcedureAlertMessage>();
             foreach (ListViewItem lvi in this.listViewAlerts.Items)
             {
                 // Every item in this list view is expected to be an AlertListItem; any other item
