@@ -12,7 +12,6 @@ using Xunit;
 
 namespace Fennorix.Forms.Tests
 {
-    [Collection("Display")]
     public class DossierPathElementTests
     {
         [Fact]

@@ -10,7 +10,6 @@ using Xunit;
 
 namespace Fennorix.Forms.Tests
 {
-    [Collection("Display")]
     public class ExpressSetupTests
     {
         private static T Field<T>(SetupForm form, string name)

@@ -10,7 +10,6 @@ using Xunit;
 
 namespace Fennorix.Forms.Tests
 {
-    [Collection("Display")]
     public class QueryBuilderTests
     {
         private static T Control<T>(Form form, string name)
