@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Fennorix.Forms.Tests
 {
-    public class QueryBuilderTests : IClassFixture<Display>
+    public class QueryBuilderTests
     {
         private static T Control<T>(Form form, string name)
         {
