@@ -623,7 +623,8 @@ namespace Qframework.Common
 		TemplateRole,
 		SystemRole,
 		WorkQueue,
-		OrganizationNode
+		OrganizationNode,
+		Role
 	}
 	#endregion
 

@@ -1,0 +1,6 @@
+namespace Fennorix.Task.Angular.Site.Domain.Roles;
+
+public interface IRoleRepository
+{
+    System.Threading.Tasks.Task<List<TemplateRoleMember>> GetPossibleRoleMembers(Guid templateRoleId, Guid versionId, string searchTerm);
+}
