@@ -6,7 +6,7 @@ using Microsoft.Extensions.Logging;
 namespace Fennorix.Task.Angular.Site.Domain.Forms;
 
 /// <summary>
-/// Reads a designer form from the form application (Endpoints:FennorixForm:Url, GET api/forms/{id}),
+/// Reads a designer form from the form application (Endpoints:FennorixForm:Url, GET api/Form/GetForm?id=),
 /// in the session's tenant. No form id, no form.
 /// </summary>
 public class CustomFormManager(IConfiguration configuration) : FennorixTaskAngularSiteDomainServiceBase, ICustomFormManager
@@ -22,7 +22,7 @@ public class CustomFormManager(IConfiguration configuration) : FennorixTaskAngul
         client.DefaultRequestHeaders.Add("TenantId", Session.TenantId.ToString());
         try
         {
-            return await client.GetFromJsonAsync<CustomForm>($"api/forms/{customFormId}");
+            return await client.GetFromJsonAsync<CustomForm>($"api/Form/GetForm?id={customFormId}");
         }
         catch (HttpRequestException ex)
         {

@@ -1,0 +1,7 @@
+namespace Fennorix.Form.ApplicationContracts.Steps;
+
+public class ScopeRoleItemDto
+{
+    public Guid RoleId { get; set; }
+    public string? Scope { get; set; }
+}

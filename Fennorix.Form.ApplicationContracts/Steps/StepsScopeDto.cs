@@ -1,0 +1,6 @@
+namespace Fennorix.Form.ApplicationContracts.Steps;
+
+public class StepsScopeDto
+{
+    public List<StepDataDto> Steps { get; set; } = [];
+}

@@ -1,0 +1,6 @@
+namespace Fennorix.Form.Domain.Forms;
+
+public class FormListQueryParameters
+{
+    public Guid TemplateVersionId { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Fennorix.Form.Domain.Forms;
+
+public class GuidItemMapping
+{
+    public Guid OldId { get; set; }
+    public Guid NewId { get; set; }
+}

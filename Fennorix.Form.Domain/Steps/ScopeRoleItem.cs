@@ -1,0 +1,7 @@
+namespace Fennorix.Form.Domain.Steps;
+
+public class ScopeRoleItem
+{
+    public Guid RoleId { get; set; }
+    public string? Scope { get; set; }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Fennorix.Form.Dtos.Input
+{
+    public class UpdateFormInputDto
+    {
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string Content { get; set; }
+    }
+}
