@@ -1,6 +1,9 @@
 namespace Fennorix.Form.ApplicationContracts.Steps;
 
+/// <summary>
+/// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+/// form application reads or writes its members yet.
+/// </summary>
 public class StepsScopeDto
 {
-    public List<StepDataDto> Steps { get; set; } = [];
 }

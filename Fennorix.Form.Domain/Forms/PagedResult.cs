@@ -1,7 +1,9 @@
 namespace Fennorix.Form.Domain.Forms;
 
+/// <summary>
+/// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+/// form application reads or writes its members yet.
+/// </summary>
 public class PagedResult<T>
 {
-    public List<T> Items { get; set; } = [];
-    public int TotalCount { get; set; }
 }

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 
 namespace Fennorix.Form.Dtos.Output
 {
+    /// <summary>
+    /// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+    /// form application reads or writes its members yet.
+    /// </summary>
     public class PagedActionResultDto<T> : ActionResultDto
     {
-        public List<T> Items { get; set; } = new List<T>();
-        public int TotalCount { get; set; }
     }
 }

@@ -1,8 +1,9 @@
 namespace Fennorix.Form.Application.Forms;
 
+/// <summary>
+/// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+/// form application reads or writes its members yet.
+/// </summary>
 public class PatchOperationRequest
 {
-    public string? Op { get; set; }
-    public string? Path { get; set; }
-    public string? Value { get; set; }
 }

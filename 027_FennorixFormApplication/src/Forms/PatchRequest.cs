@@ -1,6 +1,9 @@
 namespace Fennorix.Form.Application.Forms;
 
+/// <summary>
+/// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+/// form application reads or writes its members yet.
+/// </summary>
 public class PatchRequest
 {
-    public List<PatchOperationRequest> Operations { get; set; } = [];
 }

@@ -1,7 +1,9 @@
 namespace Fennorix.Form.ApplicationContracts.Roles.Input;
 
+/// <summary>
+/// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+/// form application reads or writes its members yet.
+/// </summary>
 public class RoleInputDto
 {
-    public Guid Id { get; set; }
-    public string? Name { get; set; }
 }

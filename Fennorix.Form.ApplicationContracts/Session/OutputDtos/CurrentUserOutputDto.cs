@@ -1,8 +1,9 @@
 namespace Fennorix.Form.ApplicationContracts.Session.OutputDtos;
 
+/// <summary>
+/// Only its type is used so far: a pair of the application's mapping profile; no operation of the
+/// form application reads or writes its members yet.
+/// </summary>
 public class CurrentUserOutputDto
 {
-    public Guid UserId { get; set; }
-    public string? UserName { get; set; }
-    public string? Email { get; set; }
 }
