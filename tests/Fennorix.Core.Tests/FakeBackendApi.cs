@@ -73,6 +73,8 @@ public sealed class FakeBackendApi : IAsyncDisposable
                 FlowRoles = Array.Empty<object>(),
                 Scope = new { CommentScope = new { AllowAddition = true }, AttachmentsScope = new { MaxAttachmentSize = 10 } }
             },
+            "TaskAngular/GetTaskRenderInfo" => TaskRenderInfo(Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(request.Body)),
+            "TaskAngular/GetTaskResponseCustomFormFromDesignerId" => CustomFormId.ToString(),
             "TaskAngular/StartFlow" => new { FlowId = Guid.NewGuid(), FlowCorrelativeId = 41L, FlowName = "Purchase request 41" },
             "TaskAngular/RespondTask" => RespondTaskResponse(JObject.Parse(request.Body)),
             "TaskAngular/GetGuestTaskRenderInfo" when IsExpired(context.Request.Query["token"]!) => null,
@@ -87,6 +89,19 @@ public sealed class FakeBackendApi : IAsyncDisposable
         context.Response.ContentType = "application/json";
         await context.Response.WriteAsync(JsonConvert.SerializeObject(answer));
     }
+
+    private object TaskRenderInfo(Dictionary<string, Microsoft.Extensions.Primitives.StringValues> form) => new
+    {
+        FlowId = Guid.Parse(form["flowId"]!),
+        FlowStepId = Guid.Parse(form["taskId"]!),
+        FlowStepToId = Guid.Parse(form["taskToId"]!),
+        CustomFormId,
+        TaskName = "Approve the purchase",
+        Subject = "Purchase request 41",
+        Comments = new[] { new { Comment = "Urgent", UserName = "administrator", Response = "", FlowStepName = "Start", Date = "2025-11-27T10:00:00", Action = 1 } },
+        ResponsesConfiguration = new { Responses = new[] { new { Key = "Approve", Value = "Approve" } }, ResponseKey = "" },
+        Scope = new { CommentScope = new { AllowAddition = true }, AttachmentsScope = new { MaxAttachmentSize = 10 } }
+    };
 
     private static object RespondTaskResponse(JObject body) => new
     {

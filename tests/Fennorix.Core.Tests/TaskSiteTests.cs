@@ -84,6 +84,14 @@ public class TaskSiteTests : IAsyncLifetime
 
         var taskId = Guid.NewGuid();
         var taskToId = Guid.NewGuid();
+        var taskAnswer = await _client.PostAsJsonAsync("api/FlowTask/GetTaskRenderInfo", new { FlowId = flowId, TaskId = taskId, TaskToId = taskToId });
+        var task = Newtonsoft.Json.JsonConvert.DeserializeObject<JObject>(await taskAnswer.Content.ReadAsStringAsync(),
+            new Newtonsoft.Json.JsonSerializerSettings { DateParseHandling = Newtonsoft.Json.DateParseHandling.None })!;
+        Assert.Equal($"flowId={flowId}&taskId={taskId}&taskToId={taskToId}", _backend.Single("TaskAngular/GetTaskRenderInfo").Body);
+        Assert.Equal(taskId, (Guid)task["Entity"]!["TaskId"]!);
+        Assert.Equal("Purchase form", (string?)task["Entity"]!["CustomForm"]!["Name"]);
+        Assert.Equal("2025-11-27T13:00:00Z", (string?)task["Entity"]!["Comments"]![0]!["Date"]);
+
         var responded = await _client.PostAsJsonAsync("api/FlowTask/RespondTask", new
         {
             FlowId = flowId, TaskId = taskId, TaskToId = taskToId, ResponseKey = "Approve", Comment = "ok",
