@@ -628,7 +628,8 @@ namespace Qframework.Common
 		TemplateRole,
 		SystemRole,
 		WorkQueue,
-		OrganizationNode
+		OrganizationNode,
+		Role
 	}
 	#endregion
 
