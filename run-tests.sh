@@ -6,7 +6,10 @@ export MONO_IOMAP=all
 dotnet build Fennorix.slnx -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 status=0
-mono "${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/*/bin/Debug/*.Tests.dll \
+# The designer tests create WinForms controls, which need a display: without one they run under Xvfb.
+display=""
+if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null 2>&1; then display="xvfb-run -a"; fi
+$display mono "${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/*/bin/Debug/*.Tests.dll \
   -noshadow -parallel none | tee /tmp/fennorix-tests.out || status=$?
 awk '/ Total: / && !/GRAND TOTAL/ { sub(/.* Total: /, ""); gsub(/[^0-9,]/, ""); split($0, n, ",");
        t += n[1]; e += n[2]; f += n[3]; s += n[4] }

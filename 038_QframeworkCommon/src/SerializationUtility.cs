@@ -48,6 +48,11 @@ namespace Qframework.Common
             }
         }
 
+        public static object XmlToObject(XmlNode xml, Type type)
+        {
+            return XmlToObject(xml.OuterXml, type);
+        }
+
         public static T XmlToObject<T>(string xml)
         {
             return (T)XmlToObject(xml, typeof(T));

@@ -43,6 +43,11 @@ namespace Fennorix.Windows.Controls
         private IContainer components;
         private GraphControl _graphControl;
 
+        public Designer()
+        {
+            InitializeComponent();
+        }
+
         public event EventHandler<EventArgs<float>> ZoomChanged
         {
             add { _graphControl.ZoomChanged += value; }

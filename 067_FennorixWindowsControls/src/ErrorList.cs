@@ -22,6 +22,11 @@ namespace Fennorix.Windows.Controls
         private System.Windows.Forms.ListView errorsListView;
         private System.Windows.Forms.ColumnHeader messageChain1;
 
+        public ErrorList()
+        {
+            InitializeComponent();
+        }
+
 
          [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public GraphUI.GraphControl Graph
@@ -103,7 +108,7 @@ namespace Fennorix.Windows.Controls
         {
             while (shape.ParentShape != null && shape.Site != this.Graph)
             {
-                shape = shape.ParentShape;
+                shape = (GraphDesign.Shape)shape.ParentShape;
             }
 
             return shape;

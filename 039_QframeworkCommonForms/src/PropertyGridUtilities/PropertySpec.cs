@@ -10,7 +10,7 @@ namespace Qframework.Common.Forms.PropertyGridUtilities
     /// a property in PropertyBag.
     /// </summary>
     [Serializable]
-    public class PropertySpec
+    public partial class PropertySpec
     {
         /// <summary>
         /// Created once and never replaced, so EnumValues is never null; it starts empty and keeps

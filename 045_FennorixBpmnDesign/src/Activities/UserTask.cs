@@ -4,6 +4,7 @@ using Fennorix.Bpmn.Design.Properties;
 using Fennorix.Steps.Design;
 using Qframework.Common;
 using Fennorix.Steps.Design.Forms;
+using Fennorix.Steps.Configuration;
 using Fennorix.Common;
 using Fennorix.Steps.Design.Interfaces;
 using Fennorix.Bpmn.Configuration.Activities;

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using Fennorix.BusinessLayer.Messages.Templates.Actions;
+
+namespace Fennorix.BusinessLayer.Messages.Templates
+{
+    /// <summary>
+    /// A template version with its content: its items (from PackageRequestResponse), its form
+    /// configurations and the steps, connections and canvas settings of its graph.
+    /// </summary>
+    [Serializable]
+    public class TemplateVersionRequestResponse : TemplateRequestResponse
+    {
+        public Guid VersionId { get { return PackageId; } }
+
+        public Guid TemplateId { get { return ContainerId; } }
+
+        public bool IsDraft { get; set; }
+
+        public bool AllowStartAsGuest { get; set; }
+
+        public FormConfigurationMessage FlowFormConfig { get; set; }
+
+        public FormConfigurationMessage FlowEditFormConfig { get; set; }
+
+        public List<TemplateStepMessage> Steps { get; set; } = new List<TemplateStepMessage>();
+
+        public List<TemplateStepConnectionMessage> Connections { get; set; } = new List<TemplateStepConnectionMessage>();
+
+        /// <summary>The canvas settings of the graph (swim lines, grid, line style).</summary>
+        public XmlDocument GraphicConfigurationXml { get; set; }
+    }
+}

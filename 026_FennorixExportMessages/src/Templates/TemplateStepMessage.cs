@@ -1,0 +1,19 @@
+using System;
+
+namespace Fennorix.Export.Messages.Templates
+{
+    /// <summary>An exported step: its class, parent container and its configuration, drawing and responses as XML
+    /// text.</summary>
+    [Serializable]
+    public class TemplateStepMessage
+    {
+        public Guid Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public Guid TemplateStepClassId { get; set; }
+        public Guid ParentTemplateStepId { get; set; }
+        public string ConfigurationXml { get; set; }
+        public string GraphicConfigurationXml { get; set; }
+        public string ResponsesXml { get; set; } = string.Empty;
+    }
+}

@@ -1,0 +1,8 @@
+using Fennorix.Steps.Design.Forms;
+
+namespace Fennorix.Bpmn.Design.Artifacts.Forms
+{
+    /// <summary>The dialog of the Group shape: its name, description and configuration.</summary>
+    public class FrmGroup : FrmStepBase
+    {    }
+}

@@ -1,0 +1,8 @@
+using Fennorix.Steps.Design.Forms;
+
+namespace Fennorix.Bpmn.Design.Events.Forms
+{
+    /// <summary>The dialog of the StartEvent shape: its name, description and configuration.</summary>
+    public class FrmStartEvent : FrmStepBase
+    {    }
+}

@@ -1,0 +1,8 @@
+using Fennorix.Steps.Design.Forms;
+
+namespace Fennorix.Bpmn.Design.Gateways.Forms
+{
+    /// <summary>The dialog of the GatewayDivergence shape: its name, description and configuration.</summary>
+    public class FrmGatewayDivergence : FrmStepBase
+    {    }
+}

@@ -1,0 +1,56 @@
+namespace Fennorix.Bpmn.Utils.Properties {
+    using System;
+    
+    
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resources() {
+        }
+        
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Fennorix.Bpmn.Utils.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string NoProcessInDocument {
+            get {
+                return ResourceManager.GetString("NoProcessInDocument", resourceCulture);
+            }
+        }
+        
+        internal static string UnnamedBpmnProcess {
+            get {
+                return ResourceManager.GetString("UnnamedBpmnProcess", resourceCulture);
+            }
+        }
+        
+        internal static string NoProcessDiagramInfo {
+            get {
+                return ResourceManager.GetString("NoProcessDiagramInfo", resourceCulture);
+            }
+        }
+    }
+}
