@@ -13,6 +13,11 @@ internal sealed class StamperPanel : Qframework.Windows.Docking.DockContent
     private Fennorix.Windows.Controls.GraphDesign.UI.Stamper stamperActualInstanceTasks;
     private Qframework.Common.Forms.FormHelpProvider helpProv;
 
+    public StamperPanel()
+    {
+        InitializeComponent();
+    }
+
 
     /// <summary>
     /// Returns the panel's own Stamper, so callers change the view that is docked.

@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using System.Xml.Linq;
+using Fennorix.Bpmn.Utils;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Messages.Templates.Actions;
+using Fennorix.Client.SecurityServices;
+using Fennorix.Common;
+using Fennorix.Export.Messages.Templates;
+using Fennorix.Steps.Design;
+using Fennorix.Windows.Controls;
+using Fennorix.Windows.Controls.GraphDesign.UI;
+using Qframework.Client.Session;
+using Qframework.Common.Forms;
+using ExportStep = Fennorix.Export.Messages.Templates.TemplateStepMessage;
+using ExportConnection = Fennorix.Export.Messages.Templates.TemplateStepConnectionMessage;
+
+/// <summary>
+/// The process designer's main window, open while the user's session is: the BPMN graph designer with its error
+/// list and property list, and the steps toolbox and mini-map panes. A process is read from and written to BPMN
+/// 2.0 XML files.
+/// </summary>
+internal sealed class FrmMain : Form
+{
+    private readonly Designer _designer = new Designer();
+    private readonly ErrorList _errorList = new ErrorList();
+    private readonly PropertyGridControl _properties = new PropertyGridControl();
+    private readonly ToolboxDockContent _toolbox = new ToolboxDockContent();
+    private readonly StamperPanel _stamper = new StamperPanel();
+    private readonly ToolStripStatusLabel _sessionLabel = new ToolStripStatusLabel();
+    private string _processName = "Process";
+
+    public FrmMain()
+    {
+        InitializeComponent();
+        Text = Application.ProductName;
+        _sessionLabel.Text = ToolSession.Session.UserName + " (" + ToolSession.Dispatcher.ServerName + ":" + ToolSession.Dispatcher.Port + ")";
+        _designer.Initialize(_toolbox.GetToolbox(), _properties, _stamper.GetStamper(), _errorList);
+        _designer.IsBpmn = true;
+        _designer.LoadStepsClasses(GetStepClasses(true));
+        _designer.LoadStepsInToolbox();
+    }
+
+    /// <summary>Ends the program's session, e.g. once the server reports it expired.</summary>
+    public void ForceLogout()
+    {
+        Close();
+    }
+
+    /// <summary>The BPMN step classes: the shapes of the designer's assembly, by their step keys.</summary>
+    private static List<TemplateStepClassResponse.TemplateClass> GetStepClasses(bool isBpmn)
+    {
+        return typeof(StepDesignBase).Assembly.GetTypes()
+            .Where(t => t.Namespace != null && t.Namespace.StartsWith("Fennorix.Bpmn.Design") && StepsManager.GetStepKey(t) != Guid.Empty)
+            .Select(t => new TemplateStepClassResponse.TemplateClass { TemplateStepClassId = StepsManager.GetStepKey(t), DesignTypeName = t.FullName, AssemblyName = t.Assembly.GetName().Name })
+            .ToList();
+    }
+
+    protected override void OnShown(EventArgs e)
+    {
+        base.OnShown(e);
+        _toolbox.Owner = this;
+        _toolbox.Location = new Point(Right, Top);
+        _toolbox.Show();
+        _stamper.Owner = this;
+        _stamper.Location = new Point(Right, Top + _toolbox.Height + 8);
+        _stamper.Show();
+    }
+
+    protected override void OnFormClosed(FormClosedEventArgs e)
+    {
+        base.OnFormClosed(e);
+        SessionActions.LogOffUser();
+    }
+
+    private void Validate_Click(object sender, EventArgs e)
+    {
+        _designer.ValidateGraph();
+        _designer.LoadErrorList();
+    }
+
+    private void ImportBpmn_Click(object sender, EventArgs e)
+    {
+        using (var dialog = new OpenFileDialog { Filter = "BPMN (*.bpmn)|*.bpmn|XML (*.xml)|*.xml" })
+        {
+            if (dialog.ShowDialog(this) != DialogResult.OK) return;
+            PackageMessage package = BpmnXmlHelper.BpmnXmlToTemplate(XDocument.Load(dialog.FileName));
+            _processName = package.Name;
+            _designer.TemplateToGraph(ToVersion(package.SubPackages[0]));
+            _designer.LoadStepsInPropertyGrid();
+            _designer.ClearHistory();
+        }
+    }
+
+    private void ExportBpmn_Click(object sender, EventArgs e)
+    {
+        using (var dialog = new SaveFileDialog { Filter = "BPMN (*.bpmn)|*.bpmn", FileName = _processName + ".bpmn" })
+        {
+            if (dialog.ShowDialog(this) != DialogResult.OK) return;
+            BpmnXmlHelper.TemplateVersionToBpmnXml(ToPackage(_designer.GraphToTemplate(true)), GetStepClasses).Save(dialog.FileName);
+        }
+    }
+
+    private void SaveImage_Click(object sender, EventArgs e)
+    {
+        using (var dialog = new SaveFileDialog { Filter = "PNG (*.png)|*.png", FileName = _processName + ".png" })
+        {
+            if (dialog.ShowDialog(this) == DialogResult.OK) _designer.SaveImage(dialog.FileName);
+        }
+    }
+
+    private void Print_Click(object sender, EventArgs e)
+    {
+        using (var dialog = new PrintDialog { Document = _designer.GetGraphPrinter(false) })
+        {
+            if (dialog.ShowDialog(this) == DialogResult.OK) dialog.Document.Print();
+        }
+    }
+
+    /// <summary>The designer's version as a template export: its graph with every XML as text.</summary>
+    private PackageMessage ToPackage(TemplateVersionRequestResponse version)
+    {
+        return new PackageMessage
+        {
+            Id = Guid.NewGuid(),
+            Name = _processName,
+            PackageType = PackageType.Version,
+            IsBpmn = true,
+            Graph = new GraphMessage
+            {
+                GraphicConfigurationXml = version.GraphicConfigurationXml.OuterXml,
+                Steps = version.Steps.Select(s => new ExportStep
+                {
+                    Id = s.Id,
+                    Name = s.Name,
+                    Description = s.Description,
+                    TemplateStepClassId = s.TemplateStepClassId,
+                    ParentTemplateStepId = s.ParentTemplateStepId ?? Guid.Empty,
+                    ConfigurationXml = s.ConfigurationXml.OuterXml,
+                    GraphicConfigurationXml = s.GraphicConfigurationXml.OuterXml,
+                    ResponsesXml = s.ResponsesXml.OuterXml
+                }).ToList(),
+                Connections = version.Connections.Select(c => new ExportConnection
+                {
+                    Id = c.Id,
+                    Description = c.Name,
+                    FromTemplateStepId = c.FromTemplateStepId,
+                    FromTemplateStepConnectorId = c.FromTemplateStepConnectorId,
+                    ToTemplateStepId = c.ToTemplateStepId,
+                    ToTemplateStepConnectorId = c.ToTemplateStepConnectorId,
+                    IsAssociation = c.IsAssociation,
+                    GraphicConfigurationXml = c.GraphicConfigurationXml.OuterXml
+                }).ToList()
+            }
+        };
+    }
+
+    /// <summary>An imported template as the designer's version.</summary>
+    private static TemplateVersionRequestResponse ToVersion(PackageMessage template)
+    {
+        var version = new TemplateVersionRequestResponse { IsBpmn = true, GraphicConfigurationXml = Xml(template.Graph.GraphicConfigurationXml) };
+        version.Steps.AddRange(template.Graph.Steps.Select(s => new Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage
+        {
+            Id = s.Id,
+            Name = s.Name,
+            Description = s.Description,
+            TemplateStepClassId = s.TemplateStepClassId,
+            ParentTemplateStepId = s.ParentTemplateStepId == Guid.Empty ? (Guid?)null : s.ParentTemplateStepId,
+            ConfigurationXml = Xml(s.ConfigurationXml),
+            GraphicConfigurationXml = Xml(s.GraphicConfigurationXml),
+            ResponsesXml = Xml(s.ResponsesXml)
+        }));
+        version.Connections.AddRange(template.Graph.Connections.Select(c => new Fennorix.BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage
+        {
+            Id = c.Id,
+            Name = c.Description,
+            FromTemplateStepId = c.FromTemplateStepId,
+            FromTemplateStepConnectorId = c.FromTemplateStepConnectorId,
+            ToTemplateStepId = c.ToTemplateStepId,
+            ToTemplateStepConnectorId = c.ToTemplateStepConnectorId,
+            IsAssociation = c.IsAssociation,
+            GraphicConfigurationXml = Xml(c.GraphicConfigurationXml)
+        }));
+        return version;
+    }
+
+    private static XmlDocument Xml(string text)
+    {
+        var doc = new XmlDocument();
+        if (!string.IsNullOrEmpty(text)) doc.LoadXml(text);
+        return doc;
+    }
+
+    private void InitializeComponent()
+    {
+        var menu = new MenuStrip();
+        var file = new ToolStripMenuItem("&File");
+        file.DropDownItems.Add(new ToolStripMenuItem("&Import BPMN...", null, ImportBpmn_Click));
+        file.DropDownItems.Add(new ToolStripMenuItem("&Export BPMN...", null, ExportBpmn_Click));
+        file.DropDownItems.Add(new ToolStripMenuItem("Save &image...", null, SaveImage_Click));
+        file.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, Print_Click));
+        file.DropDownItems.Add(new ToolStripSeparator());
+        file.DropDownItems.Add(new ToolStripMenuItem("E&xit", null, (s, e) => Close()));
+        var edit = new ToolStripMenuItem("&Edit");
+        edit.DropDownItems.Add(new ToolStripMenuItem("&Undo", null, (s, e) => _designer.Undo(), Keys.Control | Keys.Z));
+        edit.DropDownItems.Add(new ToolStripMenuItem("&Redo", null, (s, e) => _designer.Redo(), Keys.Control | Keys.Y));
+        edit.DropDownItems.Add(new ToolStripSeparator());
+        edit.DropDownItems.Add(new ToolStripMenuItem("Cu&t", null, (s, e) => _designer.Cut()));
+        edit.DropDownItems.Add(new ToolStripMenuItem("&Copy", null, (s, e) => _designer.Copy()));
+        edit.DropDownItems.Add(new ToolStripMenuItem("&Paste", null, (s, e) => _designer.Paste()));
+        edit.DropDownItems.Add(new ToolStripMenuItem("&Delete", null, (s, e) => _designer.Delete()));
+        edit.DropDownItems.Add(new ToolStripMenuItem("Select &all", null, (s, e) => _designer.SelectAll()));
+        var process = new ToolStripMenuItem("&Process");
+        process.DropDownItems.Add(new ToolStripMenuItem("&Validate", null, Validate_Click, Keys.F6));
+        menu.Items.AddRange(new ToolStripItem[] { file, edit, process });
+
+        var status = new StatusStrip();
+        status.Items.Add(_sessionLabel);
+        _designer.Dock = DockStyle.Fill;
+        _errorList.Dock = DockStyle.Bottom;
+        _errorList.Height = 130;
+        _properties.Dock = DockStyle.Right;
+        _properties.Width = 240;
+        Controls.Add(_designer);
+        Controls.Add(_properties);
+        Controls.Add(_errorList);
+        Controls.Add(status);
+        Controls.Add(menu);
+        MainMenuStrip = menu;
+        ClientSize = new Size(980, 640);
+        StartPosition = FormStartPosition.Manual;
+        Location = new Point(0, 0);
+    }
+}
