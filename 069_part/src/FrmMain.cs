@@ -63,12 +63,17 @@ internal sealed class FrmMain : Form
     protected override void OnShown(EventArgs e)
     {
         base.OnShown(e);
-        _toolbox.Owner = this;
-        _toolbox.Location = new Point(Right, Top);
-        _toolbox.Show();
-        _stamper.Owner = this;
-        _stamper.Location = new Point(Right, Top + _toolbox.Height + 8);
-        _stamper.Show();
+        // The panes float beside the main window (DockPanelSuite serves no theme for a dock panel here).
+        ShowPane(_toolbox, new Rectangle(Right + 4, Top, 240, 440));
+        ShowPane(_stamper, new Rectangle(Right + 4, Top + 448, 240, 200));
+    }
+
+    private void ShowPane(Form pane, Rectangle bounds)
+    {
+        pane.Owner = this;
+        pane.StartPosition = FormStartPosition.Manual;
+        pane.Bounds = bounds;
+        pane.Show();
     }
 
     protected override void OnFormClosed(FormClosedEventArgs e)

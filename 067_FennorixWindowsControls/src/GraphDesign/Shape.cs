@@ -28,6 +28,7 @@ namespace Fennorix.Windows.Controls.GraphDesign
         protected Font mFont = new Font(FontFamily.GenericSansSerif, 8.25f);
         private RectangleF _rectangle = new RectangleF(0, 0, 100, 50);
         private bool _isSelected;
+        private SizeF _minSize = new SizeF(20, 20);
 
         protected Shape()
         {
@@ -114,7 +115,17 @@ namespace Fennorix.Windows.Controls.GraphDesign
             set { _rectangle.Size = value; }
         }
 
-        public SizeF MinSize { get; set; } = new SizeF(20, 20);
+        /// <summary>The smallest size the shape takes; setting it grows the shape to it.</summary>
+        public SizeF MinSize
+        {
+            get { return _minSize; }
+            set
+            {
+                _minSize = value;
+                Width = Math.Max(Width, value.Width);
+                Height = Math.Max(Height, value.Height);
+            }
+        }
 
         /// <summary>A shape a graph may hold only once (a start event).</summary>
         public bool Singleton { get; set; }
