@@ -127,7 +127,6 @@ namespace Fennorix.Steps.Design
                 if (type == null) continue;
                 var step = (StepDesignBase)Activator.CreateInstance(type);
                 step.Site = graphControl;
-                step.ShapeKey = message.TemplateStepClassId.ToString();
                 step.FillFromStepMessage(message);
                 if (loadShapes && worklets != null && step is StepWorklet worklet && worklets.TryGetValue(worklet.WorkletId, out WorkletMessage workletMessage))
                 {

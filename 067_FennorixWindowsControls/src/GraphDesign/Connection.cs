@@ -113,7 +113,7 @@ namespace Fennorix.Windows.Controls.GraphDesign
                 PointF a = From.Location, b = To.Location;
                 bool vertical = LinePath == LinePathStyle.Vertical || From.ConnectorLocation == ConnectorLocation.Top || From.ConnectorLocation == ConnectorLocation.Bottom;
                 // Ends already in line need no bend.
-                if (Math.Abs(a.X - b.X) > 1 && Math.Abs(a.Y - b.Y) > 1) path.Add(vertical ? new PointF(a.X, b.Y) : new PointF(b.X, a.Y));
+                if (Math.Abs(a.X - b.X) > 4 && Math.Abs(a.Y - b.Y) > 4) path.Add(vertical ? new PointF(a.X, b.Y) : new PointF(b.X, a.Y));
             }
 
             path.Add(To.Location);

@@ -29,6 +29,7 @@ namespace Fennorix.Windows.Controls.GraphDesign
         private RectangleF _rectangle = new RectangleF(0, 0, 100, 50);
         private bool _isSelected;
         private SizeF _minSize = new SizeF(20, 20);
+        private string _shapeKey;
 
         protected Shape()
         {
@@ -43,7 +44,12 @@ namespace Fennorix.Windows.Controls.GraphDesign
 
         public Guid Id { get; set; } = Guid.NewGuid();
 
-        public string ShapeKey { get; set; }
+        /// <summary>The key the canvas registers this shape's class under; by default its step key.</summary>
+        public string ShapeKey
+        {
+            get { return _shapeKey ?? DefaultShapeKey(GetType()); }
+            set { _shapeKey = value; }
+        }
 
         public IGraphSite Site
         {
@@ -228,16 +234,21 @@ namespace Fennorix.Windows.Controls.GraphDesign
         /// <summary>The toolbox entry of this shape class, keyed by its step key (or its type when it has none).</summary>
         public virtual ShapeSummary GetStepSummary()
         {
-            var attribute = (Attributes.FennorixStepAttribute)Attribute.GetCustomAttribute(GetType(), typeof(Attributes.FennorixStepAttribute));
             return new ShapeSummary
             {
-                ShapeKey = attribute != null ? new Guid(attribute.StepKey).ToString() : GetType().AssemblyQualifiedName,
+                ShapeKey = DefaultShapeKey(GetType()),
                 ShapeName = ShapeName,
                 Description = ShapeDescription,
                 ShapeCategory = ShapeCategory,
                 Thumbnail = Thumbnail,
                 ShapeType = GetType()
             };
+        }
+
+        private static string DefaultShapeKey(Type type)
+        {
+            var attribute = (Attributes.FennorixStepAttribute)Attribute.GetCustomAttribute(type, typeof(Attributes.FennorixStepAttribute));
+            return attribute != null ? new Guid(attribute.StepKey).ToString() : type.AssemblyQualifiedName;
         }
 
         public virtual void Initialize(object initializationInfo)
