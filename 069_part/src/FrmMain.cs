@@ -43,6 +43,30 @@ internal sealed class FrmMain : Form
         _designer.IsBpmn = true;
         _designer.LoadStepsClasses(GetStepClasses(true));
         _designer.LoadStepsInToolbox();
+        _designer.EditingInnerShapes += Designer_EditingInnerShapes;
+    }
+
+    /// <summary>A sub-process's graph opens in a designer of its own; OK puts the edited graph back into it.</summary>
+    private void Designer_EditingInnerShapes(object sender, Qframework.Common.EventArgs<Fennorix.Windows.Controls.GraphDesign.Interfaces.IShapeContainer> e)
+    {
+        using (var form = new Form { Text = ((Fennorix.Windows.Controls.GraphDesign.Shape)e.Value).Text, ClientSize = new Size(760, 520), StartPosition = FormStartPosition.CenterParent })
+        using (var toolbox = new Toolbox { Dock = DockStyle.Left, Width = 200 })
+        using (var errors = new ErrorList { Dock = DockStyle.Bottom, Height = 110 })
+        {
+            var inner = new Designer { Dock = DockStyle.Fill };
+            var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            form.Controls.AddRange(new Control[] { inner, toolbox, errors, ok });
+            inner.Initialize(toolbox, new PropertyGridControl(), new Fennorix.Windows.Controls.GraphDesign.UI.Stamper(), errors);
+            inner.IsBpmn = true;
+            inner.LoadStepsClasses(GetStepClasses(true));
+            inner.LoadStepsInToolbox();
+            inner.LoadInnerSteps(e.Value);
+            if (form.ShowDialog(this) == DialogResult.OK)
+            {
+                inner.UpdateContainerContent(e.Value, true);
+                _designer.Refresh();
+            }
+        }
     }
 
     /// <summary>Ends the program's session, e.g. once the server reports it expired.</summary>
