@@ -1,6 +1,7 @@
 using System;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
+using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
 
 namespace Fennorix.DataLayer
@@ -23,6 +24,11 @@ namespace Fennorix.DataLayer
         public TemplateVersionDataAdapter GetTemplateVersionDataAdapter(Guid tenantId)
         {
             return new TemplateVersionDataAdapter { TenantId = tenantId };
+        }
+    
+        public ITemplatePatternDataAdapter GetTemplatePatternDataAdapter()
+        {
+            return new TemplatePatternDataAdapter();
         }
     }
 }

@@ -163,3 +163,15 @@ CREATE TABLE package_log (
     comment text,
     logged_at timestamp NOT NULL DEFAULT now()
 );
+
+-- Patterns a new template or version can be made from: the XML of an exported package.
+CREATE TABLE template_pattern (
+    id uuid PRIMARY KEY,
+    name varchar(256) NOT NULL,
+    is_bpmn boolean NOT NULL DEFAULT false,
+    is_version boolean NOT NULL DEFAULT false,
+    category varchar(64),
+    visibility_order integer,
+    default_language varchar(16) NOT NULL DEFAULT 'en',
+    pattern_xml text
+);

@@ -15,6 +15,11 @@ namespace Fennorix.BackEnd.Tests
     /// </summary>
     public sealed class RunningHost : IDisposable
     {
+        /// <summary>
+        /// The test classes that share the one host of the process.
+        /// </summary>
+        public const string Collection = "Host";
+
         private readonly HostService service = new HostService();
 
         public RunningHost()
@@ -38,7 +43,13 @@ namespace Fennorix.BackEnd.Tests
         }
     }
 
-    public class HostSessionTests : IClassFixture<RunningHost>
+    [CollectionDefinition(RunningHost.Collection)]
+    public class RunningHostCollection : ICollectionFixture<RunningHost>
+    {
+    }
+
+    [Collection(RunningHost.Collection)]
+    public class HostSessionTests
     {
         private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
         private readonly IActionDispatcher dispatcher;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
@@ -7,6 +8,9 @@ namespace Fennorix.BusinessLayer.Messages.Templates
     /// A package with its content: its template data, roles, data domains and custom forms, and the packages under it.
     /// </summary>
     [Serializable]
+    [XmlInclude(typeof(TemplateRequestResponse))]
+    [XmlInclude(typeof(TemplateVersionRequestResponse))]
+    [XmlInclude(typeof(TemplateVersionTempRequestResponse))]
     public class PackageRequestResponse : SimplePackageRequestResponse
     {
         public PackageRequestResponse()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
@@ -15,5 +16,9 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public bool IsBpmn { get; set; }
 
         public Guid StageCalendarId { get; set; }
+
+        public bool IsAIGenerated { get; set; }
+
+        public List<TemplateStageMessage> Stages { get; set; } = new List<TemplateStageMessage>();
     }
 }

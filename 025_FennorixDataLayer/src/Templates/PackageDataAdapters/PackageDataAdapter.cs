@@ -172,7 +172,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
             }
             DataAccessHelper.ExecuteNonQuery("INSERT INTO package (id, tenant_id, container_id, package_type, name, description, owner_id, created_by, modified_by, checkout_by, checkout_date) " +
                                              "VALUES (@id, @tenant, @container, @type, @name, @description, @owner, @createdBy, @modifiedBy, @checkoutBy, " +
-                                             "CASE WHEN @checkoutBy IS NULL THEN NULL ELSE now() END)", context,
+                                             "CASE WHEN CAST(@checkoutBy AS uuid) IS NULL THEN NULL ELSE now() END)", context,
                 P(context, "id", package.Id), P(context, "tenant", TenantId), P(context, "container", package.Container == null ? (object)null : package.Container.Id),
                 P(context, "type", package.PackageType.ToString()), P(context, "name", package.Name), P(context, "description", package.Description),
                 P(context, "owner", Id(package.Owner)), P(context, "createdBy", Id(package.CreatedBy)), P(context, "modifiedBy", Id(package.ModifiedBy)),
@@ -227,7 +227,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
 
         public virtual void UpdateCheckoutUser(PackageBase package, User user, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE package SET checkout_by = @user, checkout_date = CASE WHEN @user IS NULL THEN NULL ELSE now() END " +
+            DataAccessHelper.ExecuteNonQuery("UPDATE package SET checkout_by = @user, checkout_date = CASE WHEN CAST(@user AS uuid) IS NULL THEN NULL ELSE now() END " +
                                              "WHERE tenant_id = @tenant AND id = @id", context,
                 P(context, "user", Id(user)), P(context, "tenant", TenantId), P(context, "id", package.Id));
             package.CheckoutBy = user;
@@ -324,6 +324,35 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                     ids.Add(reader.GetGuid(0));
             }
             return ids.ConvertAll(id => GetPackageById(id, context));
+        }
+
+        /// <summary>
+        /// Finds items of one table (template_data, template_role, data_domain, custom_form or
+        /// template_step) whose name holds the text, in the given packages or, for null, in the whole
+        /// tenant: each as its id, name and package.
+        /// </summary>
+        public virtual List<Tuple<Guid, string, Guid>> SearchItems(string table, string text, List<Guid> packageIds, DataAccessContext context)
+        {
+            string packageColumn = table == "template_step" ? "version_id" : "package_id";
+            string sql = "SELECT id, name, " + packageColumn + " FROM " + table + " WHERE tenant_id = @tenant AND lower(name) LIKE '%' || lower(@text) || '%'";
+            var parameters = new List<IDataParameter> { P(context, "tenant", TenantId), P(context, "text", text ?? string.Empty) };
+            if (packageIds != null)
+            {
+                var names = new List<string>();
+                for (int i = 0; i < packageIds.Count; i++)
+                {
+                    names.Add("@p" + i);
+                    parameters.Add(P(context, "p" + i, packageIds[i]));
+                }
+                sql += names.Count == 0 ? " AND false" : " AND " + packageColumn + " IN (" + string.Join(", ", names) + ")";
+            }
+            var items = new List<Tuple<Guid, string, Guid>>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql + " ORDER BY name", context, parameters.ToArray()))
+            {
+                while (reader.Read())
+                    items.Add(Tuple.Create(reader.GetGuid(0), reader.GetString(1), reader.GetGuid(2)));
+            }
+            return items;
         }
 
         /// <summary>

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using Fennorix.BusinessLayer.Messages.Templates.Actions;
+
+namespace Fennorix.BusinessLayer.Messages.Templates
+{
+    /// <summary>
+    /// A template version with its content: its items (from PackageRequestResponse), its form
+    /// configurations and the steps and connections of its graph.
+    /// </summary>
+    [Serializable]
+    public class TemplateVersionRequestResponse : TemplateRequestResponse
+    {
+        public Guid VersionId { get { return PackageId; } }
+
+        public Guid TemplateId { get { return ContainerId; } }
+
+        public bool IsDraft { get; set; }
+
+        public bool AllowStartAsGuest { get; set; }
+
+        public FormConfigurationMessage FlowFormConfig { get; set; }
+
+        public FormConfigurationMessage FlowEditFormConfig { get; set; }
+
+        public List<TemplateStepMessage> Steps { get; set; } = new List<TemplateStepMessage>();
+
+        public List<TemplateStepConnectionMessage> Connections { get; set; } = new List<TemplateStepConnectionMessage>();
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Messages.Templates.Export;
+using Fennorix.Export.Messages.Templates;
+using Qframework.BackEnd.Messages.Security;
+using Qframework.Client;
+using Qframework.Client.Session;
+using Qframework.Common.Exceptions;
+using Xunit;
+
+namespace Fennorix.BackEnd.Tests
+{
+    /// <summary>
+    /// The package tree through the host: containers, templates and versions, their check-out and
+    /// check-in, export and import.
+    /// </summary>
+    [Collection(RunningHost.Collection)]
+    public class PackageTreeTests
+    {
+        private readonly IActionDispatcher dispatcher;
+        private readonly Guid sessionId;
+
+        public PackageTreeTests(RunningHost host)
+        {
+            dispatcher = host.Dispatcher;
+            sessionId = dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest
+            {
+                Credentials = SessionManager.EncodeCredentials("administrator", "Fennorix.2026", null),
+                ToolName = "BPA",
+                CultureName = "en-US",
+                UICultureName = "en-US"
+            }).SessionId;
+        }
+
+        private PackageRequestResponse Create(NewPackageRequest request)
+        {
+            request.SessionId = sessionId;
+            return dispatcher.ExecuteSync<PackageRequestResponse>("CreateNewPackage", request);
+        }
+
+        private SimplePackageRequestResponse Call(string operation, SimplePackageRequestResponse request)
+        {
+            request.SessionId = sessionId;
+            return dispatcher.ExecuteSync<SimplePackageRequestResponse>(operation, request);
+        }
+
+        private PackageRequestResponse Tree(Guid packageId)
+        {
+            return dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTree", new SimplePackageRequestResponse(packageId) { SessionId = sessionId });
+        }
+
+        /// <summary>
+        /// A container holding a template whose checked-in content is one data item and one role,
+        /// and a version of it.
+        /// </summary>
+        private PackageRequestResponse CreateTemplateWithItems(string name)
+        {
+            var container = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = name });
+            var template = Create(new NewTemplateRequest { ContainerId = container.PackageId, Name = name + " template" });
+            Create(new NewTemplateVersionRequest { ContainerId = template.PackageId, Name = "1.0" });
+
+            Call("CheckOutPackage", new SimplePackageRequestResponse(template.PackageId));
+            var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), Comment = "items" };
+            content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", null, null, null, "Amount", 1, null, null, null);
+            content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
+            content.SessionId = sessionId;
+            var checkedIn = dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", content);
+            Assert.Equal(Guid.Empty, checkedIn.CheckOutBy);
+            return container;
+        }
+
+        [Fact]
+        public void TemplateCheckedOutEditedAndCheckedInIsReadBackInTheTree()
+        {
+            var container = CreateTemplateWithItems("Sales");
+
+            var tree = Tree(container.PackageId);
+            var template = Assert.IsType<TemplateRequestResponse>(Assert.Single(tree.SubItems));
+            Assert.Equal("Sales template", template.Name);
+            Assert.Equal("Amount", Assert.Single(template.TemplateData.TemplateData).Name);
+            Assert.Equal("Approver", Assert.Single(template.TemplateRoles.TemplateRole).Name);
+            var version = Assert.IsType<TemplateVersionRequestResponse>(Assert.Single(template.SubItems));
+            Assert.Equal("1.0", version.Name);
+            Assert.True(version.IsDraft);
+
+            var log = dispatcher.ExecuteSync<PackageLogResponse>("GetPackageLog", new SimplePackageRequestResponse(template.PackageId) { SessionId = sessionId });
+            Assert.Equal(new[] { "CheckOut", "CheckIn" }, log.Entries.Select(e => e.ActionName));
+        }
+
+        [Fact]
+        public void CheckInAndUndoAreRefusedWithoutACheckOutAndUndoDropsTheWorkingCopy()
+        {
+            var container = CreateTemplateWithItems("Purchases");
+            Guid templateId = Tree(container.PackageId).SubItems[0].PackageId;
+
+            var refused = Assert.Throws<FunctionalException>(() => dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage",
+                new PackageRequestResponse(templateId) { TemplateData = new TemplateDataMessage(), SessionId = sessionId }));
+            Assert.Equal("Operation not allowed. Package must be checked out.", refused.Message);
+            Assert.Throws<FunctionalException>(() => Call("UndoCheckOutPackage", new SimplePackageRequestResponse(templateId)));
+
+            Call("CheckOutPackage", new SimplePackageRequestResponse(templateId));
+            var workingCopy = dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimplePackageRequestResponse(templateId) { SessionId = sessionId });
+            workingCopy.TemplateData.TemplateData.Rows.Clear();
+            workingCopy.SessionId = sessionId;
+            Assert.NotEqual(Guid.Empty, dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy).CheckOutBy);
+            Assert.Empty(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimplePackageRequestResponse(templateId) { SessionId = sessionId }).TemplateData.TemplateData);
+
+            Call("UndoCheckOutPackage", new SimplePackageRequestResponse(templateId));
+            var template = Tree(templateId);
+            Assert.Equal(Guid.Empty, template.CheckOutBy);
+            Assert.Single(template.TemplateData.TemplateData);
+        }
+
+        [Fact]
+        public void ExportedPackageImportedIntoAnotherContainerHasTheSameItems()
+        {
+            var source = CreateTemplateWithItems("Travel");
+            var target = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = "Imported" });
+
+            PackageMessage file = dispatcher.ExecuteSync<PackageMessage>("ExportPackage", new ExportPackageRequest { PackageId = source.PackageId, SessionId = sessionId });
+            string xml = Qframework.Common.SerializationUtility.ObjectToXmlString(file);
+            var imported = dispatcher.ExecuteSync<System.Collections.Generic.List<string>>("ImportPackage", new ImportPackageRequest
+            {
+                PackageId = target.PackageId,
+                Package = Qframework.Common.SerializationUtility.XmlToObject<PackageMessage>(xml),
+                SessionId = sessionId
+            });
+            Assert.Equal(new[] { "1.0", "Travel template", "Travel" }, imported);
+
+            var original = Assert.IsType<TemplateRequestResponse>(Tree(source.PackageId).SubItems[0]);
+            var copy = Assert.IsType<TemplateRequestResponse>(Assert.Single(Assert.Single(Tree(target.PackageId).SubItems).SubItems));
+            Assert.NotEqual(original.PackageId, copy.PackageId);
+            Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
+            Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
+            Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+        }
+    }
+}
