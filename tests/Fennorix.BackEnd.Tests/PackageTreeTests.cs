@@ -1,5 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Operations;
+using Fennorix.BackEnd.BusinessActions.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Templates.Actions;
+using Fennorix.BusinessLayer.Messages.Templates.Operations;
+using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateRoles;
+using Fennorix.EventHub.Dtos.Package.Operations.TemplateData;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Export.Messages.Templates;
@@ -134,6 +142,37 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
             Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
             Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+        }
+
+        [Fact]
+        public void PackageOperationsMappedAndAppliedToTheWorkingCopyAreCheckedIn()
+        {
+            var container = CreateTemplateWithItems("Claims");
+            Guid templateId = Tree(container.PackageId).SubItems[0].PackageId;
+            Guid amountId = new Guid(Tree(templateId).TemplateData.TemplateData[0].Id);
+            Guid dateId = Guid.NewGuid();
+
+            List<PackageOperationBase> operations = PackageOperationMapper.Map(new List<PackageOperationMessage>
+            {
+                new CreateTemplateDataOperationMessage(new List<CreateUpdateTemplateDataRequest> { new CreateUpdateTemplateDataRequest { Id = dateId, Name = "Date", Label = "Date" } }),
+                new UpdateTemplateDataOperationMessage(new List<CreateUpdateTemplateDataRequest> { new CreateUpdateTemplateDataRequest { Id = amountId, Name = "Total", Label = "Total" } }),
+                new CreateTemplateRolesOperationMessage(new List<CreateUpdateTemplateRoleRequest> { new CreateUpdateTemplateRoleRequest { Id = Guid.NewGuid(), Name = "Auditor" } }),
+                new DeleteTemplateDataOperationMessage(new List<Guid> { dateId }),
+            });
+            Assert.IsType<CreateTemplateDataOperation>(operations[0]);
+            Assert.IsType<Fennorix.BackEnd.BusinessActions.Operations.Template.UpdateTemplateDataOperation>(operations[1]);
+
+            Call("CheckOutPackage", new SimplePackageRequestResponse(templateId));
+            var workingCopy = dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimplePackageRequestResponse(templateId) { SessionId = sessionId });
+            operations.ForEach(operation => operation.Apply(workingCopy));
+            Assert.IsType<CreateTemplateDataNotificationDto>(operations[0].GetNotifications().Single());
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(templateId) { SessionId = sessionId });
+
+            var template = Tree(templateId);
+            Assert.Equal("Total", Assert.Single(template.TemplateData.TemplateData).Name);
+            Assert.Equal(new[] { "Approver", "Auditor" }, template.TemplateRoles.TemplateRole.Select(r => r.Name).OrderBy(n => n));
         }
     }
 }

@@ -24,11 +24,11 @@ namespace Fennorix.BackEnd.BusinessActions.Operations
             var destinationTypes = operationBusinessActionsAssembly.GetTypes()
                 .Where(t => t.IsSubclassOf(typeof(PackageOperationBase)));
             
-            // A message maps only to the operation class with the same short name; a message with
-            // no namesake is skipped, and mapping it fails at runtime.
+            // A message XOperationMessage maps only to the operation class XOperation; a message with
+            // no such operation is skipped, and mapping it fails at runtime.
             foreach (var sourceType in sourceTypes)
             {
-                var destinationType = destinationTypes.FirstOrDefault(t => t.Name == sourceType.Name);
+                var destinationType = destinationTypes.FirstOrDefault(t => t.Name + "Message" == sourceType.Name);
                 if (destinationType != null)
                 {
                     CreateMap(sourceType, destinationType);

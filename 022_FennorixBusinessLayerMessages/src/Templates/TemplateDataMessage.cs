@@ -211,6 +211,15 @@ namespace Fennorix.BusinessLayer.Messages.Templates
                 set { this["DefaultValue"] = value; }
             }
 
+            /// <summary>
+            /// The default value of a new instance of the data: the DefaultValue column.
+            /// </summary>
+            public string DefaultValueForNewInstance
+            {
+                get { return DefaultValue; }
+                set { DefaultValue = value; }
+            }
+
             public string DomainId
             {
                 get { return Get<string>("DomainId"); }

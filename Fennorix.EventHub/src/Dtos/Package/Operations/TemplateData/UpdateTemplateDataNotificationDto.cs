@@ -1,0 +1,16 @@
+using System;
+
+namespace Fennorix.EventHub.Dtos.Package.Operations.TemplateData
+{
+    /// <summary>
+    /// A data item of the package was updated.
+    /// </summary>
+    public class UpdateTemplateDataNotificationDto : PackageOperationNotificationDto
+    {
+        public string Name { get; set; }
+
+        public Guid DomainId { get; set; }
+
+        public string DomainName { get; set; }
+    }
+}
