@@ -8,3 +8,4 @@ namespace Qframework.BackEnd.Session { }
 namespace Qframework.BusinessLayer.Messages { }
 namespace Qframework.BusinessLayer.Organization { }
 namespace Fennorix.Steps.Configuration { }
+namespace Fennorix.Common.Constants { }
