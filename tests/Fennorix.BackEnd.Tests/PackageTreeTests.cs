@@ -69,8 +69,10 @@ namespace Fennorix.BackEnd.Tests
             Create(new NewTemplateVersionRequest { ContainerId = template.PackageId, Name = "1.0" });
 
             Call("CheckOutPackage", new SimplePackageRequestResponse(template.PackageId));
-            var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), Comment = "items" };
-            content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", null, null, null, "Amount", 1, null, null, null);
+            var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), DataDomains = new DataDomainMessage(), Comment = "items" };
+            string domainId = Guid.NewGuid().ToString();
+            content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "Number", 0m, 1000m, null, 10, false, null, null, "Money", null);
+            content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
             content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
             content.SessionId = sessionId;
             var checkedIn = dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", content);
@@ -91,6 +93,15 @@ namespace Fennorix.BackEnd.Tests
             var version = Assert.IsType<TemplateVersionRequestResponse>(Assert.Single(template.SubItems));
             Assert.Equal("1.0", version.Name);
             Assert.True(version.IsDraft);
+
+            var domain = dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.Interaction.DataRenderInfoMessage>("GetDataDomainRenderInfo", new PackageItemRequest
+            {
+                PackageId = version.PackageId,
+                ItemId = new Guid(template.TemplateData.TemplateData[0].DomainId),
+                SessionId = sessionId
+            });
+            Assert.Equal("Money", domain.DomainName);
+            Assert.Equal(1000m, domain.MaxValue);
 
             var log = dispatcher.ExecuteSync<PackageLogResponse>("GetPackageLog", new SimplePackageRequestResponse(template.PackageId) { SessionId = sessionId });
             Assert.Equal(new[] { "CheckOut", "CheckIn" }, log.Entries.Select(e => e.ActionName));

@@ -923,7 +923,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             }).ToList();
         }
 
-        private static DataDomainMessage ToDomainMessage(IEnumerable<DataDomain> domains)
+        internal static DataDomainMessage ToDomainMessage(IEnumerable<DataDomain> domains)
         {
             var message = new DataDomainMessage();
             DataTable table = message.Tables[0];
@@ -967,7 +967,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             }).ToList();
         }
 
-        private static CustomFormMessage ToCustomFormMessage(IEnumerable<CustomForm> forms)
+        internal static CustomFormMessage ToCustomFormMessage(IEnumerable<CustomForm> forms)
         {
             var message = new CustomFormMessage();
             DataTable table = message.Tables[0];
