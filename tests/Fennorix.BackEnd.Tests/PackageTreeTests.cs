@@ -185,5 +185,30 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("Total", Assert.Single(template.TemplateData.TemplateData).Name);
             Assert.Equal(new[] { "Approver", "Auditor" }, template.TemplateRoles.TemplateRole.Select(r => r.Name).OrderBy(n => n));
         }
+
+        [Fact]
+        public void VersionGraphEditedInTheWorkingCopyIsCheckedInAndReadBack()
+        {
+            var container = CreateTemplateWithItems("Leave");
+            Guid versionId = Tree(container.PackageId).SubItems[0].SubItems[0].PackageId;
+            var start = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Request", TemplateStepClassId = Guid.NewGuid() };
+            start.ConfigurationXml.LoadXml("<StartEventConfiguration />");
+            var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
+            approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
+
+            var workingCopy = Assert.IsType<TemplateVersionRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
+                new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId }));
+            workingCopy.Steps.AddRange(new[] { start, approve });
+            workingCopy.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+
+            var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            Assert.Equal(new[] { "Approve", "Request" }, graph.Steps.Select(step => step.Name));
+            Assert.Equal("StartEventConfiguration", graph.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
+            var connection = Assert.Single(graph.Connections);
+            Assert.Equal(approve.Id, connection.ToTemplateStepId);
+        }
     }
 }

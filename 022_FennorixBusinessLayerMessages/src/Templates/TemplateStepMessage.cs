@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -11,9 +12,16 @@ namespace Fennorix.BusinessLayer.Messages.Templates
     [Serializable]
     public class TemplateStepMessage
     {
+        [NonSerialized]
         private XmlDocument configurationXml = new XmlDocument();
+        [NonSerialized]
         private XmlDocument graphicConfigurationXml = new XmlDocument();
+        [NonSerialized]
         private XmlDocument responsesXml = new XmlDocument();
+
+        // XmlDocument is not serializable: a binary copy (remoting) carries the three documents as
+        // their text.
+        private string[] serializedXml;
 
         [XmlAttribute]
         public Guid Id { get; set; }
@@ -34,5 +42,28 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public XmlDocument ResponsesXml { get { return responsesXml; } set { responsesXml = value; } }
 
         public ScopeMessage Scope { get; set; }
+
+        [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            serializedXml = new[] { configurationXml?.OuterXml, graphicConfigurationXml?.OuterXml, responsesXml?.OuterXml };
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            configurationXml = ToDocument(serializedXml?[0]);
+            graphicConfigurationXml = ToDocument(serializedXml?[1]);
+            responsesXml = ToDocument(serializedXml?[2]);
+            serializedXml = null;
+        }
+
+        internal static XmlDocument ToDocument(string xml)
+        {
+            var document = new XmlDocument();
+            if (!string.IsNullOrEmpty(xml))
+                document.LoadXml(xml);
+            return document;
+        }
     }
 }

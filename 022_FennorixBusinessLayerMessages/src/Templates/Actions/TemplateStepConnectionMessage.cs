@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -41,6 +42,23 @@ namespace Fennorix.BusinessLayer.Messages.Templates.Actions
         [XmlAttribute]
         public bool IsAssociation { get; set; }
 
+        [field: NonSerialized]
         public XmlDocument GraphicConfigurationXml { get; set; }
+
+        // XmlDocument is not serializable: a binary copy (remoting) carries the drawing as its text.
+        private string serializedGraphicConfiguration;
+
+        [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            serializedGraphicConfiguration = GraphicConfigurationXml?.OuterXml;
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            GraphicConfigurationXml = serializedGraphicConfiguration == null ? null : TemplateStepMessage.ToDocument(serializedGraphicConfiguration);
+            serializedGraphicConfiguration = null;
+        }
     }
 }
