@@ -26,6 +26,7 @@ namespace Fennorix.Export
                 Roles = ToXml(package.TemplateRoles),
                 DataDomains = ToXml(package.DataDomains),
                 CustomForms = ToXml(package.CustomForms),
+                Parameters = ToXml(package.TemplateParameters),
             };
             var template = package as TemplateRequestResponse;
             if (template != null)
@@ -84,6 +85,7 @@ namespace Fennorix.Export
             package.TemplateRoles = FromXml<TemplateRoleMessage>(message.Roles);
             package.DataDomains = FromXml<DataDomainMessage>(message.DataDomains);
             package.CustomForms = FromXml<CustomFormMessage>(message.CustomForms);
+            package.TemplateParameters = FromXml<List<TemplateParameterMessage>>(message.Parameters);
             package.SubItems = (message.Packages ?? new PackageMessage[0]).Select(Transform).ToList();
             foreach (var item in package.SubItems)
                 item.ContainerId = package.PackageId;

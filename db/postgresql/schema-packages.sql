@@ -175,3 +175,13 @@ CREATE TABLE template_pattern (
     default_language varchar(16) NOT NULL DEFAULT 'en',
     pattern_xml text
 );
+
+-- Parameters a package declares (texts, passwords, connection settings its steps and data sources use).
+CREATE TABLE template_parameter (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    name varchar(256) NOT NULL,
+    parameter_type varchar(64) NOT NULL,
+    value text
+);

@@ -73,6 +73,7 @@ namespace Fennorix.BackEnd.Tests
             string domainId = Guid.NewGuid().ToString();
             content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "Number", 0m, 1000m, null, 10, false, null, null, "Money", null);
             content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
+            content.TemplateParameters = new List<TemplateParameterMessage> { new TemplateParameterMessage { Id = Guid.NewGuid(), Name = "ErpUrl", ParameterType = Fennorix.Common.TemplateParameterType.Text, Value = "http://127.0.0.1/erp" } };
             content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
             content.SessionId = sessionId;
             var checkedIn = dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", content);
@@ -153,6 +154,10 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
             Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
             Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+
+            var parameters = dispatcher.ExecuteSync<List<TemplateParameterMessage>>("GetInheritedTemplateParameters", new SimplePackageRequestResponse(copy.SubItems[0].PackageId) { SessionId = sessionId });
+            Assert.Equal("http://127.0.0.1/erp", Assert.Single(parameters).Value);
+            Assert.NotEqual(original.TemplateParameters[0].Id, parameters[0].Id);
         }
 
         [Fact]

@@ -379,7 +379,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 context.BeginTransaction();
                 var package = this.LoadCheckedOutPackage(req.PackageId, context);
                 var content = req;
-                if (req.TemplateData == null && req.TemplateRoles == null && req.DataDomains == null && req.CustomForms == null)
+                if (req.TemplateData == null && req.TemplateRoles == null && req.DataDomains == null && req.CustomForms == null && req.TemplateParameters == null)
                     content = this.ReadPackageTemp(package.Id, context) ?? req;
 
                 var stored = this.CreateNewTemplateVersionPackage(content, false, new GuidCopyManager());
@@ -387,6 +387,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 package.Roles = stored.Roles;
                 package.DataDomains = stored.DataDomains;
                 package.CustomForms = stored.CustomForms;
+                package.Parameters = stored.Parameters;
                 if (!string.IsNullOrWhiteSpace(req.Name))
                     package.Name = req.Name;
                 if (req.Description != null)
@@ -575,6 +576,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             target.Data = source.Data.ConvertAll(d => d.Copy(copyManager));
             target.Roles = source.Roles.ConvertAll(r => r.Copy(copyManager));
             target.CustomForms = source.CustomForms.ConvertAll(f => f.Copy(copyManager));
+            target.Parameters = source.Parameters.ConvertAll(p => p.Copy(copyManager));
         }
 
         private void Import(PackageBase package, PackageBase container, List<string> created, DataAccessContext context)
@@ -698,6 +700,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             response.TemplateRoles = ToRoleMessage(package.Roles);
             response.DataDomains = ToDomainMessage(package.DataDomains);
             response.CustomForms = ToCustomFormMessage(package.CustomForms);
+            response.TemplateParameters = package.Parameters.ConvertAll(ToParameterMessage);
 
             var template = package as Template;
             var templateResponse = response as TemplateRequestResponse;
@@ -804,6 +807,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             package.Roles = FromRoleMessage(response.TemplateRoles);
             package.DataDomains = FromDomainMessage(response.DataDomains);
             package.CustomForms = FromCustomFormMessage(response.CustomForms);
+            package.Parameters = (response.TemplateParameters ?? new List<TemplateParameterMessage>()).ConvertAll(ToParameter);
 
             if (!useCopyManager)
                 return package;
@@ -989,6 +993,16 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Description = Text(r, "Description"),
                 FromDesignerConfiguration = GuidOf(r, "FromDesignerId") == Guid.Empty ? null : new FromDesignerConfiguration(GuidOf(r, "FromDesignerId")),
             }).ToList();
+        }
+
+        internal static TemplateParameterMessage ToParameterMessage(TemplateParameter parameter)
+        {
+            return new TemplateParameterMessage { Id = parameter.Id, Name = parameter.Name, ParameterType = parameter.ParameterType, Value = parameter.Value };
+        }
+
+        private static TemplateParameter ToParameter(TemplateParameterMessage message)
+        {
+            return new TemplateParameter { Id = message.Id, Name = message.Name, ParameterType = message.ParameterType, Value = message.Value };
         }
 
         private static TemplateStepMessage ToStepMessage(TemplateStep step)

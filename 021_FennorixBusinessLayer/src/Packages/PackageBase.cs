@@ -15,6 +15,7 @@ namespace Fennorix.BusinessLayer.Packages
         private List<TemplateRole> roles = new List<TemplateRole>();
         private List<DataDomain> dataDomains = new List<DataDomain>();
         private List<CustomForm> customForms = new List<CustomForm>();
+        private List<TemplateParameter> parameters = new List<TemplateParameter>();
         private List<PackageBase> children = new List<PackageBase>();
 
         public Guid Id { get; set; }
@@ -55,13 +56,15 @@ namespace Fennorix.BusinessLayer.Packages
 
         public List<CustomForm> CustomForms { get { return customForms; } set { customForms = value; } }
 
+        public List<TemplateParameter> Parameters { get { return parameters; } set { parameters = value; } }
+
         /// <summary>
         /// The packages, templates and versions right under this one, as a tree read fills them.
         /// </summary>
         public List<PackageBase> Children { get { return children; } set { children = value; } }
 
         /// <summary>
-        /// Copies the items of this package into target with the ids copyManager gives them.
+        /// Copies the name, description and items of this package into target with the ids copyManager gives them.
         /// </summary>
         protected void CopyItemsTo(PackageBase target, Qframework.Common.GuidCopyManager copyManager)
         {
@@ -72,6 +75,7 @@ namespace Fennorix.BusinessLayer.Packages
             target.Data = data.ConvertAll(d => d.Copy(copyManager));
             target.Roles = roles.ConvertAll(r => r.Copy(copyManager));
             target.CustomForms = customForms.ConvertAll(f => f.Copy(copyManager));
+            target.Parameters = parameters.ConvertAll(p => p.Copy(copyManager));
         }
     }
 }

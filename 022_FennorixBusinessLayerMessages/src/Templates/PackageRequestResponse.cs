@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
     /// <summary>
-    /// A package with its content: its template data, roles, data domains and custom forms, and the packages under it.
+    /// A package with its content: its template data, roles, data domains, custom forms and parameters, and the packages under it.
     /// </summary>
     [Serializable]
     [XmlInclude(typeof(TemplateRequestResponse))]
@@ -28,6 +28,8 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public TemplateRoleMessage TemplateRoles { get; set; }
 
         public DataDomainMessage DataDomains { get; set; }
+
+        public List<TemplateParameterMessage> TemplateParameters { get; set; }
 
         public List<PackageRequestResponse> SubItems { get; set; }
     }

@@ -6,7 +6,7 @@ namespace Fennorix.Export.Messages.Templates
     /// <summary>
     /// An exported package, template or version with everything under it: the file a package
     /// export writes and an import reads. Each kind of item is the XML of the back end's message of
-    /// that item (data, roles, data domains, custom forms, stages, graph).
+    /// that item (data, roles, data domains, custom forms, parameters, stages, graph).
     /// </summary>
     [Serializable]
     [XmlType(Namespace = "http://schemas.example/fennorix")]
@@ -43,6 +43,8 @@ namespace Fennorix.Export.Messages.Templates
         public string DataDomains { get; set; }
 
         public string CustomForms { get; set; }
+
+        public string Parameters { get; set; }
 
         public string Stages { get; set; }
 

@@ -356,7 +356,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
         }
 
         /// <summary>
-        /// Reads the data, roles, data domains and custom forms the package declares.
+        /// Reads the data, roles, data domains, custom forms and parameters the package declares.
         /// </summary>
         public virtual void FillItems(PackageBase package, DataAccessContext context)
         {
@@ -364,6 +364,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
             package.Data = GetData(package.Id, context);
             package.Roles = GetRoles(package.Id, context);
             package.CustomForms = GetCustomForms(package.Id, context);
+            package.Parameters = GetParameters(package.Id, context);
         }
 
         public virtual List<TemplateData> GetData(Guid packageId, DataAccessContext context)
@@ -471,13 +472,31 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
             return forms;
         }
 
+        public virtual List<TemplateParameter> GetParameters(Guid packageId, DataAccessContext context)
+        {
+            var parameters = new List<TemplateParameter>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, name, parameter_type, value FROM template_parameter WHERE tenant_id = @tenant AND package_id = @id ORDER BY name", context,
+                P(context, "tenant", TenantId), P(context, "id", packageId)))
+            {
+                while (reader.Read())
+                    parameters.Add(new TemplateParameter
+                    {
+                        Id = reader.GetGuid(0),
+                        Name = reader.GetString(1),
+                        ParameterType = (TemplateParameterType)Enum.Parse(typeof(TemplateParameterType), reader.GetString(2)),
+                        Value = ReadString(reader, 3),
+                    });
+            }
+            return parameters;
+        }
+
         /// <summary>
-        /// Replaces the stored data, roles, data domains and custom forms of the package with the
-        /// package's own.
+        /// Replaces the stored data, roles, data domains, custom forms and parameters of the package
+        /// with the package's own.
         /// </summary>
         public virtual void UpdateItems(PackageBase package, DataAccessContext context)
         {
-            foreach (string table in new[] { "template_data", "template_role", "data_domain", "custom_form" })
+            foreach (string table in new[] { "template_data", "template_role", "data_domain", "custom_form", "template_parameter" })
                 DataAccessHelper.ExecuteNonQuery("DELETE FROM " + table + " WHERE tenant_id = @tenant AND package_id = @id", context,
                     P(context, "tenant", TenantId), P(context, "id", package.Id));
             foreach (var domain in package.DataDomains)
@@ -509,6 +528,10 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                     DataAccessHelper.ExecuteNonQuery("INSERT INTO template_role_member (role_id, member_id, member_type, name) VALUES (@role, @member, @type, @name)", context,
                         P(context, "role", role.Id), P(context, "member", member.Id), P(context, "type", member.Type ?? string.Empty), P(context, "name", member.Name));
             }
+            foreach (var parameter in package.Parameters)
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_parameter (id, tenant_id, package_id, name, parameter_type, value) VALUES (@id, @tenant, @package, @name, @type, @value)", context,
+                    P(context, "id", parameter.Id == Guid.Empty ? (parameter.Id = Guid.NewGuid()) : parameter.Id), P(context, "tenant", TenantId), P(context, "package", package.Id),
+                    P(context, "name", parameter.Name), P(context, "type", parameter.ParameterType.ToString()), P(context, "value", parameter.Value));
             foreach (var form in package.CustomForms)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO custom_form (id, tenant_id, package_id, name, description, from_designer_id) VALUES (@id, @tenant, @package, @name, @description, @designer)", context,
                     P(context, "id", form.Id == Guid.Empty ? (form.Id = Guid.NewGuid()) : form.Id), P(context, "tenant", TenantId), P(context, "package", package.Id),
