@@ -28,7 +28,21 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 
         public List<TemplateStepConnectionMessage> Connections { get; set; } = new List<TemplateStepConnectionMessage>();
 
+        // XmlDocument is not serializable: a binary copy (remoting) carries the canvas settings as text.
+        private string graphicConfigurationXml;
+
         /// <summary>The canvas settings of the graph (swim lines, grid, line style).</summary>
-        public XmlDocument GraphicConfigurationXml { get; set; }
+        public XmlDocument GraphicConfigurationXml
+        {
+            get
+            {
+                if (graphicConfigurationXml == null)
+                    return null;
+                var document = new XmlDocument();
+                document.LoadXml(graphicConfigurationXml);
+                return document;
+            }
+            set { graphicConfigurationXml = value?.OuterXml; }
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace Fennorix.Export.Messages.Templates
         public string Name { get; set; }
         public string Description { get; set; }
         public bool IsBpmn { get; set; }
+        public Guid ProductionVersionId { get; set; }
+        public bool NotifyErrorFlows { get; set; }
+        public bool IsDraft { get; set; }
+        public bool AllowStartAsGuest { get; set; }
+        public List<TemplateStageMessage> Stages { get; set; }
         public GraphMessage Graph { get; set; }
         public List<TemplateDataMessage> Data { get; set; }
         public List<DataDomainMessage> Domains { get; set; }

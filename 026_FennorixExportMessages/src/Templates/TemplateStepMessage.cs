@@ -15,5 +15,6 @@ namespace Fennorix.Export.Messages.Templates
         public string ConfigurationXml { get; set; }
         public string GraphicConfigurationXml { get; set; }
         public string ResponsesXml { get; set; } = string.Empty;
+        public Fennorix.BusinessLayer.Messages.Templates.ScopeMessage Scope { get; set; }
     }
 }

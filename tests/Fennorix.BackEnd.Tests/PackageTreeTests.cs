@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Operations;
+using Fennorix.BackEnd.BusinessActions.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Templates.Actions;
+using Fennorix.BusinessLayer.Messages.Templates.Operations;
+using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateRoles;
+using Fennorix.EventHub.Dtos.Package.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Messages.Templates.Export;
+using Fennorix.Export.Messages.Templates;
+using TemplateStepMessage = Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage;
+using TemplateStepConnectionMessage = Fennorix.BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage;
+using Qframework.BackEnd.Messages.Security;
+using Qframework.Client;
+using Qframework.Client.Session;
+using Qframework.Common.Exceptions;
+using Xunit;
+
+namespace Fennorix.BackEnd.Tests
+{
+    /// <summary>
+    /// The package tree through the host: containers, templates and versions, their check-out and
+    /// check-in, export and import.
+    /// </summary>
+    [Collection(RunningHost.Collection)]
+    public class PackageTreeTests
+    {
+        private readonly IActionDispatcher dispatcher;
+        private readonly Guid sessionId;
+
+        public PackageTreeTests(RunningHost host)
+        {
+            dispatcher = host.Dispatcher;
+            sessionId = dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest
+            {
+                Credentials = SessionManager.EncodeCredentials("administrator", "Fennorix.2026", null),
+                ToolName = "BPA",
+                CultureName = "en-US",
+                UICultureName = "en-US"
+            }).SessionId;
+        }
+
+        private PackageRequestResponse Create(NewPackageRequest request)
+        {
+            request.SessionId = sessionId;
+            return dispatcher.ExecuteSync<PackageRequestResponse>("CreateNewPackage", request);
+        }
+
+        private SimplePackageRequestResponse Call(string operation, SimplePackageRequestResponse request)
+        {
+            request.SessionId = sessionId;
+            return dispatcher.ExecuteSync<SimplePackageRequestResponse>(operation, request);
+        }
+
+        private PackageRequestResponse Tree(Guid packageId)
+        {
+            return dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTree", new SimplePackageRequestResponse(packageId) { SessionId = sessionId });
+        }
+
+        /// <summary>
+        /// A container holding a template whose checked-in content is one data item and one role,
+        /// and a version of it.
+        /// </summary>
+        private PackageRequestResponse CreateTemplateWithItems(string name)
+        {
+            var container = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = name });
+            var template = Create(new NewTemplateRequest { ContainerId = container.PackageId, Name = name + " template" });
+            Create(new NewTemplateVersionRequest { ContainerId = template.PackageId, Name = "1.0" });
+
+            Call("CheckOutPackage", new SimplePackageRequestResponse(template.PackageId));
+            var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), DataDomains = new DataDomainMessage(), Comment = "items" };
+            string domainId = Guid.NewGuid().ToString();
+            content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "Number", 0m, 1000m, null, 10, false, null, null, "Money", null);
+            content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
+            content.TemplateParameters = new List<TemplateParameterMessage> { new TemplateParameterMessage { Id = Guid.NewGuid(), Name = "ErpUrl", ParameterType = Fennorix.Common.TemplateParameterType.Text, Value = "http://127.0.0.1/erp" } };
+            content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
+            content.SessionId = sessionId;
+            var checkedIn = dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", content);
+            Assert.Equal(Guid.Empty, checkedIn.CheckOutBy);
+            return container;
+        }
+
+        [Fact]
+        public void TemplateCheckedOutEditedAndCheckedInIsReadBackInTheTree()
+        {
+            var container = CreateTemplateWithItems("Sales");
+
+            var tree = Tree(container.PackageId);
+            var template = Assert.IsType<TemplateRequestResponse>(Assert.Single(tree.SubItems));
+            Assert.Equal("Sales template", template.Name);
+            Assert.Equal("Amount", Assert.Single(template.TemplateData.TemplateData).Name);
+            Assert.Equal("Approver", Assert.Single(template.TemplateRoles.TemplateRole).Name);
+            var version = Assert.IsType<TemplateVersionRequestResponse>(Assert.Single(template.SubItems));
+            Assert.Equal("1.0", version.Name);
+            Assert.True(version.IsDraft);
+
+            var domain = dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.Interaction.DataRenderInfoMessage>("GetDataDomainRenderInfo", new PackageItemRequest
+            {
+                PackageId = version.PackageId,
+                ItemId = new Guid(template.TemplateData.TemplateData[0].DomainId),
+                SessionId = sessionId
+            });
+            Assert.Equal("Money", domain.DomainName);
+            Assert.Equal(1000m, domain.MaxValue);
+
+            var log = dispatcher.ExecuteSync<PackageLogResponse>("GetPackageLog", new SimplePackageRequestResponse(template.PackageId) { SessionId = sessionId });
+            Assert.Equal(new[] { "CheckOut", "CheckIn" }, log.Entries.Select(e => e.ActionName));
+        }
+
+        [Fact]
+        public void CheckInAndUndoAreRefusedWithoutACheckOutAndUndoDropsTheWorkingCopy()
+        {
+            var container = CreateTemplateWithItems("Purchases");
+            Guid templateId = Tree(container.PackageId).SubItems[0].PackageId;
+
+            var refused = Assert.Throws<FunctionalException>(() => dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage",
+                new PackageRequestResponse(templateId) { TemplateData = new TemplateDataMessage(), SessionId = sessionId }));
+            Assert.Equal("Operation not allowed. Package must be checked out.", refused.Message);
+            Assert.Throws<FunctionalException>(() => Call("UndoCheckOutPackage", new SimplePackageRequestResponse(templateId)));
+
+            Call("CheckOutPackage", new SimplePackageRequestResponse(templateId));
+            var workingCopy = dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimplePackageRequestResponse(templateId) { SessionId = sessionId });
+            workingCopy.TemplateData.TemplateData.Rows.Clear();
+            workingCopy.SessionId = sessionId;
+            Assert.NotEqual(Guid.Empty, dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy).CheckOutBy);
+            Assert.Empty(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimplePackageRequestResponse(templateId) { SessionId = sessionId }).TemplateData.TemplateData);
+
+            Call("UndoCheckOutPackage", new SimplePackageRequestResponse(templateId));
+            var template = Tree(templateId);
+            Assert.Equal(Guid.Empty, template.CheckOutBy);
+            Assert.Single(template.TemplateData.TemplateData);
+        }
+
+        [Fact]
+        public void ExportedPackageImportedIntoAnotherContainerHasTheSameItems()
+        {
+            var source = CreateTemplateWithItems("Travel");
+            var target = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = "Imported" });
+
+            PackageMessage file = dispatcher.ExecuteSync<PackageMessage>("ExportPackage", new ExportPackageRequest { PackageId = source.PackageId, SessionId = sessionId });
+            string xml = Qframework.Common.SerializationUtility.ObjectToXmlString(file);
+            var imported = dispatcher.ExecuteSync<System.Collections.Generic.List<string>>("ImportPackage", new ImportPackageRequest
+            {
+                PackageId = target.PackageId,
+                Package = Qframework.Common.SerializationUtility.XmlToObject<PackageMessage>(xml),
+                SessionId = sessionId
+            });
+            Assert.Equal(new[] { "1.0", "Travel template", "Travel" }, imported);
+
+            var original = Assert.IsType<TemplateRequestResponse>(Tree(source.PackageId).SubItems[0]);
+            var copy = Assert.IsType<TemplateRequestResponse>(Assert.Single(Assert.Single(Tree(target.PackageId).SubItems).SubItems));
+            Assert.NotEqual(original.PackageId, copy.PackageId);
+            Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
+            Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
+            Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+
+            var parameters = dispatcher.ExecuteSync<List<TemplateParameterMessage>>("GetInheritedTemplateParameters", new SimplePackageRequestResponse(copy.SubItems[0].PackageId) { SessionId = sessionId });
+            Assert.Equal("http://127.0.0.1/erp", Assert.Single(parameters).Value);
+            Assert.NotEqual(original.TemplateParameters[0].Id, parameters[0].Id);
+        }
+
+        [Fact]
+        public void PackageOperationsMappedAndAppliedToTheWorkingCopyAreCheckedIn()
+        {
+            var container = CreateTemplateWithItems("Claims");
+            Guid templateId = Tree(container.PackageId).SubItems[0].PackageId;
+            Guid amountId = new Guid(Tree(templateId).TemplateData.TemplateData[0].Id);
+            Guid dateId = Guid.NewGuid();
+
+            List<PackageOperationBase> operations = PackageOperationMapper.Map(new List<PackageOperationMessage>
+            {
+                new CreateTemplateDataOperationMessage(new List<CreateUpdateTemplateDataRequest> { new CreateUpdateTemplateDataRequest { Id = dateId, Name = "Date", Label = "Date" } }),
+                new UpdateTemplateDataOperationMessage(new List<CreateUpdateTemplateDataRequest> { new CreateUpdateTemplateDataRequest { Id = amountId, Name = "Total", Label = "Total" } }),
+                new CreateTemplateRolesOperationMessage(new List<CreateUpdateTemplateRoleRequest> { new CreateUpdateTemplateRoleRequest { Id = Guid.NewGuid(), Name = "Auditor" } }),
+                new DeleteTemplateDataOperationMessage(new List<Guid> { dateId }),
+            });
+            Assert.IsType<CreateTemplateDataOperation>(operations[0]);
+            Assert.IsType<Fennorix.BackEnd.BusinessActions.Operations.Template.UpdateTemplateDataOperation>(operations[1]);
+
+            Call("CheckOutPackage", new SimplePackageRequestResponse(templateId));
+            var workingCopy = dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimplePackageRequestResponse(templateId) { SessionId = sessionId });
+            operations.ForEach(operation => operation.Apply(workingCopy));
+            Assert.IsType<CreateTemplateDataNotificationDto>(operations[0].GetNotifications().Single());
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(templateId) { SessionId = sessionId });
+
+            var template = Tree(templateId);
+            Assert.Equal("Total", Assert.Single(template.TemplateData.TemplateData).Name);
+            Assert.Equal(new[] { "Approver", "Auditor" }, template.TemplateRoles.TemplateRole.Select(r => r.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void VersionGraphEditedInTheWorkingCopyIsCheckedInAndReadBack()
+        {
+            var container = CreateTemplateWithItems("Leave");
+            Guid versionId = Tree(container.PackageId).SubItems[0].SubItems[0].PackageId;
+            var start = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Request", TemplateStepClassId = Guid.NewGuid() };
+            start.ConfigurationXml.LoadXml("<StartEventConfiguration />");
+            var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
+            approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
+
+            var workingCopy = Assert.IsType<TemplateVersionRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
+                new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId }));
+            workingCopy.Steps.AddRange(new[] { start, approve });
+            workingCopy.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+
+            var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            Assert.Equal(new[] { "Approve", "Request" }, graph.Steps.Select(step => step.Name));
+            Assert.Equal("StartEventConfiguration", graph.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
+            var connection = Assert.Single(graph.Connections);
+            Assert.Equal(approve.Id, connection.ToTemplateStepId);
+        }
+    }
+}
