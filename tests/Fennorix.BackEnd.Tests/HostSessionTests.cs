@@ -38,7 +38,8 @@ namespace Fennorix.BackEnd.Tests
         }
     }
 
-    public class HostSessionTests : IClassFixture<RunningHost>
+    [Collection("Host")]
+    public class HostSessionTests
     {
         private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
         private readonly IActionDispatcher dispatcher;

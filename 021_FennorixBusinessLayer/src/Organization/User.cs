@@ -54,5 +54,16 @@ namespace Fennorix.BusinessLayer.Organization
         {
             get { return string.IsNullOrEmpty(UICultureName) ? CultureInfo.InvariantCulture : CultureInfo.GetCultureInfo(UICultureName); }
         }
+
+        /// <summary>
+        /// The organization node that holds the user.
+        /// </summary>
+        public Guid NodeId { get; set; }
+
+        public string Description { get; set; }
+
+        public Guid CalendarId { get; set; }
+
+        public string LdapPath { get; set; }
     }
 }

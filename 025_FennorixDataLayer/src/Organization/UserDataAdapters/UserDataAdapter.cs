@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Fennorix.BusinessLayer.Organization;
@@ -10,7 +11,16 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
     /// </summary>
     public class UserDataAdapter : GenericDataAdapter<User>
     {
-        private const string UserColumns = "id, login_name, name, email, password_hash, culture, ui_culture, enabled FROM app_user WHERE tenant_id = @tenant";
+        private const string UserColumns = "id, login_name, name, email, password_hash, culture, ui_culture, enabled, node_id, description, calendar_id, ldap_path FROM app_user WHERE tenant_id = @tenant";
+
+        /// <summary>
+        /// The ids of the user and of every member that holds him: the nodes above him and the groups
+        /// that hold any of these, at any depth.
+        /// </summary>
+        private const string UserContainers =
+            "WITH RECURSIVE ancestor (id) AS (SELECT node_id FROM app_user WHERE tenant_id = @tenant AND id = @user " +
+            "UNION SELECT n.parent_id FROM organization_node n JOIN ancestor a ON n.id = a.id WHERE n.tenant_id = @tenant AND n.parent_id IS NOT NULL), " +
+            "container (id) AS (SELECT @user UNION SELECT id FROM ancestor UNION SELECT gm.group_id FROM group_member gm JOIN container c ON gm.member_id = c.id) ";
 
         protected override void FillImplementation(User persistibleObject, DataAccessContext context)
         {
@@ -37,9 +47,9 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
         /// </summary>
         public virtual List<string> GetToolSecurityDescriptor(User user, string toolName, DataAccessContext context)
         {
-            const string sql = "SELECT DISTINCT o.operation FROM security_role_tool_operation o " +
+            const string sql = UserContainers + "SELECT DISTINCT o.operation FROM security_role_tool_operation o " +
                                "JOIN security_role_member m ON m.role_id = o.role_id JOIN security_role r ON r.id = o.role_id " +
-                               "WHERE r.tenant_id = @tenant AND m.user_id = @user AND o.tool_name = @tool ORDER BY o.operation";
+                               "WHERE r.tenant_id = @tenant AND r.enabled AND m.user_id IN (SELECT id FROM container) AND o.tool_name = @tool ORDER BY o.operation";
             var operations = new List<string>();
             using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql, context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId),
@@ -50,6 +60,116 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
                     operations.Add(reader.GetString(0));
             }
             return operations;
+        }
+
+        /// <summary>
+        /// The operations the user's roles allow on a node: those given on the node or on a node above it.
+        /// </summary>
+        public virtual List<string> GetOrganizationNodeSecurityDescriptor(User user, Guid nodeId, DataAccessContext context)
+        {
+            const string sql = UserContainers + ", above (id) AS (SELECT CAST(@node AS uuid) UNION SELECT n.parent_id FROM organization_node n JOIN above a ON n.id = a.id " +
+                               "WHERE n.tenant_id = @tenant AND n.parent_id IS NOT NULL) " +
+                               "SELECT DISTINCT o.operation FROM security_role_node_operation o JOIN security_role_member m ON m.role_id = o.role_id " +
+                               "JOIN security_role r ON r.id = o.role_id WHERE r.tenant_id = @tenant AND r.enabled AND m.user_id IN (SELECT id FROM container) " +
+                               "AND o.node_id IN (SELECT id FROM above) ORDER BY o.operation";
+            return Organization.OrganizationSql.Read(sql, reader => reader.GetString(0), context, "tenant", TenantId, "user", user.Id, "node", nodeId);
+        }
+
+        public virtual List<string> GetPackageSecurityDescriptor(User user, Guid packageId, DataAccessContext context)
+        {
+            const string sql = UserContainers + "SELECT DISTINCT o.operation FROM security_role_package_operation o JOIN security_role_member m ON m.role_id = o.role_id " +
+                               "JOIN security_role r ON r.id = o.role_id WHERE r.tenant_id = @tenant AND r.enabled AND m.user_id IN (SELECT id FROM container) " +
+                               "AND o.package_id = @package ORDER BY o.operation";
+            return Organization.OrganizationSql.Read(sql, reader => reader.GetString(0), context, "tenant", TenantId, "user", user.Id, "package", packageId);
+        }
+
+        /// <summary>
+        /// The roles that hold the user, directly or through his nodes and groups.
+        /// </summary>
+        public virtual List<Guid> GetUserRoles(User user, DataAccessContext context)
+        {
+            const string sql = UserContainers + "SELECT DISTINCT m.role_id FROM security_role_member m JOIN security_role r ON r.id = m.role_id " +
+                               "WHERE r.tenant_id = @tenant AND m.user_id IN (SELECT id FROM container)";
+            return Organization.OrganizationSql.Read(sql, reader => reader.GetGuid(0), context, "tenant", TenantId, "user", user.Id);
+        }
+
+        public virtual int GetEnabledUserCount(DataAccessContext context)
+        {
+            return Convert.ToInt32(Organization.OrganizationSql.Scalar("SELECT count(*) FROM app_user WHERE tenant_id = @tenant AND enabled", context, "tenant", TenantId));
+        }
+
+        public virtual void Create(User user, DataAccessContext context)
+        {
+            Organization.OrganizationSql.Execute("INSERT INTO app_user (id, tenant_id, login_name, name, email, password_hash, culture, ui_culture, enabled, node_id, description, calendar_id, ldap_path) " +
+                                                 "VALUES (@id, @tenant, @login, @name, @email, @hash, @culture, @uiCulture, @enabled, @node, @description, @calendar, @ldap)", context,
+                "id", user.Id, "tenant", TenantId, "login", user.LoginName, "name", user.Name, "email", user.Email, "hash", user.PasswordHash,
+                "culture", user.CultureName ?? "en-US", "uiCulture", user.UICultureName ?? "en-US", "enabled", user.Enabled, "node", user.NodeId,
+                "description", user.Description, "calendar", user.CalendarId == Guid.Empty ? (object)null : user.CalendarId, "ldap", user.LdapPath);
+        }
+
+        public virtual void Update(User user, DataAccessContext context)
+        {
+            Organization.OrganizationSql.Execute("UPDATE app_user SET login_name = @login, name = @name, email = @email, enabled = @enabled, description = @description, " +
+                                                 "calendar_id = @calendar, ldap_path = @ldap WHERE tenant_id = @tenant AND id = @id", context,
+                "login", user.LoginName, "name", user.Name, "email", user.Email, "enabled", user.Enabled, "description", user.Description,
+                "calendar", user.CalendarId == Guid.Empty ? (object)null : user.CalendarId, "ldap", user.LdapPath, "tenant", TenantId, "id", user.Id);
+        }
+
+        /// <summary>
+        /// Moves the user to his NodeId; an empty one takes him out of the tree.
+        /// </summary>
+        public virtual void UpdateParentNode(User user, DataAccessContext context)
+        {
+            Organization.OrganizationSql.Execute("UPDATE app_user SET node_id = @node WHERE tenant_id = @tenant AND id = @id", context,
+                "node", user.NodeId == Guid.Empty ? (object)null : user.NodeId, "tenant", TenantId, "id", user.Id);
+        }
+
+        /// <summary>
+        /// Who stands in for the user (with substituted false), or for whom the user stands in.
+        /// </summary>
+        public virtual List<Substitution> GetSubstitutions(Guid userId, bool substituted, DataAccessContext context)
+        {
+            string sql = "SELECT user_id, substitute_id, valid_from, valid_to FROM user_substitution WHERE tenant_id = @tenant AND " +
+                         (substituted ? "substitute_id" : "user_id") + " = @user ORDER BY valid_from";
+            return Organization.OrganizationSql.Read(sql, reader => new Substitution
+            {
+                UserId = reader.GetGuid(0),
+                SubstituteId = reader.GetGuid(1),
+                From = DataAccessHelper.ReadDateTimeOffsetAsUTC(reader[2]),
+                To = DataAccessHelper.ReadDateTimeOffsetAsUTC(reader[3])
+            }, context, "tenant", TenantId, "user", userId);
+        }
+
+        public virtual void UpdateSubstitutions(Guid userId, List<Substitution> substitutions, DataAccessContext context)
+        {
+            Organization.OrganizationSql.Execute("DELETE FROM user_substitution WHERE tenant_id = @tenant AND user_id = @user", context, "tenant", TenantId, "user", userId);
+            foreach (Substitution substitution in substitutions)
+                Organization.OrganizationSql.Execute("INSERT INTO user_substitution (tenant_id, user_id, substitute_id, valid_from, valid_to) VALUES (@tenant, @user, @substitute, @from, @to)", context,
+                    "tenant", TenantId, "user", userId, "substitute", substitution.SubstituteId, "from", substitution.From, "to", substitution.To);
+        }
+
+        /// <summary>
+        /// Each member's extended properties, by member id.
+        /// </summary>
+        public virtual Dictionary<Guid, Dictionary<string, string>> GetExtendedProperties(DataAccessContext context)
+        {
+            var properties = new Dictionary<Guid, Dictionary<string, string>>();
+            foreach (var property in Organization.OrganizationSql.Read("SELECT member_id, name, value FROM member_extended_property WHERE tenant_id = @tenant",
+                reader => new { Member = reader.GetGuid(0), Name = reader.GetString(1), Value = Organization.OrganizationSql.String(reader, 2) }, context, "tenant", TenantId))
+            {
+                if (!properties.ContainsKey(property.Member))
+                    properties[property.Member] = new Dictionary<string, string>();
+                properties[property.Member][property.Name] = property.Value;
+            }
+            return properties;
+        }
+
+        public virtual void UpdateExtendedProperties(Guid memberId, IDictionary<string, string> properties, DataAccessContext context)
+        {
+            Organization.OrganizationSql.Execute("DELETE FROM member_extended_property WHERE tenant_id = @tenant AND member_id = @member", context, "tenant", TenantId, "member", memberId);
+            foreach (KeyValuePair<string, string> property in properties)
+                Organization.OrganizationSql.Execute("INSERT INTO member_extended_property (tenant_id, member_id, name, value) VALUES (@tenant, @member, @name, @value)", context,
+                    "tenant", TenantId, "member", memberId, "name", property.Key, "value", property.Value);
         }
 
         private bool Read(User user, string sql, object key, DataAccessContext context)
@@ -69,6 +189,10 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
                 user.CultureName = reader.GetString(5);
                 user.UICultureName = reader.GetString(6);
                 user.Enabled = reader.GetBoolean(7);
+                user.NodeId = Organization.OrganizationSql.Guid(reader, 8);
+                user.Description = Organization.OrganizationSql.String(reader, 9);
+                user.CalendarId = Organization.OrganizationSql.Guid(reader, 10);
+                user.LdapPath = Organization.OrganizationSql.String(reader, 11);
                 return true;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Qframework.BackEnd.Messages;
 
 namespace Qframework.BusinessLayer.Messages.Provider
 {
@@ -7,7 +8,7 @@ namespace Qframework.BusinessLayer.Messages.Provider
     /// Asks for the values of the current user's profile properties named in Properties.
     /// </summary>
     [Serializable]
-    public class ProfileRequest
+    public class ProfileRequest : BaseRequestWithSession
     {
         public List<string> Properties { get; set; } = new List<string>();
     }

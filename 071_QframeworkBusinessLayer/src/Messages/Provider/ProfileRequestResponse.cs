@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Qframework.BackEnd.Messages;
 
 namespace Qframework.BusinessLayer.Messages.Provider
 {
@@ -8,7 +9,7 @@ namespace Qframework.BusinessLayer.Messages.Provider
     /// reply to a ProfileRequest and the request that updates them.
     /// </summary>
     [Serializable]
-    public class ProfileRequestResponse
+    public class ProfileRequestResponse : BaseRequestWithSession
     {
         public Dictionary<string, string> PropertyValues { get; set; } = new Dictionary<string, string>();
     }

@@ -1,0 +1,412 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BackEnd.BusinessActions.Security;
+using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Organization;
+using Fennorix.DataLayer;
+using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
+using Fennorix.Export.Messages.Organization;
+using Qframework.BackEnd.BusinessActions;
+using Qframework.BackEnd.Messages;
+using Qframework.Common;
+using Qframework.Common.DataLayer;
+using Qframework.Common.Exceptions;
+
+namespace Fennorix.BackEnd.BusinessActions.Organization
+{
+    /// <summary>
+    /// The organization tree of the session's tenant: its nodes, what each holds, moves, imports
+    /// and exports.
+    /// </summary>
+    public class OrganizationAction : BaseActionWithSession
+    {
+        public OrganizationAction(Guid actionId) : base(actionId)
+        {
+        }
+
+        public override void Initialize(Guid actionId)
+        {
+            SessionParameters.Load(actionId);
+            base.Initialize(actionId);
+        }
+
+        private OrganizationNodeDataAdapter Nodes => DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
+
+        #region Getters
+
+        /// <summary>
+        /// The node with its sub-nodes, down the whole subtree when the request is recursive.
+        /// </summary>
+        public OrganizationNodeRequestResponse GetOrganizationNodeChildren(OrganizationNodeChildrenRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(req.NodeId, context);
+                Nodes.FillSubNodes(node, context, req.Recursive);
+                return ToMessage(node, req.IncludeDisabledNodes);
+            }
+        }
+
+        public SecurityMemberMessage GetOrganizationNodeMembers(OrganizationNodeRequestResponse req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return SecurityMemberAction.ToMessage(Nodes.GetSecurityMembers(GetNode(req.NodeId, context), false, context));
+            }
+        }
+
+        public OrganizationNodeRequestResponse GetOrganizationNode(OrganizationNodeRequestResponse req)
+        {
+            return GetOrganizationNodeById(req.NodeId);
+        }
+
+        public OrganizationNodeRequestResponse GetOrganizationNodeById(AnonymousRequest<Guid> req)
+        {
+            return GetOrganizationNodeById(req.InnerRequest);
+        }
+
+        public OrganizationNodeRequestResponse GetOrganizationNodeById(Guid nodeId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return ToMessage(GetNode(nodeId, context), true);
+            }
+        }
+
+        /// <summary>
+        /// The parent of the node; the root node has none, and gives null.
+        /// </summary>
+        public OrganizationNodeRequestResponse GetOrganizationNodeParent(OrganizationNodeRequestResponse req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(req.NodeId, context);
+                return node.ParentNodeId == Guid.Empty ? null : ToMessage(GetNode(node.ParentNodeId, context), true);
+            }
+        }
+
+        public List<Guid> GetOrganizationNodeChildrenIds(OrganizationNodeChildrenRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                List<Guid> ids = Nodes.GetOrganizationNodeChildrenIds(GetNode(req.NodeId, context).Id, req.IncludeDisabledNodes, context);
+                if (req.Recursive)
+                    return ids;
+                var node = new OrganizationNode(req.NodeId);
+                Nodes.FillSubNodes(node, context, false);
+                return ids.Where(id => node.SubNodes.Any(subNode => subNode.Id == id)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The node's descendants (its children only, unless recursive) as a flat list.
+        /// </summary>
+        public List<OrganizationNodeRequestResponse> GetOrganizationNodeList(OrganizationNodeChildrenRequest req)
+        {
+            OrganizationNodeRequestResponse node = GetOrganizationNodeChildren(req);
+            var list = new List<OrganizationNodeRequestResponse>();
+            Flatten(node.SubNodes, list);
+            return list;
+        }
+
+        /// <summary>
+        /// Those of the nodes on which the session's user may do the operation.
+        /// </summary>
+        public GetNodesRestrictedByPermissionResponse GetNodesRestrictedByPermission(GetNodesRestrictedByPermissionRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var users = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId);
+                var user = new User(UserId);
+                return new GetNodesRestrictedByPermissionResponse
+                {
+                    NodeIds = req.NodeIds.Where(nodeId => users.GetOrganizationNodeSecurityDescriptor(user, nodeId, context).Contains(req.Operation)).ToList()
+                };
+            }
+        }
+
+        /// <summary>
+        /// Nodes, groups and users whose name or login matches, at most Amount of them.
+        /// </summary>
+        public List<OrganizationNodeRequestResponse> SearchMembers(SearchMembersRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return Nodes.GetMembersByLoginOrName(req.Logon ?? req.Name, req.UseLike, req.Amount, context)
+                    .Select(member => new OrganizationNodeRequestResponse(member.Id)
+                    {
+                        ParentNodeId = member.ParentNodeId,
+                        Name = member.Name,
+                        Description = member.Description,
+                        Enabled = member.Enabled,
+                        LdapPath = member.LdapPath
+                    }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The node with its sub-nodes, groups (with their users' login names) and users.
+        /// </summary>
+        public OrganizationModelMessage ExportOrganizationNode(OrganizationNodeRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return new OrganizationModelMessage { Node = Export(GetNode(req.NodeId, context), context) };
+            }
+        }
+
+        /// <summary>
+        /// Imports a model under the node: each node, group and user is matched by its directory
+        /// path, else nodes and groups by name and users by login name, updated when found and
+        /// created when not; users are moved to their node. Gives the warnings of the import.
+        /// </summary>
+        public List<string> ImportOrganizationNode(GarvavikSynchRequestResponse req)
+        {
+            var warnings = new List<string>();
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode parent = GetNode(req.NodeId, context);
+                var groups = new List<KeyValuePair<Group, GroupMessage>>();
+                Import(req.Data.Node, parent, groups, context);
+                var groupAdapter = DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId);
+                var userAdapter = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId);
+                foreach (KeyValuePair<Group, GroupMessage> group in groups)
+                {
+                    group.Key.Members = new List<Guid>();
+                    foreach (string loginName in group.Value.Members)
+                    {
+                        var user = new User { LoginName = loginName };
+                        if (userAdapter.FillForLogon(user, context))
+                            group.Key.Members.Add(user.Id);
+                        else
+                            warnings.Add(Resources.MissingGroupMember + " " + loginName);
+                    }
+                    groupAdapter.UpdateSecurityMembers(group.Key, context);
+                }
+            }
+            return warnings;
+        }
+
+        #endregion
+
+        #region Stores
+
+        /// <summary>
+        /// Moves Node under ParentNodeId; a node cannot go under itself or its own descendants.
+        /// </summary>
+        public OrganizationNodeRequestResponse MoveOrganizationNode(NewOrganizationNodeRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(req.Node.NodeId, context);
+                GetNode(req.ParentNodeId, context);
+                if (node.ParentNodeId == Guid.Empty || node.Id == req.ParentNodeId
+                    || Nodes.GetOrganizationNodeChildrenIds(node.Id, true, context).Contains(req.ParentNodeId))
+                    throw new FunctionalException(Resources.InvalidOperationRequest);
+                node.ParentNodeId = req.ParentNodeId;
+                Nodes.UpdateParentNode(node, context);
+                return ToMessage(node, true);
+            }
+        }
+
+        public OrganizationNodeRequestResponse CreateNewOrganizationNode(NewOrganizationNodeRequest req)
+        {
+            RequireName(req.Name);
+            using (var context = new DataAccessContext())
+            {
+                GetNode(req.ParentNodeId, context);
+                var node = new OrganizationNode(Guid.NewGuid())
+                {
+                    ParentNodeId = req.ParentNodeId,
+                    Name = req.Name,
+                    Description = req.Description,
+                    IsWorkQueue = req.IsWorkQueue
+                };
+                Nodes.Create(node, context);
+                return ToMessage(node, true);
+            }
+        }
+
+        public OrganizationNodeRequestResponse UpdateOrganizationNode(OrganizationNodeRequestResponse req)
+        {
+            RequireName(req.Name);
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(req.NodeId, context);
+                node.Name = req.Name;
+                node.Description = req.Description;
+                node.Enabled = req.Enabled;
+                node.IsWorkQueue = req.IsWorkQueue;
+                node.LdapPath = req.LdapPath;
+                Nodes.Update(node, context);
+                return ToMessage(node, true);
+            }
+        }
+
+        /// <summary>
+        /// Deletes an empty node; the root node and a node that still holds sub-nodes, groups or
+        /// users are refused.
+        /// </summary>
+        public VoidResponse DeleteOrganizationNodeById(Guid nodeId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(nodeId, context);
+                if (node.ParentNodeId == Guid.Empty || Nodes.GetSecurityMembers(node, false, context).Count > 0)
+                    throw new FunctionalException(Resources.InvalidOperationRequest);
+                Nodes.Drop(node, context);
+            }
+            return new VoidResponse();
+        }
+
+        #endregion
+
+        internal static void RequireName(string name)
+        {
+            if (string.IsNullOrWhiteSpace(name))
+                throw new FunctionalException(Resources.SecurityMemberNameRequired);
+        }
+
+        private OrganizationNode GetNode(Guid nodeId, DataAccessContext context)
+        {
+            OrganizationNode node = Nodes.GetNode(nodeId, context);
+            if (node == null)
+                throw new ObjectNotFoundException(Resources.OrganizationNode + " " + nodeId);
+            return node;
+        }
+
+        private static OrganizationNodeRequestResponse ToMessage(OrganizationNode node, bool includeDisabledNodes)
+        {
+            return new OrganizationNodeRequestResponse(node.Id)
+            {
+                ParentNodeId = node.ParentNodeId,
+                Name = node.Name,
+                Description = node.Description,
+                Enabled = node.Enabled,
+                IsWorkQueue = node.IsWorkQueue,
+                LdapPath = node.LdapPath,
+                SubNodes = node.SubNodes.Where(subNode => includeDisabledNodes || subNode.Enabled)
+                    .Select(subNode => ToMessage(subNode, includeDisabledNodes)).ToList()
+            };
+        }
+
+        private static void Flatten(List<OrganizationNodeRequestResponse> nodes, List<OrganizationNodeRequestResponse> list)
+        {
+            foreach (OrganizationNodeRequestResponse node in nodes)
+            {
+                list.Add(node);
+                Flatten(node.SubNodes, list);
+            }
+        }
+
+        private OrganizationNodeMessage Export(OrganizationNode node, DataAccessContext context)
+        {
+            var message = new OrganizationNodeMessage { Name = node.Name, Description = node.Description, Enabled = node.Enabled, LdapPath = node.LdapPath };
+            var groups = DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId);
+            var users = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId);
+            foreach (SecurityMember member in Nodes.GetSecurityMembers(node, false, context))
+            {
+                if (member is OrganizationNode)
+                    message.SubNodes.Add(Export((OrganizationNode)member, context));
+                else if (member is Group)
+                    message.Groups.Add(new GroupMessage
+                    {
+                        Name = member.Name,
+                        Description = member.Description,
+                        Enabled = member.Enabled,
+                        LdapPath = member.LdapPath,
+                        Members = groups.GetGroupUsers((Group)member, context).Select(user => user.LoginName).ToList()
+                    });
+                else
+                {
+                    var user = new User(member.Id);
+                    users.Fill(user, context);
+                    message.Users.Add(new UserMessage
+                    {
+                        Name = user.Name,
+                        LoginName = user.LoginName,
+                        Email = user.Email,
+                        Description = user.Description,
+                        LdapPath = user.LdapPath,
+                        Enabled = user.Enabled
+                    });
+                }
+            }
+            return message;
+        }
+
+        private void Import(OrganizationNodeMessage message, OrganizationNode parent, List<KeyValuePair<Group, GroupMessage>> groups, DataAccessContext context)
+        {
+            List<SecurityMember> members = Nodes.GetSecurityMembers(parent, false, context);
+            foreach (OrganizationNodeMessage subNodeMessage in message.SubNodes)
+            {
+                var subNode = (OrganizationNode)Match(members.Where(member => member is OrganizationNode), subNodeMessage.LdapPath, subNodeMessage.Name);
+                if (subNode == null)
+                {
+                    subNode = new OrganizationNode(Guid.NewGuid()) { ParentNodeId = parent.Id };
+                    Copy(subNodeMessage.Name, subNodeMessage.Description, subNodeMessage.Enabled, subNodeMessage.LdapPath, subNode);
+                    Nodes.Create(subNode, context);
+                }
+                else
+                {
+                    Copy(subNodeMessage.Name, subNodeMessage.Description, subNodeMessage.Enabled, subNodeMessage.LdapPath, subNode);
+                    Nodes.Update(subNode, context);
+                }
+                Import(subNodeMessage, subNode, groups, context);
+            }
+            var groupAdapter = DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId);
+            foreach (GroupMessage groupMessage in message.Groups)
+            {
+                var group = (Group)Match(members.Where(member => member is Group), groupMessage.LdapPath, groupMessage.Name);
+                bool exists = group != null;
+                if (!exists)
+                    group = new Group(Guid.NewGuid()) { ParentNodeId = parent.Id };
+                Copy(groupMessage.Name, groupMessage.Description, groupMessage.Enabled, groupMessage.LdapPath, group);
+                if (exists)
+                    groupAdapter.Update(group, context);
+                else
+                    groupAdapter.Create(group, context);
+                groups.Add(new KeyValuePair<Group, GroupMessage>(group, groupMessage));
+            }
+            var users = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId);
+            foreach (UserMessage userMessage in message.Users)
+            {
+                var user = new User { LoginName = userMessage.LoginName };
+                bool exists = users.FillForLogon(user, context);
+                if (!exists)
+                    user = new User(Guid.NewGuid()) { LoginName = userMessage.LoginName };
+                user.Name = userMessage.Name;
+                user.Email = userMessage.Email;
+                user.Description = userMessage.Description;
+                user.LdapPath = userMessage.LdapPath;
+                user.Enabled = userMessage.Enabled;
+                user.NodeId = parent.Id;
+                if (exists)
+                {
+                    users.Update(user, context);
+                    users.UpdateParentNode(user, context);
+                }
+                else
+                    users.Create(user, context);
+            }
+        }
+
+        private static SecurityMember Match(IEnumerable<SecurityMember> members, string ldapPath, string name)
+        {
+            List<SecurityMember> candidates = members.ToList();
+            return candidates.FirstOrDefault(member => !string.IsNullOrEmpty(ldapPath) && string.Equals(member.LdapPath, ldapPath, StringComparison.OrdinalIgnoreCase))
+                ?? candidates.FirstOrDefault(member => string.Equals(member.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static void Copy(string name, string description, bool enabled, string ldapPath, SecurityMember member)
+        {
+            member.Name = name;
+            member.Description = description;
+            member.Enabled = enabled;
+            member.LdapPath = ldapPath;
+        }
+    }
+}

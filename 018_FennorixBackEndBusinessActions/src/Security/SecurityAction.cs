@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Organization;
+using Fennorix.Common;
+using Fennorix.DataLayer;
+using Qframework.BackEnd.BusinessActions;
+using Qframework.BackEnd.Messages;
+using Qframework.Common;
+using Qframework.Common.DataLayer;
+
+namespace Fennorix.BackEnd.BusinessActions.Security
+{
+    /// <summary>
+    /// A user's security descriptors: the operations his roles allow him in a tool, on a package
+    /// and on an organization node (given there or on a node above it).
+    /// </summary>
+    public class SecurityAction : BaseActionWithSession
+    {
+        public SecurityAction(Guid actionId) : base(actionId)
+        {
+        }
+
+        public override void Initialize(Guid actionId)
+        {
+            SessionParameters.Load(actionId);
+            base.Initialize(actionId);
+        }
+
+        /// <summary>
+        /// The package operations the session's user may do on the package; names that are no
+        /// package operation are left out.
+        /// </summary>
+        public List<PackageOperation> GetMyPackageSecurityDescriptorModel(Guid packageId, bool includeInherited)
+        {
+            using (var context = new DataAccessContext())
+            {
+                PackageOperation operation;
+                return DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetPackageSecurityDescriptor(new User(UserId), packageId, context)
+                    .Where(name => Enum.TryParse(name, out operation)).Select(name => (PackageOperation)Enum.Parse(typeof(PackageOperation), name)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The service answers, and tells its time and the session's tenant.
+        /// </summary>
+        public ServiceStatusMessage GetStatus(VoidRequest req)
+        {
+            return new ServiceStatusMessage
+            {
+                IsAvailable = true,
+                Version = typeof(SecurityAction).Assembly.GetName().Version.ToString(),
+                ServerTimeUtc = TimestampFactory.Instance.UTCNow,
+                TenantId = TenantId
+            };
+        }
+
+        /// <summary>
+        /// The operations in the tool named by Item of the request's user, or of the session's user.
+        /// </summary>
+        public List<string> GetToolUserSecurityDescriptor(GenericSecurityItemRequest<string> req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetToolSecurityDescriptor(RequestUser(req.UserId), req.Item, context);
+            }
+        }
+
+        public List<string> GetOrganizationNodeUserSecurityDescriptor(GenericSecurityItemRequest<Guid> req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetOrganizationNodeSecurityDescriptor(RequestUser(req.UserId), req.Item, context);
+            }
+        }
+
+        public List<string> GetMyOrganizationNodeSecurityDescriptorById(Guid nodeId)
+        {
+            return GetOrganizationNodeUserSecurityDescriptor(new GenericSecurityItemRequest<Guid> { Item = nodeId });
+        }
+
+        /// <summary>
+        /// The session's user's operations on a work queue, which is a node.
+        /// </summary>
+        public List<string> GetMyWorkQueueUserSecurityDescriptorById(Guid workQueueId)
+        {
+            return GetMyOrganizationNodeSecurityDescriptorById(workQueueId);
+        }
+
+        private User RequestUser(Guid userId)
+        {
+            return new User(userId == Guid.Empty ? UserId : userId);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using Qframework.Common;
+
+namespace Fennorix.BusinessLayer.Organization
+{
+    /// <summary>
+    /// A group of a node; its members are users, groups or nodes.
+    /// </summary>
+    public class Group : SecurityMember
+    {
+        public Group()
+        {
+            MemberType = SecurityMemberType.Group;
+        }
+
+        public Group(Guid id) : this()
+        {
+            Id = id;
+        }
+
+        public List<Guid> Members { get; set; } = new List<Guid>();
+    }
+}

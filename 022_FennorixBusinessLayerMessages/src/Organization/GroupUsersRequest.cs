@@ -1,0 +1,13 @@
+using System;
+using Qframework.BackEnd.Messages;
+
+namespace Fennorix.BusinessLayer.Messages.Organization
+{
+    [Serializable]
+    public class GroupUsersRequest : BaseRequestWithSession
+    {
+        public Guid GroupId { get; set; }
+
+        public bool OnlyEnabled { get; set; }
+    }
+}

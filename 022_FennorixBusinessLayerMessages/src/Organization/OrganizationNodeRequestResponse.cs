@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using Qframework.BackEnd.Messages;
+using Qframework.BusinessLayer.Messages.Interfaces;
+
+namespace Fennorix.BusinessLayer.Messages.Organization
+{
+    /// <summary>
+    /// An organization node: the request that names it by NodeId and the reply that describes it,
+    /// with its sub-nodes when they were asked for.
+    /// </summary>
+    [Serializable]
+    public class OrganizationNodeRequestResponse : BaseRequestWithSession, IOrganizationNodeRequest
+    {
+        public OrganizationNodeRequestResponse()
+        {
+        }
+
+        public OrganizationNodeRequestResponse(Guid nodeId)
+        {
+            NodeId = nodeId;
+        }
+
+        [XmlAttribute]
+        public Guid NodeId { get; set; }
+
+        [XmlAttribute]
+        public Guid ParentNodeId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        [XmlAttribute]
+        public bool Enabled { get; set; }
+
+        [XmlAttribute]
+        public bool IsWorkQueue { get; set; }
+
+        public string LdapPath { get; set; }
+
+        public List<OrganizationNodeRequestResponse> SubNodes { get; set; } = new List<OrganizationNodeRequestResponse>();
+
+        /// <summary>
+        /// A node is valid when it has a name.
+        /// </summary>
+        public bool IsValid()
+        {
+            return !string.IsNullOrEmpty(Name);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using Qframework.BackEnd.Messages;
+
+namespace Fennorix.BusinessLayer.Messages.Organization
+{
+    [Serializable]
+    public class UserByLogonRequest : BaseRequestWithSession
+    {
+        public string LoginName { get; set; }
+    }
+}

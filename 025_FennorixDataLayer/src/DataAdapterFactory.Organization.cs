@@ -1,0 +1,53 @@
+using System;
+using Fennorix.DataLayer.Organization.CalendarDataAdapters;
+using Fennorix.DataLayer.Organization.GroupDataAdapters;
+using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
+using Fennorix.DataLayer.Provider.PersonalizationDataAdapters;
+using Fennorix.DataLayer.Provider.ProfileDataAdapters;
+using Fennorix.DataLayer.Security.SecurityProviderDataAdapters;
+using Fennorix.DataLayer.Security.SecurityRoleDataAdapters;
+
+namespace Fennorix.DataLayer
+{
+    /// <summary>
+    /// The organization area's adapters: the organization tree, groups, calendars, security roles
+    /// and providers, profile and personalization data.
+    /// </summary>
+    public partial class DataAdapterFactory
+    {
+        public OrganizationNodeDataAdapter GetOrganizationNodeDataAdapter(Guid tenantId)
+        {
+            return new OrganizationNodeDataAdapter { TenantId = tenantId };
+        }
+
+        public GroupDataAdapter GetGroupDataAdapter(Guid tenantId)
+        {
+            return new GroupDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityRoleDataAdapter GetSecurityRoleDataAdapter(Guid tenantId)
+        {
+            return new SecurityRoleDataAdapter { TenantId = tenantId };
+        }
+
+        public CalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
+        {
+            return new CalendarDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
+        {
+            return new SecurityProviderDataAdapter { TenantId = tenantId };
+        }
+
+        public ProfileDataAdapter GetProfileDataAdapter(Guid tenantId)
+        {
+            return new ProfileDataAdapter { TenantId = tenantId };
+        }
+
+        public PersonalizationDataAdapter GetPersonalizationDataAdapter(Guid tenantId)
+        {
+            return new PersonalizationDataAdapter { TenantId = tenantId };
+        }
+    }
+}

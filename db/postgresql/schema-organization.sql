@@ -1,0 +1,109 @@
+-- Organization area: the organization tree, its groups and users, security roles and their
+-- operations, calendars, security providers, profile and personalization data.
+CREATE TABLE organization_node (
+    id uuid NOT NULL,
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    parent_id uuid,
+    name varchar(256) NOT NULL,
+    description varchar(1024),
+    enabled boolean NOT NULL DEFAULT true,
+    is_work_queue boolean NOT NULL DEFAULT false,
+    ldap_path varchar(1024),
+    PRIMARY KEY (tenant_id, id)
+);
+
+CREATE TABLE app_group (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    node_id uuid NOT NULL,
+    name varchar(256) NOT NULL,
+    description varchar(1024),
+    enabled boolean NOT NULL DEFAULT true,
+    ldap_path varchar(1024)
+);
+
+-- A group's members: users, groups or nodes.
+CREATE TABLE group_member (
+    group_id uuid NOT NULL REFERENCES app_group (id) ON DELETE CASCADE,
+    member_id uuid NOT NULL,
+    PRIMARY KEY (group_id, member_id)
+);
+
+ALTER TABLE app_user ADD COLUMN node_id uuid, ADD COLUMN description varchar(1024),
+    ADD COLUMN calendar_id uuid, ADD COLUMN ldap_path varchar(1024);
+
+-- A role's members are users, groups or nodes, so the member column holds any of their ids.
+ALTER TABLE security_role_member DROP CONSTRAINT security_role_member_user_id_fkey;
+ALTER TABLE security_role ADD COLUMN description varchar(1024), ADD COLUMN enabled boolean NOT NULL DEFAULT true,
+    ADD COLUMN is_system boolean NOT NULL DEFAULT false, ADD COLUMN role_type varchar(32) NOT NULL DEFAULT 'Role';
+
+-- The operations a role allows on a package or an organization node.
+CREATE TABLE security_role_package_operation (
+    role_id uuid NOT NULL REFERENCES security_role (id) ON DELETE CASCADE,
+    package_id uuid NOT NULL,
+    operation varchar(64) NOT NULL,
+    PRIMARY KEY (role_id, package_id, operation)
+);
+
+CREATE TABLE security_role_node_operation (
+    role_id uuid NOT NULL REFERENCES security_role (id) ON DELETE CASCADE,
+    node_id uuid NOT NULL,
+    operation varchar(64) NOT NULL,
+    PRIMARY KEY (role_id, node_id, operation)
+);
+
+CREATE TABLE calendar (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    name varchar(256) NOT NULL,
+    description varchar(1024),
+    is_default boolean NOT NULL DEFAULT false,
+    working_days varchar(32) NOT NULL DEFAULT '1,2,3,4,5'
+);
+
+CREATE TABLE security_provider (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    name varchar(256) NOT NULL,
+    directory_type varchar(32) NOT NULL,
+    enabled boolean NOT NULL DEFAULT true,
+    fqdn varchar(256),
+    netbios_name varchar(256),
+    additional_info text
+);
+
+CREATE TABLE user_profile (
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    user_id uuid NOT NULL,
+    property varchar(256) NOT NULL,
+    value text,
+    PRIMARY KEY (tenant_id, user_id, property)
+);
+
+CREATE TABLE personalization (
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    user_id uuid NOT NULL,
+    path varchar(1024) NOT NULL,
+    data bytea,
+    PRIMARY KEY (tenant_id, user_id, path)
+);
+
+-- Who manages a node's users, who stands in for a user and when, a member's extended properties.
+ALTER TABLE organization_node ADD COLUMN manager_id uuid;
+
+CREATE TABLE user_substitution (
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    user_id uuid NOT NULL,
+    substitute_id uuid NOT NULL,
+    valid_from timestamptz NOT NULL,
+    valid_to timestamptz NOT NULL,
+    PRIMARY KEY (user_id, substitute_id)
+);
+
+CREATE TABLE member_extended_property (
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    member_id uuid NOT NULL,
+    name varchar(256) NOT NULL,
+    value text,
+    PRIMARY KEY (member_id, name)
+);

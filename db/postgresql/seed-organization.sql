@@ -1,0 +1,25 @@
+-- Organization area seed of a fresh install: the tenant's root node (OrganizationNodeRequest.RootNodeId)
+-- holding the administrator, the default calendar, the administrators' role as a system role that
+-- may do every operation on the whole tree, and the users' system role that opens the web site.
+INSERT INTO organization_node (id, tenant_id, parent_id, name, description)
+VALUES ('11111111-1111-1111-1111-111111111111', '8f1c2d3e-0000-4000-8000-000000000001', NULL, 'Organization', 'Root node');
+
+UPDATE app_user SET node_id = '11111111-1111-1111-1111-111111111111'
+WHERE tenant_id = '8f1c2d3e-0000-4000-8000-000000000001';
+
+UPDATE security_role SET is_system = true, description = 'System administrators'
+WHERE id = '8f1c2d3e-0000-4000-8000-000000000003';
+
+INSERT INTO security_role_node_operation (role_id, node_id, operation)
+SELECT '8f1c2d3e-0000-4000-8000-000000000003', '11111111-1111-1111-1111-111111111111', operation
+FROM (VALUES ('Read'), ('Create'), ('Update'), ('Delete'), ('Statistics'), ('UpdatePermissions'), ('ManageSecurity')) AS operations (operation);
+
+INSERT INTO calendar (id, tenant_id, name, description, is_default)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000004', '8f1c2d3e-0000-4000-8000-000000000001', 'Default', 'Monday to Friday', true);
+
+INSERT INTO security_role (id, tenant_id, name, description, is_system)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000005', '8f1c2d3e-0000-4000-8000-000000000001', 'Users', 'Users of the web site', true);
+
+INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'AccessTool'),
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Read');

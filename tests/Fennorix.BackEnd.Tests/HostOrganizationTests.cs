@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Qframework.BackEnd.Messages;
+using Qframework.BackEnd.Messages.Security;
+using Qframework.Client;
+using Qframework.Client.Session;
+using Qframework.Common.Exceptions;
+using Xunit;
+
+namespace Fennorix.BackEnd.Tests
+{
+    /// <summary>
+    /// The organization operations, as a client reaches them through the host, on a fresh database.
+    /// </summary>
+    [Collection("Host")]
+    public class HostOrganizationTests
+    {
+        private static readonly Guid UsersRoleId = new Guid("8f1c2d3e-0000-4000-8000-000000000005");
+        private readonly IActionDispatcher dispatcher;
+        private readonly Guid sessionId;
+
+        public HostOrganizationTests(RunningHost host)
+        {
+            dispatcher = host.Dispatcher;
+            sessionId = dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest
+            {
+                Credentials = SessionManager.EncodeCredentials("administrator", "Fennorix.2026", null),
+                ToolName = "FennorixGARVAVIK",
+                CultureName = "en-US",
+                UICultureName = "en-US"
+            }).SessionId;
+        }
+
+        private T Run<T>(string operation, BaseRequestWithSession req)
+        {
+            req.SessionId = sessionId;
+            return dispatcher.ExecuteSync<T>(operation, req);
+        }
+
+        private Guid NewNode(string name)
+        {
+            return Run<OrganizationNodeRequestResponse>("CreateNewOrganizationNode",
+                new NewOrganizationNodeRequest(OrganizationNodeRequest.RootNodeId, name, null, false)).NodeId;
+        }
+
+        private Guid NewUser(Guid nodeId, string name)
+        {
+            return Run<UserRequestResponse>("CreateNewUser", new NewUserRequest(nodeId, name, null)).UserId;
+        }
+
+        private List<string> Members(Guid nodeId)
+        {
+            return Run<SecurityMemberMessage>("GetOrganizationNodeMembers", new OrganizationNodeRequestResponse(nodeId))
+                .SecurityMember.Select(member => member.Name).ToList();
+        }
+
+        [Fact]
+        public void NodeGroupAndUsersAreListedMovedAndDeleted()
+        {
+            Guid node = NewNode("Sales");
+            Guid group = Run<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(node, "Sellers", null)).GroupId;
+            Guid ann = NewUser(node, "ann");
+            Guid bob = NewUser(node, "bob");
+
+            OrganizationNodeRequestResponse root = Run<OrganizationNodeRequestResponse>("GetOrganizationNodeChildren",
+                new OrganizationNodeChildrenRequest(OrganizationNodeRequest.RootNodeId, null, false));
+            Assert.Contains(root.SubNodes, subNode => subNode.NodeId == node && subNode.Name == "Sales");
+            Assert.Equal(new[] { "Sellers", "ann", "bob" }, Members(node));
+
+            GroupRequestResponse sellers = Run<GroupRequestResponse>("GetGroup", new GroupRequestResponse(group));
+            sellers.Members = new List<Guid> { bob };
+            Run<GroupRequestResponse>("UpdateGroup", sellers);
+            Assert.Equal(new[] { "bob" }, Run<List<SimpleUserMessage>>("GetUsersInGroup", new GroupUsersRequest { GroupId = group }).Select(user => user.LoginName));
+
+            Run<UserRequestResponse>("MoveUser", new NewUserRequest(new UserRequestResponse { UserId = ann, NodeId = OrganizationNodeRequest.RootNodeId }));
+            Assert.Equal(OrganizationNodeRequest.RootNodeId, Run<UserRequestResponse>("GetUser", new UserRequestResponse { UserId = ann }).NodeId);
+            Assert.Equal(new[] { "Sellers", "bob" }, Members(node));
+
+            // A node that still holds members, and the root node, are not deleted.
+            Assert.Throws<FunctionalException>(() => Run<VoidResponse>("DeleteOrganizationNode", new DeleteOrganizationNodeRequest { NodeId = node }));
+            Assert.Throws<FunctionalException>(() => Run<VoidResponse>("DeleteOrganizationNode", new DeleteOrganizationNodeRequest { NodeId = OrganizationNodeRequest.RootNodeId }));
+
+            Run<VoidResponse>("DeleteGroup", new GroupRequestResponse(group));
+            Run<VoidResponse>("DeleteUser", new UserRequestResponse { UserId = bob });
+            Run<VoidResponse>("DeleteOrganizationNode", new DeleteOrganizationNodeRequest { NodeId = node });
+            Assert.Throws<TechnicalException>(() => Run<OrganizationNodeRequestResponse>("GetOrganizationNode", new OrganizationNodeRequestResponse(node)));
+            Assert.False(Run<UserRequestResponse>("GetUser", new UserRequestResponse { UserId = bob }).Enabled);
+        }
+
+        [Fact]
+        public void ToolRoleGivenToAUserIsInHisSecurityDescriptor()
+        {
+            Guid carl = NewUser(OrganizationNodeRequest.RootNodeId, "carl");
+            var descriptorRequest = new GenericSecurityItemRequest<string> { Item = "BPA", UserId = carl };
+            Assert.Empty(Run<List<string>>("GetToolUserSecurityDescriptor", descriptorRequest));
+
+            var roles = new SecurityRoleMessage();
+            SecurityRoleMessage.RoleRow role = roles.Role.NewRoleRow();
+            role.RoleId = UsersRoleId.ToString();
+            roles.Role.AddRoleRow(role);
+            SecurityRoleMessage.SecurityOperationsRow operation = roles.SecurityOperations.NewSecurityOperationsRow();
+            operation.RoleId = UsersRoleId.ToString();
+            operation.Operation = "AccessTool";
+            roles.SecurityOperations.AddSecurityOperationsRow(operation);
+            Run<VoidResponse>("UpdateToolSecurityRoles", new SecurityToolOperationRequest("BPA", roles));
+
+            UserRequestResponse user = Run<UserRequestResponse>("GetUser", new UserRequestResponse { UserId = carl });
+            user.SecurityRoles = roles;
+            Run<UserRequestResponse>("UpdateUser", user);
+            Assert.Equal(new[] { "AccessTool" }, Run<List<string>>("GetToolUserSecurityDescriptor", descriptorRequest));
+        }
+
+        [Fact]
+        public void AnEmptyNameIsRefused()
+        {
+            FunctionalException refused = Assert.Throws<FunctionalException>(() => NewNode(" "));
+            Assert.Equal("Member name is required", refused.Message);
+        }
+
+        [Fact]
+        public void ASystemParameterIsRead()
+        {
+            Assert.Equal("30", Run<string>("GetSystemParameter", new GenericItemRequest<string> { Item = "SessionLeaseTime" }));
+        }
+    }
+}
