@@ -61,6 +61,8 @@ namespace Fennorix.BackEnd.Tests
         public void NodeGroupAndUsersAreListedMovedAndDeleted()
         {
             Guid node = NewNode("Sales");
+            // The administrators' role may do every operation on the root node, so on this one too.
+            Assert.Contains("Delete", Run<List<string>>("GetOrganizationNodeUserSecurityDescriptor", new GenericSecurityItemRequest<Guid> { Item = node }));
             Guid group = Run<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(node, "Sellers", null)).GroupId;
             Guid ann = NewUser(node, "ann");
             Guid bob = NewUser(node, "bob");

@@ -190,6 +190,14 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             return warnings;
         }
 
+        /// <summary>
+        /// Like SearchMembers, among the enabled members only.
+        /// </summary>
+        public List<OrganizationNodeRequestResponse> SearchSecurityMembers(SearchMembersRequest req)
+        {
+            return SearchMembers(req).Where(member => member.Enabled).ToList();
+        }
+
         #endregion
 
         #region Stores
@@ -243,6 +251,30 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 node.LdapPath = req.LdapPath;
                 Nodes.Update(node, context);
                 return ToMessage(node, true);
+            }
+        }
+
+        /// <summary>
+        /// Renames the node; an empty name is refused.
+        /// </summary>
+        public void RenameOrganizationNode(OrganizationNodeRequestResponse req)
+        {
+            RequireName(req.Name);
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(req.NodeId, context);
+                node.Name = req.Name;
+                Nodes.Update(node, context);
+            }
+        }
+
+        public void UpdateNodeEnabledStateById(Guid nodeId, bool enabled)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(nodeId, context);
+                node.Enabled = enabled;
+                Nodes.Update(node, context);
             }
         }
 

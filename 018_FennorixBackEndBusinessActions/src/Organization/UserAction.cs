@@ -4,6 +4,7 @@ using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Organization.References;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Security;
@@ -161,6 +162,66 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             }
         }
 
+        /// <summary>
+        /// Whether the tenant has a user with this login name.
+        /// </summary>
+        public bool ExistsUser(string loginName, Guid securityProviderId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return Users.FillForLogon(new User { LoginName = loginName }, context);
+            }
+        }
+
+        public List<SimpleSecurityMemberMessage> GetGroupsWithMemberById(Guid memberId)
+        {
+            return GetGroupsWithUserById(memberId);
+        }
+
+        /// <summary>
+        /// The nodes the member manages.
+        /// </summary>
+        public List<SimpleSecurityMemberMessage> GetManagedByMemberById(Guid memberId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId).GetManagedNodes(memberId, context)
+                    .Select(SecurityMemberAction.ToSimpleMessage).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The users for whom the user stands in, and when.
+        /// </summary>
+        public List<SubstituteMessage> GetSubstitutedByUserById(Guid userId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return Users.GetSubstitutions(userId, true, context).Select(s => new SubstituteMessage { MemberId = s.UserId, From = s.From, To = s.To }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The node operations of the roles that hold the member directly.
+        /// </summary>
+        public List<OrganizationNodeOperationReference> GetNodeOperationPermissionsWithMemberById(Guid memberId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var roles = DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId);
+                return roles.GetRolesWithMember(memberId, context).SelectMany(role => SecurityRoleAction.GetNodeOperationReferences(roles, role.Id, context)).ToList();
+            }
+        }
+
+        public List<ToolOperationReference> GetToolOperationPermissionsWithMemberById(Guid memberId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var roles = DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId);
+                return roles.GetRolesWithMember(memberId, context).SelectMany(role => SecurityRoleAction.GetToolOperationReferences(roles, role.Id, context)).ToList();
+            }
+        }
+
         #endregion
 
         #region Stores
@@ -202,6 +263,16 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 Users.Create(user, context);
             }
             return GetUser(user.Id);
+        }
+
+        public void UpdateUserEnabledStateById(Guid userId, bool enabled)
+        {
+            using (var context = new DataAccessContext())
+            {
+                User user = GetUser(userId, context);
+                user.Enabled = enabled;
+                Users.Update(user, context);
+            }
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BusinessLayer.Messages.Organization.References;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Security;
@@ -124,6 +125,56 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             {
                 return Roles.GetSecurityMembers(GetRole(req.Id, context), context).Select(SecurityMemberAction.ToSimpleMessage).ToList();
             }
+        }
+
+        /// <summary>
+        /// The role as a message of one Role row.
+        /// </summary>
+        public SecurityRoleMessage GetSecurityRoleByRoleId(Guid roleId)
+        {
+            var message = new SecurityRoleMessage();
+            using (var context = new DataAccessContext())
+            {
+                AddRoleRow(message, GetRole(roleId, context));
+            }
+            return message;
+        }
+
+        public List<OrganizationNodeOperationReference> GetNodeOperationPermissionsWithRoleById(Guid roleId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return GetNodeOperationReferences(Roles, GetRole(roleId, context).Id, context);
+            }
+        }
+
+        public List<ToolOperationReference> GetToolOperationPermissionsWithRoleById(Guid roleId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return GetToolOperationReferences(Roles, GetRole(roleId, context).Id, context);
+            }
+        }
+
+        internal static List<OrganizationNodeOperationReference> GetNodeOperationReferences(SecurityRoleDataAdapter roles, Guid roleId, DataAccessContext context)
+        {
+            return roles.GetRoleNodeOperations(roleId, context).Select(operation => new OrganizationNodeOperationReference
+            {
+                NodeId = operation.Key.Id,
+                NodeName = operation.Key.Name,
+                Operation = operation.Value,
+                AccessLevel = AccessLevel.Allow
+            }).ToList();
+        }
+
+        internal static List<ToolOperationReference> GetToolOperationReferences(SecurityRoleDataAdapter roles, Guid roleId, DataAccessContext context)
+        {
+            return roles.GetRoleToolOperations(roleId, context).Select(operation => new ToolOperationReference
+            {
+                ToolName = operation.Key,
+                Operation = operation.Value,
+                AccessLevel = AccessLevel.Allow
+            }).ToList();
         }
 
         /// <summary>
@@ -261,7 +312,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                     row.RoleId = role.Id.ToString();
                     row.ItemId = itemId;
                     row.Operation = operation.Value;
-                    row.AccessLevel = 0;
+                    row.AccessLevel = (ushort)AccessLevel.Allow;
                     row.ApplyInheritance = true;
                     message.SecurityOperations.AddSecurityOperationsRow(row);
                 }

@@ -167,6 +167,11 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
             return OrganizationSql.Read(sql, reader => reader.GetGuid(0), context, "tenant", TenantId, "manager", managerId);
         }
 
+        public virtual List<OrganizationNode> GetManagedNodes(Guid managerId, DataAccessContext context)
+        {
+            return OrganizationSql.Read(NodeColumns + " AND manager_id = @manager ORDER BY name", ReadNode, context, "tenant", TenantId, "manager", managerId);
+        }
+
         internal static SecurityMember ReadMember(IDataReader reader)
         {
             SecurityMember member;

@@ -148,6 +148,26 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
                     "role", roleId, "item", nodeId, "operation", operation);
         }
 
+        /// <summary>
+        /// The role's operations in each tool, as tool name and operation pairs.
+        /// </summary>
+        public virtual List<KeyValuePair<string, string>> GetRoleToolOperations(Guid roleId, DataAccessContext context)
+        {
+            return OrganizationSql.Read("SELECT tool_name, operation FROM security_role_tool_operation WHERE role_id = @role ORDER BY tool_name, operation",
+                reader => new KeyValuePair<string, string>(reader.GetString(0), reader.GetString(1)), context, "role", roleId);
+        }
+
+        /// <summary>
+        /// The role's operations on each node, as the node and the operation.
+        /// </summary>
+        public virtual List<KeyValuePair<OrganizationNode, string>> GetRoleNodeOperations(Guid roleId, DataAccessContext context)
+        {
+            const string sql = "SELECT o.node_id, n.name, o.operation FROM security_role_node_operation o " +
+                               "LEFT JOIN organization_node n ON n.id = o.node_id AND n.tenant_id = @tenant WHERE o.role_id = @role ORDER BY n.name, o.operation";
+            return OrganizationSql.Read(sql, reader => new KeyValuePair<OrganizationNode, string>(new OrganizationNode(reader.GetGuid(0)) { Name = OrganizationSql.String(reader, 1) },
+                reader.GetString(2)), context, "tenant", TenantId, "role", roleId);
+        }
+
         private List<KeyValuePair<Guid, string>> GetOperations(string sql, object item, DataAccessContext context)
         {
             return OrganizationSql.Read(sql, reader => new KeyValuePair<Guid, string>(reader.GetGuid(0), reader.GetString(1)), context, "tenant", TenantId, "item", item);
