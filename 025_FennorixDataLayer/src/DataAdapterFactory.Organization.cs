@@ -30,22 +30,22 @@ namespace Fennorix.DataLayer
             return new SecurityRoleDataAdapter { TenantId = tenantId };
         }
 
-        public CalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
+        public ICalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
         {
             return new CalendarDataAdapter { TenantId = tenantId };
         }
 
-        public SecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
+        public ISecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
         {
             return new SecurityProviderDataAdapter { TenantId = tenantId };
         }
 
-        public ProfileDataAdapter GetProfileDataAdapter(Guid tenantId)
+        public IProfileDataAdapter GetProfileDataAdapter(Guid tenantId)
         {
             return new ProfileDataAdapter { TenantId = tenantId };
         }
 
-        public PersonalizationDataAdapter GetPersonalizationDataAdapter(Guid tenantId)
+        public IPersonalizationDataAdapter GetPersonalizationDataAdapter(Guid tenantId)
         {
             return new PersonalizationDataAdapter { TenantId = tenantId };
         }

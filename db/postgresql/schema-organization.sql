@@ -107,3 +107,6 @@ CREATE TABLE member_extended_property (
     value text,
     PRIMARY KEY (member_id, name)
 );
+
+-- The provider that users log on against when they name none.
+ALTER TABLE security_provider ADD COLUMN is_default boolean NOT NULL DEFAULT false;

@@ -5,6 +5,7 @@ using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
 using Qframework.BackEnd.Messages;
 using Qframework.BackEnd.Messages.Security;
+using Qframework.BusinessLayer.Messages.Provider;
 using Qframework.Client;
 using Qframework.Client.Session;
 using Qframework.Common.Exceptions;
@@ -120,6 +121,17 @@ namespace Fennorix.BackEnd.Tests
         {
             FunctionalException refused = Assert.Throws<FunctionalException>(() => NewNode(" "));
             Assert.Equal("Member name is required", refused.Message);
+        }
+
+        [Fact]
+        public void TheProfileKeepsWhatIsStored()
+        {
+            var update = new ProfileRequestResponse();
+            update.PropertyValues["Theme"] = "dark";
+            Run<VoidResponse>("UpdateProfileData", update);
+            var read = new ProfileRequest();
+            read.Properties.AddRange(new[] { "Theme", "Unknown" });
+            Assert.Equal(new Dictionary<string, string> { { "Theme", "dark" } }, Run<ProfileRequestResponse>("GetProfileData", read).PropertyValues);
         }
 
         [Fact]

@@ -24,13 +24,13 @@ namespace Fennorix.BackEnd.BusinessActions.Provider
             base.Initialize(actionId);
         }
 
-        private PersonalizationDataAdapter Personalizations => DataAdapterFactory.Instance.GetPersonalizationDataAdapter(TenantId);
+        private IPersonalizationDataAdapter Personalizations => DataAdapterFactory.Instance.GetPersonalizationDataAdapter(TenantId);
 
         public PersonalizationResponse GetPersonalizationData(PersonalizationRequest req)
         {
             using (var context = new DataAccessContext())
             {
-                return new PersonalizationResponse { Path = req.Path, Data = Personalizations.GetData(UserId, req.Path, context) };
+                return new PersonalizationResponse { Path = req.Path, Data = Personalizations.Get(req.Path, UserId, context) };
             }
         }
 
@@ -38,7 +38,7 @@ namespace Fennorix.BackEnd.BusinessActions.Provider
         {
             using (var context = new DataAccessContext())
             {
-                Personalizations.SetData(UserId, req.Path, req.Data, context);
+                Personalizations.Update(req.Path, UserId, req.Data, context);
             }
             return new VoidResponse();
         }
@@ -47,7 +47,7 @@ namespace Fennorix.BackEnd.BusinessActions.Provider
         {
             using (var context = new DataAccessContext())
             {
-                Personalizations.Delete(UserId, req.Path, context);
+                Personalizations.Drop(req.Path, UserId, context);
             }
             return new VoidResponse();
         }

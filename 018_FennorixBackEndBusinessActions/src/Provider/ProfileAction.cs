@@ -25,7 +25,7 @@ namespace Fennorix.BackEnd.BusinessActions.Provider
             base.Initialize(actionId);
         }
 
-        private ProfileDataAdapter Profiles => DataAdapterFactory.Instance.GetProfileDataAdapter(TenantId);
+        private IProfileDataAdapter Profiles => DataAdapterFactory.Instance.GetProfileDataAdapter(TenantId);
 
         /// <summary>
         /// The values of the asked properties; one that was never stored is left out.
@@ -35,10 +35,12 @@ namespace Fennorix.BackEnd.BusinessActions.Provider
             var response = new ProfileRequestResponse();
             using (var context = new DataAccessContext())
             {
-                Dictionary<string, string> properties = Profiles.GetProperties(UserId, context);
                 foreach (string property in req.Properties)
-                    if (properties.ContainsKey(property))
-                        response.PropertyValues[property] = properties[property];
+                {
+                    string value = Profiles.Get(UserId, property, context);
+                    if (value != null)
+                        response.PropertyValues[property] = value;
+                }
             }
             return response;
         }
@@ -48,7 +50,7 @@ namespace Fennorix.BackEnd.BusinessActions.Provider
             using (var context = new DataAccessContext())
             {
                 foreach (KeyValuePair<string, string> property in req.PropertyValues)
-                    Profiles.SetProperty(UserId, property.Key, property.Value, context);
+                    Profiles.Update(UserId, property.Key, property.Value, context);
             }
             return new VoidResponse();
         }

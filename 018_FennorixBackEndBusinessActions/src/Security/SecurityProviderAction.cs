@@ -28,7 +28,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             var message = new SecurityProviderMessage();
             using (var context = new DataAccessContext())
             {
-                foreach (SecurityProvider provider in DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(TenantId).GetSecurityProviders(context))
+                foreach (SecurityProvider provider in DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(TenantId).GetProviders(context))
                 {
                     SecurityProviderMessage.SecurityProviderRow row = message.SecurityProvider.NewSecurityProviderRow();
                     row.SecurityProviderId = provider.Id.ToString();

@@ -8,7 +8,7 @@ namespace Fennorix.DataLayer.Organization.CalendarDataAdapters
     /// <summary>
     /// A tenant's calendars in portable SQL.
     /// </summary>
-    public class CalendarDataAdapter : GenericDataAdapter<Calendar>
+    public class CalendarDataAdapter : GenericDataAdapter<Calendar>, ICalendarDataAdapter
     {
         private const string CalendarColumns = "SELECT id, name, description, is_default, working_days FROM calendar WHERE tenant_id = @tenant";
 
@@ -26,6 +26,11 @@ namespace Fennorix.DataLayer.Organization.CalendarDataAdapters
         protected override void DropImplementation(Calendar persistibleObject, DataAccessContext context)
         {
             OrganizationSql.Execute("DELETE FROM calendar WHERE tenant_id = @tenant AND id = @id", context, "tenant", TenantId, "id", persistibleObject.Id);
+        }
+
+        public virtual bool Exists(Calendar calendar, DataAccessContext context)
+        {
+            return OrganizationSql.Scalar("SELECT 1 FROM calendar WHERE tenant_id = @tenant AND id = @id", context, "tenant", TenantId, "id", calendar.Id) != null;
         }
 
         public virtual List<Calendar> GetCalendars(DataAccessContext context)

@@ -7,27 +7,27 @@ namespace Fennorix.DataLayer.Provider.PersonalizationDataAdapters
     /// <summary>
     /// The personalization data each of a tenant's users keeps for a page, in portable SQL.
     /// </summary>
-    public class PersonalizationDataAdapter
+    public class PersonalizationDataAdapter : IPersonalizationDataAdapter
     {
         public Guid TenantId { get; set; }
 
         /// <summary>
         /// The stored data, or null when there is none.
         /// </summary>
-        public virtual byte[] GetData(Guid userId, string path, DataAccessContext context)
+        public virtual byte[] Get(string path, Guid userId, DataAccessContext context)
         {
             return (byte[])OrganizationSql.Scalar("SELECT data FROM personalization WHERE tenant_id = @tenant AND user_id = @user AND path = @path", context,
                 "tenant", TenantId, "user", userId, "path", path);
         }
 
-        public virtual void SetData(Guid userId, string path, byte[] data, DataAccessContext context)
+        public virtual void Update(string path, Guid userId, byte[] data, DataAccessContext context)
         {
-            Delete(userId, path, context);
+            Drop(path, userId, context);
             OrganizationSql.Execute("INSERT INTO personalization (tenant_id, user_id, path, data) VALUES (@tenant, @user, @path, @data)", context,
                 "tenant", TenantId, "user", userId, "path", path, "data", data);
         }
 
-        public virtual void Delete(Guid userId, string path, DataAccessContext context)
+        public virtual void Drop(string path, Guid userId, DataAccessContext context)
         {
             OrganizationSql.Execute("DELETE FROM personalization WHERE tenant_id = @tenant AND user_id = @user AND path = @path", context,
                 "tenant", TenantId, "user", userId, "path", path);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Fennorix.DataLayer.Organization;
 using Qframework.Common.DataLayer;
 
@@ -8,25 +7,25 @@ namespace Fennorix.DataLayer.Provider.ProfileDataAdapters
     /// <summary>
     /// The profile properties of a tenant's users in portable SQL.
     /// </summary>
-    public class ProfileDataAdapter
+    public class ProfileDataAdapter : IProfileDataAdapter
     {
         public Guid TenantId { get; set; }
 
-        public virtual Dictionary<string, string> GetProperties(Guid userId, DataAccessContext context)
+        /// <summary>
+        /// The property's stored value, or null when there is none.
+        /// </summary>
+        public virtual string Get(Guid userId, string name, DataAccessContext context)
         {
-            var properties = new Dictionary<string, string>();
-            foreach (KeyValuePair<string, string> property in OrganizationSql.Read("SELECT property, value FROM user_profile WHERE tenant_id = @tenant AND user_id = @user",
-                reader => new KeyValuePair<string, string>(reader.GetString(0), OrganizationSql.String(reader, 1)), context, "tenant", TenantId, "user", userId))
-                properties[property.Key] = property.Value;
-            return properties;
+            return (string)OrganizationSql.Scalar("SELECT value FROM user_profile WHERE tenant_id = @tenant AND user_id = @user AND property = @property", context,
+                "tenant", TenantId, "user", userId, "property", name);
         }
 
-        public virtual void SetProperty(Guid userId, string property, string value, DataAccessContext context)
+        public virtual void Update(Guid userId, string name, string valueXml, DataAccessContext context)
         {
             OrganizationSql.Execute("DELETE FROM user_profile WHERE tenant_id = @tenant AND user_id = @user AND property = @property", context,
-                "tenant", TenantId, "user", userId, "property", property);
+                "tenant", TenantId, "user", userId, "property", name);
             OrganizationSql.Execute("INSERT INTO user_profile (tenant_id, user_id, property, value) VALUES (@tenant, @user, @property, @value)", context,
-                "tenant", TenantId, "user", userId, "property", property, "value", value);
+                "tenant", TenantId, "user", userId, "property", name, "value", valueXml);
         }
     }
 }

@@ -70,7 +70,7 @@ namespace Fennorix.BackEnd.Engine
                 List<SecurityProvider> providers;
                 using (var context = new DataAccessContext())
                 {
-                    providers = DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(tenant.Id).GetSecurityProviders(context)
+                    providers = DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(tenant.Id).GetProviders(context)
                         .Where(provider => provider.Enabled && (provider.DirectoryType == DirectoryServicesType.Ldap.ToString()
                             || provider.DirectoryType == DirectoryServicesType.ActiveDirectory.ToString())).ToList();
                 }
