@@ -110,3 +110,24 @@ CREATE TABLE member_extended_property (
 
 -- The provider that users log on against when they name none.
 ALTER TABLE security_provider ADD COLUMN is_default boolean NOT NULL DEFAULT false;
+
+-- A work queue node's settings and the members told of its tasks.
+CREATE TABLE work_queue_configuration (
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    node_id uuid NOT NULL,
+    defines_validity boolean NOT NULL DEFAULT false,
+    valid_from timestamptz,
+    valid_to timestamptz,
+    notifies_new_tasks boolean NOT NULL DEFAULT false,
+    notifies_signature boolean NOT NULL DEFAULT false,
+    notifies_time_actions boolean NOT NULL DEFAULT false,
+    defines_members_to_notify boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (tenant_id, node_id)
+);
+
+CREATE TABLE work_queue_member_to_notify (
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    node_id uuid NOT NULL,
+    member_id uuid NOT NULL,
+    PRIMARY KEY (tenant_id, node_id, member_id)
+);

@@ -198,6 +198,31 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             return SearchMembers(req).Where(member => member.Enabled).ToList();
         }
 
+        /// <summary>
+        /// The work queue's settings, with the roles and their operations on it.
+        /// </summary>
+        public WorkQueueConfigurationWithSecurityRolesMessage GetWorkQueueConfigurationById(Guid nodeId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(nodeId, context);
+                Nodes.FillWorkQueueConfiguration(node, context);
+                return new WorkQueueConfigurationWithSecurityRolesMessage
+                {
+                    DefinesValidity = node.DefinesValidity,
+                    ValidFrom = node.ValidFrom,
+                    ValidTo = node.ValidTo,
+                    NotifiesNewTasks = node.NotifiesNewTasks,
+                    NotifiesSignature = node.NotifiesSignature,
+                    NotifiesTimeActions = node.NotifiesTimeActions,
+                    DefinesMembersToNotify = node.DefinesMembersToNotify,
+                    MembersToNotify = node.MembersToNotify.Select(id => Nodes.GetMember(id, context)).Where(member => member != null)
+                        .Select(SecurityMemberAction.ToSimpleMessage).ToList(),
+                    SecurityRoles = new SecurityRoleAction(ActionGuid).GetOrganizationNodeSecurityRoles(new SecurityOrganizationNodeOperationRequest { NodeId = nodeId })
+                };
+            }
+        }
+
         #endregion
 
         #region Stores
@@ -251,6 +276,50 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 node.LdapPath = req.LdapPath;
                 Nodes.Update(node, context);
                 return ToMessage(node, true);
+            }
+        }
+
+        /// <summary>
+        /// Stores the work queue's settings; the node becomes a work queue.
+        /// </summary>
+        public void SaveWorkQueueConfiguration(WorkQueueConfigurationRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                OrganizationNode node = GetNode(req.NodeId, context);
+                WorkQueueConfigurationMessage configuration = req.WorkQueueConfiguration;
+                node.IsWorkQueue = true;
+                node.DefinesValidity = configuration.DefinesValidity;
+                node.ValidFrom = configuration.ValidFrom;
+                node.ValidTo = configuration.ValidTo;
+                node.NotifiesNewTasks = configuration.NotifiesNewTasks;
+                node.NotifiesSignature = configuration.NotifiesSignature;
+                node.NotifiesTimeActions = configuration.NotifiesTimeActions;
+                node.DefinesMembersToNotify = configuration.DefinesMembersToNotify;
+                node.MembersToNotify = (configuration.MembersToNotify ?? new List<Qframework.BusinessLayer.Messages.Security.SimpleSecurityMemberMessage>()).Select(member => member.Id).ToList();
+                Nodes.Update(node, context);
+                Nodes.UpdateWorkQueueConfiguration(node, context);
+            }
+        }
+
+        /// <summary>
+        /// Moves users and groups to the node; any other member is refused.
+        /// </summary>
+        public void MoveMembers(MembersMoveRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                GetNode(req.NodeId, context);
+                List<SecurityMember> members = req.Members.Select(id => Nodes.GetMember(id, context)).ToList();
+                if (members.Any(member => member == null || member is OrganizationNode))
+                    throw new FunctionalException(Resources.OnlyUsersAndGroupsCanBeMoved);
+                foreach (SecurityMember member in members)
+                {
+                    if (member is Group)
+                        DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId).UpdateParentNode(new Group(member.Id) { ParentNodeId = req.NodeId }, context);
+                    else
+                        DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).UpdateParentNode(new User(member.Id) { NodeId = req.NodeId }, context);
+                }
             }
         }
 

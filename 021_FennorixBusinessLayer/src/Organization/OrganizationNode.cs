@@ -22,5 +22,24 @@ namespace Fennorix.BusinessLayer.Organization
         public bool IsWorkQueue { get; set; }
 
         public List<OrganizationNode> SubNodes { get; set; } = new List<OrganizationNode>();
+
+        /// <summary>
+        /// A work queue's settings: when it takes tasks, what it notifies, and whom.
+        /// </summary>
+        public bool DefinesValidity { get; set; }
+
+        public DateTime? ValidFrom { get; set; }
+
+        public DateTime? ValidTo { get; set; }
+
+        public bool NotifiesNewTasks { get; set; }
+
+        public bool NotifiesSignature { get; set; }
+
+        public bool NotifiesTimeActions { get; set; }
+
+        public bool DefinesMembersToNotify { get; set; }
+
+        public List<Guid> MembersToNotify { get; set; } = new List<Guid>();
     }
 }

@@ -172,6 +172,48 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
             return OrganizationSql.Read(NodeColumns + " AND manager_id = @manager ORDER BY name", ReadNode, context, "tenant", TenantId, "manager", managerId);
         }
 
+        /// <summary>
+        /// Fills the work queue settings of the node; a node without any keeps the defaults.
+        /// </summary>
+        public virtual void FillWorkQueueConfiguration(OrganizationNode node, DataAccessContext context)
+        {
+            const string sql = "SELECT defines_validity, valid_from, valid_to, notifies_new_tasks, notifies_signature, notifies_time_actions, defines_members_to_notify " +
+                               "FROM work_queue_configuration WHERE tenant_id = @tenant AND node_id = @node";
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql, context, OrganizationSql.Parameters(context, "tenant", TenantId, "node", node.Id)))
+            {
+                if (reader.Read())
+                {
+                    node.DefinesValidity = reader.GetBoolean(0);
+                    node.ValidFrom = reader.IsDBNull(1) ? (DateTime?)null : DataAccessHelper.ReadDateTimeOffsetAsUTC(reader[1]);
+                    node.ValidTo = reader.IsDBNull(2) ? (DateTime?)null : DataAccessHelper.ReadDateTimeOffsetAsUTC(reader[2]);
+                    node.NotifiesNewTasks = reader.GetBoolean(3);
+                    node.NotifiesSignature = reader.GetBoolean(4);
+                    node.NotifiesTimeActions = reader.GetBoolean(5);
+                    node.DefinesMembersToNotify = reader.GetBoolean(6);
+                }
+            }
+            node.MembersToNotify = OrganizationSql.Read("SELECT member_id FROM work_queue_member_to_notify WHERE tenant_id = @tenant AND node_id = @node",
+                reader => reader.GetGuid(0), context, "tenant", TenantId, "node", node.Id);
+        }
+
+        public virtual void UpdateWorkQueueConfiguration(OrganizationNode node, DataAccessContext context)
+        {
+            OrganizationSql.Execute("DELETE FROM work_queue_configuration WHERE tenant_id = @tenant AND node_id = @node", context, "tenant", TenantId, "node", node.Id);
+            OrganizationSql.Execute("INSERT INTO work_queue_configuration (tenant_id, node_id, defines_validity, valid_from, valid_to, notifies_new_tasks, notifies_signature, " +
+                                    "notifies_time_actions, defines_members_to_notify) VALUES (@tenant, @node, @validity, @from, @to, @newTasks, @signature, @timeActions, @definesMembers)", context,
+                "tenant", TenantId, "node", node.Id, "validity", node.DefinesValidity, "from", node.ValidFrom, "to", node.ValidTo, "newTasks", node.NotifiesNewTasks,
+                "signature", node.NotifiesSignature, "timeActions", node.NotifiesTimeActions, "definesMembers", node.DefinesMembersToNotify);
+            UpdateMembersToNotify(node, context);
+        }
+
+        public virtual void UpdateMembersToNotify(OrganizationNode node, DataAccessContext context)
+        {
+            OrganizationSql.Execute("DELETE FROM work_queue_member_to_notify WHERE tenant_id = @tenant AND node_id = @node", context, "tenant", TenantId, "node", node.Id);
+            foreach (Guid member in node.MembersToNotify)
+                OrganizationSql.Execute("INSERT INTO work_queue_member_to_notify (tenant_id, node_id, member_id) VALUES (@tenant, @node, @member)", context,
+                    "tenant", TenantId, "node", node.Id, "member", member);
+        }
+
         internal static SecurityMember ReadMember(IDataReader reader)
         {
             SecurityMember member;
