@@ -95,8 +95,6 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 group.Enabled = req.Enabled;
                 group.LdapPath = req.LdapPath;
                 group.Members = (req.Members ?? new List<Guid>()).Distinct().ToList();
-                if (group.Members.Contains(group.Id))
-                    throw new FunctionalException(Resources.InvalidMemberList);
                 Groups.Update(group, context);
                 return ToMessage(group);
             }

@@ -283,8 +283,6 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             using (var context = new DataAccessContext())
             {
                 User user = GetUser(req.UserId, context);
-                if (user.Id == UserId)
-                    throw new FunctionalException(Resources.InvalidOperationRequest);
                 Users.Drop(user, context);
                 user.NodeId = Guid.Empty;
                 Users.UpdateParentNode(user, context);
