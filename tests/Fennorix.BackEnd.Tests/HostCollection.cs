@@ -3,8 +3,8 @@ using Xunit;
 namespace Fennorix.BackEnd.Tests
 {
     /// <summary>
-    /// The test classes that reach the host share one running host: its operations can be
-    /// published only once in a process.
+    /// The test classes that share one running host: Remoting publishes each operation once a
+    /// process, so a second host in the same run could not start.
     /// </summary>
     [CollectionDefinition("Host")]
     public class HostCollection : ICollectionFixture<RunningHost>

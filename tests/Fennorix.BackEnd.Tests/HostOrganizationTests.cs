@@ -22,6 +22,8 @@ namespace Fennorix.BackEnd.Tests
         private static readonly Guid UsersRoleId = new Guid("8f1c2d3e-0000-4000-8000-000000000005");
         private readonly IActionDispatcher dispatcher;
         private readonly Guid sessionId;
+        // Login names are unique in a tenant, so each run names its users apart from earlier runs'.
+        private readonly string run = Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public HostOrganizationTests(RunningHost host)
         {
@@ -65,22 +67,22 @@ namespace Fennorix.BackEnd.Tests
             // The administrators' role may do every operation on the root node, so on this one too.
             Assert.Contains("Delete", Run<List<string>>("GetOrganizationNodeUserSecurityDescriptor", new GenericSecurityItemRequest<Guid> { Item = node }));
             Guid group = Run<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(node, "Sellers", null)).GroupId;
-            Guid ann = NewUser(node, "ann");
-            Guid bob = NewUser(node, "bob");
+            Guid ann = NewUser(node, "ann" + run);
+            Guid bob = NewUser(node, "bob" + run);
 
             OrganizationNodeRequestResponse root = Run<OrganizationNodeRequestResponse>("GetOrganizationNodeChildren",
                 new OrganizationNodeChildrenRequest(OrganizationNodeRequest.RootNodeId, null, false));
             Assert.Contains(root.SubNodes, subNode => subNode.NodeId == node && subNode.Name == "Sales");
-            Assert.Equal(new[] { "Sellers", "ann", "bob" }, Members(node));
+            Assert.Equal(new[] { "Sellers", "ann" + run, "bob" + run }, Members(node));
 
             GroupRequestResponse sellers = Run<GroupRequestResponse>("GetGroup", new GroupRequestResponse(group));
             sellers.Members = new List<Guid> { bob };
             Run<GroupRequestResponse>("UpdateGroup", sellers);
-            Assert.Equal(new[] { "bob" }, Run<List<SimpleUserMessage>>("GetUsersInGroup", new GroupUsersRequest { GroupId = group }).Select(user => user.LoginName));
+            Assert.Equal(new[] { "bob" + run }, Run<List<SimpleUserMessage>>("GetUsersInGroup", new GroupUsersRequest { GroupId = group }).Select(user => user.LoginName));
 
             Run<UserRequestResponse>("MoveUser", new NewUserRequest(new UserRequestResponse { UserId = ann, NodeId = OrganizationNodeRequest.RootNodeId }));
             Assert.Equal(OrganizationNodeRequest.RootNodeId, Run<UserRequestResponse>("GetUser", new UserRequestResponse { UserId = ann }).NodeId);
-            Assert.Equal(new[] { "Sellers", "bob" }, Members(node));
+            Assert.Equal(new[] { "Sellers", "bob" + run }, Members(node));
 
             // A node that still holds members, and the root node, are not deleted.
             Assert.Throws<FunctionalException>(() => Run<VoidResponse>("DeleteOrganizationNode", new DeleteOrganizationNodeRequest { NodeId = node }));
@@ -96,7 +98,7 @@ namespace Fennorix.BackEnd.Tests
         [Fact]
         public void ToolRoleGivenToAUserIsInHisSecurityDescriptor()
         {
-            Guid carl = NewUser(OrganizationNodeRequest.RootNodeId, "carl");
+            Guid carl = NewUser(OrganizationNodeRequest.RootNodeId, "carl" + run);
             var descriptorRequest = new GenericSecurityItemRequest<string> { Item = "BPA", UserId = carl };
             Assert.Empty(Run<List<string>>("GetToolUserSecurityDescriptor", descriptorRequest));
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Fennorix.BusinessLayer.Messages.Interfaces;
 using Qframework.BackEnd.Messages;
 using Qframework.BusinessLayer.Messages.Interfaces;
 
@@ -8,10 +9,10 @@ namespace Fennorix.BusinessLayer.Messages.Organization
 {
     /// <summary>
     /// An organization node: the request that names it by NodeId and the reply that describes it,
-    /// with its sub-nodes when they were asked for.
+    /// with its sub-nodes when they were asked for; nodes sort by name.
     /// </summary>
     [Serializable]
-    public class OrganizationNodeRequestResponse : BaseRequestWithSession, IOrganizationNodeRequest
+    public class OrganizationNodeRequestResponse : BaseRequestWithSession, IOrganizationNodeRequest, ISecurityMemberResponse, IComparable<OrganizationNodeRequestResponse>
     {
         public OrganizationNodeRequestResponse()
         {
@@ -33,7 +34,7 @@ namespace Fennorix.BusinessLayer.Messages.Organization
         public string Description { get; set; }
 
         [XmlAttribute]
-        public bool Enabled { get; set; }
+        public bool Enabled { get; set; } = true;
 
         [XmlAttribute]
         public bool IsWorkQueue { get; set; }
@@ -42,12 +43,19 @@ namespace Fennorix.BusinessLayer.Messages.Organization
 
         public List<OrganizationNodeRequestResponse> SubNodes { get; set; } = new List<OrganizationNodeRequestResponse>();
 
+        public Guid Id => NodeId;
+
         /// <summary>
-        /// A node is valid when it has a name.
+        /// A node with an id and a name.
         /// </summary>
         public bool IsValid()
         {
-            return !string.IsNullOrEmpty(Name);
+            return NodeId != Guid.Empty && !string.IsNullOrEmpty(Name);
+        }
+
+        public int CompareTo(OrganizationNodeRequestResponse other)
+        {
+            return string.Compare(Name, other?.Name, StringComparison.CurrentCulture);
         }
     }
 }
