@@ -102,14 +102,18 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
         }
 
         /// <summary>
-        /// The node's descendants (its children only, unless recursive) as a flat list.
+        /// The node's descendants (its children only, unless recursive) as a flat list; with an
+        /// operation, only those on which the session's user may do it.
         /// </summary>
         public List<OrganizationNodeRequestResponse> GetOrganizationNodeList(OrganizationNodeChildrenRequest req)
         {
             OrganizationNodeRequestResponse node = GetOrganizationNodeChildren(req);
             var list = new List<OrganizationNodeRequestResponse>();
             Flatten(node.SubNodes, list);
-            return list;
+            if (string.IsNullOrEmpty(req.Operation))
+                return list;
+            return GetNodesRestrictedByPermission(new GetNodesRestrictedByPermissionRequest { NodeIds = list.Select(n => n.NodeId).ToList(), Operation = req.Operation })
+                .NodeIds.Select(id => list.First(n => n.NodeId == id)).ToList();
         }
 
         /// <summary>
