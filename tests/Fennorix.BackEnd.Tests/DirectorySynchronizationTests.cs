@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Fennorix.BackEnd.Engine;
+using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Qframework.BackEnd.Messages.Security;
+using Qframework.Client;
+using Qframework.Client.Session;
+using Qframework.Common.Exceptions;
+using Xunit;
+
+namespace Fennorix.BackEnd.Tests
+{
+    /// <summary>
+    /// The directory synchronization imports tools/ldap's directory, which tools/ldap/slapd.sh
+    /// serves with Debian's slapd and registers as the default tenant's security provider.
+    /// </summary>
+    [Collection("Host")]
+    public class DirectorySynchronizationTests
+    {
+        private readonly IActionDispatcher dispatcher;
+
+        public DirectorySynchronizationTests(RunningHost host)
+        {
+            dispatcher = host.Dispatcher;
+        }
+
+        [Fact]
+        public void TheDirectorysUsersWhoseLoginStartsAsConfiguredAreImported()
+        {
+            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../tools/ldap/slapd.sh");
+            using (Process slapd = Process.Start(new ProcessStartInfo("bash", "\"" + script + "\"") { UseShellExecute = false }))
+            {
+                slapd.WaitForExit();
+                Assert.Equal(0, slapd.ExitCode);
+            }
+            try
+            {
+                DirectorySynchronizer.StartListening(17790, new List<string> { "FIN." }, false, true, true);
+                DirectorySynchronizer.StopListening();
+            }
+            finally
+            {
+                Process.Start("bash", "-c \"kill $(cat /tmp/fennorix-ldap/slapd.pid)\"").WaitForExit();
+            }
+
+            Guid session = dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest
+            {
+                Credentials = SessionManager.EncodeCredentials("administrator", "Fennorix.2026", null),
+                ToolName = "FennorixGARVAVIK"
+            }).SessionId;
+            UserRequestResponse alice = dispatcher.ExecuteSync<UserRequestResponse>("GetUserByLogon", new UserByLogonRequest { LoginName = "fin.alice", SessionId = session });
+            Assert.Equal("Alice Ledger", alice.Name);
+            Assert.Equal("Finance", dispatcher.ExecuteSync<OrganizationNodeRequestResponse>("GetOrganizationNode",
+                new OrganizationNodeRequestResponse(alice.NodeId) { SessionId = session }).Name);
+            // The group keeps only the members that were imported.
+            Assert.Equal(new[] { "Approvers" }, alice.Memberships.SecurityMember.Select(group => group.Name));
+            Guid approvers = new Guid(alice.Memberships.SecurityMember[0].MemberId);
+            Assert.Equal(new[] { "fin.alice" }, dispatcher.ExecuteSync<List<SimpleUserMessage>>("GetUsersInGroup",
+                new GroupUsersRequest { GroupId = approvers, SessionId = session }).Select(user => user.LoginName));
+            Assert.Throws<TechnicalException>(() => dispatcher.ExecuteSync<UserRequestResponse>("GetUserByLogon", new UserByLogonRequest { LoginName = "sup.carla", SessionId = session }));
+        }
+    }
+}
