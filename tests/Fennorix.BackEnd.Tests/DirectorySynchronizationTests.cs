@@ -3,12 +3,16 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BackEnd.Engine;
 using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
+using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages.Security;
 using Qframework.Client;
 using Qframework.Client.Session;
+using Qframework.Common;
 using Qframework.Common.Exceptions;
 using Xunit;
 
@@ -16,7 +20,8 @@ namespace Fennorix.BackEnd.Tests
 {
     /// <summary>
     /// The directory synchronization imports tools/ldap's directory, which tools/ldap/slapd.sh
-    /// serves with Debian's slapd and registers as the default tenant's security provider.
+    /// serves with Debian's slapd and registers as the default tenant's security provider; the
+    /// security provider test logs on to it.
     /// </summary>
     [Collection("Host")]
     public class DirectorySynchronizationTests
@@ -41,6 +46,17 @@ namespace Fennorix.BackEnd.Tests
             {
                 DirectorySynchronizer.StartListening(17790, new List<string> { "FIN." }, false, true, true);
                 DirectorySynchronizer.StopListening();
+
+                // The security provider test logs a user on to the directory.
+                Guid actionId = Guid.NewGuid();
+                BusinessActionPipelineVariables.AddNew(actionId);
+                var providers = new SecurityProviderAction(actionId);
+                var logOn = new SecurityProviderTestRequest { ServiceType = DirectoryServicesType.Ldap, Fqdn = "127.0.0.1:3890/dc=fennorix,dc=local", UserName = "fin.alice" };
+                logOn.Password = Encoding.UTF8.GetBytes("alice");
+                providers.TestSecurityProvider(logOn);
+                logOn.Password = Encoding.UTF8.GetBytes("wrong");
+                Assert.Throws<FunctionalException>(() => providers.TestSecurityProvider(logOn));
+                BusinessActionPipelineVariables.Release(actionId);
             }
             finally
             {

@@ -1,15 +1,22 @@
 using System;
+using System.Text;
+using System.Xml;
+using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BusinessLayer.DirectoryServices;
+using Fennorix.BusinessLayer.DirectoryServices.Interfaces;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Security;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
 using Qframework.Common.DataLayer;
+using Qframework.Common.Exceptions;
 
 namespace Fennorix.BackEnd.BusinessActions.Security
 {
     /// <summary>
-    /// The directories the session's tenant's users log on against.
+    /// The directories the session's tenant's users log on against, reached through the directory
+    /// services.
     /// </summary>
     public class SecurityProviderAction : BaseActionWithSession
     {
@@ -42,6 +49,26 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 }
             }
             return message;
+        }
+
+        /// <summary>
+        /// Logs the request's user on to the directory it describes (the password is UTF-8); a
+        /// refused logon is refused with the product's message.
+        /// </summary>
+        public void TestSecurityProvider(SecurityProviderTestRequest req)
+        {
+            XmlNode additionalInfo = null;
+            if (!string.IsNullOrEmpty(req.ProviderAdditionalInfo))
+            {
+                var document = new XmlDocument();
+                document.LoadXml(req.ProviderAdditionalInfo);
+                additionalInfo = document.DocumentElement;
+            }
+            IDirectoryService directory = DirectoryServiceFactory.GetService(req.ServiceType, req.Fqdn, req.NetBiosName, additionalInfo,
+                req.ClientId, req.AuthorityAudience, req.DirectoryId);
+            string localLogon;
+            if (!directory.LogOnUser(req.UserName, req.Password == null ? null : Encoding.UTF8.GetString(req.Password), out localLogon))
+                throw new FunctionalException(Resources.InvalidCredentials);
         }
     }
 }
