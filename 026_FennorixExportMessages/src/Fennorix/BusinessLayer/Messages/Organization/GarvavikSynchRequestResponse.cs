@@ -5,7 +5,8 @@ using Qframework.BackEnd.Messages;
 namespace Fennorix.BusinessLayer.Messages.Organization
 {
     /// <summary>
-    /// An organization model to import under NodeId.
+    /// An organization model to import under NodeId. It stands in this assembly, which references
+    /// the business-layer messages, because the organization model it carries is an export message.
     /// </summary>
     [Serializable]
     public class GarvavikSynchRequestResponse : BaseRequestWithSession
