@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Fennorix.Common;
+using Fennorix.BusinessLayer.Templates;
 
 namespace Fennorix.BusinessLayer.Flows
 {
@@ -13,6 +14,20 @@ namespace Fennorix.BusinessLayer.Flows
         private List<FlowStepTo> flowStepTos = new List<FlowStepTo>();
 
         public Guid FlowStepId { get; set; }
+
+        public Guid Id { get { return FlowStepId; } set { FlowStepId = value; } }
+
+        public Guid FlowId { get; set; }
+
+        public Guid TemplateStepId { get; set; }
+
+        public TemplateStep TemplateStep { get; set; }
+
+        public Guid? PreviousStepId { get; set; }
+
+        public string Description { get; set; }
+
+        public Guid? StartedFlow { get; set; }
 
         public string FlowStepName { get; set; }
 

@@ -21,5 +21,9 @@ namespace Fennorix.BusinessLayer.Flows
         public string ResponseKey { get; set; }
 
         public bool IsExternal { get; set; }
+
+        public Guid? UserId { get; set; }
+
+        public string Comments { get; set; }
     }
 }

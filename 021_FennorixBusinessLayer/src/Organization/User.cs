@@ -6,7 +6,7 @@ namespace Fennorix.BusinessLayer.Organization
     /// <summary>
     /// A user of a tenant: its logon, contact, state and the cultures its sessions take.
     /// </summary>
-    public class User
+    public class User : Fennorix.BusinessLayer.Interfaces.IFlowRoleMember
     {
         public User()
         {
@@ -28,6 +28,8 @@ namespace Fennorix.BusinessLayer.Organization
         public string Email { get; set; }
 
         public bool Enabled { get; set; }
+
+        public bool IsGuest { get; set; }
 
         /// <summary>
         /// The hash of the password of a user that logs on against the platform itself; null for a

@@ -6,6 +6,7 @@ namespace Fennorix.Steps.RunTime.RemoteScripting
     using System.Collections.Generic;
     using System.Collections.Specialized;
     using System.ServiceModel;
+    using System.Threading.Tasks;
 
     [ServiceContract]
     [NetDataContractBehavior]

@@ -1,0 +1,27 @@
+using System;
+
+namespace Fennorix.BusinessLayer.Flows
+{
+    /// <summary>
+    /// The connectors a step leaves through once it has run: by connector name, or straight to the
+    /// template steps given.
+    /// </summary>
+    public class FlowStepConnection
+    {
+        public FlowStepConnection(params string[] connectorNames)
+        {
+            ConnectorNames = connectorNames ?? new string[0];
+            NextSteps = new Guid[0];
+        }
+
+        public FlowStepConnection(string[] connectorNames, Guid[] nextSteps)
+            : this(connectorNames)
+        {
+            NextSteps = nextSteps ?? new Guid[0];
+        }
+
+        public string[] ConnectorNames { get; private set; }
+
+        public Guid[] NextSteps { get; private set; }
+    }
+}

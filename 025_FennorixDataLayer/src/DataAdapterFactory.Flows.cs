@@ -1,0 +1,70 @@
+using System;
+using Fennorix.DataLayer.Configuration.SenderDataAdapters;
+using Fennorix.DataLayer.Engine;
+using Fennorix.DataLayer.Flows.FlowDataAdapters;
+using Fennorix.DataLayer.Flows.FlowStepDataAdapters;
+using Fennorix.DataLayer.Flows.FlowThreadDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
+using Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters;
+using Fennorix.DataLayer.Flows.FlowRoleDataAdapters;
+using Fennorix.DataLayer.Flows.FlowStageDataAdapters;
+using Fennorix.DataLayer.Flows.FlowStepToDataAdapters;
+
+namespace Fennorix.DataLayer
+{
+    /// <summary>
+    /// The adapters of the flows and engine area.
+    /// </summary>
+    public partial class DataAdapterFactory
+    {
+        public FlowDataAdapter GetFlowDataAdapter(Guid tenantId)
+        {
+            return new FlowDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStepDataAdapter GetFlowStepDataAdapter(Guid tenantId)
+        {
+            return new FlowStepDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowThreadDataAdapter GetFlowThreadDataAdapter(Guid tenantId)
+        {
+            return new FlowThreadDataAdapter { TenantId = tenantId };
+        }
+
+        public EngineDataAdapter GetEngineDataAdapter(Guid? tenantId)
+        {
+            return new EngineDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateRunTimeDataAdapter GetTemplateRunTimeDataAdapter(Guid tenantId)
+        {
+            return new TemplateRunTimeDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowRoleDataAdapter GetFlowRoleDataAdapter(Guid tenantId)
+        {
+            return new FlowRoleDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStepToDataAdapter GetFlowStepToDataAdapter(Guid tenantId)
+        {
+            return new FlowStepToDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowAttachmentDataAdapter GetFlowAttachmentDataAdapter(Guid tenantId)
+        {
+            return new FlowAttachmentDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStageDataAdapter GetFlowStageDataAdapter(Guid tenantId)
+        {
+            return new FlowStageDataAdapter { TenantId = tenantId };
+        }
+
+        public NotificationSenderDataAdapter GetNotificationSenderDataAdapter()
+        {
+            return new NotificationSenderDataAdapter();
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Data;
+using Fennorix.BusinessLayer.Flows;
+using Fennorix.BusinessLayer.Interfaces;
+using Fennorix.BusinessLayer.Organization;
+using Fennorix.BusinessLayer.Security;
+using Qframework.Common;
+using Qframework.Common.DataLayer;
+
+namespace Fennorix.DataLayer.Flows.FlowRoleDataAdapters
+{
+    /// <summary>
+    /// The roles of a flow and their members (table flow_role_member, one row per member).
+    /// </summary>
+    public class FlowRoleDataAdapter : GenericDataAdapter<FlowRole>
+    {
+        protected override void FillImplementation(FlowRole persistibleObject, DataAccessContext context)
+        {
+            persistibleObject.Members.Clear();
+            persistibleObject.Members.AddRange(GetFlowRoleMembers(persistibleObject, context));
+        }
+
+        protected override void DropImplementation(FlowRole persistibleObject, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM flow_role_member WHERE flow_id = @flow AND template_role_id = @role", context,
+                DataAccessHelper.CreateParameter(context, "flow", persistibleObject.FlowId),
+                DataAccessHelper.CreateParameter(context, "role", persistibleObject.TemplateRole));
+        }
+
+        public virtual List<SecurityMember> GetFlowRoleMembers(FlowRole role, DataAccessContext context)
+        {
+            var members = new List<SecurityMember>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT member_id FROM flow_role_member WHERE flow_id = @flow AND template_role_id = @role ORDER BY position", context,
+                DataAccessHelper.CreateParameter(context, "flow", role.FlowId),
+                DataAccessHelper.CreateParameter(context, "role", role.TemplateRole)))
+            {
+                while (reader.Read())
+                    members.Add(new SecurityMember { Id = reader.GetGuid(0) });
+            }
+            return members;
+        }
+
+        /// <summary>
+        /// Loads the roles of the flow with their members.
+        /// </summary>
+        public virtual void FillFlowRoles(Flow flow, DataAccessContext context)
+        {
+            flow.Roles.Clear();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT template_role_id, member_id FROM flow_role_member WHERE flow_id = @flow ORDER BY template_role_id, position", context,
+                DataAccessHelper.CreateParameter(context, "flow", flow.Id)))
+            {
+                while (reader.Read())
+                {
+                    var templateRole = reader.GetGuid(0);
+                    FlowRole role = flow.FindRole(templateRole);
+                    if (role == null)
+                    {
+                        role = new FlowRole { FlowId = flow.Id, TemplateRole = templateRole, Status = ItemStatus.Unmodified };
+                        flow.Roles.Add(role);
+                    }
+                    if (!reader.IsDBNull(1))
+                        role.Members.Add(new SecurityMember { Id = reader.GetGuid(1) });
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the members of the flow's roles that changed.
+        /// </summary>
+        public virtual void SaveFlowRoles(Flow flow, DataAccessContext context)
+        {
+            foreach (FlowRole role in flow.Roles)
+            {
+                if (role.Status == ItemStatus.Unmodified)
+                    continue;
+                role.FlowId = flow.Id;
+                DropImplementation(role, context);
+                int position = 0;
+                foreach (IFlowRoleMember member in role.Members)
+                {
+                    DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_role_member (flow_id, template_role_id, position, member_id) VALUES (@flow, @role, @position, @member)", context,
+                        DataAccessHelper.CreateParameter(context, "flow", flow.Id),
+                        DataAccessHelper.CreateParameter(context, "role", role.TemplateRole),
+                        DataAccessHelper.CreateParameter(context, "position", position++),
+                        DataAccessHelper.CreateParameter(context, "member", member.Id));
+                }
+                role.Status = ItemStatus.Unmodified;
+            }
+        }
+    }
+}

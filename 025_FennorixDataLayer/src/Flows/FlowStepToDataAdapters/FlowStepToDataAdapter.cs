@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Fennorix.BusinessLayer.Flows;
+using Fennorix.Common;
+using Qframework.Common.DataLayer;
+
+namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
+{
+    /// <summary>
+    /// The assignees of a flow step, each with its status, progress and response (the tasks).
+    /// </summary>
+    public class FlowStepToDataAdapter : GenericDataAdapter<FlowStepTo>
+    {
+        internal const string Columns = "t.id, t.flow_step_id, t.flow_id, t.user_id, t.status, t.progress, t.response_key, t.is_external, t.comments";
+
+        protected override void FillImplementation(FlowStepTo persistibleObject, DataAccessContext context)
+        {
+            var list = Read("SELECT " + Columns + " FROM flow_step_to t WHERE t.id = @key", persistibleObject.FlowStepToId, context);
+            if (list.Count == 0)
+                throw new Qframework.Common.Exceptions.ObjectNotFoundException(persistibleObject.FlowStepToId.ToString());
+            Copy(list[0], persistibleObject);
+        }
+
+        protected override void DropImplementation(FlowStepTo persistibleObject, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM flow_step_to WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "id", persistibleObject.FlowStepToId));
+        }
+
+        public virtual void Insert(FlowStepTo stepTo, DataAccessContext context)
+        {
+            if (stepTo.FlowStepToId == Guid.Empty)
+                stepTo.FlowStepToId = Guid.NewGuid();
+            DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status, progress, response_key, is_external, comments) " +
+                "VALUES (@id, @step, @flow, @user, @status, @progress, @response, @external, @comments)", context,
+                DataAccessHelper.CreateParameter(context, "id", stepTo.FlowStepToId),
+                DataAccessHelper.CreateParameter(context, "step", stepTo.FlowStepId),
+                DataAccessHelper.CreateParameter(context, "flow", stepTo.FlowId),
+                DataAccessHelper.CreateParameter(context, "user", (object)stepTo.UserId ?? DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "status", (int)stepTo.Status),
+                DataAccessHelper.CreateParameter(context, "progress", (int)stepTo.Progress),
+                DataAccessHelper.CreateParameter(context, "response", (object)stepTo.ResponseKey ?? DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "external", stepTo.IsExternal),
+                DataAccessHelper.CreateParameter(context, "comments", (object)stepTo.Comments ?? DBNull.Value));
+        }
+
+        public virtual void UpdateProgressAndStatus(FlowStepTo flowStepTo, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET status = @status, progress = @progress WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "status", (int)flowStepTo.Status),
+                DataAccessHelper.CreateParameter(context, "progress", (int)flowStepTo.Progress),
+                DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId));
+        }
+
+        /// <summary>
+        /// Records an assignee's response.
+        /// </summary>
+        public virtual void UpdateResponse(FlowStepTo flowStepTo, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET response_key = @response, comments = @comments, status = @status, progress = @progress, time_responded = now() WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "response", (object)flowStepTo.ResponseKey ?? DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "comments", (object)flowStepTo.Comments ?? DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "status", (int)flowStepTo.Status),
+                DataAccessHelper.CreateParameter(context, "progress", (int)flowStepTo.Progress),
+                DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId));
+        }
+
+        public virtual List<FlowStepTo> GetByFlowStep(Guid flowStepId, DataAccessContext context)
+        {
+            return Read("SELECT " + Columns + " FROM flow_step_to t WHERE t.flow_step_id = @key ORDER BY t.id", flowStepId, context);
+        }
+
+        /// <summary>
+        /// The open tasks of a user: assignments of running steps that wait for a response.
+        /// </summary>
+        public virtual List<FlowStepTo> GetPendingByUser(Guid userId, DataAccessContext context)
+        {
+            return Read("SELECT " + Columns + " FROM flow_step_to t JOIN flow f ON f.id = t.flow_id " +
+                "WHERE t.user_id = @key AND f.tenant_id = @tenant AND t.response_key IS NULL AND t.status NOT IN (16, 19) ORDER BY t.id", userId, context);
+        }
+
+        private List<FlowStepTo> Read(string sql, object key, DataAccessContext context)
+        {
+            var result = new List<FlowStepTo>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql, context,
+                DataAccessHelper.CreateParameter(context, "key", key),
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId)))
+            {
+                while (reader.Read())
+                {
+                    result.Add(new FlowStepTo
+                    {
+                        FlowStepToId = reader.GetGuid(0),
+                        FlowStepId = reader.GetGuid(1),
+                        FlowId = reader.GetGuid(2),
+                        UserId = reader.IsDBNull(3) ? (Guid?)null : reader.GetGuid(3),
+                        Status = (StepToStatus)reader.GetInt32(4),
+                        Progress = (byte)reader.GetInt16(5),
+                        ResponseKey = reader.IsDBNull(6) ? null : reader.GetString(6),
+                        IsExternal = reader.GetBoolean(7),
+                        Comments = reader.IsDBNull(8) ? null : reader.GetString(8)
+                    });
+                }
+            }
+            return result;
+        }
+
+        private static void Copy(FlowStepTo from, FlowStepTo to)
+        {
+            to.FlowStepId = from.FlowStepId;
+            to.FlowId = from.FlowId;
+            to.UserId = from.UserId;
+            to.Status = from.Status;
+            to.Progress = from.Progress;
+            to.ResponseKey = from.ResponseKey;
+            to.IsExternal = from.IsExternal;
+            to.Comments = from.Comments;
+        }
+    }
+}

@@ -1,0 +1,157 @@
+-- Flows and engine area: the flows run from template versions, their threads, steps, tasks,
+-- data, roles, stages, attachments and comments; the engine's queue; the notification senders
+-- and queue; the bot jobs. Template versions belong to the packages area (no foreign keys).
+CREATE TABLE flow (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    correlative_id bigserial,
+    template_version_id uuid NOT NULL,
+    name varchar(512),
+    description text,
+    status integer NOT NULL,
+    starter_user_id uuid,
+    time_started timestamptz NOT NULL DEFAULT now(),
+    time_finished timestamptz,
+    current_stage_id uuid
+);
+CREATE INDEX flow_tenant ON flow (tenant_id, status);
+
+CREATE TABLE flow_data (
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    template_data_id uuid NOT NULL,
+    position integer NOT NULL,
+    value text,
+    PRIMARY KEY (flow_id, template_data_id, position)
+);
+
+CREATE TABLE flow_role_member (
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    template_role_id uuid NOT NULL,
+    position integer NOT NULL,
+    member_id uuid NOT NULL,
+    PRIMARY KEY (flow_id, template_role_id, position)
+);
+
+CREATE TABLE flow_stage (
+    id uuid PRIMARY KEY,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    stage_id uuid NOT NULL,
+    time_started timestamptz NOT NULL,
+    time_ended timestamptz
+);
+
+CREATE TABLE flow_step (
+    id uuid PRIMARY KEY,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    template_step_id uuid NOT NULL,
+    name varchar(512),
+    description text,
+    status integer NOT NULL,
+    time_started timestamptz NOT NULL DEFAULT now(),
+    previous_step_id uuid
+);
+
+-- The assignees of a step: the tasks.
+CREATE TABLE flow_step_to (
+    id uuid PRIMARY KEY,
+    flow_step_id uuid NOT NULL REFERENCES flow_step (id) ON DELETE CASCADE,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    user_id uuid,
+    status integer NOT NULL,
+    progress smallint NOT NULL DEFAULT 0,
+    response_key varchar(256),
+    is_external boolean NOT NULL DEFAULT false,
+    comments text,
+    time_responded timestamptz
+);
+CREATE INDEX flow_step_to_user ON flow_step_to (user_id);
+
+CREATE TABLE flow_thread (
+    id uuid PRIMARY KEY,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    current_step_id uuid,
+    parent_thread_id uuid,
+    status integer NOT NULL,
+    time_next_execution timestamptz,
+    error_message text
+);
+
+CREATE TABLE flow_comment (
+    id uuid PRIMARY KEY,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    flow_step_id uuid,
+    user_id uuid,
+    comment text NOT NULL,
+    time_created timestamptz NOT NULL DEFAULT now()
+);
+
+CREATE TABLE flow_attachment (
+    id uuid PRIMARY KEY,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    name varchar(512) NOT NULL,
+    description text,
+    version integer NOT NULL DEFAULT 1,
+    content bytea,
+    content_size bigint NOT NULL DEFAULT 0,
+    created_by uuid,
+    created timestamptz NOT NULL DEFAULT now(),
+    checked_out_by uuid,
+    checkout_content bytea
+);
+
+CREATE TABLE flow_attachment_version (
+    attachment_id uuid NOT NULL REFERENCES flow_attachment (id) ON DELETE CASCADE,
+    version integer NOT NULL,
+    content bytea,
+    content_size bigint NOT NULL DEFAULT 0,
+    created_by uuid,
+    created timestamptz NOT NULL,
+    PRIMARY KEY (attachment_id, version)
+);
+
+-- The engine's queue: threads to process after check_after (status 0 pending, 10 released).
+CREATE TABLE thread_to_process (
+    tenant_id uuid NOT NULL,
+    flow_id uuid NOT NULL,
+    thread_id uuid NOT NULL,
+    status integer NOT NULL,
+    check_after timestamptz NOT NULL,
+    PRIMARY KEY (flow_id, thread_id)
+);
+
+CREATE TABLE notification_sender (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    name varchar(256) NOT NULL,
+    type integer NOT NULL,
+    enabled boolean NOT NULL DEFAULT true,
+    configuration text
+);
+
+-- Notifications queued for the sender services.
+CREATE TABLE notification_queue (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    sender_type integer NOT NULL,
+    recipients text NOT NULL,
+    subject text,
+    body text,
+    is_html boolean NOT NULL DEFAULT false,
+    status integer NOT NULL,
+    retries integer NOT NULL DEFAULT 0,
+    time_queued timestamptz NOT NULL DEFAULT now(),
+    time_sending timestamptz
+);
+
+CREATE TABLE bot_job (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    bot_id uuid NOT NULL,
+    flow_id uuid REFERENCES flow (id) ON DELETE CASCADE,
+    flow_step_id uuid,
+    status integer NOT NULL,
+    input text,
+    output text,
+    time_created timestamptz NOT NULL DEFAULT now(),
+    time_updated timestamptz
+);
