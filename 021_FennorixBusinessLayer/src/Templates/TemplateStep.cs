@@ -21,5 +21,10 @@ namespace Fennorix.BusinessLayer.Templates
         public string Configuration { get; set; }
 
         public TemplateStep ParentStep { get; set; }
+
+        /// <summary>
+        /// The template roles a user step is addressed to.
+        /// </summary>
+        public System.Collections.Generic.List<Guid> AddresseeRoles { get; set; } = new System.Collections.Generic.List<Guid>();
     }
 }

@@ -8,6 +8,8 @@ namespace Fennorix.Steps.Configuration.Evaluation
 	/// </summary>
 	[Serializable]
 	[XmlInclude(typeof(VoidEvaluation))]
+	[XmlInclude(typeof(ComparisonEvaluation))]
+	[XmlInclude(typeof(LogicEvaluation))]
 	public abstract class EvaluationBase
 	{
 	}

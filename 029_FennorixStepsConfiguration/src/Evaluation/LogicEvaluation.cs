@@ -2,7 +2,6 @@ namespace Fennorix.Steps.Configuration.Evaluation
 {
 	using System;
 	using System.Collections.Generic;
-	using System.Xml.Serialization;
 
 	/// <summary>
 	/// Conditions joined by And or Or.
@@ -12,7 +11,6 @@ namespace Fennorix.Steps.Configuration.Evaluation
 	{
 		public LogicOperator Operator { get; set; }
 
-		[XmlArrayItem(typeof(ComparisonEvaluation)), XmlArrayItem(typeof(LogicEvaluation)), XmlArrayItem(typeof(VoidEvaluation))]
 		public List<EvaluationBase> Evaluations { get; set; } = new List<EvaluationBase>();
 	}
 }

@@ -104,13 +104,13 @@ namespace Fennorix.DataLayer.Flows.FlowDataAdapters
         }
 
         /// <summary>
-        /// Writes the values of the flow's data items that changed.
+        /// Writes the values of the flow's data items that changed (any status but Unmodified).
         /// </summary>
         public virtual void SaveFlowData(Flow flow, DataAccessContext context)
         {
             foreach (FlowData data in flow.Data)
             {
-                if (data.Status != ItemStatus.Modified && data.Status != ItemStatus.New)
+                if (data.Status == ItemStatus.Unmodified)
                     continue;
                 DataAccessHelper.ExecuteNonQuery("DELETE FROM flow_data WHERE flow_id = @flow AND template_data_id = @data", context,
                     DataAccessHelper.CreateParameter(context, "flow", flow.Id),

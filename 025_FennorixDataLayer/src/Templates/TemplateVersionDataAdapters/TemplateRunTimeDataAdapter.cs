@@ -8,7 +8,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
     /// <summary>
     /// Reads what the flow run time needs of a template version: its data items, its steps with
     /// their run-time class and configuration, and the connections between them (packages-area
-    /// tables template_version, template_data, template_step, template_step_class,
+    /// tables template_version, template_data, template_step, template_step_class, template_step_addressee,
     /// template_step_connection).
     /// </summary>
     public class TemplateRunTimeDataAdapter
@@ -59,6 +59,17 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                     if (!reader.IsDBNull(6))
                         step.ParentStep = new TemplateStep { Id = reader.GetGuid(6) };
                     version.Steps.Add(step);
+                }
+            }
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT a.template_step_id, a.template_role_id FROM template_step_addressee a " +
+                "JOIN template_step s ON s.id = a.template_step_id WHERE s.template_version_id = @version ORDER BY a.position", context,
+                DataAccessHelper.CreateParameter(context, "version", templateVersionId)))
+            {
+                while (reader.Read())
+                {
+                    TemplateStep step = version.FindStep(reader.GetGuid(0));
+                    if (step != null)
+                        step.AddresseeRoles.Add(reader.GetGuid(1));
                 }
             }
             foreach (TemplateStep step in version.Steps)

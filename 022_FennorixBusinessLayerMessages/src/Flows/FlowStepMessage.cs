@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using Fennorix.Common;
+
+namespace Fennorix.BusinessLayer.Messages.Flows
+{
+    /// <summary>
+    /// A step a flow has run, with its assignees.
+    /// </summary>
+    [Serializable]
+    public class FlowStepMessage
+    {
+        public Guid FlowStepId { get; set; }
+
+        public Guid FlowId { get; set; }
+
+        public Guid TemplateStepId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public StepStatus Status { get; set; }
+
+        public DateTime TimeStarted { get; set; }
+
+        public Guid? PreviousStepId { get; set; }
+
+        public List<FlowStepToMessage> StepTos { get; set; } = new List<FlowStepToMessage>();
+    }
+}

@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Fennorix.BackEnd.BusinessActions.Engine;
+using Fennorix.BackEnd.BusinessActions.Flows;
+using Fennorix.Bpmn.Configuration.Activities;
+using Fennorix.Bpmn.Configuration.Events;
+using Fennorix.Bpmn.Configuration.Gateways;
+using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Common;
+using Fennorix.Steps.Configuration;
+using Fennorix.Steps.Configuration.Evaluation;
+using Fennorix.Steps.Configuration.Formula;
+using Qframework.BackEnd.BusinessActions;
+using Qframework.BusinessLayer.Messages.Interaction;
+using Qframework.BusinessLayer.Messages.Security;
+using Qframework.Common;
+using Qframework.Common.DataLayer;
+using Qframework.Common.Exceptions;
+using Xunit;
+
+namespace Fennorix.Flows.Tests
+{
+    /// <summary>
+    /// Starts the back-end host service in this process, as its console start does, against the
+    /// database that db/postgresql/create.sh makes, with the packages area's template tables.
+    /// </summary>
+    public sealed class RunningHost : IDisposable
+    {
+        private readonly HostService service = new HostService();
+
+        public RunningHost()
+        {
+            Run("OnStart", new object[] { new string[0] });
+            using (var context = new DataAccessContext())
+            {
+                DataAccessHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "template-tables.sql")), context);
+            }
+        }
+
+        private void Run(string handler, object[] arguments)
+        {
+            typeof(HostService).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(service, arguments);
+        }
+
+        public void Dispose()
+        {
+            Run("OnStop", null);
+        }
+    }
+
+    /// <summary>
+    /// A template version of: start, a user task for the role Responder, an exclusive gateway on
+    /// Amount > 100 (to a formula Result = Amount + 1, else by default to Result = Amount - 1),
+    /// and an end.
+    /// </summary>
+    public class TemplateVersionBuilder
+    {
+        public readonly Guid VersionId = Guid.NewGuid();
+        public readonly Guid Amount = Guid.NewGuid();
+        public readonly Guid Result = Guid.NewGuid();
+        public readonly Guid Responder = Guid.NewGuid();
+        private readonly List<Tuple<Guid, string, object, string>> steps = new List<Tuple<Guid, string, object, string>>();
+        private readonly List<Tuple<Guid, Guid, bool>> connections = new List<Tuple<Guid, Guid, bool>>();
+        private readonly List<Tuple<Guid, Guid>> addressees = new List<Tuple<Guid, Guid>>();
+
+        public Guid AddStep(string name, Type stepClass, StepConfigBase configuration)
+        {
+            var id = Guid.NewGuid();
+            steps.Add(Tuple.Create(id, stepClass.FullName + ", " + stepClass.Assembly.GetName().Name, (object)configuration, name));
+            return id;
+        }
+
+        public void Connect(Guid from, Guid to, bool isDefault = false)
+        {
+            connections.Add(Tuple.Create(from, to, isDefault));
+        }
+
+        public static TemplateVersionBuilder Standard(out Guid userTask)
+        {
+            var builder = new TemplateVersionBuilder();
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any };
+            task.FinalResponses.Add("OK");
+            userTask = builder.AddStep("Review", typeof(Fennorix.Bpmn.RunTime.Activities.UserTask), task);
+            builder.addressees.Add(Tuple.Create(userTask, builder.Responder));
+            var high = builder.AddStep("High", typeof(Fennorix.Bpmn.RunTime.Activities.FormulaTask), builder.Formula(FormulaOperator.Add));
+            var low = builder.AddStep("Low", typeof(Fennorix.Bpmn.RunTime.Activities.FormulaTask), builder.Formula(FormulaOperator.Subtract));
+            var gateway = new ExclusiveGatewayConfiguration { Behavior = GatewayBehavior.Diverging, DivergenceConfiguration = new GatewayDivergenceConfiguration { DefaultConnector = "Bottom" } };
+            gateway.DivergenceConfiguration.EvaluationConditions.Add(new GatewayConditionConfiguration
+            {
+                NextStep = high,
+                Query = new ComparisonEvaluation
+                {
+                    FirstItemType = EvaluationItemType.ApplicationData, FirstItem = builder.Amount.ToString(),
+                    Operator = EvaluationOperator.Greater,
+                    SecondItemType = EvaluationItemType.Value, SecondItem = "100"
+                }
+            });
+            var decide = builder.AddStep("Decide", typeof(Fennorix.Bpmn.RunTime.Gateways.ExclusiveGateway), gateway);
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, userTask);
+            builder.Connect(userTask, decide);
+            builder.Connect(decide, high);
+            builder.Connect(decide, low, true);
+            builder.Connect(high, end);
+            builder.Connect(low, end);
+            return builder;
+        }
+
+        private FormulaTaskConfiguration Formula(FormulaOperator formulaOperator)
+        {
+            var formula = new FormulaTaskConfiguration();
+            formula.Operations.Add(new Operation
+            {
+                ReturnValue = Result,
+                Operator = formulaOperator,
+                FirstOperand = new Operand { ItemType = FormulaItemType.Field, ItemId = Amount },
+                SecondOperand = new Operand { ItemType = FormulaItemType.Constant, ItemValue = "1" }
+            });
+            return formula;
+        }
+
+        public void Save()
+        {
+            using (var context = new DataAccessContext())
+            {
+                Exec(context, "INSERT INTO template_version (id, template_id, name) VALUES (@p0, @p1, 'Review')", VersionId, Guid.NewGuid());
+                Exec(context, "INSERT INTO template_data (id, template_version_id, name, data_type) VALUES (@p0, @p1, 'Amount', 'System.Decimal')", Amount, VersionId);
+                Exec(context, "INSERT INTO template_data (id, template_version_id, name, data_type) VALUES (@p0, @p1, 'Result', 'System.Decimal')", Result, VersionId);
+                foreach (var step in steps)
+                {
+                    var classId = Guid.NewGuid();
+                    Exec(context, "INSERT INTO template_step_class (id, class_name) VALUES (@p0, @p1)", classId, step.Item2);
+                    Exec(context, "INSERT INTO template_step (id, template_version_id, name, template_step_class_id, configuration_xml) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                        step.Item1, VersionId, step.Item4, classId, SerializationUtility.ObjectToXmlString(step.Item3));
+                }
+                foreach (var addressee in addressees)
+                    Exec(context, "INSERT INTO template_step_addressee (template_step_id, position, template_role_id) VALUES (@p0, 0, @p1)", addressee.Item1, addressee.Item2);
+                foreach (var connection in connections)
+                {
+                    Exec(context, "INSERT INTO template_step_connection (id, template_version_id, from_template_step_id, to_template_step_id, is_default) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                        Guid.NewGuid(), VersionId, connection.Item1, connection.Item2, connection.Item3);
+                }
+            }
+        }
+
+        private static void Exec(DataAccessContext context, string sql, params object[] values)
+        {
+            DataAccessHelper.ExecuteNonQuery(sql, context, values.Select((v, i) => DataAccessHelper.CreateParameter(context, "p" + i, v)).ToArray());
+        }
+    }
+
+    public class FlowRunTests : IClassFixture<RunningHost>
+    {
+        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
+        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+
+        /// <summary>
+        /// Runs an operation as the pipeline does: with its own action id and the user's session
+        /// variables.
+        /// </summary>
+        private static T Run<T>(Func<Guid, T> operation)
+        {
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = AdministratorId.ToString();
+            variables["TenantId"] = TenantId.ToString();
+            try
+            {
+                return operation(actionId);
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
+        }
+
+        private static FlowResponse Start(TemplateVersionBuilder version, string amount)
+        {
+            var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Review " + amount };
+            var data = new DataMessageBase { DataId = version.Amount };
+            data.AddValue(amount);
+            message.Data.Add(data);
+            var role = new RoleMessageBase { RoleId = version.Responder, Name = "Responder" };
+            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
+            message.Roles.Add(role);
+            return Run(id => new FlowAction(id).StartFlowAsync(message).Result);
+        }
+
+        private static FlowStepMessage WaitingTask(Guid flowId)
+        {
+            return Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single();
+        }
+
+        private static void Respond(Guid flowId, FlowStepMessage step, string response)
+        {
+            Run(id => { new TaskAction(id).RespondAsync(new TaskMessage { FlowId = flowId, FlowStepId = step.FlowStepId, FlowStepToId = step.StepTos.Single().FlowStepToId, ResponseKey = response }).Wait(); return 0; });
+        }
+
+        private static string Data(Guid flowId, Guid dataId)
+        {
+            return Run(id => new FlowAction(id).GetFlowInfoById(flowId)).Data.Single(d => d.DataId == dataId).Values.SingleOrDefault();
+        }
+
+        [Fact]
+        public void FlowWaitsOnItsUserTaskAndRunsToItsEndOnceResponded()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "150");
+
+            FlowStepMessage task = WaitingTask(flow.FlowId);
+            Assert.Equal(userTask, task.TemplateStepId);
+            Assert.Equal(AdministratorId, task.StepTos.Single().UserId);
+            Assert.Equal(FlowStatus.Active, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+
+            Respond(flow.FlowId, task, "OK");
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            // The gateway's condition (Amount > 100) took the High formula: Result = Amount + 1.
+            Assert.Equal("151", Data(flow.FlowId, version.Result));
+            Assert.Equal(new[] { "Start", "Review", "Decide", "High", "End" }, Run(id => new FlowAction(id).GetFlowSteps(new FlowStepsRequest { FlowId = flow.FlowId })).Select(s => s.Name));
+        }
+
+        [Fact]
+        public void GatewayTakesItsDefaultConnectionWhenNoConditionHolds()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "40");
+            Respond(flow.FlowId, WaitingTask(flow.FlowId), "OK");
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal("39", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void PausedFlowRefusesAResponseUntilResumed()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "150");
+            FlowStepMessage task = WaitingTask(flow.FlowId);
+
+            Run(id => { new OperationAction(id).PauseFlowById(flow.FlowId); return 0; });
+            Assert.Throws<FunctionalException>(() => Respond(flow.FlowId, task, "OK"));
+
+            Run(id => { new OperationAction(id).ResumeFlowById(flow.FlowId); return 0; });
+            Respond(flow.FlowId, task, "OK");
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+        }
+    }
+}
