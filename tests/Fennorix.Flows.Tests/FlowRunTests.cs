@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -108,6 +109,23 @@ namespace Fennorix.Flows.Tests
             builder.Connect(decide, low, true);
             builder.Connect(high, end);
             builder.Connect(low, end);
+            return builder;
+        }
+
+        public static TemplateVersionBuilder Mail()
+        {
+            var builder = new TemplateVersionBuilder();
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var mail = builder.AddStep("Notify", typeof(Fennorix.Bpmn.RunTime.Activities.MailTask), new MailTaskConfiguration
+            {
+                To = "reviewer@localhost",
+                Subject = "Flow {{FlowName}}",
+                Body = "Amount {{Amount}}",
+                UseSystemConfiguration = true
+            });
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, mail);
+            builder.Connect(mail, end);
             return builder;
         }
 
@@ -239,6 +257,42 @@ namespace Fennorix.Flows.Tests
             Run(id => new EngineAction(id).ProcessQueuedThreads());
 
             Assert.Equal("39", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void MailTaskSendsItsMailThroughTheSmtpServerOfTheSystemConfiguration()
+        {
+            var version = TemplateVersionBuilder.Mail();
+            version.Save();
+            // The SMTP server of the system configuration (127.0.0.1:2525), printing what it receives.
+            var info = new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Debugging")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process server = Process.Start(info))
+            {
+                var received = new System.Text.StringBuilder();
+                server.OutputDataReceived += (sender, e) => { lock (received) received.AppendLine(e.Data); };
+                server.BeginOutputReadLine();
+                try
+                {
+                    System.Threading.Thread.Sleep(1500);
+                    FlowResponse flow = Start(version, "7");
+                    Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+                    for (int i = 0; i < 50 && !received.ToString().Contains("Amount 7"); i++)
+                        System.Threading.Thread.Sleep(100);
+                    string text;
+                    lock (received) text = received.ToString();
+                    Assert.Contains("Subject: Flow Review 7", text);
+                    Assert.Contains("reviewer@localhost", text);
+                    Assert.Contains("Amount 7", text);
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
         }
 
         [Fact]
