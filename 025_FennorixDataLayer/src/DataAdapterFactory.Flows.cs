@@ -1,6 +1,7 @@
 using System;
 using Fennorix.DataLayer.Configuration.SenderDataAdapters;
 using Fennorix.DataLayer.Engine;
+using Fennorix.DataLayer.Engine.EngineNotificationDataAdapters;
 using Fennorix.DataLayer.Flows.FlowDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStepDataAdapters;
 using Fennorix.DataLayer.Flows.FlowThreadDataAdapters;
@@ -20,6 +21,16 @@ namespace Fennorix.DataLayer
         public FlowDataAdapter GetFlowDataAdapter(Guid tenantId)
         {
             return new FlowDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowCommentDataAdapter GetFlowCommentDataAdapter(Guid tenantId)
+        {
+            return new FlowCommentDataAdapter { TenantId = tenantId };
+        }
+
+        public IEngineNotificationDataAdapter GetEngineNotificationDataAdapter()
+        {
+            return new EngineNotificationDataAdapter();
         }
 
         public FlowStepDataAdapter GetFlowStepDataAdapter(Guid tenantId)

@@ -128,17 +128,29 @@ CREATE TABLE notification_sender (
     configuration text
 );
 
--- Notifications queued for the sender services.
+-- Notifications queued for the sender services (SenderNotification).
 CREATE TABLE notification_queue (
     id uuid PRIMARY KEY,
     tenant_id uuid NOT NULL,
-    sender_type integer NOT NULL,
-    recipients text NOT NULL,
+    action_type integer NOT NULL DEFAULT 0,
+    action_id uuid,
+    mail_type integer NOT NULL DEFAULT 0,
+    to_id uuid,
+    flow_id uuid,
+    flow_step_id uuid,
+    flow_stage_id uuid,
+    user_id uuid,
+    email text,
     subject text,
     body text,
-    is_html boolean NOT NULL DEFAULT false,
+    mail_format integer NOT NULL DEFAULT 0,
+    send_on_behalf_of text,
+    message_suffix text,
+    link text,
+    sender_name text,
+    is_on_time_stage_alert boolean NOT NULL DEFAULT false,
     status integer NOT NULL,
-    retries integer NOT NULL DEFAULT 0,
+    push_status integer NOT NULL,
     time_queued timestamptz NOT NULL DEFAULT now(),
     time_sending timestamptz
 );

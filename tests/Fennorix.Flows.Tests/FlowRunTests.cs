@@ -172,7 +172,13 @@ namespace Fennorix.Flows.Tests
         }
     }
 
-    public class FlowRunTests : IClassFixture<RunningHost>
+    [CollectionDefinition("Host")]
+    public class HostCollection : ICollectionFixture<RunningHost>
+    {
+    }
+
+    [Collection("Host")]
+    public class FlowRunTests
     {
         private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
         private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");

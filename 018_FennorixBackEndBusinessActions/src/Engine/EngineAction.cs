@@ -46,6 +46,47 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             return new VoidResponse();
         }
 
+        /// <summary>
+        /// Queues every active thread of the flow.
+        /// </summary>
+        public VoidResponse QueueProcessFlow(FlowRequestWithTenant req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var flow = new Flow { Id = req.FlowId, TenantId = req.TenantId };
+                foreach (FlowThread thread in DataAdapterFactory.Instance.GetFlowThreadDataAdapter(req.TenantId).GetActiveThreads(flow, context))
+                    DataAdapterFactory.Instance.GetEngineDataAdapter(req.TenantId).WriteThreadToProcessRequest(req.FlowId, thread.Id, TimeSpan.Zero, context);
+            }
+            return new VoidResponse();
+        }
+
+        /// <summary>
+        /// An event reached the flow: its waiting threads are evaluated again.
+        /// </summary>
+        public VoidResponse ProcessFlowEvent(FlowEventRequest req)
+        {
+            return QueueProcessFlow(new FlowRequestWithTenant { FlowId = req.FlowId, TenantId = req.TenantId });
+        }
+
+        public VoidResponse QueueProcessFlowThreadAfterProcessingCurrentFlow(FlowThreadQueueRequest req)
+        {
+            return QueueProcessFlowThread(new FlowThreadRequest(req.FlowId, req.ThreadId, req.TenantId));
+        }
+
+        /// <summary>
+        /// Processes the thread now, unless another engine holds its flow: then it is queued.
+        /// </summary>
+        public VoidResponse ProcessFlowThreadOrQueueIfBusy(FlowThreadRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var thread = new FlowThread { Id = req.ThreadId, FlowId = req.FlowId, TenantId = req.TenantId };
+                if (DataAdapterFactory.Instance.GetFlowThreadDataAdapter(req.TenantId).IsLocked(thread, context))
+                    return QueueProcessFlowThread(req);
+            }
+            return ProcessFlowThread(req);
+        }
+
         public VoidResponse ProcessFlowThread(FlowThreadRequest req)
         {
             using (var context = new DataAccessContext())

@@ -4,6 +4,7 @@ using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BusinessLayer.Flows;
+using Fennorix.BusinessLayer.Messages.Engine;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.Common;
 using Fennorix.DataLayer;
@@ -94,6 +95,111 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                     .Select(s => FlowAction.ToMessage(s, stepTos.GetByFlowStep(s.Id, context)))
                     .ToList();
             }
+        }
+
+        /// <summary>
+        /// Runs a failed thread again from the step it failed on.
+        /// </summary>
+        public void RetryThreadExecutionById(Guid flowId, Guid threadId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                var thread = new FlowThread { Id = threadId, TenantId = TenantId };
+                var threads = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId);
+                threads.Fill(thread, context);
+                if (thread.FlowId != flowId || (thread.ThreadStatus != ThreadStatus.Failed && thread.ThreadStatus != ThreadStatus.AbortedError && thread.ThreadStatus != ThreadStatus.Error))
+                    throw new FunctionalException(Resources.InvalidFlowStatus);
+                thread.ThreadStatus = ThreadStatus.Ready;
+                thread.ErrorMessage.Clear();
+                threads.Update(thread, context);
+                DataAdapterFactory.Instance.GetEngineDataAdapter(TenantId).WriteThreadToProcessRequest(flowId, threadId, TimeSpan.Zero, context);
+            }
+        }
+
+        /// <summary>
+        /// Moves a thread back to the step before its current one, which runs again.
+        /// </summary>
+        public System.Threading.Tasks.Task StepBackThreadAsync(FlowThreadRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                context.BeginTransaction();
+                ResolveSession(context);
+                Flow flow = EngineAction.LoadFlow(TenantId, req.FlowId, context);
+                var thread = new FlowThread { Id = req.ThreadId, TenantId = TenantId };
+                DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).Fill(thread, context);
+                FlowStep current = flow.Steps.Find(s => s.Id == thread.CurrentStepId);
+                if (current == null || current.PreviousStep == null)
+                    throw new FunctionalException(Resources.FlowCannotBeSteppedBackAlreadyInTargetStep);
+                MoveThread(flow, thread, current.PreviousStep.TemplateStep, current, context);
+                context.Commit();
+            }
+            return System.Threading.Tasks.Task.FromResult(0);
+        }
+
+        /// <summary>
+        /// Moves the flow's threads back to the template step of the flow step given.
+        /// </summary>
+        public System.Threading.Tasks.Task StepBackThreadsToStep(FlowStepRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                context.BeginTransaction();
+                ResolveSession(context);
+                Flow flow = EngineAction.LoadFlow(TenantId, req.FlowId, context);
+                FlowStep target = flow.Steps.Find(s => s.Id == req.StepId);
+                if (target == null)
+                    throw new FunctionalException(Resources.FlowOrFlowStepDoesNotExist);
+                foreach (FlowThread thread in DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).GetActiveThreads(flow, context))
+                {
+                    FlowStep current = flow.Steps.Find(s => s.Id == thread.CurrentStepId);
+                    if (current != null && current.TemplateStepId == target.TemplateStepId)
+                        throw new FunctionalException(Resources.FlowCannotBeSteppedBackAlreadyInTargetStep);
+                    MoveThread(flow, thread, target.TemplateStep, current, context);
+                }
+                context.Commit();
+            }
+            return System.Threading.Tasks.Task.FromResult(0);
+        }
+
+        /// <summary>
+        /// Ends the waiting steps named (all of the flow's when none is named): their open tasks
+        /// are finalized and their threads evaluated again.
+        /// </summary>
+        public void FinalizeWaitingSteps(FlowStepOperationRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                context.BeginTransaction();
+                ResolveSession(context);
+                var flow = new Flow { Id = req.FlowId };
+                DataAdapterFactory.Instance.GetFlowDataAdapter(TenantId).Fill(flow, context);
+                var stepTos = DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId);
+                foreach (FlowThread thread in DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).GetActiveThreads(flow, context)
+                    .Where(t => t.ThreadStatus == ThreadStatus.Wait && t.CurrentStepId.HasValue && (req.FlowStepIds.Count == 0 || req.FlowStepIds.Contains(t.CurrentStepId.Value))))
+                {
+                    foreach (FlowStepTo stepTo in stepTos.GetByFlowStep(thread.CurrentStepId.Value, context).Where(to => to.ResponseKey == null))
+                    {
+                        stepTo.Progress = 100;
+                        stepTo.Status = StepToStatus.Finalized;
+                        stepTos.UpdateProgressAndStatus(stepTo, context);
+                    }
+                    thread.ThreadStatus = ThreadStatus.Ready;
+                    DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).Update(thread, context);
+                    DataAdapterFactory.Instance.GetEngineDataAdapter(TenantId).WriteThreadToProcessRequest(flow.Id, thread.Id, TimeSpan.Zero, context);
+                }
+                context.Commit();
+            }
+        }
+
+        private void MoveThread(Flow flow, FlowThread thread, BusinessLayer.Templates.TemplateStep templateStep, FlowStep from, DataAccessContext context)
+        {
+            thread.Flow = flow;
+            thread.CurrentStep = EngineAction.CreateFlowStep(flow, templateStep, from, context);
+            thread.ThreadStatus = ThreadStatus.Ready;
+            DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).Update(thread, context);
+            DataAdapterFactory.Instance.GetEngineDataAdapter(TenantId).WriteThreadToProcessRequest(flow.Id, thread.Id, TimeSpan.Zero, context);
         }
 
         private Flow ChangeStatus(Guid flowId, FlowStatus from, FlowStatus to, string refusal)

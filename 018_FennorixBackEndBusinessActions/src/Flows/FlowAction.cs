@@ -137,6 +137,190 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             }
         }
 
+        /// <summary>
+        /// A new flow of a template version as its start form shows it: the version's data items,
+        /// empty.
+        /// </summary>
+        public FlowMessage GetNewFlow(NewFlowRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                TemplateVersion version = DataAdapterFactory.Instance.GetTemplateRunTimeDataAdapter(TenantId).GetTemplateVersion(req.VersionId, context);
+                var message = new FlowMessage { TemplateId = version.TemplateId, VersionId = version.Id, TemplateVersionName = version.Name, FlowName = version.Name, StarterUser = UserId };
+                message.Data.AddRange(version.Data.Select(d => new DataMessageBase { DataId = d.Id }));
+                return message;
+            }
+        }
+
+        public FlowMessage GetNewFlowRenderInfo(NewFlowRequest req)
+        {
+            return GetNewFlow(req);
+        }
+
+        public FlowMessage GetFlowRenderInfoById(Guid flowId)
+        {
+            return GetFlowInfoById(flowId);
+        }
+
+        public FlowMessage GetStartedFlowRenderInfoById(Guid flowId)
+        {
+            return GetFlowInfoById(flowId);
+        }
+
+        public FlowMessage GetEditFlowRenderInfoById(Guid flowId)
+        {
+            return GetFlowInfoById(flowId);
+        }
+
+        /// <summary>
+        /// The flow as it stood at one of its steps (its data as they are now).
+        /// </summary>
+        public FlowMessage GetFlowDataWhenStep(FlowStepRequest req)
+        {
+            return GetFlowInfoById(req.FlowId);
+        }
+
+        public List<DataMessage> GetFlowDataById(Guid flowId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                Flow flow = EngineAction.LoadFlow(TenantId, flowId, context);
+                return flow.Data.Select(d =>
+                {
+                    var message = new DataMessage { DataId = d.TemplateData.Id, Name = d.TemplateData.Name };
+                    message.Values.AddRange(d.Values.Select(v => v.Value));
+                    return message;
+                }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Changes a flow's name, description and data, as its edit form sends them.
+        /// </summary>
+        public Task EditFlowAsync(FlowMessage req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                context.BeginTransaction();
+                ResolveSession(context);
+                Flow flow = EngineAction.LoadFlow(TenantId, req.FlowId, context);
+                if (flow.Status != FlowStatus.Active && flow.Status != FlowStatus.Paused)
+                    throw new Qframework.Common.Exceptions.FunctionalException(Properties.Resources.InvalidFlowStatus);
+                var flows = DataAdapterFactory.Instance.GetFlowDataAdapter(TenantId);
+                if (!string.IsNullOrEmpty(req.FlowName))
+                    flow.Name = req.FlowName;
+                if (req.FlowDescription != null)
+                    flow.Description = req.FlowDescription;
+                flows.UpdateNameAndDescription(flow, context);
+                ApplyData(flow, req.Data);
+                flows.SaveFlowData(flow, context);
+                context.Commit();
+            }
+            return Task.FromResult(0);
+        }
+
+        public FlowStageMessage GetFlowStageById(Guid flowId, Guid stageId)
+        {
+            return GetFlowStagesById(flowId).LastOrDefault(s => s.StageId == stageId);
+        }
+
+        public List<FlowStageMessage> GetFlowStagesById(Guid flowId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                return DataAdapterFactory.Instance.GetFlowStageDataAdapter(TenantId).GetStages(flowId, context)
+                    .Select(s => new FlowStageMessage { FlowId = flowId, StageId = s.Item1, TimeStarted = s.Item2, TimeEnded = s.Item3 }).ToList();
+            }
+        }
+
+        public FlowStepMessage GetFlowStepById(Guid stepId, Guid flowId)
+        {
+            return GetFlowSteps(new FlowStepsRequest { FlowId = flowId }).SingleOrDefault(s => s.FlowStepId == stepId);
+        }
+
+        /// <summary>
+        /// The step and the steps that led to it, latest first.
+        /// </summary>
+        public List<FlowStepMessage> GetFlowStepHistoryById(Guid stepId, Guid flowId)
+        {
+            List<FlowStepMessage> steps = GetFlowSteps(new FlowStepsRequest { FlowId = flowId });
+            var history = new List<FlowStepMessage>();
+            FlowStepMessage step = steps.SingleOrDefault(s => s.FlowStepId == stepId);
+            while (step != null)
+            {
+                history.Add(step);
+                step = step.PreviousStepId.HasValue ? steps.SingleOrDefault(s => s.FlowStepId == step.PreviousStepId.Value) : null;
+            }
+            return history;
+        }
+
+        public List<FlowCommentMessage> GetFlowCommentsById(Guid flowId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                return DataAdapterFactory.Instance.GetFlowCommentDataAdapter(TenantId).GetComments(flowId, context)
+                    .Select(c => new FlowCommentMessage { Id = c.Item1, FlowId = flowId, FlowStepId = c.Item2, UserId = c.Item3, Comment = c.Item4, TimeCreated = c.Item5 }).ToList();
+            }
+        }
+
+        public List<AttachmentMessageBase> GetFlowAttachmentsWithVersionsById(Guid flowId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                var flow = new Flow { Id = flowId };
+                var attachments = DataAdapterFactory.Instance.GetFlowAttachmentDataAdapter(TenantId);
+                attachments.FillFlowAttachments(flow, context);
+                return flow.Attachments.Select(a => AttachmentAction.ToMessage(a, attachments.GetVersions(a, context))).ToList();
+            }
+        }
+
+        public bool ExistsFlowAttachmentById(Guid flowId, string name)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                var flow = new Flow { Id = flowId };
+                DataAdapterFactory.Instance.GetFlowAttachmentDataAdapter(TenantId).FillFlowAttachments(flow, context);
+                return flow.FindAttachment(name) != null;
+            }
+        }
+
+        public List<RoleMessage> GetFlowRolesById(Guid flowId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                var flow = new Flow { Id = flowId };
+                DataAdapterFactory.Instance.GetFlowRoleDataAdapter(TenantId).FillFlowRoles(flow, context);
+                return flow.Roles.Select(r =>
+                {
+                    var message = new RoleMessage { RoleId = r.TemplateRole, Name = r.Name };
+                    message.Members.AddRange(r.Members.Select(m => new SimpleSecurityMemberMessage { Id = m.Id }));
+                    return message;
+                }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The log of a flow: the responses given on its tasks.
+        /// </summary>
+        public FlowLogResponse GetFlowLogById(Guid flowId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                var log = new FlowLogResponse();
+                log.Entries.AddRange(DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).GetResponses(flowId, context)
+                    .Select(r => new FlowLogEntryResponse { Id = r.Item1, MemberId = r.Item2, ActionName = r.Item3, TimeStamp = r.Item4 }));
+                return log;
+            }
+        }
+
         internal static void ApplyData(Flow flow, List<DataMessageBase> data)
         {
             foreach (DataMessageBase dataMessage in data)

@@ -4,7 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BusinessLayer;
 using Fennorix.BusinessLayer.Flows;
+using Fennorix.BusinessLayer.Organization;
+using Fennorix.Steps.Configuration;
+using Qframework.BackEnd.Messages;
+using Qframework.Common;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.Common;
 using Fennorix.DataLayer;
@@ -93,6 +98,8 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
                 stepTo.Progress = 100;
                 stepTo.Status = StepToStatus.ResponseSent;
                 DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).UpdateResponse(stepTo, context);
+                if (!string.IsNullOrEmpty(req.FlowComment))
+                    DataAdapterFactory.Instance.GetFlowCommentDataAdapter(TenantId).Insert(flow.Id, req.FlowStepId, UserId, req.FlowComment, context);
 
                 FlowAction.ApplyData(flow, req.Data);
                 DataAdapterFactory.Instance.GetFlowDataAdapter(TenantId).SaveFlowData(flow, context);
@@ -104,6 +111,152 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
                 context.Commit();
             }
             return Task.FromResult(0);
+        }
+
+        public TaskMessage GetTaskRenderInfo(TaskRequest req)
+        {
+            return GetTask(req);
+        }
+
+        /// <summary>
+        /// The responses the task's step offers: its final and terminal responses.
+        /// </summary>
+        public ActionResponse GetAction(ActionRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                Flow flow = EngineAction.LoadFlow(TenantId, req.FlowId, context);
+                FlowStep step = flow.Steps.Find(s => s.Id == req.FlowStepId);
+                if (step == null)
+                    throw new FunctionalException(Resources.FlowOrFlowStepDoesNotExist);
+                var response = new ActionResponse();
+                var configuration = EngineAction.CreateStep(step.TemplateStep).Configuration;
+                foreach (string name in new[] { "FinalResponses", "TerminalResponses" })
+                {
+                    var responses = configuration.GetType().GetProperty(name)?.GetValue(configuration) as List<string>;
+                    if (responses != null)
+                        response.Responses.AddRange(responses.Where(r => !response.Responses.Contains(r)));
+                }
+                return response;
+            }
+        }
+
+        /// <summary>
+        /// Queues a reminder mail to the task's assignee; the notification's id.
+        /// </summary>
+        public Guid SendTaskReminder(TaskActionRequest req)
+        {
+            return QueueNotification(req.FlowId, req.FlowStepId, req.FlowStepToId, MailType.InteractiveActionMessage, req.Message);
+        }
+
+        public Guid SendTaskAlert(TaskActionRequest req)
+        {
+            return QueueNotification(req.FlowId, req.FlowStepId, req.FlowStepToId, MailType.StageAlert, req.Message);
+        }
+
+        public void ResendTaskNotification(TaskActionRequest req)
+        {
+            QueueNotification(req.FlowId, req.FlowStepId, req.FlowStepToId, MailType.InteractiveStepMessage, req.Message);
+        }
+
+        /// <summary>
+        /// The SHA-256 hash of the task as it is responded (its flow, step, response and data),
+        /// which a signature signs.
+        /// </summary>
+        public Task<byte[]> GetTaskHash(TaskMessage req)
+        {
+            var text = new System.Text.StringBuilder();
+            text.Append(req.FlowId).Append('|').Append(req.FlowStepId).Append('|').Append(req.FlowStepToId).Append('|').Append(req.ResponseKey);
+            foreach (var data in req.Data.OrderBy(d => d.DataId))
+                text.Append('|').Append(data.DataId).Append('=').Append(string.Join(";", data.Values));
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+                return Task.FromResult(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text.ToString())));
+        }
+
+        /// <summary>
+        /// Takes a work-queue task: it becomes the user's own.
+        /// </summary>
+        public VoidResponse CheckOutTask(WorkQueueTaskRequest req)
+        {
+            return ChangeStepTo(req.FlowStepToId, to => { to.UserId = UserId; to.Status = StepToStatus.Assigned; });
+        }
+
+        /// <summary>
+        /// Gives a checked-out work-queue task back to its queue.
+        /// </summary>
+        public VoidResponse CheckInTask(WorkQueueTaskRequest req)
+        {
+            return ChangeStepTo(req.FlowStepToId, to => { to.Status = StepToStatus.Available; });
+        }
+
+        public VoidResponse AssignTask(TaskActionRequest req)
+        {
+            return ChangeStepTo(req.FlowStepToId, to => { to.UserId = req.Addressees[0]; to.Status = StepToStatus.Assigned; });
+        }
+
+        public VoidResponse FileTask(TaskRequest req)
+        {
+            return ChangeStepTo(req.FlowStepToId, to => to.Status = StepToStatus.Filed);
+        }
+
+        public VoidResponse RestoreTask(TaskRequest req)
+        {
+            return ChangeStepTo(req.FlowStepToId, to => to.Status = StepToStatus.Normal);
+        }
+
+        /// <summary>
+        /// Hands the task to another user; the task's id.
+        /// </summary>
+        public Guid DelegateTask(DelegationRequest req)
+        {
+            ChangeStepTo(req.FlowStepToId, to => { to.UserId = req.DelegateUserId; to.Status = StepToStatus.Assigned; });
+            return req.FlowStepToId;
+        }
+
+        private VoidResponse ChangeStepTo(Guid flowStepToId, Action<FlowStepTo> change)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                FlowStepTo stepTo = GetStepTo(flowStepToId, context);
+                if (stepTo.ResponseKey != null)
+                    throw new FunctionalException(Resources.FlowOrFlowStepDoesNotExist);
+                change(stepTo);
+                DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).UpdateUserAndStatus(stepTo, context);
+            }
+            return new VoidResponse();
+        }
+
+        private Guid QueueNotification(Guid flowId, Guid flowStepId, Guid flowStepToId, MailType mailType, string message)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                FlowStepTo stepTo = GetStepTo(flowStepToId, context);
+                var flow = new Flow { Id = flowId };
+                DataAdapterFactory.Instance.GetFlowDataAdapter(TenantId).Fill(flow, context);
+                var user = new User { Id = stepTo.UserId ?? Guid.Empty };
+                DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).Fill(user, context);
+                var notification = new SenderNotification
+                {
+                    TenantId = TenantId,
+                    ActionId = ActionGuid,
+                    MailType = mailType,
+                    ToId = user.Id,
+                    UserId = UserId,
+                    FlowId = flowId,
+                    FlowStepId = flowStepId,
+                    Email = user.Email,
+                    Subject = flow.Name,
+                    Body = message,
+                    MailFormat = MailFormat.Text,
+                    Status = NotificationStatus.Pending,
+                    PushStatus = NotificationStatus.Sent
+                };
+                DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().PersistNotification(notification, context);
+                return notification.NotificationId;
+            }
         }
 
         private FlowStepTo GetStepTo(Guid flowStepToId, DataAccessContext context)

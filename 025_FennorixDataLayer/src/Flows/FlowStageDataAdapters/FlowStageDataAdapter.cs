@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using Qframework.Common.DataLayer;
 
 namespace Fennorix.DataLayer.Flows.FlowStageDataAdapters
@@ -34,6 +36,21 @@ namespace Fennorix.DataLayer.Flows.FlowStageDataAdapters
             DataAccessHelper.ExecuteNonQuery("UPDATE flow SET current_stage_id = @stage WHERE id = @flow", context,
                 DataAccessHelper.CreateParameter(context, "stage", stageId),
                 DataAccessHelper.CreateParameter(context, "flow", flowId));
+        }
+
+        /// <summary>
+        /// The stages of a flow in the order they opened: (stage, started, ended).
+        /// </summary>
+        public virtual List<Tuple<Guid, DateTime, DateTime?>> GetStages(Guid flowId, DataAccessContext context)
+        {
+            var stages = new List<Tuple<Guid, DateTime, DateTime?>>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT stage_id, time_started, time_ended FROM flow_stage WHERE flow_id = @flow ORDER BY time_started", context,
+                DataAccessHelper.CreateParameter(context, "flow", flowId)))
+            {
+                while (reader.Read())
+                    stages.Add(Tuple.Create(reader.GetGuid(0), reader.GetDateTime(1), reader.IsDBNull(2) ? (DateTime?)null : reader.GetDateTime(2)));
+            }
+            return stages;
         }
 
         /// <summary>

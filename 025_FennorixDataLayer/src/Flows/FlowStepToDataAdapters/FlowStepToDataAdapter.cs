@@ -66,6 +66,33 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
                 DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId));
         }
 
+        /// <summary>
+        /// Gives the task to another user (assignment, delegation, check-out) with a status.
+        /// </summary>
+        public virtual void UpdateUserAndStatus(FlowStepTo flowStepTo, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET user_id = @user, status = @status WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "user", flowStepTo.UserId.HasValue ? (object)flowStepTo.UserId.Value : DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "status", (int)flowStepTo.Status),
+                DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId));
+        }
+
+        /// <summary>
+        /// The responses given on a flow's tasks, oldest first: (task, user, response, time).
+        /// </summary>
+        public virtual List<Tuple<Guid, Guid, string, DateTime>> GetResponses(Guid flowId, DataAccessContext context)
+        {
+            var responses = new List<Tuple<Guid, Guid, string, DateTime>>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, user_id, response_key, time_responded FROM flow_step_to " +
+                "WHERE flow_id = @flow AND response_key IS NOT NULL AND user_id IS NOT NULL ORDER BY time_responded", context,
+                DataAccessHelper.CreateParameter(context, "flow", flowId)))
+            {
+                while (reader.Read())
+                    responses.Add(Tuple.Create(reader.GetGuid(0), reader.GetGuid(1), reader.GetString(2), reader.GetDateTime(3)));
+            }
+            return responses;
+        }
+
         public virtual List<FlowStepTo> GetByFlowStep(Guid flowStepId, DataAccessContext context)
         {
             return Read("SELECT " + Columns + " FROM flow_step_to t WHERE t.flow_step_id = @key ORDER BY t.id", flowStepId, context);
