@@ -270,34 +270,13 @@ namespace Fennorix.Flows.Tests
         {
             var version = TemplateVersionBuilder.Mail();
             version.Save();
-            // The SMTP server of the system configuration (127.0.0.1:2525), printing what it receives.
-            var info = new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Debugging")
+            using (var server = new SmtpReceiver())
             {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            using (Process server = Process.Start(info))
-            {
-                var received = new System.Text.StringBuilder();
-                server.OutputDataReceived += (sender, e) => { lock (received) received.AppendLine(e.Data); };
-                server.BeginOutputReadLine();
-                try
-                {
-                    System.Threading.Thread.Sleep(1500);
-                    FlowResponse flow = Start(version, "7");
-                    Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
-                    for (int i = 0; i < 50 && !received.ToString().Contains("Amount 7"); i++)
-                        System.Threading.Thread.Sleep(100);
-                    string text;
-                    lock (received) text = received.ToString();
-                    Assert.Contains("Subject: Flow Review 7", text);
-                    Assert.Contains("reviewer@localhost", text);
-                    Assert.Contains("Amount 7", text);
-                }
-                finally
-                {
-                    server.Kill();
-                }
+                FlowResponse flow = Start(version, "7");
+                Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+                string text = server.WaitFor("Amount 7");
+                Assert.Contains("Subject: Flow Review 7", text);
+                Assert.Contains("reviewer@localhost", text);
             }
         }
 

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Engine;
+using Fennorix.BackEnd.BusinessActions.Flows;
+using Fennorix.BackEnd.Engine;
+using Fennorix.BusinessLayer;
+using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.Common;
+using Fennorix.DataLayer;
+using Qframework.BackEnd.BusinessActions;
+using Qframework.BusinessLayer.Messages.Interaction;
+using Qframework.BusinessLayer.Messages.Security;
+using Qframework.Common.DataLayer;
+using Xunit;
+
+namespace Fennorix.Flows.Tests
+{
+    /// <summary>
+    /// A task reminder is queued, the engine's dispatcher hands it to the SMTP sender service
+    /// (its listener started in this process) and the mail reaches the SMTP server.
+    /// </summary>
+    [Collection("Host")]
+    public class NotificationTests
+    {
+        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
+        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+
+        [Fact]
+        public void TaskReminderIsSentThroughTheSmtpSenderService()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = AdministratorId.ToString();
+            variables["TenantId"] = TenantId.ToString();
+            var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Reminded" };
+            var role = new RoleMessageBase { RoleId = version.Responder };
+            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
+            message.Roles.Add(role);
+            FlowResponse flow = new FlowAction(actionId).StartFlowAsync(message).Result;
+            FlowStepMessage task = new OperationAction(actionId).GetFlowWaitingStepsByFlowId(flow.FlowId).Single();
+            Guid notificationId = new TaskAction(actionId).SendTaskReminder(new TaskActionRequest
+            {
+                FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, Message = "Please review"
+            });
+            BusinessActionPipelineVariables.Release(actionId);
+
+            using (var server = new SmtpReceiver())
+            using (var listener = new SmtpSenderListener())
+            {
+                listener.Start();
+                SenderNotification pending = DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetPendingNotifications().Single(n => n.NotificationId == notificationId);
+                SenderNotificationDispatcher.Instance.ProcessNotificationSend(SenderNotificationDispatcher.Instance.TransformItem(pending));
+                listener.Stop();
+
+                string text = server.WaitFor("Please review");
+                Assert.Contains("Subject: Reminded", text);
+                Assert.Contains("administrator@localhost", text);
+                Assert.Contains("Please review", text);
+            }
+            using (var context = new DataAccessContext())
+            {
+                Assert.Equal(NotificationStatus.Sent, DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetNotificationStatus(notificationId, false, context));
+            }
+        }
+    }
+}
