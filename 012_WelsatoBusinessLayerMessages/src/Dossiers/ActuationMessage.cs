@@ -57,6 +57,11 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
         /// Parameterless constructor required by XmlSerializer to rebuild the message.
         /// </summary>
         public ActuationMessage() { }
+
+        /// <summary>
+        /// The files the actuation carries.
+        /// </summary>
+        public List<Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase> Attachments { get; set; } = new List<Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase>();
         #endregion Members, Constructors
 
         #region Properties

@@ -12,6 +12,15 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
     {
         private ActuationMessage _Actuation;
 
+        public NewActuationMessage()
+        {
+        }
+
+        public NewActuationMessage(ActuationMessage actuation)
+        {
+            _Actuation = actuation;
+        }
+
         public ActuationMessage Actuation
         {
             get { return this._Actuation; }

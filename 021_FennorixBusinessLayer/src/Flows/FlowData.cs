@@ -18,6 +18,11 @@ namespace Fennorix.BusinessLayer.Flows
 
         public string Name { get; set; }
 
+        /// <summary>
+        /// The id of the template data item the flow data item is made from.
+        /// </summary>
+        public Guid DataId { get { return TemplateData != null ? TemplateData.Id : Guid.Empty; } }
+
         public Type DataType { get { return TemplateData != null ? TemplateData.DataType : typeof(string); } }
 
         public ItemStatus Status { get; set; }

@@ -11,6 +11,15 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     [Serializable]
     public class FlowRequest : BaseRequestWithSession, IFlowRequest
     {
+        public FlowRequest()
+        {
+        }
+
+        public FlowRequest(Guid flowId)
+        {
+            FlowId = flowId;
+        }
+
         public Guid FlowId { get; set; }
     }
 }

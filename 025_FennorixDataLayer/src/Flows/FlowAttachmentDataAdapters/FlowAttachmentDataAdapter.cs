@@ -61,6 +61,15 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
             return Task.FromResult(0);
         }
 
+        /// <summary>
+        /// Loads the attachment's content and its checked-out content.
+        /// </summary>
+        public virtual void FillAll(FlowAttachment attachment, DataAccessContext context)
+        {
+            FillContentAsync(attachment, context).GetAwaiter().GetResult();
+            FillCheckOutContent(attachment, context);
+        }
+
         public virtual void FillCheckOutContent(FlowAttachment attachment, DataAccessContext context)
         {
             object content = DataAccessHelper.ExecuteScalar("SELECT checkout_content FROM flow_attachment WHERE id = @id", context,
