@@ -33,6 +33,11 @@ namespace Fennorix.DataLayer
             return new EngineNotificationDataAdapter();
         }
 
+        public BotJobDataAdapter GetBotJobDataAdapter(Guid tenantId)
+        {
+            return new BotJobDataAdapter { TenantId = tenantId };
+        }
+
         public FlowStepDataAdapter GetFlowStepDataAdapter(Guid tenantId)
         {
             return new FlowStepDataAdapter { TenantId = tenantId };

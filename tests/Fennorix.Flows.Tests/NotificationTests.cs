@@ -67,3 +67,51 @@ namespace Fennorix.Flows.Tests
         }
     }
 }
+
+namespace Fennorix.Flows.Tests
+{
+    /// <summary>
+    /// A bot reads its job on a flow step, completes it with data for the flow, and cannot
+    /// complete it twice.
+    /// </summary>
+    [Collection("Host")]
+    public class BotJobTests
+    {
+        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
+        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+
+        [Fact]
+        public void BotCompletesItsJobWithFlowDataOnce()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = AdministratorId.ToString();
+            variables["TenantId"] = TenantId.ToString();
+            try
+            {
+                FlowResponse flow = new FlowAction(actionId).StartFlowAsync(new FlowMessage { VersionId = version.VersionId, FlowName = "Bot" }).Result;
+                FlowStepMessage step = new OperationAction(actionId).GetFlowWaitingStepsByFlowId(flow.FlowId).Single();
+                Guid botId = Guid.NewGuid();
+                using (var context = new DataAccessContext())
+                    DataAdapterFactory.Instance.GetBotJobDataAdapter(TenantId).Insert(flow.FlowId, step.FlowStepId, botId, BotJobStatus.WaitingLocking, context);
+
+                var bots = new BotJobAction(actionId);
+                Assert.Equal(step.FlowStepId, bots.GetActiveBotJobsById(botId).Single().FlowStepId);
+                BotJobMessage job = bots.GetBotJobById(flow.FlowId, step.FlowStepId, botId);
+                job.Data.Single(d => d.DataId == version.Amount).Values = new System.Collections.Generic.List<string> { "77" };
+                bots.CompleteBotJob(job);
+
+                Assert.Empty(bots.GetActiveBotJobsById(botId));
+                Assert.Equal("77", new FlowAction(actionId).GetFlowInfoById(flow.FlowId).Data.Single(d => d.DataId == version.Amount).Values.Single());
+                Assert.Throws<Qframework.Common.Exceptions.FunctionalException>(() => bots.CompleteBotJob(job));
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
+        }
+    }
+}
