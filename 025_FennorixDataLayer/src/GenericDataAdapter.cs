@@ -16,6 +16,17 @@ namespace Fennorix.DataLayer
             FillImplementation(entity, context);
         }
 
+        /// <summary>
+        /// Fills the entity in a context of its own.
+        /// </summary>
+        public void Fill(TEntity entity)
+        {
+            using (var context = new DataAccessContext())
+            {
+                FillImplementation(entity, context);
+            }
+        }
+
         public void Drop(TEntity entity, DataAccessContext context)
         {
             DropImplementation(entity, context);

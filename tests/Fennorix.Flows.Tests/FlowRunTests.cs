@@ -112,6 +112,31 @@ namespace Fennorix.Flows.Tests
             return builder;
         }
 
+        public static TemplateVersionBuilder Parallel(out Guid userTask)
+        {
+            var builder = new TemplateVersionBuilder();
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var fork = builder.AddStep("Fork", typeof(Fennorix.Bpmn.RunTime.Gateways.ParallelGateway), new ParallelGatewayConfiguration { Behavior = GatewayBehavior.Diverging });
+            var formula = builder.AddStep("Compute", typeof(Fennorix.Bpmn.RunTime.Activities.FormulaTask), builder.Formula(FormulaOperator.Add));
+            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any };
+            task.FinalResponses.Add("OK");
+            userTask = builder.AddStep("Review", typeof(Fennorix.Bpmn.RunTime.Activities.UserTask), task);
+            builder.addressees.Add(Tuple.Create(userTask, builder.Responder));
+            var join = builder.AddStep("Join", typeof(Fennorix.Bpmn.RunTime.Gateways.ParallelGateway), new ParallelGatewayConfiguration
+            {
+                Behavior = GatewayBehavior.Converging,
+                ConvergenceConfiguration = new GatewayConvergenceConfiguration { ConvergenceType = JoinContinueBehaviour.WaitAll }
+            });
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, fork);
+            builder.Connect(fork, formula);
+            builder.Connect(fork, userTask);
+            builder.Connect(formula, join);
+            builder.Connect(userTask, join);
+            builder.Connect(join, end);
+            return builder;
+        }
+
         public static TemplateVersionBuilder Mail()
         {
             var builder = new TemplateVersionBuilder();
@@ -296,6 +321,57 @@ namespace Fennorix.Flows.Tests
             Respond(flow.FlowId, task, "OK");
             Run(id => new EngineAction(id).ProcessQueuedThreads());
             Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+        }
+    }
+}
+
+namespace Fennorix.Flows.Tests
+{
+    /// <summary>
+    /// A parallel gateway forks a formula branch and a user-task branch; its converging gateway
+    /// joins them, so the flow ends only once the task is responded.
+    /// </summary>
+    [Collection("Host")]
+    public class ParallelFlowTests
+    {
+        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
+        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+
+        [Fact]
+        public void JoinWaitsForEveryBranch()
+        {
+            Guid task;
+            var version = TemplateVersionBuilder.Parallel(out task);
+            version.Save();
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = AdministratorId.ToString();
+            variables["TenantId"] = TenantId.ToString();
+            try
+            {
+                var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Parallel" };
+                var data = new DataMessageBase { DataId = version.Amount };
+                data.AddValue("10");
+                message.Data.Add(data);
+                var role = new RoleMessageBase { RoleId = version.Responder };
+                role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
+                message.Roles.Add(role);
+                FlowResponse flow = new FlowAction(actionId).StartFlowAsync(message).Result;
+                new EngineAction(actionId).ProcessQueuedThreads();
+
+                FlowStepMessage waiting = new OperationAction(actionId).GetFlowWaitingStepsByFlowId(flow.FlowId).Single();
+                Assert.Equal(task, waiting.TemplateStepId);
+                Assert.Equal("11", new FlowAction(actionId).GetFlowInfoById(flow.FlowId).Data.Single(d => d.DataId == version.Result).Values.Single());
+                Assert.Equal(FlowStatus.Active, new FlowAction(actionId).GetFlowStatusById(flow.FlowId));
+
+                new TaskAction(actionId).RespondAsync(new TaskMessage { FlowId = flow.FlowId, FlowStepId = waiting.FlowStepId, FlowStepToId = waiting.StepTos.Single().FlowStepToId, ResponseKey = "OK" }).Wait();
+                new EngineAction(actionId).ProcessQueuedThreads();
+                Assert.Equal(FlowStatus.Finalized, new FlowAction(actionId).GetFlowStatusById(flow.FlowId));
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
         }
     }
 }

@@ -185,6 +185,8 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             DataAdapterFactory.Instance.GetFlowThreadDataAdapter(tenantId).Fill(thread, context);
             thread.Flow = flow;
             thread.CurrentStep = flow.Steps.Find(s => s.Id == thread.CurrentStepId);
+            if (thread.ParentThreadId.HasValue)
+                thread.ParentThread = new FlowThread { Id = thread.ParentThreadId.Value, TenantId = tenantId, Flow = flow };
             if (thread.CurrentStep == null || IsOver(thread.ThreadStatus))
                 return;
             RunThread(thread, context);
@@ -217,7 +219,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 {
                     if (thread.ThreadStatus == ThreadStatus.Ended || thread.ThreadStatus == ThreadStatus.Finished)
                         EndThread(thread, context);
-                    else if (thread.ThreadStatus == ThreadStatus.Wait && thread.Delay != TimeSpan.MaxValue)
+                    else if ((thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending) && thread.Delay != TimeSpan.MaxValue)
                         DataAdapterFactory.Instance.GetEngineDataAdapter(tenantId).WriteThreadToProcessRequest(flow.Id, thread.Id, thread.Delay, context);
                     threads.Update(thread, context);
                     return;
@@ -231,12 +233,19 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                     threads.Update(thread, context);
                     return;
                 }
-                for (int i = 1; i < next.Count; i++)
+                if (thread.ThreadStatus == ThreadStatus.Waiting)
                 {
-                    var child = new FlowThread { Id = Guid.NewGuid(), FlowId = flow.Id, TenantId = tenantId, Flow = flow, ParentThread = thread, ThreadStatus = ThreadStatus.Ready };
-                    child.CurrentStep = CreateFlowStep(flow, next[i], current, context);
-                    threads.Insert(child, context);
-                    DataAdapterFactory.Instance.GetEngineDataAdapter(tenantId).WriteThreadToProcessRequest(flow.Id, child.Id, TimeSpan.Zero, context);
+                    // A diverging gateway: the thread waits on it while each branch runs in a
+                    // thread of its own, which its converging gateway joins.
+                    foreach (TemplateStep branch in next)
+                    {
+                        var child = new FlowThread { Id = Guid.NewGuid(), FlowId = flow.Id, TenantId = tenantId, Flow = flow, ParentThread = thread, ThreadStatus = ThreadStatus.Ready };
+                        child.CurrentStep = CreateFlowStep(flow, branch, current, context);
+                        threads.Insert(child, context);
+                        DataAdapterFactory.Instance.GetEngineDataAdapter(tenantId).WriteThreadToProcessRequest(flow.Id, child.Id, TimeSpan.Zero, context);
+                    }
+                    threads.Update(thread, context);
+                    return;
                 }
                 thread.CurrentStep = CreateFlowStep(flow, next[0], current, context);
                 thread.ThreadStatus = ThreadStatus.Ready;
@@ -269,7 +278,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
         internal static List<TemplateStep> GetNextSteps(TemplateVersion version, TemplateStep from, FlowStepConnection connection)
         {
             var targets = new List<Guid>();
-            if (connection.NextSteps.Length > 0)
+            if (connection.NextSteps != null && connection.NextSteps.Length > 0)
             {
                 targets.AddRange(connection.NextSteps);
             }
@@ -284,6 +293,8 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                         targets.Add(candidate.ToTemplateStepId);
                 }
             }
+            if (connection.TemplateStepFilter != null)
+                targets = targets.Where(connection.TemplateStepFilter.Contains).ToList();
             return targets.Distinct().Select(version.FindStep).Where(s => s != null).ToList();
         }
 
@@ -339,12 +350,15 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
         }
 
         /// <summary>
-        /// A thread that ended ends its flow once no other thread of the flow is active.
+        /// A thread that ended ends its flow once no other thread of the flow is active; a thread
+        /// that waits on its diverging gateway for the branches it forked does not count.
         /// </summary>
         private static void EndThread(FlowThread thread, DataAccessContext context)
         {
             Flow flow = thread.Flow;
-            bool othersActive = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(flow.TenantId).GetActiveThreads(flow, context).Any(t => t.Id != thread.Id);
+            var all = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(flow.TenantId).GetFlowThreads(flow.Id, context);
+            bool othersActive = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(flow.TenantId).GetActiveThreads(flow, context)
+                .Any(t => t.Id != thread.Id && !(t.ThreadStatus == ThreadStatus.Waiting && all.Any(c => c.ParentThreadId == t.Id)));
             if (othersActive)
                 return;
             flow.Status = FlowStatus.Finalized;

@@ -23,5 +23,10 @@ namespace Fennorix.BusinessLayer.Flows
         public string[] ConnectorNames { get; private set; }
 
         public Guid[] NextSteps { get; private set; }
+
+        /// <summary>
+        /// When set, only the connections to these template steps are followed.
+        /// </summary>
+        public Guid[] TemplateStepFilter { get; set; }
     }
 }

@@ -27,6 +27,10 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
             persistibleObject.StepStatus = step.StepStatus;
             persistibleObject.TimeStarted = step.TimeStarted;
             persistibleObject.PreviousStepId = step.PreviousStepId;
+            if (persistibleObject.TemplateStep == null)
+                persistibleObject.TemplateStep = new BusinessLayer.Templates.TemplateStep { Id = step.TemplateStepId, Name = step.Name };
+            if (persistibleObject.PreviousStep == null && step.PreviousStepId.HasValue)
+                persistibleObject.PreviousStep = new FlowStep { Id = step.PreviousStepId.Value };
         }
 
         protected override void DropImplementation(FlowStep persistibleObject, DataAccessContext context)

@@ -70,6 +70,25 @@ namespace Fennorix.DataLayer.Flows.FlowThreadDataAdapters
             return threads;
         }
 
+        /// <summary>
+        /// Fills a thread with the threads it forked (ChildThreads), each on its current step.
+        /// </summary>
+        public virtual void FillAll(FlowThread thread, DataAccessContext context)
+        {
+            FillImplementation(thread, context);
+            thread.ChildThreads = Read("SELECT " + Columns + " WHERE parent_thread_id = @key ORDER BY id", thread.Id, context);
+            var steps = new FlowStepDataAdapters.FlowStepDataAdapter { TenantId = TenantId };
+            foreach (FlowThread child in thread.ChildThreads)
+            {
+                child.ParentThread = thread;
+                if (child.CurrentStepId.HasValue)
+                {
+                    child.CurrentStep = new FlowStep { Id = child.CurrentStepId.Value };
+                    steps.Fill(child.CurrentStep, context);
+                }
+            }
+        }
+
         public virtual List<FlowThread> GetFlowThreads(Guid flowId, DataAccessContext context)
         {
             return Read("SELECT " + Columns + " WHERE flow_id = @key ORDER BY id", flowId, context);
