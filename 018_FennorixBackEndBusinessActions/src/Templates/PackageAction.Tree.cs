@@ -1045,15 +1045,15 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 Id = connection.Id,
                 Name = connection.Name,
-                FromTemplateStepId = connection.FromStepId,
-                FromTemplateStepConnectorId = connection.FromConnector,
-                ToTemplateStepId = connection.ToStepId,
-                ToTemplateStepConnectorId = connection.ToConnector,
+                FromTemplateStepId = connection.FromTemplateStepId,
+                FromTemplateStepConnectorId = connection.FromTemplateStepConnectorId,
+                ToTemplateStepId = connection.ToTemplateStepId,
+                ToTemplateStepConnectorId = connection.ToTemplateStepConnectorId,
                 IsDefault = connection.IsDefault,
                 IsError = connection.IsError,
                 IsTimeOut = connection.IsTimeOut,
                 IsAssociation = connection.IsAssociation,
-                GraphicConfigurationXml = ToDocument(connection.GraphicConfiguration),
+                GraphicConfigurationXml = ToDocument(connection.GraphicConfigurationXml),
             };
         }
 
@@ -1063,15 +1063,15 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 Id = message.Id,
                 Name = message.Name,
-                FromStepId = message.FromTemplateStepId,
-                FromConnector = message.FromTemplateStepConnectorId,
-                ToStepId = message.ToTemplateStepId,
-                ToConnector = message.ToTemplateStepConnectorId,
+                FromTemplateStepId = message.FromTemplateStepId,
+                FromTemplateStepConnectorId = message.FromTemplateStepConnectorId,
+                ToTemplateStepId = message.ToTemplateStepId,
+                ToTemplateStepConnectorId = message.ToTemplateStepConnectorId,
                 IsDefault = message.IsDefault,
                 IsError = message.IsError,
                 IsTimeOut = message.IsTimeOut,
                 IsAssociation = message.IsAssociation,
-                GraphicConfiguration = FromDocument(message.GraphicConfigurationXml),
+                GraphicConfigurationXml = FromDocument(message.GraphicConfigurationXml),
             };
         }
 

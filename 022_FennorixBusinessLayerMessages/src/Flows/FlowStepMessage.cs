@@ -1,17 +1,36 @@
 using System;
-using Fennorix.BusinessLayer.Messages.Templates;
+using System.Collections.Generic;
+using Fennorix.Common;
 
 namespace Fennorix.BusinessLayer.Messages.Flows
 {
-    /// <summary>A step a flow went through: the template step it ran and when it ended.</summary>
+    /// <summary>
+    /// A step a flow has run, with its assignees.
+    /// </summary>
     [Serializable]
     public class FlowStepMessage
     {
-        public Guid Id { get; set; }
+        public Guid FlowStepId { get; set; }
 
-        public SimpleTemplateStepMessage TemplateStep { get; set; }
+        public Guid FlowId { get; set; }
+
+        public Guid TemplateStepId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public StepStatus Status { get; set; }
 
         public DateTime TimeStarted { get; set; }
+
+        public Guid? PreviousStepId { get; set; }
+
+        public List<FlowStepToMessage> StepTos { get; set; } = new List<FlowStepToMessage>();
+
+        public Guid Id { get; set; }
+
+        public Fennorix.BusinessLayer.Messages.Templates.SimpleTemplateStepMessage TemplateStep { get; set; }
 
         public DateTime? TimeEnded { get; set; }
 

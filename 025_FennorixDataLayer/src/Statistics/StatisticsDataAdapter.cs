@@ -166,7 +166,7 @@ namespace Fennorix.DataLayer.Statistics
                 Name = r.GetString(1),
                 Status = (FlowStatus)r.GetInt32(2),
                 TimeStarted = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(3)),
-                TimeEnded = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(4))
+                TimeFinished = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(4))
             });
         }
 

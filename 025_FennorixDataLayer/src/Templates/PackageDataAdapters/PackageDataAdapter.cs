@@ -7,6 +7,7 @@ using Fennorix.BusinessLayer.Templates;
 using Fennorix.BusinessLayer.Templates.Items;
 using Fennorix.Common;
 using Qframework.Common.DataLayer;
+using TemplateData = Fennorix.BusinessLayer.Templates.Items.TemplateData;
 
 namespace Fennorix.DataLayer.Templates.PackageDataAdapters
 {

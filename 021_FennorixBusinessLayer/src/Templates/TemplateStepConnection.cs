@@ -1,10 +1,10 @@
 using System;
 using Qframework.Common;
 
-namespace Fennorix.BusinessLayer.Templates.Items
+namespace Fennorix.BusinessLayer.Templates
 {
     /// <summary>
-    /// A connection of a version's graph: from a connector of one step to another step.
+    /// A connection of a version's graph: from a connector of one step to a connector of another.
     /// </summary>
     public class TemplateStepConnection
     {
@@ -12,13 +12,13 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public string Name { get; set; }
 
-        public Guid FromStepId { get; set; }
+        public Guid FromTemplateStepId { get; set; }
 
-        public string FromConnector { get; set; }
+        public string FromTemplateStepConnectorId { get; set; }
 
-        public Guid ToStepId { get; set; }
+        public Guid ToTemplateStepId { get; set; }
 
-        public string ToConnector { get; set; }
+        public string ToTemplateStepConnectorId { get; set; }
 
         public bool IsDefault { get; set; }
 
@@ -28,14 +28,14 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public bool IsAssociation { get; set; }
 
-        public string GraphicConfiguration { get; set; }
+        public string GraphicConfigurationXml { get; set; }
 
         public TemplateStepConnection Copy(GuidCopyManager copyManager)
         {
             var copy = (TemplateStepConnection)MemberwiseClone();
             copy.Id = copyManager.GetCopiedId(Id, copy);
-            copy.FromStepId = copyManager.GetCopiedId(FromStepId);
-            copy.ToStepId = copyManager.GetCopiedId(ToStepId);
+            copy.FromTemplateStepId = copyManager.GetCopiedId(FromTemplateStepId);
+            copy.ToTemplateStepId = copyManager.GetCopiedId(ToTemplateStepId);
             return copy;
         }
     }
