@@ -57,7 +57,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         {
             // Runs on every Index request, registering the current session's descriptor under the
             // user's logon name before the main view is rendered.
-            SecurityDescriptors.Instance.AddSecurityDescriptor(SessionManager.CurrentUserLogOnName,
+            SecurityDescriptors.Instance.UpdateUserSecurityAccess(SessionManager.CurrentUserLogOnName,
                 SessionManager.SessionInformation.SecurityDescriptor);
 
             return View("main");
@@ -74,7 +74,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             var allowedToolOperations = SessionManager.SessionInformation.SecurityDescriptor;
             var content = this.SerializeOkJson(allowedToolOperations, string.Empty);
 
-            return Content(content, MimeTypes.ApplicationJson);
+            return Content(content, ControllersHelper.MimeTypes.ApplicationJson);
         }
 
         /// <summary>

@@ -85,6 +85,7 @@ namespace Fennorix.BPM.Mvc.Site.SignalR
 						// Replaces the list on the shared descriptor, so anyone already holding it
 						// sees the new operations.
 						_userSecDesc[userName].OperationsAllowed = new List<string>(operationList);
+						BroadcastSecurityDescriptors();
 					}
 					else
 					{

@@ -9,6 +9,14 @@ namespace Fennorix.BusinessLayer.Messages.Templates.Operations.Graph
     public class UpdateGraphOperationMessage : PackageOperationMessage
     {
         private UpdateGraphRequest graphRequest;
+
+        public UpdateGraphOperationMessage() { }
+
+        public UpdateGraphOperationMessage(UpdateGraphRequest graphRequest)
+        {
+            this.graphRequest = graphRequest;
+        }
+
         public UpdateGraphRequest GraphRequest { get => graphRequest; set => graphRequest = value; }
     }
 }

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using Fennorix.Common;
+
+namespace Fennorix.BPM.Mvc.Actions
+{
+    /// <summary>
+    /// The back end's settings and lookups the whole designer shares; each call goes out through
+    /// the current request's session.
+    /// </summary>
+    public class BackendActions : BPMActions
+    {
+        private static readonly Lazy<BackendActions> instance = new Lazy<BackendActions>(() => new BackendActions());
+
+        public static BackendActions Instance => instance.Value;
+
+        /// <summary>
+        /// Whether checking a template in asks for a comment (the tenant's system parameter).
+        /// </summary>
+        public bool IsCheckinCommentRequired => bool.TryParse(SessionManager.Connector.Get<string>("GetPublicSystemParameter", new { name = "CheckinCommentRequired", tenantId = SessionManager.SessionTenantId }), out var required) && required;
+
+        /// <summary>
+        /// The package operations a package's security settings assign.
+        /// </summary>
+        public List<PackageOperation> SecurityBPMOperations => SessionManager.Connector.Get<List<PackageOperation>>("GetSecurityBPMOperations");
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Fennorix.BPM.Mvc.Actions
+{
+    public class BuiltInIntegrationActions : BPMActions
+    {
+        private static readonly Lazy<BuiltInIntegrationActions> instance = new Lazy<BuiltInIntegrationActions>(() => new BuiltInIntegrationActions());
+
+        public static BuiltInIntegrationActions Instance => instance.Value;
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Fennorix.BPM.Mvc.Models.SolutionTree
+{
+    /// <summary>
+    /// Base of the properties of a template parameter's kind (text, password, connection ...).
+    /// </summary>
+    [Serializable]
+    public abstract class TemplateParameterPropertiesBaseModel
+    {
+    }
+}
