@@ -74,6 +74,18 @@ namespace Fennorix.BPM.Mvc.Site.Handlers
             Operations = operations;
             Path = path;
         }
+
+        public PackageOperationAuthorizeAttribute(PackageOperation operation, string requestParameterName) : this(requestParameterName, operation)
+        {
+        }
+
+        public PackageOperationAuthorizeAttribute(PackageOperation operation, string requestParameterName, bool isJsonContext, params string[] path) : this(requestParameterName, isJsonContext, true, path, operation)
+        {
+        }
+
+        public PackageOperationAuthorizeAttribute(PackageOperation operation1, PackageOperation operation2, string requestParameterName, bool isJsonContext, params string[] path) : this(requestParameterName, isJsonContext, true, path, operation1, operation2)
+        {
+        }
         #endregion            // Constructors
 
         #region Attributes
