@@ -8,6 +8,13 @@ namespace Fennorix.BusinessLayer.Messages.Licenses
     /// </summary>
     public class AITemplateGenerationConfirmationMessage
     {
+        public AITemplateGenerationConfirmationMessage() { }
+
+        public AITemplateGenerationConfirmationMessage(string prompt)
+        {
+            this.prompt_ = prompt;
+        }
+
         private Guid templateId_;
 
         public Guid TemplateId
