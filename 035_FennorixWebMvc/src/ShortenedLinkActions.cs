@@ -7,6 +7,10 @@ namespace Fennorix.Web.Mvc
     /// </summary>
     public class ShortenedLinkActions : FennorixActions
     {
+        public ShortenedLinkActions(SessionManagement.FennorixSessionManager sessionManager) : base(sessionManager)
+        {
+        }
+
         /// <summary>
         /// Called anonymously and without a tenant, because the tenant is not known until the link
         /// is resolved.

@@ -17,5 +17,10 @@ namespace Fennorix.BusinessLayer.Messages.Flows
 
         [XmlAttribute]
         public Guid FlowStepToId { get; set; }
+
+        /// <summary>
+        /// The message the answered step shows its user.
+        /// </summary>
+        public string ConfirmationMessageToUser { get; set; }
     }
 }

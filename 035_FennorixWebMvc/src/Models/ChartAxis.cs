@@ -1,0 +1,10 @@
+namespace Fennorix.Web.Mvc.Models
+{
+    /// <summary>
+    /// A chart axis (Plotly).
+    /// </summary>
+    public class ChartAxis
+    {
+        public string Title { get; set; }
+    }
+}

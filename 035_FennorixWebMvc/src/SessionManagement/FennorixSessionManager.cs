@@ -1,0 +1,16 @@
+using Fennorix.Mvc.SessionManagement;
+using Qframework.BackEnd.Messages.Security;
+
+namespace Fennorix.Web.Mvc.SessionManagement
+{
+    /// <summary>
+    /// The portal's session manager: its sessions are <see cref="FennorixSession"/>s.
+    /// </summary>
+    public class FennorixSessionManager : FennorixSessionBaseManager<FennorixSession>
+    {
+        protected override FennorixSessionBase CreateSessionObject(SessionResponse sessionResponse)
+        {
+            return new FennorixSession(sessionResponse);
+        }
+    }
+}
