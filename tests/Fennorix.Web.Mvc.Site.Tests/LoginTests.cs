@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using Xunit;
+
+namespace Fennorix.Web.Mvc.Site.Tests
+{
+    public class LoginTests
+    {
+        private const string WaitsForOperations = "the login page resolves the tenant and lists providers and tenants through "
+            + "GetPublicSystemParameter, GetEnabledSecurityProviders and GetActiveTenants, which the Backend API does not publish yet";
+
+        [Fact(Skip = WaitsForOperations)]
+        public void AdministratorLogsOnThroughTheLoginPage()
+        {
+            using (var browser = Portal.NewBrowser())
+            {
+                var page = browser.GetAsync("Home/Login").Result;
+                Assert.Equal(HttpStatusCode.OK, page.StatusCode);
+                Assert.Contains("id=\"loginForm\"", page.Content.ReadAsStringAsync().Result);
+
+                var logOn = browser.PostAsync("Home/Login", Form("administrator", "Fennorix.2026")).Result;
+                Assert.Equal(HttpStatusCode.Redirect, logOn.StatusCode);
+
+                var home = browser.GetAsync("Home/Index").Result;
+                Assert.Equal(HttpStatusCode.OK, home.StatusCode);
+                Assert.Contains("Administrator", home.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        [Fact(Skip = WaitsForOperations)]
+        public void AWrongPasswordIsRefusedWithTheProductsMessage()
+        {
+            using (var browser = Portal.NewBrowser())
+            {
+                var refused = browser.PostAsync("Home/Login", Form("administrator", "wrong")).Result;
+
+                Assert.Equal(HttpStatusCode.OK, refused.StatusCode);
+                Assert.Contains("You must supply valid credentials. Please complete the user name and password.", refused.Content.ReadAsStringAsync().Result);
+                Assert.Equal(HttpStatusCode.Redirect, browser.GetAsync("Home/Index").Result.StatusCode);
+            }
+        }
+
+        [Fact]
+        public void AnUnknownShortenedLinkShowsTheGuestErrorPage()
+        {
+            using (var browser = Portal.NewBrowser())
+            {
+                var page = browser.GetAsync("ShortenedLink/RedirectToLink?code=unknown").Result;
+
+                Assert.Equal(HttpStatusCode.OK, page.StatusCode);
+                Assert.Contains("id=\"errorMessage\">AnErrorOcurred<", page.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        private static FormUrlEncodedContent Form(string userName, string password)
+        {
+            return new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", userName }, { "Password", password } });
+        }
+    }
+}
