@@ -14,5 +14,13 @@ namespace Fennorix.Web.Mvc
         public FlowActions(FennorixSessionManager sessionManager) : base(sessionManager)
         {
         }
+
+        /// <summary>
+        /// Ends the steps that wait for the guest's external signature named by the token.
+        /// </summary>
+        public void FinalizeWaitingStepsAsGuest(string token)
+        {
+            SessionManager.Connector.Put("FinalizeWaitingStepsAsGuest", new { Token = token });
+        }
     }
 }
