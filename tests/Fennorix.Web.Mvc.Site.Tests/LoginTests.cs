@@ -8,7 +8,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
     public class LoginTests
     {
         private const string WaitsForOperations = "the login page resolves the tenant and lists providers and tenants through "
-            + "GetPublicSystemParameter, GetEnabledSecurityProviders and GetActiveTenants, which the Backend API does not publish yet";
+            + "GetPublicSystemParameter, GetEnabledSimpleSecurityProviders and GetActiveTenants, which the Backend API does not publish yet";
 
         [Fact(Skip = WaitsForOperations)]
         public void AdministratorLogsOnThroughTheLoginPage()
