@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BusinessLayer.Organization;
+using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Security;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
@@ -53,6 +54,14 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
         protected IEnumerable<Guid> SubstitutedMembers
         {
             get { return Enumerable.Empty<Guid>(); }
+        }
+
+        /// <summary>
+        /// The package a request names, as the data adapters take it.
+        /// </summary>
+        protected static PackageBase PackageOf(Guid packageId)
+        {
+            return new PackageBase(packageId);
         }
 
         /// <summary>

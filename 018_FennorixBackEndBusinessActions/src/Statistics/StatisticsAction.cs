@@ -110,7 +110,7 @@ namespace Fennorix.BackEnd.BusinessActions.Statistics
             {
                 List<StageDispersionResponse> items = Adapter.GetFinalizedFlows(PackageList(req.PackageId), Since(req), context).Select(f =>
                 {
-                    decimal hours = (decimal)((f.TimeEnded ?? f.TimeStarted) - f.TimeStarted).TotalHours;
+                    decimal hours = (decimal)((f.TimeFinished ?? f.TimeStarted) - f.TimeStarted).TotalHours;
                     return new StageDispersionResponse { FlowId = f.Id, StartDate = f.TimeStarted, TotalHours = Math.Round(hours, 2), TotalDays = Math.Round(hours / 24, 2) };
                 }).ToList();
                 return Dispersion(items);

@@ -197,7 +197,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             var constraints = new TemplateCustomDashboardConstraints { IncludeInherited = req.IncludeInherited, Owner = owner, HighlightOnly = req.HighlightOnly };
             using (var context = new DataAccessContext())
             {
-                var package = new PackageBase(req.PackageId);
+                var package = PackageOf(req.PackageId);
                 List<TemplateCustomDashboard> dashboards = restricted
                     ? Adapter.GetCustomDashboardsRestrictedByPermissions(package, CurrentUser, constraints, SubstitutedMembers, context)
                     : Adapter.GetCustomDashboards(package, constraints, context);

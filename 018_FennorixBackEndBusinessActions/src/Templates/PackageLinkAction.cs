@@ -126,7 +126,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return Adapter.GetPackageLinks(new PackageBase(packageId), null, context).Select(l => ToMessage(l, false)).ToList();
+                return Adapter.GetPackageLinks(PackageOf(packageId), null, context).Select(l => ToMessage(l, false)).ToList();
             }
         }
 
@@ -134,7 +134,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return Adapter.GetPackageLinksWithRestrictions(new PackageBase(packageId), null, context).Select(l => ToMessage(l, true)).ToList();
+                return Adapter.GetPackageLinksWithRestrictions(PackageOf(packageId), null, context).Select(l => ToMessage(l, true)).ToList();
             }
         }
 
@@ -150,7 +150,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return Adapter.GetPackageLinksRestrictedByPermissions(new PackageBase(packageId), CurrentUser, context).Select(l => ToMessage(l, false)).ToList();
+                return Adapter.GetPackageLinksRestrictedByPermissions(PackageOf(packageId), CurrentUser, context).Select(l => ToMessage(l, false)).ToList();
             }
         }
 
@@ -170,7 +170,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                int index = Adapter.GetPackageLinks(new PackageBase(req.PackageId), null, context).Count;
+                int index = Adapter.GetPackageLinks(PackageOf(req.PackageId), null, context).Count;
                 Adapter.CreatePackageLinkTree(ToEntity(req), null, index, context);
             }
             return new VoidResponse();

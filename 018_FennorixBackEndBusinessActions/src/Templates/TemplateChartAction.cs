@@ -149,7 +149,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             };
             using (var context = new DataAccessContext())
             {
-                var package = new PackageBase(req.PackageId);
+                var package = PackageOf(req.PackageId);
                 List<TemplateChart> charts = restricted
                     ? Adapter.GetChartsRestrictedByPermissions(package, constraints, CurrentUser, SubstitutedMembers, context)
                     : Adapter.GetCharts(package, constraints, context);

@@ -252,7 +252,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             };
             using (var context = new DataAccessContext())
             {
-                var package = new PackageBase(req.PackageId);
+                var package = PackageOf(req.PackageId);
                 List<TemplateKpi> kpis = restricted
                     ? Adapter.GetKpisRestrictedByPermissions(package, constraints, CurrentUser, SubstitutedMembers, context)
                     : Adapter.GetKpis(package, constraints, context);

@@ -214,7 +214,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             };
             using (var context = new DataAccessContext())
             {
-                var package = new PackageBase(req.PackageId);
+                var package = PackageOf(req.PackageId);
                 List<TemplateView> views = restricted
                     ? Adapter.GetViewsRestrictedByPermissions(package, constraints, CurrentUser, SubstitutedMembers, context)
                     : Adapter.GetViews(package, constraints, context);

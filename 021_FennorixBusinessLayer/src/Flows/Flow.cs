@@ -16,6 +16,6 @@ namespace Fennorix.BusinessLayer.Flows
 
         public DateTime TimeStarted { get; set; }
 
-        public DateTime? TimeEnded { get; set; }
+        public DateTime? TimeFinished { get; set; }
     }
 }

@@ -130,7 +130,7 @@ namespace Fennorix.DataLayer.Lists
             parameters.Add(DataAccessHelper.CreateParameter(context, "tenant", TenantId));
             string where = source.Where;
             if (constraints.PackageList.Count > 0)
-                where += " AND " + ListItemPermissions.InList(source.PackageColumn, constraints.PackageList, parameters, context);
+                where += " AND " + PackageListSource.InPackages(source.VersionColumn, constraints.PackageList, parameters, context);
             if (constraints.UserId != Guid.Empty)
             {
                 where += " AND " + source.UserCondition;

@@ -35,9 +35,9 @@ namespace Fennorix.DataLayer.Statistics
         {
             var parameters = Parameters(context, timeInterval);
             parameters.Add(DataAccessHelper.CreateParameter(context, "template", templateId));
-            string sql = "SELECT st.template_stage_id, st.name, st.status, COUNT(*) FROM flow_stage st JOIN flow f ON f.id = st.flow_id " +
-                         "WHERE f.tenant_id = @tenant AND f.package_id = @template AND f.finished_at IS NULL AND st.finished_at IS NULL" + Since("f.started_at", timeInterval) +
-                         " GROUP BY st.template_stage_id, st.name, st.status ORDER BY st.name";
+            string sql = "SELECT st.stage_id, COALESCE(ts.name, ''), 0, COUNT(*) FROM flow_stage st JOIN flow f ON f.id = st.flow_id JOIN template_version tv ON tv.id = f.template_version_id LEFT JOIN template_stage ts ON ts.id = st.stage_id " +
+                         "WHERE f.tenant_id = @tenant AND tv.template_id = @template AND f.time_finished IS NULL AND st.time_ended IS NULL" + Since("f.time_started", timeInterval) +
+                         " GROUP BY st.stage_id, ts.name ORDER BY ts.name";
             return Read(sql, context, parameters, r => new FlowLoadByStage
             {
                 TemplateId = templateId,
@@ -56,10 +56,10 @@ namespace Fennorix.DataLayer.Statistics
         {
             string unit = SliceUnit(msg.SliceUnit);
             bool tasks = msg.ItemType == ActivityChartItemType.Task;
-            string from = tasks ? "flow_step s JOIN flow f ON f.id = s.flow_id" : "flow f";
-            string started = tasks ? "s.started_at" : "f.started_at";
-            string ended = tasks ? "s.finished_at" : "f.finished_at";
-            string condition = (tasks ? "s.step_kind = 'Task' AND " : string.Empty) + "f.tenant_id = @tenant";
+            string from = tasks ? "flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id" : "flow f";
+            string started = tasks ? "s.time_started" : "f.time_started";
+            string ended = tasks ? "t.time_responded" : "f.time_finished";
+            string condition = "f.tenant_id = @tenant";
             msg.StartedItems = Activity(from, condition, started, unit, msg.SliceCount, packageList, timeZone, context);
             msg.EndedItems = Activity(from, condition, ended, unit, msg.SliceCount, packageList, timeZone, context);
         }
@@ -71,7 +71,7 @@ namespace Fennorix.DataLayer.Statistics
             parameters.Add(DataAccessHelper.CreateParameter(context, "slices", Math.Max(sliceCount, 1)));
             string slice = "date_trunc('" + unit + "', " + date + " AT TIME ZONE @zone)";
             string sql = "SELECT " + slice + ", COUNT(*) FROM " + from + " WHERE " + condition + " AND " + date + " IS NOT NULL AND " +
-                         ListItemPermissions.InList("f.package_id", packageList, parameters, context) +
+                         Packages(packageList, parameters, context) +
                          " AND " + slice + " > date_trunc('" + unit + "', now() AT TIME ZONE @zone) - @slices * interval '1 " + unit + "' GROUP BY 1 ORDER BY 1";
             return Read(sql, context, parameters, r => new ActivityChartItem { DateTime = r.GetDateTime(0), Value = Convert.ToInt32(r.GetInt64(1)) });
         }
@@ -80,31 +80,30 @@ namespace Fennorix.DataLayer.Statistics
         {
             var parameters = Parameters(context, timeInterval);
             parameters.Add(DataAccessHelper.CreateParameter(context, "template", templateId));
-            string sql = "SELECT st.template_stage_id, st.name, " + GetDateDifferenceAggregationInMinutes("AVG", "st.started_at", "COALESCE(st.finished_at, now())") +
-                         " FROM flow_stage st JOIN flow f ON f.id = st.flow_id WHERE f.tenant_id = @tenant AND f.package_id = @template" + Since("f.started_at", timeInterval) +
-                         " GROUP BY st.template_stage_id, st.name ORDER BY st.name";
+            string sql = "SELECT st.stage_id, COALESCE(ts.name, ''), " + GetDateDifferenceAggregationInMinutes("AVG", "st.time_started", "COALESCE(st.time_ended, now())") +
+                         " FROM flow_stage st JOIN flow f ON f.id = st.flow_id JOIN template_version tv ON tv.id = f.template_version_id LEFT JOIN template_stage ts ON ts.id = st.stage_id WHERE f.tenant_id = @tenant AND tv.template_id = @template" + Since("f.time_started", timeInterval) +
+                         " GROUP BY st.stage_id, ts.name ORDER BY ts.name";
             return Read(sql, context, parameters, r => Tracking(r.GetGuid(0), r.GetString(1), Convert.ToDouble(r.GetValue(2), CultureInfo.InvariantCulture)));
         }
 
         public List<FlowLoad> GetPresentFlowLoadByStatus(List<Guid> packageList, DateTime? timeInterval, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT f.status, COUNT(*) FROM flow f WHERE f.tenant_id = @tenant AND " + ListItemPermissions.InList("f.package_id", packageList, parameters, context) +
-                         Since("f.started_at", timeInterval) + " GROUP BY f.status ORDER BY f.status";
+            string sql = "SELECT f.status, COUNT(*) FROM flow f WHERE f.tenant_id = @tenant AND " + Packages(packageList, parameters, context) +
+                         Since("f.time_started", timeInterval) + " GROUP BY f.status ORDER BY f.status";
             return Read(sql, context, parameters, r => new FlowLoad { Status = (FlowStatus)r.GetInt32(0), Count = Convert.ToInt32(r.GetInt64(1)) });
         }
 
         public List<FlowLoad> GetPresentFlowLoadByFlag(List<Guid> packageList, DateTime? timeInterval, FlowStatus? flowStatus, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT f.flag, COUNT(*) FROM flow f WHERE f.tenant_id = @tenant AND " + ListItemPermissions.InList("f.package_id", packageList, parameters, context) +
-                         Since("f.started_at", timeInterval);
+            string sql = "SELECT CAST(NULL AS text), COUNT(*) FROM flow f WHERE f.tenant_id = @tenant AND " + Packages(packageList, parameters, context) +
+                         Since("f.time_started", timeInterval);
             if (flowStatus.HasValue)
             {
                 sql += " AND f.status = @status";
                 parameters.Add(DataAccessHelper.CreateParameter(context, "status", (int)flowStatus.Value));
             }
-            sql += " GROUP BY f.flag ORDER BY f.flag";
             return Read(sql, context, parameters, r => new FlowLoad { Flag = r.IsDBNull(0) ? null : r.GetString(0), Status = flowStatus ?? default(FlowStatus), Count = Convert.ToInt32(r.GetInt64(1)) });
         }
 
@@ -125,14 +124,14 @@ namespace Fennorix.DataLayer.Statistics
         private List<UserTaskLoad> GetUserTaskLoad(Guid userId, List<Guid> packageList, DataAccessContext context)
         {
             var parameters = Parameters(context, null);
-            string where = "t.tenant_id = @tenant AND s.step_kind = 'Task' AND t.responded_at IS NULL AND t.user_id IS NOT NULL AND " +
-                           ListItemPermissions.InList("f.package_id", packageList, parameters, context);
+            string where = "f.tenant_id = @tenant AND t.time_responded IS NULL AND t.user_id IS NOT NULL AND " +
+                           Packages(packageList, parameters, context);
             if (userId != Guid.Empty)
             {
                 where += " AND t.user_id = @user";
                 parameters.Add(DataAccessHelper.CreateParameter(context, "user", userId));
             }
-            string sql = "SELECT t.user_id, u.name, s.status, COUNT(*), " + GetDateDifferenceAggregationInMinutes("SUM", "s.started_at", "now()") +
+            string sql = "SELECT t.user_id, u.name, s.status, COUNT(*), " + GetDateDifferenceAggregationInMinutes("SUM", "s.time_started", "now()") +
                          " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id JOIN app_user u ON u.id = t.user_id WHERE " + where +
                          " GROUP BY t.user_id, u.name, s.status ORDER BY u.name, s.status";
             var loads = new List<UserTaskLoad>();
@@ -158,15 +157,15 @@ namespace Fennorix.DataLayer.Statistics
         public List<Flow> GetFinalizedFlows(List<Guid> packageList, DateTime? timeInterval, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT f.id, f.name, f.status, f.started_at, f.finished_at FROM flow f WHERE f.tenant_id = @tenant AND f.finished_at IS NOT NULL AND " +
-                         ListItemPermissions.InList("f.package_id", packageList, parameters, context) + Since("f.started_at", timeInterval) + " ORDER BY f.started_at";
+            string sql = "SELECT f.id, f.name, f.status, f.time_started, f.time_finished FROM flow f WHERE f.tenant_id = @tenant AND f.time_finished IS NOT NULL AND " +
+                         Packages(packageList, parameters, context) + Since("f.time_started", timeInterval) + " ORDER BY f.time_started";
             return Read(sql, context, parameters, r => new Flow
             {
                 Id = r.GetGuid(0),
                 Name = r.GetString(1),
                 Status = (FlowStatus)r.GetInt32(2),
                 TimeStarted = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(3)),
-                TimeEnded = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(4))
+                TimeFinished = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(4))
             });
         }
 
@@ -176,9 +175,9 @@ namespace Fennorix.DataLayer.Statistics
         public List<FlowStep> GetRespondedTasks(List<Guid> packageList, DateTime? timeInterval, Guid userId, Guid taskId, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT DISTINCT s.id, s.name, s.started_at FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id " +
-                         "WHERE t.tenant_id = @tenant AND s.step_kind = 'Task' AND t.responded_at IS NOT NULL AND " +
-                         ListItemPermissions.InList("f.package_id", packageList, parameters, context) + Since("s.started_at", timeInterval) + UserAndStep(userId, taskId, parameters, context);
+            string sql = "SELECT DISTINCT s.id, s.name, s.time_started FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id " +
+                         "WHERE f.tenant_id = @tenant AND t.time_responded IS NOT NULL AND " +
+                         Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) + UserAndStep(userId, taskId, parameters, context);
             return Read(sql, context, parameters, r => new FlowStep { FlowStepId = r.GetGuid(0), Name = r.GetString(1), TimeStarted = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(2)) });
         }
 
@@ -188,20 +187,20 @@ namespace Fennorix.DataLayer.Statistics
         public virtual List<StageDispersion> GetRespondedTaskDispersion(List<Guid> packageList, DateTime? timeInterval, Guid userId, Guid taskId, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT s.flow_id, s.started_at, " + GetDateDifferenceAggregationInMinutes("MAX", "s.started_at", "t.responded_at") +
+            string sql = "SELECT s.flow_id, s.time_started, " + GetDateDifferenceAggregationInMinutes("MAX", "s.time_started", "t.time_responded") +
                          " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id " +
-                         "WHERE t.tenant_id = @tenant AND s.step_kind = 'Task' AND t.responded_at IS NOT NULL AND " +
-                         ListItemPermissions.InList("f.package_id", packageList, parameters, context) + Since("s.started_at", timeInterval) + UserAndStep(userId, taskId, parameters, context) +
-                         " GROUP BY t.id, s.flow_id, s.started_at ORDER BY s.started_at";
+                         "WHERE f.tenant_id = @tenant AND t.time_responded IS NOT NULL AND " +
+                         Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) + UserAndStep(userId, taskId, parameters, context) +
+                         " GROUP BY t.id, s.flow_id, s.time_started ORDER BY s.time_started";
             return Read(sql, context, parameters, r => Dispersion(r.GetGuid(0), DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(1)), Convert.ToDecimal(r.GetValue(2), CultureInfo.InvariantCulture)));
         }
 
         public List<TemplateTask> GetPackageTasksByUser(List<Guid> packageList, DateTime? timeInterval, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT s.template_step_id, s.name, t.user_id, u.name, COUNT(*), " + GetDateDifferenceAggregationInMinutes("AVG", "s.started_at", "COALESCE(t.responded_at, now())") +
+            string sql = "SELECT s.template_step_id, s.name, t.user_id, u.name, COUNT(*), " + GetDateDifferenceAggregationInMinutes("AVG", "s.time_started", "COALESCE(t.time_responded, now())") +
                          " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id JOIN app_user u ON u.id = t.user_id " +
-                         "WHERE t.tenant_id = @tenant AND s.step_kind = 'Task' AND " + ListItemPermissions.InList("f.package_id", packageList, parameters, context) + Since("s.started_at", timeInterval) +
+                         "WHERE f.tenant_id = @tenant AND " + Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) +
                          " GROUP BY s.template_step_id, s.name, t.user_id, u.name ORDER BY s.name, u.name";
             var tasks = new List<TemplateTask>();
             foreach (var row in Read(sql, context, parameters, r => new { TaskId = r.IsDBNull(0) ? Guid.Empty : r.GetGuid(0), TaskName = r.GetString(1), Load = UserLoad(r, 2) }))
@@ -217,9 +216,9 @@ namespace Fennorix.DataLayer.Statistics
         public List<TemplateUserTask> GetTasksByUser(List<Guid> packageList, DateTime? timeInterval, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT t.user_id, u.name, COUNT(*), " + GetDateDifferenceAggregationInMinutes("AVG", "s.started_at", "COALESCE(t.responded_at, now())") +
+            string sql = "SELECT t.user_id, u.name, COUNT(*), " + GetDateDifferenceAggregationInMinutes("AVG", "s.time_started", "COALESCE(t.time_responded, now())") +
                          " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id JOIN app_user u ON u.id = t.user_id " +
-                         "WHERE t.tenant_id = @tenant AND s.step_kind = 'Task' AND " + ListItemPermissions.InList("f.package_id", packageList, parameters, context) + Since("s.started_at", timeInterval) +
+                         "WHERE f.tenant_id = @tenant AND " + Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) +
                          " GROUP BY t.user_id, u.name ORDER BY u.name";
             return Read(sql, context, parameters, r =>
             {
@@ -233,9 +232,9 @@ namespace Fennorix.DataLayer.Statistics
             var parameters = Parameters(context, timeInterval);
             parameters.Add(DataAccessHelper.CreateParameter(context, "template", templateId));
             parameters.Add(DataAccessHelper.CreateParameter(context, "stage", stageId));
-            string sql = "SELECT st.flow_id, st.started_at, " + GetDateDifferenceAggregationInMinutes("MAX", "st.started_at", "COALESCE(st.finished_at, now())") +
-                         " FROM flow_stage st JOIN flow f ON f.id = st.flow_id WHERE f.tenant_id = @tenant AND f.package_id = @template AND st.template_stage_id = @stage" +
-                         Since("st.started_at", timeInterval) + " GROUP BY st.id, st.flow_id, st.started_at ORDER BY st.started_at";
+            string sql = "SELECT st.flow_id, st.time_started, " + GetDateDifferenceAggregationInMinutes("MAX", "st.time_started", "COALESCE(st.time_ended, now())") +
+                         " FROM flow_stage st JOIN flow f ON f.id = st.flow_id JOIN template_version tv ON tv.id = f.template_version_id LEFT JOIN template_stage ts ON ts.id = st.stage_id WHERE f.tenant_id = @tenant AND tv.template_id = @template AND st.stage_id = @stage" +
+                         Since("st.time_started", timeInterval) + " GROUP BY st.id, st.flow_id, st.time_started ORDER BY st.time_started";
             return Read(sql, context, parameters, r => Dispersion(r.GetGuid(0), DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(1)), Convert.ToDecimal(r.GetValue(2), CultureInfo.InvariantCulture)));
         }
 
@@ -246,8 +245,8 @@ namespace Fennorix.DataLayer.Statistics
         {
             var parameters = Parameters(context, null);
             parameters.Add(DataAccessHelper.CreateParameter(context, "flow", flowId));
-            string sql = "SELECT st.template_stage_id, st.name, " + GetDateDifferenceAggregationInMinutes("SUM", "st.started_at", "COALESCE(st.finished_at, now())") +
-                         " FROM flow_stage st WHERE st.tenant_id = @tenant AND st.flow_id = @flow GROUP BY st.template_stage_id, st.name ORDER BY MIN(st.started_at)";
+            string sql = "SELECT st.stage_id, COALESCE(ts.name, ''), " + GetDateDifferenceAggregationInMinutes("SUM", "st.time_started", "COALESCE(st.time_ended, now())") +
+                         " FROM flow_stage st JOIN flow f ON f.id = st.flow_id LEFT JOIN template_stage ts ON ts.id = st.stage_id WHERE f.tenant_id = @tenant AND st.flow_id = @flow GROUP BY st.stage_id, ts.name ORDER BY MIN(st.time_started)";
             return Read(sql, context, parameters, r => Tracking(r.GetGuid(0), r.GetString(1), Convert.ToDouble(r.GetValue(2), CultureInfo.InvariantCulture)));
         }
 
@@ -270,6 +269,14 @@ namespace Fennorix.DataLayer.Statistics
         private static StageDispersion Dispersion(Guid flowId, DateTime started, decimal minutes)
         {
             return new StageDispersion { FlowId = flowId, StartDate = started, TotalHours = Math.Round(minutes / 60, 2), TotalDays = Math.Round(minutes / 1440, 2) };
+        }
+
+        /// <summary>
+        /// The flows of the packages and the packages below them; every flow for no package.
+        /// </summary>
+        private static string Packages(List<Guid> packageList, List<IDataParameter> parameters, DataAccessContext context)
+        {
+            return packageList == null || packageList.Count == 0 ? "true" : PackageListSource.InPackages("f.template_version_id", packageList, parameters, context);
         }
 
         private string UserAndStep(Guid userId, Guid taskId, List<IDataParameter> parameters, DataAccessContext context)
