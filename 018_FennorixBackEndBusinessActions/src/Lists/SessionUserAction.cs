@@ -61,7 +61,7 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
         /// </summary>
         protected static PackageBase PackageOf(Guid packageId)
         {
-            return new PackageBase(packageId);
+            return new Package(packageId);
         }
 
         /// <summary>
