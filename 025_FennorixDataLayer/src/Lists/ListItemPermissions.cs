@@ -84,6 +84,17 @@ namespace Fennorix.DataLayer.Lists
         }
 
         /// <summary>
+        /// "column IN (the packages and the packages above them)": a package inherits the items
+        /// of its containers.
+        /// </summary>
+        public static string InPackagesAbove(string column, IEnumerable<Guid> packages, List<IDataParameter> parameters, DataAccessContext context)
+        {
+            string own = InList(column, packages, parameters, context);
+            return "(" + own + " OR " + column + " IN (WITH RECURSIVE above (id, container_id) AS (SELECT id, container_id FROM package WHERE " + own.Replace(column, "id") +
+                   " UNION ALL SELECT p.id, p.container_id FROM package p JOIN above ON p.id = above.container_id) SELECT id FROM above))";
+        }
+
+        /// <summary>
         /// "column IN (@p0, @p1, ...)" with a parameter per value; false for no values.
         /// </summary>
         public static string InList(string column, IEnumerable<Guid> values, List<IDataParameter> parameters, DataAccessContext context)

@@ -89,9 +89,9 @@ namespace Fennorix.DataLayer.Lists
 
         /// <summary>
         /// The items of the owner, or when no owner is given the shared items of the packages
-        /// listed, restricted to highlighted ones and to some types when asked.
+        /// listed (and of the packages above them, when inherited ones are included), restricted to highlighted ones and to some types when asked.
         /// </summary>
-        protected List<TEntity> GetItems(IEnumerable<Guid> packageList, Guid owner, bool highlightOnly, IEnumerable<int> typeRestrictions, DataAccessContext context)
+        protected List<TEntity> GetItems(IEnumerable<Guid> packageList, bool includeInherited, Guid owner, bool highlightOnly, IEnumerable<int> typeRestrictions, DataAccessContext context)
         {
             var parameters = new List<IDataParameter>();
             string where;
@@ -101,7 +101,8 @@ namespace Fennorix.DataLayer.Lists
                 parameters.Add(DataAccessHelper.CreateParameter(context, "owner", owner));
             }
             else
-                where = "owner_id IS NULL AND " + ListItemPermissions.InList("package_id", packageList, parameters, context);
+                where = "owner_id IS NULL AND " + (includeInherited ? ListItemPermissions.InPackagesAbove("package_id", packageList, parameters, context)
+                    : ListItemPermissions.InList("package_id", packageList, parameters, context));
             if (highlightOnly)
                 where += " AND is_highlight";
             if (typeRestrictions != null && typeRestrictions.Any())

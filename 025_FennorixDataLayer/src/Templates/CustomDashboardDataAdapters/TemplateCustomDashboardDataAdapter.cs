@@ -72,16 +72,18 @@ namespace Fennorix.DataLayer.Templates.CustomDashboardDataAdapters
         }
 
         /// <summary>
-        /// The dashboards of the package (with those of the packages in the constraints), or the
-        /// owner's own when the constraints name one.
+        /// The dashboards of the package (and of the packages above it, when inherited ones are
+        /// included), or the owner's own when the constraints name one.
         /// </summary>
         public virtual List<TemplateCustomDashboard> GetCustomDashboards(PackageBase packageBase, TemplateCustomDashboardConstraints constraints, DataAccessContext context)
         {
             if (constraints.Owner != Guid.Empty)
                 return GetFromQuery(Columns + " AND member_id = @owner" + BuildQueryConstraints(constraints) + " ORDER BY display_order, name", context,
                     DataAccessHelper.CreateParameter(context, "owner", constraints.Owner));
-            return GetFromQuery(Columns + " AND member_id IS NULL AND package_id = @package" + BuildQueryConstraints(constraints) + " ORDER BY display_order, name", context,
-                DataAccessHelper.CreateParameter(context, "package", packageBase.Id));
+            var parameters = new List<IDataParameter>();
+            string packages = constraints.IncludeInherited ? ListItemPermissions.InPackagesAbove("package_id", new[] { packageBase.Id }, parameters, context)
+                : ListItemPermissions.InList("package_id", new[] { packageBase.Id }, parameters, context);
+            return GetFromQuery(Columns + " AND member_id IS NULL AND " + packages + BuildQueryConstraints(constraints) + " ORDER BY display_order, name", context, parameters.ToArray());
         }
 
         public virtual List<TemplateCustomDashboard> GetCustomDashboardsRestrictedByPermissions(PackageBase packageBase, User user, TemplateCustomDashboardConstraints constraints, IEnumerable<Guid> userSubstitutedMembers, DataAccessContext context)

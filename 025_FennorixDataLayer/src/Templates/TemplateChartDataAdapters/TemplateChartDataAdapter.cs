@@ -58,7 +58,7 @@ namespace Fennorix.DataLayer.Templates.TemplateChartDataAdapters
 
         public List<TemplateChart> GetCharts(PackageBase packageBase, TemplateChartConstraints constraints, DataAccessContext context)
         {
-            return GetItems(TemplateViewDataAdapter.PackageList(packageBase, constraints.PackageList), constraints.ChartOwner, constraints.HighlightOnly,
+            return GetItems(TemplateViewDataAdapter.PackageList(packageBase, constraints.PackageList), constraints.IncludeInherited, constraints.ChartOwner, constraints.HighlightOnly,
                 constraints.ChartTypeRestrictions == null ? null : constraints.ChartTypeRestrictions.Select(t => (int)t), context);
         }
 

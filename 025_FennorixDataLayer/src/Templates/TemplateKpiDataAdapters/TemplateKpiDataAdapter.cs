@@ -62,7 +62,7 @@ namespace Fennorix.DataLayer.Templates.TemplateKpiDataAdapters
 
         public List<TemplateKpi> GetKpis(PackageBase packageBase, TemplateKpiConstraints constraints, DataAccessContext context)
         {
-            return GetItems(TemplateViewDataAdapter.PackageList(packageBase, constraints.PackageList), constraints.KpiOwner, constraints.HighlightOnly,
+            return GetItems(TemplateViewDataAdapter.PackageList(packageBase, constraints.PackageList), constraints.IncludeInherited, constraints.KpiOwner, constraints.HighlightOnly,
                 constraints.KpiTypeRestrictions == null ? null : constraints.KpiTypeRestrictions.Select(t => (int)t), context);
         }
 

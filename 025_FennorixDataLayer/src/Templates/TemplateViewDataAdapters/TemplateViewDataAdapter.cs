@@ -60,7 +60,7 @@ namespace Fennorix.DataLayer.Templates.TemplateViewDataAdapters
 
         public List<TemplateView> GetViews(PackageBase packageBase, TemplateViewConstraints constraints, DataAccessContext context)
         {
-            List<TemplateView> views = GetItems(PackageList(packageBase, constraints.PackageList), constraints.ListOwner, constraints.HighlightOnly,
+            List<TemplateView> views = GetItems(PackageList(packageBase, constraints.PackageList), constraints.IncludeInherited, constraints.ListOwner, constraints.HighlightOnly,
                 constraints.ViewTypeRestrictions == null ? null : constraints.ViewTypeRestrictions.Select(t => (int)t), context);
             return constraints.IgnoreIsSystemView ? views : views.Where(v => v.IsSystemView == constraints.SystemView).ToList();
         }
