@@ -155,6 +155,23 @@ namespace Fennorix.BackEnd.Tests
         }
 
         [Fact]
+        public void ATrayShowsTheMembersOwnViewsElseTheSharedOnes()
+        {
+            Guid first = dispatcher.ExecuteSync<TemplateViewRequestResponse>("UpdateTemplateView", new TemplateViewMessage { SessionId = session, Name = "First", PackageId = package }).ListId;
+            Guid second = dispatcher.ExecuteSync<TemplateViewRequestResponse>("UpdateTemplateView", new TemplateViewMessage { SessionId = session, Name = "Second", PackageId = package }).ListId;
+            Guid tray = Guid.NewGuid(), member = Guid.NewGuid();
+            dispatcher.ExecuteSync("UpdateTemplateTrayViews", new UpdateTemplateTrayViewRequest { SessionId = session, TrayId = tray, ViewIds = new List<Guid> { second, first } }, typeof(void));
+            dispatcher.ExecuteSync("UpdateTemplateTrayViews", new UpdateTemplateTrayViewRequest { SessionId = session, TrayId = tray, MemberId = member, ViewIds = new List<Guid> { first } }, typeof(void));
+
+            TemplateTrayViewResponse own = dispatcher.ExecuteSync<TemplateTrayViewResponse>("GetTemplateTrayViews", new TemplateTrayViewRequest { SessionId = session, TrayId = tray, MemberId = member });
+            Assert.True(own.IsCustom);
+            Assert.Equal(new[] { "First" }, own.TrayViews.Select(v => v.Name));
+            TemplateTrayViewResponse shared = dispatcher.ExecuteSync<TemplateTrayViewResponse>("GetTemplateTrayViews", new TemplateTrayViewRequest { SessionId = session, TrayId = tray, MemberId = Guid.NewGuid() });
+            Assert.False(shared.IsCustom);
+            Assert.Equal(new[] { "Second", "First" }, shared.TrayViews.Select(v => v.Name));
+        }
+
+        [Fact]
         public void AnotherUsersViewIsNotReadAsOnesOwn()
         {
             Guid viewId = dispatcher.ExecuteSync<TemplateViewRequestResponse>("UpdateTemplateView", new TemplateViewMessage { SessionId = session, Name = "Shared", PackageId = package }).ListId;
