@@ -172,6 +172,12 @@ namespace Fennorix.BackEnd.Tests
         }
 
         [Fact]
+        public void AnUnknownSessionIsRefused()
+        {
+            Assert.Throws<SessionExpiredException>(() => dispatcher.ExecuteSync<List<TemplateViewMessage>>("GetMyTemplateViews", new TemplateViewRequestResponse { SessionId = Guid.NewGuid() }));
+        }
+
+        [Fact]
         public void AnotherUsersViewIsNotReadAsOnesOwn()
         {
             Guid viewId = dispatcher.ExecuteSync<TemplateViewRequestResponse>("UpdateTemplateView", new TemplateViewMessage { SessionId = session, Name = "Shared", PackageId = package }).ListId;

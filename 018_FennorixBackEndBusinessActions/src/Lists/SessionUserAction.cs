@@ -6,6 +6,7 @@ using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Security;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
+using Qframework.Common;
 using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
 
@@ -14,7 +15,8 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
     /// <summary>
     /// An action of the lists area, run for the user of the session its request carries: the
     /// pipeline hands on only the session, so its user and tenant are read from it here (and kept
-    /// in the operation's variables for the actions it calls).
+    /// in the operation's variables for the actions it calls); an unknown or expired session is
+    /// refused.
     /// </summary>
     public abstract class SessionUserAction : BaseActionWithSession
     {
@@ -32,7 +34,7 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
             {
                 DataAdapterFactory.Instance.GetSessionDataAdapter(Guid.Empty).Fill(session, context);
             }
-            if (session.UserId == Guid.Empty)
+            if (session.UserId == Guid.Empty || session.TimeCreated.AddMinutes(session.LeaseDuration) < TimestampFactory.Instance.UTCNow)
                 throw new SessionExpiredException(Qframework.Common.Properties.Resources.SessionExpired);
             UserId = session.UserId;
             TenantId = session.TenantId;
