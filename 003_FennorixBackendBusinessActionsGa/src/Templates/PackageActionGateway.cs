@@ -4,6 +4,7 @@ using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Export.Messages.Templates;
+using TemplateStepMessage = Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage;
 using Qframework.BackEnd.Messages;    
 using Qframework.BusinessLayer.Messages;
 

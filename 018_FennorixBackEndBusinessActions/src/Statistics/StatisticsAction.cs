@@ -79,11 +79,15 @@ namespace Fennorix.BackEnd.BusinessActions.Statistics
 
         /// <summary>
         /// The task load of the users the session user manages: those of the organization nodes the
-        /// user manages, which the organization keeps; none are listed here yet.
+        /// user manages and of the nodes below them.
         /// </summary>
         public List<UserTaskLoadResponse> GetMyManagedTaskLoadByPackageId(Guid packageId)
         {
-            return new List<UserTaskLoadResponse>();
+            using (var context = new DataAccessContext())
+            {
+                List<Guid> managed = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId).GetManagedUsers(UserId, context);
+                return Adapter.GetUserTaskLoad(PackageList(packageId), context).Where(l => managed.Contains(l.UserId)).Select(ToResponse).ToList();
+            }
         }
 
         public UserTaskLoadResponse GetUserTaskLoadByStatus(UserStatsRequest req)

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
     /// <summary>
-    /// A package with its content: its template data, roles, data domains and custom forms, and the packages under it.
+    /// A package with its content: its template data, roles, data domains, custom forms and parameters, and the packages under it.
     /// </summary>
     [Serializable]
+    [XmlInclude(typeof(TemplateRequestResponse))]
+    [XmlInclude(typeof(TemplateVersionRequestResponse))]
+    [XmlInclude(typeof(TemplateVersionTempRequestResponse))]
     public class PackageRequestResponse : SimplePackageRequestResponse
     {
         public PackageRequestResponse()
@@ -24,6 +28,8 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public TemplateRoleMessage TemplateRoles { get; set; }
 
         public DataDomainMessage DataDomains { get; set; }
+
+        public List<TemplateParameterMessage> TemplateParameters { get; set; }
 
         public List<PackageRequestResponse> SubItems { get; set; }
     }

@@ -172,7 +172,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
             }
             DataAccessHelper.ExecuteNonQuery("INSERT INTO package (id, tenant_id, container_id, package_type, name, description, owner_id, created_by, modified_by, checkout_by, checkout_date) " +
                                              "VALUES (@id, @tenant, @container, @type, @name, @description, @owner, @createdBy, @modifiedBy, @checkoutBy, " +
-                                             "CASE WHEN @checkoutBy IS NULL THEN NULL ELSE now() END)", context,
+                                             "CASE WHEN CAST(@checkoutBy AS uuid) IS NULL THEN NULL ELSE now() END)", context,
                 P(context, "id", package.Id), P(context, "tenant", TenantId), P(context, "container", package.Container == null ? (object)null : package.Container.Id),
                 P(context, "type", package.PackageType.ToString()), P(context, "name", package.Name), P(context, "description", package.Description),
                 P(context, "owner", Id(package.Owner)), P(context, "createdBy", Id(package.CreatedBy)), P(context, "modifiedBy", Id(package.ModifiedBy)),
@@ -227,7 +227,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
 
         public virtual void UpdateCheckoutUser(PackageBase package, User user, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE package SET checkout_by = @user, checkout_date = CASE WHEN @user IS NULL THEN NULL ELSE now() END " +
+            DataAccessHelper.ExecuteNonQuery("UPDATE package SET checkout_by = @user, checkout_date = CASE WHEN CAST(@user AS uuid) IS NULL THEN NULL ELSE now() END " +
                                              "WHERE tenant_id = @tenant AND id = @id", context,
                 P(context, "user", Id(user)), P(context, "tenant", TenantId), P(context, "id", package.Id));
             package.CheckoutBy = user;
@@ -327,7 +327,36 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
         }
 
         /// <summary>
-        /// Reads the data, roles, data domains and custom forms the package declares.
+        /// Finds items of one table (template_data, template_role, data_domain, custom_form or
+        /// template_step) whose name holds the text, in the given packages or, for null, in the whole
+        /// tenant: each as its id, name and package.
+        /// </summary>
+        public virtual List<Tuple<Guid, string, Guid>> SearchItems(string table, string text, List<Guid> packageIds, DataAccessContext context)
+        {
+            string packageColumn = table == "template_step" ? "version_id" : "package_id";
+            string sql = "SELECT id, name, " + packageColumn + " FROM " + table + " WHERE tenant_id = @tenant AND lower(name) LIKE '%' || lower(@text) || '%'";
+            var parameters = new List<IDataParameter> { P(context, "tenant", TenantId), P(context, "text", text ?? string.Empty) };
+            if (packageIds != null)
+            {
+                var names = new List<string>();
+                for (int i = 0; i < packageIds.Count; i++)
+                {
+                    names.Add("@p" + i);
+                    parameters.Add(P(context, "p" + i, packageIds[i]));
+                }
+                sql += names.Count == 0 ? " AND false" : " AND " + packageColumn + " IN (" + string.Join(", ", names) + ")";
+            }
+            var items = new List<Tuple<Guid, string, Guid>>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql + " ORDER BY name", context, parameters.ToArray()))
+            {
+                while (reader.Read())
+                    items.Add(Tuple.Create(reader.GetGuid(0), reader.GetString(1), reader.GetGuid(2)));
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Reads the data, roles, data domains, custom forms and parameters the package declares.
         /// </summary>
         public virtual void FillItems(PackageBase package, DataAccessContext context)
         {
@@ -335,6 +364,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
             package.Data = GetData(package.Id, context);
             package.Roles = GetRoles(package.Id, context);
             package.CustomForms = GetCustomForms(package.Id, context);
+            package.Parameters = GetParameters(package.Id, context);
         }
 
         public virtual List<TemplateData> GetData(Guid packageId, DataAccessContext context)
@@ -442,13 +472,31 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
             return forms;
         }
 
+        public virtual List<TemplateParameter> GetParameters(Guid packageId, DataAccessContext context)
+        {
+            var parameters = new List<TemplateParameter>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, name, parameter_type, value FROM template_parameter WHERE tenant_id = @tenant AND package_id = @id ORDER BY name", context,
+                P(context, "tenant", TenantId), P(context, "id", packageId)))
+            {
+                while (reader.Read())
+                    parameters.Add(new TemplateParameter
+                    {
+                        Id = reader.GetGuid(0),
+                        Name = reader.GetString(1),
+                        ParameterType = (TemplateParameterType)Enum.Parse(typeof(TemplateParameterType), reader.GetString(2)),
+                        Value = ReadString(reader, 3),
+                    });
+            }
+            return parameters;
+        }
+
         /// <summary>
-        /// Replaces the stored data, roles, data domains and custom forms of the package with the
-        /// package's own.
+        /// Replaces the stored data, roles, data domains, custom forms and parameters of the package
+        /// with the package's own.
         /// </summary>
         public virtual void UpdateItems(PackageBase package, DataAccessContext context)
         {
-            foreach (string table in new[] { "template_data", "template_role", "data_domain", "custom_form" })
+            foreach (string table in new[] { "template_data", "template_role", "data_domain", "custom_form", "template_parameter" })
                 DataAccessHelper.ExecuteNonQuery("DELETE FROM " + table + " WHERE tenant_id = @tenant AND package_id = @id", context,
                     P(context, "tenant", TenantId), P(context, "id", package.Id));
             foreach (var domain in package.DataDomains)
@@ -480,6 +528,10 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                     DataAccessHelper.ExecuteNonQuery("INSERT INTO template_role_member (role_id, member_id, member_type, name) VALUES (@role, @member, @type, @name)", context,
                         P(context, "role", role.Id), P(context, "member", member.Id), P(context, "type", member.Type ?? string.Empty), P(context, "name", member.Name));
             }
+            foreach (var parameter in package.Parameters)
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_parameter (id, tenant_id, package_id, name, parameter_type, value) VALUES (@id, @tenant, @package, @name, @type, @value)", context,
+                    P(context, "id", parameter.Id == Guid.Empty ? (parameter.Id = Guid.NewGuid()) : parameter.Id), P(context, "tenant", TenantId), P(context, "package", package.Id),
+                    P(context, "name", parameter.Name), P(context, "type", parameter.ParameterType.ToString()), P(context, "value", parameter.Value));
             foreach (var form in package.CustomForms)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO custom_form (id, tenant_id, package_id, name, description, from_designer_id) VALUES (@id, @tenant, @package, @name, @description, @designer)", context,
                     P(context, "id", form.Id == Guid.Empty ? (form.Id = Guid.NewGuid()) : form.Id), P(context, "tenant", TenantId), P(context, "package", package.Id),
