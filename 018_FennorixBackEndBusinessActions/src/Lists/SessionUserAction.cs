@@ -2,41 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BusinessLayer.Organization;
-using Fennorix.BusinessLayer.Security;
+using Fennorix.BusinessLayer.Packages;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
+using Qframework.Common;
 using Qframework.Common.DataLayer;
-using Qframework.Common.Exceptions;
 
 namespace Fennorix.BackEnd.BusinessActions.Lists
 {
     /// <summary>
-    /// An action of the lists area, run for the user of the session its request carries: the
-    /// pipeline hands on only the session, so its user and tenant are read from it here (and kept
-    /// in the operation's variables for the actions it calls).
+    /// An action of the lists area, run for the user of the session its request carries (the
+    /// Session pipeline puts the user and tenant in the operation's variables).
     /// </summary>
     public abstract class SessionUserAction : BaseActionWithSession
     {
         protected SessionUserAction(Guid actionId) : base(actionId)
         {
-        }
-
-        public override void Initialize(Guid actionId)
-        {
-            base.Initialize(actionId);
-            if (UserId != Guid.Empty || SessionId == Guid.Empty)
-                return;
-            var session = new SessionInfo { Id = SessionId };
-            using (var context = new DataAccessContext())
-            {
-                DataAdapterFactory.Instance.GetSessionDataAdapter(Guid.Empty).Fill(session, context);
-            }
-            if (session.UserId == Guid.Empty)
-                throw new SessionExpiredException(Qframework.Common.Properties.Resources.SessionExpired);
-            UserId = session.UserId;
-            TenantId = session.TenantId;
-            Parameters["UserId"] = UserId.ToString();
-            Parameters["TenantId"] = TenantId.ToString();
         }
 
         /// <summary>
@@ -48,11 +29,27 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
         }
 
         /// <summary>
-        /// The users whose work the current user does as their substitute; none are kept yet.
+        /// The users whose work the current user does now, as their substitute.
         /// </summary>
         protected IEnumerable<Guid> SubstitutedMembers
         {
-            get { return Enumerable.Empty<Guid>(); }
+            get
+            {
+                DateTime now = TimestampFactory.Instance.UTCNow;
+                using (var context = new DataAccessContext())
+                {
+                    return DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetSubstitutions(UserId, true, context)
+                        .Where(s => s.From <= now && now <= s.To).Select(s => s.UserId).Distinct().ToList();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The package a request names, as the data adapters take it.
+        /// </summary>
+        protected static PackageBase PackageOf(Guid packageId)
+        {
+            return new Package(packageId);
         }
 
         /// <summary>
