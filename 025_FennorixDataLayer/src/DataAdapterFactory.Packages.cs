@@ -1,7 +1,10 @@
 using System;
+using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateDataDataAdapters;
 using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateRoleDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
 
 namespace Fennorix.DataLayer
@@ -25,7 +28,22 @@ namespace Fennorix.DataLayer
         {
             return new TemplateVersionDataAdapter { TenantId = tenantId };
         }
-    
+
+        public TemplateDataDataAdapter GetTemplateDataDataAdapter(Guid tenantId)
+        {
+            return new TemplateDataDataAdapter { TenantId = tenantId };
+        }
+
+        public DataDomainDataAdapter GetDataDomainDataAdapter(Guid tenantId)
+        {
+            return new DataDomainDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateRoleDataAdapter GetTemplateRoleDataAdapter(Guid tenantId)
+        {
+            return new TemplateRoleDataAdapter { TenantId = tenantId };
+        }
+
         public ITemplatePatternDataAdapter GetTemplatePatternDataAdapter()
         {
             return new TemplatePatternDataAdapter();

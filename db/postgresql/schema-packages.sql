@@ -185,3 +185,24 @@ CREATE TABLE template_parameter (
     parameter_type varchar(64) NOT NULL,
     value text
 );
+
+-- Who a role's members may be narrowed to, and the member a round-robin role gave its last task to.
+CREATE TABLE template_role_restriction (
+    role_id uuid NOT NULL REFERENCES template_role (id) ON DELETE CASCADE,
+    security_member_id uuid NOT NULL,
+    rule varchar(64) NOT NULL,
+    PRIMARY KEY (role_id, security_member_id)
+);
+
+CREATE TABLE template_role_round_robin (
+    role_id uuid PRIMARY KEY REFERENCES template_role (id) ON DELETE CASCADE,
+    last_user_id uuid
+);
+
+-- Descriptions a domain's data source gave its values, by the key of the value.
+CREATE TABLE data_domain_description_cache (
+    domain_id uuid NOT NULL REFERENCES data_domain (id) ON DELETE CASCADE,
+    cache_key varchar(512) NOT NULL,
+    description text,
+    PRIMARY KEY (domain_id, cache_key)
+);

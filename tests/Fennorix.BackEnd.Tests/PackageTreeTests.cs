@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Forms;
 using Fennorix.BackEnd.BusinessActions.Operations;
 using Fennorix.BackEnd.BusinessActions.Operations.TemplateData;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
@@ -8,9 +9,11 @@ using Fennorix.BusinessLayer.Messages.Templates.Operations;
 using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateData;
 using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateRoles;
 using Fennorix.EventHub.Dtos.Package.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Forms.Dtos.Input;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Export.Messages.Templates;
+using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages.Security;
 using Qframework.Client;
 using Qframework.Client.Session;
@@ -71,7 +74,7 @@ namespace Fennorix.BackEnd.Tests
             Call("CheckOutPackage", new SimplePackageRequestResponse(template.PackageId));
             var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), DataDomains = new DataDomainMessage(), Comment = "items" };
             string domainId = Guid.NewGuid().ToString();
-            content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "Number", 0m, 1000m, null, 10, false, null, null, "Money", null);
+            content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "TextBox", 0m, 1000m, null, 10, false, null, null, "Money", null);
             content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
             content.TemplateParameters = new List<TemplateParameterMessage> { new TemplateParameterMessage { Id = Guid.NewGuid(), Name = "ErpUrl", ParameterType = Fennorix.Common.TemplateParameterType.Text, Value = "http://127.0.0.1/erp" } };
             content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
@@ -201,7 +204,7 @@ namespace Fennorix.BackEnd.Tests
             var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
 
-            var workingCopy = Assert.IsType<TemplateVersionRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
+            var workingCopy = Assert.IsType<TemplateVersionTempRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
                 new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId }));
             workingCopy.Steps.AddRange(new[] { start, approve });
             workingCopy.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
@@ -214,6 +217,39 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("StartEventConfiguration", graph.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
             var connection = Assert.Single(graph.Connections);
             Assert.Equal(approve.Id, connection.ToTemplateStepId);
+        }
+
+        [Fact]
+        public void FormDesignerEditsTheWorkingCopyOfAVersionAndReadsItsItemsUpThePackageChain()
+        {
+            var container = CreateTemplateWithItems("Forms");
+            var template = Tree(container.PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            Guid domainId = new Guid(template.TemplateData.TemplateData[0].DomainId);
+
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = "8f1c2d3e-0000-4000-8000-000000000002";
+            variables["TenantId"] = "8f1c2d3e-0000-4000-8000-000000000001";
+            try
+            {
+                var form = new FormAction(actionId);
+                form.CreateTemplateData(new DataInputDto { PackageId = versionId, Id = Guid.NewGuid(), Name = "Comment", DomainId = domainId, DomainName = "Money" });
+                form.CreateTemplateRole(new RoleInputDto { PackageId = versionId, Id = Guid.NewGuid(), Name = "Reviewer" });
+
+                var info = form.GetTemplateVersionInfo(versionId);
+                Assert.Equal(new[] { "Comment", "Amount" }, info.Data.Select(d => d.Name));
+                Assert.Equal(new[] { "Reviewer", "Approver" }, info.Roles.Select(r => r.Name));
+                Assert.Equal("Money", info.Data[0].Domain.Name);
+                Assert.Equal(NewPackageRequest.RootPackageId, info.Parents.Last());
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
+
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+            Assert.Equal("Comment", Assert.Single(Tree(versionId).TemplateData.TemplateData).Name);
         }
     }
 }

@@ -37,6 +37,12 @@ namespace Fennorix.BackEnd.BusinessActions.Forms
         /// Static, so one connection is shared by every FormAction instance.
         /// </summary>
         private static readonly IEventHubConnection eventHubConnection = new EventHubConnection();
+
+        public FormAction(Guid actionId)
+            : base(actionId)
+        {
+            SetPackageAction(new PackageAction(actionId));
+        }
         /// <summary>
         /// The create, update and rename methods all go through this field and need it set before
         /// they run.
@@ -302,7 +308,7 @@ namespace Fennorix.BackEnd.BusinessActions.Forms
 
         private PackageRequestResponse GetPackageTemp(Guid packageId, PackageType packageType, DataAccessContext context)
         {
-            PackageRequestResponse request;
+            SimplePackageRequestResponse request;
             // Forms and form versions need their specific request types. Any other type falls back
             // to the plain package request.
             switch (packageType)

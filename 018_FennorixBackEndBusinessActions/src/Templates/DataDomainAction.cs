@@ -55,7 +55,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 {
                     DomainId = domain.Id,
                     DomainName = domain.Name,
-                    DataType = domain.DataType,
+                    DataType = domain.DataTypeName,
                     DomainType = domain.DomainType,
                     MinValue = domain.MinValue,
                     MaxValue = domain.MaxValue,

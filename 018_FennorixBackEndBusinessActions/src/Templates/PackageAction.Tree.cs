@@ -180,7 +180,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 if (req.DataTypes != null && req.DataTypes.Count > 0)
                 {
                     var domains = this.Packages.GetPackageParents(req.PackageId, context).SelectMany(id => this.Packages.GetDataDomains(id, context))
-                        .ToDictionary(d => d.Id, d => d.DataType);
+                        .ToDictionary(d => d.Id, d => d.DataTypeName);
                     data = data.Where(d => domains.ContainsKey(d.DomainId) && req.DataTypes.Contains(domains[d.DomainId]));
                 }
                 return ToDataMessage(data);
@@ -338,11 +338,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
                 if (package.CheckoutBy == null)
                 {
-                    this.FillContent(package, context);
-                    var workingCopy = NewResponse(package);
-                    this.FillPackageRequestResponse(workingCopy, package);
                     this.Packages.UpdateCheckoutUser(package, new User(this.UserId), context);
-                    this.Packages.UpdatePackageTempElement(package.Id, TempXml(workingCopy), context);
+                    this.Packages.UpdatePackageTemp(this.ReadStoredWorkingCopy(package, context), context);
                     this.Packages.WriteLogEntry(LogSource, "CheckOut", this.UserId, package.Id, null, null, req.Comment, context);
                 }
                 context.Commit();
@@ -380,7 +377,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 var package = this.LoadCheckedOutPackage(req.PackageId, context);
                 var content = req;
                 if (req.TemplateData == null && req.TemplateRoles == null && req.DataDomains == null && req.CustomForms == null && req.TemplateParameters == null)
-                    content = this.ReadPackageTemp(package.Id, context) ?? req;
+                    content = this.Packages.GetPackageTemp(package.Id, context) ?? req;
 
                 var stored = this.CreateNewTemplateVersionPackage(content, false, new GuidCopyManager());
                 package.Data = stored.Data;
@@ -432,36 +429,45 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             var package = this.LoadCheckedOutPackage(req.PackageId, context);
             req.ContainerId = package.Container == null ? Guid.Empty : package.Container.Id;
-            this.Packages.UpdatePackageTempElement(package.Id, TempXml(req), context);
+            this.Packages.UpdatePackageTemp(req, context);
         }
 
         /// <summary>
-        /// The working copy of the package; the stored content when it has none.
+        /// The working copy of the package; one made from its stored content when it has none.
         /// </summary>
         public PackageRequestResponse GetPackageTemp(SimplePackageRequestResponse req)
         {
             using (var context = new DataAccessContext())
             {
-                return this.ReadPackageTemp(req.PackageId, context) ?? this.ReadTree(req.PackageId, false, context);
+                return this.GetPackageTemp(req, context);
             }
         }
 
-        private PackageRequestResponse ReadPackageTemp(Guid packageId, DataAccessContext context)
+        public PackageRequestResponse GetPackageTemp(SimplePackageRequestResponse req, DataAccessContext context)
         {
-            string temp = this.Packages.GetPackageTempElement(packageId, context);
-            return string.IsNullOrEmpty(temp) ? null : SerializationUtility.XmlToObject<PackageRequestResponse>(temp);
+            return this.Packages.GetPackageTemp(req.PackageId, context) ?? this.ReadStoredWorkingCopy(this.LoadPackage(req.PackageId, context), context);
         }
 
         /// <summary>
-        /// The working copy is written as a PackageRequestResponse of its own type, so that it reads
-        /// back as the type it was written as.
+        /// A working copy made from the stored content of the package; a version's is a
+        /// TemplateVersionTempRequestResponse.
         /// </summary>
-        private static string TempXml(PackageRequestResponse response)
+        private PackageRequestResponse ReadStoredWorkingCopy(PackageBase package, DataAccessContext context)
         {
-            using (var writer = new System.IO.StringWriter())
+            this.FillContent(package, context);
+            var workingCopy = package is TemplateVersion ? new TemplateVersionTempRequestResponse() : NewResponse(package);
+            this.FillPackageRequestResponse(workingCopy, package);
+            return workingCopy;
+        }
+
+        /// <summary>
+        /// Refuses a package that the user has not checked out.
+        /// </summary>
+        public void ValidatePackageIsCheckedOutAndEditable(Guid packageId)
+        {
+            using (var context = new DataAccessContext())
             {
-                new System.Xml.Serialization.XmlSerializer(typeof(PackageRequestResponse)).Serialize(writer, response);
-                return writer.ToString();
+                this.LoadCheckedOutPackage(packageId, context);
             }
         }
 
@@ -819,14 +825,26 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         #region Item conversions
 
         /// <summary>
-        /// Gives the data, roles, domains and custom forms of a working copy to the package.
+        /// Gives the data, roles, domains and custom forms of a working copy to the package, each
+        /// data with its domain where the working copy declares it. The package's lists are filled
+        /// in place, so a caller holding one of them sees the working copy's items.
         /// </summary>
         public static void FillPackageDataDomainsAndRoles(PackageBase package, PackageRequestResponse packageTemp)
         {
-            package.Data = FromDataMessage(packageTemp.TemplateData);
-            package.Roles = FromRoleMessage(packageTemp.TemplateRoles);
-            package.DataDomains = FromDomainMessage(packageTemp.DataDomains);
-            package.CustomForms = FromCustomFormMessage(packageTemp.CustomForms);
+            Replace(package.Data, FromDataMessage(packageTemp.TemplateData));
+            Replace(package.Roles, FromRoleMessage(packageTemp.TemplateRoles));
+            Replace(package.DataDomains, FromDomainMessage(packageTemp.DataDomains));
+            Replace(package.CustomForms, FromCustomFormMessage(packageTemp.CustomForms));
+            package.Data.ForEach(d => d.ContainerId = package.Id);
+            package.Roles.ForEach(r => r.ContainerId = package.Id);
+            package.DataDomains.ForEach(d => d.ContainerId = package.Id);
+            package.Data.ForEach(d => d.DataDomain = package.DataDomains.FirstOrDefault(domain => domain.Id == d.DomainId) ?? new DataDomain(d.DomainId));
+        }
+
+        private static void Replace<T>(List<T> items, List<T> replacement)
+        {
+            items.Clear();
+            items.AddRange(replacement);
         }
 
         private static string Text(DataRow row, string column)
@@ -935,7 +953,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 var row = table.NewRow();
                 row["DomainId"] = domain.Id.ToString();
-                row["DataType"] = OrNull(domain.DataType);
+                row["DataType"] = OrNull(domain.DataTypeName);
                 row["DomainType"] = OrNull(domain.DomainType);
                 row["MinValue"] = OrNull(domain.MinValue);
                 row["MaxValue"] = OrNull(domain.MaxValue);
@@ -943,7 +961,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 row["MaxLength"] = OrNull(domain.MaxLength);
                 row["RequiresDataDescription"] = domain.RequiresDataDescription;
                 row["ConfigurationXml"] = OrNull(domain.Configuration);
-                row["DataSourceConfigurationXml"] = OrNull(domain.DataSourceConfiguration);
+                row["DataSourceConfigurationXml"] = OrNull(domain.DataSourceConfigurationXml);
                 row["Name"] = domain.Name;
                 row["Description"] = OrNull(domain.Description);
                 table.Rows.Add(row);
@@ -959,7 +977,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 Name = Text(r, "Name"),
                 Description = Text(r, "Description"),
-                DataType = Text(r, "DataType"),
+                DataTypeName = Text(r, "DataType"),
                 DomainType = Text(r, "DomainType"),
                 MinValue = r.IsNull("MinValue") ? (decimal?)null : Convert.ToDecimal(r["MinValue"]),
                 MaxValue = r.IsNull("MaxValue") ? (decimal?)null : Convert.ToDecimal(r["MaxValue"]),
@@ -967,7 +985,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 RequiresDataDescription = Value(r, "RequiresDataDescription", false),
                 DataSourceType = Text(r, "DataSourceType"),
                 Configuration = Text(r, "ConfigurationXml"),
-                DataSourceConfiguration = Text(r, "DataSourceConfigurationXml"),
+                DataSourceConfigurationXml = Text(r, "DataSourceConfigurationXml"),
             }).ToList();
         }
 

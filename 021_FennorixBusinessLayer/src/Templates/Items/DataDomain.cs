@@ -23,9 +23,37 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public string Description { get; set; }
 
-        public string DataType { get; set; }
+        /// <summary>
+        /// The full name of the type of the domain's values.
+        /// </summary>
+        public string DataTypeName { get; set; }
 
+        /// <summary>
+        /// The type of the domain's values; object when its name names no known type.
+        /// </summary>
+        public Type DataType
+        {
+            get { return Type.GetType(DataTypeName ?? string.Empty, false) ?? typeof(object); }
+        }
+
+        /// <summary>
+        /// The package that declares the domain.
+        /// </summary>
+        public Guid ContainerId { get; set; }
+
+        /// <summary>
+        /// The control that shows the domain's values, by its ControlType name.
+        /// </summary>
         public string DomainType { get; set; }
+
+        public ControlType ControlType
+        {
+            get
+            {
+                ControlType controlType;
+                return Enum.TryParse(DomainType, out controlType) ? controlType : default(ControlType);
+            }
+        }
 
         public decimal? MinValue { get; set; }
 
@@ -39,7 +67,7 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public string Configuration { get; set; }
 
-        public string DataSourceConfiguration { get; set; }
+        public string DataSourceConfigurationXml { get; set; }
 
         public DataDomain Copy(GuidCopyManager copyManager)
         {

@@ -29,6 +29,16 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public Guid DomainId { get; set; }
 
+        /// <summary>
+        /// The domain of the data, as far as it was read with it.
+        /// </summary>
+        public DataDomain DataDomain { get; set; }
+
+        /// <summary>
+        /// The package that declares the data.
+        /// </summary>
+        public Guid ContainerId { get; set; }
+
         public string GroupName { get; set; }
 
         public string LineBlock { get; set; }

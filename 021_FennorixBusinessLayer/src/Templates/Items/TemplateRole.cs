@@ -10,6 +10,7 @@ namespace Fennorix.BusinessLayer.Templates.Items
     public class TemplateRole
     {
         private List<TemplateRoleMember> members = new List<TemplateRoleMember>();
+        private List<TemplateRoleRestriction> restrictions = new List<TemplateRoleRestriction>();
 
         public TemplateRole()
         {
@@ -23,6 +24,11 @@ namespace Fennorix.BusinessLayer.Templates.Items
         public Guid Id { get; set; }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// The package that declares the role.
+        /// </summary>
+        public Guid ContainerId { get; set; }
 
         public string Description { get; set; }
 
@@ -42,11 +48,14 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public List<TemplateRoleMember> Members { get { return members; } set { members = value; } }
 
+        public List<TemplateRoleRestriction> Restrictions { get { return restrictions; } set { restrictions = value; } }
+
         public TemplateRole Copy(GuidCopyManager copyManager)
         {
             var copy = (TemplateRole)MemberwiseClone();
             copy.Id = copyManager.GetCopiedId(Id, copy);
             copy.Members = new List<TemplateRoleMember>(members);
+            copy.Restrictions = new List<TemplateRoleRestriction>(restrictions);
             return copy;
         }
     }

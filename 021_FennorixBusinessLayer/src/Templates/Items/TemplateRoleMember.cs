@@ -1,11 +1,12 @@
 using System;
+using Fennorix.BusinessLayer.Interfaces;
 
 namespace Fennorix.BusinessLayer.Templates.Items
 {
     /// <summary>
     /// A user, group or node that belongs to a template role.
     /// </summary>
-    public class TemplateRoleMember
+    public class TemplateRoleMember : ITemplateRoleMember
     {
         public Guid Id { get; set; }
 

@@ -7,10 +7,8 @@ namespace Fennorix.BusinessLayer.Templates.Items
     /// A step of a version's graph: its step class, its configuration, drawing, responses and scope
     /// as XML.
     /// </summary>
-    public class TemplateStep
+    public class TemplateStep : TemplateStepBase
     {
-        public Guid Id { get; set; }
-
         public Guid TemplateStepClassId { get; set; }
 
         public string Name { get; set; }

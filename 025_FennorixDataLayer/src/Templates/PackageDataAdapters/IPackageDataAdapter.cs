@@ -233,6 +233,10 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
         /// </summary>
         PackageRequestResponse GetPackageTemp(PackageBase packageBase, DataAccessContext context);
         /// <summary>
+        /// Reads the temporary package state stored for the package of that id.
+        /// </summary>
+        PackageRequestResponse GetPackageTemp(Guid packageId, DataAccessContext context);
+        /// <summary>
         /// Writes the temporary package state carried by the request back to the database; pairs
         /// with GetPackageTemp.
         /// </summary>

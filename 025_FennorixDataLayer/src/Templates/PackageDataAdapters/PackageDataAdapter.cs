@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Templates;
@@ -14,7 +16,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
     /// The nodes of a tenant's package tree and the items each declares, in portable SQL; the
     /// template and version adapters add their own columns on top of it.
     /// </summary>
-    public class PackageDataAdapter : GenericDataAdapter<PackageBase>
+    public class PackageDataAdapter : GenericDataAdapter<PackageBase>, IPackageDataAdapter
     {
         private const string PackageColumns = "p.id, p.container_id, p.package_type, p.correlative_id, p.name, p.description, p.owner_id, p.created_by, " +
                                               "p.modified_by, p.checkout_by, p.checkout_date, p.time_created, p.time_last_modified, p.temp_last_modified";
@@ -263,15 +265,39 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                 P(context, "tenant", TenantId), P(context, "id", packageId));
         }
 
-        public virtual void UpdatePackageTempElement(Guid packageId, string packageTemp, DataAccessContext context)
+        public virtual void UpdatePackageTempElement(Guid packageId, string packageTemp, DateTime tempLastModified, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE package SET temp = @temp, temp_last_modified = now() WHERE tenant_id = @tenant AND id = @id", context,
-                P(context, "temp", packageTemp), P(context, "tenant", TenantId), P(context, "id", packageId));
+            DataAccessHelper.ExecuteNonQuery("UPDATE package SET temp = @temp, temp_last_modified = @modified WHERE tenant_id = @tenant AND id = @id", context,
+                P(context, "temp", packageTemp), P(context, "modified", packageTemp == null ? (object)null : tempLastModified), P(context, "tenant", TenantId), P(context, "id", packageId));
         }
 
         public virtual void ClearPackageTemp(Guid packageId, DataAccessContext context)
         {
-            UpdatePackageTempElement(packageId, null, context);
+            UpdatePackageTempElement(packageId, null, DateTime.Now, context);
+        }
+
+        /// <summary>
+        /// The working copy of the package, written as a PackageRequestResponse of its own type;
+        /// null when it has none.
+        /// </summary>
+        public virtual PackageRequestResponse GetPackageTemp(Guid packageId, DataAccessContext context)
+        {
+            string temp = GetPackageTempElement(packageId, context);
+            return string.IsNullOrEmpty(temp) ? null : Qframework.Common.SerializationUtility.XmlToObject<PackageRequestResponse>(temp);
+        }
+
+        public virtual PackageRequestResponse GetPackageTemp(PackageBase packageBase, DataAccessContext context)
+        {
+            return GetPackageTemp(packageBase.Id, context);
+        }
+
+        public virtual void UpdatePackageTemp(PackageRequestResponse packageRequest, DataAccessContext context)
+        {
+            using (var writer = new System.IO.StringWriter())
+            {
+                new System.Xml.Serialization.XmlSerializer(typeof(PackageRequestResponse)).Serialize(writer, packageRequest);
+                UpdatePackageTempElement(packageRequest.PackageId, writer.ToString(), DateTime.Now, context);
+            }
         }
 
         /// <summary>
@@ -389,7 +415,14 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                         TabOrder = reader.GetInt16(9),
                         ToolTip = ReadString(reader, 10),
                         Format = ReadString(reader, 11),
+                        ContainerId = packageId,
                     });
+            }
+            foreach (var domainData in data.Where(d => d.DomainId != Guid.Empty).GroupBy(d => d.DomainId))
+            {
+                var domain = GetDataDomainById(domainData.Key, context);
+                foreach (var item in domainData)
+                    item.DataDomain = domain;
             }
             return data;
         }
@@ -414,6 +447,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                         Label = ReadString(reader, 7),
                         TabOrder = reader.GetInt16(8),
                         ToolTip = ReadString(reader, 9),
+                        ContainerId = packageId,
                     });
             }
             foreach (var role in roles)
@@ -423,6 +457,12 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                 {
                     while (reader.Read())
                         role.Members.Add(new TemplateRoleMember { Id = reader.GetGuid(0), Type = reader.GetString(1), Name = ReadString(reader, 2) });
+                }
+                using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT security_member_id, rule FROM template_role_restriction WHERE role_id = @id", context,
+                    P(context, "id", role.Id)))
+                {
+                    while (reader.Read())
+                        role.Restrictions.Add(new TemplateRoleRestriction { SecurityMemberId = reader.GetGuid(0), Rule = reader.GetString(1) });
                 }
             }
             return roles;
@@ -441,7 +481,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                     {
                         Name = reader.GetString(1),
                         Description = ReadString(reader, 2),
-                        DataType = ReadString(reader, 3),
+                        DataTypeName = ReadString(reader, 3),
                         DomainType = ReadString(reader, 4),
                         MinValue = reader.IsDBNull(5) ? (decimal?)null : reader.GetDecimal(5),
                         MaxValue = reader.IsDBNull(6) ? (decimal?)null : reader.GetDecimal(6),
@@ -449,10 +489,31 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                         RequiresDataDescription = reader.GetBoolean(8),
                         DataSourceType = ReadString(reader, 9),
                         Configuration = ReadString(reader, 10),
-                        DataSourceConfiguration = ReadString(reader, 11),
+                        DataSourceConfigurationXml = ReadString(reader, 11),
+                        ContainerId = packageId,
                     });
             }
             return domains;
+        }
+
+        /// <summary>
+        /// The tenant's domain of that id, in whichever package declares it; null when none does.
+        /// </summary>
+        public virtual DataDomain GetDataDomainById(Guid domainId, DataAccessContext context)
+        {
+            object packageId = DataAccessHelper.ExecuteScalar("SELECT package_id FROM data_domain WHERE tenant_id = @tenant AND id = @id", context,
+                P(context, "tenant", TenantId), P(context, "id", domainId));
+            return packageId == null ? null : GetDataDomains((Guid)packageId, context).First(d => d.Id == domainId);
+        }
+
+        /// <summary>
+        /// The type of the package of that id; Undefined when the tenant has none.
+        /// </summary>
+        public virtual PackageType GetPackageType(Guid packageId, DataAccessContext context)
+        {
+            object type = DataAccessHelper.ExecuteScalar("SELECT package_type FROM package WHERE tenant_id = @tenant AND id = @id", context,
+                P(context, "tenant", TenantId), P(context, "id", packageId));
+            return type == null ? PackageType.Undefined : (PackageType)Enum.Parse(typeof(PackageType), (string)type);
         }
 
         public virtual List<CustomForm> GetCustomForms(Guid packageId, DataAccessContext context)
@@ -504,9 +565,9 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                                                  "requires_data_description, data_source_type, configuration, data_source_configuration) VALUES (@id, @tenant, @package, @name, @description, " +
                                                  "@dataType, @domainType, @min, @max, @maxLength, @requires, @sourceType, @configuration, @sourceConfiguration)", context,
                     P(context, "id", domain.Id == Guid.Empty ? (domain.Id = Guid.NewGuid()) : domain.Id), P(context, "tenant", TenantId), P(context, "package", package.Id),
-                    P(context, "name", domain.Name), P(context, "description", domain.Description), P(context, "dataType", domain.DataType), P(context, "domainType", domain.DomainType),
+                    P(context, "name", domain.Name), P(context, "description", domain.Description), P(context, "dataType", domain.DataTypeName), P(context, "domainType", domain.DomainType),
                     P(context, "min", domain.MinValue), P(context, "max", domain.MaxValue), P(context, "maxLength", domain.MaxLength), P(context, "requires", domain.RequiresDataDescription),
-                    P(context, "sourceType", domain.DataSourceType), P(context, "configuration", domain.Configuration), P(context, "sourceConfiguration", domain.DataSourceConfiguration));
+                    P(context, "sourceType", domain.DataSourceType), P(context, "configuration", domain.Configuration), P(context, "sourceConfiguration", domain.DataSourceConfigurationXml));
             foreach (var data in package.Data)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO template_data (id, tenant_id, package_id, name, description, is_array, default_value, domain_id, group_name, line_block, " +
                                                  "label, tab_order, tool_tip, format) VALUES (@id, @tenant, @package, @name, @description, @isArray, @defaultValue, @domain, @group, " +
@@ -524,9 +585,8 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                     P(context, "name", role.Name), P(context, "description", role.Description), P(context, "isSystem", role.IsSystem), P(context, "isMultiUser", role.IsMultiUser),
                     P(context, "restricts", role.RestrictsMemberSelection), P(context, "rule", role.Rule), P(context, "label", role.Label), P(context, "tabOrder", role.TabOrder),
                     P(context, "toolTip", role.ToolTip));
-                foreach (var member in role.Members)
-                    DataAccessHelper.ExecuteNonQuery("INSERT INTO template_role_member (role_id, member_id, member_type, name) VALUES (@role, @member, @type, @name)", context,
-                        P(context, "role", role.Id), P(context, "member", member.Id), P(context, "type", member.Type ?? string.Empty), P(context, "name", member.Name));
+                UpdateRoleMembers(role, context);
+                UpdateRoleRestrictions(role, context);
             }
             foreach (var parameter in package.Parameters)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO template_parameter (id, tenant_id, package_id, name, parameter_type, value) VALUES (@id, @tenant, @package, @name, @type, @value)", context,
@@ -538,5 +598,279 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                     P(context, "name", form.Name), P(context, "description", form.Description),
                     P(context, "designer", form.FromDesignerConfiguration == null ? (object)null : form.FromDesignerConfiguration.Id));
         }
-    }
+    
+        #region The rest of IPackageDataAdapter
+
+        public virtual void UpdatePackageContent(PackageBase packageBase, DataAccessContext context)
+        {
+            UpdateAll(packageBase, context);
+        }
+
+        /// <summary>
+        /// Persists the package with its items; without deleteItems, stored items the package does
+        /// not hold are kept.
+        /// </summary>
+        public virtual void UpdateAll(PackageBase persistibleObject, bool deleteItems, DataAccessContext context)
+        {
+            Update(persistibleObject, context);
+            if (!deleteItems)
+            {
+                var stored = new Package(persistibleObject.Id);
+                FillItems(stored, context);
+                persistibleObject.Data.AddRange(stored.Data.Where(d => persistibleObject.Data.All(o => o.Id != d.Id)));
+                persistibleObject.Roles.AddRange(stored.Roles.Where(r => persistibleObject.Roles.All(o => o.Id != r.Id)));
+                persistibleObject.DataDomains.AddRange(stored.DataDomains.Where(d => persistibleObject.DataDomains.All(o => o.Id != d.Id)));
+                persistibleObject.CustomForms.AddRange(stored.CustomForms.Where(f => persistibleObject.CustomForms.All(o => o.Id != f.Id)));
+                persistibleObject.Parameters.AddRange(stored.Parameters.Where(p => persistibleObject.Parameters.All(o => o.Id != p.Id)));
+            }
+            UpdateItems(persistibleObject, context);
+        }
+
+        /// <summary>
+        /// Refuses to delete a package that someone has checked out.
+        /// </summary>
+        public virtual void VerifyPackageCanBeDeleted(PackageBase packageBase, DataAccessContext context)
+        {
+            if (GetCheckoutUser(packageBase, context) != null)
+                throw new Qframework.Common.Exceptions.FunctionalException("Package " + packageBase.Id + " is checked out.");
+        }
+
+        public virtual void FillData(PackageBase packageBase, DataAccessContext context)
+        {
+            packageBase.Data = GetData(packageBase.Id, context);
+        }
+
+        public virtual void FillData(PackageBase packageBase, PackageInfoFillStyle fillStyle, DataAccessContext context)
+        {
+            packageBase.Data = Reach(packageBase.Id, fillStyle, context).SelectMany(id => GetData(id, context)).ToList();
+        }
+
+        /// <summary>
+        /// The data of the package and the packages above it; with data types, only data whose
+        /// domain is of one of them.
+        /// </summary>
+        public virtual void FillDataWholeBranch(PackageBase packageBase, List<string> dataTypes, DataAccessContext context)
+        {
+            var branch = GetPackageParents(packageBase.Id, context);
+            var data = branch.SelectMany(id => GetData(id, context));
+            if (dataTypes != null && dataTypes.Count > 0)
+            {
+                var domains = branch.SelectMany(id => GetDataDomains(id, context)).ToDictionary(d => d.Id, d => d.DataTypeName);
+                data = data.Where(d => domains.ContainsKey(d.DomainId) && dataTypes.Contains(domains[d.DomainId]));
+            }
+            packageBase.Data = data.ToList();
+        }
+
+        public virtual void FillRoles(PackageBase packageBase, DataAccessContext context)
+        {
+            packageBase.Roles = GetRoles(packageBase.Id, context);
+        }
+
+        public virtual void FillRoles(PackageBase packageBase, PackageInfoFillStyle fillStyle, DataAccessContext context)
+        {
+            packageBase.Roles = Reach(packageBase.Id, fillStyle, context).SelectMany(id => GetRoles(id, context)).ToList();
+        }
+
+        public virtual void FillRolesWholeBranch(PackageBase packageBase, DataAccessContext context)
+        {
+            FillRoles(packageBase, PackageInfoFillStyle.Parents, context);
+        }
+
+        /// <summary>
+        /// The package alone, with the packages under it, or with the packages above it.
+        /// </summary>
+        private List<Guid> Reach(Guid packageId, PackageInfoFillStyle fillStyle, DataAccessContext context)
+        {
+            if (fillStyle == PackageInfoFillStyle.Parents)
+                return GetPackageParents(packageId, context);
+            var reach = new List<Guid> { packageId };
+            if (fillStyle == PackageInfoFillStyle.Children)
+                for (int i = 0; i < reach.Count; i++)
+                    reach.AddRange(GetChildren(reach[i], context));
+            return reach;
+        }
+
+        public virtual Guid GetPackageId(long correlativeId, DataAccessContext context)
+        {
+            object id = DataAccessHelper.ExecuteScalar("SELECT id FROM package WHERE tenant_id = @tenant AND correlative_id = @correlative", context,
+                P(context, "tenant", TenantId), P(context, "correlative", correlativeId));
+            return id == null ? Guid.Empty : (Guid)id;
+        }
+
+        public virtual bool IsValidPackageLogEntriesCount(PackageBase packageBase, int entriesCount, DataAccessContext context)
+        {
+            return Convert.ToInt32(DataAccessHelper.ExecuteScalar("SELECT count(*) FROM package_log WHERE tenant_id = @tenant AND package_id = @id", context,
+                P(context, "tenant", TenantId), P(context, "id", packageBase.Id))) < entriesCount;
+        }
+
+        /// <summary>
+        /// Locks the package's row until the context's transaction ends.
+        /// </summary>
+        public virtual void LockPackage(Guid packageId, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteScalar("SELECT id FROM package WHERE tenant_id = @tenant AND id = @id FOR UPDATE", context,
+                P(context, "tenant", TenantId), P(context, "id", packageId));
+        }
+
+        /// <summary>
+        /// The row lock of LockPackage ends with the transaction, so there is nothing to release.
+        /// </summary>
+        public virtual void ReleasePackage(Guid packageId, DataAccessContext context)
+        {
+        }
+
+        public virtual void FillCustomForms(PackageBase packageBase, DataAccessContext context)
+        {
+            packageBase.CustomForms = GetCustomForms(packageBase.Id, context);
+        }
+
+        public virtual void FillDataDomain(PackageBase packageBase, DataAccessContext context)
+        {
+            packageBase.DataDomains = GetDataDomains(packageBase.Id, context);
+        }
+
+        public virtual void FillTemplateParameters(PackageBase packageBase, DataAccessContext context)
+        {
+            packageBase.Parameters = GetParameters(packageBase.Id, context);
+        }
+
+        public virtual void FillWorklets(PackageBase packageBase, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template worklets come with the flows area.");
+        }
+
+        public virtual void FillIntegrations(PackageBase packageBase, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template integrations are not stored yet.");
+        }
+
+        public virtual void FillEvents(PackageBase packageBase, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template event handlers are not stored yet.");
+        }
+
+        public virtual void FillValidations(PackageBase packageBase, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template validations are not stored yet.");
+        }
+
+        public virtual void FillBots(PackageBase packageBase, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template bots are not stored yet.");
+        }
+
+        public virtual List<Guid> GetPackageChildrenRestrictedByPermission(Guid packageId, Guid userId, string requiredOperation, DataAccessContext context)
+        {
+            throw new NotSupportedException("Package permissions come with the organization area.");
+        }
+
+        public virtual List<Guid> GetPackageChildVersionsRestrictedByPermission(Guid packageId, Guid userId, string requiredOperation, DataAccessContext context)
+        {
+            throw new NotSupportedException("Package permissions come with the organization area.");
+        }
+
+        public virtual bool Exists(PackageLink packageLink, DataAccessContext context)
+        {
+            throw new NotSupportedException("Package links come with the lists area.");
+        }
+
+        public virtual bool Exists(PackageBase packageBase, DataAccessContext context)
+        {
+            return Exists(packageBase.Id, context);
+        }
+
+        public virtual void FillChildrenForTree(PackageBase packageBase, List<Guid> childsToRetrieve, DataAccessContext context)
+        {
+            packageBase.Children = childsToRetrieve.Select(id => GetPackageById(id, context)).Where(p => p != null).ToList();
+        }
+
+        public virtual List<PackageBase> GetPackagesOwnedByUser(User user, DataAccessContext context)
+        {
+            return PackagesOfUser("owner_id", user, context);
+        }
+
+        public virtual List<PackageBase> GetPackagesCreatedByUser(User user, DataAccessContext context)
+        {
+            return PackagesOfUser("created_by", user, context);
+        }
+
+        public virtual List<PackageBase> GetPackagesModifiedByUser(User user, DataAccessContext context)
+        {
+            return PackagesOfUser("modified_by", user, context);
+        }
+
+        public virtual List<PackageBase> GetPackagesCheckedOutByUser(User user, DataAccessContext context)
+        {
+            return PackagesOfUser("checkout_by", user, context);
+        }
+
+        private List<PackageBase> PackagesOfUser(string column, User user, DataAccessContext context)
+        {
+            var ids = new List<Guid>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id FROM package WHERE tenant_id = @tenant AND " + column + " = @user ORDER BY name", context,
+                P(context, "tenant", TenantId), P(context, "user", user.Id)))
+            {
+                while (reader.Read())
+                    ids.Add(reader.GetGuid(0));
+            }
+            return ids.ConvertAll(id => GetPackageById(id, context));
+        }
+
+        /// <summary>
+        /// The log entries of the packages the user created, newest first.
+        /// </summary>
+        public virtual List<PackageLogEntry> GetLogEntriesWithUser(User user, DataAccessContext context)
+        {
+            var packages = GetPackagesCreatedByUser(user, context);
+            return packages.SelectMany(p => GetLogEntries(p, context)).OrderByDescending(e => e.Time).ThenByDescending(e => e.Id).ToList();
+        }
+
+        public virtual Dictionary<Guid, string> GetTemplateVersionNames(List<Guid> versionIdList, DataAccessContext context)
+        {
+            var names = new Dictionary<Guid, string>();
+            foreach (Guid id in versionIdList.Distinct())
+            {
+                object name = DataAccessHelper.ExecuteScalar("SELECT name FROM package WHERE tenant_id = @tenant AND id = @id AND package_type = 'Version'", context,
+                    P(context, "tenant", TenantId), P(context, "id", id));
+                if (name != null)
+                    names[id] = (string)name;
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// The versions the user acted on last, most recent first.
+        /// </summary>
+        public virtual List<Guid> GetUserRecentTemplateVersions(Guid userId, DataAccessContext context)
+        {
+            var versions = new List<Guid>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT l.package_id FROM package_log l JOIN package p ON p.id = l.package_id AND p.package_type = 'Version' " +
+                "WHERE l.tenant_id = @tenant AND l.user_id = @user GROUP BY l.package_id ORDER BY max(l.id) DESC LIMIT 10", context,
+                P(context, "tenant", TenantId), P(context, "user", userId)))
+            {
+                while (reader.Read())
+                    versions.Add(reader.GetGuid(0));
+            }
+            return versions;
+        }
+
+        #endregion
+
+        public virtual void UpdateRoleMembers(TemplateRole role, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM template_role_member WHERE role_id = @role", context, P(context, "role", role.Id));
+            foreach (var member in role.Members)
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_role_member (role_id, member_id, member_type, name) VALUES (@role, @member, @type, @name)", context,
+                    P(context, "role", role.Id), P(context, "member", member.Id), P(context, "type", member.Type ?? string.Empty), P(context, "name", member.Name));
+        }
+
+        public virtual void UpdateRoleRestrictions(TemplateRole role, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM template_role_restriction WHERE role_id = @role", context, P(context, "role", role.Id));
+            foreach (var restriction in role.Restrictions)
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_role_restriction (role_id, security_member_id, rule) VALUES (@role, @member, @rule)", context,
+                    P(context, "role", role.Id), P(context, "member", restriction.SecurityMemberId), P(context, "rule", restriction.Rule ?? string.Empty));
+        }
+}
 }

@@ -52,6 +52,11 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
         /// Reads the temporary state stored for the template's package.
         /// </summary>
         PackageRequestResponse GetPackageTemp(PackageBase packageBase, DataAccessContext context);
+
+        /// <summary>
+        /// Reads the temporary state stored for the template of that id.
+        /// </summary>
+        PackageRequestResponse GetTemplateTemp(System.Guid templateId, DataAccessContext context);
         
         /// <summary>
         /// Writes temporary package state back to the database; pairs with GetPackageTemp.

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Templates;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
@@ -12,7 +14,7 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
     /// Templates in portable SQL: the package row, the template's own columns, its stages and its
     /// versions.
     /// </summary>
-    public class TemplateDataAdapter : GenericDataAdapter<Template>
+    public class TemplateDataAdapter : GenericDataAdapter<Template>, ITemplateDataAdapter
     {
         private PackageDataAdapter Packages
         {
@@ -99,5 +101,43 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
                 template.Versions.Add(version);
             }
         }
-    }
+    
+        public virtual void UpdateAll(Template persistibleObject, bool deleteItems, DataAccessContext context)
+        {
+            Update(persistibleObject, context);
+            Packages.UpdateAll(persistibleObject, deleteItems, context);
+            UpdateStages(persistibleObject, context);
+        }
+
+        public virtual void UpdatePackageContent(PackageBase packageBase, DataAccessContext context)
+        {
+            Packages.UpdatePackageContent(packageBase, context);
+        }
+
+        public virtual void UpdateTemplate(Template template, DataAccessContext context)
+        {
+            Update(template, context);
+        }
+
+        public virtual void UpdateNotifyErrorFlows(Template template, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE template SET notify_error_flows = @notify WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "notify", template.NotifyErrorFlows), DataAccessHelper.CreateParameter(context, "id", template.Id));
+        }
+
+        public virtual PackageRequestResponse GetPackageTemp(PackageBase packageBase, DataAccessContext context)
+        {
+            return Packages.GetPackageTemp(packageBase, context);
+        }
+
+        public virtual PackageRequestResponse GetTemplateTemp(Guid templateId, DataAccessContext context)
+        {
+            return Packages.GetPackageTemp(templateId, context);
+        }
+
+        public virtual void UpdatePackageTemp(PackageRequestResponse packageRequest, DataAccessContext context)
+        {
+            Packages.UpdatePackageTemp(packageRequest, context);
+        }
+}
 }

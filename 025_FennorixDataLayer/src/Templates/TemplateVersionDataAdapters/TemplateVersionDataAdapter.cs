@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Templates;
+using Fennorix.Common;
 using Fennorix.BusinessLayer.Templates.Items;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Qframework.Common.DataLayer;
@@ -12,7 +15,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
     /// Template versions in portable SQL: the package row, the version's own columns, its items and
     /// the steps and connections of its graph.
     /// </summary>
-    public class TemplateVersionDataAdapter : GenericDataAdapter<TemplateVersion>
+    public class TemplateVersionDataAdapter : GenericDataAdapter<TemplateVersion>, ITemplateVersionDataAdapter
     {
         private PackageDataAdapter Packages
         {
@@ -166,5 +169,131 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         {
             return id == Guid.Empty ? (object)null : id;
         }
-    }
+    
+        #region The rest of ITemplateVersionDataAdapter
+
+        public virtual void UpdateAll(TemplateVersion persistibleObject, bool deleteItems, DataAccessContext context)
+        {
+            Update(persistibleObject, context);
+            Packages.UpdateAll(persistibleObject, deleteItems, context);
+            UpdateSteps(persistibleObject, context);
+        }
+
+        public virtual void UpdatePackageContent(TemplateVersion templateVersion, DataAccessContext context)
+        {
+            UpdateAll(templateVersion, context);
+        }
+
+        public virtual void FillTemplateVersionInfo(TemplateVersion templateVersion, DataAccessContext context)
+        {
+            Packages.Fill(templateVersion, context);
+        }
+
+        public virtual void FillTemplateVersionTable(TemplateVersion templateVersion, DataAccessContext context)
+        {
+            Packages.Fill(templateVersion, context);
+        }
+
+        /// <summary>
+        /// Reads the version with its start form.
+        /// </summary>
+        public virtual void FillStartInformation(TemplateVersion templateVersion, DataAccessContext context)
+        {
+            Packages.Fill(templateVersion, context);
+            FillFormConfiguration(templateVersion, FormType.FlowForm, context);
+        }
+
+        /// <summary>
+        /// Reads the form of that type (the start form or the edit form) of the version.
+        /// </summary>
+        public virtual void FillFormConfiguration(TemplateVersion templateVersion, FormType formType, DataAccessContext context)
+        {
+            string column = formType == FormType.FlowEditForm ? "flow_edit_form_config" : "flow_form_config";
+            var message = Qframework.Common.SerializationUtility.XmlToObject<FormConfigurationMessage>((string)DataAccessHelper.ExecuteScalar(
+                "SELECT " + column + " FROM template_version WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", templateVersion.Id)));
+            FormConfiguration configuration = null;
+            if (message != null)
+            {
+                configuration = new FormConfiguration
+                {
+                    CustomForm = message.CustomFormId == Guid.Empty ? null : new CustomForm(message.CustomFormId),
+                    Scope = message.Scope == null ? null : Qframework.Common.SerializationUtility.ObjectToXmlString(message.Scope),
+                };
+                configuration.ValidationMappings.AddRange(message.ValidationMappings.Select(v => new ValidationMapping(v)));
+            }
+            if (formType == FormType.FlowEditForm)
+                templateVersion.FlowEditFormConfiguration = configuration;
+            else
+                templateVersion.FlowFormConfiguration = configuration;
+        }
+
+        public virtual void UpdateFormConfiguration(TemplateVersion templateVersion, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE template_version SET flow_form_config = @flow, flow_edit_form_config = @edit WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "flow", ToXml(templateVersion.FlowFormConfiguration)),
+                DataAccessHelper.CreateParameter(context, "edit", ToXml(templateVersion.FlowEditFormConfiguration)),
+                DataAccessHelper.CreateParameter(context, "id", templateVersion.Id));
+        }
+
+        private static string ToXml(FormConfiguration configuration)
+        {
+            if (configuration == null)
+                return null;
+            var message = new FormConfigurationMessage
+            {
+                CustomFormId = configuration.CustomForm == null ? Guid.Empty : configuration.CustomForm.Id,
+                Scope = string.IsNullOrEmpty(configuration.Scope) ? null : Qframework.Common.SerializationUtility.XmlToObject<ScopeMessage>(configuration.Scope),
+                ValidationMappings = configuration.ValidationMappings.Select(v => v.Validation).ToList(),
+            };
+            return Qframework.Common.SerializationUtility.ObjectToXmlString(message);
+        }
+
+        /// <summary>
+        /// Replaces one step of the version; a step without an id is added with a new one.
+        /// </summary>
+        public virtual void UpdateTemplateStep(TemplateVersion templateVersion, TemplateStep templateStep, DataAccessContext context)
+        {
+            FillSteps(templateVersion, context);
+            templateVersion.Steps.RemoveAll(s => s.Id == templateStep.Id);
+            if (templateStep.Id == Guid.Empty)
+                templateStep.Id = Guid.NewGuid();
+            templateVersion.Steps.Add(templateStep);
+            UpdateSteps(templateVersion, context);
+        }
+
+        public virtual void FillStepValidations(TemplateVersion templateVersion, TemplateStep templateStep, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template validations are not stored yet.");
+        }
+
+        public virtual List<TemplateWorklet> GetReferencedWorkletsRecursive(Guid templateId, Guid versionId, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template worklets come with the flows area.");
+        }
+
+        /// <summary>
+        /// The working copy of the version; null when it has none or it is not a version's.
+        /// </summary>
+        public virtual TemplateVersionTempRequestResponse GetTemplateVersionTemp(Guid versionId, DataAccessContext context)
+        {
+            return Packages.GetPackageTemp(versionId, context) as TemplateVersionTempRequestResponse;
+        }
+
+        public virtual void UpdateTemplateVersionTemp(TemplateVersionTempRequestResponse templateVersionTemp, DataAccessContext context)
+        {
+            Packages.UpdatePackageTemp(templateVersionTemp, context);
+        }
+
+        /// <summary>
+        /// Whether a connection leaves the step from the connector of that name.
+        /// </summary>
+        public virtual bool HasOutputConnectorTypeDefined(TemplateStepBase currentStep, string errorConnectorName, DataAccessContext readContext)
+        {
+            return DataAccessHelper.ExecuteScalar("SELECT 1 FROM template_step_connection WHERE tenant_id = @tenant AND from_step_id = @step AND from_connector = @connector", readContext,
+                DataAccessHelper.CreateParameter(readContext, "tenant", TenantId), DataAccessHelper.CreateParameter(readContext, "step", currentStep.Id),
+                DataAccessHelper.CreateParameter(readContext, "connector", errorConnectorName)) != null;
+        }
+
+        #endregion
+}
 }

@@ -7,6 +7,8 @@ namespace Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared
     public enum FennorixStepType
     {
         StartEvent,
-        UserTask
+        UserTask,
+        Start,
+        Step
     }
 }
