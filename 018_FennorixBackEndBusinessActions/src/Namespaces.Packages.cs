@@ -9,3 +9,8 @@ namespace Qframework.BusinessLayer.Messages { }
 namespace Qframework.BusinessLayer.Organization { }
 namespace Fennorix.Steps.Configuration { }
 namespace Fennorix.Common.Constants { }
+namespace Fennorix.EventHub.Dtos.Interface { }
+namespace Fennorix.EventHub.Dtos.Package.Operations.Flows { }
+namespace Fennorix.EventHub.Dtos.Package.Operations.Groups { }
+namespace Fennorix.EventHub.Dtos.Package.Operations.Tasks { }
+namespace Fennorix.EventHub.Storage { }

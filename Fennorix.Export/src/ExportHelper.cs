@@ -42,7 +42,13 @@ namespace Fennorix.Export
                 message.Stages = null;
                 message.IsDraft = version.IsDraft;
                 message.AllowStartAsGuest = version.AllowStartAsGuest;
-                message.Graph = ToXml(new UpdateGraphRequest { Steps = version.Steps, Connections = version.Connections });
+                message.Graph = ToXml(new UpdateGraphRequest
+                {
+                    Steps = version.Steps,
+                    Connections = version.Connections,
+                    GraphicConfigurationXml = version.GraphicConfigurationXml,
+                    GraphXml = version.GraphicXml == null ? null : version.GraphicXml.OuterXml,
+                });
             }
             if (package.SubItems != null)
                 message.Packages = package.SubItems.Select(Transform).ToArray();
@@ -63,7 +69,13 @@ namespace Fennorix.Export
                         IsBpmn = message.IsBpmn,
                         Steps = graph.Steps,
                         Connections = graph.Connections,
+                        GraphicConfigurationXml = graph.GraphicConfigurationXml,
                     };
+                    if (!string.IsNullOrEmpty(graph.GraphXml))
+                    {
+                        ((TemplateVersionRequestResponse)package).GraphicXml = new System.Xml.XmlDocument();
+                        ((TemplateVersionRequestResponse)package).GraphicXml.LoadXml(graph.GraphXml);
+                    }
                     break;
                 case "Template":
                     package = new TemplateRequestResponse

@@ -37,7 +37,9 @@ CREATE TABLE template_version (
     is_ai_generated boolean NOT NULL DEFAULT false,
     allow_start_as_guest boolean NOT NULL DEFAULT false,
     flow_form_config text,
-    flow_edit_form_config text
+    flow_edit_form_config text,
+    graphic_configuration text,                  -- the drawing of the graph
+    graph_xml text                               -- the graph as the designer wrote it
 );
 
 -- The data of a package (template data): the values a flow of its templates carries.

@@ -195,7 +195,7 @@ namespace Fennorix.BackEnd.Tests
         }
 
         [Fact]
-        public void VersionGraphEditedInTheWorkingCopyIsCheckedInAndReadBack()
+        public void GraphOperationAppliedToTheWorkingCopyOfAVersionIsCheckedInAndReadBack()
         {
             var container = CreateTemplateWithItems("Leave");
             Guid versionId = Tree(container.PackageId).SubItems[0].SubItems[0].PackageId;
@@ -203,20 +203,25 @@ namespace Fennorix.BackEnd.Tests
             start.ConfigurationXml.LoadXml("<StartEventConfiguration />");
             var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
+            var graph = new UpdateGraphRequest { GraphXml = "<graph />" };
+            graph.Steps.AddRange(new[] { start, approve });
+            graph.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
+            var operation = PackageOperationMapper.Map(new List<PackageOperationMessage> { new Fennorix.BusinessLayer.Messages.Templates.Operations.Graph.UpdateGraphOperationMessage { GraphRequest = graph } }).Single();
 
             var workingCopy = Assert.IsType<TemplateVersionTempRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
                 new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId }));
-            workingCopy.Steps.AddRange(new[] { start, approve });
-            workingCopy.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
+            operation.Apply(workingCopy);
+            var steps = Assert.IsType<Fennorix.EventHub.Dtos.Package.Operations.Graph.StepListUpdatedNotificationDto>(operation.GetNotifications().Single()).Steps;
+            Assert.Equal(new[] { "StartEvent", "UserTask" }, steps.Select(step => step.StepType.ToString()));
             workingCopy.SessionId = sessionId;
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
 
-            var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
-            Assert.Equal(new[] { "Approve", "Request" }, graph.Steps.Select(step => step.Name));
-            Assert.Equal("StartEventConfiguration", graph.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
-            var connection = Assert.Single(graph.Connections);
-            Assert.Equal(approve.Id, connection.ToTemplateStepId);
+            var stored = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            Assert.Equal(new[] { "Approve", "Request" }, stored.Steps.Select(step => step.Name));
+            Assert.Equal("StartEventConfiguration", stored.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
+            Assert.Equal(approve.Id, Assert.Single(stored.Connections).ToTemplateStepId);
+            Assert.Equal("graph", stored.GraphicXml.DocumentElement.Name);
         }
 
         [Fact]

@@ -401,6 +401,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 {
                     ((TemplateVersion)package).Steps = ((TemplateVersion)stored).Steps;
                     ((TemplateVersion)package).Connections = ((TemplateVersion)stored).Connections;
+                    ((TemplateVersion)package).GraphicConfiguration = ((TemplateVersion)stored).GraphicConfiguration;
+                    ((TemplateVersion)package).GraphXml = ((TemplateVersion)stored).GraphXml;
+                    DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).Update((TemplateVersion)package, context);
                     DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).UpdateSteps((TemplateVersion)package, context);
                 }
                 this.Packages.SetCheckedInState(package, context);
@@ -729,6 +732,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 versionResponse.AllowStartAsGuest = version.AllowStartAsGuest;
                 versionResponse.Steps = version.Steps.ConvertAll(ToStepMessage);
                 versionResponse.Connections = version.Connections.ConvertAll(ToConnectionMessage);
+                versionResponse.GraphicConfigurationXml = version.GraphicConfiguration == null ? null : ToDocument(version.GraphicConfiguration);
+                versionResponse.GraphicXml = version.GraphXml == null ? null : ToDocument(version.GraphXml);
             }
         }
 
@@ -779,6 +784,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 };
                 version.Steps = (versionResponse.Steps ?? new List<TemplateStepMessage>()).ConvertAll(ToStep);
                 version.Connections = (versionResponse.Connections ?? new List<TemplateStepConnectionMessage>()).ConvertAll(ToConnection);
+                version.GraphicConfiguration = FromDocument(versionResponse.GraphicConfigurationXml);
+                version.GraphXml = FromDocument(versionResponse.GraphicXml);
                 package = version;
             }
             else if (templateResponse != null)

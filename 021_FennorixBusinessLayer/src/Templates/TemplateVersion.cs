@@ -55,6 +55,16 @@ namespace Fennorix.BusinessLayer.Templates
 
         public FormConfiguration FlowFormConfiguration { get; set; }
 
+        /// <summary>
+        /// The drawing of the graph (XML).
+        /// </summary>
+        public string GraphicConfiguration { get; set; }
+
+        /// <summary>
+        /// The graph as the designer wrote it (XML).
+        /// </summary>
+        public string GraphXml { get; set; }
+
         public FormConfiguration FlowEditFormConfiguration { get; set; }
 
         public List<TemplateStep> Steps { get { return steps; } set { steps = value; } }
@@ -78,6 +88,8 @@ namespace Fennorix.BusinessLayer.Templates
                 AllowStartAsGuest = AllowStartAsGuest,
                 FlowFormConfiguration = FlowFormConfiguration,
                 FlowEditFormConfiguration = FlowEditFormConfiguration,
+                GraphicConfiguration = GraphicConfiguration,
+                GraphXml = GraphXml,
             };
             copy.Id = copyManager.GetCopiedId(Id, copy);
             CopyItemsTo(copy, copyManager);

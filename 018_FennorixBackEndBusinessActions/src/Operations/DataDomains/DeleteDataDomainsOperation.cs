@@ -57,7 +57,7 @@ namespace Fennorix.BackEnd.BusinessActions.Operations.DataDomains
         /// </summary>
         public override List<PackageOperationNotificationDto> GetNotifications()
         {
-            return _dataDomainIds.ConvertAll(id => new DeleteDataDomainNotificationDto()
+            return _dataDomainIds.ConvertAll<PackageOperationNotificationDto>(id => new DeleteDataDomainNotificationDto()
             {
                 Id = id
             });

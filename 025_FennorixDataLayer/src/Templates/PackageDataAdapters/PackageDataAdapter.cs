@@ -109,7 +109,7 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
 
         private void ReadVersion(TemplateVersion version, DataAccessContext context)
         {
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT template_id, is_draft, is_bpmn, is_ai_generated, allow_start_as_guest FROM template_version WHERE id = @id", context,
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT template_id, is_draft, is_bpmn, is_ai_generated, allow_start_as_guest, graphic_configuration, graph_xml FROM template_version WHERE id = @id", context,
                 P(context, "id", version.Id)))
             {
                 if (!reader.Read())
@@ -119,6 +119,8 @@ namespace Fennorix.DataLayer.Templates.PackageDataAdapters
                 version.IsBpmn = reader.GetBoolean(2);
                 version.IsAIGenerated = reader.GetBoolean(3);
                 version.AllowStartAsGuest = reader.GetBoolean(4);
+                version.GraphicConfiguration = ReadString(reader, 5);
+                version.GraphXml = ReadString(reader, 6);
             }
         }
 

@@ -50,9 +50,12 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             if (version.Container == null && version.Template != null)
                 version.Container = new BusinessLayer.Packages.Package(version.TemplateId);
             Packages.Update(version, context);
-            DataAccessHelper.ExecuteNonQuery("INSERT INTO template_version (id, template_id, is_draft, is_bpmn, is_ai_generated, allow_start_as_guest) " +
-                                             "VALUES (@id, @template, @draft, @bpmn, @ai, @guest) ON CONFLICT (id) DO UPDATE SET " +
-                                             "is_draft = EXCLUDED.is_draft, allow_start_as_guest = EXCLUDED.allow_start_as_guest", context,
+            DataAccessHelper.ExecuteNonQuery("INSERT INTO template_version (id, template_id, is_draft, is_bpmn, is_ai_generated, allow_start_as_guest, graphic_configuration, graph_xml) " +
+                                             "VALUES (@id, @template, @draft, @bpmn, @ai, @guest, @graphic, @graph) ON CONFLICT (id) DO UPDATE SET " +
+                                             "is_draft = EXCLUDED.is_draft, allow_start_as_guest = EXCLUDED.allow_start_as_guest, " +
+                                             "graphic_configuration = EXCLUDED.graphic_configuration, graph_xml = EXCLUDED.graph_xml", context,
+                DataAccessHelper.CreateParameter(context, "graphic", version.GraphicConfiguration),
+                DataAccessHelper.CreateParameter(context, "graph", version.GraphXml),
                 DataAccessHelper.CreateParameter(context, "id", version.Id),
                 DataAccessHelper.CreateParameter(context, "template", version.TemplateId),
                 DataAccessHelper.CreateParameter(context, "draft", version.IsDraft),
