@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Xml;
 using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BackEnd.BusinessActions.Qform;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
@@ -357,6 +358,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 context.BeginTransaction();
                 var package = this.LoadCheckedOutPackage(req.PackageId, context);
+                var versionTemp = this.Packages.GetPackageTemp(package.Id, context) as TemplateVersionTempRequestResponse;
+                if (versionTemp != null)
+                    new QformService(this.TenantId, this.UserId).UndoCheckOutQformIfNecessary(versionTemp);
                 this.Packages.SetCheckedInState(package, context);
                 this.Packages.WriteLogEntry(LogSource, "UndoCheckOut", this.UserId, package.Id, null, null, req.Comment, context);
                 context.Commit();
@@ -378,6 +382,10 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 var content = req;
                 if (req.TemplateData == null && req.TemplateRoles == null && req.DataDomains == null && req.CustomForms == null && req.TemplateParameters == null)
                     content = this.Packages.GetPackageTemp(package.Id, context) ?? req;
+                // The form designer checks the version's designer forms in; the data and roles their
+                // forms lack become optional in the steps' scopes.
+                if (content is TemplateVersionRequestResponse)
+                    new QformService(this.TenantId, this.UserId).CheckInQformIfNecessary((TemplateVersionRequestResponse)content, context);
 
                 var stored = this.CreateNewTemplateVersionPackage(content, false, new GuidCopyManager());
                 package.Data = stored.Data;
@@ -1039,6 +1047,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Description = step.Description,
                 TemplateStepClassId = step.TemplateStepClassId,
                 ParentTemplateStepId = step.ParentStepId == Guid.Empty ? (Guid?)null : step.ParentStepId,
+                CustomFormId = step.CustomFormId,
                 ConfigurationXml = ToDocument(step.Configuration),
                 GraphicConfigurationXml = ToDocument(step.GraphicConfiguration),
                 ResponsesXml = ToDocument(step.Responses),
@@ -1055,6 +1064,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Description = message.Description,
                 TemplateStepClassId = message.TemplateStepClassId,
                 ParentStepId = message.ParentTemplateStepId ?? Guid.Empty,
+                CustomFormId = message.CustomFormId,
                 Configuration = FromDocument(message.ConfigurationXml),
                 GraphicConfiguration = FromDocument(message.GraphicConfigurationXml),
                 Responses = FromDocument(message.ResponsesXml),

@@ -70,6 +70,19 @@ namespace Fennorix.BusinessLayer.Templates
         public List<TemplateStep> Steps { get { return steps; } set { steps = value; } }
 
         /// <summary>
+        /// The custom forms of the version made in the form designer.
+        /// </summary>
+        public List<CustomForm> CustomFormsFromDesigner
+        {
+            get { return CustomForms.FindAll(form => form.FromDesignerConfiguration != null); }
+        }
+
+        public bool HasCustomFormFromDesigner
+        {
+            get { return CustomFormsFromDesigner.Count > 0; }
+        }
+
+        /// <summary>
         /// The connections of the graph, each from a step's connector to another step.
         /// </summary>
         public List<TemplateStepConnection> Connections { get { return connections; } set { connections = value; } }

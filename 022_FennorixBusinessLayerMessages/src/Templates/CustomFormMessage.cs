@@ -116,6 +116,22 @@ namespace Fennorix.BusinessLayer.Messages.Templates
                 get { return Get<string>("FromDesignerId"); }
                 set { this["FromDesignerId"] = value; }
             }
+
+            /// <summary>
+            /// The form's id (the Id column).
+            /// </summary>
+            public string CustomFormId
+            {
+                get { return Id; }
+            }
+
+            /// <summary>
+            /// Whether the form was made in the form designer: it has a FromDesignerId.
+            /// </summary>
+            public bool IsFromDesigner
+            {
+                get { return !IsNull("FromDesignerId") && FromDesignerId.Length > 0; }
+            }
         }
     }
 }

@@ -10,6 +10,11 @@ namespace Fennorix.BusinessLayer.Messages.Templates
     [Serializable]
     public class ScopeMessage
     {
+        /// <summary>
+        /// The scope of an item a step may leave empty.
+        /// </summary>
+        public const string Optional = "Optional";
+
         #region Properties
         /// <summary>
         /// Listado de Datos a configurar.

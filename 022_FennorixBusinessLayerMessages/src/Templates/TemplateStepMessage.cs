@@ -35,6 +35,11 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 
         public Guid? ParentTemplateStepId { get; set; }
 
+        /// <summary>
+        /// The custom form the step shows; empty when it shows none.
+        /// </summary>
+        public Guid CustomFormId { get; set; }
+
         public XmlDocument ConfigurationXml { get { return configurationXml; } set { configurationXml = value; } }
 
         public XmlDocument GraphicConfigurationXml { get { return graphicConfigurationXml; } set { graphicConfigurationXml = value; } }
