@@ -256,5 +256,51 @@ namespace Fennorix.BackEnd.Tests
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
             Assert.Equal("Comment", Assert.Single(Tree(versionId).TemplateData.TemplateData).Name);
         }
+
+        [Fact]
+        public void CheckInOfADesignerFormMakesTheDataItsFormLacksOptional()
+        {
+            var container = CreateTemplateWithItems("Designer");
+            var template = Tree(container.PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            Guid amountId = new Guid(template.TemplateData.TemplateData[0].Id);
+            Guid formId = Guid.NewGuid();
+            var step = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Fill", TemplateStepClassId = Guid.NewGuid(), CustomFormId = formId };
+            step.Scope = new ScopeMessage { DataScope = new List<ScopeMessage.ScopeMessageDataItem> { new ScopeMessage.ScopeMessageDataItem { DataId = amountId, Scope = "Editable" } } };
+
+            var workingCopy = (TemplateVersionRequestResponse)dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            workingCopy.CustomForms.CustomForm.Rows.Add(formId.ToString(), "Request form", "", Guid.NewGuid().ToString());
+            workingCopy.Steps.Add(step);
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+
+            var formService = new System.Net.HttpListener();
+            formService.Prefixes.Add("http://127.0.0.1:17781/");
+            formService.Start();
+            string checkedIn = null;
+            var serving = System.Threading.Tasks.Task.Run(() =>
+            {
+                var call = formService.GetContext();
+                checkedIn = call.Request.Url.AbsolutePath + " " + new System.IO.StreamReader(call.Request.InputStream).ReadToEnd();
+                byte[] missing = System.Text.Encoding.UTF8.GetBytes("[{\"StepId\":\"" + step.Id + "\",\"ElementId\":\"" + amountId + "\"}]");
+                call.Response.ContentType = "application/json";
+                call.Response.OutputStream.Write(missing, 0, missing.Length);
+                call.Response.Close();
+            });
+            try
+            {
+                dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+                serving.Wait();
+            }
+            finally
+            {
+                formService.Close();
+            }
+
+            Assert.StartsWith("/api/forms/versions/" + versionId + "/checkin ", checkedIn);
+            Assert.Contains(amountId.ToString(), checkedIn);
+            var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            Assert.Equal(ScopeMessage.Optional, Assert.Single(graph.Steps).Scope.DataScope.Single().Scope);
+        }
     }
 }
