@@ -1,6 +1,7 @@
 using System;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataDataAdapters;
 using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
@@ -42,6 +43,11 @@ namespace Fennorix.DataLayer
         public TemplateRoleDataAdapter GetTemplateRoleDataAdapter(Guid tenantId)
         {
             return new TemplateRoleDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateClassCatalogDataAdapter GetTemplateClassCatalogDataAdapter(Guid tenantId)
+        {
+            return new TemplateClassCatalogDataAdapter { TenantId = tenantId };
         }
 
         public ITemplatePatternDataAdapter GetTemplatePatternDataAdapter()

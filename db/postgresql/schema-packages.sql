@@ -208,3 +208,28 @@ CREATE TABLE data_domain_description_cache (
     description text,
     PRIMARY KEY (domain_id, cache_key)
 );
+
+-- The step and integration classes templates can use: rows without a tenant are every tenant's.
+CREATE TABLE template_step_class (
+    id uuid PRIMARY KEY,
+    tenant_id uuid,
+    friendly_name varchar(256) NOT NULL,
+    assembly_name varchar(256) NOT NULL,
+    assembly_version varchar(64),
+    design_type_name varchar(512),
+    runtime_type_name varchar(512),
+    is_start boolean NOT NULL DEFAULT false,
+    is_end boolean NOT NULL DEFAULT false,
+    is_user_interactive boolean NOT NULL DEFAULT false,
+    is_stage_bound boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE template_integration_class (
+    id uuid PRIMARY KEY,
+    tenant_id uuid,
+    friendly_name varchar(256) NOT NULL,
+    assembly_name varchar(256) NOT NULL,
+    assembly_version varchar(64),
+    design_type_name varchar(512),
+    design_view_name varchar(512)
+);

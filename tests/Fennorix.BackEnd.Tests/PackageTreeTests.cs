@@ -302,5 +302,24 @@ namespace Fennorix.BackEnd.Tests
             var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
             Assert.Equal(ScopeMessage.Optional, Assert.Single(graph.Steps).Scope.DataScope.Single().Scope);
         }
+
+        [Fact]
+        public void StepClassesListTheInstallationsAndTheTenantsOwnButNotOtherTenants()
+        {
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+            {
+                foreach (var row in new[] { new object[] { "Shared step", null }, new object[] { "Other tenant's step", Guid.NewGuid() } })
+                    Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery(
+                        "INSERT INTO template_step_class (id, tenant_id, friendly_name, assembly_name, is_start) VALUES (@id, @tenant, @name, 'Steps', true)", context,
+                        Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "id", Guid.NewGuid()),
+                        Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "tenant", row[1]),
+                        Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "name", row[0]));
+            }
+
+            var classes = dispatcher.ExecuteSync<TemplateStepClassResponse>("GetStepClasses", new Qframework.BackEnd.Messages.VoidRequest { SessionId = sessionId });
+            var shared = Assert.Single(classes.TemplateClasses);
+            Assert.Equal("Shared step", shared.FriendlyName);
+            Assert.True(shared.IsStart);
+        }
     }
 }

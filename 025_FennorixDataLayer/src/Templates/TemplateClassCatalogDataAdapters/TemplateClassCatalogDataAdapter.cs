@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Qframework.Common.DataLayer;
+
+namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
+{
+    /// <summary>
+    /// The step and integration classes a tenant's templates can use, in portable SQL: the
+    /// installation's and the tenant's own.
+    /// </summary>
+    public class TemplateClassCatalogDataAdapter
+    {
+        public Guid TenantId { get; set; }
+
+        public List<TemplateStepClassResponse.TemplateClass> GetStepClasses(DataAccessContext context)
+        {
+            var classes = new List<TemplateStepClassResponse.TemplateClass>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT id, friendly_name, assembly_name, assembly_version, design_type_name, runtime_type_name, is_start, is_end, is_user_interactive, is_stage_bound " +
+                "FROM template_step_class WHERE tenant_id IS NULL OR tenant_id = @tenant ORDER BY friendly_name", context,
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId)))
+            {
+                while (reader.Read())
+                    classes.Add(new TemplateStepClassResponse.TemplateClass
+                    {
+                        TemplateStepClassId = reader.GetGuid(0),
+                        FriendlyName = reader.GetString(1),
+                        AssemblyName = reader.GetString(2),
+                        AssemblyVersion = Text(reader, 3),
+                        DesignTypeName = Text(reader, 4),
+                        RunTimeTypeName = Text(reader, 5),
+                        IsStart = reader.GetBoolean(6),
+                        IsEnd = reader.GetBoolean(7),
+                        IsUserInteractive = reader.GetBoolean(8),
+                        IsStageBound = reader.GetBoolean(9),
+                    });
+            }
+            return classes;
+        }
+
+        public List<TemplateIntegrationClassResponse.TemplateIntegrationClass> GetIntegrationClasses(DataAccessContext context)
+        {
+            var classes = new List<TemplateIntegrationClassResponse.TemplateIntegrationClass>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT id, friendly_name, assembly_name, assembly_version, design_type_name, design_view_name " +
+                "FROM template_integration_class WHERE tenant_id IS NULL OR tenant_id = @tenant ORDER BY friendly_name", context,
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId)))
+            {
+                while (reader.Read())
+                    classes.Add(new TemplateIntegrationClassResponse.TemplateIntegrationClass
+                    {
+                        TemplateIntegrationClassId = reader.GetGuid(0),
+                        FriendlyName = reader.GetString(1),
+                        AssemblyName = reader.GetString(2),
+                        AssemblyVersion = Text(reader, 3),
+                        DesignTypeName = Text(reader, 4),
+                        DesignViewName = Text(reader, 5),
+                    });
+            }
+            return classes;
+        }
+
+        private static string Text(IDataReader reader, int i)
+        {
+            return reader.IsDBNull(i) ? null : reader.GetString(i);
+        }
+    }
+}
