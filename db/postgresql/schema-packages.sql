@@ -233,3 +233,12 @@ CREATE TABLE template_integration_class (
     design_type_name varchar(512),
     design_view_name varchar(512)
 );
+
+-- Assemblies of step and integration classes that designers and engines load, by name; rows
+-- without a tenant are every tenant's.
+CREATE TABLE template_assembly (
+    name varchar(256) NOT NULL,
+    tenant_id uuid,
+    content bytea NOT NULL,
+    UNIQUE (name, tenant_id)
+);

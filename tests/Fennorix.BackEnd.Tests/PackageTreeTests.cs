@@ -304,7 +304,7 @@ namespace Fennorix.BackEnd.Tests
         }
 
         [Fact]
-        public void StepClassesListTheInstallationsAndTheTenantsOwnButNotOtherTenants()
+        public void StepClassesAndTheirAssembliesAreTheInstallationsAndTheTenantsOwnButNotOtherTenants()
         {
             using (var context = new Qframework.Common.DataLayer.DataAccessContext())
             {
@@ -314,12 +314,15 @@ namespace Fennorix.BackEnd.Tests
                         Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "id", Guid.NewGuid()),
                         Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "tenant", row[1]),
                         Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "name", row[0]));
+                Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery("INSERT INTO template_assembly (name, content) VALUES ('Steps', @content)", context,
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "content", new byte[] { 77, 90 }));
             }
 
             var classes = dispatcher.ExecuteSync<TemplateStepClassResponse>("GetStepClasses", new Qframework.BackEnd.Messages.VoidRequest { SessionId = sessionId });
             var shared = Assert.Single(classes.TemplateClasses);
             Assert.Equal("Shared step", shared.FriendlyName);
             Assert.True(shared.IsStart);
+            Assert.Equal(new byte[] { 77, 90 }, dispatcher.ExecuteSync<byte[]>("GetAssembly", new Qframework.BackEnd.Messages.GenericItemRequest<string> { Item = shared.AssemblyName, SessionId = sessionId }));
         }
     }
 }

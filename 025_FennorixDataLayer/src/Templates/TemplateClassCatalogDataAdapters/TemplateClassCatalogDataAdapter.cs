@@ -7,8 +7,8 @@ using Qframework.Common.DataLayer;
 namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
 {
     /// <summary>
-    /// The step and integration classes a tenant's templates can use, in portable SQL: the
-    /// installation's and the tenant's own.
+    /// The step and integration classes a tenant's templates can use, and their assemblies, in
+    /// portable SQL: the installation's and the tenant's own.
     /// </summary>
     public class TemplateClassCatalogDataAdapter
     {
@@ -60,6 +60,17 @@ namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
                     });
             }
             return classes;
+        }
+
+        /// <summary>
+        /// The content of the assembly of that name, the tenant's own before the installation's;
+        /// null when there is none.
+        /// </summary>
+        public byte[] GetAssembly(string name, DataAccessContext context)
+        {
+            return (byte[])DataAccessHelper.ExecuteScalar("SELECT content FROM template_assembly WHERE name = @name AND (tenant_id IS NULL OR tenant_id = @tenant) " +
+                                                          "ORDER BY tenant_id NULLS LAST LIMIT 1", context,
+                DataAccessHelper.CreateParameter(context, "name", name), DataAccessHelper.CreateParameter(context, "tenant", TenantId));
         }
 
         private static string Text(IDataReader reader, int i)
