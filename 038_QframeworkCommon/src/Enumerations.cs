@@ -7,7 +7,12 @@ namespace Qframework.Common
 	#region AggregateFunction
 	public enum AggregateFunction
 	{
-		Distinct
+		Distinct,
+		Count,
+		Sum,
+		Average,
+		Minimum,
+		Maximum
 	}
 	#endregion
 
@@ -623,7 +628,8 @@ namespace Qframework.Common
 		TemplateRole,
 		SystemRole,
 		WorkQueue,
-		OrganizationNode
+		OrganizationNode,
+		Role
 	}
 	#endregion
 

@@ -5,7 +5,7 @@ namespace Qframework.Common.Forms
     /// <summary>
     /// A list view item that carries the object it shows.
     /// </summary>
-    public class ListViewItemWithEvents<T> : ListViewItem
+    public class ListViewItemWithEvents<T> : ListViewItemWithEvents
     {
         public ListViewItemWithEvents(string text, T value)
             : base(text)
@@ -15,6 +15,12 @@ namespace Qframework.Common.Forms
 
         public ListViewItemWithEvents(string[] items, T value, int imageIndex)
             : base(items, imageIndex)
+        {
+            Value = value;
+        }
+
+        public ListViewItemWithEvents(string[] items, T value, string imageKey)
+            : base(items, imageKey)
         {
             Value = value;
         }

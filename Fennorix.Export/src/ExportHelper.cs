@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
+using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
-using Qframework.Common;
 
 namespace Fennorix.Export
 {
@@ -21,12 +22,12 @@ namespace Fennorix.Export
                 Id = package.PackageId,
                 Name = package.Name,
                 Description = package.Description,
-                PackageType = package is TemplateVersionRequestResponse ? "Version" : package is TemplateRequestResponse ? "Template" : "Container",
-                Data = ToXml(package.TemplateData),
-                Roles = ToXml(package.TemplateRoles),
-                DataDomains = ToXml(package.DataDomains),
-                CustomForms = ToXml(package.CustomForms),
-                Parameters = ToXml(package.TemplateParameters),
+                PackageType = package is TemplateVersionRequestResponse ? PackageType.Version : package is TemplateRequestResponse ? PackageType.Template : PackageType.Container,
+                Data = ListOf(package.TemplateData),
+                Roles = ListOf(package.TemplateRoles),
+                Domains = ListOf(package.DataDomains),
+                CustomForms = ListOf(package.CustomForms),
+                TemplateParameters = package.TemplateParameters,
             };
             var template = package as TemplateRequestResponse;
             if (template != null)
@@ -34,7 +35,7 @@ namespace Fennorix.Export
                 message.ProductionVersionId = template.ProductionVersionId;
                 message.NotifyErrorFlows = template.NotifyErrorFlows;
                 message.IsBpmn = template.IsBpmn;
-                message.Stages = ToXml(template.Stages);
+                message.Stages = template.Stages;
             }
             var version = package as TemplateVersionRequestResponse;
             if (version != null)
@@ -42,16 +43,36 @@ namespace Fennorix.Export
                 message.Stages = null;
                 message.IsDraft = version.IsDraft;
                 message.AllowStartAsGuest = version.AllowStartAsGuest;
-                message.Graph = ToXml(new UpdateGraphRequest
+                message.Graph = new GraphMessage
                 {
-                    Steps = version.Steps,
-                    Connections = version.Connections,
-                    GraphicConfigurationXml = version.GraphicConfigurationXml,
-                    GraphXml = version.GraphicXml == null ? null : version.GraphicXml.OuterXml,
-                });
+                    Steps = version.Steps.Select(step => new Messages.Templates.TemplateStepMessage
+                    {
+                        Id = step.Id,
+                        Name = step.Name,
+                        Description = step.Description,
+                        TemplateStepClassId = step.TemplateStepClassId,
+                        ParentTemplateStepId = step.ParentTemplateStepId ?? Guid.Empty,
+                        ConfigurationXml = step.ConfigurationXml?.OuterXml,
+                        GraphicConfigurationXml = step.GraphicConfigurationXml?.OuterXml,
+                        ResponsesXml = step.ResponsesXml?.OuterXml,
+                        Scope = step.Scope,
+                    }).ToList(),
+                    Connections = version.Connections.Select(connection => new Messages.Templates.TemplateStepConnectionMessage
+                    {
+                        Id = connection.Id,
+                        Name = connection.Name,
+                        Description = connection.Description,
+                        FromTemplateStepId = connection.FromTemplateStepId,
+                        FromTemplateStepConnectorId = connection.FromTemplateStepConnectorId,
+                        ToTemplateStepId = connection.ToTemplateStepId,
+                        ToTemplateStepConnectorId = connection.ToTemplateStepConnectorId,
+                        IsDefault = connection.IsDefault,
+                        IsError = connection.IsError,
+                    }).ToList(),
+                };
             }
             if (package.SubItems != null)
-                message.Packages = package.SubItems.Select(Transform).ToArray();
+                message.SubPackages = package.SubItems.Select(Transform).ToList();
             return message;
         }
 
@@ -60,30 +81,46 @@ namespace Fennorix.Export
             PackageRequestResponse package;
             switch (message.PackageType)
             {
-                case "Version":
-                    var graph = FromXml<UpdateGraphRequest>(message.Graph) ?? new UpdateGraphRequest();
+                case PackageType.Version:
+                    var graph = message.Graph ?? new GraphMessage();
                     package = new TemplateVersionRequestResponse
                     {
                         IsDraft = message.IsDraft,
                         AllowStartAsGuest = message.AllowStartAsGuest,
                         IsBpmn = message.IsBpmn,
-                        Steps = graph.Steps,
-                        Connections = graph.Connections,
-                        GraphicConfigurationXml = graph.GraphicConfigurationXml,
+                        Steps = graph.Steps.Select(step => new BusinessLayer.Messages.Templates.TemplateStepMessage
+                        {
+                            Id = step.Id,
+                            Name = step.Name,
+                            Description = step.Description,
+                            TemplateStepClassId = step.TemplateStepClassId,
+                            ParentTemplateStepId = step.ParentTemplateStepId == Guid.Empty ? (Guid?)null : step.ParentTemplateStepId,
+                            ConfigurationXml = ToDocument(step.ConfigurationXml),
+                            GraphicConfigurationXml = ToDocument(step.GraphicConfigurationXml),
+                            ResponsesXml = ToDocument(step.ResponsesXml),
+                            Scope = step.Scope,
+                        }).ToList(),
+                        Connections = graph.Connections.Select(connection => new BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage
+                        {
+                            Id = connection.Id,
+                            Name = connection.Name,
+                            Description = connection.Description,
+                            FromTemplateStepId = connection.FromTemplateStepId,
+                            FromTemplateStepConnectorId = connection.FromTemplateStepConnectorId,
+                            ToTemplateStepId = connection.ToTemplateStepId,
+                            ToTemplateStepConnectorId = connection.ToTemplateStepConnectorId,
+                            IsDefault = connection.IsDefault,
+                            IsError = connection.IsError,
+                        }).ToList(),
                     };
-                    if (!string.IsNullOrEmpty(graph.GraphXml))
-                    {
-                        ((TemplateVersionRequestResponse)package).GraphicXml = new System.Xml.XmlDocument();
-                        ((TemplateVersionRequestResponse)package).GraphicXml.LoadXml(graph.GraphXml);
-                    }
                     break;
-                case "Template":
+                case PackageType.Template:
                     package = new TemplateRequestResponse
                     {
                         ProductionVersionId = message.ProductionVersionId,
                         NotifyErrorFlows = message.NotifyErrorFlows,
                         IsBpmn = message.IsBpmn,
-                        Stages = FromXml<List<TemplateStageMessage>>(message.Stages) ?? new List<TemplateStageMessage>(),
+                        Stages = message.Stages ?? new List<TemplateStageMessage>(),
                     };
                     break;
                 default:
@@ -93,25 +130,32 @@ namespace Fennorix.Export
             package.PackageId = message.Id;
             package.Name = message.Name;
             package.Description = message.Description;
-            package.TemplateData = FromXml<TemplateDataMessage>(message.Data);
-            package.TemplateRoles = FromXml<TemplateRoleMessage>(message.Roles);
-            package.DataDomains = FromXml<DataDomainMessage>(message.DataDomains);
-            package.CustomForms = FromXml<CustomFormMessage>(message.CustomForms);
-            package.TemplateParameters = FromXml<List<TemplateParameterMessage>>(message.Parameters);
-            package.SubItems = (message.Packages ?? new PackageMessage[0]).Select(Transform).ToList();
+            package.TemplateData = message.Data?.FirstOrDefault();
+            package.TemplateRoles = message.Roles?.FirstOrDefault();
+            package.DataDomains = message.Domains?.FirstOrDefault();
+            package.CustomForms = message.CustomForms?.FirstOrDefault();
+            package.TemplateParameters = message.TemplateParameters;
+            package.SubItems = (message.SubPackages ?? new List<PackageMessage>()).Select(Transform).ToList();
             foreach (var item in package.SubItems)
                 item.ContainerId = package.PackageId;
             return package;
         }
 
-        private static string ToXml(object value)
+        /// <summary>
+        /// An item set of the back end (a data set that holds all the items of one kind) as the
+        /// export's list.
+        /// </summary>
+        private static List<T> ListOf<T>(T items) where T : class
         {
-            return SerializationUtility.ObjectToXmlString(value);
+            return items == null ? new List<T>() : new List<T> { items };
         }
 
-        private static T FromXml<T>(string xml) where T : class
+        private static XmlDocument ToDocument(string xml)
         {
-            return string.IsNullOrEmpty(xml) ? null : SerializationUtility.XmlToObject<T>(xml);
+            var document = new XmlDocument();
+            if (!string.IsNullOrEmpty(xml))
+                document.LoadXml(xml);
+            return document;
         }
     }
 }

@@ -218,6 +218,7 @@ CREATE TABLE template_step_class (
     assembly_version varchar(64),
     design_type_name varchar(512),
     runtime_type_name varchar(512),
+    is_bpmn boolean NOT NULL DEFAULT false,
     is_start boolean NOT NULL DEFAULT false,
     is_end boolean NOT NULL DEFAULT false,
     is_user_interactive boolean NOT NULL DEFAULT false,

@@ -43,11 +43,6 @@ namespace Fennorix.BackEnd.Tests
         }
     }
 
-    [CollectionDefinition(RunningHost.Collection)]
-    public class RunningHostCollection : ICollectionFixture<RunningHost>
-    {
-    }
-
     [Collection(RunningHost.Collection)]
     public class HostSessionTests
     {

@@ -14,6 +14,8 @@ using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Export.Messages.Templates;
 using Qframework.BackEnd.BusinessActions;
+using TemplateStepMessage = Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage;
+using TemplateStepConnectionMessage = Fennorix.BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage;
 using Qframework.BackEnd.Messages.Security;
 using Qframework.Client;
 using Qframework.Client.Session;
@@ -319,8 +321,8 @@ namespace Fennorix.BackEnd.Tests
             }
 
             var classes = dispatcher.ExecuteSync<TemplateStepClassResponse>("GetStepClasses", new Qframework.BackEnd.Messages.VoidRequest { SessionId = sessionId });
-            var shared = Assert.Single(classes.TemplateClasses);
-            Assert.Equal("Shared step", shared.FriendlyName);
+            var shared = Assert.Single(classes.StepClasses);
+            Assert.Equal("Shared step", shared.Name);
             Assert.True(shared.IsStart);
             Assert.Equal(new byte[] { 77, 90 }, dispatcher.ExecuteSync<byte[]>("GetAssembly", new Qframework.BackEnd.Messages.GenericItemRequest<string> { Item = shared.AssemblyName, SessionId = sessionId }));
         }

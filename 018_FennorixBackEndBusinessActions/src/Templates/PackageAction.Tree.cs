@@ -17,6 +17,8 @@ using Fennorix.DataLayer;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.Export;
 using Fennorix.Export.Messages.Templates;
+using TemplateStepMessage = Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage;
+using TemplateStepConnectionMessage = Fennorix.BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage;
 using Qframework.BackEnd.Messages;
 using Qframework.Common;
 using Qframework.Common.DataLayer;

@@ -1,34 +1,26 @@
 using System;
 using System.Collections.Generic;
-using Fennorix.BusinessLayer.Models;
 
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
-    /// <summary>
-    /// The step classes a template can use.
-    /// </summary>
+    /// <summary>The step classes a designer may place: each one's key and its design type.</summary>
     [Serializable]
     public class TemplateStepClassResponse
     {
-        public List<TemplateClass> TemplateClasses { get; set; } = new List<TemplateClass>();
+        public List<TemplateClass> StepClasses { get; set; } = new List<TemplateClass>();
 
-        /// <summary>
-        /// A step class: the assembly and types that design and run it, and what kind of step it is.
-        /// </summary>
         [Serializable]
-        public class TemplateClass : IAssemblyInfo
+        public class TemplateClass
         {
             public Guid TemplateStepClassId { get; set; }
 
-            public string FriendlyName { get; set; }
-
-            public string AssemblyName { get; set; }
-
-            public string AssemblyVersion { get; set; }
+            public string Name { get; set; }
 
             public string DesignTypeName { get; set; }
 
-            public string RunTimeTypeName { get; set; }
+            public string AssemblyName { get; set; }
+
+            public bool IsBpmn { get; set; }
 
             public bool IsStart { get; set; }
 

@@ -8,7 +8,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 {
     /// <summary>
     /// A template version with its content: its items (from PackageRequestResponse), its form
-    /// configurations and the steps and connections of its graph.
+    /// configurations and the steps, connections and canvas settings of its graph.
     /// </summary>
     [Serializable]
     public class TemplateVersionRequestResponse : TemplateRequestResponse
@@ -29,11 +29,22 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 
         public List<TemplateStepConnectionMessage> Connections { get; set; } = new List<TemplateStepConnectionMessage>();
 
-        /// <summary>
-        /// The drawing of the graph.
-        /// </summary>
-        [field: NonSerialized]
-        public XmlDocument GraphicConfigurationXml { get; set; }
+        // XmlDocument is not serializable: a binary copy (remoting) carries the canvas settings as text.
+        private string graphicConfigurationXml;
+
+        /// <summary>The canvas settings of the graph (swim lines, grid, line style).</summary>
+        public XmlDocument GraphicConfigurationXml
+        {
+            get
+            {
+                if (graphicConfigurationXml == null)
+                    return null;
+                var document = new XmlDocument();
+                document.LoadXml(graphicConfigurationXml);
+                return document;
+            }
+            set { graphicConfigurationXml = value?.OuterXml; }
+        }
 
         /// <summary>
         /// The graph as the designer wrote it.
@@ -41,22 +52,20 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         [field: NonSerialized]
         public XmlDocument GraphicXml { get; set; }
 
-        // XmlDocument is not serializable: a binary copy (remoting) carries the two documents as
-        // their text.
-        private string[] serializedXml;
+        // A binary copy (remoting) carries the graph as its text.
+        private string serializedGraphicXml;
 
         [OnSerializing]
         private void OnSerializing(StreamingContext context)
         {
-            serializedXml = new[] { GraphicConfigurationXml?.OuterXml, GraphicXml?.OuterXml };
+            serializedGraphicXml = GraphicXml?.OuterXml;
         }
 
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            GraphicConfigurationXml = serializedXml?[0] == null ? null : TemplateStepMessage.ToDocument(serializedXml[0]);
-            GraphicXml = serializedXml?[1] == null ? null : TemplateStepMessage.ToDocument(serializedXml[1]);
-            serializedXml = null;
+            GraphicXml = serializedGraphicXml == null ? null : TemplateStepMessage.ToDocument(serializedGraphicXml);
+            serializedGraphicXml = null;
         }
     }
 }

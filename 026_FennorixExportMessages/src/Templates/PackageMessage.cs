@@ -1,58 +1,38 @@
 using System;
-using System.Xml.Serialization;
+using System.Collections.Generic;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Common;
 
 namespace Fennorix.Export.Messages.Templates
 {
     /// <summary>
-    /// An exported package, template or version with everything under it: the file a package
-    /// export writes and an import reads. Each kind of item is the XML of the back end's message of
-    /// that item (data, roles, data domains, custom forms, parameters, stages, graph).
+    /// An exported package, template or template version with everything it holds: its graph, items and the
+    /// packages under it.
     /// </summary>
     [Serializable]
-    [XmlType(Namespace = "http://schemas.example/fennorix")]
-    [XmlRoot("Package", Namespace = "http://schemas.example/fennorix")]
     public class PackageMessage
     {
-        [XmlAttribute]
         public Guid Id { get; set; }
-
-        /// <summary>
-        /// Container, Template or Version.
-        /// </summary>
-        [XmlAttribute]
-        public string PackageType { get; set; }
-
+        public PackageType PackageType { get; set; }
         public string Name { get; set; }
-
         public string Description { get; set; }
-
-        public Guid ProductionVersionId { get; set; }
-
-        public bool NotifyErrorFlows { get; set; }
-
         public bool IsBpmn { get; set; }
-
+        public Guid ProductionVersionId { get; set; }
+        public bool NotifyErrorFlows { get; set; }
         public bool IsDraft { get; set; }
-
         public bool AllowStartAsGuest { get; set; }
-
-        public string Data { get; set; }
-
-        public string Roles { get; set; }
-
-        public string DataDomains { get; set; }
-
-        public string CustomForms { get; set; }
-
-        public string Parameters { get; set; }
-
-        public string Stages { get; set; }
-
-        public string Graph { get; set; }
-
-        /// <summary>
-        /// The packages, templates or versions under this one.
-        /// </summary>
-        public PackageMessage[] Packages { get; set; }
+        public List<TemplateStageMessage> Stages { get; set; }
+        public GraphMessage Graph { get; set; }
+        public List<TemplateDataMessage> Data { get; set; }
+        public List<DataDomainMessage> Domains { get; set; }
+        public List<TemplateRoleMessage> Roles { get; set; }
+        public List<EventHandlerMessage> EventHandlers { get; set; }
+        public List<IntegrationMessage> Integrations { get; set; }
+        public List<CustomFormMessage> CustomForms { get; set; }
+        public List<WorkletMessage> Worklets { get; set; }
+        public List<ValidationMessage> Validations { get; set; }
+        public List<BotMessage> Bots { get; set; }
+        public List<TemplateParameterMessage> TemplateParameters { get; set; }
+        public List<PackageMessage> SubPackages { get; set; }
     }
 }

@@ -18,7 +18,7 @@ namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
         {
             var classes = new List<TemplateStepClassResponse.TemplateClass>();
             using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
-                "SELECT id, friendly_name, assembly_name, assembly_version, design_type_name, runtime_type_name, is_start, is_end, is_user_interactive, is_stage_bound " +
+                "SELECT id, friendly_name, assembly_name, design_type_name, is_bpmn, is_start, is_end, is_user_interactive, is_stage_bound " +
                 "FROM template_step_class WHERE tenant_id IS NULL OR tenant_id = @tenant ORDER BY friendly_name", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId)))
             {
@@ -26,15 +26,14 @@ namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
                     classes.Add(new TemplateStepClassResponse.TemplateClass
                     {
                         TemplateStepClassId = reader.GetGuid(0),
-                        FriendlyName = reader.GetString(1),
+                        Name = reader.GetString(1),
                         AssemblyName = reader.GetString(2),
-                        AssemblyVersion = Text(reader, 3),
-                        DesignTypeName = Text(reader, 4),
-                        RunTimeTypeName = Text(reader, 5),
-                        IsStart = reader.GetBoolean(6),
-                        IsEnd = reader.GetBoolean(7),
-                        IsUserInteractive = reader.GetBoolean(8),
-                        IsStageBound = reader.GetBoolean(9),
+                        DesignTypeName = Text(reader, 3),
+                        IsBpmn = reader.GetBoolean(4),
+                        IsStart = reader.GetBoolean(5),
+                        IsEnd = reader.GetBoolean(6),
+                        IsUserInteractive = reader.GetBoolean(7),
+                        IsStageBound = reader.GetBoolean(8),
                     });
             }
             return classes;

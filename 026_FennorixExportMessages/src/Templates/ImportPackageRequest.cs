@@ -6,7 +6,8 @@ using Qframework.BackEnd.Messages;
 namespace Fennorix.BusinessLayer.Messages.Templates.Export
 {
     /// <summary>
-    /// An exported package (read from its file) to import into the container PackageId.
+    /// An exported package (read from its file) to import into the container PackageId. It stands with the
+    /// export messages, which refer to the business-layer messages.
     /// </summary>
     [Serializable]
     public class ImportPackageRequest : BaseRequestWithSession, IPackageRequest
