@@ -9,8 +9,8 @@ using Newtonsoft.Json;
 namespace Fennorix.Form.Connection
 {
     /// <summary>
-    /// Calls the form-designer service's API (api/forms/...) with the token as its bearer, JSON in
-    /// and out.
+    /// Calls the form-designer service's form operations (api/Form/{Method}: simple arguments in the
+    /// query, the rest as the JSON body, the JSON result back) with the token as its bearer.
     /// </summary>
     public class QformJwtClient : IQformJwtClient
     {
@@ -26,27 +26,27 @@ namespace Fennorix.Form.Connection
 
         public Task UndoCheckOut(Guid tenantId, Guid versionId)
         {
-            return Send<object>(HttpMethod.Post, "api/forms/versions/" + versionId + "/undo-checkout?tenantId=" + tenantId, null);
+            return Send<object>(HttpMethod.Post, "api/Form/UndoCheckOut?tenantId=" + tenantId + "&versionId=" + versionId, null);
         }
 
         public Task<List<MissingElementDto>> CheckIn(Guid tenantId, Guid versionId, List<StepRequirementsDto> steps)
         {
-            return Send<List<MissingElementDto>>(HttpMethod.Post, "api/forms/versions/" + versionId + "/checkin?tenantId=" + tenantId, steps);
+            return Send<List<MissingElementDto>>(HttpMethod.Post, "api/Form/CheckIn?tenantId=" + tenantId + "&versionId=" + versionId, steps);
         }
 
         public Task<List<GuidItemMapping>> CloneCustomForm(CloneFennorixFormDto cloneFennorixFormDto)
         {
-            return Send<List<GuidItemMapping>>(HttpMethod.Post, "api/forms/clone", cloneFennorixFormDto);
+            return Send<List<GuidItemMapping>>(HttpMethod.Post, "api/Form/CloneVersion", cloneFennorixFormDto);
         }
 
         public Task<string> GetCustomFormContentAsync(Guid formId)
         {
-            return Send<string>(HttpMethod.Get, "api/forms/" + formId + "/content", null);
+            return Send<string>(HttpMethod.Get, "api/Form/GetFormContent?id=" + formId, null);
         }
 
         public Task<List<GuidItemMapping>> ImportCustomForms(ImportVersionDto importVersionDto)
         {
-            return Send<List<GuidItemMapping>>(HttpMethod.Post, "api/forms/import", importVersionDto);
+            return Send<List<GuidItemMapping>>(HttpMethod.Post, "api/Form/ImportVersion", importVersionDto);
         }
 
         private async Task<T> Send<T>(HttpMethod method, string path, object body)

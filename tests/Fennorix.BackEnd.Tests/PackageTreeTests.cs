@@ -283,7 +283,7 @@ namespace Fennorix.BackEnd.Tests
             var serving = System.Threading.Tasks.Task.Run(() =>
             {
                 var call = formService.GetContext();
-                checkedIn = call.Request.Url.AbsolutePath + " " + new System.IO.StreamReader(call.Request.InputStream).ReadToEnd();
+                checkedIn = call.Request.Url.PathAndQuery + " " + new System.IO.StreamReader(call.Request.InputStream).ReadToEnd();
                 byte[] missing = System.Text.Encoding.UTF8.GetBytes("[{\"StepId\":\"" + step.Id + "\",\"ElementId\":\"" + amountId + "\"}]");
                 call.Response.ContentType = "application/json";
                 call.Response.OutputStream.Write(missing, 0, missing.Length);
@@ -299,7 +299,7 @@ namespace Fennorix.BackEnd.Tests
                 formService.Close();
             }
 
-            Assert.StartsWith("/api/forms/versions/" + versionId + "/checkin ", checkedIn);
+            Assert.StartsWith("/api/Form/CheckIn?tenantId=8f1c2d3e-0000-4000-8000-000000000001&versionId=" + versionId + " ", checkedIn);
             Assert.Contains(amountId.ToString(), checkedIn);
             var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
             Assert.Equal(ScopeMessage.Optional, Assert.Single(graph.Steps).Scope.DataScope.Single().Scope);
