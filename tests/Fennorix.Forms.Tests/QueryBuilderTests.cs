@@ -37,8 +37,9 @@ namespace Fennorix.Forms.Tests
 
                 string query = builder.GetQuery();
                 Assert.Equal("SELECT app_user.login_name,tenant.name FROM app_user,tenant WHERE app_user.tenant_id = tenant.id", query);
-                DataRow row = DBDataSource.ExecuteQuery(config.ProviderInvariantName, config.ConnectionString, config.Database, query).Tables[0].Rows[0];
-                Assert.Equal(new object[] { "administrator", "Default" }, row.ItemArray);
+                // Other tests add users to the same database, so the administrator's row is looked for among all.
+                DataTable result = DBDataSource.ExecuteQuery(config.ProviderInvariantName, config.ConnectionString, config.Database, query).Tables[0];
+                Assert.Contains(new object[] { "administrator", "Default" }, result.Rows.Cast<DataRow>().Select(row => row.ItemArray));
             }
         }
     }
