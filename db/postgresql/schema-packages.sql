@@ -37,7 +37,9 @@ CREATE TABLE template_version (
     is_ai_generated boolean NOT NULL DEFAULT false,
     allow_start_as_guest boolean NOT NULL DEFAULT false,
     flow_form_config text,
-    flow_edit_form_config text
+    flow_edit_form_config text,
+    graphic_configuration text,                  -- the drawing of the graph
+    graph_xml text                               -- the graph as the designer wrote it
 );
 
 -- The data of a package (template data): the values a flow of its templates carries.
@@ -184,4 +186,60 @@ CREATE TABLE template_parameter (
     name varchar(256) NOT NULL,
     parameter_type varchar(64) NOT NULL,
     value text
+);
+
+-- Who a role's members may be narrowed to, and the member a round-robin role gave its last task to.
+CREATE TABLE template_role_restriction (
+    role_id uuid NOT NULL REFERENCES template_role (id) ON DELETE CASCADE,
+    security_member_id uuid NOT NULL,
+    rule varchar(64) NOT NULL,
+    PRIMARY KEY (role_id, security_member_id)
+);
+
+CREATE TABLE template_role_round_robin (
+    role_id uuid PRIMARY KEY REFERENCES template_role (id) ON DELETE CASCADE,
+    last_user_id uuid
+);
+
+-- Descriptions a domain's data source gave its values, by the key of the value.
+CREATE TABLE data_domain_description_cache (
+    domain_id uuid NOT NULL REFERENCES data_domain (id) ON DELETE CASCADE,
+    cache_key varchar(512) NOT NULL,
+    description text,
+    PRIMARY KEY (domain_id, cache_key)
+);
+
+-- The step and integration classes templates can use: rows without a tenant are every tenant's.
+CREATE TABLE template_step_class (
+    id uuid PRIMARY KEY,
+    tenant_id uuid,
+    friendly_name varchar(256) NOT NULL,
+    assembly_name varchar(256) NOT NULL,
+    assembly_version varchar(64),
+    design_type_name varchar(512),
+    runtime_type_name varchar(512),
+    is_bpmn boolean NOT NULL DEFAULT false,
+    is_start boolean NOT NULL DEFAULT false,
+    is_end boolean NOT NULL DEFAULT false,
+    is_user_interactive boolean NOT NULL DEFAULT false,
+    is_stage_bound boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE template_integration_class (
+    id uuid PRIMARY KEY,
+    tenant_id uuid,
+    friendly_name varchar(256) NOT NULL,
+    assembly_name varchar(256) NOT NULL,
+    assembly_version varchar(64),
+    design_type_name varchar(512),
+    design_view_name varchar(512)
+);
+
+-- Assemblies of step and integration classes that designers and engines load, by name; rows
+-- without a tenant are every tenant's.
+CREATE TABLE template_assembly (
+    name varchar(256) NOT NULL,
+    tenant_id uuid,
+    content bytea NOT NULL,
+    UNIQUE (name, tenant_id)
 );

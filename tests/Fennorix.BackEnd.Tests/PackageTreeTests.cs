@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Forms;
 using Fennorix.BackEnd.BusinessActions.Operations;
 using Fennorix.BackEnd.BusinessActions.Operations.TemplateData;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
@@ -8,9 +9,11 @@ using Fennorix.BusinessLayer.Messages.Templates.Operations;
 using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateData;
 using Fennorix.BusinessLayer.Messages.Templates.Operations.TemplateRoles;
 using Fennorix.EventHub.Dtos.Package.Operations.TemplateData;
+using Fennorix.BusinessLayer.Messages.Forms.Dtos.Input;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Export.Messages.Templates;
+using Qframework.BackEnd.BusinessActions;
 using TemplateStepMessage = Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage;
 using TemplateStepConnectionMessage = Fennorix.BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage;
 using Qframework.BackEnd.Messages.Security;
@@ -73,7 +76,7 @@ namespace Fennorix.BackEnd.Tests
             Call("CheckOutPackage", new SimplePackageRequestResponse(template.PackageId));
             var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), DataDomains = new DataDomainMessage(), Comment = "items" };
             string domainId = Guid.NewGuid().ToString();
-            content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "Number", 0m, 1000m, null, 10, false, null, null, "Money", null);
+            content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "TextBox", 0m, 1000m, null, 10, false, null, null, "Money", null);
             content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
             content.TemplateParameters = new List<TemplateParameterMessage> { new TemplateParameterMessage { Id = Guid.NewGuid(), Name = "ErpUrl", ParameterType = Fennorix.Common.TemplateParameterType.Text, Value = "http://127.0.0.1/erp" } };
             content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
@@ -194,7 +197,7 @@ namespace Fennorix.BackEnd.Tests
         }
 
         [Fact]
-        public void VersionGraphEditedInTheWorkingCopyIsCheckedInAndReadBack()
+        public void GraphOperationAppliedToTheWorkingCopyOfAVersionIsCheckedInAndReadBack()
         {
             var container = CreateTemplateWithItems("Leave");
             Guid versionId = Tree(container.PackageId).SubItems[0].SubItems[0].PackageId;
@@ -202,20 +205,126 @@ namespace Fennorix.BackEnd.Tests
             start.ConfigurationXml.LoadXml("<StartEventConfiguration />");
             var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
+            var graph = new UpdateGraphRequest { GraphXml = "<graph />" };
+            graph.Steps.AddRange(new[] { start, approve });
+            graph.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
+            var operation = PackageOperationMapper.Map(new List<PackageOperationMessage> { new Fennorix.BusinessLayer.Messages.Templates.Operations.Graph.UpdateGraphOperationMessage { GraphRequest = graph } }).Single();
 
-            var workingCopy = Assert.IsType<TemplateVersionRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
+            var workingCopy = Assert.IsType<TemplateVersionTempRequestResponse>(dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp",
                 new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId }));
-            workingCopy.Steps.AddRange(new[] { start, approve });
-            workingCopy.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
+            operation.Apply(workingCopy);
+            var steps = Assert.IsType<Fennorix.EventHub.Dtos.Package.Operations.Graph.StepListUpdatedNotificationDto>(operation.GetNotifications().Single()).Steps;
+            Assert.Equal(new[] { "StartEvent", "UserTask" }, steps.Select(step => step.StepType.ToString()));
             workingCopy.SessionId = sessionId;
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
 
+            var stored = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            Assert.Equal(new[] { "Approve", "Request" }, stored.Steps.Select(step => step.Name));
+            Assert.Equal("StartEventConfiguration", stored.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
+            Assert.Equal(approve.Id, Assert.Single(stored.Connections).ToTemplateStepId);
+            Assert.Equal("graph", stored.GraphicXml.DocumentElement.Name);
+        }
+
+        [Fact]
+        public void FormDesignerEditsTheWorkingCopyOfAVersionAndReadsItsItemsUpThePackageChain()
+        {
+            var container = CreateTemplateWithItems("Forms");
+            var template = Tree(container.PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            Guid domainId = new Guid(template.TemplateData.TemplateData[0].DomainId);
+
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = "8f1c2d3e-0000-4000-8000-000000000002";
+            variables["TenantId"] = "8f1c2d3e-0000-4000-8000-000000000001";
+            try
+            {
+                var form = new FormAction(actionId);
+                form.CreateTemplateData(new DataInputDto { PackageId = versionId, Id = Guid.NewGuid(), Name = "Comment", DomainId = domainId, DomainName = "Money" });
+                form.CreateTemplateRole(new RoleInputDto { PackageId = versionId, Id = Guid.NewGuid(), Name = "Reviewer" });
+
+                var info = form.GetTemplateVersionInfo(versionId);
+                Assert.Equal(new[] { "Comment", "Amount" }, info.Data.Select(d => d.Name));
+                Assert.Equal(new[] { "Reviewer", "Approver" }, info.Roles.Select(r => r.Name));
+                Assert.Equal("Money", info.Data[0].Domain.Name);
+                Assert.Equal(NewPackageRequest.RootPackageId, info.Parents.Last());
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
+
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+            Assert.Equal("Comment", Assert.Single(Tree(versionId).TemplateData.TemplateData).Name);
+        }
+
+        [Fact]
+        public void CheckInOfADesignerFormMakesTheDataItsFormLacksOptional()
+        {
+            var container = CreateTemplateWithItems("Designer");
+            var template = Tree(container.PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            Guid amountId = new Guid(template.TemplateData.TemplateData[0].Id);
+            Guid formId = Guid.NewGuid();
+            var step = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Fill", TemplateStepClassId = Guid.NewGuid(), CustomFormId = formId };
+            step.Scope = new ScopeMessage { DataScope = new List<ScopeMessage.ScopeMessageDataItem> { new ScopeMessage.ScopeMessageDataItem { DataId = amountId, Scope = "Editable" } } };
+
+            var workingCopy = (TemplateVersionRequestResponse)dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            workingCopy.CustomForms.CustomForm.Rows.Add(formId.ToString(), "Request form", "", Guid.NewGuid().ToString());
+            workingCopy.Steps.Add(step);
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+
+            var formService = new System.Net.HttpListener();
+            formService.Prefixes.Add("http://127.0.0.1:17781/");
+            formService.Start();
+            string checkedIn = null;
+            var serving = System.Threading.Tasks.Task.Run(() =>
+            {
+                var call = formService.GetContext();
+                checkedIn = call.Request.Url.PathAndQuery + " " + new System.IO.StreamReader(call.Request.InputStream).ReadToEnd();
+                byte[] missing = System.Text.Encoding.UTF8.GetBytes("[{\"StepId\":\"" + step.Id + "\",\"ElementId\":\"" + amountId + "\"}]");
+                call.Response.ContentType = "application/json";
+                call.Response.OutputStream.Write(missing, 0, missing.Length);
+                call.Response.Close();
+            });
+            try
+            {
+                dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+                serving.Wait();
+            }
+            finally
+            {
+                formService.Close();
+            }
+
+            Assert.StartsWith("/api/Form/CheckIn?tenantId=8f1c2d3e-0000-4000-8000-000000000001&versionId=" + versionId + " ", checkedIn);
+            Assert.Contains(amountId.ToString(), checkedIn);
             var graph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
-            Assert.Equal(new[] { "Approve", "Request" }, graph.Steps.Select(step => step.Name));
-            Assert.Equal("StartEventConfiguration", graph.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
-            var connection = Assert.Single(graph.Connections);
-            Assert.Equal(approve.Id, connection.ToTemplateStepId);
+            Assert.Equal(ScopeMessage.Optional, Assert.Single(graph.Steps).Scope.DataScope.Single().Scope);
+        }
+
+        [Fact]
+        public void StepClassesAndTheirAssembliesAreTheInstallationsAndTheTenantsOwnButNotOtherTenants()
+        {
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+            {
+                foreach (var row in new[] { new object[] { "Shared step", null }, new object[] { "Other tenant's step", Guid.NewGuid() } })
+                    Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery(
+                        "INSERT INTO template_step_class (id, tenant_id, friendly_name, assembly_name, is_start) VALUES (@id, @tenant, @name, 'Steps', true)", context,
+                        Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "id", Guid.NewGuid()),
+                        Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "tenant", row[1]),
+                        Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "name", row[0]));
+                Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery("INSERT INTO template_assembly (name, content) VALUES ('Steps', @content)", context,
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "content", new byte[] { 77, 90 }));
+            }
+
+            var classes = dispatcher.ExecuteSync<TemplateStepClassResponse>("GetStepClasses", new Qframework.BackEnd.Messages.VoidRequest { SessionId = sessionId });
+            var shared = Assert.Single(classes.StepClasses);
+            Assert.Equal("Shared step", shared.Name);
+            Assert.True(shared.IsStart);
+            Assert.Equal(new byte[] { 77, 90 }, dispatcher.ExecuteSync<byte[]>("GetAssembly", new Qframework.BackEnd.Messages.GenericItemRequest<string> { Item = shared.AssemblyName, SessionId = sessionId }));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Xml;
 using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BackEnd.BusinessActions.Qform;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
@@ -182,7 +183,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 if (req.DataTypes != null && req.DataTypes.Count > 0)
                 {
                     var domains = this.Packages.GetPackageParents(req.PackageId, context).SelectMany(id => this.Packages.GetDataDomains(id, context))
-                        .ToDictionary(d => d.Id, d => d.DataType);
+                        .ToDictionary(d => d.Id, d => d.DataTypeName);
                     data = data.Where(d => domains.ContainsKey(d.DomainId) && req.DataTypes.Contains(domains[d.DomainId]));
                 }
                 return ToDataMessage(data);
@@ -340,11 +341,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
                 if (package.CheckoutBy == null)
                 {
-                    this.FillContent(package, context);
-                    var workingCopy = NewResponse(package);
-                    this.FillPackageRequestResponse(workingCopy, package);
                     this.Packages.UpdateCheckoutUser(package, new User(this.UserId), context);
-                    this.Packages.UpdatePackageTempElement(package.Id, TempXml(workingCopy), context);
+                    this.Packages.UpdatePackageTemp(this.ReadStoredWorkingCopy(package, context), context);
                     this.Packages.WriteLogEntry(LogSource, "CheckOut", this.UserId, package.Id, null, null, req.Comment, context);
                 }
                 context.Commit();
@@ -362,6 +360,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 context.BeginTransaction();
                 var package = this.LoadCheckedOutPackage(req.PackageId, context);
+                var versionTemp = this.Packages.GetPackageTemp(package.Id, context) as TemplateVersionTempRequestResponse;
+                if (versionTemp != null)
+                    new QformService(this.TenantId, this.UserId).UndoCheckOutQformIfNecessary(versionTemp);
                 this.Packages.SetCheckedInState(package, context);
                 this.Packages.WriteLogEntry(LogSource, "UndoCheckOut", this.UserId, package.Id, null, null, req.Comment, context);
                 context.Commit();
@@ -382,7 +383,11 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 var package = this.LoadCheckedOutPackage(req.PackageId, context);
                 var content = req;
                 if (req.TemplateData == null && req.TemplateRoles == null && req.DataDomains == null && req.CustomForms == null && req.TemplateParameters == null)
-                    content = this.ReadPackageTemp(package.Id, context) ?? req;
+                    content = this.Packages.GetPackageTemp(package.Id, context) ?? req;
+                // The form designer checks the version's designer forms in; the data and roles their
+                // forms lack become optional in the steps' scopes.
+                if (content is TemplateVersionRequestResponse)
+                    new QformService(this.TenantId, this.UserId).CheckInQformIfNecessary((TemplateVersionRequestResponse)content, context);
 
                 var stored = this.CreateNewTemplateVersionPackage(content, false, new GuidCopyManager());
                 package.Data = stored.Data;
@@ -406,6 +411,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 {
                     ((TemplateVersion)package).Steps = ((TemplateVersion)stored).Steps;
                     ((TemplateVersion)package).Connections = ((TemplateVersion)stored).Connections;
+                    ((TemplateVersion)package).GraphicConfiguration = ((TemplateVersion)stored).GraphicConfiguration;
+                    ((TemplateVersion)package).GraphXml = ((TemplateVersion)stored).GraphXml;
+                    DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).Update((TemplateVersion)package, context);
                     DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).UpdateSteps((TemplateVersion)package, context);
                 }
                 this.Packages.SetCheckedInState(package, context);
@@ -434,36 +442,45 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             var package = this.LoadCheckedOutPackage(req.PackageId, context);
             req.ContainerId = package.Container == null ? Guid.Empty : package.Container.Id;
-            this.Packages.UpdatePackageTempElement(package.Id, TempXml(req), context);
+            this.Packages.UpdatePackageTemp(req, context);
         }
 
         /// <summary>
-        /// The working copy of the package; the stored content when it has none.
+        /// The working copy of the package; one made from its stored content when it has none.
         /// </summary>
         public PackageRequestResponse GetPackageTemp(SimplePackageRequestResponse req)
         {
             using (var context = new DataAccessContext())
             {
-                return this.ReadPackageTemp(req.PackageId, context) ?? this.ReadTree(req.PackageId, false, context);
+                return this.GetPackageTemp(req, context);
             }
         }
 
-        private PackageRequestResponse ReadPackageTemp(Guid packageId, DataAccessContext context)
+        public PackageRequestResponse GetPackageTemp(SimplePackageRequestResponse req, DataAccessContext context)
         {
-            string temp = this.Packages.GetPackageTempElement(packageId, context);
-            return string.IsNullOrEmpty(temp) ? null : SerializationUtility.XmlToObject<PackageRequestResponse>(temp);
+            return this.Packages.GetPackageTemp(req.PackageId, context) ?? this.ReadStoredWorkingCopy(this.LoadPackage(req.PackageId, context), context);
         }
 
         /// <summary>
-        /// The working copy is written as a PackageRequestResponse of its own type, so that it reads
-        /// back as the type it was written as.
+        /// A working copy made from the stored content of the package; a version's is a
+        /// TemplateVersionTempRequestResponse.
         /// </summary>
-        private static string TempXml(PackageRequestResponse response)
+        private PackageRequestResponse ReadStoredWorkingCopy(PackageBase package, DataAccessContext context)
         {
-            using (var writer = new System.IO.StringWriter())
+            this.FillContent(package, context);
+            var workingCopy = package is TemplateVersion ? new TemplateVersionTempRequestResponse() : NewResponse(package);
+            this.FillPackageRequestResponse(workingCopy, package);
+            return workingCopy;
+        }
+
+        /// <summary>
+        /// Refuses a package that the user has not checked out.
+        /// </summary>
+        public void ValidatePackageIsCheckedOutAndEditable(Guid packageId)
+        {
+            using (var context = new DataAccessContext())
             {
-                new System.Xml.Serialization.XmlSerializer(typeof(PackageRequestResponse)).Serialize(writer, response);
-                return writer.ToString();
+                this.LoadCheckedOutPackage(packageId, context);
             }
         }
 
@@ -725,6 +742,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 versionResponse.AllowStartAsGuest = version.AllowStartAsGuest;
                 versionResponse.Steps = version.Steps.ConvertAll(ToStepMessage);
                 versionResponse.Connections = version.Connections.ConvertAll(ToConnectionMessage);
+                versionResponse.GraphicConfigurationXml = version.GraphicConfiguration == null ? null : ToDocument(version.GraphicConfiguration);
+                versionResponse.GraphicXml = version.GraphXml == null ? null : ToDocument(version.GraphXml);
             }
         }
 
@@ -775,6 +794,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 };
                 version.Steps = (versionResponse.Steps ?? new List<TemplateStepMessage>()).ConvertAll(ToStep);
                 version.Connections = (versionResponse.Connections ?? new List<TemplateStepConnectionMessage>()).ConvertAll(ToConnection);
+                version.GraphicConfiguration = FromDocument(versionResponse.GraphicConfigurationXml);
+                version.GraphXml = FromDocument(versionResponse.GraphicXml);
                 package = version;
             }
             else if (templateResponse != null)
@@ -821,14 +842,26 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         #region Item conversions
 
         /// <summary>
-        /// Gives the data, roles, domains and custom forms of a working copy to the package.
+        /// Gives the data, roles, domains and custom forms of a working copy to the package, each
+        /// data with its domain where the working copy declares it. The package's lists are filled
+        /// in place, so a caller holding one of them sees the working copy's items.
         /// </summary>
         public static void FillPackageDataDomainsAndRoles(PackageBase package, PackageRequestResponse packageTemp)
         {
-            package.Data = FromDataMessage(packageTemp.TemplateData);
-            package.Roles = FromRoleMessage(packageTemp.TemplateRoles);
-            package.DataDomains = FromDomainMessage(packageTemp.DataDomains);
-            package.CustomForms = FromCustomFormMessage(packageTemp.CustomForms);
+            Replace(package.Data, FromDataMessage(packageTemp.TemplateData));
+            Replace(package.Roles, FromRoleMessage(packageTemp.TemplateRoles));
+            Replace(package.DataDomains, FromDomainMessage(packageTemp.DataDomains));
+            Replace(package.CustomForms, FromCustomFormMessage(packageTemp.CustomForms));
+            package.Data.ForEach(d => d.ContainerId = package.Id);
+            package.Roles.ForEach(r => r.ContainerId = package.Id);
+            package.DataDomains.ForEach(d => d.ContainerId = package.Id);
+            package.Data.ForEach(d => d.DataDomain = package.DataDomains.FirstOrDefault(domain => domain.Id == d.DomainId) ?? new DataDomain(d.DomainId));
+        }
+
+        private static void Replace<T>(List<T> items, List<T> replacement)
+        {
+            items.Clear();
+            items.AddRange(replacement);
         }
 
         private static string Text(DataRow row, string column)
@@ -937,7 +970,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 var row = table.NewRow();
                 row["DomainId"] = domain.Id.ToString();
-                row["DataType"] = OrNull(domain.DataType);
+                row["DataType"] = OrNull(domain.DataTypeName);
                 row["DomainType"] = OrNull(domain.DomainType);
                 row["MinValue"] = OrNull(domain.MinValue);
                 row["MaxValue"] = OrNull(domain.MaxValue);
@@ -945,7 +978,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 row["MaxLength"] = OrNull(domain.MaxLength);
                 row["RequiresDataDescription"] = domain.RequiresDataDescription;
                 row["ConfigurationXml"] = OrNull(domain.Configuration);
-                row["DataSourceConfigurationXml"] = OrNull(domain.DataSourceConfiguration);
+                row["DataSourceConfigurationXml"] = OrNull(domain.DataSourceConfigurationXml);
                 row["Name"] = domain.Name;
                 row["Description"] = OrNull(domain.Description);
                 table.Rows.Add(row);
@@ -961,7 +994,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 Name = Text(r, "Name"),
                 Description = Text(r, "Description"),
-                DataType = Text(r, "DataType"),
+                DataTypeName = Text(r, "DataType"),
                 DomainType = Text(r, "DomainType"),
                 MinValue = r.IsNull("MinValue") ? (decimal?)null : Convert.ToDecimal(r["MinValue"]),
                 MaxValue = r.IsNull("MaxValue") ? (decimal?)null : Convert.ToDecimal(r["MaxValue"]),
@@ -969,7 +1002,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 RequiresDataDescription = Value(r, "RequiresDataDescription", false),
                 DataSourceType = Text(r, "DataSourceType"),
                 Configuration = Text(r, "ConfigurationXml"),
-                DataSourceConfiguration = Text(r, "DataSourceConfigurationXml"),
+                DataSourceConfigurationXml = Text(r, "DataSourceConfigurationXml"),
             }).ToList();
         }
 
@@ -1016,6 +1049,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Description = step.Description,
                 TemplateStepClassId = step.TemplateStepClassId,
                 ParentTemplateStepId = step.ParentStepId == Guid.Empty ? (Guid?)null : step.ParentStepId,
+                CustomFormId = step.CustomFormId,
                 ConfigurationXml = ToDocument(step.Configuration),
                 GraphicConfigurationXml = ToDocument(step.GraphicConfiguration),
                 ResponsesXml = ToDocument(step.Responses),
@@ -1032,6 +1066,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Description = message.Description,
                 TemplateStepClassId = message.TemplateStepClassId,
                 ParentStepId = message.ParentTemplateStepId ?? Guid.Empty,
+                CustomFormId = message.CustomFormId,
                 Configuration = FromDocument(message.ConfigurationXml),
                 GraphicConfiguration = FromDocument(message.GraphicConfigurationXml),
                 Responses = FromDocument(message.ResponsesXml),

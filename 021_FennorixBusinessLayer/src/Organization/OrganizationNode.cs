@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Fennorix.BusinessLayer.Security;
 using Qframework.Common;
 
 namespace Fennorix.BusinessLayer.Organization

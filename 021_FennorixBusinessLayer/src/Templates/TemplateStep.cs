@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Fennorix.BusinessLayer.Templates.Items;
 using Qframework.Common;
 
 namespace Fennorix.BusinessLayer.Templates
@@ -8,10 +9,8 @@ namespace Fennorix.BusinessLayer.Templates
     /// A step of a version's graph: its step class (the assembly-qualified name of the run-time step),
     /// its configuration, drawing, responses and scope as XML.
     /// </summary>
-    public class TemplateStep
+    public class TemplateStep : TemplateStepBase
     {
-        public Guid Id { get; set; }
-
         public Guid TemplateStepClassId { get; set; }
 
         public string StepClass { get; set; }

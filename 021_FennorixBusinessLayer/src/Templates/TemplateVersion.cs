@@ -55,9 +55,32 @@ namespace Fennorix.BusinessLayer.Templates
 
         public FormConfiguration FlowFormConfiguration { get; set; }
 
+        /// <summary>
+        /// The drawing of the graph (XML).
+        /// </summary>
+        public string GraphicConfiguration { get; set; }
+
+        /// <summary>
+        /// The graph as the designer wrote it (XML).
+        /// </summary>
+        public string GraphXml { get; set; }
+
         public FormConfiguration FlowEditFormConfiguration { get; set; }
 
         public List<TemplateStep> Steps { get { return steps; } set { steps = value; } }
+
+        /// <summary>
+        /// The custom forms of the version made in the form designer.
+        /// </summary>
+        public List<CustomForm> CustomFormsFromDesigner
+        {
+            get { return CustomForms.FindAll(form => form.FromDesignerConfiguration != null); }
+        }
+
+        public bool HasCustomFormFromDesigner
+        {
+            get { return CustomFormsFromDesigner.Count > 0; }
+        }
 
         /// <summary>
         /// The connections of the graph, each from a step's connector to another step.
@@ -83,6 +106,8 @@ namespace Fennorix.BusinessLayer.Templates
                 AllowStartAsGuest = AllowStartAsGuest,
                 FlowFormConfiguration = FlowFormConfiguration,
                 FlowEditFormConfiguration = FlowEditFormConfiguration,
+                GraphicConfiguration = GraphicConfiguration,
+                GraphXml = GraphXml,
             };
             copy.Id = copyManager.GetCopiedId(Id, copy);
             CopyItemsTo(copy, copyManager);

@@ -21,6 +21,14 @@ namespace Fennorix.BusinessLayer.Messages.Templates
             public string AssemblyName { get; set; }
 
             public bool IsBpmn { get; set; }
+
+            public bool IsStart { get; set; }
+
+            public bool IsEnd { get; set; }
+
+            public bool IsUserInteractive { get; set; }
+
+            public bool IsStageBound { get; set; }
         }
     }
 }

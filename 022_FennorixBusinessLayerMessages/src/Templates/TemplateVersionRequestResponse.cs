@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Xml;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
 
@@ -43,6 +44,28 @@ namespace Fennorix.BusinessLayer.Messages.Templates
                 return document;
             }
             set { graphicConfigurationXml = value?.OuterXml; }
+        }
+
+        /// <summary>
+        /// The graph as the designer wrote it.
+        /// </summary>
+        [field: NonSerialized]
+        public XmlDocument GraphicXml { get; set; }
+
+        // A binary copy (remoting) carries the graph as its text.
+        private string serializedGraphicXml;
+
+        [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            serializedGraphicXml = GraphicXml?.OuterXml;
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            GraphicXml = serializedGraphicXml == null ? null : TemplateStepMessage.ToDocument(serializedGraphicXml);
+            serializedGraphicXml = null;
         }
     }
 }

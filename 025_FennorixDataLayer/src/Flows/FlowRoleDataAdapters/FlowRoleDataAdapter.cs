@@ -6,7 +6,7 @@ using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Security;
 using Qframework.Common;
 using Qframework.Common.DataLayer;
-using SecurityMember = Fennorix.BusinessLayer.Organization.SecurityMember;
+using SecurityMember = Fennorix.BusinessLayer.Security.SecurityMember;
 
 namespace Fennorix.DataLayer.Flows.FlowRoleDataAdapters
 {

@@ -1,3 +1,4 @@
+using Fennorix.BusinessLayer.Security;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,7 +1,7 @@
 using System;
 using Qframework.Common;
 
-namespace Fennorix.BusinessLayer.Organization
+namespace Fennorix.BusinessLayer.Security
 {
     /// <summary>
     /// A member of the organization that security roles and groups can hold: a node, a group or a
