@@ -185,3 +185,20 @@ CREATE TABLE template_parameter (
     parameter_type varchar(64) NOT NULL,
     value text
 );
+
+-- The step classes a template step names by step_class_id: the run-time class (assembly-qualified) the
+-- flow engine makes of the step. Shared classes stand under the empty tenant and no package.
+CREATE TABLE template_step_class (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL DEFAULT '00000000-0000-0000-0000-000000000000',
+    package_id uuid,
+    class_name varchar(512) NOT NULL
+);
+
+-- The template roles a user step is addressed to, in order.
+CREATE TABLE template_step_addressee (
+    step_id uuid NOT NULL REFERENCES template_step (id) ON DELETE CASCADE,
+    position integer NOT NULL,
+    role_id uuid NOT NULL,
+    PRIMARY KEY (step_id, position)
+);

@@ -11,6 +11,10 @@ using Fennorix.Bpmn.Configuration.Events;
 using Fennorix.Bpmn.Configuration.Gateways;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Packages;
+using Fennorix.BusinessLayer.Templates;
+using Fennorix.BusinessLayer.Templates.Items;
+using Fennorix.DataLayer;
 using Fennorix.Common;
 using Fennorix.Steps.Configuration;
 using Fennorix.Steps.Configuration.Evaluation;
@@ -27,7 +31,7 @@ namespace Fennorix.Flows.Tests
 {
     /// <summary>
     /// Starts the back-end host service in this process, as its console start does, against the
-    /// database that db/postgresql/create.sh makes, with the packages area's template tables.
+    /// database that db/postgresql/create.sh makes.
     /// </summary>
     public sealed class RunningHost : IDisposable
     {
@@ -36,10 +40,6 @@ namespace Fennorix.Flows.Tests
         public RunningHost()
         {
             Run("OnStart", new object[] { new string[0] });
-            using (var context = new DataAccessContext())
-            {
-                DataAccessHelper.ExecuteNonQuery(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "template-tables.sql")), context);
-            }
         }
 
         private void Run(string handler, object[] arguments)
@@ -167,33 +167,41 @@ namespace Fennorix.Flows.Tests
             return formula;
         }
 
+        /// <summary>
+        /// Stores the template (its data Amount and Result, its role Responder) under the root
+        /// package and the version's graph through the packages area's adapters, as a check-in does.
+        /// </summary>
         public void Save()
         {
+            var tenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
             using (var context = new DataAccessContext())
             {
-                Exec(context, "INSERT INTO template_version (id, template_id, name) VALUES (@p0, @p1, 'Review')", VersionId, Guid.NewGuid());
-                Exec(context, "INSERT INTO template_data (id, template_version_id, name, data_type) VALUES (@p0, @p1, 'Amount', 'System.Decimal')", Amount, VersionId);
-                Exec(context, "INSERT INTO template_data (id, template_version_id, name, data_type) VALUES (@p0, @p1, 'Result', 'System.Decimal')", Result, VersionId);
+                var template = new Template(new Package(NewPackageRequest.RootPackageId), Guid.NewGuid()) { Name = "Review" };
+                var number = new DataDomain(Guid.NewGuid()) { Name = "Number", DataType = "System.Decimal", DomainType = "TextBox" };
+                template.DataDomains.Add(number);
+                template.Data.Add(new TemplateData(Amount) { Name = "Amount", DomainId = number.Id });
+                template.Data.Add(new TemplateData(Result) { Name = "Result", DomainId = number.Id });
+                template.Roles.Add(new TemplateRole(Responder) { Name = "Responder" });
+                DataAdapterFactory.Instance.GetTemplateDataAdapter(tenantId).UpdateAll(template, context);
+
+                var version = new TemplateVersion(template.Id, VersionId, "Review");
                 foreach (var step in steps)
                 {
-                    var classId = Guid.NewGuid();
-                    Exec(context, "INSERT INTO template_step_class (id, class_name) VALUES (@p0, @p1)", classId, step.Item2);
-                    Exec(context, "INSERT INTO template_step (id, template_version_id, name, template_step_class_id, configuration_xml) VALUES (@p0, @p1, @p2, @p3, @p4)",
-                        step.Item1, VersionId, step.Item4, classId, SerializationUtility.ObjectToXmlString(step.Item3));
+                    var templateStep = new TemplateStep
+                    {
+                        Id = step.Item1,
+                        Name = step.Item4,
+                        TemplateStepClassId = (Guid)DataAccessHelper.ExecuteScalar("SELECT id FROM template_step_class WHERE class_name = @name", context,
+                            DataAccessHelper.CreateParameter(context, "name", step.Item2)),
+                        Configuration = SerializationUtility.ObjectToXmlString(step.Item3)
+                    };
+                    templateStep.AddresseeRoles.AddRange(addressees.Where(a => a.Item1 == step.Item1).Select(a => a.Item2));
+                    version.Steps.Add(templateStep);
                 }
-                foreach (var addressee in addressees)
-                    Exec(context, "INSERT INTO template_step_addressee (template_step_id, position, template_role_id) VALUES (@p0, 0, @p1)", addressee.Item1, addressee.Item2);
                 foreach (var connection in connections)
-                {
-                    Exec(context, "INSERT INTO template_step_connection (id, template_version_id, from_template_step_id, to_template_step_id, is_default) VALUES (@p0, @p1, @p2, @p3, @p4)",
-                        Guid.NewGuid(), VersionId, connection.Item1, connection.Item2, connection.Item3);
-                }
+                    version.Connections.Add(new TemplateStepConnection { FromTemplateStepId = connection.Item1, ToTemplateStepId = connection.Item2, IsDefault = connection.Item3 });
+                DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(tenantId).UpdateAll(version, context);
             }
-        }
-
-        private static void Exec(DataAccessContext context, string sql, params object[] values)
-        {
-            DataAccessHelper.ExecuteNonQuery(sql, context, values.Select((v, i) => DataAccessHelper.CreateParameter(context, "p" + i, v)).ToArray());
         }
     }
 

@@ -1,16 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using Fennorix.BusinessLayer.Templates;
 using Qframework.Common.DataLayer;
 using Fennorix.BusinessLayer.Templates.Items;
+using Fennorix.DataLayer.Templates.PackageDataAdapters;
 
 namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
 {
     /// <summary>
-    /// Reads what the flow run time needs of a template version: its data items, its steps with
-    /// their run-time class and configuration, and the connections between them (packages-area
-    /// tables template_version, template_data, template_step, template_step_class, template_step_addressee,
-    /// template_step_connection).
+    /// Reads what the flow run time needs of a template version, as the packages area checks it in:
+    /// the version and the steps and connections of its graph (TemplateVersionDataAdapter), the data
+    /// items of the version and of the packages above it typed by their data domains
+    /// (PackageDataAdapter), and each step's run-time class from template_step_class.
     /// </summary>
     public class TemplateRunTimeDataAdapter
     {
@@ -19,81 +21,43 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         public virtual TemplateVersion GetTemplateVersion(Guid templateVersionId, DataAccessContext context)
         {
             var version = new TemplateVersion { Id = templateVersionId };
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT template_id, name FROM template_version WHERE id = @version", context,
-                DataAccessHelper.CreateParameter(context, "version", templateVersionId)))
+            var versions = new TemplateVersionDataAdapter { TenantId = TenantId };
+            versions.Fill(version, context);
+            versions.FillSteps(version, context);
+
+            var packages = new PackageDataAdapter { TenantId = TenantId };
+            var domains = new Dictionary<Guid, DataDomain>();
+            foreach (Guid packageId in packages.GetPackageParents(templateVersionId, context))
             {
-                if (!reader.Read())
-                    throw new Qframework.Common.Exceptions.ObjectNotFoundException(templateVersionId.ToString());
-                version.Template = new Template(reader.GetGuid(0));
-                version.Name = reader.IsDBNull(1) ? null : reader.GetString(1);
+                foreach (DataDomain domain in packages.GetDataDomains(packageId, context))
+                    domains[domain.Id] = domain;
+                version.Data.AddRange(packages.GetData(packageId, context));
             }
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, name, data_type, multiple, control_type FROM template_data WHERE template_version_id = @version ORDER BY name", context,
-                DataAccessHelper.CreateParameter(context, "version", templateVersionId)))
+            foreach (TemplateData data in version.Data)
+            {
+                DataDomain domain;
+                domains.TryGetValue(data.DomainId, out domain);
+                data.DataType = domain == null || string.IsNullOrEmpty(domain.DataType) ? typeof(string) : Type.GetType(domain.DataType, true);
+                data.Multiple = data.IsArray;
+                Qframework.Common.ControlType controlType;
+                if (domain != null && Enum.TryParse(domain.DomainType, out controlType))
+                    data.ControlType = controlType;
+            }
+
+            var classes = new Dictionary<Guid, string>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, class_name FROM template_step_class WHERE tenant_id = @shared OR tenant_id = @tenant", context,
+                DataAccessHelper.CreateParameter(context, "shared", Guid.Empty), DataAccessHelper.CreateParameter(context, "tenant", TenantId)))
             {
                 while (reader.Read())
-                {
-                    version.Data.Add(new TemplateData
-                    {
-                        Id = reader.GetGuid(0),
-                        Name = reader.GetString(1),
-                        DataType = Type.GetType(reader.GetString(2), true),
-                        Multiple = reader.GetBoolean(3),
-                        ControlType = (Qframework.Common.ControlType)reader.GetInt32(4)
-                    });
-                }
-            }
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT s.id, s.name, s.description, s.template_step_class_id, c.class_name, s.configuration_xml, s.parent_template_step_id " +
-                "FROM template_step s JOIN template_step_class c ON c.id = s.template_step_class_id WHERE s.template_version_id = @version", context,
-                DataAccessHelper.CreateParameter(context, "version", templateVersionId)))
-            {
-                while (reader.Read())
-                {
-                    var step = new TemplateStep
-                    {
-                        Id = reader.GetGuid(0),
-                        Name = reader.GetString(1),
-                        Description = reader.IsDBNull(2) ? null : reader.GetString(2),
-                        TemplateStepClassId = reader.GetGuid(3),
-                        StepClass = reader.GetString(4),
-                        Configuration = reader.IsDBNull(5) ? null : reader.GetString(5)
-                    };
-                    if (!reader.IsDBNull(6))
-                        step.ParentStep = new TemplateStep { Id = reader.GetGuid(6) };
-                    version.Steps.Add(step);
-                }
-            }
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT a.template_step_id, a.template_role_id FROM template_step_addressee a " +
-                "JOIN template_step s ON s.id = a.template_step_id WHERE s.template_version_id = @version ORDER BY a.position", context,
-                DataAccessHelper.CreateParameter(context, "version", templateVersionId)))
-            {
-                while (reader.Read())
-                {
-                    TemplateStep step = version.FindStep(reader.GetGuid(0));
-                    if (step != null)
-                        step.AddresseeRoles.Add(reader.GetGuid(1));
-                }
+                    classes[reader.GetGuid(0)] = reader.GetString(1);
             }
             foreach (TemplateStep step in version.Steps)
             {
-                if (step.ParentStep != null)
-                    step.ParentStep = version.FindStep(step.ParentStep.Id) ?? step.ParentStep;
-            }
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, from_template_step_id, from_connector_id, to_template_step_id, is_default, is_error " +
-                "FROM template_step_connection WHERE template_version_id = @version", context,
-                DataAccessHelper.CreateParameter(context, "version", templateVersionId)))
-            {
-                while (reader.Read())
-                {
-                    version.Connections.Add(new TemplateStepConnection
-                    {
-                        Id = reader.GetGuid(0),
-                        FromTemplateStepId = reader.GetGuid(1),
-                        FromTemplateStepConnectorId = reader.IsDBNull(2) ? null : reader.GetString(2),
-                        ToTemplateStepId = reader.GetGuid(3),
-                        IsDefault = reader.GetBoolean(4),
-                        IsError = reader.GetBoolean(5)
-                    });
-                }
+                string stepClass;
+                if (classes.TryGetValue(step.TemplateStepClassId, out stepClass))
+                    step.StepClass = stepClass;
+                if (step.ParentStepId != Guid.Empty)
+                    step.ParentStep = version.FindStep(step.ParentStepId) ?? new TemplateStep { Id = step.ParentStepId };
             }
             return version;
         }

@@ -96,6 +96,14 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                     version.Steps.Add(step);
                 }
             }
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT a.step_id, a.role_id FROM template_step_addressee a JOIN template_step s ON s.id = a.step_id " +
+                "WHERE s.tenant_id = @tenant AND s.version_id = @id ORDER BY a.position", context,
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "id", version.Id)))
+            {
+                while (reader.Read())
+                    version.FindStep(reader.GetGuid(0)).AddresseeRoles.Add(reader.GetGuid(1));
+            }
             version.Connections = new List<TemplateStepConnection>();
             using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
                 "SELECT id, name, from_step_id, from_connector, to_step_id, to_connector, is_default, is_error, is_timeout, is_association, graphic_configuration " +
@@ -121,7 +129,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         }
 
         /// <summary>
-        /// Replaces the stored steps of the version and their connections with the version's.
+        /// Replaces the stored steps of the version, their addressees and connections with the version's.
         /// </summary>
         public virtual void UpdateSteps(TemplateVersion version, DataAccessContext context)
         {
@@ -139,6 +147,11 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                     DataAccessHelper.CreateParameter(context, "scope", step.Scope), DataAccessHelper.CreateParameter(context, "parent", Nullable(step.ParentStepId)),
                     DataAccessHelper.CreateParameter(context, "stage", Nullable(step.StageId)), DataAccessHelper.CreateParameter(context, "worklet", Nullable(step.ReferencedWorkletId)),
                     DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)));
+            foreach (var step in version.Steps)
+                for (int position = 0; position < step.AddresseeRoles.Count; position++)
+                    DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_addressee (step_id, position, role_id) VALUES (@step, @position, @role)", context,
+                        DataAccessHelper.CreateParameter(context, "step", step.Id), DataAccessHelper.CreateParameter(context, "position", position),
+                        DataAccessHelper.CreateParameter(context, "role", step.AddresseeRoles[position]));
             foreach (var connection in version.Connections)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_connection (id, tenant_id, version_id, name, from_step_id, from_connector, to_step_id, to_connector, " +
                                                  "is_default, is_error, is_timeout, is_association, graphic_configuration) VALUES (@id, @tenant, @version, @name, @from, @fromConnector, " +
