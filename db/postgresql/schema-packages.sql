@@ -243,3 +243,11 @@ CREATE TABLE template_assembly (
     content bytea NOT NULL,
     UNIQUE (name, tenant_id)
 );
+
+-- The template roles a user step is addressed to, in order.
+CREATE TABLE template_step_addressee (
+    step_id uuid NOT NULL REFERENCES template_step (id) ON DELETE CASCADE,
+    position integer NOT NULL,
+    role_id uuid NOT NULL,
+    PRIMARY KEY (step_id, position)
+);

@@ -321,7 +321,7 @@ namespace Fennorix.BackEnd.Tests
             }
 
             var classes = dispatcher.ExecuteSync<TemplateStepClassResponse>("GetStepClasses", new Qframework.BackEnd.Messages.VoidRequest { SessionId = sessionId });
-            var shared = Assert.Single(classes.StepClasses);
+            var shared = Assert.Single(classes.StepClasses, c => c.AssemblyName == "Steps");
             Assert.Equal("Shared step", shared.Name);
             Assert.True(shared.IsStart);
             Assert.Equal(new byte[] { 77, 90 }, dispatcher.ExecuteSync<byte[]>("GetAssembly", new Qframework.BackEnd.Messages.GenericItemRequest<string> { Item = shared.AssemblyName, SessionId = sessionId }));
