@@ -267,6 +267,9 @@ namespace Fennorix.Flows.Tests
             Assert.Equal(userTask, task.TemplateStepId);
             Assert.Equal(AdministratorId, task.StepTos.Single().UserId);
             Assert.Equal(FlowStatus.Active, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            var guestForm = Run(id => new TaskAction(id).GetGuestTaskRenderInfo(new GuestTaskRequest { FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId }));
+            Assert.Equal(new[] { "OK" }, guestForm.ResponsesConfiguration.Responses.Select(r => r.Key));
+            Assert.Equal(150m, Convert.ToDecimal(guestForm.FlowDatas.Single(d => d.Id == version.Amount).Value, System.Globalization.CultureInfo.InvariantCulture));
 
             Respond(flow.FlowId, task, "OK");
             Run(id => new EngineAction(id).ProcessQueuedThreads());

@@ -153,6 +153,24 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             }
         }
 
+        /// <summary>
+        /// What the task site's start form shows: the version's data items and the roles its
+        /// user steps are addressed to.
+        /// </summary>
+        public Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRenderInfoResponse GetNewFlowRenderInfoWithDataAndRoles(NewFlowRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                ResolveSession(context);
+                TemplateVersion version = DataAdapterFactory.Instance.GetTemplateRunTimeDataAdapter(TenantId).GetTemplateVersion(req.VersionId, context);
+                var response = new Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRenderInfoResponse { TemplateId = version.TemplateId, VersionId = version.Id, VersionName = version.Name };
+                response.FlowDatas.AddRange(version.Data.Select(d => new Fennorix.Angular.Messages.Flow.FlowDataResponse { Id = d.Id, Name = d.Name }));
+                response.FlowRoles.AddRange(version.Steps.SelectMany(s => s.AddresseeRoles).Distinct()
+                    .Select(role => new Fennorix.BusinessLayer.Messages.Qform.Flow.FlowRoleResponse { Id = role, AllowsMultipleMembers = true }));
+                return response;
+            }
+        }
+
         public FlowMessage GetNewFlowRenderInfo(NewFlowRequest req)
         {
             return GetNewFlow(req);

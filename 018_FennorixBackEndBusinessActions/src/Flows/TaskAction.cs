@@ -113,6 +113,61 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             return Task.FromResult(0);
         }
 
+        /// <summary>
+        /// What a guest's task form shows: the task, its flow's data, roles and comments, and the
+        /// responses it offers; read only once responded.
+        /// </summary>
+        public Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse GetGuestTaskRenderInfo(GuestTaskRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                if (req.TenantId != Guid.Empty)
+                    TenantId = req.TenantId;
+                ResolveSession(context);
+                Flow flow = EngineAction.LoadFlow(TenantId, req.FlowId, context);
+                FlowStep step = flow.Steps.Find(s => s.Id == req.FlowStepId);
+                FlowStepTo stepTo = GetStepTo(req.FlowStepToId, context);
+                if (step == null || stepTo.FlowStepId != step.Id)
+                    throw new FunctionalException(Resources.FlowOrFlowStepDoesNotExist);
+                var configuration = EngineAction.CreateStep(step.TemplateStep).Configuration;
+                var response = new Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse
+                {
+                    Id = stepTo.FlowStepToId,
+                    VersionId = flow.TemplateVersionId,
+                    FlowId = flow.Id,
+                    FlowStepId = step.Id,
+                    FlowStepToId = stepTo.FlowStepToId,
+                    TemplateStepId = step.TemplateStepId,
+                    TaskName = step.Name,
+                    Subject = configuration.GetType().GetProperty("Subject")?.GetValue(configuration) as string,
+                    IsReadOnly = stepTo.ResponseKey != null,
+                    ResponsesConfiguration = new Fennorix.BusinessLayer.Messages.Qform.Tasks.ResponsesConfigurationResponse { ResponseKey = stepTo.ResponseKey ?? string.Empty }
+                };
+                response.FlowDatas.AddRange(flow.Data.Select(d => new Fennorix.Angular.Messages.Flow.FlowDataResponse { Id = d.TemplateData.Id, Name = d.TemplateData.Name, Value = d.Value }));
+                response.FlowRoles.AddRange(flow.Roles.Select(r =>
+                {
+                    var role = new Fennorix.BusinessLayer.Messages.Qform.Flow.FlowRoleResponse { Id = r.TemplateRole, Name = r.Name, AllowsMultipleMembers = r.IsMultiUser };
+                    role.Members.AddRange(r.Members.Select(m => new Fennorix.BusinessLayer.Messages.Qform.Organization.RoleMemberResponse { Id = m.Id }));
+                    return role;
+                }));
+                response.Comments.AddRange(DataAdapterFactory.Instance.GetFlowCommentDataAdapter(TenantId).GetComments(flow.Id, context)
+                    .Select(c => new Fennorix.BusinessLayer.Messages.Qform.Flow.FlowCommentResponse { Comment = c.Item4, Date = c.Item5, FlowStepName = flow.Steps.Find(s => s.Id == c.Item2)?.Name }));
+                response.ResponsesConfiguration.Responses.AddRange(GetAction(new ActionRequest { FlowId = flow.Id, FlowStepId = step.Id, FlowStepToId = stepTo.FlowStepToId }).Responses
+                    .Select(r => new Fennorix.BusinessLayer.Messages.Qform.Tasks.TaskResponseResponse { Key = r, Value = r }));
+                return response;
+            }
+        }
+
+        /// <summary>
+        /// The guest's task form with the guest's address and the token it answers with.
+        /// </summary>
+        public Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse TransformItem(Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse response, string email, string token)
+        {
+            response.Email = email;
+            response.Token = token;
+            return response;
+        }
+
         public TaskMessage GetTaskRenderInfo(TaskRequest req)
         {
             return GetTask(req);
