@@ -18,6 +18,16 @@ namespace Qframework.BusinessLayer.Messages.Interaction
         [XmlAttribute]
         public int AttachVersion { get; set; }
 
+        /// <summary>
+        /// The attachment's id under the name the document data helpers read it by.
+        /// </summary>
+        public Guid Id { get { return AttachId; } }
+
+        /// <summary>
+        /// The attachment's version under the name the document data helpers read it by.
+        /// </summary>
+        public int VersionNumber { get { return AttachVersion; } }
+
         public byte[] Content { get; set; }
 
         [XmlAttribute]
