@@ -51,6 +51,15 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public string Format { get; set; }
 
+        /// <summary>
+        /// The .NET type of the item's values, as the flow run time reads it.
+        /// </summary>
+        public Type DataType { get; set; }
+
+        public bool Multiple { get; set; }
+
+        public Qframework.Common.ControlType ControlType { get; set; }
+
         public TemplateData Copy(GuidCopyManager copyManager)
         {
             var copy = (TemplateData)MemberwiseClone();

@@ -8,6 +8,7 @@ using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
 using Qframework.Common;
 using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
+using SecurityMember = Fennorix.BusinessLayer.Security.SecurityMember;
 
 namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
 {

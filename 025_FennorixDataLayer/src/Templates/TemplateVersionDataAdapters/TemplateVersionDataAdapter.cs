@@ -113,15 +113,15 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                     {
                         Id = reader.GetGuid(0),
                         Name = Text(reader, 1),
-                        FromStepId = reader.GetGuid(2),
-                        FromConnector = Text(reader, 3),
-                        ToStepId = reader.GetGuid(4),
-                        ToConnector = Text(reader, 5),
+                        FromTemplateStepId = reader.GetGuid(2),
+                        FromTemplateStepConnectorId = Text(reader, 3),
+                        ToTemplateStepId = reader.GetGuid(4),
+                        ToTemplateStepConnectorId = Text(reader, 5),
                         IsDefault = reader.GetBoolean(6),
                         IsError = reader.GetBoolean(7),
                         IsTimeOut = reader.GetBoolean(8),
                         IsAssociation = reader.GetBoolean(9),
-                        GraphicConfiguration = Text(reader, 10),
+                        GraphicConfigurationXml = Text(reader, 10),
                     });
             }
         }
@@ -151,11 +151,11 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                                                  "@to, @toConnector, @default, @error, @timeout, @association, @graphic)", context,
                     DataAccessHelper.CreateParameter(context, "id", connection.Id == Guid.Empty ? (connection.Id = Guid.NewGuid()) : connection.Id),
                     DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", version.Id),
-                    DataAccessHelper.CreateParameter(context, "name", connection.Name), DataAccessHelper.CreateParameter(context, "from", connection.FromStepId),
-                    DataAccessHelper.CreateParameter(context, "fromConnector", connection.FromConnector), DataAccessHelper.CreateParameter(context, "to", connection.ToStepId),
-                    DataAccessHelper.CreateParameter(context, "toConnector", connection.ToConnector), DataAccessHelper.CreateParameter(context, "default", connection.IsDefault),
+                    DataAccessHelper.CreateParameter(context, "name", connection.Name), DataAccessHelper.CreateParameter(context, "from", connection.FromTemplateStepId),
+                    DataAccessHelper.CreateParameter(context, "fromConnector", connection.FromTemplateStepConnectorId), DataAccessHelper.CreateParameter(context, "to", connection.ToTemplateStepId),
+                    DataAccessHelper.CreateParameter(context, "toConnector", connection.ToTemplateStepConnectorId), DataAccessHelper.CreateParameter(context, "default", connection.IsDefault),
                     DataAccessHelper.CreateParameter(context, "error", connection.IsError), DataAccessHelper.CreateParameter(context, "timeout", connection.IsTimeOut),
-                    DataAccessHelper.CreateParameter(context, "association", connection.IsAssociation), DataAccessHelper.CreateParameter(context, "graphic", connection.GraphicConfiguration));
+                    DataAccessHelper.CreateParameter(context, "association", connection.IsAssociation), DataAccessHelper.CreateParameter(context, "graphic", connection.GraphicConfigurationXml));
         }
 
         private static string Text(IDataReader reader, int i)

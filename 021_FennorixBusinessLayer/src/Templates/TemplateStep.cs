@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using Qframework.Common;
 
-namespace Fennorix.BusinessLayer.Templates.Items
+namespace Fennorix.BusinessLayer.Templates
 {
     /// <summary>
-    /// A step of a version's graph: its step class, its configuration, drawing, responses and scope
-    /// as XML.
+    /// A step of a version's graph: its step class (the assembly-qualified name of the run-time step),
+    /// its configuration, drawing, responses and scope as XML.
     /// </summary>
     public class TemplateStep : TemplateStepBase
     {
         public Guid TemplateStepClassId { get; set; }
+
+        public string StepClass { get; set; }
 
         public string Name { get; set; }
 
@@ -25,11 +28,21 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public Guid ParentStepId { get; set; }
 
+        /// <summary>
+        /// The container step (sub-process, worklet) the step stands in, as the run time reads it.
+        /// </summary>
+        public TemplateStep ParentStep { get; set; }
+
         public Guid StageId { get; set; }
 
         public Guid ReferencedWorkletId { get; set; }
 
         public Guid CustomFormId { get; set; }
+
+        /// <summary>
+        /// The template roles a user step is addressed to.
+        /// </summary>
+        public List<Guid> AddresseeRoles { get; set; } = new List<Guid>();
 
         public TemplateStep Copy(GuidCopyManager copyManager)
         {
