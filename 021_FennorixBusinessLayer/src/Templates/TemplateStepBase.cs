@@ -1,6 +1,6 @@
 using System;
 
-namespace Fennorix.BusinessLayer.Templates.Items
+namespace Fennorix.BusinessLayer.Templates
 {
     /// <summary>
     /// What every node of a version's graph has: its id.
