@@ -64,6 +64,11 @@ namespace Fennorix.BusinessLayer.Templates
         /// </summary>
         public List<TemplateStepConnection> Connections { get { return connections; } set { connections = value; } }
 
+        public TemplateStep FindStep(Guid templateStepId)
+        {
+            return steps.Find(s => s.Id == templateStepId);
+        }
+
         /// <summary>
         /// A copy of the version with its items and steps under new ids, in the same template.
         /// </summary>

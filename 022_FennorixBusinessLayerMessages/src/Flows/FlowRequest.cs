@@ -1,15 +1,25 @@
 using System;
-using Fennorix.BusinessLayer.Messages.Interfaces;
+using System.Collections.Generic;
 using Qframework.BackEnd.Messages;
+using Fennorix.BusinessLayer.Messages.Interfaces;
 
 namespace Fennorix.BusinessLayer.Messages.Flows
 {
     /// <summary>
-    /// A request about one flow.
+    /// Names a flow.
     /// </summary>
     [Serializable]
     public class FlowRequest : BaseRequestWithSession, IFlowRequest
     {
+        public FlowRequest()
+        {
+        }
+
+        public FlowRequest(Guid flowId)
+        {
+            FlowId = flowId;
+        }
+
         public Guid FlowId { get; set; }
     }
 }
