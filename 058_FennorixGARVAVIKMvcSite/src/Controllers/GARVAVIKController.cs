@@ -23,6 +23,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
     /// </summary>
     public abstract class GARVAVIKController : LayoutBaseController<GARVAVIKSessionManager, GARVAVIKSession>
     {
+        protected GARVAVIKController()
+        {
+            SessionManager = SessionManagerHelper.GetSessionManager<GARVAVIKSessionManager>();
+        }
+
         // CALENDARACTIONS
         private Fennorix.GARVAVIK.Mvc.Actions.CalendarActions _calendarActions = null;
         protected Fennorix.GARVAVIK.Mvc.Actions.CalendarActions CalendarActions

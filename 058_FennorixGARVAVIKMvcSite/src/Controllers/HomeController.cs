@@ -19,6 +19,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
     {
         private BackendActions backendActions;
 
+        public HomeController()
+        {
+            SessionManager = Qframework.Web.Mvc.SessionManagement.SessionManagerHelper.GetSessionManager<SessionManagement.GARVAVIKSessionManager>();
+        }
+
         /// <summary>
         /// Resolves the shared BackendActions instance on first use and keeps it for the rest of
         /// this controller's life.

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Fennorix.GARVAVIK.Mvc.SessionManagement;
+using Qframework.Client;
+using Qframework.Web.Mvc.SessionManagement;
+
+namespace Fennorix.GARVAVIK.Mvc.Actions
+{
+    /// <summary>
+    /// The site's indicator and configuration reads. One instance serves every request: each call
+    /// takes the connector of the site's session manager, which reads the caller's session from
+    /// the request. The indicators pass through as the API's JSON.
+    /// </summary>
+    public class BackendActions
+    {
+        public static BackendActions Instance { get; } = new BackendActions();
+
+        private static Connector Connector => SessionManagerHelper.GetSessionManager<GARVAVIKSessionManager>().Connector;
+
+        public Task<int> GetEnabledLicenseCount() => Connector.GetAsync<int>("GetEnabledLicenseCount");
+
+        public Task<int> GetEnabledUserCount() => Connector.GetAsync<int>("GetEnabledUserCount");
+
+        public Task<Dictionary<string, DateTime>> GetLicensesAboutToExpire() => Connector.GetAsync<Dictionary<string, DateTime>>("GetLicensesAboutToExpire");
+
+        public Task<object> GetLicenseUsageIndicators() => Connector.GetAsync<object>("GetLicenseUsageIndicators");
+
+        public Task<object> GetRecentSessionsIndicator() => Connector.GetAsync<object>("GetRecentSessionsIndicator");
+
+        public Task<object> GetEnabledUsersHistoryIndicator() => Connector.GetAsync<object>("GetEnabledUsersHistoryIndicator");
+    }
+}

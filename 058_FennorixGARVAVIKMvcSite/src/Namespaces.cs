@@ -1,0 +1,7 @@
+// Namespaces the site's files import that hold no type those files use; declared here so the
+// first commit's using lines resolve.
+namespace Fennorix.Shared.BusinessLayer.Models.Filtering { }
+namespace Fennorix.Shared.BusinessLayer.Models.Common { }
+namespace Qframework.Web.Mvc.Routing { }
+namespace Fennorix.GARVAVIK.BusinessLayer.Models { }
+namespace Qframework.Web.Mvc.Grid { }
