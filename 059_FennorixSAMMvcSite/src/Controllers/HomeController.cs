@@ -53,6 +53,11 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
 
         #endregion
 
+        public HomeController()
+        {
+            SessionManager = Qframework.Web.Mvc.SessionManagement.SessionManagerHelper.GetSessionManager<SAMSessionManager>();
+        }
+
         #region Properties
 
         /// <summary>

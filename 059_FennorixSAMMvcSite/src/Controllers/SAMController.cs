@@ -8,6 +8,11 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
     /// </summary>
     public abstract class SAMController : Shared.Mvc.Site.Controllers.LayoutBaseController<Mvc.SessionManagement.SAMSessionManager, Mvc.SessionManagement.SAMSession>
     {
+        protected SAMController()
+        {
+            SessionManager = Qframework.Web.Mvc.SessionManagement.SessionManagerHelper.GetSessionManager<Mvc.SessionManagement.SAMSessionManager>();
+        }
+
         private BackendActions _backendActions;
 
         /// <summary>

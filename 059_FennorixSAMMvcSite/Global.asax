@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Fennorix.SAM.Mvc.Site.MvcApplication" Language="C#" %>
