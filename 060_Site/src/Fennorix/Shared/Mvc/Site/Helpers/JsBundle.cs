@@ -4,7 +4,7 @@ using System.Web.Optimization;
 namespace Fennorix.Shared.Mvc.Site.Helpers
 {
     /// <summary>
-    /// A script bundle minified with <see cref="JsMinifier"/>.
+    /// A script bundle minified by <see cref="JsMinifier"/>.
     /// </summary>
     public class JsBundle : Bundle
     {
