@@ -13,5 +13,10 @@ namespace Fennorix.GARVAVIK.Mvc.Site
         {
             RouteConfig.RegisterRoutes(RouteTable.Routes);
         }
+
+        protected void Application_BeginRequest()
+        {
+            Fennorix.Mvc.RequestSynchronizationContext.Install();
+        }
     }
 }
