@@ -1,0 +1,21 @@
+using System.Net;
+using System.Net.Http;
+using System.Web.Http.Controllers;
+using Fennorix.Common;
+
+namespace Fennorix.Backend.API.Handlers
+{
+    /// <summary>
+    /// Refuses a call that needs licence items the installation holds no licence for. No licence
+    /// store is in the build (the licence adapters and entities are absent), so no installation
+    /// holds one: every call that names licence items is refused.
+    /// </summary>
+    public static class LicenseValidatorHandler
+    {
+        public static void OnActionExecuting(HttpActionContext actionContext, LicenseItem[] licenseItems)
+        {
+            if (licenseItems != null && licenseItems.Length > 0)
+                actionContext.Response = actionContext.Request.CreateErrorResponse(HttpStatusCode.Forbidden, "No licence covers " + string.Join(", ", licenseItems) + ".");
+        }
+    }
+}
