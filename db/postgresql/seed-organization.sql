@@ -23,3 +23,7 @@ VALUES ('8f1c2d3e-0000-4000-8000-000000000005', '8f1c2d3e-0000-4000-8000-0000000
 INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'AccessTool'),
        ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Read');
+
+-- The platform's own users' provider, which the sites' logon pages list and preselect.
+INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, is_default)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000007', '8f1c2d3e-0000-4000-8000-000000000001', 'Fennorix', 'Fennorix', true, 'localhost', 'FENNORIX', true);

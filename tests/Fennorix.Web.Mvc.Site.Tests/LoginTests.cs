@@ -7,10 +7,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
 {
     public class LoginTests
     {
-        private const string WaitsForOperations = "the login page resolves the tenant and lists providers and tenants through "
-            + "GetPublicSystemParameter, GetEnabledSimpleSecurityProviders and GetActiveTenants, which the Backend API does not publish yet";
-
-        [Fact(Skip = WaitsForOperations)]
+        [Fact]
         public void AdministratorLogsOnThroughTheLoginPage()
         {
             using (var browser = Portal.NewBrowser())
@@ -28,7 +25,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
             }
         }
 
-        [Fact(Skip = WaitsForOperations)]
+        [Fact]
         public void AWrongPasswordIsRefusedWithTheProductsMessage()
         {
             using (var browser = Portal.NewBrowser())

@@ -8,8 +8,8 @@ using Newtonsoft.Json.Serialization;
 namespace Fennorix.Backend.API
 {
     /// <summary>
-    /// Operations are reached by name: {controller}/{action}. The session operations answer under
-    /// every controller's name, as the sites' session manager posts them to its own controller.
+    /// Operations are reached by name: {controller}/{action}. The session operations and the anonymous logon operations answer
+    /// under every controller's name, as the sites' session manager posts them to its own controller.
     /// The Connector sends the arguments of GET and DELETE in the query string, so their request
     /// objects bind from it; replies are JSON with the members' own names, as the Connector reads
     /// them.
@@ -21,7 +21,7 @@ namespace Fennorix.Backend.API
             config.MessageHandlers.Add(new ActionHandler());
             config.Filters.Add(new ExceptionStatusFilterAttribute());
 
-            config.Routes.MapHttpRoute("Session", "{site}/{action}", new { controller = "Session" }, new { action = "^(GetNewSession|GetSessionInfo|CloseSession)$" });
+            config.Routes.MapHttpRoute("Session", "{site}/{action}", new { controller = "Session" }, new { action = "^(GetNewSession|GetSessionInfo|CloseSession|GetPublicSystemParameter|GetEnabledSimpleSecurityProviders|GetActiveTenants)$" });
             config.Routes.MapHttpRoute("Operations", "{controller}/{action}");
 
             config.ParameterBindingRules.Insert(0, parameter => parameter.ParameterBinderAttribute == null

@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
+using Fennorix.BusinessLayer.Multitenancy;
 using Fennorix.Common.Configuration;
+using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
 using Qframework.Common;
+using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
 
 namespace Fennorix.BackEnd.BusinessActions.Configuration
@@ -41,6 +45,33 @@ namespace Fennorix.BackEnd.BusinessActions.Configuration
         public string GetCustomParameter(GenericItemRequest<string> req)
         {
             return XmlHelper.GetAttributeValue(GetParameter("CustomParameters", req.Item), "value");
+        }
+
+        /// <summary>
+        /// A system parameter read before a session, as GetSystemParameter gives it; null when the
+        /// configuration holds none of that name, so that the sites take their default.
+        /// </summary>
+        public string GetPublicSystemParameter(string name, Guid tenantId)
+        {
+            try
+            {
+                return GetSystemParameter(new GenericItemRequest<string> { Item = name });
+            }
+            catch (FunctionalException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The installation's active tenants, which the sites offer at logon.
+        /// </summary>
+        public List<Tenant> GetActiveTenants()
+        {
+            using (var context = new DataAccessContext())
+            {
+                return DataAdapterFactory.Instance.GetTenantDataAdapter().GetTenants(context).Where(tenant => tenant.IsActive).ToList();
+            }
         }
 
         private static XmlNode GetParameter(string section, string name)
