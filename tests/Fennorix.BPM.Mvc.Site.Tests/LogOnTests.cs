@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
 {
     public class LogOnTests
     {
-        [Fact(Skip = "The log-on reads GetPublicSystemParameter, GetActiveTenants and the security providers, WebSite operations the Backend API does not publish yet")]
+        [Fact(Skip = "The log-on sets its cookie after an await, where HttpContext.Current is null under Mono: the site's Global.asax does not yet keep the request's HttpContext across awaits, as the portal's does")]
         public void AdministratorLogsOnAndSeesTheMainPage()
         {
             using (var browser = Sites.Browser())
