@@ -27,3 +27,12 @@ VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'AccessTool')
 -- The platform's own users' provider, which the sites' logon pages list and preselect.
 INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, is_default)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000007', '8f1c2d3e-0000-4000-8000-000000000001', 'Fennorix', 'Fennorix', true, 'localhost', 'FENNORIX', true);
+
+-- The administrators may use the web site's operations of the Backend API.
+INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixWebSite', 'WebSite'),
+       ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixWebSite', 'ToolConfiguration');
+-- The administrators may do every package operation on the root package.
+INSERT INTO security_role_package_operation (role_id, package_id, operation)
+SELECT '8f1c2d3e-0000-4000-8000-000000000003', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', operation
+FROM unnest(string_to_array('CreateSubItem,EditItem,DeleteItem,ViewItem,AuditItem,ManageSecurity,ManageViews,ManageLinks,ManageSidebarMenu,ManageFlows,ManageWebParts,StartFlow,RespondTask,DelegateTask,DrillDown,ViewStats,ManageCharts,ManageKpis,ManageCustomDashboards,StartFlowAsGuest,RespondTaskAsGuest,Read,Edit,Open,Respond,GetPlayerInfo,GetTemplateDiffData,FullPermission,EditPackage,EditTemplate,MyTask,SendToFlow,ReadTemplateConfiguration,ReadGraphQuery,CreatePublish,ManageDashboards,EditSystemFlowConfiguration,View,Run,Publish,RunAsGuest,PublishAsGuest,Export,READ,Update,Create,Delete,AssignSecurity,EditSystemDashboards,ManagePersonalPreferences,ViewSelfFlow,FennorixFlowsAdmin,EditCustomizationSettings,ViewChart,ManageListView,ViewKpi,ViewDashboard,PackageProperties,DoOperationToFlowsAndTasks,Preview,PackageView,PackageManage,PackageModify,PackageDelete,PackagePublish,CaseContribute,CaseOwn,FormCaseArchiving', ',')) AS operation;
