@@ -32,7 +32,7 @@ namespace Fennorix.Backend.API.Filters
         {
             if (idPosition == OrganizationNodeIdPosition.Reserved || requestType == OrganizationNodeRequestType.None)
                 return;
-            var nodeId = RequestItemHelper.FindId(actionContext, "nodeId", "organizationNodeId", "parentId", "containerId", requestType + "Id", "id");
+            var nodeId = RequestItemHelper.FindId(actionContext, "nodeId", "organizationNodeId", "parentNodeId");
             if (nodeId == Guid.Empty)
                 return;
             var allowed = new SecurityAction(PipelineVariablesHelper.GetActionId(actionContext.Request)).GetMyOrganizationNodeSecurityDescriptorById(nodeId);
