@@ -12,7 +12,7 @@ namespace Qframework.Web.Mvc.Handlers
     /// keeps its message, a technical one gets the generic message, any other is traced and, off
     /// debugging, hidden behind the unknown-error message.
     /// </summary>
-    public sealed class JsonErrorHandlerAttribute : FilterAttribute, IExceptionFilter
+    public class JsonErrorHandlerAttribute : FilterAttribute, IExceptionFilter
     {
         private readonly bool useOriginalExceptionMessage;
 
