@@ -1,2 +1,10 @@
 // Lets a first-commit using line resolve whose namespace holds no type those files use.
 namespace Fennorix.Web.Mvc.Controllers { }
+namespace Fennorix.Common.Constants { }
+namespace Fennorix.Common.Enums { }
+namespace Fennorix.Web.Mvc.Business.Actions { }
+namespace Qframework.WebStandard.Authentication.Attributes { }
+namespace Qframework.WebStandard.Authentication.Multitenancy { }
+namespace Fennorix.BusinessLayer.Messages.Views { }
+namespace Fennorix.BusinessLayer.Models.Flows { }
+namespace Fennorix.Web.Mvc.Site.Filters { }

@@ -1,14 +1,23 @@
 using System;
+using System.Collections.Generic;
 
 namespace Fennorix.Web.Mvc.Models
 {
     /// <summary>
-    /// A flow as its pages show it: the flow, its template and version.
+    /// A flow as the portal's forms show and post it: its template and version, name, description
+    /// and data items.
     /// </summary>
     public class FlowModel
     {
         public Guid FlowId { get; set; }
         public Guid TemplateId { get; set; }
         public Guid VersionId { get; set; }
+        public long FlowCorrelativeId { get; set; }
+        public string FlowName { get; set; }
+        public string FlowDescription { get; set; }
+        public string TemplateName { get; set; }
+        public string TemplateVersionName { get; set; }
+        public List<DataItemModel> Data { get; set; } = new List<DataItemModel>();
+        public CustomFormModel CustomForm { get; set; }
     }
 }

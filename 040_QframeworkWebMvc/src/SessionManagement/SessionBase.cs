@@ -6,7 +6,7 @@ namespace Qframework.Web.Mvc.SessionManagement {
     /// Plain mutable holder for one signed-in session; every property can be set freely and nothing
     /// is validated.
     /// </summary>
-    public class SessionBase {
+    public partial class SessionBase {
         public SessionBase() {
         }
 

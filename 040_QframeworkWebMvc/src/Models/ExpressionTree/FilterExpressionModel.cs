@@ -1,10 +1,13 @@
+using System.Collections.Generic;
+
 namespace Qframework.Web.Mvc.Models.ExpressionTree
 {
     /// <summary>
-    /// The search conditions a page's filter builder posts, as its JSON.
+    /// A group of a filter tree: its conditions and groups, joined by its operator.
     /// </summary>
-    public class FilterExpressionModel
+    public class FilterExpressionModel : FilterNodeModel
     {
-        public string Expression { get; set; }
+        public FilterOperator Operator { get; set; }
+        public List<FilterNodeModel> Conditions { get; set; } = new List<FilterNodeModel>();
     }
 }

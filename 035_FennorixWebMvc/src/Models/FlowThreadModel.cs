@@ -1,0 +1,6 @@
+namespace Fennorix.Web.Mvc.Models
+{
+    public class FlowThreadModel
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using Fennorix.Common;
+
+namespace Fennorix.Web.Mvc.Models
+{
+    /// <summary>
+    /// A view of the flow lists.
+    /// </summary>
+    public class FlowViewModel : ViewModel
+    {
+        public FlowViewModel(ViewType viewType) : base(viewType)
+        {
+        }
+    }
+}

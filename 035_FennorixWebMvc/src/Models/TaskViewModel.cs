@@ -1,0 +1,14 @@
+using Fennorix.Common;
+
+namespace Fennorix.Web.Mvc.Models
+{
+    /// <summary>
+    /// A view of the task lists.
+    /// </summary>
+    public class TaskViewModel : ViewModel
+    {
+        public TaskViewModel(ViewType viewType) : base(viewType)
+        {
+        }
+    }
+}

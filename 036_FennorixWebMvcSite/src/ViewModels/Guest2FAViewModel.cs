@@ -1,0 +1,6 @@
+namespace Fennorix.Web.Mvc.Site.ViewModels
+{
+    public class Guest2FAViewModel
+    {
+    }
+}
