@@ -118,6 +118,11 @@ namespace Fennorix.Web.Mvc
             return ToModel(await SessionManager.Connector.PutAsync<FlowMessage>("GetFlowRenderInfo", new FlowRequest { FlowId = flowId }), new FlowModel());
         }
 
+        public async Task<FlowModel> GetFlowInfoAsync(Guid flowId)
+        {
+            return ToModel(await SessionManager.Connector.PutAsync<FlowMessage>("GetFlowInfo", new FlowRequest { FlowId = flowId }), new FlowModel());
+        }
+
         public async Task<FlowModel> GetFlowEditFormAsync(Guid flowId)
         {
             return ToModel(await SessionManager.Connector.PutAsync<FlowMessage>("GetEditFlowRenderInfo", new FlowRequest { FlowId = flowId }), new FlowModel());

@@ -1,8 +1,10 @@
 using System;
 using System.Threading.Tasks;
+using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.Common;
 using Fennorix.Web.Mvc.SessionManagement;
 using Qframework.BusinessLayer.Messages.Interaction;
+using Qframework.BusinessLayer.Messages.Lists;
 using Qframework.Common;
 using Qframework.Web.Mvc.Models;
 
@@ -76,6 +78,45 @@ namespace Fennorix.Web.Mvc
                     return DomainDataType.FullText;
                 default:
                     return DomainDataType.String;
+            }
+        }
+
+        /// <summary>
+        /// A page of the list a view of the type shows, through the list operation of that type.
+        /// </summary>
+        public Task<ListResponse> GetPackageList(ViewType listType, PackageListRequest request)
+        {
+            return SessionManager.Connector.PostAsync<ListResponse>(GetListOperation(listType), request);
+        }
+
+        private static string GetListOperation(ViewType listType)
+        {
+            switch (listType)
+            {
+                case ViewType.MyRespondedTasks:
+                    return "GetMyRespondedTasks";
+                case ViewType.MyWork:
+                    return "GetMyNotifications";
+                case ViewType.MyActions:
+                    return "GetMyActions";
+                case ViewType.FlowOverview:
+                case ViewType.FlowsDashboard:
+                    return "GetFlows";
+                case ViewType.FlowDiagram:
+                case ViewType.FlowsOverview:
+                    return "GetTemplateVersions";
+                case ViewType.TaskDiagram:
+                case ViewType.TasksOverview:
+                case ViewType.TasksDashboard:
+                case ViewType.ProcessOverview:
+                    return "GetTasksTo";
+                case ViewType.ActionDiagram:
+                case ViewType.ActionsDashboard:
+                    return "GetActionsTo";
+                case ViewType.WorkQueueInbox:
+                    return "GetWorkQueueTasksTo";
+                default:
+                    return "GetMyTasks";
             }
         }
     }

@@ -8,3 +8,8 @@ namespace Qframework.WebStandard.Authentication.Multitenancy { }
 namespace Fennorix.BusinessLayer.Messages.Views { }
 namespace Fennorix.BusinessLayer.Models.Flows { }
 namespace Fennorix.Web.Mvc.Site.Filters { }
+namespace Fennorix.Web.Mvc.Client.GraphicalObjects { }
+namespace Fennorix.Web.Mvc.Site.MessagesToModel { }
+namespace Fennorix.BusinessLayer.SecurityActions { }
+namespace Fennorix.Web.Mvc.Models.GraphicalObjects { }
+namespace Fennorix.Web.Mvc.Activities { }

@@ -9,7 +9,7 @@ namespace Qframework.Web.Mvc
     /// <summary>
     /// Helpers the sites share to hand their resources to the browser.
     /// </summary>
-    public static class CommonsHelper
+    public static partial class CommonsHelper
     {
         /// <summary>
         /// Appends each string of the resource manager as one `'key': 'text',` line of a

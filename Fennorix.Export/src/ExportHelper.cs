@@ -13,7 +13,7 @@ namespace Fennorix.Export
     /// Turns a package of the back end (a PackageRequestResponse tree) into its export message and
     /// back.
     /// </summary>
-    public static class ExportHelper
+    public static partial class ExportHelper
     {
         public static PackageMessage Transform(PackageRequestResponse package)
         {

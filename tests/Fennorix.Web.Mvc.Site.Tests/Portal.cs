@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -24,6 +25,16 @@ namespace Fennorix.Web.Mvc.Site.Tests
         {
             var handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false };
             return new HttpClient(handler) { BaseAddress = new Uri(Url), Timeout = TimeSpan.FromMinutes(3) };
+        }
+
+        /// <summary>
+        /// Logs the administrator on through the login page.
+        /// </summary>
+        public static void LogOn(HttpClient browser)
+        {
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
+            if (browser.PostAsync("Home/Login", form).Result.StatusCode != HttpStatusCode.Redirect)
+                throw new InvalidOperationException("The administrator was not logged on.");
         }
 
         private static string Start()

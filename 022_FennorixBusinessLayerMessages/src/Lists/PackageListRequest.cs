@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 namespace Fennorix.BusinessLayer.Messages.Lists
 {
     [Serializable()]
-    public class PackageListRequest : ListRequest, IRequestWithSession, IPackageRequest
+    public partial class PackageListRequest : ListRequest, IRequestWithSession, IPackageRequest
     {
 		/// <summary>
 		/// Separator string used to split relative date values into parts; changing it breaks

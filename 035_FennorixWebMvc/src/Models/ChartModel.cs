@@ -20,7 +20,7 @@ namespace Fennorix.Web.Mvc.Models
         public ChartType ChartType { get; set; }
         public List<ColumnAppearanceModel> Columns { get; set; } = new List<ColumnAppearanceModel>();
         public List<SortCondition> SortConditions { get; set; } = new List<SortCondition>();
-        public FilterExpressionModel FilterConditions { get; set; }
+        public FilterExpressionModel FilterConditions { get; set; } = new FilterExpressionModel();
         public List<ParameterCondition> ParameterConditions { get; set; } = new List<ParameterCondition>();
         public int PageSize { get; set; }
         public int PageButtonCount { get; set; }

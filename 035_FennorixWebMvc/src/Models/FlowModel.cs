@@ -12,7 +12,7 @@ namespace Fennorix.Web.Mvc.Models
         public Guid FlowId { get; set; }
         public Guid TemplateId { get; set; }
         public Guid VersionId { get; set; }
-        public long FlowCorrelativeId { get; set; }
+        public long? FlowCorrelativeId { get; set; }
         public string FlowName { get; set; }
         public string FlowDescription { get; set; }
         public string TemplateName { get; set; }

@@ -18,7 +18,7 @@ namespace Fennorix.Web.Mvc.Models
 
         public ViewModel(ViewType viewType)
         {
-            ViewType = viewType;
+            ListType = viewType;
         }
 
         public Guid ListId { get; set; }
@@ -26,10 +26,16 @@ namespace Fennorix.Web.Mvc.Models
         public Guid ListOwner { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
-        public ViewType ViewType { get; set; }
+        public ViewType ListType { get; set; }
+        public bool IsPersonal { get; set; }
         public List<ColumnAppearanceModel> Columns { get; set; } = new List<ColumnAppearanceModel>();
+
+        /// <summary>
+        /// Columns read for each row beside those shown (the ids the page's links need).
+        /// </summary>
+        public List<string> ColumnsId { get; set; } = new List<string>();
         public List<SortCondition> SortConditions { get; set; } = new List<SortCondition>();
-        public FilterExpressionModel FilterConditions { get; set; }
+        public FilterExpressionModel FilterConditions { get; set; } = new FilterExpressionModel();
         public List<ParameterCondition> ParameterConditions { get; set; } = new List<ParameterCondition>();
         public int PageSize { get; set; }
         public int PageButtonCount { get; set; }

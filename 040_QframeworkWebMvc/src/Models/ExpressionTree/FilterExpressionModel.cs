@@ -9,5 +9,13 @@ namespace Qframework.Web.Mvc.Models.ExpressionTree
     {
         public FilterOperator Operator { get; set; }
         public List<FilterNodeModel> Conditions { get; set; } = new List<FilterNodeModel>();
+
+        /// <summary>
+        /// Both expressions: a row must match this one and the other.
+        /// </summary>
+        public FilterExpressionModel CombineFilterExpression(FilterExpressionModel other)
+        {
+            return new FilterExpressionModel { Operator = FilterOperator.AND, Conditions = new List<FilterNodeModel> { this, other } };
+        }
     }
 }
