@@ -13,7 +13,7 @@ namespace Fennorix.Web.Mvc
     /// The portal's flow operations of the Backend API: each call names the back-end operation and
     /// turns its flow and task messages into the forms' models and back.
     /// </summary>
-    public class FlowActions : FennorixActions
+    public partial class FlowActions : FennorixActions
     {
         public FlowActions()
         {
