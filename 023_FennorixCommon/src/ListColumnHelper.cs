@@ -76,5 +76,51 @@ namespace Fennorix.Common
                     return ViewType.TasksOverview;
             }
         }
+
+        /// <summary>
+        /// How a column's text values parse, by the column's domain data type.
+        /// </summary>
+        public static TextParser.ValueType GetValueType(DomainDataType dataType)
+        {
+            switch (dataType)
+            {
+                case DomainDataType.Guid:
+                    return TextParser.ValueType.Guid;
+                case DomainDataType.Integer:
+                case DomainDataType.Number:
+                    return TextParser.ValueType.Integer;
+                case DomainDataType.Decimal:
+                    return TextParser.ValueType.Decimal;
+                case DomainDataType.DateTime:
+                case DomainDataType.Date:
+                case DomainDataType.Time:
+                    return TextParser.ValueType.Date;
+                case DomainDataType.Boolean:
+                case DomainDataType.Bool:
+                    return TextParser.ValueType.Boolean;
+                default:
+                    return TextParser.ValueType.Guid;
+            }
+        }
+
+        /// <summary>
+        /// Whether the aggregation applies to the column: counts to any column, sums and averages
+        /// to numbers, minimums and maximums to numbers and dates.
+        /// </summary>
+        public static bool IsAggregationSupportedColumnType(ListColumnType columnType, TextParser.ValueType valueType, AggregateFunction aggregation)
+        {
+            bool number = valueType == TextParser.ValueType.Integer || valueType == TextParser.ValueType.Decimal;
+            switch (aggregation)
+            {
+                case AggregateFunction.Sum:
+                case AggregateFunction.Average:
+                    return number;
+                case AggregateFunction.Minimum:
+                case AggregateFunction.Maximum:
+                    return number || valueType == TextParser.ValueType.Date;
+                default:
+                    return true;
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.Common;
+using Fennorix.Web.Mvc.Models;
 using Fennorix.Web.Mvc.SessionManagement;
 using Qframework.BusinessLayer.Messages.Interaction;
 using Qframework.BusinessLayer.Messages.Lists;
@@ -49,6 +50,16 @@ namespace Fennorix.Web.Mvc
             if (Enum.TryParse(info.DomainType, out ControlType controlType))
                 model.ControlType = controlType;
             return model;
+        }
+
+        /// <summary>
+        /// The domain data type of a list column: a template datum's, or a system column's.
+        /// </summary>
+        public async Task<DomainDataType> GetColumnType(ListColumnInfo column)
+        {
+            if (column.IsApplicationData && column.ItemId.HasValue)
+                return (await GetTemplateDataRenderInfo(column.ItemId.Value)).DataType;
+            return GetDomainDataType(column.ColumnType.GetSystemColumnType());
         }
 
         /// <summary>

@@ -13,3 +13,4 @@ namespace Fennorix.Web.Mvc.Site.MessagesToModel { }
 namespace Fennorix.BusinessLayer.SecurityActions { }
 namespace Fennorix.Web.Mvc.Models.GraphicalObjects { }
 namespace Fennorix.Web.Mvc.Activities { }
+namespace Qframework.Web.Mvc.Models.Json { }

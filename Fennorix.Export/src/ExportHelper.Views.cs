@@ -10,10 +10,22 @@ namespace Fennorix.Export
         /// </summary>
         public static ViewMessage Transform(TemplateViewMessage view)
         {
-            var message = new ViewMessage();
-            foreach (var property in typeof(TemplateViewMessage).GetProperties())
+            return Copy(view, new ViewMessage());
+        }
+
+        /// <summary>
+        /// A chart of the back end as its export message: every property of the chart.
+        /// </summary>
+        public static ChartMessage Transform(TemplateChartMessage chart)
+        {
+            return Copy(chart, new ChartMessage());
+        }
+
+        private static TMessage Copy<T, TMessage>(T item, TMessage message) where TMessage : T
+        {
+            foreach (var property in typeof(T).GetProperties())
                 if (property.CanWrite && property.GetIndexParameters().Length == 0)
-                    property.SetValue(message, property.GetValue(view));
+                    property.SetValue(message, property.GetValue(item));
             return message;
         }
     }

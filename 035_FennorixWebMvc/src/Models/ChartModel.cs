@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Fennorix.Common;
 using Qframework.BusinessLayer.Messages.Lists;
+using Qframework.Common;
 using Qframework.Web.Mvc.Models.ExpressionTree;
 
 namespace Fennorix.Web.Mvc.Models
@@ -24,5 +25,10 @@ namespace Fennorix.Web.Mvc.Models
         public List<ParameterCondition> ParameterConditions { get; set; } = new List<ParameterCondition>();
         public int PageSize { get; set; }
         public int PageButtonCount { get; set; }
+        public bool IsPersonal { get; set; }
+        public GraphicTypeModel GraphicType { get; set; }
+        public SeriesAppearance Measure { get; set; }
+        public List<SeriesAppearance> Dimensions { get; set; } = new List<SeriesAppearance>();
+        public AggregateFunction Aggregation { get; set; }
     }
 }

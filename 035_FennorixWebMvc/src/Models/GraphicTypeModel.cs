@@ -61,6 +61,11 @@ namespace Fennorix.Web.Mvc.Models
         /// <summary>
         /// Stacked column chart type.
         /// </summary>
-        StackedColumn
+        StackedColumn,
+
+        /// <summary>
+        /// Funnel chart type.
+        /// </summary>
+        Funnel
     }
 }

@@ -13,7 +13,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
     /// Base for site controllers: each helper below is created on first use and then reused for the
     /// rest of this controller instance, all sharing the same session manager.
     /// </summary>
-    public abstract class FennorixController : LayoutBaseController<FennorixSessionManager, FennorixSession>
+    public abstract partial class FennorixController : LayoutBaseController<FennorixSessionManager, FennorixSession>
     {
         /// <summary>
         /// Backing fields stay null until the matching property is first read; nothing else assigns

@@ -1,6 +1,7 @@
 using System;
+using Fennorix.Common;
 
-namespace Fennorix.Common
+namespace Fennorix.Web.Mvc.Models
 {
     /// <summary>
     /// What a list column's id names: a system column (a ListColumnType's name), or a template

@@ -1,0 +1,29 @@
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Fennorix.Web.Mvc.Site.Tests
+{
+    public class ChartTests
+    {
+        [Fact]
+        public void AChartOfTheTemplatesCountsTheirProductionVersions()
+        {
+            Database.AddTemplateWithATask("Charted template", "Chart task");
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                var request = "{\"Chart\":{\"ChartType\":\"TaskTypeSummary\",\"PackageId\":\"" + Database.RootPackageId + "\",\"Aggregation\":\"Count\","
+                    + "\"GraphicType\":\"ClusteredColumn\",\"Measure\":{\"Id\":\"TemplateVersionId\",\"Name\":\"Versions\"},\"Dimensions\":[{\"Id\":\"TemplateName\",\"Name\":\"Template\"}]}}";
+                var reply = JObject.Parse(browser.PostAsync("Chart/GetData", new StringContent(request, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result);
+
+                Assert.Equal("OK", (string)reply["result"]);
+                var trace = (JObject)((JArray)reply["data"]["data"]).Single();
+                int index = ((JArray)trace["x"]).Select(x => (string)x).ToList().IndexOf("Charted template");
+                Assert.Equal("1", (string)trace["y"][index]);
+            }
+        }
+    }
+}

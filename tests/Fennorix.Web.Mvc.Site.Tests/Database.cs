@@ -1,0 +1,53 @@
+using System;
+using System.Diagnostics;
+
+namespace Fennorix.Web.Mvc.Site.Tests
+{
+    /// <summary>
+    /// Rows the tests need that no portal operation makes yet (templates, flows), written with psql
+    /// into the database the README creates.
+    /// </summary>
+    public static class Database
+    {
+        public const string TenantId = "8f1c2d3e-0000-4000-8000-000000000001";
+        public const string AdministratorId = "8f1c2d3e-0000-4000-8000-000000000002";
+        public const string RootPackageId = "e4e28a10-960c-4078-bec7-6f9a3f93e940";
+
+        /// <summary>
+        /// A template in the root package, named as given, with its production version and a flow
+        /// of that version whose task waits for the administrator.
+        /// </summary>
+        public static void AddTemplateWithATask(string templateName, string taskName)
+        {
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString();
+            Run($@"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES
+                     ('{template}', '{TenantId}', '{RootPackageId}', 'Template', '{templateName}'),
+                     ('{version}', '{TenantId}', '{template}', 'Version', 'V1');
+                   INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}');
+                   INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);
+                   INSERT INTO flow (id, tenant_id, template_version_id, name, status, starter_user_id) VALUES ('{flow}', '{TenantId}', '{version}', 'A flow', 0, '{AdministratorId}');
+                   INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{step}', '{flow}', '{Guid.NewGuid()}', '{taskName}', 0);
+                   INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{Guid.NewGuid()}', '{step}', '{flow}', '{AdministratorId}', 0);");
+        }
+
+        private static void Run(string sql)
+        {
+            var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardError = true
+            };
+            start.EnvironmentVariables["PGPASSWORD"] = "fennorix";
+            using (var psql = Process.Start(start))
+            {
+                psql.StandardInput.Write(sql);
+                psql.StandardInput.Close();
+                string error = psql.StandardError.ReadToEnd();
+                psql.WaitForExit();
+                if (psql.ExitCode != 0)
+                    throw new InvalidOperationException(error);
+            }
+        }
+    }
+}
