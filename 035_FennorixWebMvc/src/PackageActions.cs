@@ -33,7 +33,7 @@ namespace Fennorix.Web.Mvc
             return SessionManager.Connector.Get<bool>("IsOperationAllowed", new { operation, packageId });
         }
 
-        public Task<bool> IsOperationAllowedAsync(PackageOperation operation, Guid? packageId)
+        public Task<bool> IsOperationAllowedAsync(PackageOperation operation, Guid? packageId = null)
         {
             return SessionManager.Connector.GetAsync<bool>("IsOperationAllowed", new { operation, packageId });
         }

@@ -14,3 +14,5 @@ namespace Fennorix.BusinessLayer.SecurityActions { }
 namespace Fennorix.Web.Mvc.Models.GraphicalObjects { }
 namespace Fennorix.Web.Mvc.Activities { }
 namespace Qframework.Web.Mvc.Models.Json { }
+namespace Fennorix.Web.Mvc.Site.Extensions { }
+namespace Qframework.Web.Mvc.Extensions { }

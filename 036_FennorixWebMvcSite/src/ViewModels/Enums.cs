@@ -3,7 +3,7 @@ namespace Fennorix.Web.Mvc.Site.ViewModels
     /// <summary>
     /// Values follow declaration order starting at 0.
     /// </summary>
-    public enum CustomDashboardType { MyDashboard, PublicDashboard }
+    public enum CustomDashboardType { MyDashboard, PublicDashboard, Personal = MyDashboard }
 
     public enum ImageRequestType
     {
