@@ -187,7 +187,7 @@ namespace Fennorix.Web.Mvc
             model.FlowId = message.FlowId;
             model.TemplateId = message.TemplateId;
             model.VersionId = message.VersionId;
-            model.FlowCorrelativeId = message.FlowCorrelativeId;
+            model.FlowCorrelativeId.Value = message.FlowCorrelativeId.ToString();
             model.FlowName = message.FlowName;
             model.FlowDescription = message.FlowDescription;
             model.TemplateName = message.TemplateName;
@@ -203,7 +203,7 @@ namespace Fennorix.Web.Mvc
             model.FlowStepToId = message.FlowStepToId;
             model.TemplateId = message.TemplateId;
             model.VersionId = message.VersionId;
-            model.FlowCorrelativeId = message.FlowCorrelativeId;
+            model.FlowCorrelativeId.Value = message.FlowCorrelativeId.ToString();
             model.FlowName = message.FlowName;
             model.FlowDescription = message.FlowDescription;
             model.TemplateName = message.TemplateName;
@@ -224,9 +224,7 @@ namespace Fennorix.Web.Mvc
             {
                 DataId = d.DataId,
                 Name = d.DataId.ToString(),
-                Values = d.Values,
-                Value = d.Values.FirstOrDefault(),
-                Instances = d.Values.Select(v => new DataInstanceValue { Value = v }).ToList()
+                Values = d.Values.Select(v => new DataInstanceValue { Value = v }).ToList()
             }).ToList();
         }
 
@@ -235,7 +233,7 @@ namespace Fennorix.Web.Mvc
             foreach (var item in model.Data ?? new System.Collections.Generic.List<DataItemModel>())
             {
                 var data = new DataMessageBase { DataId = item.DataId };
-                data.Values.AddRange(item.Values ?? (item.Value == null ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { item.Value }));
+                data.Values.AddRange(item.Values.Select(v => v.Value));
                 message.Data.Add(data);
             }
         }

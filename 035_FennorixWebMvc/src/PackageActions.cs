@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Templates;
 using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.Common;
@@ -129,6 +133,71 @@ namespace Fennorix.Web.Mvc
                 default:
                     return "GetMyTasks";
             }
+        }
+
+        /// <summary>
+        /// The templates whose production version the user can start.
+        /// </summary>
+        public async Task<List<TemplateInfoModel>> GetTemplates()
+        {
+            var request = new PackageListRequest(PackageInfo.RootPackageId) { Recursive = true, PageSize = int.MaxValue, PageToRetrieve = 1 };
+            foreach (var column in new[] { "TemplateId", "TemplateVersionId", "TemplateName", "TemplateDescription" })
+                request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(column));
+            var list = await SessionManager.Connector.PostAsync<ListResponse>("GetTemplateVersionsToStartFlow", request);
+            return list.ListData.Rows.Cast<DataRow>().Select(r => new TemplateInfoModel
+            {
+                TemplateId = Guid.Parse(r["TemplateId"].ToString()),
+                VersionId = Guid.Parse(r["TemplateVersionId"].ToString()),
+                Name = r["TemplateName"] as string,
+                Description = r["TemplateDescription"] as string
+            }).ToList();
+        }
+
+        public async Task<bool> IsBpmn(Guid versionId)
+        {
+            return (await GetTemplateVersionGraphInfo(versionId)).IsBpmn;
+        }
+
+        public Task<TemplateVersionRequestResponse> GetTemplateVersionGraphInfo(Guid versionId)
+        {
+            return SessionManager.Connector.PutAsync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = versionId });
+        }
+
+        /// <summary>
+        /// The version's drawing; the flow's steps are named on it by the page's script.
+        /// </summary>
+        public Task<TemplateVersionRequestResponse> GetTemplateVersionGraphInfoWithFlowNames(Guid templateId, Guid versionId, List<FlowStepModel> flowSteps, Guid? containerStepId)
+        {
+            return GetTemplateVersionGraphInfo(versionId);
+        }
+
+        public async Task<List<TemplateStepModel>> GetTemplateSteps(Guid templateId, Guid versionId)
+        {
+            var version = await GetTemplateVersionGraphInfo(versionId);
+            return version.Steps.Select(s => new TemplateStepModel
+            {
+                TemplateStepId = s.Id,
+                TemplateStepClassId = s.TemplateStepClassId,
+                ParentTemplateStepId = s.ParentTemplateStepId ?? Guid.Empty,
+                Name = s.Name
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The data of a version and of the packages above it, by id.
+        /// </summary>
+        public async Task<Dictionary<Guid, TemplateDataModel>> GetTemplateData(Guid versionId)
+        {
+            var data = await SessionManager.Connector.GetAsync<TemplateDataMessage>("GetInheritedTemplateData", new { packageId = versionId });
+            return data.TemplateData.Rows.Cast<TemplateDataMessage.TemplateDataRow>().ToDictionary(r => Guid.Parse(r.Id), r => new TemplateDataModel
+            {
+                Id = Guid.Parse(r.Id),
+                Name = r.Name,
+                Description = r.Description,
+                DomainName = r.DomainName,
+                Group = r.GroupName,
+                Line = r.LineBlock
+            });
         }
     }
 }

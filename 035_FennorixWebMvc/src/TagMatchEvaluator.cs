@@ -31,9 +31,9 @@ namespace Fennorix.Web.Mvc
                 if (name.Equals("FlowName", StringComparison.OrdinalIgnoreCase))
                     return flow.FlowName ?? string.Empty;
                 if (step != null && name.Equals("StepName", StringComparison.OrdinalIgnoreCase))
-                    return step.Name ?? string.Empty;
+                    return step.FlowStepName ?? string.Empty;
                 var data = flow.Data.FirstOrDefault(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase));
-                return data == null ? match.Value : string.Join(";", data.Instances.Select(v => v.Value));
+                return data == null ? match.Value : string.Join(";", data.Values.Select(v => v.Value));
             });
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
 using Fennorix.Web.Mvc.Models;
 using Fennorix.Web.Mvc.SessionManagement;
@@ -87,22 +88,45 @@ namespace Fennorix.Web.Mvc
 
         private static ViewModel ToModel(TemplateViewMessage message, bool isPersonal)
         {
-            return new ViewModel(message.ListType)
+            var view = NewView(message.ListType);
+            view.ListId = message.ListId;
+            view.PackageId = message.PackageId;
+            view.ListOwner = message.ListOwner;
+            view.Name = message.Name;
+            view.Description = message.Description;
+            view.IsPersonal = isPersonal;
+            view.Columns = (message.Columns ?? new List<Qframework.BusinessLayer.Messages.Lists.ColumnAppearance>())
+                .Select(c => new ColumnAppearanceModel(c.Id, c.Name, c.HorizontalAlign)).ToList();
+            view.SortConditions = message.SortConditions ?? new List<Qframework.BusinessLayer.Messages.Lists.SortCondition>();
+            view.FilterConditions = ModelToMessageHelper.ToFilterExpressionModel(message.FilterExpression);
+            view.ParameterConditions = message.ParameterConditions ?? new List<Qframework.BusinessLayer.Messages.Lists.ParameterCondition>();
+            view.PageSize = message.PageSize;
+            view.PageButtonCount = message.PageButtonCount;
+            return view;
+        }
+
+        /// <summary>
+        /// A view of the model of its list: actions, tasks, notifications, flows or templates.
+        /// </summary>
+        private static ViewModel NewView(ViewType listType)
+        {
+            switch (listType)
             {
-                ListId = message.ListId,
-                PackageId = message.PackageId,
-                ListOwner = message.ListOwner,
-                Name = message.Name,
-                Description = message.Description,
-                IsPersonal = isPersonal,
-                Columns = (message.Columns ?? new List<Qframework.BusinessLayer.Messages.Lists.ColumnAppearance>())
-                    .Select(c => new ColumnAppearanceModel(c.Id, c.Name, c.HorizontalAlign)).ToList(),
-                SortConditions = message.SortConditions ?? new List<Qframework.BusinessLayer.Messages.Lists.SortCondition>(),
-                FilterConditions = ModelToMessageHelper.ToFilterExpressionModel(message.FilterExpression),
-                ParameterConditions = message.ParameterConditions ?? new List<Qframework.BusinessLayer.Messages.Lists.ParameterCondition>(),
-                PageSize = message.PageSize,
-                PageButtonCount = message.PageButtonCount
-            };
+                case ViewType.MyActions:
+                case ViewType.ActionDiagram:
+                case ViewType.ActionsDashboard:
+                    return new ActionViewModel(listType);
+                case ViewType.MyWork:
+                    return new NotificationViewModel(listType);
+                case ViewType.FlowOverview:
+                case ViewType.FlowsDashboard:
+                    return new FlowViewModel(listType);
+                case ViewType.FlowDiagram:
+                case ViewType.FlowsOverview:
+                    return new TemplateViewModel(listType);
+                default:
+                    return new TaskViewModel(listType);
+            }
         }
 
         private static TemplateViewMessage ToMessage(ViewModel view)

@@ -4,3 +4,4 @@
 global using Qframework.Web.Authentication.Attributes;
 global using GuestUserPolicy = Qframework.Common.GuestUserPolicy;
 global using ViewType = Fennorix.Common.ViewType;
+global using TenantResolver = Qframework.WebStandard.Authentication.Multitenancy.TenantResolver;

@@ -4,7 +4,7 @@ namespace Fennorix.Common.Constants { }
 namespace Fennorix.Common.Enums { }
 namespace Fennorix.Web.Mvc.Business.Actions { }
 namespace Qframework.WebStandard.Authentication.Attributes { }
-namespace Qframework.WebStandard.Authentication.Multitenancy { }
+
 namespace Fennorix.BusinessLayer.Messages.Views { }
 namespace Fennorix.BusinessLayer.Models.Flows { }
 namespace Fennorix.Web.Mvc.Site.Filters { }

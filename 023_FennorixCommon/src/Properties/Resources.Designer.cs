@@ -130,7 +130,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string SystemUser {
+        public static string SystemUser {
             get {
                 return ResourceManager.GetString("SystemUser", resourceCulture);
             }

@@ -50,6 +50,16 @@ namespace Fennorix.Web.Mvc.Models
             set { this["isFromDesigner"] = value; }
         }
 
+        /// <summary>
+        /// An MVC view of this site, rather than a WebForms page.
+        /// </summary>
+        [ConfigurationProperty("isMvc", DefaultValue = true)]
+        public bool IsMvc
+        {
+            get { return (bool)this["isMvc"]; }
+            set { this["isMvc"] = value; }
+        }
+
         public bool IsArea => !string.IsNullOrEmpty(AreaName);
     }
 }

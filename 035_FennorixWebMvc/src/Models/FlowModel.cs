@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Qframework.Web.Mvc.Models;
 
 namespace Fennorix.Web.Mvc.Models
 {
@@ -12,7 +13,8 @@ namespace Fennorix.Web.Mvc.Models
         public Guid FlowId { get; set; }
         public Guid TemplateId { get; set; }
         public Guid VersionId { get; set; }
-        public long? FlowCorrelativeId { get; set; }
+        public InteractionItemModel FlowCorrelativeId { get; set; } = new InteractionItemModel();
+        public Guid FlowCurrentStageId { get; set; }
         public string FlowName { get; set; }
         public string FlowDescription { get; set; }
         public string TemplateName { get; set; }

@@ -152,5 +152,19 @@ namespace Fennorix.Web.Mvc.Site.Properties {
         public static string YouMustSelectTheChartMeasure => ResourceManager.GetString("YouMustSelectTheChartMeasure", resourceCulture);
 
         public static string YourTimeToAccessTaskExpiredMustAuthenticateAgain => ResourceManager.GetString("YourTimeToAccessTaskExpiredMustAuthenticateAgain", resourceCulture);
+
+        public static string ActionType => ResourceManager.GetString("ActionType", resourceCulture);
+
+        public static string ExpiredLinkRequestAnother => ResourceManager.GetString("ExpiredLinkRequestAnother", resourceCulture);
+
+        public static string InitialValue => ResourceManager.GetString("InitialValue", resourceCulture);
+
+        public static string ModifiedBy => ResourceManager.GetString("ModifiedBy", resourceCulture);
+
+        public static string UnathorizedMessageDetails => ResourceManager.GetString("UnathorizedMessageDetails", resourceCulture);
+
+        public static string WebFormsAreNotSupportedForGuests => ResourceManager.GetString("WebFormsAreNotSupportedForGuests", resourceCulture);
+
+        public static string YouHaveDelegatedCorrectly => ResourceManager.GetString("YouHaveDelegatedCorrectly", resourceCulture);
     }
 }

@@ -8,7 +8,7 @@ namespace Qframework.Web.Mvc.Models
     /// <summary>
     /// A security member (user, group, role...) as member pickers list it.
     /// </summary>
-    public class SimpleSecurityMemberModel
+    public partial class SimpleSecurityMemberModel
     {
         public SimpleSecurityMemberModel()
         {

@@ -5,7 +5,7 @@ using Qframework.Common;
 
 namespace Fennorix.Mvc.Helpers
 {
-  public class LocalizeDateTimeZoneHelper
+  public partial class LocalizeDateTimeZoneHelper
   {
     public static DateTime ConvertTimeAsUserLocalToUTC(DateTime date)
     {
