@@ -11,7 +11,8 @@ namespace Fennorix.Web.Mvc.Site.Tests
         [Fact]
         public void AChartOfTheTemplatesCountsTheirProductionVersions()
         {
-            Database.AddTemplateWithATask("Charted template", "Chart task");
+            string template = "Charted template " + System.Guid.NewGuid().ToString("N");
+            Database.AddTemplateWithATask(template, "Chart task");
             using (var browser = Portal.NewBrowser())
             {
                 Portal.LogOn(browser);
@@ -21,7 +22,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
 
                 Assert.Equal("OK", (string)reply["result"]);
                 var trace = (JObject)((JArray)reply["data"]["data"]).Single();
-                int index = ((JArray)trace["x"]).Select(x => (string)x).ToList().IndexOf("Charted template");
+                int index = ((JArray)trace["x"]).Select(x => (string)x).ToList().IndexOf(template);
                 Assert.Equal("1", (string)trace["y"][index]);
             }
         }
