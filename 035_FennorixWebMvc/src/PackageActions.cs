@@ -196,8 +196,37 @@ namespace Fennorix.Web.Mvc
                 Description = r.Description,
                 DomainName = r.DomainName,
                 Group = r.GroupName,
-                Line = r.LineBlock
+                Line = r.LineBlock,
+                IsMultivalued = r.IsArray
             });
+        }
+
+        public Task<TemplateVersionRequestResponse> GetTemplateVersionGraphInfo(Guid templateId, Guid versionId)
+        {
+            return GetTemplateVersionGraphInfo(versionId);
+        }
+
+        /// <summary>
+        /// A template version: its name and description, and its template's.
+        /// </summary>
+        public async Task<TemplateInfoModel> GetTemplateInfo(Guid templateId, Guid versionId)
+        {
+            var version = await GetTemplateVersionGraphInfo(versionId);
+            return new TemplateInfoModel { TemplateId = templateId, VersionId = versionId, Name = version.Name, Description = version.Description };
+        }
+
+        public async Task<Guid> GetTemplateVersionInProduction(Guid templateId)
+        {
+            return (await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageBasicInfo", new { packageId = templateId }) as TemplateRequestResponse)?.ProductionVersionId ?? Guid.Empty;
+        }
+
+        /// <summary>
+        /// The roles of a version and of the packages above it, with their members.
+        /// </summary>
+        public async Task<List<RoleItemModel>> GetInheritedTemplateRoles(Guid versionId)
+        {
+            var roles = await SessionManager.Connector.GetAsync<TemplateRoleMessage>("GetInheritedTemplateRolesFull", new { packageId = versionId });
+            return roles.TemplateRole.Rows.Cast<TemplateRoleMessage.TemplateRoleRow>().Select(r => new RoleItemModel { RoleId = Guid.Parse(r.Id), Name = r.Name }).ToList();
         }
     }
 }

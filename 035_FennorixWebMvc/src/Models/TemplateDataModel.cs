@@ -15,5 +15,6 @@ namespace Fennorix.Web.Mvc.Models
         public string DataType { get; set; }
         public string Group { get; set; }
         public string Line { get; set; }
+        public bool IsMultivalued { get; set; }
     }
 }
