@@ -331,5 +331,22 @@ namespace Fennorix.Web.Mvc
         }
 
         #endregion
+
+        #region Work queue tasks
+
+        public Task TakeTask(Guid flowId, Guid taskId, Guid taskToId) => SessionManager.Connector.PutAsync("CheckOutTask", new WorkQueueTaskRequest(flowId, taskId, taskToId));
+
+        public Task LeaveTask(Guid flowId, Guid taskId, Guid taskToId) => SessionManager.Connector.PutAsync("CheckInTask", new WorkQueueTaskRequest(flowId, taskId, taskToId));
+
+        public Task FileTask(Guid flowId, Guid taskId, Guid taskToId) => SessionManager.Connector.PutAsync("FileTask", new TaskRequest(flowId, taskId, taskToId));
+
+        public Task RestoreTask(Guid flowId, Guid taskId, Guid taskToId) => SessionManager.Connector.PutAsync("RestoreTask", new TaskRequest(flowId, taskId, taskToId));
+
+        public Task AssignTask(Guid flowId, Guid taskId, Guid taskToId, Guid userId)
+        {
+            return SessionManager.Connector.PutAsync("AssignTask", new TaskActionRequest { FlowId = flowId, FlowStepId = taskId, FlowStepToId = taskToId, Addressees = { userId } });
+        }
+
+        #endregion
     }
 }

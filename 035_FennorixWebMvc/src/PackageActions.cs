@@ -228,5 +228,13 @@ namespace Fennorix.Web.Mvc
             var roles = await SessionManager.Connector.GetAsync<TemplateRoleMessage>("GetInheritedTemplateRolesFull", new { packageId = versionId });
             return roles.TemplateRole.Rows.Cast<TemplateRoleMessage.TemplateRoleRow>().Select(r => new RoleItemModel { RoleId = Guid.Parse(r.Id), Name = r.Name }).ToList();
         }
+
+        /// <summary>
+        /// A page of the tasks addressed to a work queue.
+        /// </summary>
+        public Task<ListResponse> GetWorkQueueTasks(WorkQueueTasksToListRequest request)
+        {
+            return SessionManager.Connector.PostAsync<ListResponse>("GetWorkQueueTasksTo", request);
+        }
     }
 }

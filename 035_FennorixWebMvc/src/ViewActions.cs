@@ -147,5 +147,66 @@ namespace Fennorix.Web.Mvc
                 PageButtonCount = view.PageButtonCount
             };
         }
+
+        #region Work queues
+
+        /// <summary>
+        /// A view of the work queue's tasks: the one asked for, else the first of the queue's tray.
+        /// </summary>
+        public async Task<WorkQueueViewModel> GetWorkQueueView(Guid nodeId, Guid viewId)
+        {
+            var message = viewId != Guid.Empty
+                ? await SessionManager.Connector.GetAsync<TemplateViewMessage>("GetTemplateView", new { viewId })
+                : (await GetTray(nodeId)).TrayViews.FirstOrDefault() ?? new TemplateViewMessage { ListType = ViewType.WorkQueueInbox, PackageId = PackageInfo.RootPackageId };
+            var view = ToModel(message, false);
+            var queueView = new WorkQueueViewModel
+            {
+                NodeId = nodeId, ListId = view.ListId, PackageId = view.PackageId, ListOwner = view.ListOwner, Name = view.Name, Description = view.Description,
+                Columns = view.Columns, SortConditions = view.SortConditions, FilterConditions = view.FilterConditions,
+                ParameterConditions = view.ParameterConditions, PageSize = view.PageSize, PageButtonCount = view.PageButtonCount
+            };
+            return queueView;
+        }
+
+        public async Task<List<ViewModel>> GetNodeTrayViews(Guid nodeId)
+        {
+            return (await GetTray(nodeId)).TrayViews.Select(v => ToModel(v, false)).ToList();
+        }
+
+        /// <summary>
+        /// The system tray: the views every work queue shows unless it has its own.
+        /// </summary>
+        public Task<List<ViewModel>> GetSystemTrayViews()
+        {
+            return GetNodeTrayViews(Guid.Empty);
+        }
+
+        public Task<List<ViewModel>> GetTrayViews()
+        {
+            return GetAllViews(PackageInfo.RootPackageId).ContinueWith(t => t.Result.Where(v => v.ListType == ViewType.WorkQueueInbox).ToList());
+        }
+
+        public async Task<List<ViewModel>> GetTrayViewsWithPermissions()
+        {
+            var views = await SessionManager.Connector.PutAsync<List<TemplateViewMessage>>("GetTemplateTrayViewsRestrictedByPermission", new TemplateTrayViewRequest());
+            return views.Select(v => ToModel(v, false)).ToList();
+        }
+
+        public Task UpdateTemplateTrayViews(Guid nodeId, List<Guid> views)
+        {
+            return SessionManager.Connector.PostAsync("UpdateTemplateTrayViews", new UpdateTemplateTrayViewRequest { TrayId = nodeId, ViewIds = views ?? new List<Guid>() });
+        }
+
+        public Task UpdateSystemTrayViews(List<Guid> views)
+        {
+            return UpdateTemplateTrayViews(Guid.Empty, views);
+        }
+
+        private Task<TemplateTrayViewResponse> GetTray(Guid nodeId)
+        {
+            return SessionManager.Connector.PutAsync<TemplateTrayViewResponse>("GetTemplateTrayViews", new TemplateTrayViewRequest { TrayId = nodeId });
+        }
+
+        #endregion
     }
 }

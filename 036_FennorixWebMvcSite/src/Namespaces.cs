@@ -16,3 +16,8 @@ namespace Fennorix.Web.Mvc.Activities { }
 namespace Qframework.Web.Mvc.Models.Json { }
 namespace Fennorix.Web.Mvc.Site.Extensions { }
 namespace Qframework.Web.Mvc.Extensions { }
+namespace Fennorix.BusinessLayer.Messages.Packages { }
+namespace Fennorix.Shared.Attributes.General { }
+namespace Qframework.Common.Extensions { }
+namespace Fennorix.BusinessLayer.Models.Organization { }
+namespace Qframework.Mvc { }

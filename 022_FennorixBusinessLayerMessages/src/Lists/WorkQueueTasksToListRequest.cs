@@ -9,7 +9,7 @@ namespace Fennorix.BusinessLayer.Messages.Lists
     /// listed.
     /// </summary>
     [Serializable()]
-    public class WorkQueueTasksToListRequest : PackageListRequest, IWorkQueueRequest
+    public partial class WorkQueueTasksToListRequest : PackageListRequest, IWorkQueueRequest
     {
         private Guid workQueueId_ = default(Guid);
 

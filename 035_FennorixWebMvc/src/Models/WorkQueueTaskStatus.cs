@@ -24,6 +24,10 @@ namespace Fennorix.Web.Mvc.Models
         /// <summary>
         /// A task that has been completed, but not yet filed
         /// </summary>
-        Filed = 3
+        Filed = 3,
+        AssignedToMe,
+        AssignedToUser,
+        AssignedToNobody,
+        Worked
     }
 }
