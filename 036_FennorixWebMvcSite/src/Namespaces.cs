@@ -4,7 +4,6 @@ namespace Fennorix.Common.Constants { }
 namespace Fennorix.Common.Enums { }
 namespace Fennorix.Web.Mvc.Business.Actions { }
 namespace Qframework.WebStandard.Authentication.Attributes { }
-
 namespace Fennorix.BusinessLayer.Messages.Views { }
 namespace Fennorix.BusinessLayer.Models.Flows { }
 namespace Fennorix.Web.Mvc.Site.Filters { }
@@ -16,8 +15,4 @@ namespace Fennorix.Web.Mvc.Activities { }
 namespace Qframework.Web.Mvc.Models.Json { }
 namespace Fennorix.Web.Mvc.Site.Extensions { }
 namespace Qframework.Web.Mvc.Extensions { }
-namespace Fennorix.BusinessLayer.Messages.Packages { }
-namespace Fennorix.Shared.Attributes.General { }
-namespace Qframework.Common.Extensions { }
-namespace Fennorix.BusinessLayer.Models.Organization { }
 namespace Qframework.Mvc { }
