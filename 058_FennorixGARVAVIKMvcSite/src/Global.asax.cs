@@ -1,3 +1,4 @@
+using System.Runtime.Remoting.Messaging;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -14,9 +15,18 @@ namespace Fennorix.GARVAVIK.Mvc.Site
             RouteConfig.RegisterRoutes(RouteTable.Routes);
         }
 
+        /// <summary>
+        /// Mono's ASP.NET keeps the request's HttpContext in the call context under "c", which does
+        /// not flow across awaits; kept in the logical call context it does, as under IIS.
+        /// </summary>
         protected void Application_BeginRequest()
         {
-            Fennorix.Mvc.RequestSynchronizationContext.Install();
+            CallContext.LogicalSetData("c", Context);
+        }
+
+        protected void Application_EndRequest()
+        {
+            CallContext.LogicalSetData("c", null);
         }
     }
 }

@@ -11,20 +11,13 @@ namespace Fennorix.AdminSites.Tests
     /// </summary>
     public class LogonTests
     {
-        /// <summary>
-        /// Why the logon tests wait: the sign-in page and the tenant resolver read operations the
-        /// Backend API does not serve yet, and under Mono the sign-in's ticket is written after an
-        /// await that loses the request's HttpContext.
-        /// </summary>
-        private const string Waiting = "The Backend API serves no GetPublicSystemParameter, GetEnabledSimpleSecurityProviders or GetActiveTenants yet; under Mono FormsAuthentication.SetAuthCookie after SignIn's await finds no HttpContext (README).";
-
         public static IEnumerable<object[]> SiteUrls()
         {
             yield return new object[] { "organization" };
             yield return new object[] { "system" };
         }
 
-        [Theory(Skip = Waiting)]
+        [Theory]
         [MemberData(nameof(SiteUrls))]
         public void AdministratorLogsOnAndSeesTheHomePage(string site)
         {
@@ -41,7 +34,7 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
-        [Theory(Skip = Waiting)]
+        [Theory]
         [MemberData(nameof(SiteUrls))]
         public void AWrongPasswordGetsTheLoginPageBackWithoutATicket(string site)
         {

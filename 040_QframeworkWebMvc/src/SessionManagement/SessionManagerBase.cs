@@ -79,7 +79,7 @@ namespace Qframework.Web.Mvc.SessionManagement
         /// </summary>
         public bool IsGuest => !IsAuthenticated && SessionInformation != null;
 
-        public Guid SessionTenantId => SessionInformation?.TenantId ?? Guid.Empty;
+        public virtual Guid SessionTenantId => SessionInformation?.TenantId ?? Guid.Empty;
 
         public Guid SessionUserId => SessionInformation?.UserId ?? Guid.Empty;
 
