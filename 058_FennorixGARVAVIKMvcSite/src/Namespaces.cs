@@ -5,3 +5,10 @@ namespace Fennorix.Shared.BusinessLayer.Models.Common { }
 namespace Qframework.Web.Mvc.Routing { }
 namespace Fennorix.GARVAVIK.BusinessLayer.Models { }
 namespace Qframework.Web.Mvc.Grid { }
+namespace Fennorix.GARVAVIK.Mvc.Models.OrganizationTree { }
+namespace Fennorix.GARVAVIK.Models { }
+namespace Fennorix.Security { }
+namespace Qframework.Mvc.Configuration { }
+namespace Qframework.Web.Mvc.Security { }
+namespace Qframework.Web.Mvc.Models.CustomProperties.External { }
+namespace Qframework.Web.Mvc.Models.CustomProperties.Grid { }

@@ -15,3 +15,15 @@ namespace Fennorix.Shared.Mvc.Site.Helpers.Handlers { }
 namespace Qframework.BusinessLayer.Security.Resources { }
 namespace Fennorix.BusinessLayer.Models.Authentication { }
 namespace Fennorix.Mvc.Controllers { }
+namespace Fennorix.Mvc.Mvc.UX.Combos { }
+namespace Fennorix.Mvc.Mvc.UX.Buttons { }
+namespace Fennorix.Mvc.Mvc.Layout.Panels { }
+namespace Fennorix.Mvc.Mvc.Layout.Forms { }
+namespace Fennorix.SAM.Mvc.Site.ViewModels.Popups.Licenses { }
+namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.Manage { }
+namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.Licenses { }
+namespace Fennorix.SAM.Mvc.Site.ViewModels.Layout { }
+namespace Fennorix.SAM.Mvc.Site.ViewModels.CustomProperties { }
+namespace Qframework.Common.ExGlobalization { }
+namespace Qframework.Common.Extensions { }
+namespace Qframework.Web.Shared.Resources.Script { }

@@ -16,5 +16,6 @@ namespace Qframework.Web.Mvc.Models
         public List<string> BlocksOnCheck { get; set; }
         public List<string> BlocksOnUnCheck { get; set; }
         public bool ShowBlockedSubComponentReadOnly { get; set; }
+        public bool HideSubcomponentOnBlock { get; set; }
     }
 }

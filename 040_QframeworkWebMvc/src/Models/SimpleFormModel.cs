@@ -19,6 +19,7 @@ namespace Qframework.Web.Mvc.Models
         public virtual string HeaderIconClass { get; set; }
         public virtual string ModuleName { get; set; }
         public virtual string HeaderPropertyName { get; set; }
+        public virtual PanelType PanelType { get; set; }
 
         /// <summary>
         /// Adds or replaces the group of that name.

@@ -28,6 +28,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public string EventForCallingDefaultAction { get; set; }
         public bool EnableDoubleClickForDefaultAction { get; set; }
         public bool ShowPagination { get; set; }
+        public bool ClientPagination { get; set; }
         public bool ShowSearch { get; set; }
         public bool ShowColumns { get; set; }
         public bool ShowCheckBoxInHeader { get; set; } = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.GARVAVIK.Mvc.SessionManagement;
 using Qframework.Client;
 using Qframework.Web.Mvc.SessionManagement;
@@ -29,5 +30,7 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task<object> GetRecentSessionsIndicator() => Connector.GetAsync<object>("GetRecentSessionsIndicator");
 
         public Task<object> GetEnabledUsersHistoryIndicator() => Connector.GetAsync<object>("GetEnabledUsersHistoryIndicator");
+
+        public Task<ExtendedPropertiesModel> GetCustomPropertiesConfiguration() => Connector.GetAsync<ExtendedPropertiesModel>("GetCustomPropertiesConfiguration");
     }
 }

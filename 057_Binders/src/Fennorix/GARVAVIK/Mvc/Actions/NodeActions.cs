@@ -1,15 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using System.Threading.Tasks;
+using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.GARVAVIK.Mvc.Models;
+using Fennorix.GARVAVIK.Mvc.Models.Members;
+using Fennorix.Mvc;
 using Fennorix.Mvc.Actions;
+using Newtonsoft.Json;
+using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.SessionManagement;
 
 namespace Fennorix.GARVAVIK.Mvc.Actions
 {
     /// <summary>
     /// Calls the Backend API's organization operations by name through the session manager's connector.
+    /// The trees, members and history pass through as the API's JSON.
     /// </summary>
     public class NodeActions : WebActions
     {
         public NodeActions(SessionManagerBase sessionManager) : base(sessionManager)
         {
         }
+
+        private Qframework.Client.Connector Connector => SessionManager.Connector;
+
+        public Task<object> GetOrganizationNodeTree() => GetOrganizationNodeTree(OrganizationNodeRequest.RootNodeId, true);
+
+        public Task<object> GetOrganizationNodeTree(Guid nodeId, bool recursive) =>
+            Connector.PutAsync<object>("GetOrganizationNodeChildren", new OrganizationNodeChildrenRequest(nodeId, null, recursive));
+
+        public Task<object> GetOrganizationNodeMembers(Guid nodeId) => Connector.PutAsync<object>("GetOrganizationNodeMembers", new OrganizationNodeRequestResponse(nodeId));
+
+        public Task EnableNode(Guid nodeId) => Connector.PutAsync("EnableNode", new OrganizationNodeRequest(nodeId));
+
+        public Task DisableNode(Guid nodeId) => Connector.PutAsync("DisableNode", new OrganizationNodeRequest(nodeId));
+
+        public Task DeleteOrganizationNode(Guid nodeId) => Connector.DeleteAsync("DeleteOrganizationNode", new { nodeId });
+
+        public Task<OrganizationNodeModel> Create(Guid parentId, string name) =>
+            Connector.PostAsync<OrganizationNodeModel>("CreateNewOrganizationNode", new NewOrganizationNodeRequest(parentId, name, null, false));
+
+        public Task Move(Guid nodeId, Guid destinationNodeId) =>
+            Connector.PostAsync("MoveOrganizationNode", new NewOrganizationNodeRequest(destinationNodeId, new OrganizationNodeRequestResponse(nodeId)));
+
+        public Task Rename(Guid nodeId, string newName) => Connector.PutAsync("RenameOrganizationNode", new OrganizationNodeRequestResponse(nodeId) { Name = newName });
+
+        public Task<List<string>> Import(Guid parentId, Stream file, string fileName, bool overrideCurrent, bool deleteCurrentElements)
+        {
+            var content = new StreamReader(fileName.EndsWith(FileNames.ExportExtension) ? new GZipStream(file, CompressionMode.Decompress) : file).ReadToEnd();
+            return Connector.PostAsync<List<string>>("ImportOrganizationNode", new { NodeId = parentId, Organization = JsonConvert.DeserializeObject(content), OverrideCurrent = overrideCurrent, DeleteCurrentElements = deleteCurrentElements });
+        }
+
+        /// <summary>
+        /// The node's organization model as JSON, gzipped when asked.
+        /// </summary>
+        public async Task<byte[]> Export(Guid nodeId, bool gZipCompress)
+        {
+            var json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(await Connector.PutAsync<object>("ExportOrganizationNode", new OrganizationNodeRequest(nodeId))));
+            if (!gZipCompress)
+            {
+                return json;
+            }
+
+            using (var output = new MemoryStream())
+            {
+                using (var zip = new GZipStream(output, CompressionLevel.Optimal))
+                {
+                    zip.Write(json, 0, json.Length);
+                }
+
+                return output.ToArray();
+            }
+        }
+
+        public Task<object> GetHistory(Guid nodeId) => Connector.GetAsync<object>("GetOrganizationNodeHistory", new { nodeId });
+
+        public Task<WorkQueueConfigurationModel> GetWorkQueueConfiguration(Guid nodeId) => Connector.GetAsync<WorkQueueConfigurationModel>("GetWorkQueueConfiguration", new { nodeId });
+
+        public Task SaveWorkQueueConfiguration(WorkQueueConfigurationModel workQueueConfiguration) =>
+            Connector.PostAsync("SaveWorkQueueConfiguration", new { workQueueConfiguration.NodeId, WorkQueueConfiguration = workQueueConfiguration });
+
+        public Task UpdateWorkQueuePermissions(Guid nodeId, List<SecurityRoleModel> securityRoles) => UpdateOrganizationNodePermissions(nodeId, securityRoles);
+
+        public Task<List<UserOperationsModel>> EvaluateUserWorkMiteRexs(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
+            Connector.PutAsync<List<UserOperationsModel>>("EvaluateUserNodeOperations", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId, Roles = ModelToMessageHelper.TransformSecurityRole(securityRoles ?? new List<SecurityRoleModel>(), nodeId.ToString()) });
+
+        public Task<OrganizationNodeModel> GetOrganizationNode(Guid nodeId) => Connector.PutAsync<OrganizationNodeModel>("GetOrganizationNode", new OrganizationNodeRequestResponse(nodeId));
+
+        public async Task<List<SecurityRoleModel>> GetOrganizationNodePermissions(Guid nodeId) =>
+            MessageHelper.TransformSecurityRole(await Connector.PutAsync<SecurityRoleMessage>("GetOrganizationNodeSecurityRoles", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId }), nodeId.ToString());
+
+        public Task UpdateOrganizationNodePermissions(Guid nodeId, List<SecurityRoleModel> permissions) =>
+            Connector.PostAsync("UpdateOrganizationNodeSecurityRoles", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId, Roles = ModelToMessageHelper.TransformSecurityRole(permissions ?? new List<SecurityRoleModel>(), nodeId.ToString()) });
+
+        public Task<OrganizationNodeModel> SaveOrganizationNodeConfiguration(OrganizationNodeModel nodeConfiguration) =>
+            Connector.PostAsync<OrganizationNodeModel>("UpdateOrganizationNode", nodeConfiguration);
     }
 }

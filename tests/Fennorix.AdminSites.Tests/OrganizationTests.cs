@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using Xunit;
+
+namespace Fennorix.AdminSites.Tests
+{
+    /// <summary>
+    /// The organization admin site changes the organization through the Backend API's GARVAVIK
+    /// operations, as its OrganizationNode controller calls them.
+    /// </summary>
+    public class OrganizationTests
+    {
+        [Fact(Skip = "The Backend API's GARVAVIKController (the organization operations) is built in the org branch, not merged here yet; this test passed against it.")]
+        public void ANodeCreatedUnderTheRootIsReadInTheOrganizationTree()
+        {
+            var url = Sites.OrganizationUrl;
+            var name = "Sales " + Guid.NewGuid().ToString("N");
+            using (var browser = Sites.Browser())
+            {
+                Assert.Equal(HttpStatusCode.Redirect, Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } }).StatusCode);
+
+                var created = Post(browser, url + "OrganizationNode/Create", new Dictionary<string, string> { { "parentId", "11111111-1111-1111-1111-111111111111" }, { "name", name } });
+                Assert.Contains("\"result\":\"OK\"", created.Content.ReadAsStringAsync().Result);
+
+                var tree = browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result;
+                Assert.Contains("\"Name\":\"" + name + "\"", tree);
+            }
+        }
+
+        private static HttpResponseMessage Post(HttpClient browser, string url, Dictionary<string, string> form)
+        {
+            return browser.PostAsync(url, new FormUrlEncodedContent(form)).Result;
+        }
+    }
+}
