@@ -85,9 +85,9 @@ namespace Qframework.Web.Mvc
             return property;
         }
 
-        public static SimpleInteractionItemModel CreateCheckBoxProperty(string name, string label, string groupName, int tabOrder, ItemScope scope = DefaultScope, bool? value = null, string toolTip = null)
+        public static SimpleInteractionItemModel CreateCheckBoxProperty(string name, string label, string groupName, int tabOrder, ItemScope itemScope = DefaultScope, bool? value = null, string toolTip = null)
         {
-            var property = Init(new SimpleInteractionItemModel(), name, label, groupName, tabOrder, scope, ControlType.CheckBox);
+            var property = Init(new SimpleInteractionItemModel(), name, label, groupName, tabOrder, itemScope, ControlType.CheckBox);
             property.Value = FormatBoolean(value.GetValueOrDefault());
             property.ToolTip = toolTip;
             return property;
@@ -112,9 +112,8 @@ namespace Qframework.Web.Mvc
             property.Value = FormatBoolean(value);
             property.Subcomponent = subcomponent;
             property.ShowBlockedSubComponentReadOnly = showBlockedSubComponentReadOnly;
-            var blocked = subcomponent == null ? new List<string>() : new List<string> { subcomponent.Name };
-            property.BlocksOnUnCheck = blockOnUnCheck ? blocked : new List<string>();
-            property.BlocksOnCheck = blockOnUnCheck ? new List<string>() : blocked;
+            property.BlocksOnUnCheck = blockOnUnCheck;
+            property.BlocksOnCheck = !blockOnUnCheck;
             return property;
         }
 

@@ -82,7 +82,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Name {
+        public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
             }
@@ -148,7 +148,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Type {
+        public static string Type {
             get {
                 return ResourceManager.GetString("Type", resourceCulture);
             }

@@ -34,8 +34,8 @@ namespace Qframework.Web.Mvc.Helpers
             checkbox.Attributes["name"] = model.Name;
             checkbox.Attributes["value"] = bool.TrueString;
             checkbox.Attributes["tabindex"] = tabOrder.ToString();
-            checkbox.Attributes["data-blocks-on-check"] = string.Join(",", model.BlocksOnCheck ?? new List<string>());
-            checkbox.Attributes["data-blocks-on-uncheck"] = string.Join(",", model.BlocksOnUnCheck ?? new List<string>());
+            checkbox.Attributes["data-blocks-on-check"] = model.BlocksOnCheck.ToString().ToLowerInvariant();
+            checkbox.Attributes["data-blocks-on-uncheck"] = model.BlocksOnUnCheck.ToString().ToLowerInvariant();
             if (isChecked)
             {
                 checkbox.Attributes["checked"] = "checked";
@@ -53,8 +53,7 @@ namespace Qframework.Web.Mvc.Helpers
             var subcomponent = string.Empty;
             if (model.Subcomponent != null)
             {
-                var blocked = model.Subcomponent.Name != null
-                              && (isChecked ? model.BlocksOnCheck : model.BlocksOnUnCheck)?.Contains(model.Subcomponent.Name) == true;
+                var blocked = isChecked ? model.BlocksOnCheck : model.BlocksOnUnCheck;
                 var holder = new TagBuilder("div");
                 holder.AddCssClass("complexCheckboxSubcomponent");
                 if (blocked)

@@ -4,7 +4,7 @@ using Qframework.Web.Mvc.Models.CustomProperties;
 namespace Qframework.Web.Mvc.Models
 {
     /// <summary>
-    /// A checkbox with a sub-component; checking or unchecking blocks the listed properties.
+    /// A checkbox with a sub-component, which checking (BlocksOnCheck) or unchecking (BlocksOnUnCheck) blocks.
     /// </summary>
     public class ComplexCheckboxModel : SimpleInteractionItemModel
     {
@@ -13,8 +13,8 @@ namespace Qframework.Web.Mvc.Models
             ExtendedControlType = ExtendedControlType.ComplexCheckbox;
         }
 
-        public List<string> BlocksOnCheck { get; set; }
-        public List<string> BlocksOnUnCheck { get; set; }
+        public bool BlocksOnCheck { get; set; }
+        public bool BlocksOnUnCheck { get; set; }
         public bool ShowBlockedSubComponentReadOnly { get; set; }
         public bool HideSubcomponentOnBlock { get; set; }
     }

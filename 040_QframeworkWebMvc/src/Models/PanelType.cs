@@ -1,11 +1,21 @@
 namespace Qframework.Web.Mvc.Models
 {
     /// <summary>
-    /// How a form's panel is framed: as a site's primary panel or plainly.
+    /// How a panel is shown.
     /// </summary>
     public enum PanelType
     {
+        PropertiesWithSave,
+        Modal,
+        OneColumn,
+        TwoColumns,
+        Accordion,
+        ShellView,
+        DialogFlow,
+        Embedded,
         Primary,
-        Simple
+        Simple,
+        LeftCenter,
+        Form
     }
 }

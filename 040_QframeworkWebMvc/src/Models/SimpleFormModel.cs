@@ -8,7 +8,7 @@ namespace Qframework.Web.Mvc.Models
     /// A server-built form: its groups by name, its properties, and how the panel behaves
     /// (collapse, save, header). Views render it group by group in tab order.
     /// </summary>
-    public class SimpleFormModel
+    public partial class SimpleFormModel
     {
         public Dictionary<string, FormGroupModel> Groups { get; set; } = new Dictionary<string, FormGroupModel>();
         public List<PropertyModel> Properties { get; set; } = new List<PropertyModel>();
@@ -19,7 +19,6 @@ namespace Qframework.Web.Mvc.Models
         public virtual string HeaderIconClass { get; set; }
         public virtual string ModuleName { get; set; }
         public virtual string HeaderPropertyName { get; set; }
-        public virtual PanelType PanelType { get; set; }
 
         /// <summary>
         /// Adds or replaces the group of that name.

@@ -61,10 +61,12 @@ namespace Qframework.Web.Mvc.SessionManagement
                 if (value == null)
                 {
                     session.Remove(SessionInfoKey);
+                    session.Remove(SessionTenantKey);
                 }
                 else
                 {
                     session[SessionInfoKey] = value;
+                    session[SessionTenantKey] = value.TenantId;
                 }
             }
         }
@@ -79,7 +81,13 @@ namespace Qframework.Web.Mvc.SessionManagement
         /// </summary>
         public bool IsGuest => !IsAuthenticated && SessionInformation != null;
 
-        public virtual Guid SessionTenantId => SessionInformation?.TenantId ?? Guid.Empty;
+        /// <summary>
+        /// The tenant of the back-end session, kept beside it under a key of its own: a subclass's
+        /// SessionInfoKey may name the tenant, which is resolved from this value.
+        /// </summary>
+        public Guid SessionTenantId => HttpContext.Current?.Session?[SessionTenantKey] as Guid? ?? Guid.Empty;
+
+        private const string SessionTenantKey = "QframeworkWebSessionTenant";
 
         public Guid SessionUserId => SessionInformation?.UserId ?? Guid.Empty;
 

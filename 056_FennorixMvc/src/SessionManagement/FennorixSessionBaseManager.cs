@@ -27,12 +27,6 @@ namespace Fennorix.Mvc.SessionManagement
         protected override string SessionInfoKey => string.Format("FennorixWebSessionInfo/{0}", TenantResolver.GetRequestTenantId());
         public override string TenantCookieName => "FennorixTenantInfo";
 
-        /// <summary>
-        /// The tenant the user signed in to, which the sign-in keeps in the tenant cookie: the
-        /// session itself is found by this tenant (SessionInfoKey), so it cannot name it.
-        /// </summary>
-        public override Guid SessionTenantId => TenantResolver.GetTenantIdFromCookie(TenantCookieName) ?? Guid.Empty;
-
         protected override bool RenewSessionAutomatically
         {
             get

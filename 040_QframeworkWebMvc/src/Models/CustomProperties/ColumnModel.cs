@@ -8,6 +8,17 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
     /// </summary>
     public class ColumnModel
     {
+        public ColumnModel()
+        {
+        }
+
+        public ColumnModel(string field, string title, string formatter)
+        {
+            Field = field;
+            Title = title;
+            Formatter = formatter;
+        }
+
         [JsonProperty("field")]
         public string Field { get; set; }
 

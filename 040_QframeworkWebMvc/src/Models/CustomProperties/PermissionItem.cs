@@ -1,17 +1,18 @@
 namespace Qframework.Web.Mvc.Models.CustomProperties
 {
     /// <summary>
-    /// An operation a permissions editor offers: its name and the text shown for it.
+    /// An operation a security editor grants: its key and the text shown for it.
     /// </summary>
     public class PermissionItem
     {
-        public PermissionItem(string key, string text)
+        public PermissionItem(string key, string description)
         {
             Key = key;
-            Text = text;
+            Description = description;
         }
 
         public string Key { get; set; }
-        public string Text { get; set; }
+
+        public string Description { get; set; }
     }
 }

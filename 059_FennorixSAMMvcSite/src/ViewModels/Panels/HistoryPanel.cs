@@ -16,6 +16,16 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
         }
 
         /// <summary>
+        /// A log panel under its title.
+        /// </summary>
+        public HistoryPanel(string title)
+        {
+            HeaderPropertyName = "Name";
+            AddHeaderGroupName();
+            AddNameProperty(title);
+        }
+
+        /// <summary>
         /// Builds the log table from rows already keyed by column name. When isValidLogEntriesCount
         /// is false a red warning line is added below the table.
         /// </summary>
