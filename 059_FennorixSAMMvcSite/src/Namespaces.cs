@@ -23,7 +23,6 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Popups.Licenses { }
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.Manage { }
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.Licenses { }
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Layout { }
-namespace Fennorix.SAM.Mvc.Site.ViewModels.CustomProperties { }
 namespace Qframework.Common.ExGlobalization { }
-namespace Qframework.Common.Extensions { }
 namespace Qframework.Web.Shared.Resources.Script { }
+namespace Qframework.Common.Extensions { }

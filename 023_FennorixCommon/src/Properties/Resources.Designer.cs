@@ -88,7 +88,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string New {
+        public static string New {
             get {
                 return ResourceManager.GetString("New", resourceCulture);
             }
@@ -100,7 +100,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Product {
+        public static string Product {
             get {
                 return ResourceManager.GetString("Product", resourceCulture);
             }

@@ -13,6 +13,8 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
             SessionManager = Qframework.Web.Mvc.SessionManagement.SessionManagerHelper.GetSessionManager<Mvc.SessionManagement.SAMSessionManager>();
         }
 
+        protected const string JsonContentType = "application/json";
+
         private BackendActions _backendActions;
 
         /// <summary>

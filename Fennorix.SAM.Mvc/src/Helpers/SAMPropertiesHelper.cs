@@ -20,7 +20,7 @@ namespace Fennorix.SAM.Mvc.Helpers
         /// <summary>
         /// A label whose HTML attributes the panel adds to.
         /// </summary>
-        public static SimpleInteractionItemModel CreateLabelProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, string value, string toolTip, string cssClass)
+        public static SimpleInteractionItemModel CreateLabelProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, string value, string toolTip = null, string cssClass = null)
         {
             var property = PropertiesHelper.CreateLabelProperty(name, label, groupName, tabOrder, scope, value, toolTip, cssClass);
             property.HtmlAttributes = property.HtmlAttributes ?? new Dictionary<string, object>();

@@ -12,7 +12,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         {
         }
 
-        public ColumnModel(string field, string title, string formatter)
+        public ColumnModel(string field, string title, string formatter = null)
         {
             Field = field;
             Title = title;

@@ -17,6 +17,14 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
         /// Timestamps are sent as fixed "yyyy/MM/dd HH:mm:ss" strings, e.g. 2020/03/05 14:07:09;
         /// the client formatter and sorter parse this form. Keys must match the column Fields.
         /// </summary>
+        /// <summary>
+        /// The log of every licence.
+        /// </summary>
+        public LicenseHistoryPanel(LicenseLogEntriesModel licensesLog) : base(Fennorix.SAM.Mvc.Site.Properties.Resources.LicensesHistory)
+        {
+            AddTableProperty(CreateDataList(licensesLog.LogEntries), licensesLog.IsValidLogEntriesCount);
+        }
+
         private List<Dictionary<string, object>> CreateDataList(List<LicenseLogEntryModel> entries)
         {
             var dataList = entries.Select(entry => new Dictionary<string, object>
