@@ -1,4 +1,8 @@
--- The system admin site (059, tool FennorixSAMWeb) asks for these operations on its pages: the administrators hold them.
+-- The admin sites ask for these tool operations on their pages: the administrators hold them.
+-- The system admin site (059, tool FennorixSAMWeb).
 INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
 SELECT '8f1c2d3e-0000-4000-8000-000000000003', 'FennorixSAMWeb', operation
 FROM (VALUES ('None'), ('View'), ('Add'), ('Edit'), ('Modification'), ('Monitoring')) AS operations (operation);
+-- The organization admin site (058, tool FennorixGARVAVIK): its security role pages.
+INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'ReadOnly');

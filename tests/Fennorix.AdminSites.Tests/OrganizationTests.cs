@@ -12,7 +12,12 @@ namespace Fennorix.AdminSites.Tests
     /// </summary>
     public class OrganizationTests
     {
-        [Fact(Skip = "The Backend API's GARVAVIKController (the organization operations) is built in the org branch, not merged here yet; this test passed against it.")]
+        /// <summary>
+        /// Why the tests wait.
+        /// </summary>
+        private const string Waiting = "The Backend API's GARVAVIKController (the organization operations) is built in the org branch, not merged here yet; this test passed against it.";
+
+        [Fact(Skip = Waiting)]
         public void ANodeCreatedUnderTheRootIsReadInTheOrganizationTree()
         {
             var url = Sites.OrganizationUrl;
@@ -26,6 +31,22 @@ namespace Fennorix.AdminSites.Tests
 
                 var tree = browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result;
                 Assert.Contains("\"Name\":\"" + name + "\"", tree);
+            }
+        }
+
+        [Fact(Skip = Waiting)]
+        public void ASavedSecurityRoleIsReadBack()
+        {
+            var url = Sites.OrganizationUrl;
+            var name = "Auditors " + Guid.NewGuid().ToString("N");
+            using (var browser = Sites.Browser())
+            {
+                Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
+
+                var saved = Post(browser, url + "SecurityRole/Save", new Dictionary<string, string> { { "Name", name }, { "MemberType", "Custom" } }).Content.ReadAsStringAsync().Result;
+                var id = saved.Substring(saved.IndexOf("\"id\":\"") + 6, 36);
+
+                Assert.Contains("value=\"" + name + "\"", browser.GetStringAsync(url + "SecurityRole/ShowSecurityRoleProperties?securityRoleId=" + id).Result);
             }
         }
 

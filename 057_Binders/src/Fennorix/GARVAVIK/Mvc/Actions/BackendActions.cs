@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Models.Configuration;
+using Fennorix.GARVAVIK.Mvc.Models.References;
 using Fennorix.GARVAVIK.Mvc.SessionManagement;
 using Qframework.Client;
 using Qframework.Web.Mvc.SessionManagement;
@@ -30,6 +32,17 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task<object> GetRecentSessionsIndicator() => Connector.GetAsync<object>("GetRecentSessionsIndicator");
 
         public Task<object> GetEnabledUsersHistoryIndicator() => Connector.GetAsync<object>("GetEnabledUsersHistoryIndicator");
+
+        /// <summary>
+        /// The operations the role holds on nodes, packages and tools.
+        /// </summary>
+        public async Task<List<PermissionReference>> GetPermissionsByRole(Guid roleId)
+        {
+            var nodes = Connector.GetAsync<List<PermissionReference>>("GetNodeOperationPermissionsWithRole", new { roleId });
+            var packages = Connector.GetAsync<List<PermissionReference>>("GetPackageOperationPermissionsWithRole", new { roleId });
+            var tools = Connector.GetAsync<List<PermissionReference>>("GetToolOperationPermissionsWithRole", new { roleId });
+            return (await nodes).Concat(await packages).Concat(await tools).ToList();
+        }
 
         public Task<ExtendedPropertiesModel> GetCustomPropertiesConfiguration() => Connector.GetAsync<ExtendedPropertiesModel>("GetCustomPropertiesConfiguration");
     }
