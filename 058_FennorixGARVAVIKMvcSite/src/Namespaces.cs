@@ -12,3 +12,4 @@ namespace Qframework.Mvc.Configuration { }
 namespace Qframework.Web.Mvc.Security { }
 namespace Qframework.Web.Mvc.Models.CustomProperties.External { }
 namespace Qframework.Web.Mvc.Models.CustomProperties.Grid { }
+namespace Fennorix.GARVAVIK.Mvc.Site.BusinessLayer.Actions.References { }

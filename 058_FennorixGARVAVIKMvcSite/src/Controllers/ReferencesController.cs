@@ -178,7 +178,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
             // holds both sets. A flow the user both started and ended appears twice.
             references.AddRange(lstEnded);
 
-            return this.Content(ControllersHelper.SerializeOkJson(this, startedTask));
+            return this.Content(ControllersHelper.SerializeOkJson(this, references));
         }
 
         [JsonErrorHandler(false)]

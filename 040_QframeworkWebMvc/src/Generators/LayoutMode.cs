@@ -1,0 +1,10 @@
+namespace Qframework.Web.Mvc.Generators.CustomProperties
+{
+    /// <summary>
+    /// How a property lays its label and control out.
+    /// </summary>
+    public enum LayoutMode
+    {
+        AsColumn
+    }
+}

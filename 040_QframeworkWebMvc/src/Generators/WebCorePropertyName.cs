@@ -1,0 +1,10 @@
+namespace Qframework.Web.Mvc.Generators.CustomProperties
+{
+    /// <summary>
+    /// The names of the form groups the sites' scripts share.
+    /// </summary>
+    public enum WebCorePropertyName
+    {
+        Group
+    }
+}
