@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.SessionManagement;
 
 namespace Qframework.Web.Mvc
@@ -13,5 +16,13 @@ namespace Qframework.Web.Mvc
         }
 
         protected SessionManagerBase SessionManager { get; }
+
+        /// <summary>
+        /// The users, groups, nodes and roles whose name holds the search text.
+        /// </summary>
+        public Task<List<SimpleSecurityMemberModel>> GetSecurityMembers(string search, bool isMultivalued)
+        {
+            return SessionManager.Connector.GetAsync<List<SimpleSecurityMemberModel>>("GetSecurityMembers", new { search, isMultivalued });
+        }
     }
 }
