@@ -11,6 +11,7 @@ using Fennorix.GARVAVIK.Mvc.Models.Members;
 using Fennorix.Mvc;
 using Fennorix.Mvc.Actions;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.SessionManagement;
 
@@ -79,7 +80,20 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
 
         public Task<object> GetHistory(Guid nodeId) => Connector.GetAsync<object>("GetOrganizationNodeHistory", new { nodeId });
 
-        public Task<WorkQueueConfigurationModel> GetWorkQueueConfiguration(Guid nodeId) => Connector.GetAsync<WorkQueueConfigurationModel>("GetWorkQueueConfiguration", new { nodeId });
+        /// <summary>
+        /// The queue's configuration, with its roles' operations on the node out of the back end's role message.
+        /// </summary>
+        public async Task<WorkQueueConfigurationModel> GetWorkQueueConfiguration(Guid nodeId)
+        {
+            var message = await Connector.GetAsync<JObject>("GetWorkQueueConfiguration", new { nodeId });
+            var roles = message["SecurityRoles"]?.ToObject<SecurityRoleMessage>();
+            message.Remove("SecurityRoles");
+            var model = message.ToObject<WorkQueueConfigurationModel>();
+            model.NodeId = nodeId;
+            model.MembersToNotify = model.MembersToNotify ?? new List<SecurityMemberModel>();
+            model.SecurityRoles = MessageHelper.TransformSecurityRole(roles, nodeId.ToString());
+            return model;
+        }
 
         public Task SaveWorkQueueConfiguration(WorkQueueConfigurationModel workQueueConfiguration) =>
             Connector.PostAsync("SaveWorkQueueConfiguration", new { workQueueConfiguration.NodeId, WorkQueueConfiguration = workQueueConfiguration });
