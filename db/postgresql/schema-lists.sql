@@ -88,3 +88,24 @@ CREATE TABLE view_custom_action (
     name varchar(256) NOT NULL,
     description text
 );
+
+-- The actions fired on flow steps (FlowStepAction: action_type an ActionType) and their
+-- addressees (FlowStepActionTo), which the action lists read.
+CREATE TABLE flow_step_action (
+    id uuid PRIMARY KEY,
+    flow_step_id uuid NOT NULL REFERENCES flow_step (id) ON DELETE CASCADE,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    action_type integer NOT NULL,
+    time_fired timestamptz NOT NULL DEFAULT now()
+);
+
+CREATE TABLE flow_step_action_to (
+    id uuid PRIMARY KEY,
+    flow_step_action_id uuid NOT NULL REFERENCES flow_step_action (id) ON DELETE CASCADE,
+    user_id uuid,
+    subject text,
+    time_dispatched timestamptz,
+    time_delivered timestamptz,
+    time_read timestamptz
+);
+CREATE INDEX flow_step_action_to_user ON flow_step_action_to (user_id);

@@ -11,13 +11,13 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
     /// <summary>
     /// The lists of flows, tasks, actions, notifications and template versions of a package, with
     /// the columns, filters, sorting and page of the request. The "My" lists hold the session
-    /// user's own rows (the flows the user started, the tasks addressed to the user); the lists
-    /// without "All" hold the current rows only (active flows, tasks not yet responded).
+    /// user's own rows (the flows the user started, the tasks, notifications and actions addressed
+    /// to the user); the lists without "All" hold the current rows only (active flows, tasks not
+    /// yet responded, actions not yet read).
     /// </summary>
     public class PackageLists : SessionUserAction
     {
         private const string Task = "Task";
-        private const string Action = "Action";
         private const string Notification = "Notification";
 
         public PackageLists(Guid actionId) : base(actionId)
@@ -44,7 +44,7 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
             PackageListConstraints constraints = Constraints(req, true, true);
             using (var context = new DataAccessContext())
             {
-                return DataAdapterFactory.Instance.GetPackageListDataAdapter(TenantId).GetCount(PackageListSource.StepsTo(Task), constraints, context);
+                return DataAdapterFactory.Instance.GetPackageListDataAdapter(TenantId).GetFlowTaskToCount(constraints, context);
             }
         }
 
@@ -55,12 +55,12 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
 
         public ListResponse GetMyActions(PackageListRequest req)
         {
-            return GetList(PackageListSource.StepsTo(Action), req, true, true);
+            return GetList(PackageListSource.ActionsTo, req, true, true);
         }
 
         public ListResponse GetAllMyActions(PackageListRequest req)
         {
-            return GetList(PackageListSource.StepsTo(Action), req, true, false);
+            return GetList(PackageListSource.ActionsTo, req, true, false);
         }
 
         public ListResponse GetMyNotifications(PackageListRequest req)
@@ -110,22 +110,22 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
 
         public ListResponse GetActions(PackageListRequest req)
         {
-            return GetList(PackageListSource.Steps(Action), req, false, true);
+            return GetList(PackageListSource.Actions, req, false, true);
         }
 
         public ListResponse GetActionsTo(PackageListRequest req)
         {
-            return GetList(PackageListSource.StepsTo(Action), req, false, true);
+            return GetList(PackageListSource.ActionsTo, req, false, true);
         }
 
         public ListResponse GetAllActions(PackageListRequest req)
         {
-            return GetList(PackageListSource.Steps(Action), req, false, false);
+            return GetList(PackageListSource.Actions, req, false, false);
         }
 
         public ListResponse GetAllActionsTo(PackageListRequest req)
         {
-            return GetList(PackageListSource.StepsTo(Action), req, false, false);
+            return GetList(PackageListSource.ActionsTo, req, false, false);
         }
 
         public ListResponse GetNotifications(PackageListRequest req)

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Lists;
+using Fennorix.BusinessLayer.Templates;
+using Fennorix.Common;
 using Qframework.BusinessLayer.Messages.Lists;
 using Qframework.Common;
 using Qframework.Common.DataLayer;
@@ -16,7 +19,7 @@ namespace Fennorix.DataLayer.Lists
     /// asked for, the rows that meet the list's packages, user and filters, sorted and paged, and
     /// the aggregates that KPIs and charts are made of.
     /// </summary>
-    public class PackageListDataAdapter
+    public class PackageListDataAdapter : IPackageListDataAdapter
     {
         public Guid TenantId { get; set; }
 
@@ -26,11 +29,15 @@ namespace Fennorix.DataLayer.Lists
         /// </summary>
         public virtual DataTable GetList(PackageListSource source, PackageListConstraints constraints, out int recordCount, DataAccessContext context)
         {
+            return GetList(source, constraints, constraints.Columns.Count > 0 ? constraints.Columns : source.Columns.Keys.ToList(), out recordCount, context);
+        }
+
+        private DataTable GetList(PackageListSource source, PackageListConstraints constraints, List<string> columns, out int recordCount, DataAccessContext context)
+        {
             var parameters = new List<IDataParameter>();
             string where = BuildWhere(source, constraints, parameters, context);
             recordCount = Convert.ToInt32(DataAccessHelper.ExecuteScalar("SELECT COUNT(*) FROM " + source.From + " WHERE " + where, context, Copy(parameters, context)));
 
-            List<string> columns = constraints.Columns.Count > 0 ? constraints.Columns : source.Columns.Keys.ToList();
             string select = string.Join(", ", columns.Select((c, i) => Column(source, c) + " AS c" + i));
             string sql = "SELECT " + select + " FROM " + source.From + " WHERE " + where + " ORDER BY " + BuildOrder(source, constraints.SortConditions);
             if (constraints.PageSize > 0)
@@ -96,6 +103,163 @@ namespace Fennorix.DataLayer.Lists
                 }
             }
             return series;
+        }
+
+        public List<FlowStepTo> GetRespondedTasks(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.RespondedTasks, listConstraints, null, out recordCount, StepTo, StepToColumns);
+        }
+
+        public List<FlowStepAction> GetFlowActions(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.Actions, listConstraints, true, out recordCount, Action, ActionColumns);
+        }
+
+        public List<FlowStepAction> GetAllFlowActions(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.Actions, listConstraints, false, out recordCount, Action, ActionColumns);
+        }
+
+        public List<FlowStepActionTo> GetFlowActionsTo(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.ActionsTo, listConstraints, true, out recordCount, ActionTo, ActionToColumns);
+        }
+
+        public List<FlowStepActionTo> GetAllFlowActionsTo(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.ActionsTo, listConstraints, false, out recordCount, ActionTo, ActionToColumns);
+        }
+
+        public List<FlowStep> GetFlowNotifications(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.Steps("Notification"), listConstraints, null, out recordCount, Step, StepColumns);
+        }
+
+        public List<FlowStepTo> GetFlowNotificationsTo(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.StepsTo("Notification"), listConstraints, null, out recordCount, StepTo, StepToColumns);
+        }
+
+        public List<Flow> GetFlows(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.Flows, listConstraints, null, out recordCount, row => new Flow
+            {
+                Id = (Guid)row("FlowId"),
+                TenantId = TenantId,
+                CorrelativeId = Convert.ToInt64(row("FlowCorrelativeId"), CultureInfo.InvariantCulture),
+                Name = row("FlowName") as string,
+                Description = row("FlowDescription") as string,
+                TemplateVersionId = (Guid)row("TemplateVersionId"),
+                Status = (FlowStatus)Convert.ToInt32(row("FlowStatus"), CultureInfo.InvariantCulture),
+                TimeStarted = (DateTime)row("FlowStartDate"),
+                TimeFinished = row("FlowEndDate") as DateTime?
+            }, "FlowId", "FlowCorrelativeId", "FlowName", "FlowDescription", "TemplateVersionId", "FlowStatus", "FlowStartDate", "FlowEndDate");
+        }
+
+        public List<FlowStep> GetFlowTasks(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.Steps("Task"), listConstraints, true, out recordCount, Step, StepColumns);
+        }
+
+        public List<FlowStep> GetAllFlowTasks(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.Steps("Task"), listConstraints, false, out recordCount, Step, StepColumns);
+        }
+
+        public List<FlowStepTo> GetFlowTasksTo(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.StepsTo("Task"), listConstraints, true, out recordCount, StepTo, StepToColumns);
+        }
+
+        public List<FlowStepTo> GetAllFlowTasksTo(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.StepsTo("Task"), listConstraints, false, out recordCount, StepTo, StepToColumns);
+        }
+
+        public int GetFlowTaskToCount(PackageListConstraints listConstraints, DataAccessContext context)
+        {
+            return GetCount(PackageListSource.StepsTo("Task"), listConstraints, context);
+        }
+
+        public List<TemplateVersion> GetTemplatesProductionVersions(PackageListConstraints listConstraints, out int recordCount)
+        {
+            return Read(PackageListSource.TemplateVersions, listConstraints, null, out recordCount,
+                row => new TemplateVersion((Guid)row("TemplateId"), (Guid)row("TemplateVersionId"), row("TemplateVersionName") as string), "TemplateId", "TemplateVersionId", "TemplateVersionName");
+        }
+
+        private static readonly string[] StepColumns = { "FlowStepId", "FlowId", "TaskTemplateStepId", "TaskName", "TaskDescription", "TaskStatus", "TaskTimeStarted" };
+        private static readonly string[] StepToColumns = { "TaskToId", "FlowStepId", "FlowId", "TaskToUserId", "TaskToStatus", "TaskToProgress", "TaskToResponse" };
+        private static readonly string[] ActionColumns = { "ActionId", "FlowStepId", "FlowId", "ActionClass", "ActionTimeFired" };
+        private static readonly string[] ActionToColumns = { "ActionToId", "ActionId", "ActionToUserId", "ActionToSubject", "ActionToDispatched", "ActionToDelivered", "ActionToReaded" };
+
+        private static FlowStep Step(Func<string, object> row)
+        {
+            return new FlowStep
+            {
+                FlowStepId = (Guid)row("FlowStepId"),
+                FlowId = (Guid)row("FlowId"),
+                TemplateStepId = (Guid)row("TaskTemplateStepId"),
+                Name = row("TaskName") as string,
+                FlowStepName = row("TaskName") as string,
+                Description = row("TaskDescription") as string,
+                StepStatus = (StepStatus)Convert.ToInt32(row("TaskStatus"), CultureInfo.InvariantCulture),
+                TimeStarted = (DateTime)row("TaskTimeStarted")
+            };
+        }
+
+        private static FlowStepTo StepTo(Func<string, object> row)
+        {
+            return new FlowStepTo
+            {
+                FlowStepToId = (Guid)row("TaskToId"),
+                FlowStepId = (Guid)row("FlowStepId"),
+                FlowId = (Guid)row("FlowId"),
+                UserId = row("TaskToUserId") as Guid?,
+                Status = (StepToStatus)Convert.ToInt32(row("TaskToStatus"), CultureInfo.InvariantCulture),
+                Progress = Convert.ToByte(row("TaskToProgress"), CultureInfo.InvariantCulture),
+                ResponseKey = row("TaskToResponse") as string
+            };
+        }
+
+        private static FlowStepAction Action(Func<string, object> row)
+        {
+            return new FlowStepAction
+            {
+                Id = (Guid)row("ActionId"),
+                FlowStepId = (Guid)row("FlowStepId"),
+                FlowId = (Guid)row("FlowId"),
+                ActionClass = (ActionType)Convert.ToInt32(row("ActionClass"), CultureInfo.InvariantCulture),
+                TimeFired = (DateTime)row("ActionTimeFired")
+            };
+        }
+
+        private static FlowStepActionTo ActionTo(Func<string, object> row)
+        {
+            return new FlowStepActionTo
+            {
+                Id = (Guid)row("ActionToId"),
+                FlowStepActionId = (Guid)row("ActionId"),
+                UserId = row("ActionToUserId") as Guid?,
+                Subject = row("ActionToSubject") as string,
+                Dispatched = row("ActionToDispatched") as DateTime?,
+                Delivered = row("ActionToDelivered") as DateTime?,
+                Read = row("ActionToReaded") as DateTime?
+            };
+        }
+
+        /// <summary>
+        /// The rows of a list as entities: the columns they are made of, the current rows only
+        /// or all of them where the method says which.
+        /// </summary>
+        private List<T> Read<T>(PackageListSource source, PackageListConstraints constraints, bool? currentOnly, out int recordCount, Func<Func<string, object>, T> entity, params string[] columns)
+        {
+            if (currentOnly.HasValue)
+                constraints.CurrentOnly = currentOnly.Value;
+            using (var context = new DataAccessContext())
+            {
+                DataTable table = GetList(source, constraints, columns.ToList(), out recordCount, context);
+                return table.Rows.Cast<DataRow>().Select(row => entity(c => row[c] is DBNull ? null : row[c])).ToList();
+            }
         }
 
         private static string Aggregate(AggregateFunction aggregation, string column)

@@ -10,7 +10,8 @@ namespace Fennorix.DataLayer.Lists
     /// the column of the template version they belong to, the condition that makes them the
     /// user's own, the condition of current rows, and the SQL expression of each column (named as
     /// ListColumnType names it). Flows and tasks are the flows area's tables (flow, flow_step,
-    /// flow_step_to), template versions the packages area's (package, template_version).
+    /// flow_step_to), actions flow_step_action and flow_step_action_to, template versions the
+    /// packages area's (package, template_version).
     /// </summary>
     public class PackageListSource
     {
@@ -82,39 +83,63 @@ namespace Fennorix.DataLayer.Lists
             return columns;
         }
 
+        private static readonly Dictionary<string, string> ActionColumns = new Dictionary<string, string>
+        {
+            { "ActionId", "a.id" },
+            { "FlowStepActionId", "a.id" },
+            { "ActionClass", "a.action_type" },
+            { "ActionType", "a.action_type" },
+            { "ActionTimeFired", "a.time_fired" },
+            { "ActionAddressees", "(SELECT string_agg(u.name, ', ') FROM flow_step_action_to y JOIN app_user u ON u.id = y.user_id WHERE y.flow_step_action_id = a.id)" }
+        };
+
+        private static readonly Dictionary<string, string> ActionToColumns = new Dictionary<string, string>
+        {
+            { "ActionToId", "x.id" },
+            { "ActionToUserId", "x.user_id" },
+            { "ActionToUser", "(SELECT u.name FROM app_user u WHERE u.id = x.user_id)" },
+            { "ActionToSubject", "x.subject" },
+            { "ActionToDispatched", "x.time_dispatched" },
+            { "ActionToDelivered", "x.time_delivered" },
+            { "ActionToReaded", "x.time_read" }
+        };
+
+        /// <summary>
+        /// The step class of the user notification task (the id its designer shape carries).
+        /// </summary>
+        private const string NotificationStep = "s.template_step_id IN (SELECT ts.id FROM template_step ts WHERE ts.step_class_id = 'f5ce371d-10e6-4a60-aa7a-8b156c073842')";
+
+        private static PackageListSource Of(string from, string where, string userCondition, string currentCondition, string defaultSort, params Dictionary<string, string>[] columns)
+        {
+            return new PackageListSource
+            {
+                From = from,
+                Where = "f.tenant_id = @tenant" + where,
+                VersionColumn = "f.template_version_id",
+                UserCondition = userCondition,
+                CurrentCondition = currentCondition,
+                DefaultSort = defaultSort,
+                Columns = Merge(columns)
+            };
+        }
+
         /// <summary>
         /// The flows of the packages; the user's own are those the user started, the current ones
         /// those not finished.
         /// </summary>
-        public static readonly PackageListSource Flows = new PackageListSource
-        {
-            From = FlowTables,
-            Where = "f.tenant_id = @tenant",
-            VersionColumn = "f.template_version_id",
-            UserCondition = "f.starter_user_id = @user",
-            CurrentCondition = "f.time_finished IS NULL",
-            DefaultSort = "f.time_started DESC",
-            Columns = FlowColumns
-        };
+        public static readonly PackageListSource Flows = Of(FlowTables, "", "f.starter_user_id = @user", "f.time_finished IS NULL", "f.time_started DESC", FlowColumns);
 
         /// <summary>
-        /// The steps of a kind of the flows: tasks are the steps that went to addressees (their
-        /// flow_step_to rows); the flows area keeps no actions or notifications, so those lists
-        /// are empty. The user's own steps are those addressed to the user; the current ones those
-        /// not finalized.
+        /// The steps of a kind of the flows, as the engine records them: notifications are the
+        /// steps of user notification tasks, tasks the other steps that went to addressees (their
+        /// flow_step_to rows). The user's own steps are those addressed to the user; the current
+        /// ones those not finalized.
         /// </summary>
         public static PackageListSource Steps(string stepKind)
         {
-            return new PackageListSource
-            {
-                From = "flow_step s JOIN " + FlowTables + " ON f.id = s.flow_id",
-                Where = "f.tenant_id = @tenant AND " + KindCondition(stepKind),
-                VersionColumn = "f.template_version_id",
-                UserCondition = "EXISTS (SELECT 1 FROM flow_step_to t WHERE t.flow_step_id = s.id AND t.user_id = @user)",
-                CurrentCondition = "s.status NOT IN (9, 11)",
-                DefaultSort = "s.time_started DESC",
-                Columns = Merge(FlowColumns, TaskColumns)
-            };
+            return Of("flow_step s JOIN " + FlowTables + " ON f.id = s.flow_id", KindCondition(stepKind),
+                "EXISTS (SELECT 1 FROM flow_step_to t WHERE t.flow_step_id = s.id AND t.user_id = @user)", "s.status NOT IN (9, 11)", "s.time_started DESC",
+                FlowColumns, TaskColumns);
         }
 
         /// <summary>
@@ -123,36 +148,39 @@ namespace Fennorix.DataLayer.Lists
         /// </summary>
         public static PackageListSource StepsTo(string stepKind)
         {
-            return new PackageListSource
-            {
-                From = "flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id",
-                Where = "f.tenant_id = @tenant AND " + KindCondition(stepKind),
-                VersionColumn = "f.template_version_id",
-                UserCondition = "t.user_id = @user",
-                CurrentCondition = "t.time_responded IS NULL AND t.status NOT IN (16, 19)",
-                WorkQueueCondition = "t.user_id = @queue",
-                DefaultSort = "s.time_started DESC",
-                Columns = Merge(FlowColumns, TaskColumns, TaskToColumns)
-            };
+            PackageListSource source = Of("flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id", KindCondition(stepKind),
+                "t.user_id = @user", "t.time_responded IS NULL AND t.status NOT IN (16, 19)", "s.time_started DESC", FlowColumns, TaskColumns, TaskToColumns);
+            source.WorkQueueCondition = "t.user_id = @queue";
+            return source;
         }
 
         private static string KindCondition(string stepKind)
         {
-            return stepKind == "Task" ? "EXISTS (SELECT 1 FROM flow_step_to k WHERE k.flow_step_id = s.id)" : "false";
+            return stepKind == "Notification" ? " AND " + NotificationStep
+                : " AND EXISTS (SELECT 1 FROM flow_step_to k WHERE k.flow_step_id = s.id) AND NOT " + NotificationStep;
         }
+
+        /// <summary>
+        /// The actions fired on the steps of the flows; the user's own are those addressed to the
+        /// user, the current ones those some addressee has not read.
+        /// </summary>
+        public static readonly PackageListSource Actions = Of("flow_step_action a JOIN flow_step s ON s.id = a.flow_step_id JOIN " + FlowTables + " ON f.id = a.flow_id", "",
+            "EXISTS (SELECT 1 FROM flow_step_action_to x WHERE x.flow_step_action_id = a.id AND x.user_id = @user)",
+            "EXISTS (SELECT 1 FROM flow_step_action_to x WHERE x.flow_step_action_id = a.id AND x.time_read IS NULL)", "a.time_fired DESC",
+            FlowColumns, TaskColumns, ActionColumns);
+
+        /// <summary>
+        /// The addressees of the actions: one row for each user an action went to; the current
+        /// ones are those not read.
+        /// </summary>
+        public static readonly PackageListSource ActionsTo = Of("flow_step_action_to x JOIN flow_step_action a ON a.id = x.flow_step_action_id JOIN flow_step s ON s.id = a.flow_step_id JOIN " +
+            FlowTables + " ON f.id = a.flow_id", "", "x.user_id = @user", "x.time_read IS NULL", "a.time_fired DESC", FlowColumns, TaskColumns, ActionColumns, ActionToColumns);
 
         /// <summary>
         /// The tasks addressed to a user that were responded.
         /// </summary>
-        public static readonly PackageListSource RespondedTasks = new PackageListSource
-        {
-            From = "flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id",
-            Where = "f.tenant_id = @tenant AND t.time_responded IS NOT NULL",
-            VersionColumn = "f.template_version_id",
-            UserCondition = "t.user_id = @user",
-            DefaultSort = "t.time_responded DESC",
-            Columns = Merge(FlowColumns, TaskColumns, TaskToColumns)
-        };
+        public static readonly PackageListSource RespondedTasks = Of("flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id",
+            " AND t.time_responded IS NOT NULL", "t.user_id = @user", null, "t.time_responded DESC", FlowColumns, TaskColumns, TaskToColumns);
 
         /// <summary>
         /// The production versions of the templates of the packages.

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Fennorix.BackEnd.BusinessActions.Engine;
+using Fennorix.BackEnd.BusinessActions.Flows;
+using Fennorix.BackEnd.BusinessActions.Lists;
+using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.BusinessLayer.Messages.Lists;
+using Fennorix.Common;
+using Qframework.BackEnd.BusinessActions;
+using Qframework.BusinessLayer.Messages.Interaction;
+using Qframework.BusinessLayer.Messages.Lists;
+using Qframework.BusinessLayer.Messages.Security;
+using Qframework.Common;
+using Qframework.Common.DataLayer;
+using Xunit;
+
+namespace Fennorix.Flows.Tests
+{
+    /// <summary>
+    /// The lists of the tasks and actions of flows started in the test, as the administrator.
+    /// </summary>
+    [Collection("Host")]
+    public class ListsTests
+    {
+        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
+        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+        private readonly string prefix = Guid.NewGuid().ToString("N");
+
+        private static T Run<T>(Func<Guid, T> operation)
+        {
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = AdministratorId.ToString();
+            variables["TenantId"] = TenantId.ToString();
+            try
+            {
+                return operation(actionId);
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
+        }
+
+        private Guid Start(TemplateVersionBuilder version, string name)
+        {
+            var message = new FlowMessage { VersionId = version.VersionId, FlowName = prefix + name };
+            var data = new DataMessageBase { DataId = version.Amount };
+            data.AddValue("1");
+            message.Data.Add(data);
+            var role = new RoleMessageBase { RoleId = version.Responder };
+            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
+            message.Roles.Add(role);
+            return Run(id => new FlowAction(id).StartFlowAsync(message).Result).FlowId;
+        }
+
+        private PackageListRequest Request(params string[] columns)
+        {
+            return new PackageListRequest
+            {
+                ColumnsToRetrieve = columns.Select(c => new ColumnDescriptionBase(c)).ToList(),
+                Filters = new List<FilterCondition> { new FilterCondition("FlowName", ListFilterOperator.StartsWith, prefix) }
+            };
+        }
+
+        [Fact]
+        public void MyTasksListTheTasksOfTheFlowsStartedFilteredSortedAndPaged()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Start(version, "A");
+            Start(version, "B");
+
+            PackageListRequest request = Request("FlowName", "TaskName");
+            request.SortConditions = new List<SortCondition> { new SortCondition("FlowName", SortDirection.Descending) };
+            request.PageSize = 1;
+            request.PageToRetrieve = 2;
+            ListResponse page = Run(id => new PackageLists(id).GetMyTasks(request));
+            Assert.Equal(2, page.RecordsCount);
+            Assert.Equal(new object[] { prefix + "A", "Review" }, page.ListData.Rows.Cast<DataRow>().Single().ItemArray);
+            Assert.Equal(2, Run(id => new PackageLists(id).GetMyTasksCount(Request())));
+        }
+
+        [Fact]
+        public void MyActionsListTheActionsAddressedToMeUntilRead()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Guid flowId = Start(version, "Reminded");
+            Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
+            Guid actionId = Guid.NewGuid(), toId = Guid.NewGuid();
+            using (var context = new DataAccessContext())
+            {
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action (id, flow_step_id, flow_id, action_type) VALUES (@id, @step, @flow, @type)", context,
+                    DataAccessHelper.CreateParameter(context, "id", actionId), DataAccessHelper.CreateParameter(context, "step", stepId),
+                    DataAccessHelper.CreateParameter(context, "flow", flowId), DataAccessHelper.CreateParameter(context, "type", (int)ActionType.Remind));
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action_to (id, flow_step_action_id, user_id, subject) VALUES (@id, @action, @user, 'Reminder')", context,
+                    DataAccessHelper.CreateParameter(context, "id", toId), DataAccessHelper.CreateParameter(context, "action", actionId),
+                    DataAccessHelper.CreateParameter(context, "user", AdministratorId));
+            }
+
+            DataRow row = Run(id => new PackageLists(id).GetMyActions(Request("ActionToId", "ActionClass", "ActionToSubject", "TaskName"))).ListData.Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { toId, (int)ActionType.Remind, "Reminder", "Review" }, row.ItemArray);
+
+            using (var context = new DataAccessContext())
+                DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_action_to SET time_read = now() WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", toId));
+            Assert.Empty(Run(id => new PackageLists(id).GetMyActions(Request("ActionToId"))).ListData.Rows);
+            Assert.Equal(1, Run(id => new PackageLists(id).GetAllMyActions(Request("ActionToId"))).RecordsCount);
+        }
+    }
+}
