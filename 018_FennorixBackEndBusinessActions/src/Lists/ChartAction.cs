@@ -38,7 +38,7 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
 
         public List<ChartResponse> GetMyFlowActionChart(ChartRequest req)
         {
-            return GetChart(PackageListSource.StepsTo("Action"), req, true, false);
+            return GetChart(PackageListSource.ActionsTo, req, true, false);
         }
 
         public List<ChartResponse> GetMyFlowNotificationChart(ChartRequest req)
@@ -53,7 +53,7 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
 
         public List<ChartResponse> GetMyCurrentFlowActionChart(ChartRequest req)
         {
-            return GetChart(PackageListSource.StepsTo("Action"), req, true, true);
+            return GetChart(PackageListSource.ActionsTo, req, true, true);
         }
 
         public List<ChartResponse> GetFlowChart(ChartRequest req)
@@ -93,22 +93,22 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
 
         public List<ChartResponse> GetCurrentFlowActionChart(ChartRequest req)
         {
-            return GetChart(PackageListSource.Steps("Action"), req, false, true);
+            return GetChart(PackageListSource.Actions, req, false, true);
         }
 
         public List<ChartResponse> GetFlowActionChart(ChartRequest req)
         {
-            return GetChart(PackageListSource.Steps("Action"), req, false, false);
+            return GetChart(PackageListSource.Actions, req, false, false);
         }
 
         public List<ChartResponse> GetCurrentFlowActionToChart(ChartRequest req)
         {
-            return GetChart(PackageListSource.StepsTo("Action"), req, false, true);
+            return GetChart(PackageListSource.ActionsTo, req, false, true);
         }
 
         public List<ChartResponse> GetFlowActionToChart(ChartRequest req)
         {
-            return GetChart(PackageListSource.StepsTo("Action"), req, false, false);
+            return GetChart(PackageListSource.ActionsTo, req, false, false);
         }
 
         public List<ChartResponse> GetTemplateProductionVersionChart(ChartRequest req)

@@ -118,22 +118,22 @@ namespace Fennorix.DataLayer.Templates.TemplateKpiDataAdapters
 
         public KpiData GetCurrentFlowActionKpi(KpiConstraints kpiConstraints, DataAccessContext context)
         {
-            return Compute(PackageListSource.Steps("Action"), kpiConstraints, true, context);
+            return Compute(PackageListSource.Actions, kpiConstraints, true, context);
         }
 
         public KpiData GetFlowActionKpi(KpiConstraints kpiConstraints, DataAccessContext context)
         {
-            return Compute(PackageListSource.Steps("Action"), kpiConstraints, false, context);
+            return Compute(PackageListSource.Actions, kpiConstraints, false, context);
         }
 
         public KpiData GetCurrentFlowActionToKpi(KpiConstraints kpiConstraints, DataAccessContext context)
         {
-            return Compute(PackageListSource.StepsTo("Action"), kpiConstraints, true, context);
+            return Compute(PackageListSource.ActionsTo, kpiConstraints, true, context);
         }
 
         public KpiData GetFlowActionToKpi(KpiConstraints kpiConstraints, DataAccessContext context)
         {
-            return Compute(PackageListSource.StepsTo("Action"), kpiConstraints, false, context);
+            return Compute(PackageListSource.ActionsTo, kpiConstraints, false, context);
         }
 
         public KpiData GetTemplateProductionVersionKpi(KpiConstraints kpiConstraints, DataAccessContext context)
