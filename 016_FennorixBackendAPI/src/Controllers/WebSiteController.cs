@@ -8,6 +8,7 @@ using Fennorix.BackEnd.BusinessActions.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Models.Organization;
 using Fennorix.BackEnd.BusinessActions.Templates;
+using Fennorix.BackEnd.BusinessActions.Lists;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BusinessLayer.Messages.Flows;
