@@ -10,20 +10,19 @@ using Fennorix.DataLayer;
 using Fennorix.DataLayer.Templates.TemplateChartDataAdapters;
 using Qframework.BackEnd.Messages;
 using Qframework.Common.DataLayer;
-using Qframework.Common.Exceptions;
 
 namespace Fennorix.BackEnd.BusinessActions.Templates
 {
     /// <summary>
     /// The chart definitions of packages and of the session user (the "My" charts).
     /// </summary>
-    public class TemplateChartAction : SessionUserAction
+    public class TemplateChartAction : ListItemAction<TemplateChart, TemplateChartDataAdapter>
     {
-        public TemplateChartAction(Guid actionId) : base(actionId)
+        public TemplateChartAction(Guid actionId) : base(actionId, Resources.NotAuthorizedToAccessChart)
         {
         }
 
-        private TemplateChartDataAdapter Adapter
+        protected override TemplateChartDataAdapter Adapter
         {
             get { return DataAdapterFactory.Instance.GetTemplateChartDataAdapter(TenantId); }
         }
@@ -35,24 +34,19 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateChartRequestResponse UpdateMyTemplateChart(TemplateChartMessage req)
         {
-            if (req.ChartId != Guid.Empty && ExistsTemplateChartById(req.ChartId))
-                GetMyChart(req.ChartId);
+            CheckMine(req.ChartId);
             req.ChartOwner = UserId;
             return Save(req);
         }
 
         public void DeleteMyTemplateChartById(Guid chartId)
         {
-            TemplateChart chart = GetMyChart(chartId);
-            using (var context = new DataAccessContext())
-            {
-                Adapter.Drop(chart, context);
-            }
+            Drop(chartId, true);
         }
 
         public TemplateChartMessage GetMyTemplateChartById(Guid chartId)
         {
-            return ToMessage(GetMyChart(chartId), false);
+            return ToMessage(GetMine(chartId), false);
         }
 
         public TemplateChartRequestResponse UpdateTemplateChart(TemplateChartMessage req)
@@ -63,18 +57,12 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public void DeleteTemplateChartById(Guid chartId)
         {
-            using (var context = new DataAccessContext())
-            {
-                Adapter.Drop(Fill(chartId, context), context);
-            }
+            Drop(chartId, false);
         }
 
         public bool ExistsTemplateChartById(Guid chartId)
         {
-            using (var context = new DataAccessContext())
-            {
-                return Adapter.Exists(new TemplateChart { Id = chartId }, context);
-            }
+            return Exists(chartId);
         }
 
         public List<TemplateChartMessage> GetTemplateCharts(TemplateChartRequestResponse req)
@@ -89,12 +77,12 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateChartMessage GetTemplateChartById(Guid chartId)
         {
-            return ToMessage(GetAllowedChart(chartId), false);
+            return ToMessage(GetAllowed(chartId), false);
         }
 
         public TemplateChartMessage GetTemplateChartWithPermissionsById(Guid chartId)
         {
-            return ToMessage(GetAllowedChart(chartId), true);
+            return ToMessage(GetAllowed(chartId), true);
         }
 
         /// <summary>
@@ -105,35 +93,6 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             req.ChartOwner = Guid.Empty;
             Save(req);
             return new VoidResponse();
-        }
-
-        private TemplateChart Fill(Guid chartId, DataAccessContext context)
-        {
-            var chart = new TemplateChart { Id = chartId };
-            Adapter.Fill(chart, context);
-            return chart;
-        }
-
-        private TemplateChart GetMyChart(Guid chartId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                TemplateChart chart = Fill(chartId, context);
-                if (chart.Owner != UserId)
-                    throw new FunctionalException(Resources.NotAuthorizedToAccessChart.Replace("[name]", chart.Name));
-                return chart;
-            }
-        }
-
-        private TemplateChart GetAllowedChart(Guid chartId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                TemplateChart chart = Fill(chartId, context);
-                if (!Adapter.IsUserAllowedToAccessChart(CurrentUser, chart, SubstitutedMembers, context))
-                    throw new FunctionalException(Resources.NotAuthorizedToAccessChart.Replace("[name]", chart.Name));
-                return chart;
-            }
         }
 
         private List<TemplateChartMessage> GetCharts(TemplateChartRequestResponse req, Guid owner, bool restricted)

@@ -19,13 +19,13 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// The KPIs of packages and of the session user, and their values over the lists of a
     /// package. The "My" KPIs are the user's own; the "My" values count the user's own rows.
     /// </summary>
-    public class TemplateKpiAction : SessionUserAction
+    public class TemplateKpiAction : ListItemAction<TemplateKpi, TemplateKpiDataAdapter>
     {
-        public TemplateKpiAction(Guid actionId) : base(actionId)
+        public TemplateKpiAction(Guid actionId) : base(actionId, Resources.NotAuthorizedToAccessKpi)
         {
         }
 
-        private TemplateKpiDataAdapter Adapter
+        protected override TemplateKpiDataAdapter Adapter
         {
             get { return DataAdapterFactory.Instance.GetTemplateKpiDataAdapter(TenantId); }
         }
@@ -37,24 +37,19 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateKpiMessage GetMyTemplateKpiById(Guid kpiId)
         {
-            return ToMessage(GetMyKpi(kpiId), false);
+            return ToMessage(GetMine(kpiId), false);
         }
 
         public TemplateKpiRequestResponse UpdateMyTemplateKpi(TemplateKpiMessage req)
         {
-            if (req.KpiId != Guid.Empty && Exists(req.KpiId))
-                GetMyKpi(req.KpiId);
+            CheckMine(req.KpiId);
             req.KpiOwner = UserId;
             return Save(req);
         }
 
         public void DeleteMyTemplateKpiById(Guid kpiId)
         {
-            TemplateKpi kpi = GetMyKpi(kpiId);
-            using (var context = new DataAccessContext())
-            {
-                Adapter.Drop(kpi, context);
-            }
+            Drop(kpiId, true);
         }
 
         public KpiResponse GetMyTemplateProductionVersionKpi(KpiRequest req)
@@ -160,10 +155,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public void DeleteTemplateKpiById(Guid kpiId)
         {
-            using (var context = new DataAccessContext())
-            {
-                Adapter.Drop(Fill(kpiId, context), context);
-            }
+            Drop(kpiId, false);
         }
 
         public bool ExistsTemplateKpiById(Guid kpiId)
@@ -183,12 +175,12 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateKpiMessage GetTemplateKpiById(Guid kpiId)
         {
-            return ToMessage(GetAllowedKpi(kpiId), false);
+            return ToMessage(GetAllowed(kpiId), false);
         }
 
         public TemplateKpiMessage GetTemplateKpiWithPermissionsById(Guid kpiId)
         {
-            return ToMessage(GetAllowedKpi(kpiId), true);
+            return ToMessage(GetAllowed(kpiId), true);
         }
 
         /// <summary>
@@ -200,43 +192,6 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             req.KpiOwner = Guid.Empty;
             Save(req);
             return new VoidResponse();
-        }
-
-        private bool Exists(Guid kpiId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                return Adapter.Exists(new TemplateKpi { Id = kpiId }, context);
-            }
-        }
-
-        private TemplateKpi Fill(Guid kpiId, DataAccessContext context)
-        {
-            var kpi = new TemplateKpi { Id = kpiId };
-            Adapter.Fill(kpi, context);
-            return kpi;
-        }
-
-        private TemplateKpi GetMyKpi(Guid kpiId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                TemplateKpi kpi = Fill(kpiId, context);
-                if (kpi.Owner != UserId)
-                    throw new FunctionalException(Resources.NotAuthorizedToAccessKpi.Replace("[name]", kpi.Name));
-                return kpi;
-            }
-        }
-
-        private TemplateKpi GetAllowedKpi(Guid kpiId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                TemplateKpi kpi = Fill(kpiId, context);
-                if (!Adapter.IsUserAllowedToAccessKpi(CurrentUser, kpi, SubstitutedMembers, context))
-                    throw new FunctionalException(Resources.NotAuthorizedToAccessKpi.Replace("[name]", kpi.Name));
-                return kpi;
-            }
         }
 
         private List<TemplateKpiMessage> GetKpis(TemplateKpiRequestResponse req, Guid owner, bool restricted)

@@ -12,7 +12,6 @@ using Fennorix.DataLayer.Lists;
 using Fennorix.DataLayer.Templates.TemplateViewDataAdapters;
 using Qframework.BackEnd.Messages;
 using Qframework.Common.DataLayer;
-using Qframework.Common.Exceptions;
 
 namespace Fennorix.BackEnd.BusinessActions.Templates
 {
@@ -20,13 +19,13 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// The list views of packages and of the session user (the "My" views), the views of trays,
     /// and the actions views offer.
     /// </summary>
-    public class TemplateViewAction : SessionUserAction
+    public class TemplateViewAction : ListItemAction<TemplateView, TemplateViewDataAdapter>
     {
-        public TemplateViewAction(Guid actionId) : base(actionId)
+        public TemplateViewAction(Guid actionId) : base(actionId, Resources.NotAuthorizedToAccessView)
         {
         }
 
-        private TemplateViewDataAdapter Adapter
+        protected override TemplateViewDataAdapter Adapter
         {
             get { return DataAdapterFactory.Instance.GetTemplateViewDataAdapter(TenantId); }
         }
@@ -98,24 +97,19 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateViewRequestResponse UpdateMyTemplateView(TemplateViewMessage req)
         {
-            if (req.ListId != Guid.Empty && ExistsTemplateViewById(req.ListId))
-                GetMyView(req.ListId);
+            CheckMine(req.ListId);
             req.ListOwner = UserId;
             return Save(req);
         }
 
         public void DeleteMyTemplateViewById(Guid viewId)
         {
-            TemplateView view = GetMyView(viewId);
-            using (var context = new DataAccessContext())
-            {
-                Adapter.Drop(view, context);
-            }
+            Drop(viewId, true);
         }
 
         public TemplateViewMessage GetMyTemplateViewById(Guid viewId)
         {
-            return ToMessage(GetMyView(viewId), false);
+            return ToMessage(GetMine(viewId), false);
         }
 
         public TemplateViewRequestResponse UpdateTemplateView(TemplateViewMessage req)
@@ -126,18 +120,12 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public void DeleteTemplateViewById(Guid viewId)
         {
-            using (var context = new DataAccessContext())
-            {
-                Adapter.Drop(Fill(viewId, context), context);
-            }
+            Drop(viewId, false);
         }
 
         public bool ExistsTemplateViewById(Guid viewId)
         {
-            using (var context = new DataAccessContext())
-            {
-                return Adapter.Exists(new TemplateView { Id = viewId }, context);
-            }
+            return Exists(viewId);
         }
 
         public List<TemplateViewMessage> GetTemplateViews(TemplateViewRequestResponse req)
@@ -152,12 +140,12 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateViewMessage GetTemplateViewById(Guid viewId)
         {
-            return ToMessage(GetAllowedView(viewId), false);
+            return ToMessage(GetAllowed(viewId), false);
         }
 
         public TemplateViewMessage GetTemplateViewWithPermissionsById(Guid viewId)
         {
-            return ToMessage(GetAllowedView(viewId), true);
+            return ToMessage(GetAllowed(viewId), true);
         }
 
         /// <summary>
@@ -168,35 +156,6 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             req.ListOwner = Guid.Empty;
             Save(req);
             return new VoidResponse();
-        }
-
-        private TemplateView Fill(Guid viewId, DataAccessContext context)
-        {
-            var view = new TemplateView { Id = viewId };
-            Adapter.Fill(view, context);
-            return view;
-        }
-
-        private TemplateView GetMyView(Guid viewId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                TemplateView view = Fill(viewId, context);
-                if (view.Owner != UserId)
-                    throw new FunctionalException(Resources.NotAuthorizedToAccessView.Replace("[name]", view.Name));
-                return view;
-            }
-        }
-
-        private TemplateView GetAllowedView(Guid viewId)
-        {
-            using (var context = new DataAccessContext())
-            {
-                TemplateView view = Fill(viewId, context);
-                if (!Adapter.IsUserAllowedToAccessView(CurrentUser, view, SubstitutedMembers, context))
-                    throw new FunctionalException(Resources.NotAuthorizedToAccessView.Replace("[name]", view.Name));
-                return view;
-            }
         }
 
         private List<TemplateViewMessage> GetViews(TemplateViewRequestResponse req, Guid owner, bool restricted)

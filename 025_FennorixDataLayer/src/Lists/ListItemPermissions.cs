@@ -29,6 +29,17 @@ namespace Fennorix.DataLayer.Lists
         }
 
         /// <summary>
+        /// Deletes the row of a dashboard or link from its table, with the roles allowed on it.
+        /// </summary>
+        public static void Drop(Guid tenantId, string objectType, string table, Guid objectId, DataAccessContext context)
+        {
+            Write(tenantId, objectType, objectId, null, context);
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM " + table + " WHERE tenant_id = @tenant AND id = @id", context,
+                DataAccessHelper.CreateParameter(context, "tenant", tenantId),
+                DataAccessHelper.CreateParameter(context, "id", objectId));
+        }
+
+        /// <summary>
         /// Replaces the roles of an item with those given, each for the operation given with it
         /// (0 for items that have no operations).
         /// </summary>

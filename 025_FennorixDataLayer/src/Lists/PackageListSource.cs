@@ -26,6 +26,8 @@ namespace Fennorix.DataLayer.Lists
 
         private const string FlowTables = "flow f JOIN template_version tv ON tv.id = f.template_version_id";
 
+        private const string StepToTables = "flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id";
+
         private static readonly Dictionary<string, string> FlowColumns = new Dictionary<string, string>
         {
             { "FlowId", "f.id" },
@@ -148,7 +150,7 @@ namespace Fennorix.DataLayer.Lists
         /// </summary>
         public static PackageListSource StepsTo(string stepKind)
         {
-            PackageListSource source = Of("flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id", KindCondition(stepKind),
+            PackageListSource source = Of(StepToTables, KindCondition(stepKind),
                 "t.user_id = @user", "t.time_responded IS NULL AND t.status NOT IN (16, 19)", "s.time_started DESC", FlowColumns, TaskColumns, TaskToColumns);
             source.WorkQueueCondition = "t.user_id = @queue";
             return source;
@@ -179,7 +181,7 @@ namespace Fennorix.DataLayer.Lists
         /// <summary>
         /// The tasks addressed to a user that were responded.
         /// </summary>
-        public static readonly PackageListSource RespondedTasks = Of("flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN " + FlowTables + " ON f.id = s.flow_id",
+        public static readonly PackageListSource RespondedTasks = Of(StepToTables,
             " AND t.time_responded IS NOT NULL", "t.user_id = @user", null, "t.time_responded DESC", FlowColumns, TaskColumns, TaskToColumns);
 
         /// <summary>

@@ -32,10 +32,23 @@ namespace Fennorix.DataLayer.Lists
 
         protected override void FillImplementation(TEntity persistibleObject, DataAccessContext context)
         {
-            ListItemRow row = ReadRows("id = @id", context, DataAccessHelper.CreateParameter(context, "id", ToRow(persistibleObject).Id)).FirstOrDefault();
-            if (row == null)
-                throw new ObjectNotFoundException(Kind + " " + ToRow(persistibleObject).Id);
-            FromRow(persistibleObject, row);
+            FromRow(persistibleObject, ReadRow(ToRow(persistibleObject).Id, context));
+        }
+
+        /// <summary>
+        /// The item of an id; fails when there is none.
+        /// </summary>
+        public TEntity Read(Guid id, DataAccessContext context)
+        {
+            return ToEntity(ReadRow(id, context));
+        }
+
+        /// <summary>
+        /// The columns of an item: its id, owner, name, flags and permissions.
+        /// </summary>
+        public ListItemRow RowOf(TEntity entity)
+        {
+            return ToRow(entity);
         }
 
         protected override void DropImplementation(TEntity persistibleObject, DataAccessContext context)
@@ -81,10 +94,15 @@ namespace Fennorix.DataLayer.Lists
 
         public virtual bool Exists(TEntity entity, DataAccessContext context)
         {
+            return Exists(ToRow(entity).Id, context);
+        }
+
+        public bool Exists(Guid id, DataAccessContext context)
+        {
             return DataAccessHelper.ExecuteScalar("SELECT 1 FROM template_list_item WHERE tenant_id = @tenant AND item_kind = @kind AND id = @id", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId),
                 DataAccessHelper.CreateParameter(context, "kind", Kind),
-                DataAccessHelper.CreateParameter(context, "id", ToRow(entity).Id)) != null;
+                DataAccessHelper.CreateParameter(context, "id", id)) != null;
         }
 
         /// <summary>
@@ -119,7 +137,7 @@ namespace Fennorix.DataLayer.Lists
             return items.Where(item => IsUserAllowed(userId, ToRow(item), userSubstitutedMembers, context)).ToList();
         }
 
-        protected bool IsUserAllowed(Guid userId, ListItemRow row, IEnumerable<Guid> userSubstitutedMembers, DataAccessContext context)
+        public bool IsUserAllowed(Guid userId, ListItemRow row, IEnumerable<Guid> userSubstitutedMembers, DataAccessContext context)
         {
             if (!row.RestrictPermissions || row.OwnerId == userId)
                 return true;
@@ -152,6 +170,14 @@ namespace Fennorix.DataLayer.Lists
             TEntity entity = NewEntity();
             FromRow(entity, row);
             return entity;
+        }
+
+        private ListItemRow ReadRow(Guid id, DataAccessContext context)
+        {
+            ListItemRow row = ReadRows("id = @id", context, DataAccessHelper.CreateParameter(context, "id", id)).FirstOrDefault();
+            if (row == null)
+                throw new ObjectNotFoundException(Kind + " " + id);
+            return row;
         }
 
         private List<ListItemRow> ReadRows(string where, DataAccessContext context, params IDataParameter[] parameters)

@@ -20,6 +20,11 @@ namespace Fennorix.DataLayer.Statistics
     /// </summary>
     public class StatisticsDataAdapter : IStatisticsDataAdapter
     {
+        /// <summary>
+        /// The tasks (t), their steps (s) and flows (f).
+        /// </summary>
+        private const string TaskTables = "flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id";
+
         public Guid TenantId { get; set; }
 
         /// <summary>
@@ -56,7 +61,7 @@ namespace Fennorix.DataLayer.Statistics
         {
             string unit = SliceUnit(msg.SliceUnit);
             bool tasks = msg.ItemType == ActivityChartItemType.Task;
-            string from = tasks ? "flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id" : "flow f";
+            string from = tasks ? TaskTables : "flow f";
             string started = tasks ? "s.time_started" : "f.time_started";
             string ended = tasks ? "t.time_responded" : "f.time_finished";
             string condition = "f.tenant_id = @tenant";
@@ -132,7 +137,7 @@ namespace Fennorix.DataLayer.Statistics
                 parameters.Add(DataAccessHelper.CreateParameter(context, "user", userId));
             }
             string sql = "SELECT t.user_id, u.name, s.status, COUNT(*), " + GetDateDifferenceAggregationInMinutes("SUM", "s.time_started", "now()") +
-                         " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id JOIN app_user u ON u.id = t.user_id WHERE " + where +
+                         " FROM " + TaskTables + " JOIN app_user u ON u.id = t.user_id WHERE " + where +
                          " GROUP BY t.user_id, u.name, s.status ORDER BY u.name, s.status";
             var loads = new List<UserTaskLoad>();
             var minutes = new Dictionary<Guid, decimal>();
@@ -175,7 +180,7 @@ namespace Fennorix.DataLayer.Statistics
         public List<FlowStep> GetRespondedTasks(List<Guid> packageList, DateTime? timeInterval, Guid userId, Guid taskId, DataAccessContext context)
         {
             var parameters = Parameters(context, timeInterval);
-            string sql = "SELECT DISTINCT s.id, s.name, s.time_started FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id " +
+            string sql = "SELECT DISTINCT s.id, s.name, s.time_started FROM " + TaskTables + " " +
                          "WHERE f.tenant_id = @tenant AND t.time_responded IS NOT NULL AND " +
                          Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) + UserAndStep(userId, taskId, parameters, context);
             return Read(sql, context, parameters, r => new FlowStep { FlowStepId = r.GetGuid(0), Name = r.GetString(1), TimeStarted = DataAccessHelper.ReadDateTimeOffsetAsUTC(r.GetValue(2)) });
@@ -188,7 +193,7 @@ namespace Fennorix.DataLayer.Statistics
         {
             var parameters = Parameters(context, timeInterval);
             string sql = "SELECT s.flow_id, s.time_started, " + GetDateDifferenceAggregationInMinutes("MAX", "s.time_started", "t.time_responded") +
-                         " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id " +
+                         " FROM " + TaskTables + " " +
                          "WHERE f.tenant_id = @tenant AND t.time_responded IS NOT NULL AND " +
                          Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) + UserAndStep(userId, taskId, parameters, context) +
                          " GROUP BY t.id, s.flow_id, s.time_started ORDER BY s.time_started";
@@ -199,7 +204,7 @@ namespace Fennorix.DataLayer.Statistics
         {
             var parameters = Parameters(context, timeInterval);
             string sql = "SELECT s.template_step_id, s.name, t.user_id, u.name, COUNT(*), " + GetDateDifferenceAggregationInMinutes("AVG", "s.time_started", "COALESCE(t.time_responded, now())") +
-                         " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id JOIN app_user u ON u.id = t.user_id " +
+                         " FROM " + TaskTables + " JOIN app_user u ON u.id = t.user_id " +
                          "WHERE f.tenant_id = @tenant AND " + Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) +
                          " GROUP BY s.template_step_id, s.name, t.user_id, u.name ORDER BY s.name, u.name";
             var tasks = new List<TemplateTask>();
@@ -217,7 +222,7 @@ namespace Fennorix.DataLayer.Statistics
         {
             var parameters = Parameters(context, timeInterval);
             string sql = "SELECT t.user_id, u.name, COUNT(*), " + GetDateDifferenceAggregationInMinutes("AVG", "s.time_started", "COALESCE(t.time_responded, now())") +
-                         " FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id JOIN flow f ON f.id = s.flow_id JOIN app_user u ON u.id = t.user_id " +
+                         " FROM " + TaskTables + " JOIN app_user u ON u.id = t.user_id " +
                          "WHERE f.tenant_id = @tenant AND " + Packages(packageList, parameters, context) + Since("s.time_started", timeInterval) +
                          " GROUP BY t.user_id, u.name ORDER BY u.name";
             return Read(sql, context, parameters, r =>

@@ -39,10 +39,7 @@ namespace Fennorix.DataLayer.Templates.CustomDashboardDataAdapters
 
         protected override void DropImplementation(TemplateCustomDashboard persistibleObject, DataAccessContext context)
         {
-            ListItemPermissions.Write(TenantId, ObjectType, persistibleObject.Id, null, context);
-            DataAccessHelper.ExecuteNonQuery("DELETE FROM template_custom_dashboard WHERE tenant_id = @tenant AND id = @id", context,
-                DataAccessHelper.CreateParameter(context, "tenant", TenantId),
-                DataAccessHelper.CreateParameter(context, "id", persistibleObject.Id));
+            ListItemPermissions.Drop(TenantId, ObjectType, "template_custom_dashboard", persistibleObject.Id, context);
         }
 
         /// <summary>

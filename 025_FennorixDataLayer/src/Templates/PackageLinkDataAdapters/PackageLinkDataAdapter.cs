@@ -35,10 +35,7 @@ namespace Fennorix.DataLayer.Templates.PackageLinkDataAdapters
         {
             foreach (PackageLink child in GetPackageLinkChildren(persistibleObject, context))
                 DropImplementation(child, context);
-            ListItemPermissions.Write(TenantId, ObjectType, persistibleObject.Id, null, context);
-            DataAccessHelper.ExecuteNonQuery("DELETE FROM package_link WHERE tenant_id = @tenant AND id = @id", context,
-                DataAccessHelper.CreateParameter(context, "tenant", TenantId),
-                DataAccessHelper.CreateParameter(context, "id", persistibleObject.Id));
+            ListItemPermissions.Drop(TenantId, ObjectType, "package_link", persistibleObject.Id, context);
         }
 
         /// <summary>
