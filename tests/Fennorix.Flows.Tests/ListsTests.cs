@@ -5,9 +5,12 @@ using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.BusinessActions.Lists;
+using Fennorix.Bpmn.Configuration.Activities;
+using Fennorix.Bpmn.Configuration.Events;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.Common;
+using Fennorix.Steps.Configuration;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BusinessLayer.Messages.Interaction;
 using Qframework.BusinessLayer.Messages.Lists;
@@ -65,12 +68,33 @@ namespace Fennorix.Flows.Tests
             };
         }
 
-        [Fact]
-        public void MyTasksListTheTasksOfTheFlowsStartedFilteredSortedAndPaged()
+        /// <summary>
+        /// A notification to the role Responder, then a user task for it.
+        /// </summary>
+        private static TemplateVersionBuilder NoticeThenReview()
         {
-            Guid userTask;
-            var version = TemplateVersionBuilder.Standard(out userTask);
+            var version = new TemplateVersionBuilder();
+            var start = version.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var notice = version.AddStep("Notice", typeof(Fennorix.Bpmn.RunTime.Activities.UserNotificationTask), new UserNotificationTaskConfiguration { Subject = "Notice" });
+            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any };
+            task.FinalResponses.Add("OK");
+            var review = version.AddStep("Review", typeof(Fennorix.Bpmn.RunTime.Activities.UserTask), task);
+            version.Connect(start, notice);
+            version.Connect(notice, review);
             version.Save();
+            using (var context = new DataAccessContext())
+            {
+                foreach (Guid step in new[] { notice, review })
+                    DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_addressee (step_id, position, role_id) VALUES (@step, 0, @role)", context,
+                        DataAccessHelper.CreateParameter(context, "step", step), DataAccessHelper.CreateParameter(context, "role", version.Responder));
+            }
+            return version;
+        }
+
+        [Fact]
+        public void MyTasksListTheTasksOfTheFlowsStartedFilteredSortedAndPagedAndNotTheirNotifications()
+        {
+            var version = NoticeThenReview();
             Start(version, "A");
             Start(version, "B");
 
@@ -82,6 +106,8 @@ namespace Fennorix.Flows.Tests
             Assert.Equal(2, page.RecordsCount);
             Assert.Equal(new object[] { prefix + "A", "Review" }, page.ListData.Rows.Cast<DataRow>().Single().ItemArray);
             Assert.Equal(2, Run(id => new PackageLists(id).GetMyTasksCount(Request())));
+            ListResponse notifications = Run(id => new PackageLists(id).GetMyNotifications(Request("TaskName")));
+            Assert.Equal(new[] { "Notice", "Notice" }, notifications.ListData.Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
         [Fact]
