@@ -36,7 +36,8 @@ namespace Fennorix.Bpa.Tests
         }
     }
 
-    public class SessionActionsTests : IClassFixture<RunningHost>
+    [Collection("Host")]
+    public class SessionActionsTests
     {
         private static ServerInfo Server(string password)
         {

@@ -8,7 +8,7 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// A step a flow has run, with its assignees.
     /// </summary>
     [Serializable]
-    public class FlowStepMessage
+    public partial class FlowStepMessage
     {
         public Guid FlowStepId { get; set; }
 

@@ -8,7 +8,7 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// A thread of a flow: the step it stands on, its status and its errors.
     /// </summary>
     [Serializable]
-    public class FlowThreadMessage
+    public partial class FlowThreadMessage
     {
         public Guid ThreadId { get; set; }
 

@@ -12,7 +12,7 @@ using Fennorix.Common;
 namespace Fennorix.BusinessLayer.Messages.Flows
 {
     [Serializable()]
-    public class ThreadOperationRequest : BaseRequestWithSession, IPackageRequest
+    public partial class ThreadOperationRequest : BaseRequestWithSession, IPackageRequest
     {
         /// <summary>
         /// Operation defaults to the enum's zero value when not set, so an unset request still

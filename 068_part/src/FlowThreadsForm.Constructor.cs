@@ -1,0 +1,7 @@
+public sealed partial class FlowThreadsForm
+{
+    public FlowThreadsForm()
+    {
+        InitializeComponent();
+    }
+}
