@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
+using Fennorix.Application.Bpm.BusinessLayer;
 using Fennorix.Bpmn.Utils;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
@@ -21,8 +22,9 @@ using ExportConnection = Fennorix.Export.Messages.Templates.TemplateStepConnecti
 
 /// <summary>
 /// The process designer's main window, open while the user's session is: the BPMN graph designer with its error
-/// list and property list, and the steps toolbox and mini-map panes. A process is read from and written to BPMN
-/// 2.0 XML files.
+/// list and property list, the solution tree of the host's packages, and the steps toolbox and mini-map panes. A
+/// template version opens from the tree (checked out) and is saved to and checked in on the host; a process is read
+/// from and written to BPMN 2.0 XML files.
 /// </summary>
 internal sealed class FrmMain : Form
 {
@@ -32,7 +34,9 @@ internal sealed class FrmMain : Form
     private readonly ToolboxDockContent _toolbox = new ToolboxDockContent();
     private readonly StamperPanel _stamper = new StamperPanel();
     private readonly ToolStripStatusLabel _sessionLabel = new ToolStripStatusLabel();
+    private readonly TreeView _solutionTree = new TreeView();
     private string _processName = "Process";
+    private SolutionVersion _version;
 
     public FrmMain()
     {
@@ -44,6 +48,51 @@ internal sealed class FrmMain : Form
         _designer.LoadStepsClasses(GetStepClasses(true));
         _designer.LoadStepsInToolbox();
         _designer.EditingInnerShapes += Designer_EditingInnerShapes;
+        _solutionTree.NodeMouseDoubleClick += (s, e) => OpenVersion(e.Node.Tag as SolutionVersion);
+        LoadSolution();
+    }
+
+    /// <summary>The solution tree: the packages, templates and versions of the host.</summary>
+    private void LoadSolution()
+    {
+        _solutionTree.Nodes.Clear();
+        AddNodes(_solutionTree.Nodes, Solution.Load().PackageList);
+        _solutionTree.ExpandAll();
+    }
+
+    private static void AddNodes(TreeNodeCollection nodes, List<SolutionNode> items)
+    {
+        foreach (SolutionNode item in items)
+        {
+            TreeNode node = nodes.Add(item.Name + (item.CheckoutStatus == CheckoutStatus.CheckedIn ? "" : " *"));
+            node.Tag = item;
+            AddNodes(node.Nodes, item.Subitems);
+        }
+    }
+
+    /// <summary>Checks the version out and opens its working copy in the designer.</summary>
+    private void OpenVersion(SolutionVersion version)
+    {
+        if (version == null) return;
+        _designer.TemplateToGraph(version.Open());
+        _designer.LoadStepsInPropertyGrid();
+        _designer.ClearHistory();
+        _version = version;
+        _processName = version.Name;
+        Text = Application.ProductName + " - " + version.Name;
+    }
+
+    private void SaveVersion_Click(object sender, EventArgs e)
+    {
+        _version?.Save(_designer.GraphToTemplate(true));
+    }
+
+    private void CheckInVersion_Click(object sender, EventArgs e)
+    {
+        if (_version == null) return;
+        _version.Save(_designer.GraphToTemplate(true));
+        _version.CheckIn();
+        LoadSolution();
     }
 
     /// <summary>A sub-process's graph opens in a designer of its own; OK puts the edited graph back into it.</summary>
@@ -228,6 +277,10 @@ internal sealed class FrmMain : Form
     {
         var menu = new MenuStrip();
         var file = new ToolStripMenuItem("&File");
+        file.DropDownItems.Add(new ToolStripMenuItem("&Save version", null, SaveVersion_Click, Keys.Control | Keys.S));
+        file.DropDownItems.Add(new ToolStripMenuItem("Check &in version", null, CheckInVersion_Click));
+        file.DropDownItems.Add(new ToolStripMenuItem("&Refresh solution", null, (s, e) => LoadSolution()));
+        file.DropDownItems.Add(new ToolStripSeparator());
         file.DropDownItems.Add(new ToolStripMenuItem("&Import BPMN...", null, ImportBpmn_Click));
         file.DropDownItems.Add(new ToolStripMenuItem("&Export BPMN...", null, ExportBpmn_Click));
         file.DropDownItems.Add(new ToolStripMenuItem("Save &image...", null, SaveImage_Click));
@@ -254,7 +307,10 @@ internal sealed class FrmMain : Form
         _errorList.Height = 130;
         _properties.Dock = DockStyle.Right;
         _properties.Width = 240;
+        _solutionTree.Dock = DockStyle.Left;
+        _solutionTree.Width = 200;
         Controls.Add(_designer);
+        Controls.Add(_solutionTree);
         Controls.Add(_properties);
         Controls.Add(_errorList);
         Controls.Add(status);
