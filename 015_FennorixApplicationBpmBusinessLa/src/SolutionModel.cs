@@ -76,6 +76,11 @@ namespace Fennorix.Application.Bpm.BusinessLayer
     [Serializable]
     public class SolutionVersion : SolutionNode
     {
+        /// <summary>
+        /// The flow events the version handles.
+        /// </summary>
+        public List<FlowEventType> HandledEvents { get; set; } = new List<FlowEventType>();
+
         public TemplateVersionRequestResponse Open()
         {
             Solution.Execute<SimplePackageRequestResponse>("CheckOutPackage", new SimplePackageRequestResponse(Id));
@@ -102,5 +107,16 @@ namespace Fennorix.Application.Bpm.BusinessLayer
             Solution.Execute<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(Id));
             CheckoutStatus = CheckoutStatus.CheckedIn;
         }
+    }
+
+    /// <summary>
+    /// A stage of a template, as its editor shows it.
+    /// </summary>
+    [Serializable]
+    public class TemplateStageInfo
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
     }
 }
