@@ -48,5 +48,20 @@ namespace Fennorix.BusinessLayer.Messages.Organization
         /// same value.
         /// </summary>
         public Guid Id => UserId;
+
+        public UserRequestResponse()
+        {
+        }
+
+        public UserRequestResponse(Guid userId)
+        {
+            UserId = userId;
+        }
+
+        public UserRequestResponse(Guid nodeId, Guid userId)
+        {
+            NodeId = nodeId;
+            UserId = userId;
+        }
     }
 }

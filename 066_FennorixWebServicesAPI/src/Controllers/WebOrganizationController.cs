@@ -16,6 +16,13 @@ using System.Web;
 using System.Web.Http;
 using SimpleUserMessage = Fennorix.Web.ServicesAPI.Messages.SimpleUserMessage;
 using SecurityRoleMessage = Fennorix.Web.ServicesAPI.Messages.SecurityRoleMessage;
+using UserMessage = Fennorix.Web.ServicesAPI.Messages.UserMessage;
+using GroupMessage = Fennorix.Web.ServicesAPI.Messages.GroupMessage;
+using OrganizationNodeMessage = Fennorix.Web.ServicesAPI.Messages.OrganizationNodeMessage;
+using SecurityProviderMessage = Fennorix.Web.ServicesAPI.Messages.SecurityProviderMessage;
+using NotifierMessage = Fennorix.Web.ServicesAPI.Messages.NotifierMessage;
+using CalendarMessage = Fennorix.Export.Messages.Organization.CalendarMessage;
+using SecurityMemberMessage = Fennorix.Web.ServicesAPI.Messages.SecurityMemberMessage;
 
 namespace Fennorix.Web.ServicesAPI.Controllers
 {

@@ -1,5 +1,6 @@
 using Fennorix.Export.Messages.Flows;
 using System;
+using Fennorix.Common;
 
 namespace Fennorix.Web.ServicesAPI.Messages
 {

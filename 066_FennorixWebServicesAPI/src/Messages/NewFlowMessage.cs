@@ -1,4 +1,5 @@
 using System;
+using Fennorix.Common;
 using Fennorix.Export.Messages.Flows;
 
 namespace Fennorix.Web.ServicesAPI.Messages

@@ -1,3 +1,5 @@
+using Qframework.Common;
+
 namespace Fennorix.Web.ServicesAPI.Messages
 {
     public class SimpleNotifierMessage

@@ -1,0 +1,29 @@
+// Lets the `using` lines of StatusController, WebTenantController and UserTaskLoadResponse resolve;
+// the namespaces hold no type those files use.
+namespace Qframework.BusinessLayer.Messages.SecurityMessages
+{
+}
+
+namespace Fennorix.BusinessLayer.Messages.Administration
+{
+}
+
+namespace Fennorix.BusinessLayer.Models.Flows
+{
+}
+
+namespace Fennorix.BusinessLayer.Models.Tasks
+{
+}
+
+namespace Fennorix.Mvc.Controllers
+{
+}
+
+namespace Fennorix.Web.Utils
+{
+}
+
+namespace Fennorix.Web.Services.Mvc.Utils
+{
+}
