@@ -28,5 +28,14 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         }
         public Guid PackageId { get => _packageId; set => _packageId = value; }
         public long PackageCorrelativeId { get => _packageCorrelativeId; set => _packageCorrelativeId = value; }
+
+        public PackageDataRequest()
+        {
+        }
+
+        public PackageDataRequest(Guid packageId)
+        {
+            PackageId = packageId;
+        }
     }
 }

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WebLists.asmx.cs" Class="Fennorix.Web.Services.WebLists" %>

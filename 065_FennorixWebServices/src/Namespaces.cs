@@ -1,0 +1,4 @@
+// Lets the `using` lines of WebLists resolve; the namespace holds no type that file uses.
+namespace Fennorix.Web.Services.BusinessLogic
+{
+}
