@@ -14,11 +14,18 @@ namespace Fennorix.Web.Services
     public static class PackageInfo
     {
         /// <summary>
-        /// The rows of a list of the package: each list type is its own operation.
+        /// The rows of a list of the package: each list type is its own operation. The table keeps
+        /// a name, which the JSON of the Backend API drops and SOAP needs.
         /// </summary>
         public static ListResponse GetPackageList(ViewType viewType, PackageListRequest request)
         {
-            return WebSessionManager.Connector.Post<ListResponse>(ListOperation(viewType), request);
+            var response = WebSessionManager.Connector.Post<ListResponse>(ListOperation(viewType), request);
+            if (response.ListData != null && string.IsNullOrEmpty(response.ListData.TableName))
+            {
+                response.ListData.TableName = "List";
+            }
+
+            return response;
         }
 
         public static ListResponse GetWorkQueueTasksTo(WorkQueueTasksToListRequest request)

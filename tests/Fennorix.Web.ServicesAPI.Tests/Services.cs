@@ -1,42 +1,51 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 
 namespace Fennorix.Web.ServicesAPI.Tests
 {
     /// <summary>
-    /// The Backend API and the REST API served by WebHost on free ports of 127.0.0.1, once for all
-    /// the tests. The REST API runs from a copy of its folder whose serverConfiguration names the
-    /// Backend API's port.
+    /// The Backend API, the REST API and the ASMX services served by WebHost on free ports of
+    /// 127.0.0.1, once for all the tests. The services run from copies of their folders whose
+    /// configuration names the Backend API's port.
     /// </summary>
     public static class Services
     {
-        private static readonly Lazy<string> Root = new Lazy<string>(Start);
+        private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        private static readonly Lazy<string> Backend = new Lazy<string>(() => "http://127.0.0.1:" + Serve("016_FennorixBackendAPI", "/api", false) + "/api");
+        private static readonly Lazy<string> RestApi = new Lazy<string>(() => "http://127.0.0.1:" + Serve("066_FennorixWebServicesAPI", "/", true) + "/");
+        private static readonly Lazy<string> Asmx = new Lazy<string>(() => "http://127.0.0.1:" + Serve("065_FennorixWebServices", "/", true) + "/");
 
         public const string TenantId = "8f1c2d3e-0000-4000-8000-000000000001";
 
-        public static string RestApiUrl => Root.Value;
+        public static string BackendApiUrl => Backend.Value;
 
-        private static string Start()
+        public static string RestApiUrl => RestApi.Value;
+
+        public static string AsmxUrl => Asmx.Value;
+
+        private static int Serve(string folder, string virtualPath, bool copied)
         {
-            var root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-            var apiPort = FreePort();
-            WebHost.Server.Start(Path.Combine(root, "016_FennorixBackendAPI"), apiPort, "/api");
-
-            var site = Path.Combine(root, "066_FennorixWebServicesAPI");
-            var copy = Path.Combine(Path.GetTempPath(), "fennorix-rest-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(copy, "bin"));
-            foreach (var file in Directory.GetFiles(Path.Combine(site, "bin")))
+            var site = Path.Combine(Root, folder);
+            var port = FreePort();
+            if (copied)
             {
-                File.Copy(file, Path.Combine(copy, "bin", Path.GetFileName(file)));
+                var copy = Path.Combine(Path.GetTempPath(), "fennorix-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(Path.Combine(copy, "bin"));
+                foreach (var file in Directory.GetFiles(Path.Combine(site, "bin")).Concat(Directory.GetFiles(site, "*.asmx")))
+                {
+                    File.Copy(file, Path.Combine(copy, file.Contains(".asmx") ? "" : "bin", Path.GetFileName(file)));
+                }
+
+                File.WriteAllText(Path.Combine(copy, "Web.config"), File.ReadAllText(Path.Combine(site, "Web.config"))
+                    .Replace("http://127.0.0.1:8090/api", BackendApiUrl));
+                site = copy;
             }
 
-            File.WriteAllText(Path.Combine(copy, "Web.config"), File.ReadAllText(Path.Combine(site, "Web.config"))
-                .Replace("http://127.0.0.1:8090/api", "http://127.0.0.1:" + apiPort + "/api"));
-            var port = FreePort();
-            WebHost.Server.Start(copy, port, "/");
-            return "http://127.0.0.1:" + port + "/";
+            WebHost.Server.Start(site, port, virtualPath);
+            return port;
         }
 
         private static int FreePort()
