@@ -45,6 +45,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
 
             var reply = CallGetPackageViewData("Fennorix.2026", viewId);
             var text = reply.Content.ReadAsStringAsync().Result;
+            connector.Delete("DeleteTemplateView", new { viewId });
             var body = XDocument.Parse(text);
 
             Assert.True(reply.StatusCode == HttpStatusCode.OK, text);

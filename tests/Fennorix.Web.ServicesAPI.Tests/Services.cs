@@ -17,6 +17,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
         private static readonly Lazy<string> Backend = new Lazy<string>(() => "http://127.0.0.1:" + Serve("016_FennorixBackendAPI", "/api", false) + "/api");
         private static readonly Lazy<string> RestApi = new Lazy<string>(() => "http://127.0.0.1:" + Serve("066_FennorixWebServicesAPI", "/", true) + "/");
         private static readonly Lazy<string> Asmx = new Lazy<string>(() => "http://127.0.0.1:" + Serve("065_FennorixWebServices", "/", true) + "/");
+        private static readonly Lazy<string> WebPartHost = new Lazy<string>(() => "http://127.0.0.1:" + Serve("062_FennorixSharepointWebPartsContro/host", "/", true) + "/");
 
         public const string TenantId = "8f1c2d3e-0000-4000-8000-000000000001";
 
@@ -26,6 +27,8 @@ namespace Fennorix.Web.ServicesAPI.Tests
 
         public static string AsmxUrl => Asmx.Value;
 
+        public static string WebPartHostUrl => WebPartHost.Value;
+
         private static int Serve(string folder, string virtualPath, bool copied)
         {
             var site = Path.Combine(Root, folder);
@@ -34,13 +37,13 @@ namespace Fennorix.Web.ServicesAPI.Tests
             {
                 var copy = Path.Combine(Path.GetTempPath(), "fennorix-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(copy, "bin"));
-                foreach (var file in Directory.GetFiles(Path.Combine(site, "bin")).Concat(Directory.GetFiles(site, "*.asmx")))
+                foreach (var file in Directory.GetFiles(Path.Combine(site, "bin")).Concat(Directory.GetFiles(site, "*.as?x")))
                 {
-                    File.Copy(file, Path.Combine(copy, file.Contains(".asmx") ? "" : "bin", Path.GetFileName(file)));
+                    File.Copy(file, Path.Combine(copy, file.EndsWith("x") ? "" : "bin", Path.GetFileName(file)));
                 }
 
-                File.WriteAllText(Path.Combine(copy, "Web.config"), File.ReadAllText(Path.Combine(site, "Web.config"))
-                    .Replace("http://127.0.0.1:8090/api", BackendApiUrl));
+                var config = File.ReadAllText(Path.Combine(site, "Web.config")).Replace("http://127.0.0.1:8090/api", BackendApiUrl);
+                File.WriteAllText(Path.Combine(copy, "Web.config"), config.Contains("8096") ? config.Replace("http://127.0.0.1:8096/", AsmxUrl) : config);
                 site = copy;
             }
 
