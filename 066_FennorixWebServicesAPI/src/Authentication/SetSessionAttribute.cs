@@ -11,7 +11,8 @@ namespace Fennorix.Web.ServicesAPI.Authentication
 {
     /// <summary>
     /// Gives the request's session manager the back-end session of the bearer token, so that the
-    /// actions call the Backend API as the token's user.
+    /// actions call the Backend API as the token's user. The manager stores a session only from its
+    /// own log-on (a protected member), so the token's session goes through that same member.
     /// </summary>
     public class SetSessionAttribute : ActionFilterAttribute
     {
