@@ -1,12 +1,17 @@
 using System;
+using Fennorix.DataLayer.Templates.BotDataAdapters;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateEventDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters;
 using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateRoleDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateWorkletDataAdapters;
+using Fennorix.DataLayer.Templates.ValidationDataAdapters;
 
 namespace Fennorix.DataLayer
 {
@@ -53,6 +58,31 @@ namespace Fennorix.DataLayer
         public ITemplatePatternDataAdapter GetTemplatePatternDataAdapter()
         {
             return new TemplatePatternDataAdapter();
+        }
+
+        public TemplateEventDataAdapter GetTemplateEventHandlerDataAdapter(Guid tenantId)
+        {
+            return new TemplateEventDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateIntegrationDataAdapter GetTemplateIntegrationDataAdapter(Guid tenantId)
+        {
+            return new TemplateIntegrationDataAdapter { TenantId = tenantId };
+        }
+
+        public ValidationDataAdapter GetValidationDataAdapter(Guid tenantId)
+        {
+            return new ValidationDataAdapter { TenantId = tenantId };
+        }
+
+        public BotDataAdapter GetBotDataAdapter(Guid tenantId)
+        {
+            return new BotDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateWorkletDataAdapter GetTemplateWorkletDataAdapter(Guid tenantId)
+        {
+            return new TemplateWorkletDataAdapter { TenantId = tenantId };
         }
     }
 }

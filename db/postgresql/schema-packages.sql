@@ -251,3 +251,16 @@ CREATE TABLE template_step_addressee (
     role_id uuid NOT NULL,
     PRIMARY KEY (step_id, position)
 );
+
+-- The event handlers, integrations, validations, bots and worklets a package declares
+-- (item_type is the entity's class name); what each does is in its configuration.
+CREATE TABLE package_item (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    item_type varchar(64) NOT NULL,
+    name varchar(256) NOT NULL,
+    description text,
+    configuration text,
+    executable_by uuid
+);

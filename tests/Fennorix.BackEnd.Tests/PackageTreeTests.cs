@@ -77,6 +77,12 @@ namespace Fennorix.BackEnd.Tests
             var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), DataDomains = new DataDomainMessage(), Comment = "items" };
             string domainId = Guid.NewGuid().ToString();
             content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "TextBox", 0m, 1000m, null, 10, false, null, null, "Money", null);
+            content.DataDomains.Tables[0].Rows.Add(Guid.NewGuid().ToString(), "System.String", "ComboBox", null, null, "List", null, false, null,
+                Fennorix.BusinessLayer.Messages.Forms.ListDataSourceXmlHandler.BuildListDataSourceXml(new List<Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared.DomainItemsDto>
+                {
+                    new Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared.DomainItemsDto { Key = "R", Value = "Red" },
+                    new Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared.DomainItemsDto { Key = "G", Value = "Green" },
+                }), "Colors", null);
             content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
             content.TemplateParameters = new List<TemplateParameterMessage> { new TemplateParameterMessage { Id = Guid.NewGuid(), Name = "ErpUrl", ParameterType = Fennorix.Common.TemplateParameterType.Text, Value = "http://127.0.0.1/erp" } };
             content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
@@ -325,6 +331,62 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("Shared step", shared.Name);
             Assert.True(shared.IsStart);
             Assert.Equal(new byte[] { 77, 90 }, dispatcher.ExecuteSync<byte[]>("GetAssembly", new Qframework.BackEnd.Messages.GenericItemRequest<string> { Item = shared.AssemblyName, SessionId = sessionId }));
+        }
+
+        [Fact]
+        public void DataAndRolesOfATemplateAreReadFromItsVersionThroughTheirOperations()
+        {
+            var template = Tree(CreateTemplateWithItems("Hiring").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+
+            var data = dispatcher.ExecuteSync<TemplateDataMessage>("GetInheritedTemplateData", new SimplePackageRequestResponse(versionId) { SessionId = sessionId });
+            Guid amountId = new Guid(Assert.Single(data.TemplateData).Id);
+            Assert.Empty(dispatcher.ExecuteSync<TemplateDataMessage>("GetTemplateDataItems", new SimplePackageRequestResponse(versionId) { SessionId = sessionId }).TemplateData);
+            Assert.Equal("Amount", dispatcher.ExecuteSync<Fennorix.BusinessLayer.Messages.Flows.DataMessage>("GetTemplateDatum", new TemplateDataRequest { DataId = amountId, SessionId = sessionId }).Name);
+            Assert.Equal("Money", dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.Interaction.DataRenderInfoMessage>("GetTemplateDataRenderInfo", new TemplateDataRequest { DataId = amountId, SessionId = sessionId }).DomainName);
+
+            var roles = dispatcher.ExecuteSync<TemplateRoleMessage>("GetInheritedTemplateRolesFull", new SimplePackageRequestResponse(versionId) { SessionId = sessionId });
+            Guid approverId = new Guid(Assert.Single(roles.TemplateRole).Id);
+            Assert.Equal("Approver", dispatcher.ExecuteSync<TemplateRoleRenderInfoMessage>("GetTemplateRoleRenderInfo", new TemplateRoleRequest { RoleId = approverId, SessionId = sessionId }).Label);
+        }
+
+        [Fact]
+        public void ItemsAPackageDeclaresAreReadWithThoseOfThePackagesAbove()
+        {
+            var template = Tree(CreateTemplateWithItems("Items").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            var tenant = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+            var factory = Fennorix.DataLayer.DataAdapterFactory.Instance;
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+            {
+                factory.GetTemplateEventHandlerDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateEventHandler { PackageId = template.PackageId, Name = "OnStart" }, context);
+                factory.GetTemplateIntegrationDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateIntegration { PackageId = template.PackageId, Name = "Erp" }, context);
+                factory.GetValidationDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.Validation { PackageId = versionId, Name = "Positive" }, context);
+                factory.GetBotDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.Bot { PackageId = template.PackageId, Name = "Mailer" }, context);
+                factory.GetTemplateWorkletDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateWorklet { PackageId = template.PackageId, Name = "Review" }, context);
+            }
+            var version = new SimplePackageRequestResponse(versionId) { SessionId = sessionId };
+
+            Assert.Equal("OnStart", dispatcher.ExecuteSync<TemplateEventHandlerMessage>("GetInheritedTemplateEventHandlers", version).TemplateEventHandler.Rows[0]["Name"]);
+            Assert.Equal("Erp", dispatcher.ExecuteSync<IntegrationMessage>("GetInheritedTemplateIntegrations", version).Integration.Rows[0]["Name"]);
+            Assert.Empty(dispatcher.ExecuteSync<IntegrationMessage>("GetTemplateIntegrationItems", version).Integration.Rows);
+            Assert.Equal("Positive", Assert.Single(dispatcher.ExecuteSync<List<ValidationMessage>>("GetValidations", version)).Name);
+            Assert.Equal("Mailer", Assert.Single(dispatcher.ExecuteSync<List<BotMessage>>("GetInheritedBots", version)).Name);
+            var worklet = Assert.Single(dispatcher.ExecuteSync<List<WorkletMessage>>("GetInheritedTemplateWorklets", version));
+            Assert.Equal("Review", dispatcher.ExecuteSync<WorkletMessage>("GetTemplateWorklet", new TemplateWorkletRequest { WorkletId = worklet.Id, SessionId = sessionId }).Name);
+        }
+
+        [Fact]
+        public void AListDomainsItemsAreFilteredAndDescribedThroughTheDataSourceOperations()
+        {
+            var template = Tree(CreateTemplateWithItems("Paint").PackageId).SubItems[0];
+            Guid colorsId = new Guid(template.DataDomains.DataDomain.Single(d => d.Name == "Colors").DomainId);
+
+            var found = dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.DataSource.DataSourceResponse>("GetDomainDataSourceData",
+                new Qframework.BusinessLayer.Messages.DataSource.DomainDataSourceRequest { DomainId = colorsId, FiterDescriptionString = "gre", SessionId = sessionId });
+            Assert.Equal("G", Assert.Single(found.Data.Tables[0].Rows.Cast<System.Data.DataRow>())["Key"]);
+            Assert.Equal("Red", dispatcher.ExecuteSync<string>("GetDataSourceItemDescription",
+                new Qframework.BusinessLayer.Messages.DataSource.DataSourceItemDescriptionRequest { DomainId = colorsId, Value = "R", SessionId = sessionId }));
         }
     }
 }

@@ -890,7 +890,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             return value ?? DBNull.Value;
         }
 
-        private static TemplateDataMessage ToDataMessage(IEnumerable<TemplateData> data)
+        internal static TemplateDataMessage ToDataMessage(IEnumerable<TemplateData> data)
         {
             var message = new TemplateDataMessage();
             foreach (var item in data)
@@ -921,7 +921,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             }).ToList();
         }
 
-        private static TemplateRoleMessage ToRoleMessage(IEnumerable<TemplateRole> roles)
+        internal static TemplateRoleMessage ToRoleMessage(IEnumerable<TemplateRole> roles)
         {
             var message = new TemplateRoleMessage();
             foreach (var role in roles)

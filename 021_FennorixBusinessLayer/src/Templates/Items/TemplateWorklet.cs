@@ -3,12 +3,9 @@ using System;
 namespace Fennorix.BusinessLayer.Templates.Items
 {
     /// <summary>
-    /// A worklet a version's steps refer to (its fuller model comes with the flows area).
+    /// A worklet a version's steps refer to; its steps stand in its configuration.
     /// </summary>
-    public class TemplateWorklet
+    public class TemplateWorklet : PackageItem
     {
-        public Guid Id { get; set; }
-
-        public string Name { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Qframework.BusinessLayer.Messages.DataSource
     /// the source.
     /// </summary>
     [Serializable]
-    public class DataSourceItemDescriptionRequest
+    public class DataSourceItemDescriptionRequest : Qframework.BackEnd.Messages.BaseRequestWithSession
     {
         public Guid DomainId { get; set; }
 
