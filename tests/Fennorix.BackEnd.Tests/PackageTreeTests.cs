@@ -205,12 +205,14 @@ namespace Fennorix.BackEnd.Tests
         [Fact]
         public void GraphOperationAppliedToTheWorkingCopyOfAVersionIsCheckedInAndReadBack()
         {
-            var container = CreateTemplateWithItems("Leave");
-            Guid versionId = Tree(container.PackageId).SubItems[0].SubItems[0].PackageId;
+            var template = Tree(CreateTemplateWithItems("Leave").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            Guid approverId = new Guid(template.TemplateRoles.TemplateRole[0].Id);
             var start = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Request", TemplateStepClassId = Guid.NewGuid() };
             start.ConfigurationXml.LoadXml("<StartEventConfiguration />");
             var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
+            approve.AddresseeRoles.Add(approverId);
             var graph = new UpdateGraphRequest { GraphXml = "<graph />" };
             graph.Steps.AddRange(new[] { start, approve });
             graph.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
@@ -229,6 +231,7 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(new[] { "Approve", "Request" }, stored.Steps.Select(step => step.Name));
             Assert.Equal("StartEventConfiguration", stored.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
             Assert.Equal(approve.Id, Assert.Single(stored.Connections).ToTemplateStepId);
+            Assert.Equal(approverId, Assert.Single(stored.Steps.Single(step => step.Id == approve.Id).AddresseeRoles));
             Assert.Equal("graph", stored.GraphicXml.DocumentElement.Name);
         }
 

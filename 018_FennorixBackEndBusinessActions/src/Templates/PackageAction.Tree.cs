@@ -1054,6 +1054,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 GraphicConfigurationXml = ToDocument(step.GraphicConfiguration),
                 ResponsesXml = ToDocument(step.Responses),
                 Scope = string.IsNullOrEmpty(step.Scope) ? null : SerializationUtility.XmlToObject<ScopeMessage>(step.Scope),
+                AddresseeRoles = new List<Guid>(step.AddresseeRoles),
             };
         }
 
@@ -1071,6 +1072,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 GraphicConfiguration = FromDocument(message.GraphicConfigurationXml),
                 Responses = FromDocument(message.ResponsesXml),
                 Scope = message.Scope == null ? null : SerializationUtility.ObjectToXmlString(message.Scope),
+                AddresseeRoles = new List<Guid>(message.AddresseeRoles ?? new List<Guid>()),
             };
         }
 

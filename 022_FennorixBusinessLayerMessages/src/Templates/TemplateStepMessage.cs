@@ -48,6 +48,11 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 
         public ScopeMessage Scope { get; set; }
 
+        /// <summary>
+        /// The template roles a user step is addressed to, in order.
+        /// </summary>
+        public System.Collections.Generic.List<Guid> AddresseeRoles { get; set; } = new System.Collections.Generic.List<Guid>();
+
         [OnSerializing]
         private void OnSerializing(StreamingContext context)
         {
