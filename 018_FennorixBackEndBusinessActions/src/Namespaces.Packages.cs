@@ -14,3 +14,16 @@ namespace Fennorix.EventHub.Dtos.Package.Operations.Flows { }
 namespace Fennorix.EventHub.Dtos.Package.Operations.Groups { }
 namespace Fennorix.EventHub.Dtos.Package.Operations.Tasks { }
 namespace Fennorix.EventHub.Storage { }
+namespace Fennorix.Export.Models.Organization { }
+namespace Fennorix.BusinessLayer.Export { }
+namespace Fennorix.DataAccessLayer.Export { }
+namespace Fennorix.BackEnd.Mappers.Flows { }
+namespace Fennorix.BackEnd.Mappers.Export { }
+namespace Fennorix.BackEnd.Mappers.Organization { }
+namespace Fennorix.BackEnd.Mappers.Organizations { }
+namespace Fennorix.BackEnd.Mappers.Cache { }
+namespace Fennorix.Bpmn.RunTime.Steps { }
+namespace Fennorix.Cache { }
+namespace Qframework.Cache { }
+namespace Qframework.BackEnd.BusinessActions.Integration { }
+namespace Qframework.Client.ApiCore { }

@@ -1,4 +1,5 @@
 using System;
+using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
 using Fennorix.DataLayer.Templates.BotDataAdapters;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
@@ -83,6 +84,11 @@ namespace Fennorix.DataLayer
         public TemplateWorkletDataAdapter GetTemplateWorkletDataAdapter(Guid tenantId)
         {
             return new TemplateWorkletDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)
+        {
+            return new FlowStageToDataAdapter { TenantId = tenantId };
         }
     }
 }

@@ -36,6 +36,10 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
     /// </summary>
     public class StageAction : BaseActionWithSession
     {
+        public StageAction(Guid actionId) : base(actionId)
+        {
+        }
+
         /// <summary>
         /// Marks the alert read only once: an alert that already has a Read time keeps its first
         /// reader and time, and the call still returns an empty response.
