@@ -2,6 +2,7 @@ using System;
 using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
 using Fennorix.DataLayer.Templates.BotDataAdapters;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
+using Fennorix.DataLayer.Templates.LinkCodeMappingDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
@@ -89,6 +90,16 @@ namespace Fennorix.DataLayer
         public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)
         {
             return new FlowStageToDataAdapter { TenantId = tenantId };
+        }
+
+        /// <summary>
+        /// The shortened links' codes: the given SQL on SQL Server, the PostgreSQL adapter otherwise.
+        /// </summary>
+        public ILinkCodeMappingDataAdapter GetLinkCodeMappingDataAdapter()
+        {
+            if (Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.SqlServer)
+                return new LinkCodeMappingDataAdapter();
+            return new LinkCodeMappingDataAdapterPostgreSql();
         }
     }
 }

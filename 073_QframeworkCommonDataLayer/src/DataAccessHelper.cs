@@ -11,7 +11,7 @@ namespace Qframework.Common.DataLayer
 	/// Opens connections and runs commands for the data provider the system configuration names
 	/// in its DataAccess section (see DataAccessConfiguration).
 	/// </summary>
-	public static class DataAccessHelper
+	public static partial class DataAccessHelper
 	{
 		public const string DataAccessSection = "DataAccess";
 

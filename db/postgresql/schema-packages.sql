@@ -264,3 +264,10 @@ CREATE TABLE package_item (
     configuration text,
     executable_by uuid
 );
+
+-- The codes of shortened links.
+CREATE TABLE linkcode (
+    link text NOT NULL,
+    code varchar(16) NOT NULL UNIQUE,
+    date_added timestamp NOT NULL
+);

@@ -28,6 +28,14 @@ namespace Fennorix.DataLayer.Security.TenantDataAdapter
                 DataAccessHelper.CreateParameter(context, "id", persistibleObject.Id));
         }
 
+        /// <summary>
+        /// The domain the tenant's URLs hold (the {0} of the public application URL).
+        /// </summary>
+        public virtual string GetTenantUrlDomainById(System.Guid tenantId, DataAccessContext context)
+        {
+            return (string)DataAccessHelper.ExecuteScalar("SELECT url_domain FROM tenant WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", tenantId));
+        }
+
         public virtual List<Tenant> GetTenants(DataAccessContext context)
         {
             var tenants = new List<Tenant>();
