@@ -391,5 +391,46 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("Red", dispatcher.ExecuteSync<string>("GetDataSourceItemDescription",
                 new Qframework.BusinessLayer.Messages.DataSource.DataSourceItemDescriptionRequest { DomainId = colorsId, Value = "R", SessionId = sessionId }));
         }
+
+        [Fact]
+        public void TheSitesReadTheFormsAFlowStartsAndRespondsWithAndTheMembersARoleOffers()
+        {
+            var template = Tree(CreateTemplateWithItems("Sites").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId, formId = Guid.NewGuid(), stepId = Guid.NewGuid(), flowId = Guid.NewGuid(), flowStepId = Guid.NewGuid();
+            var workingCopy = (TemplateVersionRequestResponse)dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            workingCopy.CustomForms.CustomForm.Rows.Add(formId.ToString(), "Request form", "", null);
+            workingCopy.FlowFormConfig = new FormConfigurationMessage { CustomFormId = formId };
+            workingCopy.Steps.Add(new TemplateStepMessage { Id = stepId, Name = "Fill", TemplateStepClassId = Guid.NewGuid(), CustomFormId = formId });
+            var role = workingCopy.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, true, null, "Clerk", null, "Clerk", 1, null);
+            workingCopy.TemplateRoles.TemplateRoleMember.AddTemplateRoleMemberRow("8f1c2d3e-0000-4000-8000-000000000002", "User", "Administrator", null, role);
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+                Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery("INSERT INTO flow (id, tenant_id, template_version_id, status) VALUES (@flow, @tenant, @version, 0); " +
+                    "INSERT INTO flow_step (id, flow_id, template_step_id, status) VALUES (@flowStep, @flow, @step, 0)", context,
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "flow", flowId), Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "flowStep", flowStepId),
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "tenant", new Guid("8f1c2d3e-0000-4000-8000-000000000001")),
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "version", versionId), Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "step", stepId));
+
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = "8f1c2d3e-0000-4000-8000-000000000002";
+            variables["TenantId"] = "8f1c2d3e-0000-4000-8000-000000000001";
+            try
+            {
+                var forms = new Fennorix.BackEnd.BusinessActions.Templates.CustomFormAction(actionId);
+                Assert.True(Assert.Single(forms.GetStartFlowCustomFormById(template.PackageId, versionId).CustomForm).IsMvc);
+                Assert.Equal("Request form", forms.GetFlowCustomFormById(flowId).CustomForm[0].Name);
+                Assert.Equal(0, forms.GetFlowEditCustomFormById(flowId).CustomForm.Count);
+                Assert.Equal("Request form", Assert.Single(forms.GetTaskResponseCustomFormById(flowId, flowStepId).CustomForm).Name);
+                var options = new Fennorix.BackEnd.BusinessActions.Templates.TemplateRoleAction(actionId).GetTemplateRoleMembersOptions(new TemplateRoleMemberOptionsRequest { RoleId = new Guid(role.Id), Search = "admin" });
+                Assert.Equal(Qframework.Common.SecurityMemberType.User, Assert.Single(options).SecurityMemberType);
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
+        }
     }
 }

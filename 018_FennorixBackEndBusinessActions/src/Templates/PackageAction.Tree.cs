@@ -413,8 +413,11 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                     ((TemplateVersion)package).Connections = ((TemplateVersion)stored).Connections;
                     ((TemplateVersion)package).GraphicConfiguration = ((TemplateVersion)stored).GraphicConfiguration;
                     ((TemplateVersion)package).GraphXml = ((TemplateVersion)stored).GraphXml;
+                    ((TemplateVersion)package).FlowFormConfiguration = ((TemplateVersion)stored).FlowFormConfiguration;
+                    ((TemplateVersion)package).FlowEditFormConfiguration = ((TemplateVersion)stored).FlowEditFormConfiguration;
                     DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).Update((TemplateVersion)package, context);
                     DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).UpdateSteps((TemplateVersion)package, context);
+                    DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).UpdateFormConfiguration((TemplateVersion)package, context);
                 }
                 this.Packages.SetCheckedInState(package, context);
                 this.Packages.WriteLogEntry(LogSource, "CheckIn", this.UserId, package.Id, null, null, req.Comment, context);
@@ -740,6 +743,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 versionResponse.IsBpmn = version.IsBpmn;
                 versionResponse.IsAIGenerated = version.IsAIGenerated;
                 versionResponse.AllowStartAsGuest = version.AllowStartAsGuest;
+                versionResponse.FlowFormConfig = Fennorix.DataLayer.Templates.TemplateVersionDataAdapters.TemplateVersionDataAdapter.ToMessage(version.FlowFormConfiguration);
+                versionResponse.FlowEditFormConfig = Fennorix.DataLayer.Templates.TemplateVersionDataAdapters.TemplateVersionDataAdapter.ToMessage(version.FlowEditFormConfiguration);
                 versionResponse.Steps = version.Steps.ConvertAll(ToStepMessage);
                 versionResponse.Connections = version.Connections.ConvertAll(ToConnectionMessage);
                 versionResponse.GraphicConfigurationXml = version.GraphicConfiguration == null ? null : ToDocument(version.GraphicConfiguration);

@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Models.Templates;
 using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Templates.Items;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
 using Qframework.BusinessLayer.Messages.Security;
+using Qframework.Common;
 using Qframework.Common.DataLayer;
 
 namespace Fennorix.BackEnd.BusinessActions.Templates
@@ -85,6 +88,21 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 IsMultiUser = role.IsMultiUser,
                 RestrictsMemberSelection = role.RestrictsMemberSelection,
             };
+        }
+
+        /// <summary>
+        /// The members of the role whose name holds the search text.
+        /// </summary>
+        public List<TemplateRoleMemberOptionModel> GetTemplateRoleMembersOptions(TemplateRoleMemberOptionsRequest req)
+        {
+            return this.GetRole(req.RoleId).Members
+                .Where(m => string.IsNullOrEmpty(req.Search) || (m.Name ?? string.Empty).IndexOf(req.Search, StringComparison.CurrentCultureIgnoreCase) >= 0)
+                .Select(m => new TemplateRoleMemberOptionModel
+                {
+                    Id = m.Id,
+                    Name = m.Name,
+                    SecurityMemberType = Enum.TryParse(m.Type, out SecurityMemberType type) ? type : SecurityMemberType.User,
+                }).ToList();
         }
 
         private TemplateRole GetRole(Guid roleId)

@@ -61,6 +61,11 @@ namespace Fennorix.BusinessLayer.Messages.Templates
                 get { return Columns["FromDesignerId"]; }
             }
 
+            public int Count
+            {
+                get { return Rows.Count; }
+            }
+
             public CustomFormRow NewCustomFormRow()
             {
                 return (CustomFormRow)NewRow();
@@ -131,6 +136,15 @@ namespace Fennorix.BusinessLayer.Messages.Templates
             public bool IsFromDesigner
             {
                 get { return !IsNull("FromDesignerId") && FromDesignerId.Length > 0; }
+            }
+
+            /// <summary>
+            /// Whether the sites render the form with their own MVC views: it was not made in the
+            /// form designer, whose forms the task site renders.
+            /// </summary>
+            public bool IsMvc
+            {
+                get { return !IsFromDesigner; }
             }
         }
     }

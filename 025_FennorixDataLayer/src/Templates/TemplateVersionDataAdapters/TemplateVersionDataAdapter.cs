@@ -40,6 +40,8 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             Packages.Fill(version, context);
             Packages.FillItems(version, context);
             FillSteps(version, context);
+            FillFormConfiguration(version, FormType.FlowForm, context);
+            FillFormConfiguration(version, FormType.FlowEditForm, context);
         }
 
         /// <summary>
@@ -72,6 +74,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             Update(version, context);
             Packages.UpdateItems(version, context);
             UpdateSteps(version, context);
+            UpdateFormConfiguration(version, context);
         }
 
         public virtual void FillSteps(TemplateVersion version, DataAccessContext context)
@@ -253,15 +256,19 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
 
         private static string ToXml(FormConfiguration configuration)
         {
+            return configuration == null ? null : Qframework.Common.SerializationUtility.ObjectToXmlString(ToMessage(configuration));
+        }
+
+        public static FormConfigurationMessage ToMessage(FormConfiguration configuration)
+        {
             if (configuration == null)
                 return null;
-            var message = new FormConfigurationMessage
+            return new FormConfigurationMessage
             {
                 CustomFormId = configuration.CustomForm == null ? Guid.Empty : configuration.CustomForm.Id,
                 Scope = string.IsNullOrEmpty(configuration.Scope) ? null : Qframework.Common.SerializationUtility.XmlToObject<ScopeMessage>(configuration.Scope),
                 ValidationMappings = configuration.ValidationMappings.Select(v => v.Validation).ToList(),
             };
-            return Qframework.Common.SerializationUtility.ObjectToXmlString(message);
         }
 
         /// <summary>
