@@ -1,6 +1,7 @@
 using System;
 using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
 using Fennorix.DataLayer.Templates.BotDataAdapters;
+using Fennorix.DataLayer.Templates.CustomFormDataAdapters;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
 using Fennorix.DataLayer.Templates.LinkCodeMappingDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
@@ -8,6 +9,7 @@ using Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateEventDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateParameterDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters;
 using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateRoleDataAdapters;
@@ -100,6 +102,16 @@ namespace Fennorix.DataLayer
             if (Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.SqlServer)
                 return new LinkCodeMappingDataAdapter();
             return new LinkCodeMappingDataAdapterPostgreSql();
+        }
+
+        public CustomFormDataAdapter GetCustomFormDataAdapter(Guid tenantId)
+        {
+            return new CustomFormDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateParameterDataAdapter GetTemplateParameterDataAdapter(Guid tenantId)
+        {
+            return new TemplateParameterDataAdapter { TenantId = tenantId };
         }
     }
 }

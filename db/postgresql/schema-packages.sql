@@ -241,6 +241,7 @@ CREATE TABLE template_assembly (
     name varchar(256) NOT NULL,
     tenant_id uuid,
     content bytea NOT NULL,
+    version varchar(64),
     UNIQUE (name, tenant_id)
 );
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Templates;
 using Fennorix.BusinessLayer.Templates.Items;
@@ -50,7 +51,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             {
                 var template = new Template(templateId);
                 DataAdapterFactory.Instance.GetPackageDataAdapter(TenantId).Fill(template, context);
-                return this.GetVersionForm(versionId ?? template.ProductionVersionId, FormType.FlowForm, context);
+                return ToMessage(this.Forms.GetCustomForm(new TemplateVersion { Id = versionId ?? template.ProductionVersionId }, context));
             }
         }
 
@@ -58,7 +59,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return this.GetVersionForm(this.ReadGuid("SELECT template_version_id FROM flow WHERE tenant_id = @tenant AND id = @id", flowId, Guid.Empty, context), FormType.FlowForm, context);
+                return ToMessage(this.Forms.GetCustomForm(new Flow(flowId), FormType.FlowForm, context));
             }
         }
 
@@ -66,7 +67,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return this.GetVersionForm(this.ReadGuid("SELECT template_version_id FROM flow WHERE tenant_id = @tenant AND id = @id", flowId, Guid.Empty, context), FormType.FlowEditForm, context);
+                return ToMessage(this.Forms.GetCustomForm(new Flow(flowId), FormType.FlowEditForm, context));
             }
         }
 
@@ -77,35 +78,21 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                Guid versionId = this.ReadGuid("SELECT template_version_id FROM flow WHERE tenant_id = @tenant AND id = @id", flowId, Guid.Empty, context);
-                Guid formId = this.ReadGuid("SELECT s.custom_form_id FROM flow_step f JOIN template_step s ON s.id = f.template_step_id WHERE s.tenant_id = @tenant AND f.id = @id AND f.flow_id = @flow",
-                    flowStepId, flowId, context);
-                return this.GetBranchForm(versionId, formId, context);
+                return ToMessage(this.Forms.GetCustomForm(new FlowStep { FlowId = flowId, Id = flowStepId }, context));
             }
         }
 
-        private CustomFormMessage GetVersionForm(Guid versionId, FormType formType, DataAccessContext context)
+        private DataLayer.Templates.CustomFormDataAdapters.CustomFormDataAdapter Forms
         {
-            var version = new TemplateVersion { Id = versionId };
-            DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(TenantId).FillFormConfiguration(version, formType, context);
-            var configuration = formType == FormType.FlowEditForm ? version.FlowEditFormConfiguration : version.FlowFormConfiguration;
-            return this.GetBranchForm(versionId, configuration == null || configuration.CustomForm == null ? Guid.Empty : configuration.CustomForm.Id, context);
+            get { return DataAdapterFactory.Instance.GetCustomFormDataAdapter(TenantId); }
         }
 
         /// <summary>
-        /// The custom form of that id among those of the package and the packages above it; no form for none.
+        /// The form as the one row of its message; no row for none.
         /// </summary>
-        private CustomFormMessage GetBranchForm(Guid packageId, Guid formId, DataAccessContext context)
+        private static CustomFormMessage ToMessage(CustomForm form)
         {
-            var packages = DataAdapterFactory.Instance.GetPackageDataAdapter(TenantId);
-            return PackageAction.ToCustomFormMessage(packages.GetPackageParents(packageId, context).SelectMany(id => packages.GetCustomForms(id, context)).Where(f => f.Id == formId).Take(1));
-        }
-
-        private Guid ReadGuid(string sql, Guid id, Guid flowId, DataAccessContext context)
-        {
-            object value = DataAccessHelper.ExecuteScalar(sql, context, DataAccessHelper.CreateParameter(context, "tenant", TenantId),
-                DataAccessHelper.CreateParameter(context, "id", id), DataAccessHelper.CreateParameter(context, "flow", flowId));
-            return value == null ? Guid.Empty : (Guid)value;
+            return PackageAction.ToCustomFormMessage(form == null ? new CustomForm[0] : new[] { form });
         }
     }
 }

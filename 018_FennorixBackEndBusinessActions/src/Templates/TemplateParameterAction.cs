@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Templates.Items;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
@@ -24,7 +25,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return DataAdapterFactory.Instance.GetPackageDataAdapter(TenantId).GetParameters(req.PackageId, context).ConvertAll(PackageAction.ToParameterMessage);
+                return DataAdapterFactory.Instance.GetTemplateParameterDataAdapter(TenantId).GetTemplateParameters(new Package(req.PackageId), context).ConvertAll(PackageAction.ToParameterMessage);
             }
         }
 
@@ -46,10 +47,11 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         private List<TemplateParameter> GetBranchParameters(Guid packageId)
         {
-            var packages = DataAdapterFactory.Instance.GetPackageDataAdapter(TenantId);
+            var parameters = DataAdapterFactory.Instance.GetTemplateParameterDataAdapter(TenantId);
             using (var context = new DataAccessContext())
             {
-                return packages.GetPackageParents(packageId, context).SelectMany(id => packages.GetParameters(id, context)).ToList();
+                var package = new Package(packageId);
+                return parameters.GetTemplateParameters(package, context).Concat(parameters.GetParentsTemplateParameters(package, context)).ToList();
             }
         }
     }

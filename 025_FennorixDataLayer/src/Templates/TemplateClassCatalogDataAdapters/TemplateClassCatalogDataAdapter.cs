@@ -10,7 +10,7 @@ namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
     /// The step and integration classes a tenant's templates can use, and their assemblies, in
     /// portable SQL: the installation's and the tenant's own.
     /// </summary>
-    public class TemplateClassCatalogDataAdapter
+    public class TemplateClassCatalogDataAdapter : AssemblyDataAdapters.IAssemblyDataAdapter
     {
         public Guid TenantId { get; set; }
 
@@ -70,6 +70,17 @@ namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
             return (byte[])DataAccessHelper.ExecuteScalar("SELECT content FROM template_assembly WHERE name = @name AND (tenant_id IS NULL OR tenant_id = @tenant) " +
                                                           "ORDER BY tenant_id NULLS LAST LIMIT 1", context,
                 DataAccessHelper.CreateParameter(context, "name", name), DataAccessHelper.CreateParameter(context, "tenant", TenantId));
+        }
+
+        /// <summary>
+        /// Stores the tenant's assembly of that name, replacing its earlier content.
+        /// </summary>
+        public void PutAssembly(string assemblyName, byte[] content, string version, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM template_assembly WHERE name = @name AND tenant_id = @tenant; " +
+                                             "INSERT INTO template_assembly (name, tenant_id, content, version) VALUES (@name, @tenant, @content, @version)", context,
+                DataAccessHelper.CreateParameter(context, "name", assemblyName), DataAccessHelper.CreateParameter(context, "tenant", TenantId),
+                DataAccessHelper.CreateParameter(context, "content", content), DataAccessHelper.CreateParameter(context, "version", version));
         }
 
         private static string Text(IDataReader reader, int i)
