@@ -27,3 +27,6 @@ INSERT INTO template_step_class (id, friendly_name, assembly_name, runtime_type_
     ('be665563-92ff-4a3b-8991-77c325a30685', 'FormulaTask', 'Fennorix.Bpmn.RunTime', 'Fennorix.Bpmn.RunTime.Activities.FormulaTask, Fennorix.Bpmn.RunTime', true),
     ('f5ce371d-10e6-4a60-aa7a-8b156c073842', 'UserNotificationTask', 'Fennorix.Bpmn.RunTime', 'Fennorix.Bpmn.RunTime.Activities.UserNotificationTask, Fennorix.Bpmn.RunTime', true),
     ('9f12ffde-20ec-4c2b-82f4-b5577eedccc2', 'MailTask', 'Fennorix.Bpmn.RunTime', 'Fennorix.Bpmn.RunTime.Activities.MailTask, Fennorix.Bpmn.RunTime', true);
+-- The administrators may edit template versions in the form designer of the process-designer site.
+INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixBPMWeb', 'Designer');
