@@ -148,6 +148,13 @@ namespace Fennorix.BackEnd.Tests
         {
             var source = CreateTemplateWithItems("Travel");
             var target = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = "Imported" });
+            Guid sourceTemplateId = Tree(source.PackageId).SubItems[0].PackageId;
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+            {
+                var tenant = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+                Fennorix.DataLayer.DataAdapterFactory.Instance.GetTemplateIntegrationDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateIntegration { PackageId = sourceTemplateId, Name = "Erp", Configuration = "<Erp />" }, context);
+                Fennorix.DataLayer.DataAdapterFactory.Instance.GetTemplateWorkletDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateWorklet { PackageId = sourceTemplateId, Name = "Review" }, context);
+            }
 
             PackageMessage file = dispatcher.ExecuteSync<PackageMessage>("ExportPackage", new ExportPackageRequest { PackageId = source.PackageId, SessionId = sessionId });
             string xml = Qframework.Common.SerializationUtility.ObjectToXmlString(file);
@@ -165,6 +172,9 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
             Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
             Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+            var copied = new SimplePackageRequestResponse(copy.PackageId) { SessionId = sessionId };
+            Assert.Equal("<Erp />", dispatcher.ExecuteSync<IntegrationMessage>("GetTemplateIntegrationItems", copied).Integration.Rows[0]["Configuration"]);
+            Assert.Equal("Review", Assert.Single(dispatcher.ExecuteSync<List<WorkletMessage>>("GetTemplateWorkletItems", copied)).Name);
 
             var parameters = dispatcher.ExecuteSync<List<TemplateParameterMessage>>("GetInheritedTemplateParameters", new SimplePackageRequestResponse(copy.SubItems[0].PackageId) { SessionId = sessionId });
             Assert.Equal("http://127.0.0.1/erp", Assert.Single(parameters).Value);

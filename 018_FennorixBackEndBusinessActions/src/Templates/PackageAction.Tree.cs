@@ -550,6 +550,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             using (var context = new DataAccessContext())
             {
                 var message = ExportHelper.Transform(this.ReadTree(req.PackageId, true, context));
+                this.ExportItems(message, context);
                 this.Packages.WriteLogEntry(LogSource, "Export", this.UserId, req.PackageId, null, null, null, context);
                 return message;
             }
@@ -574,6 +575,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 if (container is TemplateVersion)
                     throw new FunctionalException(Resources.PackageImportNameError);
                 this.Import(this.CopyTree(package, copyManager), container, created, context);
+                this.ImportItems(req.Package, copyManager, context);
                 this.Packages.WriteLogEntry(LogSource, "Import", this.UserId, container.Id, null, null, string.Join(", ", created), context);
                 context.Commit();
             }

@@ -101,7 +101,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         private static WorkletMessage ToMessage(TemplateWorklet worklet)
         {
-            return new WorkletMessage { Id = worklet.Id, Name = worklet.Name, Description = worklet.Description };
+            return new WorkletMessage { Id = worklet.Id, Name = worklet.Name, Description = worklet.Description, Configuration = worklet.Configuration };
         }
     }
 }

@@ -11,5 +11,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public string Name { get; set; }
 
         public string Description { get; set; }
+
+        public string Configuration { get; set; }
     }
 }

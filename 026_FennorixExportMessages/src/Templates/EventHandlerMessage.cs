@@ -8,5 +8,7 @@ namespace Fennorix.Export.Messages.Templates
     {
         public Guid Id { get; set; }
         public string Name { get; set; }
+        public string Description { get; set; }
+        public string Configuration { get; set; }
     }
 }
