@@ -56,6 +56,10 @@ namespace Fennorix.Export
                         GraphicConfigurationXml = step.GraphicConfigurationXml?.OuterXml,
                         ResponsesXml = step.ResponsesXml?.OuterXml,
                         Scope = step.Scope,
+                        CustomFormId = step.CustomFormId,
+                        StageId = step.StageId,
+                        ReferencedWorkletId = step.ReferencedWorkletId,
+                        AddresseeRoles = step.AddresseeRoles,
                     }).ToList(),
                     Connections = version.Connections.Select(connection => new Messages.Templates.TemplateStepConnectionMessage
                     {
@@ -99,6 +103,10 @@ namespace Fennorix.Export
                             GraphicConfigurationXml = ToDocument(step.GraphicConfigurationXml),
                             ResponsesXml = ToDocument(step.ResponsesXml),
                             Scope = step.Scope,
+                            CustomFormId = step.CustomFormId,
+                            StageId = step.StageId,
+                            ReferencedWorkletId = step.ReferencedWorkletId,
+                            AddresseeRoles = step.AddresseeRoles ?? new List<Guid>(),
                         }).ToList(),
                         Connections = graph.Connections.Select(connection => new BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage
                         {

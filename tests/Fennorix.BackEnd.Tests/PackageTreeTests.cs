@@ -148,7 +148,15 @@ namespace Fennorix.BackEnd.Tests
         {
             var source = CreateTemplateWithItems("Travel");
             var target = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = "Imported" });
-            Guid sourceTemplateId = Tree(source.PackageId).SubItems[0].PackageId;
+            var sourceTemplate = Tree(source.PackageId).SubItems[0];
+            Guid sourceTemplateId = sourceTemplate.PackageId;
+            var workingCopy = (TemplateVersionRequestResponse)dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimpleTemplateVersionRequestResponse { PackageId = sourceTemplate.SubItems[0].PackageId, SessionId = sessionId });
+            var step = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
+            step.AddresseeRoles.Add(new Guid(sourceTemplate.TemplateRoles.TemplateRole[0].Id));
+            workingCopy.Steps.Add(step);
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(workingCopy.PackageId) { SessionId = sessionId });
             using (var context = new Qframework.Common.DataLayer.DataAccessContext())
             {
                 var tenant = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
@@ -172,6 +180,8 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
             Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
             Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+            var copiedStep = Assert.Single(dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = copy.SubItems[0].PackageId, SessionId = sessionId }).Steps);
+            Assert.Equal(new Guid(copy.TemplateRoles.TemplateRole[0].Id), Assert.Single(copiedStep.AddresseeRoles));
             var copied = new SimplePackageRequestResponse(copy.PackageId) { SessionId = sessionId };
             Assert.Equal("<Erp />", dispatcher.ExecuteSync<IntegrationMessage>("GetTemplateIntegrationItems", copied).Integration.Rows[0]["Configuration"]);
             Assert.Equal("Review", Assert.Single(dispatcher.ExecuteSync<List<WorkletMessage>>("GetTemplateWorkletItems", copied)).Name);
@@ -223,6 +233,7 @@ namespace Fennorix.BackEnd.Tests
             var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
             approve.AddresseeRoles.Add(approverId);
+            approve.ReferencedWorkletId = Guid.NewGuid();
             var graph = new UpdateGraphRequest { GraphXml = "<graph />" };
             graph.Steps.AddRange(new[] { start, approve });
             graph.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
@@ -242,6 +253,8 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("StartEventConfiguration", stored.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
             Assert.Equal(approve.Id, Assert.Single(stored.Connections).ToTemplateStepId);
             Assert.Equal(approverId, Assert.Single(stored.Steps.Single(step => step.Id == approve.Id).AddresseeRoles));
+            Assert.Equal("1.0", Assert.Single(dispatcher.ExecuteSync<List<SimpleTemplateVersionRequestResponse>>("GetReferencingTemplateVersions",
+                new TemplateWorkletRequest { WorkletId = approve.ReferencedWorkletId, SessionId = sessionId })).Name);
             Assert.Equal("graph", stored.GraphicXml.DocumentElement.Name);
         }
 

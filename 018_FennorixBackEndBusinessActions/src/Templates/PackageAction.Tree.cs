@@ -1061,6 +1061,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 GraphicConfigurationXml = ToDocument(step.GraphicConfiguration),
                 ResponsesXml = ToDocument(step.Responses),
                 Scope = string.IsNullOrEmpty(step.Scope) ? null : SerializationUtility.XmlToObject<ScopeMessage>(step.Scope),
+                StageId = step.StageId,
+                ReferencedWorkletId = step.ReferencedWorkletId,
                 AddresseeRoles = new List<Guid>(step.AddresseeRoles),
             };
         }
@@ -1079,6 +1081,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 GraphicConfiguration = FromDocument(message.GraphicConfigurationXml),
                 Responses = FromDocument(message.ResponsesXml),
                 Scope = message.Scope == null ? null : SerializationUtility.ObjectToXmlString(message.Scope),
+                StageId = message.StageId,
+                ReferencedWorkletId = message.ReferencedWorkletId,
                 AddresseeRoles = new List<Guid>(message.AddresseeRoles ?? new List<Guid>()),
             };
         }

@@ -52,6 +52,8 @@ namespace Fennorix.BusinessLayer.Templates
             copy.ParentStepId = copyManager.GetCopiedId(ParentStepId);
             copy.StageId = copyManager.GetCopiedId(StageId);
             copy.CustomFormId = copyManager.GetCopiedId(CustomFormId);
+            copy.ReferencedWorkletId = copyManager.GetCopiedId(ReferencedWorkletId);
+            copy.AddresseeRoles = AddresseeRoles.ConvertAll(copyManager.GetCopiedId);
             return copy;
         }
     }

@@ -40,6 +40,10 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         /// </summary>
         public Guid CustomFormId { get; set; }
 
+        public Guid StageId { get; set; }
+
+        public Guid ReferencedWorkletId { get; set; }
+
         public XmlDocument ConfigurationXml { get { return configurationXml; } set { configurationXml = value; } }
 
         public XmlDocument GraphicConfigurationXml { get { return graphicConfigurationXml; } set { graphicConfigurationXml = value; } }

@@ -16,5 +16,9 @@ namespace Fennorix.Export.Messages.Templates
         public string GraphicConfigurationXml { get; set; }
         public string ResponsesXml { get; set; } = string.Empty;
         public Fennorix.BusinessLayer.Messages.Templates.ScopeMessage Scope { get; set; }
+        public Guid CustomFormId { get; set; }
+        public Guid StageId { get; set; }
+        public Guid ReferencedWorkletId { get; set; }
+        public System.Collections.Generic.List<Guid> AddresseeRoles { get; set; } = new System.Collections.Generic.List<Guid>();
     }
 }
