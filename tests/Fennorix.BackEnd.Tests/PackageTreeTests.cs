@@ -370,6 +370,7 @@ namespace Fennorix.BackEnd.Tests
             Assert.Empty(dispatcher.ExecuteSync<TemplateDataMessage>("GetTemplateDataItems", new SimplePackageRequestResponse(versionId) { SessionId = sessionId }).TemplateData);
             Assert.Equal("Amount", dispatcher.ExecuteSync<Fennorix.BusinessLayer.Messages.Flows.DataMessage>("GetTemplateDatum", new TemplateDataRequest { DataId = amountId, SessionId = sessionId }).Name);
             Assert.Equal("Money", dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.Interaction.DataRenderInfoMessage>("GetTemplateDataRenderInfo", new TemplateDataRequest { DataId = amountId, SessionId = sessionId }).DomainName);
+            Assert.Equal("12", dispatcher.ExecuteSync<string>("GetTemplateDataItemDescription", new TemplateDataItemDescriptionRequest { DataId = amountId, Value = "12", SessionId = sessionId }));
 
             var roles = dispatcher.ExecuteSync<TemplateRoleMessage>("GetInheritedTemplateRolesFull", new SimplePackageRequestResponse(versionId) { SessionId = sessionId });
             Guid approverId = new Guid(Assert.Single(roles.TemplateRole).Id);

@@ -63,11 +63,16 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         }
 
         /// <summary>
-        /// The text to show for a value of the item: its data source's description of the value.
+        /// The text to show for a value of the item: its data source's description of the value, or
+        /// the value itself when its domain has no data source.
         /// </summary>
         public string GetTemplateDataItemDescription(TemplateDataItemDescriptionRequest req)
         {
-            var request = new Qframework.BusinessLayer.Messages.DataSource.DataSourceItemDescriptionRequest { DomainId = this.GetDatum(req.DataId).DomainId, Value = req.Value };
+            var domain = new DataDomain(this.GetDatum(req.DataId).DomainId);
+            DataAdapterFactory.Instance.GetDataDomainDataAdapter(TenantId).Fill(domain);
+            if (string.IsNullOrEmpty(domain.DataSourceType) || domain.DataSourceType == Qframework.Common.DataSourceType.None.ToString())
+                return req.Value;
+            var request = new Qframework.BusinessLayer.Messages.DataSource.DataSourceItemDescriptionRequest { DomainId = domain.Id, Value = req.Value };
             return new DataSource.DataSourceAction(ActionGuid).GetDataSourceItemDescription(request);
         }
 
