@@ -448,6 +448,10 @@ namespace Fennorix.BackEnd.Tests
                 Assert.Equal("Request form", forms.GetFlowCustomFormById(flowId).CustomForm[0].Name);
                 Assert.Equal(0, forms.GetFlowEditCustomFormById(flowId).CustomForm.Count);
                 Assert.Equal("Request form", Assert.Single(forms.GetTaskResponseCustomFormById(flowId, flowStepId).CustomForm).Name);
+                Assert.Null(forms.GetTaskResponseCustomFormFromDesignerIdById(flowId, flowStepId));
+                using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+                    Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery("UPDATE custom_form SET from_designer_id = @id WHERE id = @id", context, Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "id", formId));
+                Assert.Equal(formId.ToString(), forms.GetTaskResponseCustomFormFromDesignerIdById(flowId, flowStepId));
                 var options = new Fennorix.BackEnd.BusinessActions.Templates.TemplateRoleAction(actionId).GetTemplateRoleMembersOptions(new TemplateRoleMemberOptionsRequest { RoleId = new Guid(role.Id), Search = "admin" });
                 Assert.Equal(Qframework.Common.SecurityMemberType.User, Assert.Single(options).SecurityMemberType);
             }

@@ -82,6 +82,19 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             }
         }
 
+        /// <summary>
+        /// The form designer's id of the form the flow step is responded with; null when that form
+        /// was not made in the designer.
+        /// </summary>
+        public string GetTaskResponseCustomFormFromDesignerIdById(Guid flowId, Guid flowStepId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var form = this.Forms.GetCustomForm(new FlowStep { FlowId = flowId, Id = flowStepId }, context);
+                return form == null || form.FromDesignerConfiguration == null ? null : form.FromDesignerConfiguration.Id.ToString();
+            }
+        }
+
         private DataLayer.Templates.CustomFormDataAdapters.CustomFormDataAdapter Forms
         {
             get { return DataAdapterFactory.Instance.GetCustomFormDataAdapter(TenantId); }
