@@ -1,12 +1,21 @@
 using System;
+using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
+using Fennorix.DataLayer.Templates.BotDataAdapters;
+using Fennorix.DataLayer.Templates.CustomFormDataAdapters;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
+using Fennorix.DataLayer.Templates.LinkCodeMappingDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateEventDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateParameterDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters;
 using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateRoleDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateWorkletDataAdapters;
+using Fennorix.DataLayer.Templates.ValidationDataAdapters;
 
 namespace Fennorix.DataLayer
 {
@@ -53,6 +62,56 @@ namespace Fennorix.DataLayer
         public ITemplatePatternDataAdapter GetTemplatePatternDataAdapter()
         {
             return new TemplatePatternDataAdapter();
+        }
+
+        public TemplateEventDataAdapter GetTemplateEventHandlerDataAdapter(Guid tenantId)
+        {
+            return new TemplateEventDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateIntegrationDataAdapter GetTemplateIntegrationDataAdapter(Guid tenantId)
+        {
+            return new TemplateIntegrationDataAdapter { TenantId = tenantId };
+        }
+
+        public ValidationDataAdapter GetValidationDataAdapter(Guid tenantId)
+        {
+            return new ValidationDataAdapter { TenantId = tenantId };
+        }
+
+        public BotDataAdapter GetBotDataAdapter(Guid tenantId)
+        {
+            return new BotDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateWorkletDataAdapter GetTemplateWorkletDataAdapter(Guid tenantId)
+        {
+            return new TemplateWorkletDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)
+        {
+            return new FlowStageToDataAdapter { TenantId = tenantId };
+        }
+
+        /// <summary>
+        /// The shortened links' codes: the given SQL on SQL Server, the PostgreSQL adapter otherwise.
+        /// </summary>
+        public ILinkCodeMappingDataAdapter GetLinkCodeMappingDataAdapter()
+        {
+            if (Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.SqlServer)
+                return new LinkCodeMappingDataAdapter();
+            return new LinkCodeMappingDataAdapterPostgreSql();
+        }
+
+        public CustomFormDataAdapter GetCustomFormDataAdapter(Guid tenantId)
+        {
+            return new CustomFormDataAdapter { TenantId = tenantId };
+        }
+
+        public TemplateParameterDataAdapter GetTemplateParameterDataAdapter(Guid tenantId)
+        {
+            return new TemplateParameterDataAdapter { TenantId = tenantId };
         }
     }
 }

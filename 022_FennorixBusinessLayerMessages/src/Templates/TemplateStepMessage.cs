@@ -40,6 +40,10 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         /// </summary>
         public Guid CustomFormId { get; set; }
 
+        public Guid StageId { get; set; }
+
+        public Guid ReferencedWorkletId { get; set; }
+
         public XmlDocument ConfigurationXml { get { return configurationXml; } set { configurationXml = value; } }
 
         public XmlDocument GraphicConfigurationXml { get { return graphicConfigurationXml; } set { graphicConfigurationXml = value; } }
@@ -47,6 +51,11 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public XmlDocument ResponsesXml { get { return responsesXml; } set { responsesXml = value; } }
 
         public ScopeMessage Scope { get; set; }
+
+        /// <summary>
+        /// The template roles a user step is addressed to, in order.
+        /// </summary>
+        public System.Collections.Generic.List<Guid> AddresseeRoles { get; set; } = new System.Collections.Generic.List<Guid>();
 
         [OnSerializing]
         private void OnSerializing(StreamingContext context)
