@@ -10,6 +10,7 @@ using Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters;
 using Fennorix.DataLayer.Flows.FlowRoleDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStageDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStepToDataAdapters;
+using Fennorix.DataLayer.Flows.FlowDataDataAdapters;
 
 namespace Fennorix.DataLayer
 {
@@ -81,6 +82,11 @@ namespace Fennorix.DataLayer
         public NotificationSenderDataAdapter GetNotificationSenderDataAdapter()
         {
             return new NotificationSenderDataAdapter();
+        }
+
+        public FlowDataDataAdapter GetFlowDataDataAdapter(Guid tenantId)
+        {
+            return new FlowDataDataAdapter { TenantId = tenantId };
         }
     }
 }

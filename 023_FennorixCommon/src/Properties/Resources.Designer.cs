@@ -159,5 +159,11 @@ namespace Fennorix.Common.Properties {
                 return ResourceManager.GetString("WebServiceConnection", resourceCulture);
             }
         }
+
+        public static string TempAttachmentNotFoundInLocalStorage {
+            get {
+                return ResourceManager.GetString("TempAttachmentNotFoundInLocalStorage", resourceCulture);
+            }
+        }
     }
 }

@@ -163,6 +163,18 @@ namespace Fennorix.DataLayer.Storage {
             });
         }
 
+        /// <summary>
+        /// Undoes GenerateVersion: drops the current version, the one before becomes current.
+        /// </summary>
+        public async Task RollBack(FlowAttachment flowAttachment) {
+
+            await m_client.DeleteObjectAsync(new DeleteObjectRequest {
+                BucketName = m_bucketName,
+                Key = PathVersion(flowAttachment)
+            });
+            flowAttachment.AttachVersion--;
+        }
+
         public async Task Update(FlowAttachment flowAttachment) {
             using (var stream = new MemoryStream(flowAttachment.Content)) {
 

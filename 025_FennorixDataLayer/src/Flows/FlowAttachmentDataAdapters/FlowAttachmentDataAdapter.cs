@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using Fennorix.DataLayer.Storage;
 using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Organization;
@@ -9,11 +11,10 @@ using Qframework.Common.DataLayer;
 namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
 {
     /// <summary>
-    /// The attachments of a flow, their content and their versions, stored in the database
-    /// (flow_attachment holds the current version and any checked-out content,
-    /// flow_attachment_version the earlier ones).
+    /// The attachments of a flow and their versions (flow_attachment, flow_attachment_version);
+    /// their content goes through the tenant's store (StorageFactory).
     /// </summary>
-    public class FlowAttachmentDataAdapter : GenericDataAdapter<FlowAttachment>
+    public class FlowAttachmentDataAdapter : GenericDataAdapter<FlowAttachment>, IFlowAttachmentDataAdapter
     {
         private const string Columns = "id, name, description, version, content_size, checked_out_by, created";
 
@@ -56,9 +57,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
 
         public virtual Task FillContentAsync(FlowAttachment attachment, DataAccessContext context)
         {
-            attachment.Content = (byte[])DataAccessHelper.ExecuteScalar("SELECT content FROM flow_attachment WHERE id = @id", context,
-                DataAccessHelper.CreateParameter(context, "id", attachment.Id));
-            return Task.FromResult(0);
+            return StorageFactory.GetStorage(TenantId, context).Fill(attachment);
         }
 
         /// <summary>
@@ -72,10 +71,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
 
         public virtual void FillCheckOutContent(FlowAttachment attachment, DataAccessContext context)
         {
-            object content = DataAccessHelper.ExecuteScalar("SELECT checkout_content FROM flow_attachment WHERE id = @id", context,
-                DataAccessHelper.CreateParameter(context, "id", attachment.Id));
-            attachment.CheckoutContent = content as byte[];
-            attachment.CheckoutContentSize = attachment.CheckoutContent == null ? 0 : attachment.CheckoutContent.Length;
+            StorageFactory.GetStorage(TenantId, context).FillCheckOut(attachment);
         }
 
         public virtual void Insert(FlowAttachment attachment, Guid userId, DataAccessContext context)
@@ -84,15 +80,14 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
                 attachment.Id = Guid.NewGuid();
             attachment.AttachVersion = 1;
             attachment.ContentSize = attachment.Content == null ? 0 : attachment.Content.Length;
-            DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_attachment (id, flow_id, name, description, version, content, content_size, created_by, created) " +
-                "VALUES (@id, @flow, @name, @description, 1, @content, @size, @user, now())", context,
+            DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_attachment (id, flow_id, name, description, version, created_by, created) " +
+                "VALUES (@id, @flow, @name, @description, 1, @user, now())", context,
                 DataAccessHelper.CreateParameter(context, "id", attachment.Id),
                 DataAccessHelper.CreateParameter(context, "flow", attachment.Flow.Id),
                 DataAccessHelper.CreateParameter(context, "name", attachment.Name),
                 DataAccessHelper.CreateParameter(context, "description", (object)attachment.Description ?? DBNull.Value),
-                DataAccessHelper.CreateParameter(context, "content", (object)attachment.Content ?? DBNull.Value),
-                DataAccessHelper.CreateParameter(context, "size", attachment.ContentSize),
                 DataAccessHelper.CreateParameter(context, "user", userId));
+            StorageFactory.GetStorage(TenantId, context).Add(attachment).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -101,16 +96,15 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
         /// </summary>
         public virtual void CheckOut(FlowAttachment attachment, Guid userId, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET checked_out_by = @user, checkout_content = content WHERE id = @id", context,
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET checked_out_by = @user WHERE id = @id", context,
                 DataAccessHelper.CreateParameter(context, "user", userId),
                 DataAccessHelper.CreateParameter(context, "id", attachment.Id));
+            StorageFactory.GetStorage(TenantId, context).CheckOut(attachment);
         }
 
         public virtual void UpdateCheckOut(FlowAttachment attachment, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET checkout_content = @content WHERE id = @id", context,
-                DataAccessHelper.CreateParameter(context, "content", (object)attachment.CheckoutContent ?? DBNull.Value),
-                DataAccessHelper.CreateParameter(context, "id", attachment.Id));
+            StorageFactory.GetStorage(TenantId, context).UpdateCheckOut(attachment).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -118,18 +112,16 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
         /// </summary>
         public virtual void CheckIn(FlowAttachment attachment, Guid userId, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_attachment_version (attachment_id, version, content, content_size, created_by, created) " +
-                "SELECT id, version, content, content_size, created_by, created FROM flow_attachment WHERE id = @id", context,
-                DataAccessHelper.CreateParameter(context, "id", attachment.Id));
-            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET content = checkout_content, content_size = coalesce(length(checkout_content), 0), " +
-                "checkout_content = NULL, checked_out_by = NULL, version = version + 1, created_by = @user, created = now() WHERE id = @id", context,
+            StorageFactory.GetStorage(TenantId, context).CheckIn(attachment);
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET checked_out_by = NULL, version = version + 1, created_by = @user, created = now() WHERE id = @id", context,
                 DataAccessHelper.CreateParameter(context, "user", userId),
                 DataAccessHelper.CreateParameter(context, "id", attachment.Id));
         }
 
         public virtual void UndoCheckOut(FlowAttachment attachment, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET checkout_content = NULL, checked_out_by = NULL WHERE id = @id", context,
+            StorageFactory.GetStorage(TenantId, context).UndoCheckOut(attachment);
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_attachment SET checked_out_by = NULL WHERE id = @id", context,
                 DataAccessHelper.CreateParameter(context, "id", attachment.Id));
         }
 
@@ -162,6 +154,122 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
             return DataAccessHelper.ExecuteScalar("SELECT content FROM flow_attachment_version WHERE attachment_id = @id AND version = @version", context,
                 DataAccessHelper.CreateParameter(context, "id", attachment.Id),
                 DataAccessHelper.CreateParameter(context, "version", version)) as byte[];
+        }
+
+        public virtual void FillAttachments(Flow flow, DataAccessContext context)
+        {
+            FillFlowAttachments(flow, context);
+        }
+
+        /// <summary>
+        /// Stores the flow's attachments that are not stored yet, with their content.
+        /// </summary>
+        public virtual Task UpdateAttachmentsAsync(Flow flow, DataAccessContext context)
+        {
+            foreach (FlowAttachment attachment in flow.Attachments.Where(a => a.Id == Guid.Empty || !Exists(a, context)))
+            {
+                attachment.Flow = flow;
+                Insert(attachment, flow.StarterUser == null ? Guid.Empty : flow.StarterUser.Id, context);
+            }
+            return Task.FromResult(0);
+        }
+
+        public virtual Task UpdateAttachmentsAsync(Flow flow, FlowStep flowStep, DataAccessContext context)
+        {
+            return UpdateAttachmentsAsync(flow, context);
+        }
+
+        public virtual void FillCheckoutContent(FlowAttachment attachment, DataAccessContext context)
+        {
+            FillCheckOutContent(attachment, context);
+        }
+
+        /// <summary>
+        /// The attachments whose first version the user made.
+        /// </summary>
+        public virtual List<FlowAttachment> GetAttachmentsCreatedByUser(User user, DataAccessContext context)
+        {
+            return ReadByUser("(a.version = 1 AND a.created_by = @user) OR EXISTS (SELECT 1 FROM flow_attachment_version v WHERE v.attachment_id = a.id AND v.version = 1 AND v.created_by = @user)", user, context);
+        }
+
+        /// <summary>
+        /// The attachments whose current version the user checked in.
+        /// </summary>
+        public virtual List<FlowAttachment> GetAttachmentsModifiedByUser(User user, DataAccessContext context)
+        {
+            return ReadByUser("a.version > 1 AND a.created_by = @user", user, context);
+        }
+
+        public virtual List<FlowAttachment> GetAttachmentsCheckedOutByUser(User user, DataAccessContext context)
+        {
+            return ReadByUser("a.checked_out_by = @user", user, context);
+        }
+
+        public virtual void CheckoutAttachment(FlowAttachment attachment, DataAccessContext context)
+        {
+            CheckOut(attachment, attachment.CheckedOutBy.Id, context);
+        }
+
+        public virtual void UndoAttachmentCheckout(FlowAttachment attachment, DataAccessContext context)
+        {
+            UndoCheckOut(attachment, context);
+        }
+
+        public virtual Task CheckInAttachment(FlowAttachment attachment, DataAccessContext context)
+        {
+            CheckIn(attachment, attachment.CheckedOutBy.Id, context);
+            return Task.FromResult(0);
+        }
+
+        public virtual bool Exists(Guid flowId, string attachmentName, DataAccessContext context)
+        {
+            return Convert.ToInt64(DataAccessHelper.ExecuteScalar("SELECT count(*) FROM flow_attachment WHERE flow_id = @flow AND name = @name", context,
+                DataAccessHelper.CreateParameter(context, "flow", flowId),
+                DataAccessHelper.CreateParameter(context, "name", attachmentName))) > 0;
+        }
+
+        public virtual Task UpdateCheckoutContent(FlowAttachment attachment, DataAccessContext context)
+        {
+            UpdateCheckOut(attachment, context);
+            return Task.FromResult(0);
+        }
+
+        public virtual void UpdateAttachmentProperties(FlowAttachment attachment, DataAccessContext context)
+        {
+            UpdateProperties(attachment, context);
+        }
+
+        // A flow's attachments as they stood before are not kept apart from the versions.
+        public virtual void FillFromHistory(FlowAttachment attachment, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillAttachmentsWhen(Flow flow, DateTime dateTime, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillAttachmentHistory(FlowAttachment attachment, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual Task RestoreOldAttachmentsAsync(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+
+        private bool Exists(FlowAttachment attachment, DataAccessContext context)
+        {
+            return Convert.ToInt64(DataAccessHelper.ExecuteScalar("SELECT count(*) FROM flow_attachment WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "id", attachment.Id))) > 0;
+        }
+
+        private List<FlowAttachment> ReadByUser(string condition, User user, DataAccessContext context)
+        {
+            var attachments = new List<FlowAttachment>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT " + Columns + ", flow_id FROM flow_attachment a " +
+                "WHERE a.flow_id IN (SELECT id FROM flow WHERE tenant_id = @tenant) AND (" + condition + ") ORDER BY a.created", context,
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId),
+                DataAccessHelper.CreateParameter(context, "user", user.Id)))
+            {
+                while (reader.Read())
+                {
+                    var attachment = new FlowAttachment { Flow = new Flow { Id = reader.GetGuid(7) } };
+                    ReadAttachment(reader, attachment);
+                    attachments.Add(attachment);
+                }
+            }
+            return attachments;
         }
 
         private static void ReadAttachment(IDataReader reader, FlowAttachment attachment)

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using Fennorix.BusinessLayer.Organization;
+using Qframework.Common;
 using Fennorix.BusinessLayer.Flows;
 using Qframework.Common.DataLayer;
 
@@ -9,7 +12,7 @@ namespace Fennorix.DataLayer.Flows.FlowDataAdapters
     /// <summary>
     /// The comments written on flows (table flow_comment).
     /// </summary>
-    public class FlowCommentDataAdapter
+    public class FlowCommentDataAdapter : IFlowCommentsDataAdapter
     {
         public Guid TenantId { get; set; }
 
@@ -40,5 +43,37 @@ namespace Fennorix.DataLayer.Flows.FlowDataAdapters
             }
             return comments;
         }
+
+        /// <summary>
+        /// Writes the comment of the responding task (with its response, when asked), if it has one.
+        /// </summary>
+        public virtual void AddFlowComment(Flow flow, FlowStep currentStep, FlowStepTo currentStepTo, User user, EditActions editAction, DataAccessContext context, bool addResponseToComment = false)
+        {
+            string comment = currentStepTo == null ? null : currentStepTo.Comments;
+            if (addResponseToComment && currentStepTo != null && !string.IsNullOrEmpty(currentStepTo.ResponseKey))
+                comment = string.IsNullOrEmpty(comment) ? currentStepTo.ResponseKey : currentStepTo.ResponseKey + ": " + comment;
+            if (!string.IsNullOrEmpty(comment))
+                Insert(flow.Id, currentStep == null ? (Guid?)null : currentStep.FlowStepId, user == null ? (Guid?)null : user.Id, comment, context);
+        }
+
+        public virtual List<FlowComment> GetFlowComments(Guid flowId, DataAccessContext context)
+        {
+            return GetComments(flowId, context).Select(c => new FlowComment { Id = c.Item1, FlowId = flowId, FlowStepId = c.Item2, User = c.Item3.HasValue ? new User(c.Item3.Value) : null, Comment = c.Item4, Date = c.Item5 }).ToList();
+        }
+
+        /// <summary>
+        /// Drops the comments written after the given step started (the flow goes back to it).
+        /// </summary>
+        public virtual void DeleteCommentsAfter(Flow flow, FlowStep previousStep, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM flow_comment WHERE flow_id = @flow AND time_created > (SELECT time_started FROM flow_step WHERE id = @step)", context,
+                DataAccessHelper.CreateParameter(context, "flow", flow.Id),
+                DataAccessHelper.CreateParameter(context, "step", previousStep.FlowStepId));
+        }
+
+        // A flow object keeps no comment list: GetFlowComments reads them.
+        public virtual void FillFlowComments(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillFlowCommentsWhen(Flow flow, DateTime value, DataAccessContext context) { throw new NotSupportedException(); }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using System.Threading.Tasks;
+using Fennorix.BusinessLayer.Lists;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Templates;
@@ -14,7 +17,7 @@ namespace Fennorix.DataLayer.Flows.FlowDataAdapters
     /// <summary>
     /// The flows of a tenant and their data values (tables flow and flow_data).
     /// </summary>
-    public class FlowDataAdapter : GenericDataAdapter<Flow>
+    public class FlowDataAdapter : GenericDataAdapter<Flow>, IFlowDataAdapter
     {
         private const string Columns = "id, template_version_id, name, description, status, starter_user_id, time_started, time_finished, current_stage_id, correlative_id FROM flow";
 
@@ -147,6 +150,88 @@ namespace Fennorix.DataLayer.Flows.FlowDataAdapters
             }
             return flows;
         }
+
+        /// <summary>
+        /// Stores the new flow and its data and makes its first thread (stored by the caller's
+        /// engine as it runs).
+        /// </summary>
+        public virtual Task<FlowThread> CreateNewFlowAsync(Flow flow, DataAccessContext context)
+        {
+            Insert(flow, context);
+            SaveFlowData(flow, context);
+            return Task.FromResult(new FlowThread { Id = Guid.NewGuid(), FlowId = flow.Id, TenantId = TenantId, Flow = flow, ThreadStatus = ThreadStatus.Ready });
+        }
+
+        public virtual void FillStepByTemplateStepId(Flow flow, Guid templateStepId, DataAccessContext context)
+        {
+            flow.Steps.RemoveAll(s => s.TemplateStepId == templateStepId);
+            flow.Steps.AddRange(DataAdapterFactory.Instance.GetFlowStepDataAdapter(TenantId).GetFlowSteps(flow.Id, context).Where(s => s.TemplateStepId == templateStepId));
+        }
+
+        /// <summary>
+        /// Loads the flow's steps; the constraints' parent filters need worklet steps, which are not
+        /// stored, so every step of the flow is loaded.
+        /// </summary>
+        public virtual void FillSteps(Flow flow, FlowStepsConstraints constraints, DataAccessContext context)
+        {
+            flow.Steps.Clear();
+            flow.Steps.AddRange(DataAdapterFactory.Instance.GetFlowStepDataAdapter(TenantId).GetFlowSteps(flow.Id, context));
+        }
+
+        /// <summary>
+        /// The runs of the step's template step in the flow, in the order they started.
+        /// </summary>
+        public virtual List<FlowStep> GetStepHistory(FlowStep flowStep, DataAccessContext context)
+        {
+            return DataAdapterFactory.Instance.GetFlowStepDataAdapter(TenantId).GetFlowSteps(flowStep.FlowId, context).Where(s => s.TemplateStepId == flowStep.TemplateStepId).ToList();
+        }
+
+        public virtual List<Flow> GetFlowsStartedByUser(User user, DataAccessContext context)
+        {
+            return GetStartedByUser(user.Id, context);
+        }
+
+        public virtual Task UpdateAllAsync(Flow flow, FlowStep flowStep, DataAccessContext context)
+        {
+            UpdateStatus(flow, context);
+            SaveFlowData(flow, context);
+            DataAdapterFactory.Instance.GetFlowRoleDataAdapter(TenantId).SaveFlowRoles(flow, context);
+            if (flowStep != null)
+                DataAdapterFactory.Instance.GetFlowStepDataAdapter(TenantId).UpdateStatus(flowStep, context);
+            return Task.FromResult(0);
+        }
+
+        public virtual Task UpdateAllAsync(Flow flow, FlowStep flowStep, User user, EditActions editAction, DataAccessContext context)
+        {
+            return UpdateAllAsync(flow, flowStep, context);
+        }
+
+        public virtual void UpdateCurrentFlowStage(Flow persistibleObject, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow SET current_stage_id = @stage WHERE tenant_id = @tenant AND id = @id", context,
+                DataAccessHelper.CreateParameter(context, "stage", persistibleObject.CurrentStageId.HasValue ? (object)persistibleObject.CurrentStageId.Value : DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId),
+                DataAccessHelper.CreateParameter(context, "id", persistibleObject.Id));
+        }
+
+        // A flow keeps no thread list, counters, events or log here, and who ended a flow is not stored.
+        public virtual void FillThreads(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual List<FlowLogEntry> GetLogEntries(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual bool IsValidFlowLogEntriesCount(Flow flow, int entriesCount, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillCounters(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void UpdateCounters(Flow flow, FlowStep flowStep, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual List<Flow> GetFlowsEndedByUser(User user, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillEvents(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual List<FlowLogEntry> GetLogEntriesWithUser(User user, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void WriteLogEntry(FlowLogEntry logEntry, DataAccessContext context) { throw new NotSupportedException(); }
 
         private void ReadFlow(IDataReader reader, Flow flow)
         {

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Interfaces;
@@ -13,7 +15,7 @@ namespace Fennorix.DataLayer.Flows.FlowRoleDataAdapters
     /// <summary>
     /// The roles of a flow and their members (table flow_role_member, one row per member).
     /// </summary>
-    public class FlowRoleDataAdapter : GenericDataAdapter<FlowRole>
+    public class FlowRoleDataAdapter : GenericDataAdapter<FlowRole>, IFlowRoleDataAdapter
     {
         protected override void FillImplementation(FlowRole persistibleObject, DataAccessContext context)
         {
@@ -77,18 +79,87 @@ namespace Fennorix.DataLayer.Flows.FlowRoleDataAdapters
                 if (role.Status == ItemStatus.Unmodified)
                     continue;
                 role.FlowId = flow.Id;
-                DropImplementation(role, context);
-                int position = 0;
-                foreach (IFlowRoleMember member in role.Members)
-                {
-                    DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_role_member (flow_id, template_role_id, position, member_id) VALUES (@flow, @role, @position, @member)", context,
-                        DataAccessHelper.CreateParameter(context, "flow", flow.Id),
-                        DataAccessHelper.CreateParameter(context, "role", role.TemplateRole),
-                        DataAccessHelper.CreateParameter(context, "position", position++),
-                        DataAccessHelper.CreateParameter(context, "member", member.Id));
-                }
-                role.Status = ItemStatus.Unmodified;
+                SaveFlowRole(role, context);
             }
         }
+
+        private void SaveFlowRole(FlowRole role, DataAccessContext context)
+        {
+            DropImplementation(role, context);
+            int position = 0;
+            foreach (IFlowRoleMember member in role.Members)
+            {
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_role_member (flow_id, template_role_id, position, member_id) VALUES (@flow, @role, @position, @member)", context,
+                    DataAccessHelper.CreateParameter(context, "flow", role.FlowId),
+                    DataAccessHelper.CreateParameter(context, "role", role.TemplateRole),
+                    DataAccessHelper.CreateParameter(context, "position", position++),
+                    DataAccessHelper.CreateParameter(context, "member", member.Id));
+            }
+            role.Status = ItemStatus.Unmodified;
+        }
+
+        public virtual void FillFlowRoleMembers(FlowRole flowRole, DataAccessContext context)
+        {
+            FillImplementation(flowRole, context);
+        }
+
+        public virtual void FillRoles(Flow flow, Guid[] roleIds, DataAccessContext context)
+        {
+            FillFlowRoles(flow, context);
+            flow.Roles.RemoveAll(r => !roleIds.Contains(r.TemplateRole));
+        }
+
+        /// <summary>
+        /// Loads the roles stored for the flow; a role's template members are given to it when the
+        /// flow starts, so no stored role is empty to fill.
+        /// </summary>
+        public virtual void FillRoles(Flow flow, bool fillEmptyRoles, DataAccessContext context)
+        {
+            FillFlowRoles(flow, context);
+        }
+
+        public virtual List<SecurityMember> GetFlowRoleMembers(List<FlowRole> roles, DataAccessContext context)
+        {
+            return roles.SelectMany(r => GetFlowRoleMembers(r, context)).ToList();
+        }
+
+        public virtual List<FlowRole> GetFlowRolesWithMember(SecurityMember member, DataAccessContext context)
+        {
+            var roles = new List<FlowRole>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
+                "SELECT DISTINCT r.flow_id, r.template_role_id FROM flow_role_member r JOIN flow f ON f.id = r.flow_id WHERE f.tenant_id = @tenant AND r.member_id = @member", context,
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId),
+                DataAccessHelper.CreateParameter(context, "member", member.Id)))
+            {
+                while (reader.Read())
+                    roles.Add(new FlowRole { FlowId = reader.GetGuid(0), TemplateRole = reader.GetGuid(1), Status = ItemStatus.Unmodified });
+            }
+            return roles;
+        }
+
+        public virtual void UpdateFlowRoleMembers(FlowRole flowRole, FlowStep currentStep, FlowStepTo currentStepTo, User user, EditActions editAction, DataAccessContext context)
+        {
+            SaveFlowRole(flowRole, context);
+        }
+
+        public virtual void UpdateRoles(Flow flow, FlowStep currentStep, FlowStepTo currentStepTo, User user, EditActions editAction, DataAccessContext context)
+        {
+            SaveFlowRoles(flow, context);
+        }
+
+        public virtual void UpdateRoles(Flow flow, FlowStep currentStep, User user, EditActions editAction, DataAccessContext context)
+        {
+            SaveFlowRoles(flow, context);
+        }
+
+        public virtual void UpdateRoles(Flow flow, User user, EditActions editAction, DataAccessContext context)
+        {
+            SaveFlowRoles(flow, context);
+        }
+
+        // The members' history is not stored.
+        public virtual void FillRoleHistory(FlowRole role, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillRolesWhen(Flow flow, DateTime dateTime, DataAccessContext context) { throw new NotSupportedException(); }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using Fennorix.BusinessLayer.Security;
+using Fennorix.BusinessLayer.Templates;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.Common;
 using Qframework.Common.DataLayer;
@@ -10,7 +13,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
     /// <summary>
     /// The steps a flow has run (table flow_step), each made from a template step.
     /// </summary>
-    public class FlowStepDataAdapter : GenericDataAdapter<FlowStep>
+    public class FlowStepDataAdapter : GenericDataAdapter<FlowStep>, IFlowStepDataAdapter
     {
         private const string Columns = "id, flow_id, template_step_id, name, description, status, time_started, previous_step_id FROM flow_step";
 
@@ -69,6 +72,79 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
         {
             return Read("SELECT " + Columns + " WHERE flow_id = @key ORDER BY time_started, id", flowId, context);
         }
+
+        public virtual void FillFlowStepTo(FlowStep flowStep, DataAccessContext context)
+        {
+            flowStep.FlowStepTos = DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).GetByFlowStep(flowStep.FlowStepId, context);
+        }
+
+        /// <summary>
+        /// The users the runs of the template step in the flow were addressed to.
+        /// </summary>
+        public virtual List<SecurityMember> GetFlowStepRecipients(Flow flow, Guid templateStepId, DataAccessContext context)
+        {
+            var members = new List<SecurityMember>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT DISTINCT t.user_id FROM flow_step_to t JOIN flow_step s ON s.id = t.flow_step_id " +
+                "WHERE s.flow_id = @flow AND s.template_step_id = @step AND t.user_id IS NOT NULL", context,
+                DataAccessHelper.CreateParameter(context, "flow", flow.Id),
+                DataAccessHelper.CreateParameter(context, "step", templateStepId)))
+            {
+                while (reader.Read())
+                    members.Add(new SecurityMember { Id = reader.GetGuid(0) });
+            }
+            return members;
+        }
+
+        /// <summary>
+        /// The last run of the step of that name in the flow, or null; steps are stored without
+        /// their type, so the name alone chooses.
+        /// </summary>
+        public virtual FlowStep GetFlowStep(Flow flow, string flowStepName, StepType stepType, DataAccessContext context)
+        {
+            return GetFlowSteps(flow.Id, context).LastOrDefault(s => s.Name == flowStepName);
+        }
+
+        public virtual void CreateFlowStepTo(FlowStep flowStep, string subject, DataAccessContext readContext, DataAccessContext writeContext, out List<string> invalidExternalAddressees)
+        {
+            invalidExternalAddressees = new List<string>();
+            foreach (FlowStepTo stepTo in flowStep.FlowStepTos)
+                DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).Insert(stepTo, writeContext);
+        }
+
+        public virtual void UpdateFlowStepTo(FlowStep flowStep, DataAccessContext context)
+        {
+            foreach (FlowStepTo stepTo in flowStep.FlowStepTos)
+                DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).UpdateProgressAndStatus(stepTo, context);
+        }
+
+        public virtual bool Exists(FlowStep step, DataAccessContext context)
+        {
+            return Convert.ToInt64(DataAccessHelper.ExecuteScalar("SELECT count(*) FROM flow_step WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "id", step.FlowStepId))) > 0;
+        }
+
+        public virtual void ResetStepTosResponse(FlowStep flowStep, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET response_key = NULL, time_responded = NULL WHERE flow_step_id = @step", context,
+                DataAccessHelper.CreateParameter(context, "step", flowStep.FlowStepId));
+        }
+
+        // Step actions, external addressees and a step's own stage are not stored; the engine makes the next steps.
+        public virtual List<SecurityMember> GetFlowStepActionsRecipients(FlowStep flowStep, TemplateStepAction templateStepAction, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual List<string> GetFlowStepExternalRecipients(Flow flow, Guid templateStepId, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void Renew(FlowStep flowStep, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual FlowStep CreateNextStep(FlowStep flowStep, FlowStepConnection outputConnector, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual List<FlowStep> CreateNextSteps(FlowStep flowStep, FlowStepConnection outputConnector, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void FillFlowStepActions(FlowStep flowStep, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void InsertFlowStepAction(FlowStepAction flowStepAction, DataAccessContext context) { throw new NotSupportedException(); }
+
+        public virtual void UpdateFlowStage(FlowStep flowStep, DataAccessContext context) { throw new NotSupportedException(); }
 
         private static List<FlowStep> Read(string sql, Guid key, DataAccessContext context)
         {

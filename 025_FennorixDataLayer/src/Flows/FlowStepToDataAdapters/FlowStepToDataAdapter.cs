@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using Fennorix.BusinessLayer.Organization;
+using Fennorix.BusinessLayer.Security;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.Common;
 using Qframework.Common.DataLayer;
@@ -10,7 +13,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
     /// <summary>
     /// The assignees of a flow step, each with its status, progress and response (the tasks).
     /// </summary>
-    public class FlowStepToDataAdapter : GenericDataAdapter<FlowStepTo>
+    public class FlowStepToDataAdapter : GenericDataAdapter<FlowStepTo>, IFlowStepToDataAdapter
     {
         internal const string Columns = "t.id, t.flow_step_id, t.flow_id, t.user_id, t.status, t.progress, t.response_key, t.is_external, t.comments";
 
@@ -106,6 +109,88 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
             return Read("SELECT " + Columns + " FROM flow_step_to t JOIN flow f ON f.id = t.flow_id " +
                 "WHERE t.user_id = @key AND f.tenant_id = @tenant AND t.response_key IS NULL AND t.status NOT IN (16, 19) ORDER BY t.id", userId, context);
         }
+
+        public virtual Dictionary<Guid, int> GetUsersTaskLoad(List<User> users, Guid? templateId, DataAccessContext context)
+        {
+            return GetUsersTaskLoad(users.Select(u => u.Id).ToArray(), templateId, context);
+        }
+
+        /// <summary>
+        /// The number of pending tasks of each user, of the template's flows when one is given.
+        /// </summary>
+        public virtual Dictionary<Guid, int> GetUsersTaskLoad(Guid[] userIds, Guid? templateId, DataAccessContext context)
+        {
+            var load = new Dictionary<Guid, int>();
+            foreach (Guid userId in userIds)
+            {
+                load[userId] = GetPendingByUser(userId, context).Count(t => !templateId.HasValue || Convert.ToInt64(DataAccessHelper.ExecuteScalar(
+                    "SELECT count(*) FROM flow f JOIN template_version v ON v.id = f.template_version_id WHERE f.id = @flow AND v.template_id = @template", context,
+                    DataAccessHelper.CreateParameter(context, "flow", t.FlowId),
+                    DataAccessHelper.CreateParameter(context, "template", templateId.Value))) > 0);
+            }
+            return load;
+        }
+
+        /// <summary>
+        /// The user's tasks whose steps started in the period (either end open).
+        /// </summary>
+        public virtual List<FlowStepTo> GetUserStepsTo(User user, DateTime? from, DateTime? to, DataAccessContext context)
+        {
+            var result = new List<FlowStepTo>();
+            foreach (FlowStepTo stepTo in GetAllStepsToForUser(user, context))
+            {
+                var started = (DateTime)DataAccessHelper.ExecuteScalar("SELECT time_started FROM flow_step WHERE id = @id", context,
+                    DataAccessHelper.CreateParameter(context, "id", stepTo.FlowStepId));
+                if ((!from.HasValue || started >= from.Value) && (!to.HasValue || started <= to.Value))
+                    result.Add(stepTo);
+            }
+            return result;
+        }
+
+        public virtual List<FlowStepTo> GetAllStepsToForUser(User user, DataAccessContext context)
+        {
+            return Read("SELECT " + Columns + " FROM flow_step_to t JOIN flow f ON f.id = t.flow_id WHERE t.user_id = @key AND f.tenant_id = @tenant ORDER BY t.id", user.Id, context);
+        }
+
+        public virtual void CheckOutFlowStepTo(FlowStepTo flowStepTo, User user, DataAccessContext context)
+        {
+            flowStepTo.UserId = user.Id;
+            flowStepTo.Status = StepToStatus.Assigned;
+            UpdateUserAndStatus(flowStepTo, context);
+        }
+
+        public virtual void CheckInFlowStepTo(FlowStepTo flowStepTo, DataAccessContext context)
+        {
+            flowStepTo.Status = StepToStatus.Available;
+            UpdateProgressAndStatus(flowStepTo, context);
+        }
+
+        public virtual bool Exists(FlowStepTo flowStepTo, DataAccessContext context)
+        {
+            return Convert.ToInt64(DataAccessHelper.ExecuteScalar("SELECT count(*) FROM flow_step_to WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId))) > 0;
+        }
+
+        /// <summary>
+        /// The users of the flow's pending tasks.
+        /// </summary>
+        public virtual List<SecurityMember> GetCurrentTaskAddressees(Guid flowId, DataAccessContext context)
+        {
+            return Read("SELECT " + Columns + " FROM flow_step_to t WHERE t.flow_id = @key AND t.response_key IS NULL AND t.status NOT IN (16, 19) AND t.user_id IS NOT NULL", flowId, context)
+                .Select(t => t.UserId.Value).Distinct().Select(id => new SecurityMember { Id = id }).ToList();
+        }
+
+        /// <summary>
+        /// The user's task of the step, or an empty id.
+        /// </summary>
+        public virtual Guid GetTaskIdByRecipient(FlowStep step, User user, DataAccessContext context)
+        {
+            FlowStepTo stepTo = GetByFlowStep(step.FlowStepId, context).FirstOrDefault(t => t.UserId == user.Id);
+            return stepTo == null ? Guid.Empty : stepTo.FlowStepToId;
+        }
+
+        // Delivery times are not stored.
+        public virtual void UpdateDeliveredDate(FlowStepTo flowStepTo, bool isPushNotification, DataAccessContext context) { throw new NotSupportedException(); }
 
         private List<FlowStepTo> Read(string sql, object key, DataAccessContext context)
         {
