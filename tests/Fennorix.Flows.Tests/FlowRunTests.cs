@@ -154,6 +154,20 @@ namespace Fennorix.Flows.Tests
             return builder;
         }
 
+        /// <summary>
+        /// Start, a C# script task with the given code, end.
+        /// </summary>
+        public static TemplateVersionBuilder Script(string code)
+        {
+            var builder = new TemplateVersionBuilder();
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var script = builder.AddStep("Double", typeof(Fennorix.Bpmn.RunTime.Activities.ScriptTask), new ScriptTaskConfiguration { Code = code, Language = ScriptingLanguage.CSharp });
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, script);
+            builder.Connect(script, end);
+            return builder;
+        }
+
         private FormulaTaskConfiguration Formula(FormulaOperator formulaOperator)
         {
             var formula = new FormulaTaskConfiguration();
@@ -314,6 +328,32 @@ namespace Fennorix.Flows.Tests
                 Assert.Contains("Subject: Flow Review 7", text);
                 Assert.Contains("reviewer@localhost", text);
             }
+        }
+
+        private const string DoubleScript = "using Fennorix.Steps.Configuration.Scripting; public class Double : CodeBase, ICodeScript { " +
+            "public void Execute() { Context.Flow.GetData(\"Result\").Value = (decimal)Context.Flow.GetData(\"Amount\").Value * 2; } " +
+            "public int GetMaximumInstanceCount() { return 1; } public void WriteParameters() { } public bool IsParameterMappedToApplicationData(string name) { return false; } }";
+
+        [Fact]
+        public void ScriptTaskCompilesItsCodeAndWritesTheFlowData()
+        {
+            var version = TemplateVersionBuilder.Script(DoubleScript);
+            version.Save();
+            FlowResponse flow = Start(version, "21");
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("42", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void ScriptThatDoesNotCompileFailsItsThread()
+        {
+            var version = TemplateVersionBuilder.Script(DoubleScript.Replace("(decimal)", "(nothing)"));
+            version.Save();
+            FlowResponse flow = Start(version, "21");
+
+            Assert.Equal(ThreadStatus.Failed, Run(id => new FlowAction(id).GetFlowThreadsById(flow.FlowId)).Single().Status);
+            Assert.Null(Data(flow.FlowId, version.Result));
         }
 
         [Fact]

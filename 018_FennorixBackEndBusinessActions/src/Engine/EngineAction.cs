@@ -158,6 +158,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             foreach (FlowStep step in flow.Steps)
             {
                 step.TemplateStep = flow.TemplateVersion.FindStep(step.TemplateStepId);
+                step.Flow = flow;
                 if (step.PreviousStepId.HasValue)
                     step.PreviousStep = flow.Steps.Find(s => s.Id == step.PreviousStepId.Value);
             }
@@ -210,7 +211,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 step.ReadContext = context;
                 step.WriteContext = context;
 
-                bool waiting = thread.ThreadStatus == ThreadStatus.Wait;
+                bool waiting = thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending;
                 FlowStepConnection connection = waiting ? step.EvaluateWait(thread, tenantId) : step.Execute(thread, tenantId);
                 SaveFlow(flow, context);
                 DataAdapterFactory.Instance.GetFlowStepDataAdapter(tenantId).UpdateStatus(current, context);
@@ -316,6 +317,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 StepStatus = StepStatus.Normal,
                 TimeStarted = TimestampFactory.Instance.UTCNow,
                 PreviousStep = previous,
+                Flow = flow,
                 PreviousStepId = previous == null ? (Guid?)null : previous.Id
             };
             DataAdapterFactory.Instance.GetFlowStepDataAdapter(flow.TenantId).Insert(step, context);

@@ -39,6 +39,8 @@ namespace Fennorix.BusinessLayer.Flows
 
         public FlowStep PreviousStep { get; set; }
 
+        public Flow Flow { get; set; }
+
         public List<FlowStepTo> FlowStepTos { get { return flowStepTos; } set { flowStepTos = value; } }
     }
 }

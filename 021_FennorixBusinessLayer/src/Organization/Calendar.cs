@@ -5,7 +5,7 @@ namespace Fennorix.BusinessLayer.Organization
     /// <summary>
     /// A tenant's working calendar: the days of the week that are working days (0 is Sunday).
     /// </summary>
-    public class Calendar
+    public partial class Calendar
     {
         public Guid Id { get; set; }
 

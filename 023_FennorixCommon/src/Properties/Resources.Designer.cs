@@ -165,5 +165,11 @@ namespace Fennorix.Common.Properties {
                 return ResourceManager.GetString("TempAttachmentNotFoundInLocalStorage", resourceCulture);
             }
         }
+
+        public static string UnknownAssembliesCodeExecutionErrorMessage {
+            get {
+                return ResourceManager.GetString("UnknownAssembliesCodeExecutionErrorMessage", resourceCulture);
+            }
+        }
     }
 }
