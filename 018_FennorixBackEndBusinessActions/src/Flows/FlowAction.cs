@@ -10,6 +10,7 @@ using Fennorix.BusinessLayer.Security;
 using Fennorix.BusinessLayer.Templates;
 using Fennorix.Common;
 using Fennorix.DataLayer;
+using Fennorix.DataLayer.Storage;
 using Qframework.BusinessLayer.Messages.Interaction;
 using Qframework.BusinessLayer.Messages.Security;
 using Qframework.Common;
@@ -35,6 +36,29 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         /// members it carries, and runs it up to its first waiting step.
         /// </summary>
         public Task<FlowResponse> StartFlowAsync(FlowMessage req)
+        {
+            return StartFlowAsync(req, null);
+        }
+
+        /// <summary>
+        /// Starts a flow from the task site's start form: its data values, role members,
+        /// attachments (uploaded with it, or before to the temporary store) and comment.
+        /// </summary>
+        public Task<FlowResponse> StartFlowAsync(Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRequest req)
+        {
+            var message = new FlowMessage { VersionId = req.VersionId, TemplateId = req.TemplateId, FlowName = req.FlowName, FlowDescription = req.FlowDescription };
+            message.Data.AddRange(ToDataMessages(req.DataIdsWithValues));
+            foreach (var role in req.Roles ?? new List<Fennorix.BusinessLayer.Messages.Qform.Flow.FlowRoleResponse>())
+            {
+                var roleMessage = new RoleMessageBase { RoleId = role.Id, Name = role.Name };
+                roleMessage.Members.AddRange(role.Members.Select(m => new SimpleSecurityMemberMessage { Id = m.Id, Name = m.Name }));
+                message.Roles.Add(roleMessage);
+            }
+            message.Attachments.AddRange(req.Attachments ?? new List<AttachmentMessage>());
+            return StartFlowAsync(message, req.Comment);
+        }
+
+        private Task<FlowResponse> StartFlowAsync(FlowMessage req, string comment)
         {
             using (var context = new DataAccessContext())
             {
@@ -65,6 +89,9 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
                 }
                 flows.SaveFlowData(flow, context);
                 DataAdapterFactory.Instance.GetFlowRoleDataAdapter(TenantId).SaveFlowRoles(flow, context);
+                AddAttachments(flow, req.Attachments, UserId, context);
+                if (!string.IsNullOrEmpty(comment))
+                    DataAdapterFactory.Instance.GetFlowCommentDataAdapter(TenantId).Insert(flow.Id, null, UserId == Guid.Empty ? (Guid?)null : UserId, comment, context);
 
                 EngineAction.StartThread(flow, GetStartStep(version), ActionGuid, context);
                 context.Commit();
@@ -350,6 +377,39 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
                 foreach (string value in dataMessage.Values)
                     flowData.Values.Add(new FlowDataInstance(value));
                 flowData.Status = ItemStatus.Modified;
+            }
+        }
+
+        /// <summary>
+        /// The values the task site sends, one pair a value, as a data message a data item.
+        /// </summary>
+        internal static List<DataMessageBase> ToDataMessages(List<KeyValuePair<Guid, string>> values)
+        {
+            return (values ?? new List<KeyValuePair<Guid, string>>()).GroupBy(v => v.Key).Select(g =>
+            {
+                var message = new DataMessageBase { DataId = g.Key };
+                message.Values.AddRange(g.Select(v => v.Value));
+                return message;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// Stores the attachments sent with a flow or a task: with their content, or uploaded
+        /// before to the web application's temporary store under their id.
+        /// </summary>
+        internal static void AddAttachments(Flow flow, List<AttachmentMessageBase> attachments, Guid userId, DataAccessContext context)
+        {
+            var temporary = new TempLocalStorage();
+            foreach (AttachmentMessageBase message in attachments)
+            {
+                var attachment = new FlowAttachment { Id = message.AttachId, Flow = flow, Name = message.Name, Content = message.Content };
+                if (attachment.Content == null)
+                {
+                    attachment.Content = temporary.GetTempAttachmentContentAsync(message.AttachId, userId).GetAwaiter().GetResult();
+                    temporary.DeleteTempAttachmentAsync(message.AttachId, userId).GetAwaiter().GetResult();
+                }
+                DataAdapterFactory.Instance.GetFlowAttachmentDataAdapter(flow.TenantId).Insert(attachment, userId, context);
+                flow.Attachments.Add(attachment);
             }
         }
 

@@ -80,6 +80,19 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         /// Records the response of a task with the data it carries, and runs the flow's thread
         /// that waits on the task's step. A flow that is not active refuses responses.
         /// </summary>
+        /// <summary>
+        /// Records the response the task site sends: its data values, attachments and comment.
+        /// </summary>
+        public async Task<RespondTaskResponse> RespondAsync(Fennorix.BusinessLayer.Messages.Qform.Tasks.RespondTaskRequest req)
+        {
+            if (req.Attachments == null)
+                req.Attachments = new List<AttachmentMessage>();
+            TaskMessage message = req.ToLegacyRequest();
+            message.Data.AddRange(FlowAction.ToDataMessages(req.DataIdsWithValues));
+            await RespondAsync(message);
+            return new RespondTaskResponse { FlowId = req.FlowId, FlowStepId = req.FlowStepId, FlowStepToId = req.FlowStepToId };
+        }
+
         public Task RespondAsync(TaskMessage req)
         {
             using (var context = new DataAccessContext())
@@ -103,6 +116,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
 
                 FlowAction.ApplyData(flow, req.Data);
                 DataAdapterFactory.Instance.GetFlowDataAdapter(TenantId).SaveFlowData(flow, context);
+                FlowAction.AddAttachments(flow, req.Attachments, UserId, context);
 
                 FlowThread waiting = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).GetActiveThreads(flow, context)
                     .FirstOrDefault(t => t.CurrentStepId == req.FlowStepId);
@@ -119,30 +133,42 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         /// </summary>
         public Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse GetGuestTaskRenderInfo(GuestTaskRequest req)
         {
+            if (req.TenantId != Guid.Empty)
+                TenantId = req.TenantId;
+            return RenderInfo(new Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse(), req.FlowId, req.FlowStepId, req.FlowStepToId);
+        }
+
+        /// <summary>
+        /// What the task site's task form shows, as for a guest, with the step's custom form.
+        /// </summary>
+        public Fennorix.BusinessLayer.Messages.Qform.Tasks.TaskRenderInfoResponse GetTaskRenderInfo(Fennorix.BusinessLayer.Messages.Qform.Tasks.TaskRenderInfoRequest req)
+        {
+            return RenderInfo(new Fennorix.BusinessLayer.Messages.Qform.Tasks.TaskRenderInfoResponse(), req.FlowId, req.TaskId, req.TaskToId);
+        }
+
+        private T RenderInfo<T>(T response, Guid flowId, Guid flowStepId, Guid flowStepToId) where T : Fennorix.BusinessLayer.Messages.Qform.Tasks.TaskRenderInfoResponse
+        {
             using (var context = new DataAccessContext())
             {
-                if (req.TenantId != Guid.Empty)
-                    TenantId = req.TenantId;
                 ResolveSession(context);
-                Flow flow = EngineAction.LoadFlow(TenantId, req.FlowId, context);
-                FlowStep step = flow.Steps.Find(s => s.Id == req.FlowStepId);
-                FlowStepTo stepTo = GetStepTo(req.FlowStepToId, context);
+                Flow flow = EngineAction.LoadFlow(TenantId, flowId, context);
+                FlowStep step = flow.Steps.Find(s => s.Id == flowStepId);
+                FlowStepTo stepTo = GetStepTo(flowStepToId, context);
                 if (step == null || stepTo.FlowStepId != step.Id)
                     throw new FunctionalException(Resources.FlowOrFlowStepDoesNotExist);
                 var configuration = EngineAction.CreateStep(step.TemplateStep).Configuration;
-                var response = new Fennorix.BusinessLayer.Messages.Qform.Tasks.GuestTaskRenderInfoResponse
-                {
-                    Id = stepTo.FlowStepToId,
-                    VersionId = flow.TemplateVersionId,
-                    FlowId = flow.Id,
-                    FlowStepId = step.Id,
-                    FlowStepToId = stepTo.FlowStepToId,
-                    TemplateStepId = step.TemplateStepId,
-                    TaskName = step.Name,
-                    Subject = configuration.GetType().GetProperty("Subject")?.GetValue(configuration) as string,
-                    IsReadOnly = stepTo.ResponseKey != null,
-                    ResponsesConfiguration = new Fennorix.BusinessLayer.Messages.Qform.Tasks.ResponsesConfigurationResponse { ResponseKey = stepTo.ResponseKey ?? string.Empty }
-                };
+                var userConfiguration = configuration as UserStepConfigBase;
+                response.Id = stepTo.FlowStepToId;
+                response.CustomFormId = userConfiguration == null || userConfiguration.CustomFormId == Guid.Empty ? (Guid?)null : userConfiguration.CustomFormId;
+                response.VersionId = flow.TemplateVersionId;
+                response.FlowId = flow.Id;
+                response.FlowStepId = step.Id;
+                response.FlowStepToId = stepTo.FlowStepToId;
+                response.TemplateStepId = step.TemplateStepId;
+                response.TaskName = step.Name;
+                response.Subject = configuration.GetType().GetProperty("Subject")?.GetValue(configuration) as string;
+                response.IsReadOnly = stepTo.ResponseKey != null;
+                response.ResponsesConfiguration = new Fennorix.BusinessLayer.Messages.Qform.Tasks.ResponsesConfigurationResponse { ResponseKey = stepTo.ResponseKey ?? string.Empty };
                 response.FlowDatas.AddRange(flow.Data.Select(d => new Fennorix.Angular.Messages.Flow.FlowDataResponse { Id = d.TemplateData.Id, Name = d.TemplateData.Name, Value = d.Value }));
                 response.FlowRoles.AddRange(flow.Roles.Select(r =>
                 {

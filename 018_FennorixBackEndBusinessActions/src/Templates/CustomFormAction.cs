@@ -10,7 +10,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// <summary>
     /// The custom forms a package declares, and those of the packages above it.
     /// </summary>
-    public class CustomFormAction : BaseActionWithSession
+    public partial class CustomFormAction : BaseActionWithSession
     {
         public CustomFormAction(Guid actionId)
             : base(actionId)
