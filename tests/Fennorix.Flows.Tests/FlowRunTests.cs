@@ -356,6 +356,41 @@ namespace Fennorix.Flows.Tests
             Assert.Null(Data(flow.FlowId, version.Result));
         }
 
+        /// <summary>
+        /// The task site's calls, through the Backend API served by WebHost: the administrator's
+        /// task form, and a response that changes the data the gateway decides on.
+        /// </summary>
+        [Fact]
+        public void TaskSiteReadsTheTaskFormAndRespondsThroughTheBackendApi()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "150");
+            FlowStepMessage task = WaitingTask(flow.FlowId);
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            WebHost.Server.Start(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../016_FennorixBackendAPI")), port, "/api");
+            var config = new Qframework.Client.ServerConfig("http://127.0.0.1:" + port + "/api", "FennorixWebSite", "TaskAngular");
+            var session = new Qframework.Client.Session.SessionManager().LoginAsync(config, "administrator", "Fennorix.2026", "127.0.0.1", null, null, null, false).Result;
+            var connector = new Qframework.Client.Connector(config, () => session.SessionId, () => session.TenantId);
+
+            var form = connector.Put<Newtonsoft.Json.Linq.JObject>("GetTaskRenderInfo", new { FlowId = flow.FlowId, TaskId = task.FlowStepId, TaskToId = task.StepTos.Single().FlowStepToId });
+            Assert.Equal("Review", (string)form["TaskName"]);
+            Assert.Equal("OK", (string)form["ResponsesConfiguration"]["Responses"][0]["Key"]);
+            connector.Post<Newtonsoft.Json.Linq.JObject>("RespondTask", new
+            {
+                FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, ResponseKey = "OK",
+                DataIdsWithValues = new[] { new KeyValuePair<Guid, string>(version.Amount, "40") }, Comment = "Lower"
+            });
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("39", Data(flow.FlowId, version.Result));
+        }
+
         [Fact]
         public void PausedFlowRefusesAResponseUntilResumed()
         {
