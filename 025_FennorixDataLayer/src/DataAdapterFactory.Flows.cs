@@ -11,6 +11,7 @@ using Fennorix.DataLayer.Flows.FlowRoleDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStageDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStepToDataAdapters;
 using Fennorix.DataLayer.Flows.FlowDataDataAdapters;
+using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
 
 namespace Fennorix.DataLayer
 {
@@ -87,6 +88,11 @@ namespace Fennorix.DataLayer
         public FlowDataDataAdapter GetFlowDataDataAdapter(Guid tenantId)
         {
             return new FlowDataDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)
+        {
+            return new FlowStageToDataAdapter { TenantId = tenantId };
         }
     }
 }

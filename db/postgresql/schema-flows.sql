@@ -40,6 +40,17 @@ CREATE TABLE flow_stage (
     time_ended timestamptz
 );
 
+-- The alerts of a flow's stages sent to members, on the stage's expected time or out of it.
+CREATE TABLE flow_stage_to (
+    flow_stage_id uuid NOT NULL REFERENCES flow_stage (id) ON DELETE CASCADE,
+    member_id uuid NOT NULL,
+    is_expected_time boolean NOT NULL,
+    time_delivered timestamptz,
+    time_read timestamptz,
+    read_by uuid,
+    PRIMARY KEY (flow_stage_id, member_id, is_expected_time)
+);
+
 CREATE TABLE flow_step (
     id uuid PRIMARY KEY,
     flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,

@@ -392,6 +392,32 @@ namespace Fennorix.Flows.Tests
         }
 
         [Fact]
+        public void StageAlertIsMarkedReadOnceByItsFirstReader()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "150");
+            Guid stageId = Guid.NewGuid();
+            using (var context = new DataAccessContext())
+            {
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_stage (id, flow_id, stage_id, time_started) VALUES (@id, @flow, @id, now())", context,
+                    DataAccessHelper.CreateParameter(context, "id", stageId), DataAccessHelper.CreateParameter(context, "flow", flow.FlowId));
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_stage_to (flow_stage_id, member_id, is_expected_time) VALUES (@id, @member, true)", context,
+                    DataAccessHelper.CreateParameter(context, "id", stageId), DataAccessHelper.CreateParameter(context, "member", AdministratorId));
+            }
+            var request = new FlowStageToRequest { FlowId = flow.FlowId, StageId = stageId, MemberId = AdministratorId, IsExpectedTime = true };
+
+            Run(id => new StageAction(id).SetStageAlertAsRead(request));
+            Func<object> read = () => { using (var context = new DataAccessContext()) return DataAccessHelper.ExecuteScalar("SELECT time_read FROM flow_stage_to WHERE flow_stage_id = @id", context, DataAccessHelper.CreateParameter(context, "id", stageId)); };
+            object first = read();
+            Run(id => new StageAction(id).SetStageAlertAsRead(request));
+
+            Assert.IsType<DateTime>(first);
+            Assert.Equal(first, read());
+        }
+
+        [Fact]
         public void PausedFlowRefusesAResponseUntilResumed()
         {
             Guid userTask;

@@ -34,7 +34,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
     /// <summary>
     /// Stage action
     /// </summary>
-    public class StageAction : BaseActionWithSession
+    public partial class StageAction : BaseActionWithSession
     {
         /// <summary>
         /// Marks the alert read only once: an alert that already has a Read time keeps its first

@@ -17,6 +17,15 @@ namespace Fennorix.BusinessLayer.Flows
         private List<FlowStep> steps = new List<FlowStep>();
         private Dictionary<Guid, Guid> eventHandlers = new Dictionary<Guid, Guid>();
 
+        public Flow()
+        {
+        }
+
+        public Flow(Guid id)
+        {
+            Id = id;
+        }
+
         public Guid Id { get; set; }
 
         public Guid TenantId { get; set; }

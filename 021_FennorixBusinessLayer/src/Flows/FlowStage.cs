@@ -7,6 +7,16 @@ namespace Fennorix.BusinessLayer.Flows
     /// </summary>
     public class FlowStage
     {
+        public FlowStage()
+        {
+        }
+
+        public FlowStage(Flow flow, Guid id)
+        {
+            Id = id;
+            FlowId = flow.Id;
+        }
+
         public Guid Id { get; set; }
 
         public Guid FlowId { get; set; }
