@@ -8,5 +8,14 @@ namespace Fennorix.Steps.Configuration
 	[Serializable]
 	public class ItemMapping
 	{
+		/// <summary>
+		/// The item of the flow that starts the other.
+		/// </summary>
+		public Guid SourceId { get; set; }
+
+		/// <summary>
+		/// The item of the flow started.
+		/// </summary>
+		public Guid TargetId { get; set; }
 	}
 }

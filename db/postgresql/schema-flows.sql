@@ -59,7 +59,8 @@ CREATE TABLE flow_step (
     description text,
     status integer NOT NULL,
     time_started timestamptz NOT NULL DEFAULT now(),
-    previous_step_id uuid
+    previous_step_id uuid,
+    started_flow_id uuid
 );
 
 -- The assignees of a step: the tasks.

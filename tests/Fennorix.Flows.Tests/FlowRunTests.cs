@@ -155,6 +155,30 @@ namespace Fennorix.Flows.Tests
         }
 
         /// <summary>
+        /// Start, a call activity that starts a flow of the child version and waits for it, its
+        /// Amount handed on and its Result taken back, end; the child is Standard's High formula.
+        /// </summary>
+        public static TemplateVersionBuilder Call(out TemplateVersionBuilder child)
+        {
+            child = new TemplateVersionBuilder();
+            var childStart = child.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var formula = child.AddStep("High", typeof(Fennorix.Bpmn.RunTime.Activities.FormulaTask), child.Formula(FormulaOperator.Add));
+            var childEnd = child.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            child.Connect(childStart, formula);
+            child.Connect(formula, childEnd);
+            var builder = new TemplateVersionBuilder();
+            var call = new CallActivityConfiguration { TemplateVersionId = child.VersionId, UseProductionVersion = false, WaitForCompletion = true };
+            call.DataMappings.Add(new ItemMapping { SourceId = builder.Amount, TargetId = child.Amount });
+            call.DataMappings.Add(new ItemMapping { SourceId = builder.Result, TargetId = child.Result });
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var step = builder.AddStep("Call", typeof(Fennorix.Bpmn.RunTime.Activities.CallActivity), call);
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, step);
+            builder.Connect(step, end);
+            return builder;
+        }
+
+        /// <summary>
         /// Start, a C# script task with the given code, end.
         /// </summary>
         public static TemplateVersionBuilder Script(string code)
@@ -389,6 +413,23 @@ namespace Fennorix.Flows.Tests
 
             Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
             Assert.Equal("39", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void CallActivityWaitsForTheFlowItStartsAndTakesBackItsResult()
+        {
+            TemplateVersionBuilder child;
+            var version = TemplateVersionBuilder.Call(out child);
+            child.Save();
+            version.Save();
+            FlowResponse flow = Start(version, "10");
+            Assert.Equal(FlowStatus.Active, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("11", Data(flow.FlowId, version.Result));
         }
 
         [Fact]

@@ -366,6 +366,13 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             flow.Status = FlowStatus.Finalized;
             flow.TimeFinished = TimestampFactory.Instance.UTCNow;
             DataAdapterFactory.Instance.GetFlowDataAdapter(flow.TenantId).UpdateStatus(flow, context);
+            // The step that started the flow and waits for it to end (a call activity) runs again.
+            foreach (FlowStep starter in DataAdapterFactory.Instance.GetFlowStepDataAdapter(flow.TenantId).GetStepsStartingFlow(flow.Id, context))
+            {
+                FlowThread waiting = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(flow.TenantId).GetFlowThreads(starter.FlowId, context).FirstOrDefault(t => t.CurrentStepId == starter.Id);
+                if (waiting != null)
+                    DataAdapterFactory.Instance.GetEngineDataAdapter(flow.TenantId).WriteThreadToProcessRequest(starter.FlowId, waiting.Id, TimeSpan.Zero, context);
+            }
         }
 
         private static bool IsOver(ThreadStatus status)

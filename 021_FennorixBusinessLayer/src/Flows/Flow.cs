@@ -28,6 +28,15 @@ namespace Fennorix.BusinessLayer.Flows
 
         public Guid Id { get; set; }
 
+        /// <summary>
+        /// The flow's status as the flow that started it reads it: ended (Finished) or ended by
+        /// an administrator (Aborted).
+        /// </summary>
+        public FlowStatus FlowStatus
+        {
+            get { return Status == FlowStatus.Finalized ? FlowStatus.Finished : Status == FlowStatus.AdminFinalized ? FlowStatus.Aborted : Status; }
+        }
+
         public Guid TenantId { get; set; }
 
         public long CorrelativeId { get; set; }

@@ -27,7 +27,7 @@ namespace Fennorix.BusinessLayer.Flows
 
         public string Description { get; set; }
 
-        public Guid? StartedFlow { get; set; }
+        public Flow StartedFlow { get; set; }
 
         public string FlowStepName { get; set; }
 

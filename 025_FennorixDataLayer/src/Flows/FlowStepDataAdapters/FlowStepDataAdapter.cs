@@ -15,7 +15,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
     /// </summary>
     public class FlowStepDataAdapter : GenericDataAdapter<FlowStep>, IFlowStepDataAdapter
     {
-        private const string Columns = "id, flow_id, template_step_id, name, description, status, time_started, previous_step_id FROM flow_step";
+        private const string Columns = "id, flow_id, template_step_id, name, description, status, time_started, previous_step_id, started_flow_id FROM flow_step";
 
         protected override void FillImplementation(FlowStep persistibleObject, DataAccessContext context)
         {
@@ -30,6 +30,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
             persistibleObject.StepStatus = step.StepStatus;
             persistibleObject.TimeStarted = step.TimeStarted;
             persistibleObject.PreviousStepId = step.PreviousStepId;
+            persistibleObject.StartedFlow = step.StartedFlow;
             if (persistibleObject.TemplateStep == null)
                 persistibleObject.TemplateStep = new BusinessLayer.Templates.TemplateStep { Id = step.TemplateStepId, Name = step.Name };
             if (persistibleObject.PreviousStep == null && step.PreviousStepId.HasValue)
@@ -63,6 +64,24 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
             DataAccessHelper.ExecuteNonQuery("UPDATE flow_step SET status = @status WHERE id = @id", context,
                 DataAccessHelper.CreateParameter(context, "status", (int)step.StepStatus),
                 DataAccessHelper.CreateParameter(context, "id", step.Id));
+        }
+
+        /// <summary>
+        /// Records the flow the step started.
+        /// </summary>
+        public virtual void UpdateStartedFlow(FlowStep step, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step SET started_flow_id = @started WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "started", step.StartedFlow.Id),
+                DataAccessHelper.CreateParameter(context, "id", step.Id));
+        }
+
+        /// <summary>
+        /// The steps that started the given flow.
+        /// </summary>
+        public virtual List<FlowStep> GetStepsStartingFlow(Guid flowId, DataAccessContext context)
+        {
+            return Read("SELECT " + Columns + " WHERE started_flow_id = @key", flowId, context);
         }
 
         /// <summary>
@@ -162,7 +181,8 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
                         Description = reader.IsDBNull(4) ? null : reader.GetString(4),
                         StepStatus = (StepStatus)reader.GetInt32(5),
                         TimeStarted = reader.GetDateTime(6),
-                        PreviousStepId = reader.IsDBNull(7) ? (Guid?)null : reader.GetGuid(7)
+                        PreviousStepId = reader.IsDBNull(7) ? (Guid?)null : reader.GetGuid(7),
+                        StartedFlow = reader.IsDBNull(8) ? null : new Flow(reader.GetGuid(8))
                     });
                 }
             }
