@@ -152,14 +152,15 @@ namespace Fennorix.DataLayer.Flows.FlowDataAdapters
         }
 
         /// <summary>
-        /// Stores the new flow and its data and makes its first thread (stored by the caller's
-        /// engine as it runs).
+        /// Stores the new flow, its data and its first thread, ready to run.
         /// </summary>
         public virtual Task<FlowThread> CreateNewFlowAsync(Flow flow, DataAccessContext context)
         {
             Insert(flow, context);
             SaveFlowData(flow, context);
-            return Task.FromResult(new FlowThread { Id = Guid.NewGuid(), FlowId = flow.Id, TenantId = TenantId, Flow = flow, ThreadStatus = ThreadStatus.Ready });
+            var thread = new FlowThread { Id = Guid.NewGuid(), FlowId = flow.Id, TenantId = TenantId, Flow = flow, ThreadStatus = ThreadStatus.Ready };
+            DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).Insert(thread, context);
+            return Task.FromResult(thread);
         }
 
         public virtual void FillStepByTemplateStepId(Flow flow, Guid templateStepId, DataAccessContext context)
