@@ -1,4 +1,5 @@
 using Fennorix.BackEnd.BusinessActions.Flows;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Templates;
 
