@@ -10,6 +10,8 @@ using Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters;
 using Fennorix.DataLayer.Flows.FlowRoleDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStageDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStepToDataAdapters;
+using Fennorix.DataLayer.Flows.FlowDataDataAdapters;
+using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
 
 namespace Fennorix.DataLayer
 {
@@ -81,6 +83,16 @@ namespace Fennorix.DataLayer
         public NotificationSenderDataAdapter GetNotificationSenderDataAdapter()
         {
             return new NotificationSenderDataAdapter();
+        }
+
+        public FlowDataDataAdapter GetFlowDataDataAdapter(Guid tenantId)
+        {
+            return new FlowDataDataAdapter { TenantId = tenantId };
+        }
+
+        public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)
+        {
+            return new FlowStageToDataAdapter { TenantId = tenantId };
         }
     }
 }

@@ -89,11 +89,6 @@ namespace Fennorix.DataLayer
             return new TemplateWorkletDataAdapter { TenantId = tenantId };
         }
 
-        public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)
-        {
-            return new FlowStageToDataAdapter { TenantId = tenantId };
-        }
-
         /// <summary>
         /// The shortened links' codes: the given SQL on SQL Server, the PostgreSQL adapter otherwise.
         /// </summary>

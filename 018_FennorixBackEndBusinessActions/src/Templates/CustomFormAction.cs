@@ -15,7 +15,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// The custom forms a package declares, those of the packages above it, and the forms a flow
     /// of a version starts with, is shown and edited with, and a step is responded with.
     /// </summary>
-    public class CustomFormAction : BaseActionWithSession
+    public partial class CustomFormAction : BaseActionWithSession
     {
         public CustomFormAction(Guid actionId)
             : base(actionId)

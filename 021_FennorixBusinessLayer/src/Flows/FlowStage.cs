@@ -3,18 +3,28 @@ using System;
 namespace Fennorix.BusinessLayer.Flows
 {
     /// <summary>
-    /// A template stage a flow is or was in.
+    /// A stage a flow has gone through: the template stage and when it opened and closed.
     /// </summary>
     public class FlowStage
     {
-        public FlowStage(Flow flow, Guid stageId)
+        public FlowStage()
         {
-            Flow = flow;
-            StageId = stageId;
         }
 
-        public Flow Flow { get; set; }
+        public FlowStage(Flow flow, Guid id)
+        {
+            Id = id;
+            FlowId = flow.Id;
+        }
 
-        public Guid StageId { get; set; }
+        public Guid Id { get; set; }
+
+        public Guid FlowId { get; set; }
+
+        public Guid TemplateStageId { get; set; }
+
+        public DateTime TimeStarted { get; set; }
+
+        public DateTime? TimeEnded { get; set; }
     }
 }

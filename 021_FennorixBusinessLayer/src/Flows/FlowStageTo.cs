@@ -4,11 +4,15 @@ using Fennorix.BusinessLayer.Organization;
 namespace Fennorix.BusinessLayer.Flows
 {
     /// <summary>
-    /// A stage alert of a flow to one security member: sent when the stage's expected time comes
-    /// (IsExpectedTime) or when it is overdue, and when and by whom it was delivered and read.
+    /// The alert of a flow stage sent to a member: on the stage's expected time, or once it is
+    /// out of time; when it reached the member and when the member read it.
     /// </summary>
     public class FlowStageTo
     {
+        public FlowStageTo()
+        {
+        }
+
         public FlowStageTo(FlowStage stage, Guid memberId, bool isExpectedTime)
         {
             Stage = stage;
@@ -23,8 +27,6 @@ namespace Fennorix.BusinessLayer.Flows
         public bool IsExpectedTime { get; set; }
 
         public DateTime? Delivered { get; set; }
-
-        public DateTime? PushDelivered { get; set; }
 
         public DateTime? Read { get; set; }
 

@@ -1,14 +1,14 @@
 using System;
 using Qframework.BackEnd.Messages;
+using Fennorix.BusinessLayer.Messages.Interfaces;
 
 namespace Fennorix.BusinessLayer.Messages.Flows
 {
     /// <summary>
-    /// One stage alert of a flow: its stage, the member it went to, and whether it is the
-    /// expected-time alert or the overdue one.
+    /// Names the alert of a flow's stage sent to a member: on its expected time, or once out of it.
     /// </summary>
     [Serializable]
-    public class FlowStageToRequest : BaseRequestWithSession
+    public class FlowStageToRequest : BaseRequestWithSession, IFlowRequest
     {
         public Guid FlowId { get; set; }
 

@@ -4,94 +4,86 @@ using System.Data;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Organization;
 using Qframework.Common.DataLayer;
-using Qframework.Common.Exceptions;
 
 namespace Fennorix.DataLayer.Flows.FlowStageToDataAdapters
 {
     /// <summary>
-    /// The stage alerts of flows (table flow_stage_to), keyed by flow, stage, member and kind.
+    /// The alerts of a flow's stages sent to members (table flow_stage_to), by stage, member and
+    /// whether the alert is the expected-time one.
     /// </summary>
     public class FlowStageToDataAdapter : GenericDataAdapter<FlowStageTo>, IFlowStageToDataAdapter
     {
-        private const string Key = " WHERE tenant_id = @tenant AND flow_id = @flow AND stage_id = @stage AND member_id = @member AND is_expected_time = @expected";
-
-        private IDataParameter[] KeyOf(FlowStageTo stageTo, DataAccessContext context, params IDataParameter[] more)
-        {
-            var parameters = new List<IDataParameter>
-            {
-                DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "flow", stageTo.Stage.Flow.Id),
-                DataAccessHelper.CreateParameter(context, "stage", stageTo.Stage.StageId), DataAccessHelper.CreateParameter(context, "member", stageTo.MemberId),
-                DataAccessHelper.CreateParameter(context, "expected", stageTo.IsExpectedTime)
-            };
-            parameters.AddRange(more);
-            return parameters.ToArray();
-        }
-
-        private static DateTime? Date(IDataReader reader, int i)
-        {
-            return reader.IsDBNull(i) ? (DateTime?)null : reader.GetDateTime(i);
-        }
-
-        private List<FlowStageTo> Read(string sql, DataAccessContext context, params IDataParameter[] parameters)
-        {
-            var alerts = new List<FlowStageTo>();
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT flow_id, stage_id, member_id, is_expected_time, delivered, push_delivered, read, read_by FROM flow_stage_to" + sql, context, parameters))
-            {
-                while (reader.Read())
-                    alerts.Add(new FlowStageTo(new FlowStage(new Flow(reader.GetGuid(0)), reader.GetGuid(1)), reader.GetGuid(2), reader.GetBoolean(3))
-                    {
-                        Delivered = Date(reader, 4),
-                        PushDelivered = Date(reader, 5),
-                        Read = Date(reader, 6),
-                        ReadBy = reader.IsDBNull(7) ? null : new User(reader.GetGuid(7)),
-                    });
-            }
-            return alerts;
-        }
+        private const string Columns = "SELECT t.flow_stage_id, t.member_id, t.is_expected_time, t.time_delivered, t.time_read, t.read_by, s.flow_id FROM flow_stage_to t JOIN flow_stage s ON s.id = t.flow_stage_id ";
 
         protected override void FillImplementation(FlowStageTo persistibleObject, DataAccessContext context)
         {
-            var stored = Read(Key, context, KeyOf(persistibleObject, context));
-            if (stored.Count == 0)
-                throw new ObjectNotFoundException("FlowStageTo " + persistibleObject.Stage.Flow.Id + " " + persistibleObject.Stage.StageId + " " + persistibleObject.MemberId);
-            persistibleObject.Delivered = stored[0].Delivered;
-            persistibleObject.PushDelivered = stored[0].PushDelivered;
-            persistibleObject.Read = stored[0].Read;
-            persistibleObject.ReadBy = stored[0].ReadBy;
+            List<FlowStageTo> alerts = Read(Columns + "WHERE t.flow_stage_id = @stage AND t.member_id = @member AND t.is_expected_time = @expected AND s.flow_id = @flow", persistibleObject, context);
+            if (alerts.Count == 0)
+                throw new Qframework.Common.Exceptions.ObjectNotFoundException(persistibleObject.Stage.Id.ToString());
+            persistibleObject.Delivered = alerts[0].Delivered;
+            persistibleObject.Read = alerts[0].Read;
+            persistibleObject.ReadBy = alerts[0].ReadBy;
         }
 
         protected override void DropImplementation(FlowStageTo persistibleObject, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("DELETE FROM flow_stage_to" + Key, context, KeyOf(persistibleObject, context));
+            Execute("DELETE FROM flow_stage_to WHERE flow_stage_id = @stage AND member_id = @member AND is_expected_time = @expected", persistibleObject, context);
         }
 
-        protected override void UpdateImplementation(FlowStageTo persistibleObject, DataAccessContext context)
+        public virtual void UpdateFlowStageTo(FlowStageTo persistibleObject, DataAccessContext context)
         {
-            UpdateFlowStageTo(persistibleObject, context);
+            Execute("UPDATE flow_stage_to SET time_read = @read, read_by = @reader WHERE flow_stage_id = @stage AND member_id = @member AND is_expected_time = @expected", persistibleObject, context);
         }
 
         /// <summary>
-        /// Stores the alert with its delivery and read times, replacing the stored row.
+        /// Records the alert's delivery (by any channel; push deliveries are not told apart).
         /// </summary>
-        public void UpdateFlowStageTo(FlowStageTo persistibleObject, DataAccessContext context)
+        public virtual void UpdateDeliveredDate(FlowStageTo persistibleObject, bool isPushNotification, DataAccessContext context)
         {
-            DropImplementation(persistibleObject, context);
-            DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_stage_to (tenant_id, flow_id, stage_id, member_id, is_expected_time, delivered, push_delivered, read, read_by) " +
-                                             "VALUES (@tenant, @flow, @stage, @member, @expected, @delivered, @pushDelivered, @read, @readBy)", context,
-                KeyOf(persistibleObject, context, DataAccessHelper.CreateParameter(context, "delivered", persistibleObject.Delivered),
-                    DataAccessHelper.CreateParameter(context, "pushDelivered", persistibleObject.PushDelivered), DataAccessHelper.CreateParameter(context, "read", persistibleObject.Read),
-                    DataAccessHelper.CreateParameter(context, "readBy", persistibleObject.ReadBy == null ? (object)null : persistibleObject.ReadBy.Id)));
+            persistibleObject.Delivered = DateTime.UtcNow;
+            Execute("UPDATE flow_stage_to SET time_delivered = @delivered WHERE flow_stage_id = @stage AND member_id = @member AND is_expected_time = @expected", persistibleObject, context);
         }
 
-        public void UpdateDeliveredDate(FlowStageTo persistibleObject, bool isPushNotification, DataAccessContext context)
+        public virtual List<FlowStageTo> GetAllStagesToForUser(User user, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE flow_stage_to SET " + (isPushNotification ? "push_delivered" : "delivered") + " = now()" + Key, context, KeyOf(persistibleObject, context));
+            return Read(Columns + "WHERE t.member_id = @member ORDER BY t.time_delivered", new FlowStageTo(new FlowStage(), user.Id, false), context);
         }
 
-        public List<FlowStageTo> GetAllStagesToForUser(User user, DataAccessContext context)
+        private void Execute(string sql, FlowStageTo alert, DataAccessContext context)
         {
-            return Read(" WHERE tenant_id = @tenant AND member_id = @member", context,
-                DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "member", user.Id));
+            DataAccessHelper.ExecuteNonQuery(sql, context, Parameters(alert, context));
+        }
+
+        private static IDataParameter[] Parameters(FlowStageTo alert, DataAccessContext context)
+        {
+            return new IDataParameter[]
+            {
+                DataAccessHelper.CreateParameter(context, "stage", alert.Stage.Id),
+                DataAccessHelper.CreateParameter(context, "flow", alert.Stage.FlowId),
+                DataAccessHelper.CreateParameter(context, "member", alert.MemberId),
+                DataAccessHelper.CreateParameter(context, "expected", alert.IsExpectedTime),
+                DataAccessHelper.CreateParameter(context, "delivered", alert.Delivered.HasValue ? (object)alert.Delivered.Value : DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "read", alert.Read.HasValue ? (object)alert.Read.Value : DBNull.Value),
+                DataAccessHelper.CreateParameter(context, "reader", alert.ReadBy == null ? (object)DBNull.Value : alert.ReadBy.Id)
+            };
+        }
+
+        private static List<FlowStageTo> Read(string sql, FlowStageTo key, DataAccessContext context)
+        {
+            var alerts = new List<FlowStageTo>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql, context, Parameters(key, context)))
+            {
+                while (reader.Read())
+                {
+                    alerts.Add(new FlowStageTo(new FlowStage { Id = reader.GetGuid(0), FlowId = reader.GetGuid(6) }, reader.GetGuid(1), reader.GetBoolean(2))
+                    {
+                        Delivered = reader.IsDBNull(3) ? (DateTime?)null : reader.GetDateTime(3),
+                        Read = reader.IsDBNull(4) ? (DateTime?)null : reader.GetDateTime(4),
+                        ReadBy = reader.IsDBNull(5) ? null : new User(reader.GetGuid(5))
+                    });
+                }
+            }
+            return alerts;
         }
     }
 }
