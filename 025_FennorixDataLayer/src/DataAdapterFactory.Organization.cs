@@ -1,4 +1,6 @@
 using System;
+using Fennorix.DataLayer.Licenses.LicenseUsageHistorySumUpDataAdapter;
+using Fennorix.DataLayer.Organization;
 using Fennorix.DataLayer.Organization.CalendarDataAdapters;
 using Fennorix.DataLayer.Organization.GroupDataAdapters;
 using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
@@ -30,12 +32,12 @@ namespace Fennorix.DataLayer
             return new SecurityRoleDataAdapter { TenantId = tenantId };
         }
 
-        public ICalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
+        public CalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
         {
             return new CalendarDataAdapter { TenantId = tenantId };
         }
 
-        public ISecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
+        public SecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
         {
             return new SecurityProviderDataAdapter { TenantId = tenantId };
         }
@@ -48,6 +50,16 @@ namespace Fennorix.DataLayer
         public IPersonalizationDataAdapter GetPersonalizationDataAdapter(Guid tenantId)
         {
             return new PersonalizationDataAdapter { TenantId = tenantId };
+        }
+
+        public LicenseUsageHistorySumUpDataAdapter GetLicenseUsageHistorySumUpDataAdapter(Guid tenantId)
+        {
+            return new LicenseUsageHistorySumUpDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityMemberReferencesDataAdapter GetSecurityMemberReferencesDataAdapter(Guid tenantId)
+        {
+            return new SecurityMemberReferencesDataAdapter { TenantId = tenantId };
         }
     }
 }

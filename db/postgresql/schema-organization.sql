@@ -131,3 +131,56 @@ CREATE TABLE work_queue_member_to_notify (
     member_id uuid NOT NULL,
     PRIMARY KEY (tenant_id, node_id, member_id)
 );
+
+-- The tenant's enabled users of each day (the enabled users indicator).
+CREATE TABLE license_usage_history_sum_up (
+    tenant_id uuid NOT NULL,
+    day date NOT NULL,
+    enabled_users integer NOT NULL,
+    PRIMARY KEY (tenant_id, day)
+);
+
+-- The log of the organization: what was done on a node, or on a group or user of it, by whom.
+CREATE TABLE organization_node_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    node_id uuid,
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    user_id uuid,
+    logged_at timestamptz NOT NULL
+);
+
+-- The changes of the permissions (kind: Role, Node, Package, Tool, Group, Substitute, Manager).
+CREATE TABLE security_history (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    kind varchar(16) NOT NULL,
+    item_id uuid,
+    role_name varchar(256),
+    member_name varchar(256),
+    item_name varchar(256),
+    operation varchar(128),
+    is_allowed boolean,
+    apply_inheritance boolean,
+    action varchar(16) NOT NULL,
+    modified_by uuid,
+    changed_at timestamptz NOT NULL
+);
+
+-- The security roles every new user is given, and the definitions of the extended properties.
+CREATE TABLE default_user_role (
+    tenant_id uuid NOT NULL,
+    role_id uuid NOT NULL REFERENCES security_role (id) ON DELETE CASCADE,
+    PRIMARY KEY (tenant_id, role_id)
+);
+
+CREATE TABLE extended_property (
+    tenant_id uuid NOT NULL,
+    member_type varchar(16) NOT NULL,
+    key varchar(256) NOT NULL,
+    text varchar(256) NOT NULL,
+    data_type varchar(32) NOT NULL,
+    PRIMARY KEY (tenant_id, member_type, key)
+);

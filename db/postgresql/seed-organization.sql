@@ -12,7 +12,7 @@ WHERE id = '8f1c2d3e-0000-4000-8000-000000000003';
 
 INSERT INTO security_role_node_operation (role_id, node_id, operation)
 SELECT '8f1c2d3e-0000-4000-8000-000000000003', '11111111-1111-1111-1111-111111111111', operation
-FROM (VALUES ('Read'), ('Create'), ('Update'), ('Delete'), ('Statistics'), ('UpdatePermissions'), ('ManageSecurity')) AS operations (operation);
+FROM (VALUES ('Read'), ('Create'), ('Update'), ('Delete'), ('Statistics'), ('UpdatePermissions'), ('ManageSecurity'), ('Assign')) AS operations (operation);
 
 INSERT INTO calendar (id, tenant_id, name, description, is_default)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000004', '8f1c2d3e-0000-4000-8000-000000000001', 'Default', 'Monday to Friday', true);

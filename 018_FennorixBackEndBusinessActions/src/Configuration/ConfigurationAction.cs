@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Multitenancy;
@@ -71,6 +72,20 @@ namespace Fennorix.BackEnd.BusinessActions.Configuration
             using (var context = new DataAccessContext())
             {
                 return DataAdapterFactory.Instance.GetTenantDataAdapter().GetTenants(context).Where(tenant => tenant.IsActive).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The definitions of the extended properties of the tenant's nodes, groups and users.
+        /// </summary>
+        public ExtendedPropertiesModel GetAllExtendedPropertiesModel()
+        {
+            using (var context = new DataAccessContext())
+            {
+                List<string[]> properties = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetExtendedProperties(context);
+                Func<string, List<ExtendedPropertyModel>> ofType = type => properties.Where(p => p[0] == type)
+                    .Select(p => new ExtendedPropertyModel { Key = p[1], Text = p[2], Type = GlobalizationHelper.ParseEnum<ExtendedPropertyDataType>(p[3]) }).ToList();
+                return new ExtendedPropertiesModel { NodeProperties = ofType("Node"), GroupProperties = ofType("Group"), UserProperties = ofType("User") };
             }
         }
 

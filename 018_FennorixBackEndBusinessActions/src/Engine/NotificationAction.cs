@@ -17,7 +17,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
     /// <summary>
     /// The notifications queued for the sender services, and the senders that send them.
     /// </summary>
-    public class NotificationAction : BaseAction
+    public partial class NotificationAction : BaseAction
     {
         public NotificationAction()
         {

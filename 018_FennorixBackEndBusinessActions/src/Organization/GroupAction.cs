@@ -4,11 +4,13 @@ using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.DataLayer;
 using Fennorix.DataLayer.Organization.GroupDataAdapters;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
+using Qframework.Common;
 using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
 
@@ -56,6 +58,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 RequireNode(req.Group.NodeId, context);
                 group.ParentNodeId = req.Group.NodeId;
                 Groups.UpdateParentNode(group, context);
+                OrganizationAction.Log(TenantId, UserId, group.ParentNodeId, group.Id, group.Name, "Move", context);
                 return ToMessage(group);
             }
         }
@@ -68,6 +71,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 RequireNode(req.NodeId, context);
                 var group = new Group(Guid.NewGuid()) { ParentNodeId = req.NodeId, Name = req.Name, Description = req.Description };
                 Groups.Create(group, context);
+                OrganizationAction.Log(TenantId, UserId, group.ParentNodeId, group.Id, group.Name, "Create", context);
                 return ToMessage(group);
             }
         }
@@ -76,7 +80,9 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
         {
             using (var context = new DataAccessContext())
             {
-                Groups.Drop(GetGroup(req.GroupId, context), context);
+                Group group = GetGroup(req.GroupId, context);
+                Groups.Drop(group, context);
+                OrganizationAction.Log(TenantId, UserId, group.ParentNodeId, group.Id, group.Name, "Delete", context);
             }
             return new VoidResponse();
         }
@@ -94,8 +100,11 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 group.Description = req.Description;
                 group.Enabled = req.Enabled;
                 group.LdapPath = req.LdapPath;
+                List<Guid> before = group.Members ?? new List<Guid>();
                 group.Members = (req.Members ?? new List<Guid>()).Distinct().ToList();
                 Groups.Update(group, context);
+                OrganizationAction.Log(TenantId, UserId, group.ParentNodeId, group.Id, group.Name, "Update", context);
+                WriteMembersHistory(group, before, context);
                 return ToMessage(group);
             }
         }
@@ -106,6 +115,27 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             {
                 return ToMessage(GetGroup(req.GroupId, context));
             }
+        }
+
+        public OrganizationNodeLogResponse GetGroupLogById(Guid groupId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return new OrganizationNodeLogResponse { Entries = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetNodeLogEntries("member_id", GetGroup(groupId, context).Id, context) };
+            }
+        }
+
+        /// <summary>
+        /// Writes the history of the members the update adds to the group (Create) and takes out of it (Delete).
+        /// </summary>
+        private void WriteMembersHistory(Group group, List<Guid> before, DataAccessContext context)
+        {
+            var history = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId);
+            var nodes = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
+            foreach (Guid added in group.Members.Except(before))
+                history.CreateHistory("Group", group.Id, new PermissionHistoryResponse { ItemName = group.Name, MemberName = nodes.GetMember(added, context)?.Name }, CrudOperation.Create, UserId, context);
+            foreach (Guid removed in before.Except(group.Members))
+                history.CreateHistory("Group", group.Id, new PermissionHistoryResponse { ItemName = group.Name, MemberName = nodes.GetMember(removed, context)?.Name }, CrudOperation.Delete, UserId, context);
         }
 
         private Group GetGroup(Guid groupId, DataAccessContext context)

@@ -246,6 +246,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                     throw new FunctionalException(Resources.InvalidOperationRequest);
                 node.ParentNodeId = req.ParentNodeId;
                 Nodes.UpdateParentNode(node, context);
+                Log(TenantId, UserId, node.Id, Guid.Empty, null, "Move", context);
                 return ToMessage(node, true);
             }
         }
@@ -264,6 +265,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                     IsWorkQueue = req.IsWorkQueue
                 };
                 Nodes.Create(node, context);
+                Log(TenantId, UserId, node.Id, Guid.Empty, null, "Create", context);
                 return ToMessage(node, true);
             }
         }
@@ -280,6 +282,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 node.IsWorkQueue = req.IsWorkQueue;
                 node.LdapPath = req.LdapPath;
                 Nodes.Update(node, context);
+                Log(TenantId, UserId, node.Id, Guid.Empty, null, "Update", context);
                 return ToMessage(node, true);
             }
         }
@@ -324,6 +327,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                         DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId).UpdateParentNode(new Group(member.Id) { ParentNodeId = req.NodeId }, context);
                     else
                         DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).UpdateParentNode(new User(member.Id) { NodeId = req.NodeId }, context);
+                    Log(TenantId, UserId, req.NodeId, member.Id, member.Name, "Move", context);
                 }
             }
         }
@@ -339,6 +343,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 OrganizationNode node = GetNode(req.NodeId, context);
                 node.Name = req.Name;
                 Nodes.Update(node, context);
+                Log(TenantId, UserId, node.Id, Guid.Empty, null, "Rename", context);
             }
         }
 
@@ -349,6 +354,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 OrganizationNode node = GetNode(nodeId, context);
                 node.Enabled = enabled;
                 Nodes.Update(node, context);
+                Log(TenantId, UserId, node.Id, Guid.Empty, null, enabled ? "Enable" : "Disable", context);
             }
         }
 
@@ -364,11 +370,36 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 if (node.ParentNodeId == Guid.Empty || Nodes.GetSecurityMembers(node, false, context).Count > 0)
                     throw new FunctionalException(Resources.InvalidOperationRequest);
                 Nodes.Drop(node, context);
+                Log(TenantId, UserId, node.ParentNodeId, node.Id, node.Name, "Delete", context);
             }
             return new VoidResponse();
         }
 
         #endregion
+
+        /// <summary>
+        /// Writes an entry of the organization's log: what the session's user did on a node, or on a
+        /// group or user (member) of it.
+        /// </summary>
+        internal static void Log(Guid tenantId, Guid userId, Guid nodeId, Guid memberId, string memberName, string action, DataAccessContext context)
+        {
+            DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(tenantId).WriteNodeLogEntry(new OrganizationNodeLogEntryResponse
+            {
+                NodeId = nodeId,
+                ActionName = action,
+                MemberId = memberId,
+                MemberName = memberName,
+                TimeStamp = DateTime.UtcNow
+            }, userId, context);
+        }
+
+        public OrganizationNodeLogResponse GetOrganizationNodeLogById(Guid nodeId)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return new OrganizationNodeLogResponse { Entries = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetNodeLogEntries("node_id", GetNode(nodeId, context).Id, context) };
+            }
+        }
 
         internal static void RequireName(string name)
         {

@@ -23,7 +23,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
     /// <summary>
     /// The users of the session's tenant: their data, node, roles, groups, substitutes and managers.
     /// </summary>
-    public class UserAction : BaseActionWithSession
+    public partial class UserAction : BaseActionWithSession
     {
         public UserAction(Guid actionId) : base(actionId)
         {
@@ -237,6 +237,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 RequireNode(req.User.NodeId, context);
                 user.NodeId = req.User.NodeId;
                 Users.UpdateParentNode(user, context);
+                OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, "Move", context);
             }
             return GetUser(req.User.UserId);
         }
@@ -261,6 +262,9 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             {
                 RequireNode(req.NodeId, context);
                 Users.Create(user, context);
+                DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId).UpdateMemberRoles(user.Id,
+                    DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetDefaultUserRoles(context), context);
+                OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, "Create", context);
             }
             return GetUser(user.Id);
         }
@@ -272,6 +276,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 User user = GetUser(userId, context);
                 user.Enabled = enabled;
                 Users.Update(user, context);
+                OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, enabled ? "Enable" : "Disable", context);
             }
         }
 
@@ -284,6 +289,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             {
                 User user = GetUser(req.UserId, context);
                 Users.Drop(user, context);
+                OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, "Delete", context);
                 user.NodeId = Guid.Empty;
                 Users.UpdateParentNode(user, context);
                 DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId).RemoveMember(user.Id, context);
@@ -310,11 +316,30 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 user.CalendarId = req.CalendarId;
                 user.LdapPath = req.LdapPath;
                 Users.Update(user, context);
+                OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, "Update", context);
+                var history = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId);
                 if (req.SecurityRoles != null)
-                    DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId).UpdateMemberRoles(user.Id,
-                        req.SecurityRoles.Role.Cast<SecurityRoleMessage.RoleRow>().Select(row => new Guid(row.RoleId)).ToList(), context);
+                {
+                    var roles = DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId);
+                    List<SecurityRole> before = roles.GetRolesWithMember(user.Id, context);
+                    roles.UpdateMemberRoles(user.Id, req.SecurityRoles.Role.Cast<SecurityRoleMessage.RoleRow>().Select(row => new Guid(row.RoleId)).ToList(), context);
+                    List<SecurityRole> after = roles.GetRolesWithMember(user.Id, context);
+                    foreach (SecurityRole role in after.Where(r => before.All(b => b.Id != r.Id)))
+                        history.CreateHistory("Role", role.Id, new PermissionHistoryResponse { RoleName = role.Name, MemberName = user.Name }, CrudOperation.Create, UserId, context);
+                    foreach (SecurityRole role in before.Where(b => after.All(r => r.Id != b.Id)))
+                        history.CreateHistory("Role", role.Id, new PermissionHistoryResponse { RoleName = role.Name, MemberName = user.Name }, CrudOperation.Delete, UserId, context);
+                }
                 if (req.Substitutions != null)
-                    Users.UpdateSubstitutions(user.Id, req.Substitutions.Select(s => new Substitution { UserId = user.Id, SubstituteId = s.MemberId, From = s.From, To = s.To }).ToList(), context);
+                {
+                    List<Substitution> before = Users.GetSubstitutions(user.Id, false, context);
+                    List<Substitution> after = req.Substitutions.Select(s => new Substitution { UserId = user.Id, SubstituteId = s.MemberId, From = s.From, To = s.To }).ToList();
+                    Users.UpdateSubstitutions(user.Id, after, context);
+                    Func<Substitution, Substitution, bool> same = (a, b) => a.SubstituteId == b.SubstituteId && a.From == b.From && a.To == b.To;
+                    foreach (Substitution substitution in before.Where(b => !after.Any(a => same(a, b))))
+                        WriteSubstituteHistory(user, substitution, CrudOperation.Delete, context);
+                    foreach (Substitution substitution in after.Where(a => !before.Any(b => same(a, b))))
+                        WriteSubstituteHistory(user, substitution, CrudOperation.Create, context);
+                }
                 if (req.ExtendedProperties != null)
                     Users.UpdateExtendedProperties(user.Id, req.ExtendedProperties, context);
             }
@@ -322,6 +347,16 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
         }
 
         #endregion
+
+        private void WriteSubstituteHistory(User user, Substitution substitution, CrudOperation action, DataAccessContext context)
+        {
+            DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).CreateHistory("Substitute", user.Id, new PermissionHistoryResponse
+            {
+                MemberName = user.Name,
+                ItemName = GetUser(substitution.SubstituteId, context).Name,
+                Operation = substitution.From.ToString("s") + "/" + substitution.To.ToString("s")
+            }, action, UserId, context);
+        }
 
         private UserRequestResponse GetUser(Guid userId)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
@@ -30,6 +31,23 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             {
                 return DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetEnabledUserCount(context);
             }
+        }
+
+        /// <summary>
+        /// The user licences of a product left for users to enable. No licence store is in the build,
+        /// so the tenant holds no licence and none is left.
+        /// </summary>
+        public int GetAvailableLicenses(Guid productId)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// The tenant's licences of a product that expire within a month, by name; none, as above.
+        /// </summary>
+        public Dictionary<string, DateTime> GetLicensesAboutToExpireByProductId(Guid productId)
+        {
+            return new Dictionary<string, DateTime>();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.Common;
@@ -86,6 +87,67 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         public List<string> GetMyWorkQueueUserSecurityDescriptorById(Guid workQueueId)
         {
             return GetMyOrganizationNodeSecurityDescriptorById(workQueueId);
+        }
+
+        private List<T> History<T>(string kind, Guid? itemId) where T : PermissionHistoryResponse, new()
+        {
+            using (var context = new DataAccessContext())
+            {
+                return DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetHistory<T>(kind, itemId, context);
+            }
+        }
+
+        public List<GroupPermissionHistoryResponse> GetGroupPermissionHistory(VoidRequest req)
+        {
+            return History<GroupPermissionHistoryResponse>("Group", null);
+        }
+
+        public List<RolPermissionHistoryResponse> GetRolPermissionHistory(VoidRequest req)
+        {
+            return History<RolPermissionHistoryResponse>("Role", null);
+        }
+
+        public List<PackagePermissionHistoryResponse> GetPackagePermissionHistory(VoidRequest req)
+        {
+            return History<PackagePermissionHistoryResponse>("Package", null);
+        }
+
+        public List<SustituteHistoryResponse> GetSubstitutePermissionHistory(VoidRequest req)
+        {
+            return History<SustituteHistoryResponse>("Substitute", null);
+        }
+
+        public List<ManagerPermissionHistoryResponse> GetManagerPermissionHistory(VoidRequest req)
+        {
+            return History<ManagerPermissionHistoryResponse>("Manager", null);
+        }
+
+        public List<PermissionHistoryResponse> GetNodePermissionHistoryById(Guid nodeId)
+        {
+            return History<PermissionHistoryResponse>("Node", nodeId);
+        }
+
+        public List<PermissionHistoryResponse> GetToolPermissionHistory(OrganizationNodeRequest req)
+        {
+            return History<PermissionHistoryResponse>("Tool", null);
+        }
+
+        public List<ToolLogEntryMessage> GetLogInAttemptsHistory(LoginAttemptsRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var nodes = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
+                return DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId).GetLogInAttemptsHistory(context, req.From, req.To).Select(entry => new ToolLogEntryMessage
+                {
+                    SessionId = entry.SessionId,
+                    UserId = entry.UserId,
+                    UserName = nodes.GetMember(entry.UserId, context)?.Name,
+                    ToolName = entry.ToolName,
+                    ToolVersion = entry.ToolVersion,
+                    EventType = entry.EventType,
+                    Timestamp = entry.Timestamp
+                }).ToList();
+            }
         }
 
         private User RequestUser(Guid userId)

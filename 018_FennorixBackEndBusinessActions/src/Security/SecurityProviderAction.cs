@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BusinessLayer.DirectoryServices;
 using Fennorix.BusinessLayer.DirectoryServices.Interfaces;
+using Fennorix.BackEnd.BusinessActions.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Models.Security;
 using Fennorix.BusinessLayer.Security;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
@@ -69,6 +73,106 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             string localLogon;
             if (!directory.LogOnUser(req.UserName, req.Password == null ? null : Encoding.UTF8.GetString(req.Password), out localLogon))
                 throw new FunctionalException(Resources.InvalidCredentials);
+        }
+
+        public List<SecurityProviderModel> GetSecurityProvidersModel()
+        {
+            using (var context = new DataAccessContext())
+            {
+                var providers = DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(TenantId);
+                Guid defaultId = providers.GetDefaultSecurityProviderId(context);
+                return providers.GetProviders(context).Select(provider => ToModel(provider, defaultId)).ToList();
+            }
+        }
+
+        public SecurityProviderModel GetSecurityProvider(Guid securityProviderId)
+        {
+            return GetSecurityProvidersModel().FirstOrDefault(provider => provider.SecurityProviderId == securityProviderId)
+                ?? throw new ObjectNotFoundException(securityProviderId.ToString());
+        }
+
+        /// <summary>
+        /// Stores the provider; one without an id is created. An empty name is refused.
+        /// </summary>
+        public SecurityProviderModel UpdateSecurityProvider(SecurityProviderModel model)
+        {
+            OrganizationAction.RequireName(model.Name);
+            var provider = new SecurityProvider
+            {
+                Id = model.SecurityProviderId == Guid.Empty ? Guid.NewGuid() : model.SecurityProviderId,
+                Name = model.Name,
+                DirectoryType = model.ServiceType,
+                Enabled = model.IsEnabled,
+                Fqdn = model.Fqdn,
+                NetBiosName = model.NetBiosName,
+                AdditionalInfo = model.AdditionalInfo
+            };
+            using (var context = new DataAccessContext())
+            {
+                DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(TenantId).Save(provider, context);
+            }
+            return GetSecurityProvider(provider.Id);
+        }
+
+        /// <summary>
+        /// Makes the provider the tenant's default one (IsDefault), or takes the default from it.
+        /// </summary>
+        public SecurityProviderModel UpdateDefaultSecurityProvider(SecurityProviderModel model)
+        {
+            using (var context = new DataAccessContext())
+            {
+                DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(TenantId).ToggleIsDefault(model.IsDefault, GetSecurityProvider(model.SecurityProviderId).SecurityProviderId, context);
+            }
+            return GetSecurityProvider(model.SecurityProviderId);
+        }
+
+        public List<SecurityProviderModel> EnableSecurityProvidersById(List<Guid> securityProviders)
+        {
+            return SetEnabled(securityProviders, true);
+        }
+
+        public List<SecurityProviderModel> DisableSecurityProvidersById(List<Guid> securityProviders)
+        {
+            return SetEnabled(securityProviders, false);
+        }
+
+        /// <summary>
+        /// Deletes the providers; the ones left are returned.
+        /// </summary>
+        public List<SecurityProviderModel> DeleteSecurityProvidersModel(List<SecurityProviderModel> securityProviders)
+        {
+            using (var context = new DataAccessContext())
+            {
+                var providers = DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(TenantId);
+                foreach (SecurityProviderModel provider in securityProviders)
+                    providers.Drop(new SecurityProvider { Id = provider.SecurityProviderId }, context);
+            }
+            return GetSecurityProvidersModel();
+        }
+
+        private List<SecurityProviderModel> SetEnabled(List<Guid> securityProviders, bool enabled)
+        {
+            foreach (SecurityProviderModel model in securityProviders.Select(GetSecurityProvider).ToList())
+            {
+                model.IsEnabled = enabled;
+                UpdateSecurityProvider(model);
+            }
+            return securityProviders.Select(GetSecurityProvider).ToList();
+        }
+
+        private static SecurityProviderModel ToModel(SecurityProvider provider, Guid defaultId)
+        {
+            return new SecurityProviderModel
+            {
+                SecurityProviderId = provider.Id,
+                Name = provider.Name,
+                ServiceType = provider.DirectoryType,
+                IsEnabled = provider.Enabled,
+                Fqdn = provider.Fqdn,
+                NetBiosName = provider.NetBiosName,
+                AdditionalInfo = provider.AdditionalInfo,
+                IsDefault = provider.Id == defaultId
+            };
         }
     }
 }

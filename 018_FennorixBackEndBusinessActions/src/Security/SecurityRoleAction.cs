@@ -21,7 +21,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
     /// The security roles of the session's tenant, their members, and the operations they allow in
     /// tools, on packages and on organization nodes.
     /// </summary>
-    public class SecurityRoleAction : BaseActionWithSession
+    public partial class SecurityRoleAction : BaseActionWithSession
     {
         public SecurityRoleAction(Guid actionId) : base(actionId)
         {
@@ -63,8 +63,11 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         {
             using (var context = new DataAccessContext())
             {
-                foreach (KeyValuePair<Guid, List<string>> role in OperationsByRole(req.Roles, context))
+                List<KeyValuePair<Guid, string>> before = Roles.GetToolOperations(req.ToolName, context);
+                Dictionary<Guid, List<string>> after = OperationsByRole(req.Roles, context);
+                foreach (KeyValuePair<Guid, List<string>> role in after)
                     Roles.UpdateToolOperations(req.ToolName, role.Key, role.Value, context);
+                WriteHistory("Tool", null, req.ToolName, before, after, context);
             }
             return new VoidResponse();
         }
@@ -81,8 +84,11 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         {
             using (var context = new DataAccessContext())
             {
-                foreach (KeyValuePair<Guid, List<string>> role in OperationsByRole(req.Roles, context))
+                List<KeyValuePair<Guid, string>> before = Roles.GetPackageOperations(req.PackageId, context);
+                Dictionary<Guid, List<string>> after = OperationsByRole(req.Roles, context);
+                foreach (KeyValuePair<Guid, List<string>> role in after)
                     Roles.UpdatePackageOperations(req.PackageId, role.Key, role.Value, context);
+                WriteHistory("Package", req.PackageId, null, before, after, context);
             }
             return new VoidResponse();
         }
@@ -99,8 +105,11 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         {
             using (var context = new DataAccessContext())
             {
-                foreach (KeyValuePair<Guid, List<string>> role in OperationsByRole(req.Roles, context))
+                List<KeyValuePair<Guid, string>> before = Roles.GetNodeOperations(req.NodeId, context);
+                Dictionary<Guid, List<string>> after = OperationsByRole(req.Roles, context);
+                foreach (KeyValuePair<Guid, List<string>> role in after)
                     Roles.UpdateNodeOperations(req.NodeId, role.Key, role.Value, context);
+                WriteHistory("Node", req.NodeId, DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId).GetNode(req.NodeId, context)?.Name, before, after, context);
             }
             return new VoidResponse();
         }

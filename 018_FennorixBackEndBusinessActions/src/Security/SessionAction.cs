@@ -24,7 +24,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
     /// are the UTF-8 JSON of { UserName, Password, ProviderKey }; a request without a tenant logs on
     /// to the default tenant.
     /// </summary>
-    public class SessionAction : BaseActionWithSession
+    public partial class SessionAction : BaseActionWithSession
     {
         private class Credentials
         {

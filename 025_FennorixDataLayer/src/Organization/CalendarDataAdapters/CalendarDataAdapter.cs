@@ -38,6 +38,16 @@ namespace Fennorix.DataLayer.Organization.CalendarDataAdapters
             return OrganizationSql.Read(CalendarColumns + " ORDER BY name", ReadCalendar, context, "tenant", TenantId);
         }
 
+        /// <summary>
+        /// Stores the calendar, creating it when the tenant has none of its id.
+        /// </summary>
+        public virtual void Save(Calendar calendar, DataAccessContext context)
+        {
+            object[] values = { "tenant", TenantId, "id", calendar.Id, "name", calendar.Name, "description", calendar.Description, "default", calendar.IsDefault, "days", calendar.WorkingDays ?? string.Empty };
+            if (OrganizationSql.Execute("UPDATE calendar SET name = @name, description = @description, is_default = @default, working_days = @days WHERE tenant_id = @tenant AND id = @id", context, values) == 0)
+                OrganizationSql.Execute("INSERT INTO calendar (id, tenant_id, name, description, is_default, working_days) VALUES (@id, @tenant, @name, @description, @default, @days)", context, values);
+        }
+
         private static Calendar ReadCalendar(System.Data.IDataReader reader)
         {
             return new Calendar

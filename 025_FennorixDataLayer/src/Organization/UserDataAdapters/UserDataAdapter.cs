@@ -75,6 +75,26 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
             return Organization.OrganizationSql.Read(sql, reader => reader.GetString(0), context, "tenant", TenantId, "user", user.Id, "node", nodeId);
         }
 
+        /// <summary>
+        /// Each operation the user holds on a node, with the role and the member of it (the user, a
+        /// group or a node above him) that gives it.
+        /// </summary>
+        public virtual List<NodeOperationTracking> GetNodeOperationTracking(User user, DataAccessContext context)
+        {
+            const string sql = UserContainers + "SELECT o.node_id, n.name, o.operation, r.id, r.name, m.user_id FROM security_role_node_operation o " +
+                               "JOIN security_role_member m ON m.role_id = o.role_id JOIN security_role r ON r.id = o.role_id JOIN organization_node n ON n.id = o.node_id " +
+                               "WHERE r.tenant_id = @tenant AND r.enabled AND m.user_id IN (SELECT id FROM container) ORDER BY n.name, o.operation, r.name";
+            return Organization.OrganizationSql.Read(sql, reader => new NodeOperationTracking
+            {
+                NodeId = reader.GetGuid(0),
+                NodeName = reader.GetString(1),
+                Operation = reader.GetString(2),
+                RoleId = reader.GetGuid(3),
+                RoleName = reader.GetString(4),
+                MemberId = reader.GetGuid(5)
+            }, context, "tenant", TenantId, "user", user.Id);
+        }
+
         public virtual List<string> GetPackageSecurityDescriptor(User user, Guid packageId, DataAccessContext context)
         {
             const string sql = UserContainers + "SELECT DISTINCT o.operation FROM security_role_package_operation o JOIN security_role_member m ON m.role_id = o.role_id " +

@@ -99,6 +99,17 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
                 "tenant", TenantId, "id", providerId, "type", serviceType.ToString()) != null;
         }
 
+        /// <summary>
+        /// Stores the provider, creating it when the tenant has none of its id.
+        /// </summary>
+        public virtual void Save(SecurityProvider provider, DataAccessContext context)
+        {
+            if (OrganizationSql.Execute("UPDATE security_provider SET name = @name, directory_type = @type, enabled = @enabled, fqdn = @fqdn, netbios_name = @netbios, " +
+                                        "additional_info = @info WHERE tenant_id = @tenant AND id = @id", context, "id", provider.Id, "tenant", TenantId, "name", provider.Name,
+                    "type", provider.DirectoryType, "enabled", provider.Enabled, "fqdn", provider.Fqdn, "netbios", provider.NetBiosName, "info", provider.AdditionalInfo) == 0)
+                Create(provider, context);
+        }
+
         public virtual void Create(SecurityProvider provider, DataAccessContext context)
         {
             OrganizationSql.Execute("INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, additional_info) " +

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Security;
+using Fennorix.Common;
 using Fennorix.DataLayer.Organization;
 using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
 using Qframework.Common;
@@ -167,6 +168,23 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
                                "LEFT JOIN organization_node n ON n.id = o.node_id AND n.tenant_id = @tenant WHERE o.role_id = @role ORDER BY n.name, o.operation";
             return OrganizationSql.Read(sql, reader => new KeyValuePair<OrganizationNode, string>(new OrganizationNode(reader.GetGuid(0)) { Name = OrganizationSql.String(reader, 1) },
                 reader.GetString(2)), context, "tenant", TenantId, "role", roleId);
+        }
+
+        /// <summary>
+        /// The log-ons, refused log-ons and log-offs of the tenant's tools in the period, newest first.
+        /// </summary>
+        public virtual List<ToolLogEntry> GetLogInAttemptsHistory(DataAccessContext context, DateTime from, DateTime to)
+        {
+            return OrganizationSql.Read("SELECT session_id, user_id, tool_name, tool_version, event_type, logged_at FROM tool_log_entry " +
+                                        "WHERE tenant_id = @tenant AND logged_at >= @from AND logged_at <= @to ORDER BY logged_at DESC", reader => new ToolLogEntry
+            {
+                SessionId = OrganizationSql.Guid(reader, 0),
+                UserId = OrganizationSql.Guid(reader, 1),
+                ToolName = OrganizationSql.String(reader, 2),
+                ToolVersion = OrganizationSql.String(reader, 3),
+                EventType = GlobalizationHelper.ParseEnum<SessionEventType>(reader.GetString(4)),
+                Timestamp = reader.GetDateTime(5)
+            }, context, "tenant", TenantId, "from", from, "to", to);
         }
 
         private List<KeyValuePair<Guid, string>> GetOperations(string sql, object item, DataAccessContext context)
