@@ -1,4 +1,7 @@
 using System;
+using Fennorix.DataLayer.Configuration.SecurityMemberExtendedPropertyDataAdapters;
+using Fennorix.DataLayer.Licenses.AIProcessGenerationUsageDataAdapter;
+using Fennorix.DataLayer.Licenses.GuestExecutionPointsBalanceDataAdapter;
 using Fennorix.DataLayer.Licenses.LicenseUsageHistorySumUpDataAdapter;
 using Fennorix.DataLayer.Organization;
 using Fennorix.DataLayer.Organization.CalendarDataAdapters;
@@ -6,6 +9,7 @@ using Fennorix.DataLayer.Organization.GroupDataAdapters;
 using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
 using Fennorix.DataLayer.Provider.PersonalizationDataAdapters;
 using Fennorix.DataLayer.Provider.ProfileDataAdapters;
+using Fennorix.DataLayer.Security;
 using Fennorix.DataLayer.Security.SecurityProviderDataAdapters;
 using Fennorix.DataLayer.Security.SecurityRoleDataAdapters;
 
@@ -60,6 +64,26 @@ namespace Fennorix.DataLayer
         public SecurityMemberReferencesDataAdapter GetSecurityMemberReferencesDataAdapter(Guid tenantId)
         {
             return new SecurityMemberReferencesDataAdapter { TenantId = tenantId };
+        }
+
+        public IRegisteredServiceDataAdapter GetRegisteredServiceDataAdapter()
+        {
+            return new RegisteredServiceDataAdapter();
+        }
+
+        public IGuestLicenseUsageDataAdapter GetGuestLicenseUsageDataAdapter(Guid tenantId)
+        {
+            return new GuestLicenseUsageDataAdapter { TenantId = tenantId };
+        }
+
+        public IAITemplateGenerationUsageDataAdapter GetAITemplateGenerationUsageDataAdapter(Guid tenantId)
+        {
+            return new AITemplateGenerationUsageDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityMemberExtendedPropertyDataAdapter GetSecurityMemberExtendedPropertyDataAdapter(Guid tenantId)
+        {
+            return new SecurityMemberExtendedPropertyDataAdapter { TenantId = tenantId };
         }
     }
 }

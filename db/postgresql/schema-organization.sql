@@ -178,9 +178,53 @@ CREATE TABLE default_user_role (
 
 CREATE TABLE extended_property (
     tenant_id uuid NOT NULL,
-    member_type varchar(16) NOT NULL,
+    member_type varchar(16) NOT NULL,        -- SecurityMemberType: User, Group, OrganizationNode
     key varchar(256) NOT NULL,
     text varchar(256) NOT NULL,
     data_type varchar(32) NOT NULL,
     PRIMARY KEY (tenant_id, member_type, key)
+);
+
+CREATE TABLE extended_property_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    logged_at timestamptz NOT NULL,
+    ip_address varchar(64),
+    mac_address varchar(64),
+    key varchar(256) NOT NULL,
+    text varchar(256),
+    data_type varchar(32) NOT NULL,
+    member_type varchar(16) NOT NULL
+);
+
+-- The services registered with the installation, the execution points guests used on each licence,
+-- and the AI template generations of each tenant.
+CREATE TABLE registered_service (
+    id uuid PRIMARY KEY,
+    service varchar(256) NOT NULL,
+    namespace varchar(256),
+    server_location varchar(256) NOT NULL,
+    connection_port integer NOT NULL,
+    protocol varchar(16) NOT NULL,
+    path varchar(256)
+);
+
+CREATE TABLE guest_license_usage (
+    tenant_id uuid NOT NULL,
+    license_id uuid NOT NULL,
+    execution_points numeric NOT NULL,
+    PRIMARY KEY (tenant_id, license_id)
+);
+
+CREATE TABLE ai_template_generation (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    template_id uuid,
+    user_id uuid,
+    prompt text,
+    status varchar(16) NOT NULL,
+    generated_at timestamptz NOT NULL
 );

@@ -5,6 +5,7 @@ using System.Xml;
 using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
+using Fennorix.BusinessLayer.Configuration;
 using Fennorix.BusinessLayer.Multitenancy;
 using Fennorix.Common.Configuration;
 using Fennorix.DataLayer;
@@ -82,10 +83,10 @@ namespace Fennorix.BackEnd.BusinessActions.Configuration
         {
             using (var context = new DataAccessContext())
             {
-                List<string[]> properties = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetExtendedProperties(context);
-                Func<string, List<ExtendedPropertyModel>> ofType = type => properties.Where(p => p[0] == type)
-                    .Select(p => new ExtendedPropertyModel { Key = p[1], Text = p[2], Type = GlobalizationHelper.ParseEnum<ExtendedPropertyDataType>(p[3]) }).ToList();
-                return new ExtendedPropertiesModel { NodeProperties = ofType("Node"), GroupProperties = ofType("Group"), UserProperties = ofType("User") };
+                List<SecurityMemberExtendedProperty> properties = DataAdapterFactory.Instance.GetSecurityMemberExtendedPropertyDataAdapter(TenantId).GetAll(context);
+                Func<SecurityMemberType, List<ExtendedPropertyModel>> ofType = type => properties.Where(p => p.MemberType == type)
+                    .Select(p => new ExtendedPropertyModel { Key = p.Key, Text = p.Text, Type = p.DataType }).ToList();
+                return new ExtendedPropertiesModel { NodeProperties = ofType(SecurityMemberType.OrganizationNode), GroupProperties = ofType(SecurityMemberType.Group), UserProperties = ofType(SecurityMemberType.User) };
             }
         }
 

@@ -26,15 +26,6 @@ namespace Fennorix.DataLayer.Organization
         }
 
         /// <summary>
-        /// The definitions of the extended properties of nodes, groups and users: member type, key, text and data type.
-        /// </summary>
-        public virtual List<string[]> GetExtendedProperties(DataAccessContext context)
-        {
-            return OrganizationSql.Read("SELECT member_type, key, text, data_type FROM extended_property WHERE tenant_id = @tenant ORDER BY member_type, key",
-                reader => new[] { reader.GetString(0), reader.GetString(1), reader.GetString(2), reader.GetString(3) }, context, "tenant", TenantId);
-        }
-
-        /// <summary>
         /// The tenant's notification senders, with the disabled ones when asked.
         /// </summary>
         public virtual List<Tuple<Guid, string, int, bool>> GetNotificationSenders(bool includeDisabled, DataAccessContext context)

@@ -8,7 +8,7 @@ namespace Fennorix.DataLayer.Security.TenantDataAdapter
     /// <summary>
     /// The installation's tenants in portable SQL.
     /// </summary>
-    public class TenantDataAdapter : GenericDataAdapter<Tenant>
+    public partial class TenantDataAdapter : GenericDataAdapter<Tenant>
     {
         private const string TenantColumns = "SELECT id, name, url_domain, language, is_default, is_active FROM tenant";
 
