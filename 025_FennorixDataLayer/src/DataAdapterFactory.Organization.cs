@@ -1,11 +1,14 @@
 using System;
 using Fennorix.DataLayer.Configuration.SecurityMemberExtendedPropertyDataAdapters;
+using Fennorix.DataLayer.Configuration.SenderConfigurationDataAdapters;
+using Fennorix.DataLayer.Configuration.SystemParameterDataAdapters;
 using Fennorix.DataLayer.Licenses.AIProcessGenerationUsageDataAdapter;
 using Fennorix.DataLayer.Licenses.GuestExecutionPointsBalanceDataAdapter;
 using Fennorix.DataLayer.Licenses.LicenseUsageHistorySumUpDataAdapter;
 using Fennorix.DataLayer.Organization;
 using Fennorix.DataLayer.Organization.CalendarDataAdapters;
 using Fennorix.DataLayer.Organization.GroupDataAdapters;
+using Fennorix.DataLayer.Organization.NotificationSubscriptionDataAdapters;
 using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
 using Fennorix.DataLayer.Provider.PersonalizationDataAdapters;
 using Fennorix.DataLayer.Provider.ProfileDataAdapters;
@@ -84,6 +87,21 @@ namespace Fennorix.DataLayer
         public SecurityMemberExtendedPropertyDataAdapter GetSecurityMemberExtendedPropertyDataAdapter(Guid tenantId)
         {
             return new SecurityMemberExtendedPropertyDataAdapter { TenantId = tenantId };
+        }
+
+        public SenderConfigurationDataAdapter GetSenderConfigurationDataAdapter(Guid tenantId)
+        {
+            return new SenderConfigurationDataAdapter { TenantId = tenantId };
+        }
+
+        public NotificationSubscriptionDataAdapter GetNotificationSubscriptionDataAdapter(Guid tenantId)
+        {
+            return new NotificationSubscriptionDataAdapter { TenantId = tenantId };
+        }
+
+        public SystemParameterDataAdapter GetSystemParameterDataAdapter(Guid tenantId)
+        {
+            return new SystemParameterDataAdapter { TenantId = tenantId };
         }
     }
 }

@@ -228,3 +228,52 @@ CREATE TABLE ai_template_generation (
     status varchar(16) NOT NULL,
     generated_at timestamptz NOT NULL
 );
+
+-- The senders that also reach people outside the organization.
+ALTER TABLE notification_sender ADD COLUMN use_for_external_notifications boolean NOT NULL DEFAULT false;
+
+-- A tenant's own settings of its senders (type: SenderType).
+CREATE TABLE custom_sender_configuration (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    sender_id uuid NOT NULL,
+    type integer NOT NULL,
+    enabled boolean NOT NULL DEFAULT true,
+    configuration text
+);
+
+-- The devices subscribed to each user's push notifications (service_type: PushNotificationServiceType).
+CREATE TABLE notification_subscription (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    user_id uuid NOT NULL,
+    service_type varchar(32) NOT NULL,
+    token varchar(1024) NOT NULL,
+    is_active boolean NOT NULL DEFAULT true,
+    created timestamptz NOT NULL
+);
+
+-- System parameters stored for a tenant, or common to all tenants (no tenant), and their changes.
+CREATE TABLE system_parameter (
+    tenant_id uuid,
+    name varchar(256) NOT NULL,
+    value text,
+    default_value text,
+    use_default_value boolean NOT NULL DEFAULT false,
+    configuration text,
+    can_update boolean NOT NULL DEFAULT true,
+    UNIQUE (tenant_id, name)
+);
+
+CREATE TABLE system_parameter_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    logged_at timestamptz NOT NULL,
+    ip_address varchar(64),
+    mac_address varchar(64),
+    name varchar(256) NOT NULL,
+    value text
+);

@@ -8,6 +8,7 @@ using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.Common;
 using Fennorix.DataLayer;
+using Fennorix.DataLayer.Configuration.SenderDataAdapters;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
 using Qframework.Common;
@@ -34,9 +35,17 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
         {
             using (var context = new DataAccessContext())
             {
-                return DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(SessionTenantId).GetNotificationSenders(includeDisabled, context)
-                    .Select(sender => new NotificationSenderModel { Id = sender.Item1, ServiceName = sender.Item2, Type = (SenderType)sender.Item3, Enabled = sender.Item4 })
-                    .ToList();
+                NotificationSenderDataAdapter senders = DataAdapterFactory.Instance.GetNotificationSenderDataAdapter();
+                senders.TenantId = SessionTenantId;
+                List<Guid> external = senders.GetForExternalNotifications(context, false).Select(sender => sender.Id).ToList();
+                return (includeDisabled ? senders.GetAll(context) : senders.GetEnabled(context)).Select(sender => new NotificationSenderModel
+                {
+                    Id = sender.Id,
+                    ServiceName = sender.Name,
+                    Type = sender.Type,
+                    Enabled = sender.Enabled,
+                    UseForExternalNotifications = external.Contains(sender.Id)
+                }).ToList();
             }
         }
 

@@ -25,15 +25,6 @@ namespace Fennorix.DataLayer.Organization
             return OrganizationSql.Read("SELECT role_id FROM default_user_role WHERE tenant_id = @tenant", reader => reader.GetGuid(0), context, "tenant", TenantId);
         }
 
-        /// <summary>
-        /// The tenant's notification senders, with the disabled ones when asked.
-        /// </summary>
-        public virtual List<Tuple<Guid, string, int, bool>> GetNotificationSenders(bool includeDisabled, DataAccessContext context)
-        {
-            return OrganizationSql.Read("SELECT id, name, type, enabled FROM notification_sender WHERE tenant_id = @tenant" + (includeDisabled ? "" : " AND enabled") + " ORDER BY name",
-                reader => Tuple.Create(reader.GetGuid(0), reader.GetString(1), reader.GetInt32(2), reader.GetBoolean(3)), context, "tenant", TenantId);
-        }
-
         public virtual void UpdateDefaultUserRoles(List<Guid> roleIds, DataAccessContext context)
         {
             OrganizationSql.Execute("DELETE FROM default_user_role WHERE tenant_id = @tenant", context, "tenant", TenantId);

@@ -10,7 +10,7 @@ namespace Fennorix.DataLayer.Configuration.SenderDataAdapters
     /// <summary>
     /// The notification senders of the tenants (table notification_sender).
     /// </summary>
-    public class NotificationSenderDataAdapter
+    public partial class NotificationSenderDataAdapter
     {
         private const string Columns = "id, tenant_id, name, type, enabled, configuration FROM notification_sender";
 
