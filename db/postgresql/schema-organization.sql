@@ -145,10 +145,13 @@ CREATE TABLE organization_node_log (
     id bigserial PRIMARY KEY,
     tenant_id uuid NOT NULL,
     node_id uuid,
+    source varchar(64),
     action_name varchar(64) NOT NULL,
     member_id uuid,
     member_name varchar(256),
     user_id uuid,
+    ip_address varchar(64),
+    mac_address varchar(64),
     logged_at timestamptz NOT NULL
 );
 
@@ -277,3 +280,6 @@ CREATE TABLE system_parameter_log (
     name varchar(256) NOT NULL,
     value text
 );
+
+-- A group's manager.
+ALTER TABLE app_group ADD COLUMN manager_id uuid;

@@ -4,8 +4,8 @@ using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Organization;
-using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Organization;
+using Fennorix.BusinessLayer.Security;
 using Fennorix.DataLayer;
 using Fennorix.DataLayer.Organization.GroupDataAdapters;
 using Qframework.BackEnd.BusinessActions;
@@ -130,12 +130,11 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
         /// </summary>
         private void WriteMembersHistory(Group group, List<Guid> before, DataAccessContext context)
         {
-            var history = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId);
             var nodes = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
             foreach (Guid added in group.Members.Except(before))
-                history.CreateHistory("Group", group.Id, new PermissionHistoryResponse { ItemName = group.Name, MemberName = nodes.GetMember(added, context)?.Name }, CrudOperation.Create, UserId, context);
+                Groups.CreateHistory(nodes.GetMember(added, context) ?? new SecurityMember { Id = added }, group, CrudOperation.Create, UserId, context);
             foreach (Guid removed in before.Except(group.Members))
-                history.CreateHistory("Group", group.Id, new PermissionHistoryResponse { ItemName = group.Name, MemberName = nodes.GetMember(removed, context)?.Name }, CrudOperation.Delete, UserId, context);
+                Groups.CreateHistory(nodes.GetMember(removed, context) ?? new SecurityMember { Id = removed }, group, CrudOperation.Delete, UserId, context);
         }
 
         private Group GetGroup(Guid groupId, DataAccessContext context)

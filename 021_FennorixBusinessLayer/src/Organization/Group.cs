@@ -21,5 +21,7 @@ namespace Fennorix.BusinessLayer.Organization
         }
 
         public List<Guid> Members { get; set; } = new List<Guid>();
+
+        public Guid ManagerId { get; set; }
     }
 }

@@ -42,5 +42,15 @@ namespace Fennorix.BusinessLayer.Organization
         public bool DefinesMembersToNotify { get; set; }
 
         public List<Guid> MembersToNotify { get; set; } = new List<Guid>();
+
+        /// <summary>
+        /// The node's direct members (sub-nodes, groups and users), once filled.
+        /// </summary>
+        public List<SecurityMember> Members { get; set; } = new List<SecurityMember>();
+
+        /// <summary>
+        /// The roles allowed on the work queue, each with the operations it gives there, once filled.
+        /// </summary>
+        public List<KeyValuePair<Guid, string>> WorkQueuePermissions { get; set; } = new List<KeyValuePair<Guid, string>>();
     }
 }

@@ -11,7 +11,7 @@ namespace Fennorix.DataLayer.Organization.GroupDataAdapters
     /// <summary>
     /// A tenant's groups and their members in portable SQL.
     /// </summary>
-    public class GroupDataAdapter : GenericDataAdapter<Group>
+    public partial class GroupDataAdapter : GenericDataAdapter<Group>
     {
         protected override void FillImplementation(Group persistibleObject, DataAccessContext context)
         {

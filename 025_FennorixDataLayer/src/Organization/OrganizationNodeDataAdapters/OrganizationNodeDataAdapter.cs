@@ -12,7 +12,7 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
     /// A tenant's organization tree in portable SQL: nodes, and the members (sub-nodes, groups and
     /// users) each node holds.
     /// </summary>
-    public class OrganizationNodeDataAdapter : GenericDataAdapter<OrganizationNode>
+    public partial class OrganizationNodeDataAdapter : GenericDataAdapter<OrganizationNode>
     {
         private const string NodeColumns = "SELECT id, parent_id, name, description, enabled, is_work_queue, ldap_path FROM organization_node WHERE tenant_id = @tenant";
 
