@@ -13,6 +13,7 @@ using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
 using Fennorix.DataLayer.Provider.PersonalizationDataAdapters;
 using Fennorix.DataLayer.Provider.ProfileDataAdapters;
 using Fennorix.DataLayer.Security;
+using Fennorix.DataLayer.Security.SecurityMemberDataAdapters;
 using Fennorix.DataLayer.Security.SecurityProviderDataAdapters;
 using Fennorix.DataLayer.Security.SecurityRoleDataAdapters;
 
@@ -102,6 +103,11 @@ namespace Fennorix.DataLayer
         public SystemParameterDataAdapter GetSystemParameterDataAdapter(Guid tenantId)
         {
             return new SystemParameterDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityMemberDataAdapter GetSecurityMemberDataAdapter(Guid tenantId)
+        {
+            return new SecurityMemberDataAdapter { TenantId = tenantId };
         }
     }
 }
