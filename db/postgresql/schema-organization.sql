@@ -283,3 +283,6 @@ CREATE TABLE system_parameter_log (
 
 -- A group's manager.
 ALTER TABLE app_group ADD COLUMN manager_id uuid;
+
+-- The key an external sign-in provider knows a user by.
+ALTER TABLE app_user ADD COLUMN external_provider_key varchar(256);

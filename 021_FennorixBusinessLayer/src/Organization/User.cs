@@ -67,5 +67,15 @@ namespace Fennorix.BusinessLayer.Organization
         public Guid CalendarId { get; set; }
 
         public string LdapPath { get; set; }
+
+        /// <summary>
+        /// The key an external sign-in provider knows the user by.
+        /// </summary>
+        public string ExternalProviderKey { get; set; }
+
+        /// <summary>
+        /// The user's substitutes and their periods, once filled.
+        /// </summary>
+        public System.Collections.Generic.List<Substitution> Substitutions { get; set; } = new System.Collections.Generic.List<Substitution>();
     }
 }

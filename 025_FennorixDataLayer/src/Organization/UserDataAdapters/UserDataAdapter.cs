@@ -9,7 +9,7 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
     /// <summary>
     /// A tenant's users in portable SQL.
     /// </summary>
-    public class UserDataAdapter : GenericDataAdapter<User>
+    public partial class UserDataAdapter : GenericDataAdapter<User>
     {
         private const string UserColumns = "id, login_name, name, email, password_hash, culture, ui_culture, enabled, node_id, description, calendar_id, ldap_path FROM app_user WHERE tenant_id = @tenant";
 
