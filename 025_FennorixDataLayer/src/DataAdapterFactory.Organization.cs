@@ -37,7 +37,7 @@ namespace Fennorix.DataLayer
 
         public SecurityRoleDataAdapter GetSecurityRoleDataAdapter(Guid tenantId)
         {
-            return new SecurityRoleDataAdapter { TenantId = tenantId };
+            return new SecurityRoleDataAdapterPostgreSql { TenantId = tenantId };
         }
 
         public CalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)

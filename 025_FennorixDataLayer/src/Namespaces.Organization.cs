@@ -1,3 +1,4 @@
-// A namespace that a using directive of IUserDataAdapter names and that holds no type; the
-// declaration only lets that directive resolve.
+// Namespaces that using directives of IUserDataAdapter and SecurityRoleDataAdapter.4 name and that
+// hold no type; the declarations only let those directives resolve.
 namespace Fennorix.BusinessLayer.Organization.OfficeDays { }
+namespace Fennorix.BusinessLayer.Security.WebConfig { }

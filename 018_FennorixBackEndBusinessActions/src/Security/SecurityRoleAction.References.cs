@@ -78,7 +78,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 var memberAction = new SecurityMemberAction(ActionGuid);
                 var users = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId);
                 return req.Roles.Role.Cast<SecurityRoleMessage.RoleRow>().SelectMany(row => GetRole(new Guid(row.RoleId), context).Members)
-                    .SelectMany(member => memberAction.ResolveUsers(member, context)).Distinct().Select(id =>
+                    .SelectMany(member => memberAction.ResolveUsers(member.Id, context)).Distinct().Select(id =>
                     {
                         var user = new User(id);
                         users.Fill(user, context);

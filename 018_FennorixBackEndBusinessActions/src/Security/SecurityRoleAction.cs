@@ -196,7 +196,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 var memberAction = new SecurityMemberAction(ActionGuid);
                 var nodes = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
                 List<Guid> users = req.Roles.Role.SelectMany(row => GetRole(new Guid(row.RoleId), context).Members)
-                    .SelectMany(member => memberAction.ResolveUsers(member, context)).Distinct().ToList();
+                    .SelectMany(member => memberAction.ResolveUsers(member.Id, context)).Distinct().ToList();
                 return SecurityMemberAction.ToMessage(users.Select(id => nodes.GetMember(id, context)).Where(member => member != null));
             }
         }

@@ -20,6 +20,14 @@ namespace Fennorix.BusinessLayer.Organization
             Id = id;
         }
 
+        /// <summary>
+        /// The group a role of one group stands for (the role carries its id and name).
+        /// </summary>
+        public Group(SecurityRole role) : this(role.Id)
+        {
+            Name = role.Name;
+        }
+
         public List<Guid> Members { get; set; } = new List<Guid>();
 
         public Guid ManagerId { get; set; }

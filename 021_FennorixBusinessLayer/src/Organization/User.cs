@@ -4,30 +4,34 @@ using System.Globalization;
 namespace Fennorix.BusinessLayer.Organization
 {
     /// <summary>
-    /// A user of a tenant: its logon, contact, state and the cultures its sessions take.
+    /// A user of a tenant: its logon, contact, state and the cultures its sessions take. As a
+    /// security member it holds its id, name, description, state and directory path.
     /// </summary>
-    public class User : Fennorix.BusinessLayer.Interfaces.IFlowRoleMember
+    public class User : Fennorix.BusinessLayer.Security.SecurityMember
     {
         public User()
         {
+            MemberType = Qframework.Common.SecurityMemberType.User;
         }
 
-        public User(Guid id)
+        public User(Guid id) : this()
         {
             Id = id;
         }
 
-        public Guid Id { get; set; }
+        /// <summary>
+        /// The user a role of one user stands for (the role carries his id and name).
+        /// </summary>
+        public User(Fennorix.BusinessLayer.Security.SecurityRole role) : this(role.Id)
+        {
+            Name = role.Name;
+        }
 
         public Guid TenantId { get; set; }
-
-        public string Name { get; set; }
 
         public string LoginName { get; set; }
 
         public string Email { get; set; }
-
-        public bool Enabled { get; set; }
 
         public bool IsGuest { get; set; }
 
@@ -62,11 +66,8 @@ namespace Fennorix.BusinessLayer.Organization
         /// </summary>
         public Guid NodeId { get; set; }
 
-        public string Description { get; set; }
-
         public Guid CalendarId { get; set; }
 
-        public string LdapPath { get; set; }
 
         /// <summary>
         /// The key an external sign-in provider knows the user by.

@@ -19,6 +19,11 @@ namespace Fennorix.BusinessLayer.Security
             Id = id;
         }
 
+        public SecurityRole(string name)
+        {
+            Name = name;
+        }
+
         public Guid Id { get; set; }
 
         public string Name { get; set; }
@@ -31,6 +36,23 @@ namespace Fennorix.BusinessLayer.Security
 
         public SecurityRoleType RoleType { get; set; } = SecurityRoleType.Role;
 
-        public List<Guid> Members { get; set; } = new List<Guid>();
+        /// <summary>
+        /// The role's members, once filled.
+        /// </summary>
+        public List<SecurityMember> Members { get; set; } = new List<SecurityMember>();
+
+        /// <summary>
+        /// The role's operations on nodes and on packages (by their ids) and in tools, once filled.
+        /// </summary>
+        public List<KeyValuePair<Guid, string>> NodeOperations { get; set; } = new List<KeyValuePair<Guid, string>>();
+
+        public List<KeyValuePair<Guid, string>> PackageOperations { get; set; } = new List<KeyValuePair<Guid, string>>();
+
+        public List<KeyValuePair<string, string>> ToolOperations { get; set; } = new List<KeyValuePair<string, string>>();
+
+        /// <summary>
+        /// The names of the packages of PackageOperations, when filled with them.
+        /// </summary>
+        public Dictionary<Guid, string> PackageNames { get; set; } = new Dictionary<Guid, string>();
     }
 }

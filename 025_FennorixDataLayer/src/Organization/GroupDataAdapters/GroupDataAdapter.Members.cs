@@ -46,7 +46,7 @@ namespace Fennorix.DataLayer.Organization.GroupDataAdapters
 
         public virtual void UpdateRoles(OrganizationMember persistibleObject, DataAccessContext context)
         {
-            new Security.SecurityRoleDataAdapters.SecurityRoleDataAdapter { TenantId = TenantId }.UpdateMemberRoles(persistibleObject.Id, persistibleObject.Roles, context);
+            DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId).UpdateMemberRoles(persistibleObject.Id, persistibleObject.Roles, context);
         }
 
         public virtual void FillSecurityMembers(Group group, DataAccessContext context)

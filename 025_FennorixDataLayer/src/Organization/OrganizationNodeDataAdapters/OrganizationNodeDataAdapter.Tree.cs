@@ -49,7 +49,7 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
 
         public virtual void FillWorkQueuePermissions(OrganizationNode node, DataAccessContext context)
         {
-            node.WorkQueuePermissions = new Security.SecurityRoleDataAdapters.SecurityRoleDataAdapter { TenantId = TenantId }.GetNodeOperations(node.Id, context);
+            node.WorkQueuePermissions = DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId).GetNodeOperations(node.Id, context);
         }
 
         public virtual List<OrganizationNodeLogEntry> GetLogEntries(OrganizationNode organizationNode, DataAccessContext context)

@@ -224,7 +224,7 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
             else if (kind == 2)
                 member = new Group();
             else
-                member = new SecurityMember { MemberType = SecurityMemberType.User };
+                member = new User();
             member.Id = reader.GetGuid(0);
             member.Name = reader.GetString(1);
             member.Description = OrganizationSql.String(reader, 2);

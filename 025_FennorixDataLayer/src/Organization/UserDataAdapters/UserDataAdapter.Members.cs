@@ -166,7 +166,7 @@ namespace Fennorix.DataLayer.Organization.UserDataAdapters
         /// </summary>
         public virtual List<User> ResolveAllowedUsers(List<SecurityRole> permissions, DataAccessContext context)
         {
-            var roles = new Security.SecurityRoleDataAdapters.SecurityRoleDataAdapter { TenantId = TenantId };
+            var roles = DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId);
             return Users(permissions.SelectMany(role => roles.GetSecurityMembers(role, context)).SelectMany(member => Groups.ResolveSecurityMember(member.Id, context))
                 .Select(user => user.Id), context);
         }

@@ -12,7 +12,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
     /// Abstract base; tenant-specific subclasses supply the record access that GetRoles and
     /// GetUsers call through GenericDataAdapter.
     /// </summary>
-    public abstract class SecurityRoleDataAdapter : GenericDataAdapter<SecurityRole>, ISecurityRoleDataAdapter
+    public abstract partial class SecurityRoleDataAdapter : GenericDataAdapter<SecurityRole>, ISecurityRoleDataAdapter
     {
         #region GetRoles
         /// <summary>
