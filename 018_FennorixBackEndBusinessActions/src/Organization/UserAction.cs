@@ -317,7 +317,6 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 user.LdapPath = req.LdapPath;
                 Users.Update(user, context);
                 OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, "Update", context);
-                var history = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId);
                 if (req.SecurityRoles != null)
                 {
                     var roles = DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId);
@@ -325,9 +324,9 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                     roles.UpdateMemberRoles(user.Id, req.SecurityRoles.Role.Cast<SecurityRoleMessage.RoleRow>().Select(row => new Guid(row.RoleId)).ToList(), context);
                     List<SecurityRole> after = roles.GetRolesWithMember(user.Id, context);
                     foreach (SecurityRole role in after.Where(r => before.All(b => b.Id != r.Id)))
-                        history.CreateHistory("Role", role.Id, new PermissionHistoryResponse { RoleName = role.Name, MemberName = user.Name }, CrudOperation.Create, UserId, context);
+                        Users.CreateHistory(user, role, CrudOperation.Create, UserId, context);
                     foreach (SecurityRole role in before.Where(b => after.All(r => r.Id != b.Id)))
-                        history.CreateHistory("Role", role.Id, new PermissionHistoryResponse { RoleName = role.Name, MemberName = user.Name }, CrudOperation.Delete, UserId, context);
+                        Users.CreateHistory(user, role, CrudOperation.Delete, UserId, context);
                 }
                 if (req.Substitutions != null)
                 {
@@ -336,9 +335,9 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                     Users.UpdateSubstitutions(user.Id, after, context);
                     Func<Substitution, Substitution, bool> same = (a, b) => a.SubstituteId == b.SubstituteId && a.From == b.From && a.To == b.To;
                     foreach (Substitution substitution in before.Where(b => !after.Any(a => same(a, b))))
-                        WriteSubstituteHistory(user, substitution, CrudOperation.Delete, context);
+                        Users.CreateHistory(substitution, user, CrudOperation.Delete, UserId, context);
                     foreach (Substitution substitution in after.Where(a => !before.Any(b => same(a, b))))
-                        WriteSubstituteHistory(user, substitution, CrudOperation.Create, context);
+                        Users.CreateHistory(substitution, user, CrudOperation.Create, UserId, context);
                 }
                 if (req.ExtendedProperties != null)
                     Users.UpdateExtendedProperties(user.Id, req.ExtendedProperties, context);
@@ -347,16 +346,6 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
         }
 
         #endregion
-
-        private void WriteSubstituteHistory(User user, Substitution substitution, CrudOperation action, DataAccessContext context)
-        {
-            DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).CreateHistory("Substitute", user.Id, new PermissionHistoryResponse
-            {
-                MemberName = user.Name,
-                ItemName = GetUser(substitution.SubstituteId, context).Name,
-                Operation = substitution.From.ToString("s") + "/" + substitution.To.ToString("s")
-            }, action, UserId, context);
-        }
 
         private UserRequestResponse GetUser(Guid userId)
         {

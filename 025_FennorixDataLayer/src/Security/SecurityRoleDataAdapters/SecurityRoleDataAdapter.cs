@@ -502,12 +502,12 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         }
 
         /// <summary>
-        /// Fills the role from the first stored role whose field (RoleName: the name) holds the
-        /// role's value; false when none does.
+        /// Fills the role from the stored role whose field (RoleName: the name) holds the role's
+        /// value; false when none does.
         /// </summary>
         protected bool GetAllRecordsByField(SecurityRole role, string field)
         {
-            return GetAllRecords(role, field == "RoleName" ? role.Name : null, true);
+            return FillFirst(role, r => field == "RoleName" && string.Equals(r.Name, role.Name, StringComparison.OrdinalIgnoreCase), true);
         }
 
         /// <summary>
@@ -516,9 +516,14 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         /// </summary>
         protected bool GetAllRecords(SecurityRole role, string filter, bool includeDisabled)
         {
+            return FillFirst(role, r => string.IsNullOrEmpty(filter) || r.Name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0, includeDisabled);
+        }
+
+        private bool FillFirst(SecurityRole role, Predicate<SecurityRole> match, bool includeDisabled)
+        {
             using (var context = new DataAccessContext())
             {
-                SecurityRole found = GetSecurityRoles(includeDisabled, true, context).Find(r => string.IsNullOrEmpty(filter) || r.Name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0);
+                SecurityRole found = GetSecurityRoles(includeDisabled, true, context).Find(match);
                 if (found == null)
                     return false;
                 role.Id = found.Id;
