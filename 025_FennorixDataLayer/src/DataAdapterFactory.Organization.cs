@@ -2,6 +2,7 @@ using System;
 using Fennorix.DataLayer.Configuration.SecurityMemberExtendedPropertyDataAdapters;
 using Fennorix.DataLayer.Configuration.SenderConfigurationDataAdapters;
 using Fennorix.DataLayer.Configuration.SystemParameterDataAdapters;
+using Fennorix.DataLayer.Licenses;
 using Fennorix.DataLayer.Licenses.AIProcessGenerationUsageDataAdapter;
 using Fennorix.DataLayer.Licenses.GuestExecutionPointsBalanceDataAdapter;
 using Fennorix.DataLayer.Licenses.LicenseUsageHistorySumUpDataAdapter;
@@ -108,6 +109,11 @@ namespace Fennorix.DataLayer
         public SecurityMemberDataAdapter GetSecurityMemberDataAdapter(Guid tenantId)
         {
             return new SecurityMemberDataAdapter { TenantId = tenantId };
+        }
+
+        public LicenseUsageDataAdapter GetLicenseUsageDataAdapter(Guid tenantId)
+        {
+            return new LicenseUsageDataAdapter { TenantId = tenantId };
         }
     }
 }

@@ -286,3 +286,26 @@ ALTER TABLE app_group ADD COLUMN manager_id uuid;
 
 -- The key an external sign-in provider knows a user by.
 ALTER TABLE app_user ADD COLUMN external_provider_key varchar(256);
+
+-- The execution points each step of a tenant's flows used, and those guests used on each licence.
+CREATE TABLE step_execution_points (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    flow_id uuid NOT NULL,
+    flow_step_id uuid,
+    points numeric NOT NULL,
+    template_step_id uuid,
+    version_id uuid NOT NULL,
+    template_id uuid NOT NULL,
+    created timestamptz NOT NULL
+);
+
+CREATE TABLE guest_license_usage_history (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    license_id uuid NOT NULL,
+    points numeric NOT NULL,
+    flow_id uuid NOT NULL,
+    flow_step_id uuid NOT NULL,
+    created timestamptz NOT NULL
+);
