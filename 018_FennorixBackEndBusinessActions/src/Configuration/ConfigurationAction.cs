@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BackEnd.BusinessActions.Properties;
 using Fennorix.BackEnd.BusinessActions.Security;
+using Fennorix.BusinessLayer.Configuration;
 using Fennorix.BusinessLayer.Multitenancy;
 using Fennorix.Common.Configuration;
 using Fennorix.DataLayer;
@@ -71,6 +73,20 @@ namespace Fennorix.BackEnd.BusinessActions.Configuration
             using (var context = new DataAccessContext())
             {
                 return DataAdapterFactory.Instance.GetTenantDataAdapter().GetTenants(context).Where(tenant => tenant.IsActive).ToList();
+            }
+        }
+
+        /// <summary>
+        /// The definitions of the extended properties of the tenant's nodes, groups and users.
+        /// </summary>
+        public ExtendedPropertiesModel GetAllExtendedPropertiesModel()
+        {
+            using (var context = new DataAccessContext())
+            {
+                List<SecurityMemberExtendedProperty> properties = DataAdapterFactory.Instance.GetSecurityMemberExtendedPropertyDataAdapter(TenantId).GetAll(context);
+                Func<SecurityMemberType, List<ExtendedPropertyModel>> ofType = type => properties.Where(p => p.MemberType == type)
+                    .Select(p => new ExtendedPropertyModel { Key = p.Key, Text = p.Text, Type = p.DataType }).ToList();
+                return new ExtendedPropertiesModel { NodeProperties = ofType(SecurityMemberType.OrganizationNode), GroupProperties = ofType(SecurityMemberType.Group), UserProperties = ofType(SecurityMemberType.User) };
             }
         }
 

@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
+using Qframework.BusinessLayer.Messages.Security;
 
 namespace Fennorix.BusinessLayer.Messages.Organization
 {
     /// <summary>
-    /// The values a new user's properties take, by property name.
+    /// The security roles every new user of the tenant is given.
     /// </summary>
     [Serializable]
     public class DefaultUserPropertiesMessage
     {
-        public Dictionary<string, string> Properties { get; set; } = new Dictionary<string, string>();
+        public List<SimpleSecurityRoleMessage> SecurityRoles { get; set; }
     }
 }

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 namespace Fennorix.BusinessLayer.Messages.Organization
 {
     /// <summary>
-    /// Saves the values a new user's properties take, by property name.
+    /// The security roles every new user of the tenant is given.
     /// </summary>
     [Serializable]
     public class DefaultUserPropertiesRequest
     {
-        public Dictionary<string, string> Properties { get; set; } = new Dictionary<string, string>();
+        public List<Guid> SecurityRoles { get; set; }
     }
 }

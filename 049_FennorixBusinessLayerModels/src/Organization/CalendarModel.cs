@@ -1,23 +1,16 @@
 using System;
-using System.Collections.Generic;
 
 namespace Fennorix.BusinessLayer.Models.Organization
 {
     /// <summary>
-    /// A working calendar as the Backend API lists it.
+    /// A working calendar of the tenant: its working days (the calendar's text) and whether new users get it.
     /// </summary>
-    public class CalendarModel
+    public class CalendarModel : SimpleCalendarModel
     {
-        public Guid Id { get; set; }
-
-        public string Name { get; set; }
-
         public string Description { get; set; }
 
-        public List<DateTime> Holidays { get; set; }
+        public bool IsDefault { get; set; }
 
-        public DateTime? FixedDateNotificationTime { get; set; }
-
-        public string TimeZone { get; set; }
+        public string WorkingDays { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Fennorix.DataLayer.Security.TenantDataAdapter
     /// <summary>
     /// The installation's tenants in portable SQL.
     /// </summary>
-    public class TenantDataAdapter : GenericDataAdapter<Tenant>
+    public partial class TenantDataAdapter : GenericDataAdapter<Tenant>
     {
         private const string TenantColumns = "SELECT id, name, url_domain, language, is_default, is_active FROM tenant";
 
@@ -31,11 +31,6 @@ namespace Fennorix.DataLayer.Security.TenantDataAdapter
         /// <summary>
         /// The domain the tenant's URLs hold (the {0} of the public application URL).
         /// </summary>
-        public virtual string GetTenantUrlDomainById(System.Guid tenantId, DataAccessContext context)
-        {
-            return (string)DataAccessHelper.ExecuteScalar("SELECT url_domain FROM tenant WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", tenantId));
-        }
-
         public virtual List<Tenant> GetTenants(DataAccessContext context)
         {
             var tenants = new List<Tenant>();
