@@ -6,6 +6,7 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Linq;
 using System.Xml.Linq;
+using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 using Qframework.BusinessLayer.Messages.Lists;
@@ -42,6 +43,9 @@ namespace Fennorix.Web.ServicesAPI.Tests
                 Columns = new List<ColumnAppearance> { new ColumnAppearance("FlowName", "FlowName"), new ColumnAppearance("FlowNumber", "FlowNumber") }
             };
             var viewId = connector.Post<TemplateViewRequestResponse>("UpdateTemplateView", view).ListId;
+            var myFlows = new PackageListRequest { PackageId = NewPackageRequest.RootPackageId, PageSize = 10, PageToRetrieve = 1 };
+            myFlows.ColumnsToRetrieve.Add(new ColumnDescriptionBase("FlowName"));
+            var expected = connector.Post<ListResponse>("GetMyFlows", myFlows).RecordsCount;
 
             var reply = CallGetPackageViewData("Fennorix.2026", viewId);
             var text = reply.Content.ReadAsStringAsync().Result;
@@ -50,7 +54,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
 
             Assert.True(reply.StatusCode == HttpStatusCode.OK, text);
             var result = body.Descendants(Tempuri + "GetPackageViewDataResult").Single();
-            Assert.Equal("0", result.Element(Tempuri + "RecordsCount").Value);
+            Assert.Equal(expected.ToString(), result.Element(Tempuri + "RecordsCount").Value);
             Assert.Equal(HttpStatusCode.InternalServerError, CallGetPackageViewData("wrong", viewId).StatusCode);
         }
     }
