@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
 {
     public class LogOnTests
     {
-        [Fact(Skip = "The log-on sets its cookie after an await, where HttpContext.Current is null under Mono: the site's Global.asax does not yet keep the request's HttpContext across awaits, as the portal's does")]
+        [Fact]
         public void AdministratorLogsOnAndSeesTheMainPage()
         {
             using (var browser = Sites.Browser())
