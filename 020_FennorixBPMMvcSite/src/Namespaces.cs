@@ -2,3 +2,5 @@
 // hold no type those files use.
 namespace Fennorix.BusinessLayer.Messages.AIAssistant { }
 namespace Fennorix.BusinessLayer.Messages.Common { }
+namespace Fennorix.BPM.Mvc.Site.ViewModels.Translation { }
+namespace Qframework.Common.Extensions { }

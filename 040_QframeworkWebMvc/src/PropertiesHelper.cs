@@ -85,9 +85,9 @@ namespace Qframework.Web.Mvc
             return property;
         }
 
-        public static SimpleInteractionItemModel CreateCheckBoxProperty(string name, string label, string groupName, int tabOrder, ItemScope scope = DefaultScope, bool? value = null, string toolTip = null)
+        public static SimpleInteractionItemModel CreateCheckBoxProperty(string name, string label, string groupName, int tabOrder, ItemScope itemScope = DefaultScope, bool? value = null, string toolTip = null)
         {
-            var property = Init(new SimpleInteractionItemModel(), name, label, groupName, tabOrder, scope, ControlType.CheckBox);
+            var property = Init(new SimpleInteractionItemModel(), name, label, groupName, tabOrder, itemScope, ControlType.CheckBox);
             property.Value = FormatBoolean(value.GetValueOrDefault());
             property.ToolTip = toolTip;
             return property;

@@ -1,4 +1,7 @@
+using System;
+using System.Threading.Tasks;
 using Fennorix.BPM.Mvc.SessionManagement;
+using Fennorix.Common;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
@@ -6,6 +9,14 @@ namespace Fennorix.BPM.Mvc.Actions
     {
         public BPMSecurityActions(BPMSessionManager sessionManager) : base(sessionManager)
         {
+        }
+
+        /// <summary>
+        /// Whether the session's user may do the operation on the package.
+        /// </summary>
+        public async Task<bool> IsOperationAllowed(Guid packageId, PackageOperation operation)
+        {
+            return (await SessionManager.Connector.GetAsync<System.Collections.Generic.List<PackageOperation>>("GetMyPackageSecurityDescriptor", new { packageId })).Contains(operation);
         }
     }
 }

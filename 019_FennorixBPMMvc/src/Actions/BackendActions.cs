@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Fennorix.Common;
+using Qframework.Web.Mvc.Models;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
@@ -22,6 +24,16 @@ namespace Fennorix.BPM.Mvc.Actions
         /// <summary>
         /// The package operations a package's security settings assign.
         /// </summary>
+        public Task<List<SecurityRoleModel>> GetPackageSecurityRoles(Guid packageId)
+        {
+            return SessionManager.Connector.GetAsync<List<SecurityRoleModel>>("GetPackageSecurityRoles", new { packageId });
+        }
+
+        public Task UpdatePackageSettings(Guid packageId, List<SecurityRoleModel> securityRoles)
+        {
+            return SessionManager.Connector.PostAsync("UpdatePackageSecurityRoles", new { packageId, securityRoles });
+        }
+
         public List<PackageOperation> SecurityBPMOperations => SessionManager.Connector.Get<List<PackageOperation>>("GetSecurityBPMOperations");
     }
 }

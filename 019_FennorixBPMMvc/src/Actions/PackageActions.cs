@@ -9,7 +9,7 @@ namespace Fennorix.BPM.Mvc.Actions
     /// <summary>
     /// Packages, templates and their versions, through the back end's package operations.
     /// </summary>
-    public class PackageActions : BPMActions
+    public partial class PackageActions : BPMActions
     {
         public PackageActions()
         {

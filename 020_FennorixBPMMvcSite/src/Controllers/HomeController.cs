@@ -116,6 +116,17 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             return PartialView("HomeTabComponents/_HomeTab", viewModel);
         }
 
+        /// <summary>
+        ///     Where a panel refused for a missing package operation sends the user: the operations
+        ///     it needs.
+        /// </summary>
+        [HttpGet]
+        public ActionResult UnauthorizedRedirect(string operationName)
+        {
+            Response.StatusCode = 403;
+            return PartialView("Unauthorized", operationName);
+        }
+
         #endregion Actions
     }
 }

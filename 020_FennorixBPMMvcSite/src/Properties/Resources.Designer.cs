@@ -3476,6 +3476,15 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to FileAttachment.
+        /// </summary>
+        public static string FileAttachment {
+            get {
+                return ResourceManager.GetString("FileAttachment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Invalid extension. The file must be a Package File with {0} extension..
         /// </summary>
         public static string InvalidImportPackageExtension {

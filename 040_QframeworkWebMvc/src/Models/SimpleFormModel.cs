@@ -8,7 +8,7 @@ namespace Qframework.Web.Mvc.Models
     /// A server-built form: its groups by name, its properties, and how the panel behaves
     /// (collapse, save, header). Views render it group by group in tab order.
     /// </summary>
-    public class SimpleFormModel
+    public partial class SimpleFormModel
     {
         public Dictionary<string, FormGroupModel> Groups { get; set; } = new Dictionary<string, FormGroupModel>();
         public List<PropertyModel> Properties { get; set; } = new List<PropertyModel>();

@@ -23,8 +23,24 @@ namespace Owin
         public static IAppBuilder MapSignalR(this IAppBuilder builder)
         {
             SignalRHandler.RegisterHubs();
-            RouteTable.Routes.Insert(0, new Route("signalr/{*operation}", new SignalRRouteHandler()));
+            RouteTable.Routes.Insert(0, new IncomingRoute("signalr/{*operation}", new SignalRRouteHandler()));
             return builder;
+        }
+
+        /// <summary>
+        /// Takes the requests under ~/signalr, and makes no links: the site's links to its
+        /// controllers come from its own routes.
+        /// </summary>
+        private class IncomingRoute : Route
+        {
+            public IncomingRoute(string url, IRouteHandler routeHandler) : base(url, routeHandler)
+            {
+            }
+
+            public override VirtualPathData GetVirtualPath(RequestContext requestContext, RouteValueDictionary values)
+            {
+                return null;
+            }
         }
 
         private class SignalRRouteHandler : IRouteHandler

@@ -6,7 +6,7 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
     /// A property of the designer's own controls (key/value mappings, tokenized text ...): which
     /// control draws it and whether it holds several values.
     /// </summary>
-    public class BPMPropertyModel : PropertyModel
+    public class BPMPropertyModel : Qframework.Web.Mvc.Models.SimpleInteractionItemModel
     {
         public CustomControlType CustomControlType { get; set; }
 

@@ -6,15 +6,15 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// <summary>
     /// A template of a package: its name, its BPMN graph and its roles, data and steps.
     /// </summary>
-    public class TemplateModel
+    public class TemplateModel : PackageBaseModel
     {
-        public Guid Id { get; set; }
-
         public Guid PackageId { get; set; }
 
-        public string Name { get; set; }
+        public Guid ProductionVersionId { get; set; }
 
-        public string Description { get; set; }
+        public bool NotifyErrorFlows { get; set; }
+
+        public List<TemplateVersionModel> Versions { get; set; } = new List<TemplateVersionModel>();
 
         public string BpmnXml { get; set; }
 

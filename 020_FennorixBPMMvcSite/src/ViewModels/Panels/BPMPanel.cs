@@ -20,7 +20,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
 			this.Groups.Add("Header", new FormGroupModel(-1, "Header", string.Empty));
 		}
 
-		protected virtual void AddGeneralGroupName(string description, bool isCollapsible = true)
+		protected virtual void AddGeneralGroupName(string description = null, bool isCollapsible = true)
 		{
 			this.Groups.Add("General", new FormGroupModel(0, "General", description) { ShowInRightPanel = true, IsCollapsible = isCollapsible });
 		}

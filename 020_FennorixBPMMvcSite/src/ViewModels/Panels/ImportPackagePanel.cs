@@ -24,8 +24,8 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
             // are added.
             int propertyCount = 1;
             this.ModuleName = "SolutionImportation";
-            this.HeaderPropertyName = Qframework.Common.Constants.PROPERTY_VALUE_HEADER;
-            this.HeaderIconClass = Qframework.Common.Constants.PROPERTY_ICON_IMPORT;
+            this.HeaderPropertyName = Constants.PROPERTY_VALUE_HEADER;
+            this.HeaderIconClass = Constants.PROPERTY_ICON_IMPORT;
             AddHeaderGroupName();
             AddGeneralGroupName();
             AddHeaderProperty(GetImportHeaderText(packageName));

@@ -23,8 +23,8 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
             AllowSave = true;
 
             AddHeaderGroupName();
-            AddGeneralGroupName(Resources.General, allowCollapse: true);
-            AddGroup(AdvancedGroupName, 1, Resources.Advanced, allowCollapse: true);
+            AddGeneralGroupName(Resources.General, isCollapsible: true);
+            AddGroup(AdvancedGroupName, 1, Resources.Advanced, isCollapsible: true);
             // Running display order shared by every property below; each Add takes the next value,
             // so reordering the calls reorders the panel.
             var i = 0;

@@ -1,3 +1,4 @@
+using Fennorix.BPM.Mvc.Models.SolutionTree;
 using Fennorix.BPM.Mvc.Site.Properties;
 
 namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
@@ -7,6 +8,10 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class TemplateVersionPropertiesPanel : PackagePropertiesPanel
     {
+        public TemplateVersionPropertiesPanel(TemplateVersionModel model) : base(model)
+        {
+        }
+
         public override string HeaderIconClass => "bpmnSolution";
         public override string ModuleName => "BPTemplateVersionProperties";
     }

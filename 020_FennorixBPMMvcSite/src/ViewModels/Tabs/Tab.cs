@@ -17,6 +17,13 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
         private bool isPreview;
         private Guid? tempId;
 
+        public Tab(Guid containerId, bool isReadonly, PackageBaseModel packageBase)
+        {
+            this.containerId = containerId;
+            this.isReadonly = isReadonly;
+            this.packageBase = packageBase;
+        }
+
         public Guid ContainerId
         {
             get { return containerId; }

@@ -7,7 +7,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
     /// A table property: its columns, its rows (DataList) and the actions offered on them, grouped
     /// by action bar name.
     /// </summary>
-    public class TablePropertyModel : PropertyModel
+    public partial class TablePropertyModel : PropertyModel
     {
         public const string StateField = "state";
 
@@ -21,7 +21,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public object DataList { get; set; }
         public object Rows { get; set; }
         public Dictionary<string, Dictionary<string, ItemActionModel>> CustomActions { get; set; }
-        public Dictionary<string, object> RowAttributes { get; set; }
+        public string RowAttributes { get; set; }
         public string SortName { get; set; }
         public string SortOrder { get; set; }
         public string DefaultAction { get; set; }

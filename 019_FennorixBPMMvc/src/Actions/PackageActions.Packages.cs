@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
+using System.Xml;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using Fennorix.BPM.Mvc.Models;
+using Fennorix.BPM.Mvc.Models.Request;
+using Fennorix.BPM.Mvc.Models.SolutionTree;
+using Fennorix.Bpmn.Utils;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Common;
+using Fennorix.Export.Messages.Templates;
+
+namespace Fennorix.BPM.Mvc.Actions
+{
+    /// <summary>
+    /// The package tree's items: their working copies, check-out and check-in, history, search,
+    /// export and import, each a back-end operation of the same name.
+    /// </summary>
+    public partial class PackageActions
+    {
+        public Task<PackageBaseModel> GetPackageTree(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return SessionManager.Connector.GetAsync<PackageBaseModel>("GetPackageTree", new { packageId });
+        }
+
+        public Task<PackageBaseModel> GetPackageBasicInfo(Guid packageId)
+        {
+            return SessionManager.Connector.GetAsync<PackageBaseModel>("GetPackageBasicInfo", new { packageId });
+        }
+
+        public Task<PackageModel> GetPackageTemp(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return SessionManager.Connector.GetAsync<PackageModel>("GetPackageTemp", new { packageId });
+        }
+
+        public Task<TemplateModel> GetTemplateTemp(Guid templateId, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return SessionManager.Connector.GetAsync<TemplateModel>("GetTemplateTemp", new { templateId });
+        }
+
+        public Task<TemplateVersionModel> GetTemplateVersionTemp(Guid templateId, Guid versionId, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return SessionManager.Connector.GetAsync<TemplateVersionModel>("GetTemplateVersionTemp", new { templateId, versionId });
+        }
+
+        public Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return SessionManager.Connector.GetAsync<PackageBaseModel>("GetPackageTempModel", new { packageId = item.Id });
+        }
+
+        public Task<bool> IsPackageCheckedOutByUser(Guid packageId)
+        {
+            return SessionManager.Connector.GetAsync<bool>("IsPackageCheckedOutByUser", new { packageId });
+        }
+
+        public Task UpdatePackageTemp(PackageModel package)
+        {
+            return SessionManager.Connector.PostAsync("UpdatePackageTemp", package);
+        }
+
+        public Task UpdateTemplateTemp(TemplateModel template)
+        {
+            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", template);
+        }
+
+        public Task UpdateTemplateVersionTemp(TemplateVersionModel version)
+        {
+            return SessionManager.Connector.PostAsync("UpdateTemplateVersionTemp", version);
+        }
+
+        public Task<PackageModel> CreateNewPackage(Guid containerId, string name, string description)
+        {
+            return SessionManager.Connector.PostAsync<PackageModel>("CreateNewPackage", new { containerId, name, description });
+        }
+
+        public Task<TemplateModel> CreateNewTemplate(Guid containerId, string name, string description, Guid templatePatternId, bool isBpmn, bool createParentPackage)
+        {
+            return SessionManager.Connector.PostAsync<TemplateModel>("CreateNewTemplate", new { containerId, name, description, templatePatternId, isBpmn, createParentPackage });
+        }
+
+        public Task<TemplateVersionModel> CreateNewTemplateVersion(Guid containerId, string name, string description, Guid templatePatternId, Guid templateVersionPatternId, bool isBpmn)
+        {
+            return SessionManager.Connector.PostAsync<TemplateVersionModel>("CreateNewTemplateVersion", new { containerId, name, description, templatePatternId, templateVersionPatternId, isBpmn });
+        }
+
+        public Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()
+        {
+            return SessionManager.Connector.GetAsync<List<SimpleTemplatePatternModel>>("GetSimpleTemplatePatterns");
+        }
+
+        public Task<SimpleTemplatePatternModel> GetSimpleTemplatePatternById(Guid templatePatternId)
+        {
+            return SessionManager.Connector.GetAsync<SimpleTemplatePatternModel>("GetSimpleTemplatePatternById", new { templatePatternId });
+        }
+
+        public Task<List<TemplateVersionModel>> GetTemplateVersionPatterns()
+        {
+            return SessionManager.Connector.GetAsync<List<TemplateVersionModel>>("GetTemplateVersionPatterns");
+        }
+
+        public Task DeletePackage(PackageBaseModel package)
+        {
+            return SessionManager.Connector.PostAsync("DeletePackage", new { package.Id });
+        }
+
+        public Task<PackageBaseModel> CheckoutPackage(Guid packageId, bool compatibleMode)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckOutPackage", new { packageId, compatibleMode });
+        }
+
+        public Task<PackageBaseModel> UndoCheckoutPackage(Guid packageId)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("UndoCheckOutPackage", new { packageId });
+        }
+
+        public Task<PackageBaseModel> UndoCheckoutTemplate(Guid packageId)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("UndoCheckOutTemplate", new { packageId });
+        }
+
+        public Task<PackageBaseModel> UndoCheckoutTemplateVersion(Guid packageId, Guid containerId)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("UndoCheckOutTemplateVersion", new { packageId, containerId });
+        }
+
+        public Task<TemplateGraphInfoModel> GetFennorixGraphTemplateVersion(TemplateVersionModel version)
+        {
+            return SessionManager.Connector.GetAsync<TemplateGraphInfoModel>("GetTemplateVersionGraphInfo", new { version.Id });
+        }
+
+        /// <summary>
+        /// The faults of a BPMN version: each one its BPMN XML cannot be read for.
+        /// </summary>
+        public List<ValidationResultModel> ValidateBPMNTemplateVersion(TemplateVersionModel version)
+        {
+            return SessionManager.Connector.Post<List<ValidationResultModel>>("ValidateBPMNTemplateVersion", version);
+        }
+
+        public Task<PackageBaseModel> CheckInTemplateVersion(TemplateVersionModel version, List<TemplateStepModel> steps, List<TemplateConnectionModel> connections, XmlDocument graphicConfiguration)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplateVersion", new { version, steps, connections, graphicConfiguration = graphicConfiguration?.OuterXml });
+        }
+
+        public Task<PackageBaseModel> CheckInTemplateBPMVersion(TemplateVersionModel version)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplateBPMVersion", version);
+        }
+
+        public Task<PackageBaseModel> CheckInTemplate(TemplateModel template)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplate", template);
+        }
+
+        public Task<PackageBaseModel> CheckInPackage(PackageModel package)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInPackage", package);
+        }
+
+        public Task<PackageBaseModel> UpdatePackage(SimplePackageRequest package)
+        {
+            return SessionManager.Connector.PostAsync<PackageBaseModel>("UpdatePackage", package);
+        }
+
+        public Task UpdatePackageOwnerInfo(SimplePackageRequest package)
+        {
+            return SessionManager.Connector.PostAsync("UpdatePackageOwnerInfo", package);
+        }
+
+        public Task<PackageLogModel> GetPackageHistory(Guid packageId)
+        {
+            return SessionManager.Connector.GetAsync<PackageLogModel>("GetPackageLog", new { packageId });
+        }
+
+        public Task<List<SearchPackageItemResponse>> SearchPackageItem(string name, List<TemplateItemType> itemTypes, SearchPackageItemLocation itemLocation, Guid packageId)
+        {
+            return SessionManager.Connector.PostAsync<List<SearchPackageItemResponse>>("SearchPackageItem", new { name, itemTypes, itemLocation, packageId });
+        }
+
+        public Task<List<PackageBaseModel>> GetMyRecentTemplateVersions()
+        {
+            return SessionManager.Connector.GetAsync<List<PackageBaseModel>>("GetMyRecentTemplateVersions");
+        }
+
+        public Task<byte[]> ExportPackageFile(Guid packageId, bool isRecursive, bool gZipCompress, bool useBpmn)
+        {
+            return SessionManager.Connector.GetAsync<byte[]>("ExportPackageFile", new { packageId, isRecursive, gZipCompress, useBpmn });
+        }
+
+        public Task<List<string>> ImportPackage(PackageMessage package, Guid packageId, bool fixMissingReferences, bool updateParameters, bool? createCopy)
+        {
+            return SessionManager.Connector.PostAsync<List<string>>("ImportPackage", new { package, packageId, fixMissingReferences, updateParameters, createCopy });
+        }
+
+        /// <summary>
+        /// A package export file (XML) as its message.
+        /// </summary>
+        public PackageMessage ReadFromFile(Stream stream, string fileName)
+        {
+            return (PackageMessage)new XmlSerializer(typeof(PackageMessage)).Deserialize(stream);
+        }
+
+        /// <summary>
+        /// A BPMN 2.0 file as the template version message it describes.
+        /// </summary>
+        public PackageMessage ParseBpmnXmlToTemplateVersion(HttpPostedFileBase file)
+        {
+            return BpmnXmlHelper.BpmnXmlToTemplate(XDocument.Load(file.InputStream));
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+
+namespace Fennorix.BPM.Mvc.Models.SolutionTree
+{
+    /// <summary>
+    /// A template pattern a new template is made from.
+    /// </summary>
+    public class SimpleTemplatePatternModel
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public bool IsBpmn { get; set; }
+
+        public TemplateCategory Category { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Xml;
+
+namespace Fennorix.BPM.Mvc.Models.SolutionTree
+{
+    /// <summary>
+    /// A version of a template.
+    /// </summary>
+    public class TemplateVersionModel : PackageBaseModel
+    {
+        public bool IsBpmn { get; set; }
+
+        public bool IsDraft { get; set; }
+
+        public XmlDocument GraphicXml { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Fennorix.BPM.Mvc.Models
+{
+    /// <summary>
+    /// Where a template pattern comes from.
+    /// </summary>
+    public enum TemplateCategory
+    {
+        File,
+        Sample
+    }
+}

@@ -1,0 +1,17 @@
+namespace Qframework.Web.Mvc.Models
+{
+    /// <summary>
+    /// How a panel is shown.
+    /// </summary>
+    public enum PanelType
+    {
+        PropertiesWithSave,
+        Modal,
+        OneColumn,
+        TwoColumns,
+        Accordion,
+        ShellView,
+        DialogFlow,
+        Embedded
+    }
+}
