@@ -34,7 +34,7 @@ namespace Fennorix.BPM.Mvc
         }
     
         public static SecuritySettingsPropertyModel CreateSecuritySettingsProperty(string name, string label, string groupName, int tabOrder, ItemScope scope,
-            List<SecurityRoleModel> securityRoles, List<PermissionItem> permissions, PermissionItem ownerPermission, string itemId, bool showOwner)
+            List<SecurityRoleModel> securityRoles, List<PermissionItem> permissions, PermissionItem ownerPermission, string itemId, bool showOwner = false)
         {
             return new SecuritySettingsPropertyModel
             {

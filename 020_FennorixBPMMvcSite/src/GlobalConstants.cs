@@ -67,4 +67,13 @@ namespace Fennorix.BPM.Mvc.Site
         public const string SelectLookIn = "SelectLookIn";
         public const string Uuid = "Uuid";
     }
+
+    /// <summary>
+    /// The names of the groups and headers of the site's settings panels.
+    /// </summary>
+    public static class GlobalizationKeys
+    {
+        public const string Configuration = "Configuration";
+        public const string ToolConfigHeader = "ToolConfigHeader";
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Fennorix.BPM.Mvc.SessionManagement;
 using Fennorix.Common;
+using Fennorix.Mvc.Actions;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
@@ -16,7 +17,7 @@ namespace Fennorix.BPM.Mvc.Actions
         /// </summary>
         public async Task<bool> IsOperationAllowed(Guid packageId, PackageOperation operation)
         {
-            return (await SessionManager.Connector.GetAsync<System.Collections.Generic.List<PackageOperation>>("GetMyPackageSecurityDescriptor", new { packageId })).Contains(operation);
+            return (await new SecurityActions(SessionManager).GetMyPackageSecurityDescriptorAsync(packageId)).Contains(operation);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Fennorix.Common;
+using Fennorix.Mvc.Actions;
 using Qframework.Web.Mvc.Models;
 
 namespace Fennorix.BPM.Mvc.Actions
@@ -26,12 +27,22 @@ namespace Fennorix.BPM.Mvc.Actions
         /// </summary>
         public Task<List<SecurityRoleModel>> GetPackageSecurityRoles(Guid packageId)
         {
-            return SessionManager.Connector.GetAsync<List<SecurityRoleModel>>("GetPackageSecurityRoles", new { packageId });
+            return new SecurityActions(SessionManager).GetPackageSettings(packageId);
         }
 
         public Task UpdatePackageSettings(Guid packageId, List<SecurityRoleModel> securityRoles)
         {
-            return SessionManager.Connector.PostAsync("UpdatePackageSecurityRoles", new { packageId, securityRoles });
+            return new SecurityActions(SessionManager).UpdatePackageSettings(packageId, securityRoles);
+        }
+
+        public Task<List<SecurityRoleModel>> GetToolSettings()
+        {
+            return new SecurityActions(SessionManager).GetToolSettings();
+        }
+
+        public Task UpdateToolSettings(List<SecurityRoleModel> securityRoles)
+        {
+            return new SecurityActions(SessionManager).UpdateToolSettings(securityRoles);
         }
 
         public List<PackageOperation> SecurityBPMOperations => SessionManager.Connector.Get<List<PackageOperation>>("GetSecurityBPMOperations");

@@ -6,7 +6,7 @@ namespace Qframework.Web.Mvc.Models
     /// A group of form properties: its order among the groups, name and description, and how the
     /// group box shows.
     /// </summary>
-    public class FormGroupModel
+    public partial class FormGroupModel
     {
         public FormGroupModel()
         {

@@ -22,7 +22,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public ControlType ControlType { get; set; }
         public ExtendedControlType ExtendedControlType { get; set; }
         public PropertyType PropertyType { get; set; }
-        public IDictionary<string, object> HtmlAttributes { get; set; }
+        public IDictionary<string, object> HtmlAttributes { get; set; } = new Dictionary<string, object>();
 
         /// <summary>
         /// A property shown inside this one (for example the read-only view of a composite control).
