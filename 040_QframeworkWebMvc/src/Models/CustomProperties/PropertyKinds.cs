@@ -24,6 +24,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public List<SelectListItem> Items { get; set; } = new List<SelectListItem>();
         public bool AllowMultiple { get; set; }
         public string EmptyListMessage { get; set; }
+        public string SelectedItemKey { get; set; }
     }
 
     /// <summary>
@@ -49,6 +50,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public bool UseCamelCase { get; set; }
         public string DefaultTextValue { get; set; }
         public string EmptyListMessage { get; set; }
+        public string SelectedItemKey { get; set; }
     }
 
     public class ButtonPropertyModel : SimpleInteractionItemModel
