@@ -83,6 +83,11 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync<TemplateModel>("CreateNewTemplate", new { containerId, name, description, templatePatternId, isBpmn, createParentPackage });
         }
 
+        public Task<TemplateModel> CreateAIGeneratedTemplate(TemplateModel template, bool createParentPackage, Guid containerId, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return SessionManager.Connector.PostAsync<TemplateModel>("CreateAIGeneratedTemplate", new { template, createParentPackage, containerId });
+        }
+
         public Task<TemplateVersionModel> CreateNewTemplateVersion(Guid containerId, string name, string description, Guid templatePatternId, Guid templateVersionPatternId, bool isBpmn)
         {
             return SessionManager.Connector.PostAsync<TemplateVersionModel>("CreateNewTemplateVersion", new { containerId, name, description, templatePatternId, templateVersionPatternId, isBpmn });

@@ -17,11 +17,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
         private bool isPreview;
         private Guid? tempId;
 
-        public Tab(Guid containerId, bool isReadonly, PackageBaseModel packageBase)
+        public Tab(Guid containerId, bool readOnly, PackageBaseModel resource)
         {
             this.containerId = containerId;
-            this.isReadonly = isReadonly;
-            this.packageBase = packageBase;
+            this.isReadonly = readOnly;
+            this.packageBase = resource;
         }
 
         public Guid ContainerId
