@@ -26,5 +26,10 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         protected BPMSecurityActions BPMSecurityActions => bpmSecurityActions ?? (bpmSecurityActions = new BPMSecurityActions(SessionManager));
 
         protected DataSourceActions DataSourceActions => dataSourceActions ?? (dataSourceActions = new DataSourceActions(SessionManager));
+
+        /// <summary>
+        /// The signed-in user's profile.
+        /// </summary>
+        protected new Helpers.BPMProfile Profile => new Helpers.BPMProfile(HttpContext.Profile);
     }
 }

@@ -3485,6 +3485,24 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to InvalidValueForProfile.
+        /// </summary>
+        public static string InvalidValueForProfile {
+            get {
+                return ResourceManager.GetString("InvalidValueForProfile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ProfileEntryNotFound.
+        /// </summary>
+        public static string ProfileEntryNotFound {
+            get {
+                return ResourceManager.GetString("ProfileEntryNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Invalid extension. The file must be a Package File with {0} extension..
         /// </summary>
         public static string InvalidImportPackageExtension {
