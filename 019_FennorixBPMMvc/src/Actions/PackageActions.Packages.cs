@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
@@ -14,6 +15,7 @@ using Fennorix.Bpmn.Utils;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
+using Qframework.Web.Mvc;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
@@ -23,14 +25,43 @@ namespace Fennorix.BPM.Mvc.Actions
     /// </summary>
     public partial class PackageActions
     {
-        public Task<PackageBaseModel> GetPackageTree(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
+        public async Task<PackageBaseModel> GetPackageTree(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return SessionManager.Connector.GetAsync<PackageBaseModel>("GetPackageTree", new { packageId });
+            return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTree", new { packageId }));
         }
 
-        public Task<PackageBaseModel> GetPackageBasicInfo(Guid packageId)
+        public async Task<PackageBaseModel> GetPackageBasicInfo(Guid packageId)
         {
-            return SessionManager.Connector.GetAsync<PackageBaseModel>("GetPackageBasicInfo", new { packageId });
+            return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageBasicInfo", new { packageId }));
+        }
+
+        /// <summary>
+        /// A package of the back end and the items under it as the tree shows them; an item that
+        /// someone holds checked out is checked out.
+        /// </summary>
+        private static PackageModel ToModel(PackageRequestResponse response)
+        {
+            var model = new PackageModel
+            {
+                Id = response.PackageId,
+                ContainerId = response.ContainerId,
+                ContainerName = response.ContainerName,
+                Container = new PackageModel { Id = response.ContainerId, Name = response.ContainerName },
+                Name = response.Name,
+                Description = response.Description,
+                Comment = response.Comment,
+                TimeCreated = response.TimeCreated,
+                CreatedBy = new SimpleUserModel(response.CreatedBy, response.CreatedByName),
+                TimeLastModified = response.TimeLastModified,
+                ModifiedBy = new SimpleUserModel(response.ModifiedBy, response.ModifiedByName),
+                Owner = response.OwnerName,
+                NotifyChanges = response.NotifyChanges,
+                CheckoutDate = response.CheckOutDate,
+                CheckoutBy = response.CheckOutBy == Guid.Empty ? null : new SimpleUserModel(response.CheckOutBy, response.CheckOutByName),
+                CheckoutStatus = response.CheckOutBy == Guid.Empty ? CheckoutStatus.NotCheckedOut : CheckoutStatus.CheckedOut
+            };
+            model.SubPackages.AddRange((response.SubItems ?? new List<PackageRequestResponse>()).Select(ToModel));
+            return model;
         }
 
         public Task<PackageModel> GetPackageTemp(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))

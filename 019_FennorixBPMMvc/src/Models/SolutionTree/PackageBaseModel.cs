@@ -15,6 +15,8 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
 
         public PackageBaseModel Container { get; set; }
 
+        public string ContainerName { get; set; }
+
         public string Name { get; set; }
 
         public string Description { get; set; }
