@@ -131,3 +131,181 @@ CREATE TABLE work_queue_member_to_notify (
     member_id uuid NOT NULL,
     PRIMARY KEY (tenant_id, node_id, member_id)
 );
+
+-- The tenant's enabled users of each day (the enabled users indicator).
+CREATE TABLE license_usage_history_sum_up (
+    tenant_id uuid NOT NULL,
+    day date NOT NULL,
+    enabled_users integer NOT NULL,
+    PRIMARY KEY (tenant_id, day)
+);
+
+-- The log of the organization: what was done on a node, or on a group or user of it, by whom.
+CREATE TABLE organization_node_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    node_id uuid,
+    source varchar(64),
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    user_id uuid,
+    ip_address varchar(64),
+    mac_address varchar(64),
+    logged_at timestamptz NOT NULL
+);
+
+-- The changes of the permissions (kind: Role, Node, Package, Tool, Group, Substitute, Manager).
+CREATE TABLE security_history (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    kind varchar(16) NOT NULL,
+    item_id uuid,
+    role_name varchar(256),
+    member_name varchar(256),
+    item_name varchar(256),
+    operation varchar(128),
+    is_allowed boolean,
+    apply_inheritance boolean,
+    action varchar(16) NOT NULL,
+    modified_by uuid,
+    changed_at timestamptz NOT NULL
+);
+
+-- The security roles every new user is given, and the definitions of the extended properties.
+CREATE TABLE default_user_role (
+    tenant_id uuid NOT NULL,
+    role_id uuid NOT NULL REFERENCES security_role (id) ON DELETE CASCADE,
+    PRIMARY KEY (tenant_id, role_id)
+);
+
+CREATE TABLE extended_property (
+    tenant_id uuid NOT NULL,
+    member_type varchar(16) NOT NULL,        -- SecurityMemberType: User, Group, OrganizationNode
+    key varchar(256) NOT NULL,
+    text varchar(256) NOT NULL,
+    data_type varchar(32) NOT NULL,
+    PRIMARY KEY (tenant_id, member_type, key)
+);
+
+CREATE TABLE extended_property_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    logged_at timestamptz NOT NULL,
+    ip_address varchar(64),
+    mac_address varchar(64),
+    key varchar(256) NOT NULL,
+    text varchar(256),
+    data_type varchar(32) NOT NULL,
+    member_type varchar(16) NOT NULL
+);
+
+-- The services registered with the installation, the execution points guests used on each licence,
+-- and the AI template generations of each tenant.
+CREATE TABLE registered_service (
+    id uuid PRIMARY KEY,
+    service varchar(256) NOT NULL,
+    namespace varchar(256),
+    server_location varchar(256) NOT NULL,
+    connection_port integer NOT NULL,
+    protocol varchar(16) NOT NULL,
+    path varchar(256)
+);
+
+CREATE TABLE guest_license_usage (
+    tenant_id uuid NOT NULL,
+    license_id uuid NOT NULL,
+    execution_points numeric NOT NULL,
+    PRIMARY KEY (tenant_id, license_id)
+);
+
+CREATE TABLE ai_template_generation (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    template_id uuid,
+    user_id uuid,
+    prompt text,
+    status varchar(16) NOT NULL,
+    generated_at timestamptz NOT NULL
+);
+
+-- The senders that also reach people outside the organization.
+ALTER TABLE notification_sender ADD COLUMN use_for_external_notifications boolean NOT NULL DEFAULT false;
+
+-- A tenant's own settings of its senders (type: SenderType).
+CREATE TABLE custom_sender_configuration (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    sender_id uuid NOT NULL,
+    type integer NOT NULL,
+    enabled boolean NOT NULL DEFAULT true,
+    configuration text
+);
+
+-- The devices subscribed to each user's push notifications (service_type: PushNotificationServiceType).
+CREATE TABLE notification_subscription (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    user_id uuid NOT NULL,
+    service_type varchar(32) NOT NULL,
+    token varchar(1024) NOT NULL,
+    is_active boolean NOT NULL DEFAULT true,
+    created timestamptz NOT NULL
+);
+
+-- System parameters stored for a tenant, or common to all tenants (no tenant), and their changes.
+CREATE TABLE system_parameter (
+    tenant_id uuid,
+    name varchar(256) NOT NULL,
+    value text,
+    default_value text,
+    use_default_value boolean NOT NULL DEFAULT false,
+    configuration text,
+    can_update boolean NOT NULL DEFAULT true,
+    UNIQUE (tenant_id, name)
+);
+
+CREATE TABLE system_parameter_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    logged_at timestamptz NOT NULL,
+    ip_address varchar(64),
+    mac_address varchar(64),
+    name varchar(256) NOT NULL,
+    value text
+);
+
+-- A group's manager.
+ALTER TABLE app_group ADD COLUMN manager_id uuid;
+
+-- The key an external sign-in provider knows a user by.
+ALTER TABLE app_user ADD COLUMN external_provider_key varchar(256);
+
+-- The execution points each step of a tenant's flows used, and those guests used on each licence.
+CREATE TABLE step_execution_points (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    flow_id uuid NOT NULL,
+    flow_step_id uuid,
+    points numeric NOT NULL,
+    template_step_id uuid,
+    version_id uuid NOT NULL,
+    template_id uuid NOT NULL,
+    created timestamptz NOT NULL
+);
+
+CREATE TABLE guest_license_usage_history (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    license_id uuid NOT NULL,
+    points numeric NOT NULL,
+    flow_id uuid NOT NULL,
+    flow_step_id uuid NOT NULL,
+    created timestamptz NOT NULL
+);

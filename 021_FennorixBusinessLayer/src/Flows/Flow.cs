@@ -17,7 +17,25 @@ namespace Fennorix.BusinessLayer.Flows
         private List<FlowStep> steps = new List<FlowStep>();
         private Dictionary<Guid, Guid> eventHandlers = new Dictionary<Guid, Guid>();
 
+        public Flow()
+        {
+        }
+
+        public Flow(Guid id)
+        {
+            Id = id;
+        }
+
         public Guid Id { get; set; }
+
+        /// <summary>
+        /// The flow's status as the flow that started it reads it: ended (Finished) or ended by
+        /// an administrator (Aborted).
+        /// </summary>
+        public FlowStatus FlowStatus
+        {
+            get { return Status == FlowStatus.Finalized ? FlowStatus.Finished : Status == FlowStatus.AdminFinalized ? FlowStatus.Aborted : Status; }
+        }
 
         public Guid TenantId { get; set; }
 

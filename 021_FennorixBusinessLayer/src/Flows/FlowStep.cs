@@ -27,7 +27,7 @@ namespace Fennorix.BusinessLayer.Flows
 
         public string Description { get; set; }
 
-        public Guid? StartedFlow { get; set; }
+        public Flow StartedFlow { get; set; }
 
         public string FlowStepName { get; set; }
 
@@ -38,6 +38,8 @@ namespace Fennorix.BusinessLayer.Flows
         public StepStatus StepStatus { get; set; }
 
         public FlowStep PreviousStep { get; set; }
+
+        public Flow Flow { get; set; }
 
         public List<FlowStepTo> FlowStepTos { get { return flowStepTos; } set { flowStepTos = value; } }
     }

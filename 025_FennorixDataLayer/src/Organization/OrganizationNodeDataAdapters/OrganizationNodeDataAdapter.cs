@@ -12,7 +12,7 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
     /// A tenant's organization tree in portable SQL: nodes, and the members (sub-nodes, groups and
     /// users) each node holds.
     /// </summary>
-    public class OrganizationNodeDataAdapter : GenericDataAdapter<OrganizationNode>
+    public partial class OrganizationNodeDataAdapter : GenericDataAdapter<OrganizationNode>
     {
         private const string NodeColumns = "SELECT id, parent_id, name, description, enabled, is_work_queue, ldap_path FROM organization_node WHERE tenant_id = @tenant";
 
@@ -224,7 +224,7 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
             else if (kind == 2)
                 member = new Group();
             else
-                member = new SecurityMember { MemberType = SecurityMemberType.User };
+                member = new User();
             member.Id = reader.GetGuid(0);
             member.Name = reader.GetString(1);
             member.Description = OrganizationSql.String(reader, 2);

@@ -8,7 +8,7 @@ namespace Fennorix.DataLayer.Security.TenantDataAdapter
     /// <summary>
     /// The installation's tenants in portable SQL.
     /// </summary>
-    public class TenantDataAdapter : GenericDataAdapter<Tenant>
+    public partial class TenantDataAdapter : GenericDataAdapter<Tenant>
     {
         private const string TenantColumns = "SELECT id, name, url_domain, language, is_default, is_active FROM tenant";
 
@@ -28,6 +28,9 @@ namespace Fennorix.DataLayer.Security.TenantDataAdapter
                 DataAccessHelper.CreateParameter(context, "id", persistibleObject.Id));
         }
 
+        /// <summary>
+        /// The domain the tenant's URLs hold (the {0} of the public application URL).
+        /// </summary>
         public virtual List<Tenant> GetTenants(DataAccessContext context)
         {
             var tenants = new List<Tenant>();
