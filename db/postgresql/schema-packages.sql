@@ -241,6 +241,7 @@ CREATE TABLE template_assembly (
     name varchar(256) NOT NULL,
     tenant_id uuid,
     content bytea NOT NULL,
+    version varchar(64),
     UNIQUE (name, tenant_id)
 );
 
@@ -250,4 +251,24 @@ CREATE TABLE template_step_addressee (
     position integer NOT NULL,
     role_id uuid NOT NULL,
     PRIMARY KEY (step_id, position)
+);
+
+-- The event handlers, integrations, validations, bots and worklets a package declares
+-- (item_type is the entity's class name); what each does is in its configuration.
+CREATE TABLE package_item (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    package_id uuid NOT NULL REFERENCES package (id) ON DELETE CASCADE,
+    item_type varchar(64) NOT NULL,
+    name varchar(256) NOT NULL,
+    description text,
+    configuration text,
+    executable_by uuid
+);
+
+-- The codes of shortened links.
+CREATE TABLE linkcode (
+    link text NOT NULL,
+    code varchar(16) NOT NULL UNIQUE,
+    date_added timestamp NOT NULL
 );

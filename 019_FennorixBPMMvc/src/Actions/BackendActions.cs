@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Fennorix.Common;
+using Fennorix.Mvc.Actions;
+using Qframework.Web.Mvc.Models;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
@@ -22,6 +25,26 @@ namespace Fennorix.BPM.Mvc.Actions
         /// <summary>
         /// The package operations a package's security settings assign.
         /// </summary>
+        public Task<List<SecurityRoleModel>> GetPackageSecurityRoles(Guid packageId)
+        {
+            return new SecurityActions(SessionManager).GetPackageSettings(packageId);
+        }
+
+        public Task UpdatePackageSettings(Guid packageId, List<SecurityRoleModel> securityRoles)
+        {
+            return new SecurityActions(SessionManager).UpdatePackageSettings(packageId, securityRoles);
+        }
+
+        public Task<List<SecurityRoleModel>> GetToolSettings()
+        {
+            return new SecurityActions(SessionManager).GetToolSettings();
+        }
+
+        public Task UpdateToolSettings(List<SecurityRoleModel> securityRoles)
+        {
+            return new SecurityActions(SessionManager).UpdateToolSettings(securityRoles);
+        }
+
         public List<PackageOperation> SecurityBPMOperations => SessionManager.Connector.Get<List<PackageOperation>>("GetSecurityBPMOperations");
     }
 }

@@ -159,5 +159,17 @@ namespace Fennorix.Common.Properties {
                 return ResourceManager.GetString("WebServiceConnection", resourceCulture);
             }
         }
+
+        public static string TempAttachmentNotFoundInLocalStorage {
+            get {
+                return ResourceManager.GetString("TempAttachmentNotFoundInLocalStorage", resourceCulture);
+            }
+        }
+
+        public static string UnknownAssembliesCodeExecutionErrorMessage {
+            get {
+                return ResourceManager.GetString("UnknownAssembliesCodeExecutionErrorMessage", resourceCulture);
+            }
+        }
     }
 }
