@@ -4,6 +4,7 @@ using Qframework.Common;
 using Qframework.Web.Mvc;
 using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.Models.CustomProperties;
+using SecuritySettingsPropertyModel = Fennorix.BPM.Mvc.Models.CustomProperties.SecuritySettingsPropertyModel;
 
 namespace Fennorix.BPM.Mvc
 {
