@@ -12,12 +12,7 @@ namespace Fennorix.AdminSites.Tests
     /// </summary>
     public class OrganizationTests
     {
-        /// <summary>
-        /// Why the tests wait.
-        /// </summary>
-        private const string Waiting = "The Backend API's GARVAVIKController (the organization operations) is built in the org branch, not merged here yet; this test passed against it.";
-
-        [Fact(Skip = Waiting)]
+        [Fact]
         public void ANodeCreatedUnderTheRootIsReadInTheOrganizationTree()
         {
             var url = Sites.OrganizationUrl;
@@ -34,7 +29,7 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
-        [Fact(Skip = Waiting)]
+        [Fact]
         public void ASavedSecurityRoleIsReadBack()
         {
             var url = Sites.OrganizationUrl;
