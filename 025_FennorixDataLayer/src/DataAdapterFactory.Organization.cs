@@ -1,9 +1,20 @@
 using System;
+using Fennorix.DataLayer.Configuration.SecurityMemberExtendedPropertyDataAdapters;
+using Fennorix.DataLayer.Configuration.SenderConfigurationDataAdapters;
+using Fennorix.DataLayer.Configuration.SystemParameterDataAdapters;
+using Fennorix.DataLayer.Licenses;
+using Fennorix.DataLayer.Licenses.AIProcessGenerationUsageDataAdapter;
+using Fennorix.DataLayer.Licenses.GuestExecutionPointsBalanceDataAdapter;
+using Fennorix.DataLayer.Licenses.LicenseUsageHistorySumUpDataAdapter;
+using Fennorix.DataLayer.Organization;
 using Fennorix.DataLayer.Organization.CalendarDataAdapters;
 using Fennorix.DataLayer.Organization.GroupDataAdapters;
+using Fennorix.DataLayer.Organization.NotificationSubscriptionDataAdapters;
 using Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters;
 using Fennorix.DataLayer.Provider.PersonalizationDataAdapters;
 using Fennorix.DataLayer.Provider.ProfileDataAdapters;
+using Fennorix.DataLayer.Security;
+using Fennorix.DataLayer.Security.SecurityMemberDataAdapters;
 using Fennorix.DataLayer.Security.SecurityProviderDataAdapters;
 using Fennorix.DataLayer.Security.SecurityRoleDataAdapters;
 
@@ -27,15 +38,15 @@ namespace Fennorix.DataLayer
 
         public SecurityRoleDataAdapter GetSecurityRoleDataAdapter(Guid tenantId)
         {
-            return new SecurityRoleDataAdapter { TenantId = tenantId };
+            return new SecurityRoleDataAdapterPostgreSql { TenantId = tenantId };
         }
 
-        public ICalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
+        public CalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)
         {
             return new CalendarDataAdapter { TenantId = tenantId };
         }
 
-        public ISecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
+        public SecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
         {
             return new SecurityProviderDataAdapter { TenantId = tenantId };
         }
@@ -48,6 +59,61 @@ namespace Fennorix.DataLayer
         public IPersonalizationDataAdapter GetPersonalizationDataAdapter(Guid tenantId)
         {
             return new PersonalizationDataAdapter { TenantId = tenantId };
+        }
+
+        public LicenseUsageHistorySumUpDataAdapter GetLicenseUsageHistorySumUpDataAdapter(Guid tenantId)
+        {
+            return new LicenseUsageHistorySumUpDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityMemberReferencesDataAdapter GetSecurityMemberReferencesDataAdapter(Guid tenantId)
+        {
+            return new SecurityMemberReferencesDataAdapter { TenantId = tenantId };
+        }
+
+        public IRegisteredServiceDataAdapter GetRegisteredServiceDataAdapter()
+        {
+            return new RegisteredServiceDataAdapter();
+        }
+
+        public IGuestLicenseUsageDataAdapter GetGuestLicenseUsageDataAdapter(Guid tenantId)
+        {
+            return new GuestLicenseUsageDataAdapter { TenantId = tenantId };
+        }
+
+        public IAITemplateGenerationUsageDataAdapter GetAITemplateGenerationUsageDataAdapter(Guid tenantId)
+        {
+            return new AITemplateGenerationUsageDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityMemberExtendedPropertyDataAdapter GetSecurityMemberExtendedPropertyDataAdapter(Guid tenantId)
+        {
+            return new SecurityMemberExtendedPropertyDataAdapter { TenantId = tenantId };
+        }
+
+        public SenderConfigurationDataAdapter GetSenderConfigurationDataAdapter(Guid tenantId)
+        {
+            return new SenderConfigurationDataAdapter { TenantId = tenantId };
+        }
+
+        public NotificationSubscriptionDataAdapter GetNotificationSubscriptionDataAdapter(Guid tenantId)
+        {
+            return new NotificationSubscriptionDataAdapter { TenantId = tenantId };
+        }
+
+        public SystemParameterDataAdapter GetSystemParameterDataAdapter(Guid tenantId)
+        {
+            return new SystemParameterDataAdapter { TenantId = tenantId };
+        }
+
+        public SecurityMemberDataAdapter GetSecurityMemberDataAdapter(Guid tenantId)
+        {
+            return new SecurityMemberDataAdapter { TenantId = tenantId };
+        }
+
+        public LicenseUsageDataAdapter GetLicenseUsageDataAdapter(Guid tenantId)
+        {
+            return new LicenseUsageDataAdapter { TenantId = tenantId };
         }
     }
 }

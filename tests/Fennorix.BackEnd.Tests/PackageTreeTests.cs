@@ -77,6 +77,12 @@ namespace Fennorix.BackEnd.Tests
             var content = new PackageRequestResponse(template.PackageId) { TemplateData = new TemplateDataMessage(), TemplateRoles = new TemplateRoleMessage(), DataDomains = new DataDomainMessage(), Comment = "items" };
             string domainId = Guid.NewGuid().ToString();
             content.DataDomains.Tables[0].Rows.Add(domainId, "System.Decimal", "TextBox", 0m, 1000m, null, 10, false, null, null, "Money", null);
+            content.DataDomains.Tables[0].Rows.Add(Guid.NewGuid().ToString(), "System.String", "ComboBox", null, null, "List", null, false, null,
+                Fennorix.BusinessLayer.Messages.Forms.ListDataSourceXmlHandler.BuildListDataSourceXml(new List<Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared.DomainItemsDto>
+                {
+                    new Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared.DomainItemsDto { Key = "R", Value = "Red" },
+                    new Fennorix.BusinessLayer.Messages.Forms.Dtos.Shared.DomainItemsDto { Key = "G", Value = "Green" },
+                }), "Colors", null);
             content.TemplateData.TemplateData.AddTemplateDataRow(Guid.NewGuid().ToString(), false, "Amount", "Order amount", "0", domainId, null, null, "Amount", 1, null, null, null);
             content.TemplateParameters = new List<TemplateParameterMessage> { new TemplateParameterMessage { Id = Guid.NewGuid(), Name = "ErpUrl", ParameterType = Fennorix.Common.TemplateParameterType.Text, Value = "http://127.0.0.1/erp" } };
             content.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, false, null, "Approver", "Approves orders", "Approver", 1, null);
@@ -142,6 +148,21 @@ namespace Fennorix.BackEnd.Tests
         {
             var source = CreateTemplateWithItems("Travel");
             var target = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = "Imported" });
+            var sourceTemplate = Tree(source.PackageId).SubItems[0];
+            Guid sourceTemplateId = sourceTemplate.PackageId;
+            var workingCopy = (TemplateVersionRequestResponse)dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimpleTemplateVersionRequestResponse { PackageId = sourceTemplate.SubItems[0].PackageId, SessionId = sessionId });
+            var step = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
+            step.AddresseeRoles.Add(new Guid(sourceTemplate.TemplateRoles.TemplateRole[0].Id));
+            workingCopy.Steps.Add(step);
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(workingCopy.PackageId) { SessionId = sessionId });
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+            {
+                var tenant = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+                Fennorix.DataLayer.DataAdapterFactory.Instance.GetTemplateIntegrationDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateIntegration { PackageId = sourceTemplateId, Name = "Erp", Configuration = "<Erp />" }, context);
+                Fennorix.DataLayer.DataAdapterFactory.Instance.GetTemplateWorkletDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateWorklet { PackageId = sourceTemplateId, Name = "Review" }, context);
+            }
 
             PackageMessage file = dispatcher.ExecuteSync<PackageMessage>("ExportPackage", new ExportPackageRequest { PackageId = source.PackageId, SessionId = sessionId });
             string xml = Qframework.Common.SerializationUtility.ObjectToXmlString(file);
@@ -159,6 +180,11 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
             Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
             Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
+            var copiedStep = Assert.Single(dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = copy.SubItems[0].PackageId, SessionId = sessionId }).Steps);
+            Assert.Equal(new Guid(copy.TemplateRoles.TemplateRole[0].Id), Assert.Single(copiedStep.AddresseeRoles));
+            var copied = new SimplePackageRequestResponse(copy.PackageId) { SessionId = sessionId };
+            Assert.Equal("<Erp />", dispatcher.ExecuteSync<IntegrationMessage>("GetTemplateIntegrationItems", copied).Integration.Rows[0]["Configuration"]);
+            Assert.Equal("Review", Assert.Single(dispatcher.ExecuteSync<List<WorkletMessage>>("GetTemplateWorkletItems", copied)).Name);
 
             var parameters = dispatcher.ExecuteSync<List<TemplateParameterMessage>>("GetInheritedTemplateParameters", new SimplePackageRequestResponse(copy.SubItems[0].PackageId) { SessionId = sessionId });
             Assert.Equal("http://127.0.0.1/erp", Assert.Single(parameters).Value);
@@ -199,12 +225,15 @@ namespace Fennorix.BackEnd.Tests
         [Fact]
         public void GraphOperationAppliedToTheWorkingCopyOfAVersionIsCheckedInAndReadBack()
         {
-            var container = CreateTemplateWithItems("Leave");
-            Guid versionId = Tree(container.PackageId).SubItems[0].SubItems[0].PackageId;
+            var template = Tree(CreateTemplateWithItems("Leave").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            Guid approverId = new Guid(template.TemplateRoles.TemplateRole[0].Id);
             var start = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Request", TemplateStepClassId = Guid.NewGuid() };
             start.ConfigurationXml.LoadXml("<StartEventConfiguration />");
             var approve = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             approve.ConfigurationXml.LoadXml("<UserTaskConfiguration />");
+            approve.AddresseeRoles.Add(approverId);
+            approve.ReferencedWorkletId = Guid.NewGuid();
             var graph = new UpdateGraphRequest { GraphXml = "<graph />" };
             graph.Steps.AddRange(new[] { start, approve });
             graph.Connections.Add(new TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = start.Id, ToTemplateStepId = approve.Id, IsDefault = true });
@@ -223,6 +252,9 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(new[] { "Approve", "Request" }, stored.Steps.Select(step => step.Name));
             Assert.Equal("StartEventConfiguration", stored.Steps.Single(step => step.Id == start.Id).ConfigurationXml.DocumentElement.Name);
             Assert.Equal(approve.Id, Assert.Single(stored.Connections).ToTemplateStepId);
+            Assert.Equal(approverId, Assert.Single(stored.Steps.Single(step => step.Id == approve.Id).AddresseeRoles));
+            Assert.Equal("1.0", Assert.Single(dispatcher.ExecuteSync<List<SimpleTemplateVersionRequestResponse>>("GetReferencingTemplateVersions",
+                new TemplateWorkletRequest { WorkletId = approve.ReferencedWorkletId, SessionId = sessionId })).Name);
             Assert.Equal("graph", stored.GraphicXml.DocumentElement.Name);
         }
 
@@ -325,6 +357,108 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("Shared step", shared.Name);
             Assert.True(shared.IsStart);
             Assert.Equal(new byte[] { 77, 90 }, dispatcher.ExecuteSync<byte[]>("GetAssembly", new Qframework.BackEnd.Messages.GenericItemRequest<string> { Item = shared.AssemblyName, SessionId = sessionId }));
+        }
+
+        [Fact]
+        public void DataAndRolesOfATemplateAreReadFromItsVersionThroughTheirOperations()
+        {
+            var template = Tree(CreateTemplateWithItems("Hiring").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+
+            var data = dispatcher.ExecuteSync<TemplateDataMessage>("GetInheritedTemplateData", new SimplePackageRequestResponse(versionId) { SessionId = sessionId });
+            Guid amountId = new Guid(Assert.Single(data.TemplateData).Id);
+            Assert.Empty(dispatcher.ExecuteSync<TemplateDataMessage>("GetTemplateDataItems", new SimplePackageRequestResponse(versionId) { SessionId = sessionId }).TemplateData);
+            Assert.Equal("Amount", dispatcher.ExecuteSync<Fennorix.BusinessLayer.Messages.Flows.DataMessage>("GetTemplateDatum", new TemplateDataRequest { DataId = amountId, SessionId = sessionId }).Name);
+            Assert.Equal("Money", dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.Interaction.DataRenderInfoMessage>("GetTemplateDataRenderInfo", new TemplateDataRequest { DataId = amountId, SessionId = sessionId }).DomainName);
+            Assert.Equal("12", dispatcher.ExecuteSync<string>("GetTemplateDataItemDescription", new TemplateDataItemDescriptionRequest { DataId = amountId, Value = "12", SessionId = sessionId }));
+
+            var roles = dispatcher.ExecuteSync<TemplateRoleMessage>("GetInheritedTemplateRolesFull", new SimplePackageRequestResponse(versionId) { SessionId = sessionId });
+            Guid approverId = new Guid(Assert.Single(roles.TemplateRole).Id);
+            Assert.Equal("Approver", dispatcher.ExecuteSync<TemplateRoleRenderInfoMessage>("GetTemplateRoleRenderInfo", new TemplateRoleRequest { RoleId = approverId, SessionId = sessionId }).Label);
+        }
+
+        [Fact]
+        public void ItemsAPackageDeclaresAreReadWithThoseOfThePackagesAbove()
+        {
+            var template = Tree(CreateTemplateWithItems("Items").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId;
+            var tenant = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+            var factory = Fennorix.DataLayer.DataAdapterFactory.Instance;
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+            {
+                factory.GetTemplateEventHandlerDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateEventHandler { PackageId = template.PackageId, Name = "OnStart" }, context);
+                factory.GetTemplateIntegrationDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateIntegration { PackageId = template.PackageId, Name = "Erp" }, context);
+                factory.GetValidationDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.Validation { PackageId = versionId, Name = "Positive" }, context);
+                factory.GetBotDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.Bot { PackageId = template.PackageId, Name = "Mailer" }, context);
+                factory.GetTemplateWorkletDataAdapter(tenant).Update(new Fennorix.BusinessLayer.Templates.Items.TemplateWorklet { PackageId = template.PackageId, Name = "Review" }, context);
+            }
+            var version = new SimplePackageRequestResponse(versionId) { SessionId = sessionId };
+
+            Assert.Equal("OnStart", dispatcher.ExecuteSync<TemplateEventHandlerMessage>("GetInheritedTemplateEventHandlers", version).TemplateEventHandler.Rows[0]["Name"]);
+            Assert.Equal("Erp", dispatcher.ExecuteSync<IntegrationMessage>("GetInheritedTemplateIntegrations", version).Integration.Rows[0]["Name"]);
+            Assert.Empty(dispatcher.ExecuteSync<IntegrationMessage>("GetTemplateIntegrationItems", version).Integration.Rows);
+            Assert.Equal("Positive", Assert.Single(dispatcher.ExecuteSync<List<ValidationMessage>>("GetValidations", version)).Name);
+            Assert.Equal("Mailer", Assert.Single(dispatcher.ExecuteSync<List<BotMessage>>("GetInheritedBots", version)).Name);
+            var worklet = Assert.Single(dispatcher.ExecuteSync<List<WorkletMessage>>("GetInheritedTemplateWorklets", version));
+            Assert.Equal("Review", dispatcher.ExecuteSync<WorkletMessage>("GetTemplateWorklet", new TemplateWorkletRequest { WorkletId = worklet.Id, SessionId = sessionId }).Name);
+        }
+
+        [Fact]
+        public void AListDomainsItemsAreFilteredAndDescribedThroughTheDataSourceOperations()
+        {
+            var template = Tree(CreateTemplateWithItems("Paint").PackageId).SubItems[0];
+            Guid colorsId = new Guid(template.DataDomains.DataDomain.Single(d => d.Name == "Colors").DomainId);
+
+            var found = dispatcher.ExecuteSync<Qframework.BusinessLayer.Messages.DataSource.DataSourceResponse>("GetDomainDataSourceData",
+                new Qframework.BusinessLayer.Messages.DataSource.DomainDataSourceRequest { DomainId = colorsId, FiterDescriptionString = "gre", SessionId = sessionId });
+            Assert.Equal("G", Assert.Single(found.Data.Tables[0].Rows.Cast<System.Data.DataRow>())["Key"]);
+            Assert.Equal("Red", dispatcher.ExecuteSync<string>("GetDataSourceItemDescription",
+                new Qframework.BusinessLayer.Messages.DataSource.DataSourceItemDescriptionRequest { DomainId = colorsId, Value = "R", SessionId = sessionId }));
+        }
+
+        [Fact]
+        public void TheSitesReadTheFormsAFlowStartsAndRespondsWithAndTheMembersARoleOffers()
+        {
+            var template = Tree(CreateTemplateWithItems("Sites").PackageId).SubItems[0];
+            Guid versionId = template.SubItems[0].PackageId, formId = Guid.NewGuid(), stepId = Guid.NewGuid(), flowId = Guid.NewGuid(), flowStepId = Guid.NewGuid();
+            var workingCopy = (TemplateVersionRequestResponse)dispatcher.ExecuteSync<PackageRequestResponse>("GetPackageTemp", new SimpleTemplateVersionRequestResponse { PackageId = versionId, SessionId = sessionId });
+            workingCopy.CustomForms.CustomForm.Rows.Add(formId.ToString(), "Request form", "", null);
+            workingCopy.FlowFormConfig = new FormConfigurationMessage { CustomFormId = formId };
+            workingCopy.Steps.Add(new TemplateStepMessage { Id = stepId, Name = "Fill", TemplateStepClassId = Guid.NewGuid(), CustomFormId = formId });
+            var role = workingCopy.TemplateRoles.TemplateRole.AddTemplateRoleRow(Guid.NewGuid().ToString(), false, false, true, null, "Clerk", null, "Clerk", 1, null);
+            workingCopy.TemplateRoles.TemplateRoleMember.AddTemplateRoleMemberRow("8f1c2d3e-0000-4000-8000-000000000002", "User", "Administrator", null, role);
+            workingCopy.SessionId = sessionId;
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
+            dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(versionId) { SessionId = sessionId });
+            using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+                Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery("INSERT INTO flow (id, tenant_id, template_version_id, status) VALUES (@flow, @tenant, @version, 0); " +
+                    "INSERT INTO flow_step (id, flow_id, template_step_id, status) VALUES (@flowStep, @flow, @step, 0)", context,
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "flow", flowId), Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "flowStep", flowStepId),
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "tenant", new Guid("8f1c2d3e-0000-4000-8000-000000000001")),
+                    Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "version", versionId), Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "step", stepId));
+
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = "8f1c2d3e-0000-4000-8000-000000000002";
+            variables["TenantId"] = "8f1c2d3e-0000-4000-8000-000000000001";
+            try
+            {
+                var forms = new Fennorix.BackEnd.BusinessActions.Templates.CustomFormAction(actionId);
+                Assert.True(Assert.Single(forms.GetStartFlowCustomFormById(template.PackageId, versionId).CustomForm).IsMvc);
+                Assert.Equal("Request form", forms.GetFlowCustomFormById(flowId).CustomForm[0].Name);
+                Assert.Equal(0, forms.GetFlowEditCustomFormById(flowId).CustomForm.Count);
+                Assert.Equal("Request form", Assert.Single(forms.GetTaskResponseCustomFormById(flowId, flowStepId).CustomForm).Name);
+                Assert.Null(forms.GetTaskResponseCustomFormFromDesignerIdById(flowId, flowStepId));
+                using (var context = new Qframework.Common.DataLayer.DataAccessContext())
+                    Qframework.Common.DataLayer.DataAccessHelper.ExecuteNonQuery("UPDATE custom_form SET from_designer_id = @id WHERE id = @id", context, Qframework.Common.DataLayer.DataAccessHelper.CreateParameter(context, "id", formId));
+                Assert.Equal(formId.ToString(), forms.GetTaskResponseCustomFormFromDesignerIdById(flowId, flowStepId));
+                var options = new Fennorix.BackEnd.BusinessActions.Templates.TemplateRoleAction(actionId).GetTemplateRoleMembersOptions(new TemplateRoleMemberOptionsRequest { RoleId = new Guid(role.Id), Search = "admin" });
+                Assert.Equal(Qframework.Common.SecurityMemberType.User, Assert.Single(options).SecurityMemberType);
+            }
+            finally
+            {
+                BusinessActionPipelineVariables.Release(actionId);
+            }
         }
     }
 }

@@ -154,6 +154,44 @@ namespace Fennorix.Flows.Tests
             return builder;
         }
 
+        /// <summary>
+        /// Start, a call activity that starts a flow of the child version and waits for it, its
+        /// Amount handed on and its Result taken back, end; the child is Standard's High formula.
+        /// </summary>
+        public static TemplateVersionBuilder Call(out TemplateVersionBuilder child)
+        {
+            child = new TemplateVersionBuilder();
+            var childStart = child.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var formula = child.AddStep("High", typeof(Fennorix.Bpmn.RunTime.Activities.FormulaTask), child.Formula(FormulaOperator.Add));
+            var childEnd = child.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            child.Connect(childStart, formula);
+            child.Connect(formula, childEnd);
+            var builder = new TemplateVersionBuilder();
+            var call = new CallActivityConfiguration { TemplateVersionId = child.VersionId, UseProductionVersion = false, WaitForCompletion = true };
+            call.DataMappings.Add(new ItemMapping { SourceId = builder.Amount, TargetId = child.Amount });
+            call.DataMappings.Add(new ItemMapping { SourceId = builder.Result, TargetId = child.Result });
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var step = builder.AddStep("Call", typeof(Fennorix.Bpmn.RunTime.Activities.CallActivity), call);
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, step);
+            builder.Connect(step, end);
+            return builder;
+        }
+
+        /// <summary>
+        /// Start, a C# script task with the given code, end.
+        /// </summary>
+        public static TemplateVersionBuilder Script(string code)
+        {
+            var builder = new TemplateVersionBuilder();
+            var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var script = builder.AddStep("Double", typeof(Fennorix.Bpmn.RunTime.Activities.ScriptTask), new ScriptTaskConfiguration { Code = code, Language = ScriptingLanguage.CSharp });
+            var end = builder.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            builder.Connect(start, script);
+            builder.Connect(script, end);
+            return builder;
+        }
+
         private FormulaTaskConfiguration Formula(FormulaOperator formulaOperator)
         {
             var formula = new FormulaTaskConfiguration();
@@ -314,6 +352,110 @@ namespace Fennorix.Flows.Tests
                 Assert.Contains("Subject: Flow Review 7", text);
                 Assert.Contains("reviewer@localhost", text);
             }
+        }
+
+        private const string DoubleScript = "using Fennorix.Steps.Configuration.Scripting; public class Double : CodeBase, ICodeScript { " +
+            "public void Execute() { Context.Flow.GetData(\"Result\").Value = (decimal)Context.Flow.GetData(\"Amount\").Value * 2; } " +
+            "public int GetMaximumInstanceCount() { return 1; } public void WriteParameters() { } public bool IsParameterMappedToApplicationData(string name) { return false; } }";
+
+        [Fact]
+        public void ScriptTaskCompilesItsCodeAndWritesTheFlowData()
+        {
+            var version = TemplateVersionBuilder.Script(DoubleScript);
+            version.Save();
+            FlowResponse flow = Start(version, "21");
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("42", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void ScriptThatDoesNotCompileFailsItsThread()
+        {
+            var version = TemplateVersionBuilder.Script(DoubleScript.Replace("(decimal)", "(nothing)"));
+            version.Save();
+            FlowResponse flow = Start(version, "21");
+
+            Assert.Equal(ThreadStatus.Failed, Run(id => new FlowAction(id).GetFlowThreadsById(flow.FlowId)).Single().Status);
+            Assert.Null(Data(flow.FlowId, version.Result));
+        }
+
+        /// <summary>
+        /// The task site's calls, through the Backend API served by WebHost: the administrator's
+        /// task form, and a response that changes the data the gateway decides on.
+        /// </summary>
+        [Fact]
+        public void TaskSiteReadsTheTaskFormAndRespondsThroughTheBackendApi()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "150");
+            FlowStepMessage task = WaitingTask(flow.FlowId);
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            WebHost.Server.Start(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../016_FennorixBackendAPI")), port, "/api");
+            var config = new Qframework.Client.ServerConfig("http://127.0.0.1:" + port + "/api", "FennorixWebSite", "TaskAngular");
+            var session = new Qframework.Client.Session.SessionManager().LoginAsync(config, "administrator", "Fennorix.2026", "127.0.0.1", null, null, null, false).Result;
+            var connector = new Qframework.Client.Connector(config, () => session.SessionId, () => session.TenantId);
+
+            var form = connector.Put<Newtonsoft.Json.Linq.JObject>("GetTaskRenderInfo", new { FlowId = flow.FlowId, TaskId = task.FlowStepId, TaskToId = task.StepTos.Single().FlowStepToId });
+            Assert.Equal("Review", (string)form["TaskName"]);
+            Assert.Equal("OK", (string)form["ResponsesConfiguration"]["Responses"][0]["Key"]);
+            connector.Post<Newtonsoft.Json.Linq.JObject>("RespondTask", new
+            {
+                FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, ResponseKey = "OK",
+                DataIdsWithValues = new[] { new KeyValuePair<Guid, string>(version.Amount, "40") }, Comment = "Lower"
+            });
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("39", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void CallActivityWaitsForTheFlowItStartsAndTakesBackItsResult()
+        {
+            TemplateVersionBuilder child;
+            var version = TemplateVersionBuilder.Call(out child);
+            child.Save();
+            version.Save();
+            FlowResponse flow = Start(version, "10");
+            Assert.Equal(FlowStatus.Active, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("11", Data(flow.FlowId, version.Result));
+        }
+
+        [Fact]
+        public void StageAlertIsMarkedReadOnceByItsFirstReader()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            FlowResponse flow = Start(version, "150");
+            Guid stageId = Guid.NewGuid();
+            using (var context = new DataAccessContext())
+            {
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_stage (id, flow_id, stage_id, time_started) VALUES (@id, @flow, @id, now())", context,
+                    DataAccessHelper.CreateParameter(context, "id", stageId), DataAccessHelper.CreateParameter(context, "flow", flow.FlowId));
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_stage_to (flow_stage_id, member_id, is_expected_time) VALUES (@id, @member, true)", context,
+                    DataAccessHelper.CreateParameter(context, "id", stageId), DataAccessHelper.CreateParameter(context, "member", AdministratorId));
+            }
+            var request = new FlowStageToRequest { FlowId = flow.FlowId, StageId = stageId, MemberId = AdministratorId, IsExpectedTime = true };
+
+            Run(id => new StageAction(id).SetStageAlertAsRead(request));
+            Func<object> read = () => { using (var context = new DataAccessContext()) return DataAccessHelper.ExecuteScalar("SELECT time_read FROM flow_stage_to WHERE flow_stage_id = @id", context, DataAccessHelper.CreateParameter(context, "id", stageId)); };
+            object first = read();
+            Run(id => new StageAction(id).SetStageAlertAsRead(request));
+
+            Assert.IsType<DateTime>(first);
+            Assert.Equal(first, read());
         }
 
         [Fact]

@@ -413,8 +413,11 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                     ((TemplateVersion)package).Connections = ((TemplateVersion)stored).Connections;
                     ((TemplateVersion)package).GraphicConfiguration = ((TemplateVersion)stored).GraphicConfiguration;
                     ((TemplateVersion)package).GraphXml = ((TemplateVersion)stored).GraphXml;
+                    ((TemplateVersion)package).FlowFormConfiguration = ((TemplateVersion)stored).FlowFormConfiguration;
+                    ((TemplateVersion)package).FlowEditFormConfiguration = ((TemplateVersion)stored).FlowEditFormConfiguration;
                     DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).Update((TemplateVersion)package, context);
                     DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).UpdateSteps((TemplateVersion)package, context);
+                    DataAdapterFactory.Instance.GetTemplateVersionDataAdapter(this.TenantId).UpdateFormConfiguration((TemplateVersion)package, context);
                 }
                 this.Packages.SetCheckedInState(package, context);
                 this.Packages.WriteLogEntry(LogSource, "CheckIn", this.UserId, package.Id, null, null, req.Comment, context);
@@ -547,6 +550,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             using (var context = new DataAccessContext())
             {
                 var message = ExportHelper.Transform(this.ReadTree(req.PackageId, true, context));
+                this.ExportItems(message, context);
                 this.Packages.WriteLogEntry(LogSource, "Export", this.UserId, req.PackageId, null, null, null, context);
                 return message;
             }
@@ -571,6 +575,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 if (container is TemplateVersion)
                     throw new FunctionalException(Resources.PackageImportNameError);
                 this.Import(this.CopyTree(package, copyManager), container, created, context);
+                this.ImportItems(req.Package, copyManager, context);
                 this.Packages.WriteLogEntry(LogSource, "Import", this.UserId, container.Id, null, null, string.Join(", ", created), context);
                 context.Commit();
             }
@@ -740,6 +745,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 versionResponse.IsBpmn = version.IsBpmn;
                 versionResponse.IsAIGenerated = version.IsAIGenerated;
                 versionResponse.AllowStartAsGuest = version.AllowStartAsGuest;
+                versionResponse.FlowFormConfig = Fennorix.DataLayer.Templates.TemplateVersionDataAdapters.TemplateVersionDataAdapter.ToMessage(version.FlowFormConfiguration);
+                versionResponse.FlowEditFormConfig = Fennorix.DataLayer.Templates.TemplateVersionDataAdapters.TemplateVersionDataAdapter.ToMessage(version.FlowEditFormConfiguration);
                 versionResponse.Steps = version.Steps.ConvertAll(ToStepMessage);
                 versionResponse.Connections = version.Connections.ConvertAll(ToConnectionMessage);
                 versionResponse.GraphicConfigurationXml = version.GraphicConfiguration == null ? null : ToDocument(version.GraphicConfiguration);
@@ -890,7 +897,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             return value ?? DBNull.Value;
         }
 
-        private static TemplateDataMessage ToDataMessage(IEnumerable<TemplateData> data)
+        internal static TemplateDataMessage ToDataMessage(IEnumerable<TemplateData> data)
         {
             var message = new TemplateDataMessage();
             foreach (var item in data)
@@ -921,7 +928,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             }).ToList();
         }
 
-        private static TemplateRoleMessage ToRoleMessage(IEnumerable<TemplateRole> roles)
+        internal static TemplateRoleMessage ToRoleMessage(IEnumerable<TemplateRole> roles)
         {
             var message = new TemplateRoleMessage();
             foreach (var role in roles)
@@ -1054,6 +1061,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 GraphicConfigurationXml = ToDocument(step.GraphicConfiguration),
                 ResponsesXml = ToDocument(step.Responses),
                 Scope = string.IsNullOrEmpty(step.Scope) ? null : SerializationUtility.XmlToObject<ScopeMessage>(step.Scope),
+                StageId = step.StageId,
+                ReferencedWorkletId = step.ReferencedWorkletId,
+                AddresseeRoles = new List<Guid>(step.AddresseeRoles),
             };
         }
 
@@ -1071,6 +1081,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 GraphicConfiguration = FromDocument(message.GraphicConfigurationXml),
                 Responses = FromDocument(message.ResponsesXml),
                 Scope = message.Scope == null ? null : SerializationUtility.ObjectToXmlString(message.Scope),
+                StageId = message.StageId,
+                ReferencedWorkletId = message.ReferencedWorkletId,
+                AddresseeRoles = new List<Guid>(message.AddresseeRoles ?? new List<Guid>()),
             };
         }
 

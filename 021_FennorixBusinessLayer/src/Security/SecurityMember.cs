@@ -7,7 +7,7 @@ namespace Fennorix.BusinessLayer.Security
     /// A member of the organization that security roles and groups can hold: a node, a group or a
     /// user.
     /// </summary>
-    public class SecurityMember : Fennorix.BusinessLayer.Interfaces.IFlowRoleMember
+    public class SecurityMember : Fennorix.BusinessLayer.Interfaces.IFlowRoleMember, Fennorix.BusinessLayer.Interfaces.ITemplateRoleMember
     {
         public Guid Id { get; set; }
 

@@ -82,13 +82,13 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Name {
+        public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
             }
         }
 
-        internal static string New {
+        public static string New {
             get {
                 return ResourceManager.GetString("New", resourceCulture);
             }
@@ -100,7 +100,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Product {
+        public static string Product {
             get {
                 return ResourceManager.GetString("Product", resourceCulture);
             }
@@ -148,7 +148,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Type {
+        public static string Type {
             get {
                 return ResourceManager.GetString("Type", resourceCulture);
             }
@@ -157,6 +157,18 @@ namespace Fennorix.Common.Properties {
         internal static string WebServiceConnection {
             get {
                 return ResourceManager.GetString("WebServiceConnection", resourceCulture);
+            }
+        }
+
+        public static string TempAttachmentNotFoundInLocalStorage {
+            get {
+                return ResourceManager.GetString("TempAttachmentNotFoundInLocalStorage", resourceCulture);
+            }
+        }
+
+        public static string UnknownAssembliesCodeExecutionErrorMessage {
+            get {
+                return ResourceManager.GetString("UnknownAssembliesCodeExecutionErrorMessage", resourceCulture);
             }
         }
     }

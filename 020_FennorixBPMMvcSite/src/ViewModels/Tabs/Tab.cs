@@ -17,6 +17,13 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
         private bool isPreview;
         private Guid? tempId;
 
+        public Tab(Guid containerId, bool readOnly, PackageBaseModel resource)
+        {
+            this.containerId = containerId;
+            this.isReadonly = readOnly;
+            this.packageBase = resource;
+        }
+
         public Guid ContainerId
         {
             get { return containerId; }

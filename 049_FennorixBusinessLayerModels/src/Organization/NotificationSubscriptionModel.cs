@@ -1,0 +1,14 @@
+using Qframework.Common;
+
+namespace Fennorix.BusinessLayer.Models.Organization
+{
+    /// <summary>
+    /// A browser's or device's push subscription for the current user: its service and token.
+    /// </summary>
+    public class NotificationSubscriptionModel
+    {
+        public PushNotificationServiceType PushNotificationServiceType { get; set; }
+
+        public string Token { get; set; }
+    }
+}
