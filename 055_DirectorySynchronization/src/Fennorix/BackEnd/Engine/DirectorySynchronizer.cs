@@ -152,8 +152,9 @@ namespace Fennorix.BackEnd.Engine
                 {
                     client = current.AcceptTcpClient();
                 }
-                catch (SocketException)
+                catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException)
                 {
+                    // The listener was stopped.
                     return;
                 }
                 using (client)
