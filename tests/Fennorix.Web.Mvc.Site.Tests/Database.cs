@@ -17,9 +17,9 @@ namespace Fennorix.Web.Mvc.Site.Tests
         /// A template in the root package, named as given, with its production version and a flow
         /// of that version whose task waits for the administrator.
         /// </summary>
-        public static void AddTemplateWithATask(string templateName, string taskName)
+        public static (string Template, string Version, string Flow, string Step, string StepTo) AddTemplateWithATask(string templateName, string taskName)
         {
-            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString();
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString(), stepTo = Guid.NewGuid().ToString();
             Run($@"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES
                      ('{template}', '{TenantId}', '{RootPackageId}', 'Template', '{templateName}'),
                      ('{version}', '{TenantId}', '{template}', 'Version', 'V1');
@@ -27,7 +27,8 @@ namespace Fennorix.Web.Mvc.Site.Tests
                    INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);
                    INSERT INTO flow (id, tenant_id, template_version_id, name, status, starter_user_id) VALUES ('{flow}', '{TenantId}', '{version}', 'A flow', 0, '{AdministratorId}');
                    INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{step}', '{flow}', '{Guid.NewGuid()}', '{taskName}', 0);
-                   INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{Guid.NewGuid()}', '{step}', '{flow}', '{AdministratorId}', 0);");
+                   INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{stepTo}', '{step}', '{flow}', '{AdministratorId}', 0);");
+            return (template, version, flow, step, stepTo);
         }
 
         private static void Run(string sql)

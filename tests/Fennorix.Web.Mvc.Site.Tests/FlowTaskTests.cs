@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using Xunit;
+
+namespace Fennorix.Web.Mvc.Site.Tests
+{
+    public class FlowTaskTests
+    {
+        [Fact]
+        public void ATaskRespondedThroughTheFlowFormConfirmsTheResponse()
+        {
+            var task = Database.AddTemplateWithATask("Template " + System.Guid.NewGuid().ToString("N"), "Approve");
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                var respond = new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "FlowId", task.Flow }, { "FlowStepId", task.Step }, { "FlowStepToId", task.StepTo }, { "VersionId", task.Version }, { "TaskResponse.Value", "Approved" }
+                });
+                var responded = browser.PostAsync("CustomForms/Flow/DisplayTask", respond).Result;
+
+                Assert.Equal(HttpStatusCode.Redirect, responded.StatusCode);
+                Assert.Contains("DisplayConfirmationMessage", responded.Headers.Location.ToString());
+            }
+        }
+
+        [Fact]
+        public void AnAttachmentUploadedToAFlowIsDownloaded()
+        {
+            var task = Database.AddTemplateWithATask("Template " + System.Guid.NewGuid().ToString("N"), "Read");
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                var file = new MultipartFormDataContent();
+                file.Add(new ByteArrayContent(Encoding.UTF8.GetBytes("attached text")), "file", "note.txt");
+                var uploaded = browser.PostAsync("Attachments/UploadAttachment?flowId=" + task.Flow + "&maxAttachmentSize=1000", file).Result.Content.ReadAsStringAsync().Result;
+                var id = System.Text.RegularExpressions.Regex.Match(uploaded, "data-id=\"([0-9a-f-]{36})\"").Groups[1].Value;
+                var downloaded = browser.GetByteArrayAsync("Attachments/Download?idFile=" + id + "&fileVersion=0&flowId=" + task.Flow).Result;
+
+                Assert.Contains("data-result=\"OK\"", uploaded);
+                Assert.Equal("attached text", Encoding.UTF8.GetString(downloaded));
+            }
+        }
+    }
+}
