@@ -25,6 +25,8 @@ namespace Fennorix.Backend.API.Handlers
 
             request.Properties.Add(ActionConstants.BusinessActionPipelineVariablesKey, guid);
             BusinessActionPipelineVariables.AddNew(guid);
+            // The tenant of a call that opens no session is its TenantId header; a session sets its own.
+            PipelineVariablesHelper.GetVariables(request)["TenantId"] = PipelineVariablesHelper.GetHeaderGuid(request, "TenantId").ToString();
 
             // The store is released in finally so it is freed even when the inner handler throws
             // or is cancelled.

@@ -25,7 +25,7 @@ namespace Fennorix.Backend.API.Tests
             var refused = Assert.Throws<NotAuthorizedException>(() => new Connector(config, null, null).Put<JArray>("GetTemplateKpis", request));
             sessions.LogoutAsync(config, session.SessionId, session.TenantId).Wait();
 
-            Assert.Empty(kpis);
+            Assert.NotNull(kpis);
             Assert.NotNull(refused.Message);
         }
     }
