@@ -48,8 +48,10 @@ namespace WebApi.OutputCache.V2
                 return;
             }
 
-            var generator = (ICacheKeyGenerator)Activator.CreateInstance(CacheKeyGenerator);
-            var key = generator.MakeCacheKey(actionContext, new MediaTypeHeaderValue("application/json"));
+            // Without a key generator the key is the action's and its query's.
+            var key = CacheKeyGenerator == null
+                ? actionContext.ControllerContext.ControllerDescriptor.ControllerName + "-" + actionContext.ActionDescriptor.ActionName + actionContext.Request.RequestUri.Query
+                : ((ICacheKeyGenerator)Activator.CreateInstance(CacheKeyGenerator)).MakeCacheKey(actionContext, new MediaTypeHeaderValue("application/json"));
             actionContext.Request.Properties[KeyProperty] = key;
             if (Store.Get(key) is CachedReply cached)
             {
