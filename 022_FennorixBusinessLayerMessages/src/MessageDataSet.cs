@@ -50,7 +50,7 @@ namespace Fennorix.BusinessLayer.Messages
     /// enumerates its rows as TRow.
     /// </summary>
     [Serializable]
-    public abstract class MessageDataTable<TRow> : DataTable, IEnumerable<TRow> where TRow : DataRow
+    public abstract partial class MessageDataTable<TRow> : DataTable, IEnumerable<TRow> where TRow : DataRow
     {
         protected MessageDataTable(string name)
         {

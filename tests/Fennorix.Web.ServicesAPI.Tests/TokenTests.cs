@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -53,6 +54,32 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.Equal("invalid_grant", (string)error["error"]);
             Assert.Equal(HttpStatusCode.Unauthorized, Call(null).StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, Call("bm90IGEgdG9rZW4").StatusCode);
+        }
+
+        [Fact]
+        public void TheTokenListsTheUsersOfAGroup()
+        {
+            var group = Guid.NewGuid();
+            Psql($"INSERT INTO app_group (id, tenant_id, node_id, name) VALUES ('{group}', '{Services.TenantId}', '11111111-1111-1111-1111-111111111111', 'REST readers'); INSERT INTO group_member VALUES ('{group}', '8f1c2d3e-0000-4000-8000-000000000002');");
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+            var request = new HttpRequestMessage(HttpMethod.Get, $"api/WebOrganization/GetUsersInGroup?groupId={group}&excludeSubNodeMembers=false");
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            var answer = Client.SendAsync(request).Result;
+
+            var users = JArray.Parse(answer.Content.ReadAsStringAsync().Result);
+            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+            Assert.Equal("administrator", (string)Assert.Single(users)["LoginName"]);
+        }
+
+        internal static void Psql(string sql)
+        {
+            var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q -c \"" + sql + "\"") { UseShellExecute = false };
+            start.EnvironmentVariables["PGPASSWORD"] = "fennorix";
+            using (var psql = Process.Start(start))
+            {
+                psql.WaitForExit();
+                Assert.Equal(0, psql.ExitCode);
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// A bot's job with the flow data it reads and writes.
     /// </summary>
     [Serializable]
-    public class BotJobMessage : InteractionMessage, IFlowRequest
+    public partial class BotJobMessage : InteractionMessage, IFlowRequest
     {
         public Guid FlowId { get; set; }
 

@@ -10,7 +10,7 @@ namespace Fennorix.BusinessLayer.Messages.Organization
     /// of its members.
     /// </summary>
     [Serializable]
-    public class GroupRequestResponse : BaseRequestWithSession
+    public partial class GroupRequestResponse : BaseRequestWithSession
     {
         public GroupRequestResponse()
         {

@@ -4,7 +4,7 @@ using Qframework.BackEnd.Messages;
 namespace Fennorix.BusinessLayer.Messages.Organization
 {
     [Serializable]
-    public class GroupUsersRequest : BaseRequestWithSession
+    public partial class GroupUsersRequest : BaseRequestWithSession
     {
         public Guid GroupId { get; set; }
 

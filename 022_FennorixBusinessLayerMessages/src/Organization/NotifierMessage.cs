@@ -8,7 +8,7 @@ namespace Fennorix.BusinessLayer.Messages.Organization
     /// A notification service of a user: whether it is on and the mail format it sends.
     /// </summary>
     [Serializable]
-    public class NotifierMessage
+    public partial class NotifierMessage
     {
         public NotifierMessage()
         {

@@ -12,7 +12,7 @@ namespace Fennorix.BusinessLayer.Messages.Organization
     /// with its sub-nodes when they were asked for; nodes sort by name.
     /// </summary>
     [Serializable]
-    public class OrganizationNodeRequestResponse : BaseRequestWithSession, IOrganizationNodeRequest, ISecurityMemberResponse, IComparable<OrganizationNodeRequestResponse>
+    public partial class OrganizationNodeRequestResponse : BaseRequestWithSession, IOrganizationNodeRequest, ISecurityMemberResponse, IComparable<OrganizationNodeRequestResponse>
     {
         public OrganizationNodeRequestResponse()
         {

@@ -4,7 +4,7 @@ using Qframework.BackEnd.Messages;
 namespace Fennorix.BusinessLayer.Messages.Organization
 {
     [Serializable]
-    public class UserByLogonRequest : BaseRequestWithSession
+    public partial class UserByLogonRequest : BaseRequestWithSession
     {
         public string LoginName { get; set; }
     }

@@ -157,9 +157,7 @@ namespace Fennorix.Web.ServicesAPI.Messages
         internal static void TransformItem(SimpleNotifierMessage requestNotifier, Fennorix.BusinessLayer.Messages.Organization.NotifierMessage notifier)
         {
             notifier.Enabled = requestNotifier.Enabled;
-            // The request's mail format text is parsed into the framework enum; text that matches
-            // no member is left to ParseEnum.
-            notifier.SelectedMailFormat = GlobalizationHelper.ParseEnum<Qframework.Common.MailFormat>(requestNotifier.MailFormat);
+            notifier.SelectedMailFormat = requestNotifier.MailFormat;
             notifier.ServiceName = requestNotifier.ServiceName;
         }
 
@@ -199,11 +197,8 @@ namespace Fennorix.Web.ServicesAPI.Messages
             {
                 foreach (SecurityMemberMessage member in requestGroup.Members)
                 {
-                    Fennorix.BusinessLayer.Messages.Security.SecurityMemberMessage.SecurityMemberRow responseMember = group.Members.SecurityMember.NewSecurityMemberRow();
-
-                    Transformer.TransformItem(member, responseMember);
-
-                    group.Members.SecurityMember.AddSecurityMemberRow(responseMember);
+                    // The business group keeps its members by id.
+                    group.Members.Add(member.Id);
                 }
             }
 
@@ -591,10 +586,9 @@ namespace Fennorix.Web.ServicesAPI.Messages
 
             List<SecurityMemberMessage> responseMembers = new List<SecurityMemberMessage>();
 
-            foreach (Fennorix.BusinessLayer.Messages.Security.SecurityMemberMessage.SecurityMemberRow member in group.Members.SecurityMember)
+            foreach (Guid member in group.Members)
             {
-                SecurityMemberMessage responseMember = new SecurityMemberMessage();
-                Transformer.TransformItem(member, responseMember);
+                SecurityMemberMessage responseMember = new SecurityMemberMessage() { Id = member };
 
                 responseMembers.Add(responseMember);
             }
@@ -973,23 +967,23 @@ namespace Fennorix.Web.ServicesAPI.Messages
                 packageMessage.ContainerId = packageRequestResponse.ContainerId;
                 packageMessage.TimeCreated = packageRequestResponse.TimeCreated;
                 packageMessage.TimeLastModified = packageRequestResponse.TimeLastModified;
-                packageMessage.CreatedBy = packageRequestResponse.CreatedBy;
-                packageMessage.ModifiedBy = packageRequestResponse.ModifiedBy;
-                packageMessage.Owner = packageRequestResponse.Owner;
+                packageMessage.CreatedBy = Convert.ToString(packageRequestResponse.CreatedBy);
+                packageMessage.ModifiedBy = Convert.ToString(packageRequestResponse.ModifiedBy);
+                packageMessage.Owner = Convert.ToString(packageRequestResponse.Owner);
                 // TemplateVersionRequestResponse is tested first; if it derives from
                 // TemplateRequestResponse, swapping the two checks would report versions as
                 // templates.
                 if (packageRequestResponse is TemplateVersionRequestResponse)
                 {
-                    packageMessage.PackageType = PackageType.Version;     // TemplateVersion
+                    packageMessage.PackageType = Fennorix.Common.PackageType.Version;     // TemplateVersion
                 }
                 else if (packageRequestResponse is TemplateRequestResponse)
                 {
-                    packageMessage.PackageType = PackageType.Template;     // Template
+                    packageMessage.PackageType = Fennorix.Common.PackageType.Template;     // Template
                 }
                 else // para no regresar null, se pone Package
                 {
-                    packageMessage.PackageType = PackageType.Package;    // Package
+                    packageMessage.PackageType = Fennorix.Common.PackageType.Package;    // Package
                 }
             }
 
