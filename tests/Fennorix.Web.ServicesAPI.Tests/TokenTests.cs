@@ -71,6 +71,22 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.Equal("administrator", (string)Assert.Single(users)["LoginName"]);
         }
 
+        [Fact]
+        public void StartingAFlowWithTheTokenIsRefusedWithoutALicence()
+        {
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString();
+            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'REST start'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
+                + $" INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}'); INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);");
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+            var request = new HttpRequestMessage(HttpMethod.Post, $"api/WebStart/StartFlowNow?templateId={template}&name=From%20REST") { Content = new StringContent("") };
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            var answer = Client.SendAsync(request).Result;
+
+            // The back end's licence check refuses the start (no installation here holds a licence); the connector reports it as not authorized.
+            Assert.Equal(HttpStatusCode.Unauthorized, answer.StatusCode);
+            Assert.Contains("No licence covers ActiveFlows", answer.Content.ReadAsStringAsync().Result);
+        }
+
         internal static void Psql(string sql)
         {
             var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q -c \"" + sql + "\"") { UseShellExecute = false };

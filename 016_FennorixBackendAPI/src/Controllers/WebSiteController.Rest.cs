@@ -1,9 +1,12 @@
 using Fennorix.Backend.API.Filters;
 using Fennorix.Backend.API.Handlers;
+using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.BusinessActions.Organization;
+using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.Common;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using System.Web.Http;
 
 namespace Fennorix.Backend.API.Controllers
@@ -19,6 +22,24 @@ namespace Fennorix.Backend.API.Controllers
         public List<SimpleUserMessage> GetUsersInGroup(GroupUsersRequest req)
         {
             return new GroupAction(this.ActionId).GetUsersInGroup(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public FlowMessage GetNewFlow(NewFlowRequest req)
+        {
+            // A request without a version starts the template's production version.
+            if (req.VersionId == System.Guid.Empty)
+                req.VersionId = ((Fennorix.BusinessLayer.Messages.Templates.TemplateRequestResponse)PackageAction.GetPackageById(req.TemplateId)).ProductionVersionId;
+            return new FlowAction(this.ActionId).GetNewFlow(req);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [FlowValidationWithLicense(PackageOperation.Open, PackageRequestType.Primary, logLevel: 0, validateOnUserBasedLicensing: new LicenseItem[] { LicenseItem.ActiveFlows, LicenseItem.FlowOnlineAvailable })]
+        public async Task<FlowResponse> StartFlow(FlowMessage req)
+        {
+            return await new FlowAction(this.ActionId).StartFlowAsync(req);
         }
     }
 }

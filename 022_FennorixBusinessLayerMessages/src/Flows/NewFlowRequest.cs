@@ -8,7 +8,7 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// Names the template version a new flow would start from.
     /// </summary>
     [Serializable]
-    public class NewFlowRequest : BaseRequestWithSession
+    public partial class NewFlowRequest : BaseRequestWithSession
     {
         public Guid TemplateId { get; set; }
 

@@ -27,6 +27,8 @@ namespace Fennorix.Web.Mvc.Properties {
 
         public static string ChartFlowTrackingByStage => ResourceManager.GetString("ChartFlowTrackingByStage", resourceCulture);
 
+        public static string InvalidTaskResponse => ResourceManager.GetString("InvalidTaskResponse", resourceCulture);
+
         public static string IconList => ResourceManager.GetString("IconList", resourceCulture);
 
         public static string InvalidRecaptchaToken => ResourceManager.GetString("InvalidRecaptchaToken", resourceCulture);

@@ -5,6 +5,7 @@ using Fennorix.Web.ServicesAPI.Messages;
 using System;
 using System.Threading.Tasks;
 using System.Web.Mvc;
+using FlowMessage = Fennorix.BusinessLayer.Messages.Flows.FlowMessage;
 
 namespace Fennorix.Web.ServicesAPI.Controllers
 {
