@@ -30,15 +30,16 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         }
 
         /// <summary>
-        /// The package operations the session's user may do on the package; names that are no
-        /// package operation are left out.
+        /// The package operations the session's user may do on the package, with those given on its
+        /// containers where includeInherited; names that are no package operation are left out.
         /// </summary>
         public List<PackageOperation> GetMyPackageSecurityDescriptorModel(Guid packageId, bool includeInherited)
         {
             using (var context = new DataAccessContext())
             {
                 PackageOperation operation;
-                return DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetPackageSecurityDescriptor(new User(UserId), packageId, context)
+                var packages = includeInherited ? DataAdapterFactory.Instance.GetPackageDataAdapter(TenantId).GetPackageParents(packageId, context) : new List<Guid> { packageId };
+                return packages.SelectMany(package => DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetPackageSecurityDescriptor(new User(UserId), package, context)).Distinct()
                     .Where(name => Enum.TryParse(name, out operation)).Select(name => (PackageOperation)Enum.Parse(typeof(PackageOperation), name)).ToList();
             }
         }

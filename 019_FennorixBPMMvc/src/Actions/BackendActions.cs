@@ -20,7 +20,7 @@ namespace Fennorix.BPM.Mvc.Actions
         /// <summary>
         /// Whether checking a template in asks for a comment (the tenant's system parameter).
         /// </summary>
-        public bool IsCheckinCommentRequired => bool.TryParse(SessionManager.Connector.Get<string>("GetPublicSystemParameter", new { name = "CheckinCommentRequired", tenantId = SessionManager.SessionTenantId }), out var required) && required;
+        public bool IsCheckinCommentRequired => bool.TryParse(SessionManager.Connector.Get<string>("GetPublicSystemParameter", new { parameterName = "CheckinCommentRequired", tenantId = SessionManager.SessionTenantId }), out var required) && required;
 
         /// <summary>
         /// The package operations a package's security settings assign.

@@ -64,9 +64,9 @@ namespace Fennorix.BPM.Mvc.Actions
             return model;
         }
 
-        public Task<PackageModel> GetPackageTemp(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
+        public async Task<PackageModel> GetPackageTemp(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return SessionManager.Connector.GetAsync<PackageModel>("GetPackageTemp", new { packageId });
+            return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTemp", new { packageId }));
         }
 
         public Task<TemplateModel> GetTemplateTemp(Guid templateId, CancellationToken cancellationToken = default(CancellationToken))
@@ -104,14 +104,15 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync("UpdateTemplateVersionTemp", version);
         }
 
-        public Task<PackageModel> CreateNewPackage(Guid containerId, string name, string description)
+        public async Task<PackageModel> CreateNewPackage(Guid containerId, string name, string description)
         {
-            return SessionManager.Connector.PostAsync<PackageModel>("CreateNewPackage", new { containerId, name, description });
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CreateNewPackage", new { containerId, name, description }));
         }
 
-        public Task<TemplateModel> CreateNewTemplate(Guid containerId, string name, string description, Guid templatePatternId, bool isBpmn, bool createParentPackage)
+        public async Task<TemplateModel> CreateNewTemplate(Guid containerId, string name, string description, Guid templatePatternId, bool isBpmn, bool createParentPackage)
         {
-            return SessionManager.Connector.PostAsync<TemplateModel>("CreateNewTemplate", new { containerId, name, description, templatePatternId, isBpmn, createParentPackage });
+            var template = await SessionManager.Connector.PostAsync<PackageRequestResponse>("CreateNewTemplate", new { containerId, name, description, templatePatternId, isBpmn, createParentPackage });
+            return new TemplateModel { Id = template.PackageId, ContainerId = template.ContainerId, Name = template.Name, Description = template.Description, PackageType = PackageType.Template };
         }
 
         public Task<TemplateModel> CreateAIGeneratedTemplate(TemplateModel template, bool createParentPackage, Guid containerId, CancellationToken cancellationToken = default(CancellationToken))
@@ -144,14 +145,14 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync("DeletePackage", new { package.Id });
         }
 
-        public Task<PackageBaseModel> CheckoutPackage(Guid packageId, bool compatibleMode)
+        public async Task<PackageBaseModel> CheckoutPackage(Guid packageId, bool compatibleMode)
         {
-            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckOutPackage", new { packageId, compatibleMode });
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckOutPackage", new { packageId, compatibleMode }));
         }
 
-        public Task<PackageBaseModel> UndoCheckoutPackage(Guid packageId)
+        public async Task<PackageBaseModel> UndoCheckoutPackage(Guid packageId)
         {
-            return SessionManager.Connector.PostAsync<PackageBaseModel>("UndoCheckOutPackage", new { packageId });
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("UndoCheckOutPackage", new { packageId }));
         }
 
         public Task<PackageBaseModel> UndoCheckoutTemplate(Guid packageId)
@@ -192,9 +193,12 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplate", template);
         }
 
-        public Task<PackageBaseModel> CheckInPackage(PackageModel package)
+        /// <summary>
+        /// Checks the package in with the working copy the panels have stored.
+        /// </summary>
+        public async Task<PackageBaseModel> CheckInPackage(PackageModel package)
         {
-            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInPackage", package);
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInPackage", new { packageId = package.Id, package.Name, package.Description, package.Comment }));
         }
 
         public Task<PackageBaseModel> UpdatePackage(SimplePackageRequest package)

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Fennorix.BPM.Mvc.Site.Tests
+{
+    /// <summary>
+    /// The package tree's panels as the designer page calls them, through the Backend API's WebSite operations.
+    /// </summary>
+    public class PackageTreeTests
+    {
+        private const string Root = "e4e28a10-960c-4078-bec7-6f9a3f93e940";
+
+        private static HttpClient Administrator()
+        {
+            var browser = Sites.Browser();
+            browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                { "UserName", "administrator" },
+                { "Password", "Fennorix.2026" }
+            })).Wait();
+            return browser;
+        }
+
+        private static string Read(HttpResponseMessage response)
+        {
+            var body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.StatusCode == HttpStatusCode.OK, response.RequestMessage.RequestUri + " " + response.StatusCode + " " + body);
+            return body;
+        }
+
+        [Fact]
+        public void ATemplateCreatedInTheRootIsCheckedOutCheckedInAndExported()
+        {
+            using (var browser = Administrator())
+            {
+                var name = "Purchase " + Guid.NewGuid().ToString("N").Substring(0, 8);
+                var created = JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "element[ContainerId]", Root },
+                    { "element[Name]", name },
+                    { "element[Description]", "Purchase requests" },
+                    { "element[TemplatePatternId]", Guid.Empty.ToString() },
+                    { "element[IsBpmn]", "false" },
+                    { "element[CreateParentPackage]", "false" }
+                })).Result));
+                var templateId = (string)created["data"]["id"];
+
+                var checkedOut = JObject.Parse(Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result));
+                var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInPackageFromTemp?comment=First&packageId=" + templateId).Result));
+                var export = Read(browser.GetAsync("Package/ExportPackageFile?packageFileName=purchase&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=" + templateId).Result);
+
+                Assert.Contains("<Name>" + name + "</Name>", export);
+                Assert.Equal("CheckedOut", (string)checkedOut["data"]["checkoutStatus"]);
+                Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);
+            }
+        }
+    }
+}
