@@ -33,10 +33,11 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ATemplateCreatedInTheRootIsCheckedOutCheckedInAndExported()
+        public void ATemplateCreatedFromItsPanelIsCheckedOutCheckedInAndExported()
         {
             using (var browser = Administrator())
             {
+                var panel = browser.GetAsync("Package/AddTemplate?containerId=" + Root + "&parentName=Root&parentDescription=x&createParentPackageDefaultValue=false").Result;
                 var name = "Purchase " + Guid.NewGuid().ToString("N").Substring(0, 8);
                 var created = JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
                 {
@@ -53,6 +54,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInPackageFromTemp?comment=First&packageId=" + templateId).Result));
                 var export = Read(browser.GetAsync("Package/ExportPackageFile?packageFileName=purchase&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=" + templateId).Result);
 
+                Assert.Equal(HttpStatusCode.OK, panel.StatusCode);
                 Assert.Contains("<Name>" + name + "</Name>", export);
                 Assert.Equal("CheckedOut", (string)checkedOut["data"]["checkoutStatus"]);
                 Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);

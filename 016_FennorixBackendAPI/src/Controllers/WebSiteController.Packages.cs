@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
@@ -32,6 +33,13 @@ namespace Fennorix.Backend.API.Controllers
         public PackageRequestResponse CreateNewPackage(NewPackageRequest req)
         {
             return PackageAction.CreateNewPackage(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<TemplateRequestResponse> GetSimpleTemplatePatterns()
+        {
+            return new TemplatePatternAction(ActionId).GetTemplatePatternsFromResources();
         }
 
         [HttpPost]

@@ -125,9 +125,10 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync<TemplateVersionModel>("CreateNewTemplateVersion", new { containerId, name, description, templatePatternId, templateVersionPatternId, isBpmn });
         }
 
-        public Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()
+        public async Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()
         {
-            return SessionManager.Connector.GetAsync<List<SimpleTemplatePatternModel>>("GetSimpleTemplatePatterns");
+            return (await SessionManager.Connector.GetAsync<List<TemplateRequestResponse>>("GetSimpleTemplatePatterns"))
+                .Select(pattern => new SimpleTemplatePatternModel { Id = pattern.PackageId, Name = pattern.Name, Description = pattern.Description }).ToList();
         }
 
         public Task<SimpleTemplatePatternModel> GetSimpleTemplatePatternById(Guid templatePatternId)
