@@ -33,7 +33,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ATemplateCreatedFromItsPanelIsCheckedOutCheckedInAndExported()
+        public void ATemplateCreatedFromItsPanelIsCheckedOutCheckedInExportedAndDeleted()
         {
             using (var browser = Administrator())
             {
@@ -53,11 +53,14 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var checkedOut = JObject.Parse(Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result));
                 var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInPackageFromTemp?comment=First&packageId=" + templateId).Result));
                 var export = Read(browser.GetAsync("Package/ExportPackageFile?packageFileName=purchase&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=" + templateId).Result);
+                var item = "{\"Id\":\"" + templateId + "\"}";
+                var deleted = JObject.Parse(Read(browser.PostAsync("Package/DeletePackage", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", item }, { "json", item } })).Result));
 
                 Assert.Equal(HttpStatusCode.OK, panel.StatusCode);
                 Assert.Contains("<Name>" + name + "</Name>", export);
                 Assert.Equal("CheckedOut", (string)checkedOut["data"]["checkoutStatus"]);
                 Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);
+                Assert.Equal("OK", (string)deleted["result"]);
             }
         }
     }

@@ -10,6 +10,7 @@ using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Common;
+using Qframework.BackEnd.Messages;
 using Fennorix.Export.Messages.Templates;
 
 namespace Fennorix.Backend.API.Controllers
@@ -72,6 +73,14 @@ namespace Fennorix.Backend.API.Controllers
         public SimplePackageRequestResponse CheckInPackage(PackageRequestResponse req)
         {
             return PackageAction.CheckInPackage(req);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.Delete)]
+        public VoidResponse DeletePackage(SimplePackageRequestResponse req)
+        {
+            return PackageAction.DeletePackage(req);
         }
 
         [HttpGet]

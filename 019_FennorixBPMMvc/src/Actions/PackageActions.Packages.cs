@@ -143,7 +143,7 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public Task DeletePackage(PackageBaseModel package)
         {
-            return SessionManager.Connector.PostAsync("DeletePackage", new { package.Id });
+            return SessionManager.Connector.PostAsync("DeletePackage", new { packageId = package.Id });
         }
 
         public async Task<PackageBaseModel> CheckoutPackage(Guid packageId, bool compatibleMode)
