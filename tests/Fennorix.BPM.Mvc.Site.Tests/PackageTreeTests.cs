@@ -33,7 +33,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ATemplateCreatedFromItsPanelIsCheckedOutCheckedInExportedAndDeleted()
+        public void ATemplateCreatedFromItsPanelIsCheckedOutGivenADataItemCheckedInExportedAndDeleted()
         {
             using (var browser = Administrator())
             {
@@ -51,13 +51,17 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var templateId = (string)created["data"]["id"];
 
                 var checkedOut = JObject.Parse(Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result));
+                var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"RequestedAmount\",\"Label\":\"Amount\"}]}";
+                var saved = JObject.Parse(Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result));
                 var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInPackageFromTemp?comment=First&packageId=" + templateId).Result));
                 var export = Read(browser.GetAsync("Package/ExportPackageFile?packageFileName=purchase&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=" + templateId).Result);
                 var item = "{\"Id\":\"" + templateId + "\"}";
                 var deleted = JObject.Parse(Read(browser.PostAsync("Package/DeletePackage", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", item }, { "json", item } })).Result));
 
                 Assert.Equal(HttpStatusCode.OK, panel.StatusCode);
+                Assert.Equal("OK", (string)saved["result"]);
                 Assert.Contains("<Name>" + name + "</Name>", export);
+                Assert.Contains("<Name>RequestedAmount</Name>", export);
                 Assert.Equal("CheckedOut", (string)checkedOut["data"]["checkoutStatus"]);
                 Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);
                 Assert.Equal("OK", (string)deleted["result"]);

@@ -77,6 +77,14 @@ namespace Fennorix.Backend.API.Controllers
 
         [HttpPost]
         [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.Update)]
+        public SimplePackageRequestResponse UpdateTemplateTemp(TemplateRequestResponse req)
+        {
+            return PackageAction.UpdatePackageTemp(req);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
         [PackageValidation(PackageOperation.Delete)]
         public VoidResponse DeletePackage(SimplePackageRequestResponse req)
         {

@@ -94,9 +94,16 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync("UpdatePackageTemp", package);
         }
 
+        /// <summary>
+        /// Stores the template's name, description and data as its working copy.
+        /// </summary>
         public Task UpdateTemplateTemp(TemplateModel template)
         {
-            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", template);
+            var data = new TemplateDataMessage();
+            foreach (var item in template.Data)
+                data.TemplateData.Rows.Add(item.Id.ToString(), item.IsArray, item.Name, item.Description, item.DefaultValueForNewInstance,
+                    item.DataDomainId == Guid.Empty ? null : item.DataDomainId.ToString(), item.GroupName, item.LineBlock, item.Label, item.TabOrder, item.ToolTip, null, item.DataDomainName);
+            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data });
         }
 
         public Task UpdateTemplateVersionTemp(TemplateVersionModel version)
