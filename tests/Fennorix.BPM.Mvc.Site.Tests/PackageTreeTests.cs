@@ -33,7 +33,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ATemplateCreatedFromItsPanelIsCheckedOutGivenADataItemCheckedInExportedAndDeleted()
+        public void ATemplateCreatedFromItsPanelIsCheckedOutGivenADataItemAndARoleCheckedInExportedAndDeleted()
         {
             using (var browser = Administrator())
             {
@@ -51,7 +51,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var templateId = (string)created["data"]["id"];
 
                 var checkedOut = JObject.Parse(Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result));
-                var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"RequestedAmount\",\"Label\":\"Amount\"}]}";
+                var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"RequestedAmount\",\"Label\":\"Amount\"}],\"Roles\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"Approver\",\"IsMultiUser\":true}]}";
                 var saved = JObject.Parse(Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result));
                 var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInPackageFromTemp?comment=First&packageId=" + templateId).Result));
                 var export = Read(browser.GetAsync("Package/ExportPackageFile?packageFileName=purchase&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=" + templateId).Result);
@@ -62,6 +62,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Equal("OK", (string)saved["result"]);
                 Assert.Contains("<Name>" + name + "</Name>", export);
                 Assert.Contains("<Name>RequestedAmount</Name>", export);
+                Assert.Contains("<Name>Approver</Name>", export);
                 Assert.Equal("CheckedOut", (string)checkedOut["data"]["checkoutStatus"]);
                 Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);
                 Assert.Equal("OK", (string)deleted["result"]);

@@ -95,7 +95,7 @@ namespace Fennorix.BPM.Mvc.Actions
         }
 
         /// <summary>
-        /// Stores the template's name, description and data as its working copy.
+        /// Stores the template's name, description, data and roles as its working copy.
         /// </summary>
         public Task UpdateTemplateTemp(TemplateModel template)
         {
@@ -103,7 +103,10 @@ namespace Fennorix.BPM.Mvc.Actions
             foreach (var item in template.Data)
                 data.TemplateData.Rows.Add(item.Id.ToString(), item.IsArray, item.Name, item.Description, item.DefaultValueForNewInstance,
                     item.DataDomainId == Guid.Empty ? null : item.DataDomainId.ToString(), item.GroupName, item.LineBlock, item.Label, item.TabOrder, item.ToolTip, null, item.DataDomainName);
-            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data });
+            var roles = new TemplateRoleMessage();
+            foreach (var item in template.Roles)
+                roles.TemplateRole.Rows.Add(item.Id.ToString(), item.IsSystem, item.IsMultiUser, item.RestrictsMemberSelection, item.Rule.ToString(), item.Name, item.Description, item.Label, item.TabOrder, item.ToolTip);
+            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles });
         }
 
         public Task UpdateTemplateVersionTemp(TemplateVersionModel version)
