@@ -5,19 +5,20 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
-using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BackEnd.BusinessActions.Security;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.Common;
-using Qframework.BackEnd.Messages;
 using Fennorix.Export.Messages.Templates;
+using Qframework.BackEnd.Messages;
 
 namespace Fennorix.Backend.API.Controllers
 {
     /// <summary>
-    /// The process designer's package operations: the user's operations on a package, new packages
-    /// and templates, check-out and check-in, and the working copy.
+    /// The process designer's package operations: the user's operations on a package (those its
+    /// containers give included), template patterns, new packages and templates, check-out and
+    /// check-in, the working copy, deletion and the export file.
     /// </summary>
     public partial class WebSiteController
     {
