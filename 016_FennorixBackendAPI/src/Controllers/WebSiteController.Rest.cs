@@ -33,13 +33,5 @@ namespace Fennorix.Backend.API.Controllers
                 req.VersionId = ((Fennorix.BusinessLayer.Messages.Templates.TemplateRequestResponse)PackageAction.GetPackageById(req.TemplateId)).ProductionVersionId;
             return new FlowAction(this.ActionId).GetNewFlow(req);
         }
-
-        [HttpPost]
-        [Session(ToolOperation.WebSite)]
-        [FlowValidationWithLicense(PackageOperation.Open, PackageRequestType.Primary, logLevel: 0, validateOnUserBasedLicensing: new LicenseItem[] { LicenseItem.ActiveFlows, LicenseItem.FlowOnlineAvailable })]
-        public async Task<FlowResponse> StartFlow(FlowMessage req)
-        {
-            return await new FlowAction(this.ActionId).StartFlowAsync(req);
-        }
     }
 }

@@ -238,7 +238,7 @@ namespace Qframework.Web.Mvc.SessionManagement
             }
         }
 
-        private SessionBase StoreSession(SessionResponse response)
+        public SessionBase StoreSession(SessionResponse response)
         {
             if (response == null || response.SessionId == Guid.Empty)
             {

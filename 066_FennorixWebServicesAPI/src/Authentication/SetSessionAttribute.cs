@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Security.Claims;
 using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
@@ -11,13 +10,10 @@ namespace Fennorix.Web.ServicesAPI.Authentication
 {
     /// <summary>
     /// Gives the request's session manager the back-end session of the bearer token, so that the
-    /// actions call the Backend API as the token's user. The manager stores a session only from its
-    /// own log-on (a protected member), so the token's session goes through that same member.
+    /// actions call the Backend API as the token's user.
     /// </summary>
     public class SetSessionAttribute : ActionFilterAttribute
     {
-        private static readonly MethodInfo StoreSession = typeof(SessionManagerBase).GetMethod("StoreSession", BindingFlags.NonPublic | BindingFlags.Instance);
-
         public override void OnActionExecuting(HttpActionContext actionContext)
         {
             var claim = (actionContext.RequestContext.Principal as ClaimsPrincipal)?.FindFirst(AppOAuthProvider.SessionClaimType);
@@ -30,7 +26,7 @@ namespace Fennorix.Web.ServicesAPI.Authentication
             var sessionManager = SessionManagerHelper.GetSessionManager<FennorixSessionManager>();
             if (sessionManager.SessionInformation?.SessionId != session.SessionId)
             {
-                StoreSession.Invoke(sessionManager, new object[] { session });
+                sessionManager.StoreSession(session);
             }
         }
     }
