@@ -42,8 +42,8 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
 
         public Task DeleteOrganizationNode(Guid nodeId) => Connector.DeleteAsync("DeleteOrganizationNode", new { nodeId });
 
-        public Task<OrganizationNodeModel> Create(Guid parentId, string name) =>
-            Connector.PostAsync<OrganizationNodeModel>("CreateNewOrganizationNode", new NewOrganizationNodeRequest(parentId, name, null, false));
+        public async Task<OrganizationNodeModel> Create(Guid parentId, string name) =>
+            ToModel(await Connector.PostAsync<JObject>("CreateNewOrganizationNode", new NewOrganizationNodeRequest(parentId, name, null, false)));
 
         public Task Move(Guid nodeId, Guid destinationNodeId) =>
             Connector.PostAsync("MoveOrganizationNode", new NewOrganizationNodeRequest(destinationNodeId, new OrganizationNodeRequestResponse(nodeId)));
@@ -103,7 +103,7 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task<List<UserOperationsModel>> EvaluateUserWorkMiteRexs(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
             Connector.PutAsync<List<UserOperationsModel>>("EvaluateUserNodeOperations", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId, Roles = ModelToMessageHelper.TransformSecurityRole(securityRoles ?? new List<SecurityRoleModel>(), nodeId.ToString()) });
 
-        public Task<OrganizationNodeModel> GetOrganizationNode(Guid nodeId) => Connector.PutAsync<OrganizationNodeModel>("GetOrganizationNode", new OrganizationNodeRequestResponse(nodeId));
+        public async Task<OrganizationNodeModel> GetOrganizationNode(Guid nodeId) => ToModel(await Connector.PutAsync<JObject>("GetOrganizationNode", new OrganizationNodeRequestResponse(nodeId)));
 
         public async Task<List<SecurityRoleModel>> GetOrganizationNodePermissions(Guid nodeId) =>
             MessageHelper.TransformSecurityRole(await Connector.PutAsync<SecurityRoleMessage>("GetOrganizationNodeSecurityRoles", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId }), nodeId.ToString());
@@ -111,7 +111,23 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task UpdateOrganizationNodePermissions(Guid nodeId, List<SecurityRoleModel> permissions) =>
             Connector.PostAsync("UpdateOrganizationNodeSecurityRoles", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId, Roles = ModelToMessageHelper.TransformSecurityRole(permissions ?? new List<SecurityRoleModel>(), nodeId.ToString()) });
 
-        public Task<OrganizationNodeModel> SaveOrganizationNodeConfiguration(OrganizationNodeModel nodeConfiguration) =>
-            Connector.PostAsync<OrganizationNodeModel>("UpdateOrganizationNode", nodeConfiguration);
+        public async Task<OrganizationNodeModel> SaveOrganizationNodeConfiguration(OrganizationNodeModel nodeConfiguration)
+        {
+            var node = JObject.FromObject(nodeConfiguration);
+            node["Managers"] = new JObject { ["SecurityMember"] = node["Managers"] };
+            return ToModel(await Connector.PostAsync<JObject>("UpdateOrganizationNode", node));
+        }
+
+        /// <summary>
+        /// The node of the API's message: its managers are the rows of the message's member table.
+        /// </summary>
+        private static OrganizationNodeModel ToModel(JObject node)
+        {
+            var managers = node["Managers"]?["SecurityMember"];
+            node.Remove("Managers");
+            var model = node.ToObject<OrganizationNodeModel>();
+            model.Managers = managers?.ToObject<List<SecurityMemberModel>>() ?? model.Managers;
+            return model;
+        }
     }
 }
