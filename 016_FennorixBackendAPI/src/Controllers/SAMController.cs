@@ -18,7 +18,7 @@ namespace Fennorix.Backend.API.Controllers
     /// ActionId. No licence store is in the build (see LicenseValidatorHandler): no licence is listed,
     /// and an uploaded licence cannot be verified, so it is refused.
     /// </summary>
-    public class SAMController : BaseController
+    public partial class SAMController : BaseController
     {
         [HttpGet]
         [Session(ToolOperation.View)]
