@@ -5,10 +5,12 @@ using System.Linq;
 using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.BusinessActions.Lists;
+using Fennorix.BackEnd.BusinessActions.Statistics;
 using Fennorix.Bpmn.Configuration.Activities;
 using Fennorix.Bpmn.Configuration.Events;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Lists;
+using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 using Fennorix.Steps.Configuration;
 using Qframework.BackEnd.BusinessActions;
@@ -136,6 +138,19 @@ namespace Fennorix.Flows.Tests
                 DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_action_to SET time_read = now() WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", toId));
             Assert.Empty(Run(id => new PackageLists(id).GetMyActions(Request("ActionToId"))).ListData.Rows);
             Assert.Equal(1, Run(id => new PackageLists(id).GetAllMyActions(Request("ActionToId"))).RecordsCount);
+        }
+
+        [Fact]
+        public void ThePackagesTaskLoadCountsTheTaskOfAFlowStarted()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Func<int> load = () => Run(id => new StatisticsAction(id).GetPackageTaskLoadById(NewPackageRequest.RootPackageId))
+                .Where(l => l.UserId == AdministratorId).Sum(l => l.TaskCount);
+            int before = load();
+            Start(version, "Loaded");
+            Assert.Equal(before + 1, load());
         }
     }
 }
