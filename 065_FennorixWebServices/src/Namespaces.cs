@@ -1,4 +1,12 @@
-// Lets the `using` lines of WebLists resolve; the namespace holds no type that file uses.
+// Lets the `using` lines of WebLists and WebOrganization resolve; the namespaces hold no type those files use.
 namespace Fennorix.Web.Services.BusinessLogic
+{
+}
+
+namespace Fennorix.Web.Common
+{
+}
+
+namespace Fennorix.BusinessLayer.Messages.Node
 {
 }

@@ -22,13 +22,18 @@ namespace Fennorix.Web.ServicesAPI.Tests
 
         private static HttpResponseMessage CallGetPackageViewData(string password, Guid viewId)
         {
+            return Call("WebLists", "GetPackageViewData", "<request><ViewId>" + viewId + "</ViewId><PageSize>10</PageSize><PageNumber>1</PageNumber></request>", password);
+        }
+
+        private static HttpResponseMessage Call(string service, string method, string parameters, string password)
+        {
             var envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
-                + "<GetPackageViewData xmlns=\"http://tempuri.org/\"><request><ViewId>" + viewId + "</ViewId><PageSize>10</PageSize><PageNumber>1</PageNumber></request></GetPackageViewData>"
+                + "<" + method + " xmlns=\"http://tempuri.org/\">" + parameters + "</" + method + ">"
                 + "</soap:Body></soap:Envelope>";
             var client = new HttpClient { Timeout = TimeSpan.FromMinutes(2) };
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("administrator:" + password)));
-            client.DefaultRequestHeaders.Add("SOAPAction", "\"http://tempuri.org/GetPackageViewData\"");
-            return client.PostAsync(Services.AsmxUrl + "WebLists.asmx", new StringContent(envelope, Encoding.UTF8, "text/xml")).Result;
+            client.DefaultRequestHeaders.Add("SOAPAction", "\"http://tempuri.org/" + method + "\"");
+            return client.PostAsync(Services.AsmxUrl + service + ".asmx", new StringContent(envelope, Encoding.UTF8, "text/xml")).Result;
         }
 
         [Fact]
@@ -56,6 +61,20 @@ namespace Fennorix.Web.ServicesAPI.Tests
             var result = body.Descendants(Tempuri + "GetPackageViewDataResult").Single();
             Assert.Equal(expected.ToString(), result.Element(Tempuri + "RecordsCount").Value);
             Assert.Equal(HttpStatusCode.InternalServerError, CallGetPackageViewData("wrong", viewId).StatusCode);
+        }
+
+        [Fact]
+        public void WebOrganizationAnswersTheUsersOfAGroupOverSoap()
+        {
+            var group = Guid.NewGuid();
+            TokenTests.Psql($"INSERT INTO app_group (id, tenant_id, node_id, name) VALUES ('{group}', '{Services.TenantId}', '11111111-1111-1111-1111-111111111111', 'SOAP readers'); INSERT INTO group_member VALUES ('{group}', '8f1c2d3e-0000-4000-8000-000000000002');");
+
+            var reply = Call("WebOrganization", "GetUsersInGroup", "<groupId>" + group + "</groupId><excludeSubNodeMembers>false</excludeSubNodeMembers>", "Fennorix.2026");
+            var text = reply.Content.ReadAsStringAsync().Result;
+
+            Assert.True(reply.StatusCode == HttpStatusCode.OK, text);
+            var users = XDocument.Parse(text).Descendants(Tempuri + "GetUsersInGroupResult").Single().Elements(Tempuri + "SimpleUserMessage");
+            Assert.Equal("administrator", Assert.Single(users).Element(Tempuri + "LoginName").Value);
         }
     }
 }

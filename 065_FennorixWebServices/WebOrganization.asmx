@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WebOrganization.asmx.cs" Class="Fennorix.Web.Services.WebOrganization" %>

@@ -1,0 +1,18 @@
+using System;
+
+namespace Fennorix.Web.Services.Messages
+{
+    public class GroupMessage
+    {
+        public Guid Id { get; set; }
+        public Guid NodeId { get; set; }
+        public SecurityMemberMessage[] Managers { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string LdapPath { get; set; }
+        public SecurityMemberMessage[] Members { get; set; }
+        public SecurityRoleMessage[] SecurityRoles { get; set; }
+        public ExtendedPropertyMessage[] ExtendedProperties { get; set; }
+        public bool Enabled { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Models.Security;
+using Qframework.Web.SessionManagement;
+
+namespace Fennorix.Web.Services
+{
+    /// <summary>
+    /// The security providers, roles and members of the Backend API, called as the caller's session.
+    /// </summary>
+    public static class SecurityInfo
+    {
+        public static List<SecurityProviderModel> GetSecurityProviders()
+        {
+            return WebSessionManager.Connector.Get<List<SecurityProviderModel>>("GetSecurityProviders", null);
+        }
+
+        public static SecurityRoleMessage GetRoles(bool includeDisabled)
+        {
+            return WebSessionManager.Connector.Get<SecurityRoleMessage>("GetRoles", new { includeDisabled });
+        }
+
+        public static List<SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest request)
+        {
+            return WebSessionManager.Connector.Put<List<SecurityMemberModel>>("GetSecurityMembers", request);
+        }
+    }
+}
