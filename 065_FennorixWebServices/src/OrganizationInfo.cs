@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BusinessLayer.Models.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
 using Qframework.BusinessLayer.Messages.Security;
+using Qframework.Client;
 using Qframework.Web.SessionManagement;
 
 namespace Fennorix.Web.Services
@@ -14,6 +16,21 @@ namespace Fennorix.Web.Services
     /// </summary>
     public static class OrganizationInfo
     {
+        /// <summary>
+        /// The organization's administration operations, which the Backend API publishes on its GARVAVIK
+        /// controller, called with the caller's web site session.
+        /// </summary>
+        internal static Connector Garvavik
+        {
+            get
+            {
+                var session = WebSessionManager.SessionInformation;
+                var config = WebSessionManager.ServerConfig;
+                config.Controller = "GARVAVIK";
+                return new Connector(config, () => session.SessionId, () => session.TenantId);
+            }
+        }
+
         public static UserRequestResponse GetUserByLogon(UserByLogonRequest request)
         {
             return WebSessionManager.Connector.Put<UserRequestResponse>("GetUserByLogon", request);
@@ -31,87 +48,87 @@ namespace Fennorix.Web.Services
 
         public static List<OrganizationNodeRequestResponse> SearchMembers(SearchMembersRequest request)
         {
-            return WebSessionManager.Connector.Put<List<OrganizationNodeRequestResponse>>("SearchMembers", request);
+            return Garvavik.Put<List<OrganizationNodeRequestResponse>>("SearchMembers", request);
         }
 
         public static void MoveUser(Guid userId, Guid toNodeId)
         {
-            WebSessionManager.Connector.Post("MoveUser", new NewUserRequest(new UserRequestResponse(toNodeId, userId)));
+            Garvavik.Post("MoveUser", new NewUserRequest(new UserRequestResponse(toNodeId, userId)));
         }
 
         public static Guid CreateNewUser(string name, string description, Guid userNodeId)
         {
-            return WebSessionManager.Connector.Post<UserRequestResponse>("CreateNewUser", new NewUserRequest(userNodeId, name, description)).UserId;
+            return Garvavik.Post<UserRequestResponse>("CreateNewUser", new NewUserRequest(userNodeId, name, description)).UserId;
         }
 
         public static void DeleteUser(Guid userId)
         {
-            WebSessionManager.Connector.Put("DeleteUser", new UserRequestResponse(userId));
+            Garvavik.Put("DeleteUser", new UserRequestResponse(userId));
         }
 
         public static void UpdateUser(UserRequestResponse user)
         {
-            WebSessionManager.Connector.Post("UpdateUser", user);
+            Garvavik.Post("UpdateUser", user);
         }
 
         public static UserRequestResponse GetUser(Guid userId)
         {
-            return WebSessionManager.Connector.Put<UserRequestResponse>("GetUser", new UserRequestResponse(userId));
+            return Garvavik.Put<UserRequestResponse>("GetUser", new UserRequestResponse(userId));
         }
 
         public static void MoveGroup(Guid groupId, Guid toNodeId)
         {
-            WebSessionManager.Connector.Post("MoveGroup", new NewGroupRequest(new GroupRequestResponse(toNodeId, groupId)));
+            Garvavik.Post("MoveGroup", new NewGroupRequest(new GroupRequestResponse(toNodeId, groupId)));
         }
 
         public static Guid CreateNewGroup(string name, string description, Guid groupNodeId)
         {
-            return WebSessionManager.Connector.Post<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(groupNodeId, name, description)).GroupId;
+            return Garvavik.Post<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(groupNodeId, name, description)).GroupId;
         }
 
         public static void DeleteGroup(Guid groupId)
         {
-            WebSessionManager.Connector.Put("DeleteGroup", new GroupRequestResponse(groupId));
+            Garvavik.Put("DeleteGroup", new GroupRequestResponse(groupId));
         }
 
         public static void UpdateGroup(GroupRequestResponse group)
         {
-            WebSessionManager.Connector.Post("UpdateGroup", group);
+            Garvavik.Post("UpdateGroup", group);
         }
 
         public static GroupRequestResponse GetGroup(Guid groupId)
         {
-            return WebSessionManager.Connector.Put<GroupRequestResponse>("GetGroup", new GroupRequestResponse(groupId));
+            return Garvavik.Put<GroupRequestResponse>("GetGroup", new GroupRequestResponse(groupId));
         }
 
         public static void MoveOrganizationNode(Guid newParentId, Guid nodeId)
         {
-            WebSessionManager.Connector.Post("MoveOrganizationNode", new NewOrganizationNodeRequest(newParentId, new OrganizationNodeRequestResponse(nodeId)));
+            Garvavik.Post("MoveOrganizationNode", new NewOrganizationNodeRequest(newParentId, new OrganizationNodeRequestResponse(nodeId)));
         }
 
         public static Guid CreateNewOrganizationNode(string name, string description, Guid parentNodeId)
         {
-            return WebSessionManager.Connector.Post<OrganizationNodeRequestResponse>("CreateNewOrganizationNode", new NewOrganizationNodeRequest(parentNodeId, name, description, false)).NodeId;
+            return Garvavik.Post<OrganizationNodeRequestResponse>("CreateNewOrganizationNode", new NewOrganizationNodeRequest(parentNodeId, name, description, false)).NodeId;
         }
 
         public static void DeleteOrganizationNode(Guid nodeId)
         {
-            WebSessionManager.Connector.Delete("DeleteOrganizationNode", new { nodeId });
+            Garvavik.Delete("DeleteOrganizationNode", new { nodeId });
         }
 
         public static void UpdateOrganizationNode(OrganizationNodeRequestResponse node)
         {
-            WebSessionManager.Connector.Post("UpdateOrganizationNode", node);
+            Garvavik.Post("UpdateOrganizationNode", node);
         }
 
         public static OrganizationNodeRequestResponse GetOrganizationNode(Guid nodeId)
         {
-            return WebSessionManager.Connector.Put<OrganizationNodeRequestResponse>("GetOrganizationNode", new OrganizationNodeRequestResponse(nodeId));
+            return Garvavik.Put<OrganizationNodeRequestResponse>("GetOrganizationNode", new OrganizationNodeRequestResponse(nodeId));
         }
 
         public static OrganizationNodeRequestResponse GetOrganizationNodeChildren(OrganizationNodeChildrenRequest request)
         {
-            return WebSessionManager.Connector.Put<OrganizationNodeRequestResponse>("GetOrganizationNodeChildren", request);
+            return Garvavik.Put<OrganizationNodeRequestResponse>("GetOrganizationNodeChildren", request);
         }
 
         /// <summary>
@@ -119,12 +136,12 @@ namespace Fennorix.Web.Services
         /// </summary>
         public static CalendarList GetCalendars()
         {
-            return new CalendarList { Calendar = WebSessionManager.Connector.Get<List<CalendarModel>>("GetCalendars", null) };
+            return new CalendarList { Calendar = Garvavik.Get<List<CalendarModel>>("GetCalendars", null) };
         }
 
-        public static List<NotifierMessage> GetNotifiers()
+        public static List<NotificationSenderModel> GetNotifiers()
         {
-            return WebSessionManager.Connector.Get<List<NotifierMessage>>("GetNotifiers", null);
+            return Garvavik.Get<List<NotificationSenderModel>>("GetNotificationSenders", null);
         }
 
         public static List<SimpleSecurityRoleMessage> GetSecurityRolesWithUser(UserRequestResponse user)
@@ -134,7 +151,7 @@ namespace Fennorix.Web.Services
 
         public static List<SimpleSecurityMemberMessage> GetGroupsWithUser(UserRequestResponse user)
         {
-            return WebSessionManager.Connector.Get<List<SimpleSecurityMemberMessage>>("GetGroupsWithUser", new { userId = user.UserId });
+            return Garvavik.Get<List<SimpleSecurityMemberMessage>>("GetGroupsWithMember", new { memberId = user.UserId });
         }
 
         public class CalendarList

@@ -12,7 +12,7 @@ namespace Fennorix.Web.Services
     {
         public static List<SecurityProviderModel> GetSecurityProviders()
         {
-            return WebSessionManager.Connector.Get<List<SecurityProviderModel>>("GetSecurityProviders", null);
+            return OrganizationInfo.Garvavik.Get<List<SecurityProviderModel>>("GetSecurityProviders", null);
         }
 
         public static SecurityRoleMessage GetRoles(bool includeDisabled)

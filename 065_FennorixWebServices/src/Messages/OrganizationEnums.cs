@@ -17,7 +17,15 @@ namespace Fennorix.Web.Services.Messages
         NTDomain,
         ActiveDirectory,
         Ldap,
-        OAuth
+        OAuth,
+        AzureActiveDirectory,
+        Fennorix,
+        FennorixAuth,
+        Microsoft,
+        GoogleActiveDirectory,
+        LDAP,
+        GoogleDirectory,
+        Local
     }
 
     /// <summary>
