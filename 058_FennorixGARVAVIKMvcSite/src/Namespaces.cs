@@ -13,3 +13,6 @@ namespace Qframework.Web.Mvc.Security { }
 namespace Qframework.Web.Mvc.Models.CustomProperties.External { }
 namespace Qframework.Web.Mvc.Models.CustomProperties.Grid { }
 namespace Fennorix.GARVAVIK.Mvc.Site.BusinessLayer.Actions.References { }
+namespace Fennorix.GARVAVIK.Mvc.Site.Client.Actions { }
+namespace Qframework.Web.Mvc.Models.Menu { }
+namespace Fennorix.BusinessLayer.Models.NLP { }

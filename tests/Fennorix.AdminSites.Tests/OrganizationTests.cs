@@ -45,6 +45,22 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        [Fact]
+        public void ACalendarCreatedIsReadBackInTheCalendarList()
+        {
+            var url = Sites.OrganizationUrl;
+            var name = "Helsinki " + Guid.NewGuid().ToString("N");
+            using (var browser = Sites.Browser())
+            {
+                Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
+
+                var saved = Post(browser, url + "Calendar/SaveCalendarConfiguration", new Dictionary<string, string> { { "Name", name }, { "Description", "Office hours" } }).Content.ReadAsStringAsync().Result;
+                Assert.Contains("\"result\":\"OK\"", saved);
+
+                Assert.Contains("<td>" + name + "</td>", browser.GetStringAsync(url + "Calendar/ShowCalendars").Result);
+            }
+        }
+
         private static HttpResponseMessage Post(HttpClient browser, string url, Dictionary<string, string> form)
         {
             return browser.PostAsync(url, new FormUrlEncodedContent(form)).Result;

@@ -12,9 +12,7 @@ namespace Qframework.Web.Mvc.Models
     /// </summary>
     public class InteractionItemModel : PropertyModel
     {
-        public string Value { get; set; }
         public List<string> Values { get; set; }
-        public string DefaultValue { get; set; }
         public DomainDataType DataType { get; set; }
         public bool IsEditable { get; set; } = true;
         public bool IsMultivalued { get; set; }

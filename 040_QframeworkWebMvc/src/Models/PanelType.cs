@@ -16,6 +16,7 @@ namespace Qframework.Web.Mvc.Models
         Primary,
         Simple,
         LeftCenter,
-        Form
+        Form,
+        Properties
     }
 }

@@ -5,7 +5,7 @@ namespace Fennorix.BusinessLayer.Models.Organization
     /// <summary>
     /// A working calendar of the tenant: its working days (the calendar's text) and whether new users get it.
     /// </summary>
-    public class CalendarModel : SimpleCalendarModel
+    public partial class CalendarModel : SimpleCalendarModel
     {
         public string Description { get; set; }
 

@@ -22,6 +22,8 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public ControlType ControlType { get; set; }
         public ExtendedControlType ExtendedControlType { get; set; }
         public PropertyType PropertyType { get; set; }
+        public string Value { get; set; }
+        public string DefaultValue { get; set; }
         public IDictionary<string, object> HtmlAttributes { get; set; } = new Dictionary<string, object>();
 
         /// <summary>
