@@ -150,7 +150,7 @@ namespace Fennorix.Web.Mvc
             return new SimpleChartModel
             {
                 Id = message.ChartId, PackageId = message.PackageId, Name = message.Name, Description = message.Description,
-                ChartType = message.ChartType, IsPersonal = isPersonal
+                ChartType = message.ChartType, IsPersonal = isPersonal, ChartOwner = message.ChartOwner
             };
         }
 

@@ -16,3 +16,5 @@ namespace Qframework.Web.Mvc.Models.Json { }
 namespace Fennorix.Web.Mvc.Site.Extensions { }
 namespace Qframework.Web.Mvc.Extensions { }
 namespace Qframework.Mvc { }
+namespace Fennorix.BusinessLayer.Messages.Packages { }
+namespace Fennorix.Shared.Attributes.General { }

@@ -11,7 +11,7 @@ namespace Qframework.Common
 	/// Culture-invariant conversions between values and the text they are stored as, and the
 	/// friendly names shown for enum values and data types.
 	/// </summary>
-	public class GlobalizationHelper
+	public partial class GlobalizationHelper
 	{
 		private readonly ResourceManager resourceManager;
 

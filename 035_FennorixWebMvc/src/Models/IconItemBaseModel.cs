@@ -5,6 +5,10 @@ namespace Fennorix.Web.Mvc.Models
     /// </summary>
     public class IconItemBaseModel
     {
+        public IconItemBaseModel()
+        {
+        }
+
         public IconItemBaseModel(string name, string cssClass)
         {
             Name = name;

@@ -14,5 +14,6 @@ namespace Fennorix.Web.Mvc.Models
         public string Description { get; set; }
         public ChartType ChartType { get; set; }
         public bool IsPersonal { get; set; }
+        public Guid ChartOwner { get; set; }
     }
 }
