@@ -81,7 +81,7 @@ namespace Fennorix.Web.Mvc
             return SessionManager.Connector.GetAsync<List<PackageLinkMessage>>("GetPackageLinksRestrictedByPermissions", new { packageId = PackageInfo.RootPackageId });
         }
 
-        private static PackageLinkModel ToLinkModel(PackageLinkMessage link)
+        internal static PackageLinkModel ToLinkModel(PackageLinkMessage link)
         {
             return new PackageLinkModel
             {

@@ -18,7 +18,7 @@ namespace Fennorix.Web.Mvc
     /// <summary>
     /// The portal's package operations of the Backend API.
     /// </summary>
-    public class PackageActions : FennorixActions
+    public partial class PackageActions : FennorixActions
     {
         public PackageActions()
         {

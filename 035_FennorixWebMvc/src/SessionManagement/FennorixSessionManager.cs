@@ -12,5 +12,10 @@ namespace Fennorix.Web.Mvc.SessionManagement
         {
             return new FennorixSession(sessionResponse);
         }
+
+        /// <summary>
+        /// The user's portal session, with its theme, tools and picture preference.
+        /// </summary>
+        public new FennorixSession SessionInformation => base.SessionInformation as FennorixSession;
     }
 }

@@ -87,6 +87,12 @@ namespace Fennorix.Web.Mvc.Site.Properties {
 
         public static string NewWorkQueueView => ResourceManager.GetString("NewWorkQueueView", resourceCulture);
 
+        public static string CustomizeTheSidebarMenu => ResourceManager.GetString("CustomizeTheSidebarMenu", resourceCulture);
+
+        public static string ManageMyLinks => ResourceManager.GetString("ManageMyLinks", resourceCulture);
+
+        public static string ThisPageAllowsYouToModifyTheSite => ResourceManager.GetString("ThisPageAllowsYouToModifyTheSite", resourceCulture);
+
         public static string No => ResourceManager.GetString("No", resourceCulture);
 
         public static string NotAuthorizedToPerformThisAction => ResourceManager.GetString("NotAuthorizedToPerformThisAction", resourceCulture);

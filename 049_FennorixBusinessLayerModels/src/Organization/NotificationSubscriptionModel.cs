@@ -5,7 +5,7 @@ namespace Fennorix.BusinessLayer.Models.Organization
     /// <summary>
     /// A browser's or device's push subscription for the current user: its service and token.
     /// </summary>
-    public class NotificationSubscriptionModel
+    public partial class NotificationSubscriptionModel
     {
         public PushNotificationServiceType PushNotificationServiceType { get; set; }
 
