@@ -372,6 +372,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                     CalendarId = user.CalendarId,
                     LdapPath = user.LdapPath,
                     ExtendedProperties = extendedProperties,
+                    NotificationServices = new Engine.NotificationAction(ActionGuid).GetNotifiers(null),
                     SecurityRoles = roles,
                     Memberships = SecurityMemberAction.ToMessage(DataAdapterFactory.Instance.GetGroupDataAdapter(TenantId).GetGroupsWithMember(user.Id, context)),
                     Substitutions = Users.GetSubstitutions(user.Id, false, context)
