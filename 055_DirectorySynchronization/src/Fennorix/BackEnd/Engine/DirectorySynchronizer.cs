@@ -152,7 +152,7 @@ namespace Fennorix.BackEnd.Engine
                 {
                     client = current.AcceptTcpClient();
                 }
-                catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException)
+                catch (Exception ex) when (ex is SocketException || ex is InvalidOperationException)
                 {
                     // The listener was stopped.
                     return;
