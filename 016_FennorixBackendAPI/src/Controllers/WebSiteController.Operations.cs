@@ -1,7 +1,6 @@
 using System;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
-using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.Common;
 
 namespace Fennorix.Backend.API.Controllers
@@ -12,7 +11,7 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.WebSite)]
         public bool IsOperationAllowed(PackageOperation operation, Guid? packageId)
         {
-            return new SecurityAction(ActionId).GetMyPackageSecurityDescriptorModel(packageId.GetValueOrDefault(), true).Contains(operation);
+            return GetMyPackageSecurityDescriptor(packageId.GetValueOrDefault()).Contains(operation);
         }
     }
 }

@@ -1,6 +1,5 @@
 using Fennorix.Backend.API.Filters;
 using Fennorix.Backend.API.Handlers;
-using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.BusinessActions.Organization;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Organization;
@@ -31,7 +30,7 @@ namespace Fennorix.Backend.API.Controllers
             // A request without a version starts the template's production version.
             if (req.VersionId == System.Guid.Empty)
                 req.VersionId = ((Fennorix.BusinessLayer.Messages.Templates.TemplateRequestResponse)PackageAction.GetPackageById(req.TemplateId)).ProductionVersionId;
-            return new FlowAction(this.ActionId).GetNewFlow(req);
+            return FlowAction.GetNewFlow(req);
         }
     }
 }
