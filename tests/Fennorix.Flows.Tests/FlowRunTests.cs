@@ -60,6 +60,7 @@ namespace Fennorix.Flows.Tests
     /// </summary>
     public class TemplateVersionBuilder
     {
+        public readonly Guid TemplateId = Guid.NewGuid();
         public readonly Guid VersionId = Guid.NewGuid();
         public readonly Guid Amount = Guid.NewGuid();
         public readonly Guid Result = Guid.NewGuid();
@@ -214,7 +215,7 @@ namespace Fennorix.Flows.Tests
             var tenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
             using (var context = new DataAccessContext())
             {
-                var template = new Template(new Package(NewPackageRequest.RootPackageId), Guid.NewGuid()) { Name = "Review" };
+                var template = new Template(new Package(NewPackageRequest.RootPackageId), TemplateId) { Name = "Review", ProductionVersionId = VersionId };
                 var number = new DataDomain(Guid.NewGuid()) { Name = "Number", DataTypeName = "System.Decimal", DomainType = "TextBox" };
                 template.DataDomains.Add(number);
                 template.Data.Add(new TemplateData(Amount) { Name = "Amount", DomainId = number.Id });
@@ -324,6 +325,19 @@ namespace Fennorix.Flows.Tests
             // The gateway's condition (Amount > 100) took the High formula: Result = Amount + 1.
             Assert.Equal("151", Data(flow.FlowId, version.Result));
             Assert.Equal(new[] { "Start", "Review", "Decide", "High", "End" }, Run(id => new FlowAction(id).GetFlowSteps(new FlowStepsRequest { FlowId = flow.FlowId })).Select(s => s.Name));
+        }
+
+        [Fact]
+        public void TheStartFormOfATemplateNamedAloneIsItsProductionVersions()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+
+            var info = Run(id => new FlowAction(id).GetNewFlowRenderInfoWithDataAndRoles(new NewFlowRequest { TemplateId = version.TemplateId }));
+
+            Assert.Equal(version.VersionId, info.VersionId);
+            Assert.Contains(info.FlowRoles, role => role.Id == version.Responder);
         }
 
         [Fact]

@@ -58,13 +58,28 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             return StartFlowAsync(message, req.Comment);
         }
 
+        /// <summary>
+        /// The version named, or the production version of the template where a request names
+        /// only the template (the task site's start form).
+        /// </summary>
+        private TemplateVersion GetTemplateVersion(Guid templateId, Guid versionId, DataAccessContext context)
+        {
+            if (versionId == Guid.Empty)
+            {
+                var template = new Template { Id = templateId };
+                DataAdapterFactory.Instance.GetTemplateDataAdapter(TenantId).Fill(template, context);
+                versionId = template.ProductionVersionId;
+            }
+            return DataAdapterFactory.Instance.GetTemplateRunTimeDataAdapter(TenantId).GetTemplateVersion(versionId, context);
+        }
+
         private Task<FlowResponse> StartFlowAsync(FlowMessage req, string comment)
         {
             using (var context = new DataAccessContext())
             {
                 context.BeginTransaction();
                 ResolveSession(context);
-                TemplateVersion version = DataAdapterFactory.Instance.GetTemplateRunTimeDataAdapter(TenantId).GetTemplateVersion(req.VersionId, context);
+                TemplateVersion version = GetTemplateVersion(req.TemplateId, req.VersionId, context);
                 var flow = new Flow
                 {
                     TenantId = TenantId,
@@ -173,7 +188,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             using (var context = new DataAccessContext())
             {
                 ResolveSession(context);
-                TemplateVersion version = DataAdapterFactory.Instance.GetTemplateRunTimeDataAdapter(TenantId).GetTemplateVersion(req.VersionId, context);
+                TemplateVersion version = GetTemplateVersion(req.TemplateId, req.VersionId, context);
                 var message = new FlowMessage { TemplateId = version.TemplateId, VersionId = version.Id, TemplateVersionName = version.Name, FlowName = version.Name, StarterUser = UserId };
                 message.Data.AddRange(version.Data.Select(d => new DataMessageBase { DataId = d.Id }));
                 return message;
@@ -189,7 +204,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             using (var context = new DataAccessContext())
             {
                 ResolveSession(context);
-                TemplateVersion version = DataAdapterFactory.Instance.GetTemplateRunTimeDataAdapter(TenantId).GetTemplateVersion(req.VersionId, context);
+                TemplateVersion version = GetTemplateVersion(req.TemplateId, req.VersionId, context);
                 var response = new Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRenderInfoResponse { TemplateId = version.TemplateId, VersionId = version.Id, VersionName = version.Name };
                 response.FlowDatas.AddRange(version.Data.Select(d => new Fennorix.Angular.Messages.Flow.FlowDataResponse { Id = d.Id, Name = d.Name }));
                 response.FlowRoles.AddRange(version.Steps.SelectMany(s => s.AddresseeRoles).Distinct()
