@@ -252,14 +252,14 @@ namespace Fennorix.Flows.Tests
     [Collection("Host")]
     public class FlowRunTests
     {
-        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
+        internal static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
         private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
 
         /// <summary>
         /// Runs an operation as the pipeline does: with its own action id and the user's session
         /// variables.
         /// </summary>
-        private static T Run<T>(Func<Guid, T> operation)
+        internal static T Run<T>(Func<Guid, T> operation)
         {
             Guid actionId = Guid.NewGuid();
             var variables = BusinessActionPipelineVariables.AddNew(actionId);
@@ -275,9 +275,9 @@ namespace Fennorix.Flows.Tests
             }
         }
 
-        private static FlowResponse Start(TemplateVersionBuilder version, string amount)
+        internal static FlowResponse Start(TemplateVersionBuilder version, string amount, string name = null)
         {
-            var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Review " + amount };
+            var message = new FlowMessage { VersionId = version.VersionId, FlowName = name ?? "Review " + amount };
             var data = new DataMessageBase { DataId = version.Amount };
             data.AddValue(amount);
             message.Data.Add(data);
@@ -287,17 +287,17 @@ namespace Fennorix.Flows.Tests
             return Run(id => new FlowAction(id).StartFlowAsync(message).Result);
         }
 
-        private static FlowStepMessage WaitingTask(Guid flowId)
+        internal static FlowStepMessage WaitingTask(Guid flowId)
         {
             return Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single();
         }
 
-        private static void Respond(Guid flowId, FlowStepMessage step, string response)
+        internal static void Respond(Guid flowId, FlowStepMessage step, string response)
         {
             Run(id => { new TaskAction(id).RespondAsync(new TaskMessage { FlowId = flowId, FlowStepId = step.FlowStepId, FlowStepToId = step.StepTos.Single().FlowStepToId, ResponseKey = response }).Wait(); return 0; });
         }
 
-        private static string Data(Guid flowId, Guid dataId)
+        internal static string Data(Guid flowId, Guid dataId)
         {
             return Run(id => new FlowAction(id).GetFlowInfoById(flowId)).Data.Single(d => d.DataId == dataId).Values.SingleOrDefault();
         }
@@ -501,44 +501,23 @@ namespace Fennorix.Flows.Tests
     [Collection("Host")]
     public class ParallelFlowTests
     {
-        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
-        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
-
         [Fact]
         public void JoinWaitsForEveryBranch()
         {
             Guid task;
             var version = TemplateVersionBuilder.Parallel(out task);
             version.Save();
-            Guid actionId = Guid.NewGuid();
-            var variables = BusinessActionPipelineVariables.AddNew(actionId);
-            variables["UserId"] = AdministratorId.ToString();
-            variables["TenantId"] = TenantId.ToString();
-            try
-            {
-                var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Parallel" };
-                var data = new DataMessageBase { DataId = version.Amount };
-                data.AddValue("10");
-                message.Data.Add(data);
-                var role = new RoleMessageBase { RoleId = version.Responder };
-                role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
-                message.Roles.Add(role);
-                FlowResponse flow = new FlowAction(actionId).StartFlowAsync(message).Result;
-                new EngineAction(actionId).ProcessQueuedThreads();
+            FlowResponse flow = FlowRunTests.Start(version, "10");
+            FlowRunTests.Run(id => { new EngineAction(id).ProcessQueuedThreads(); return 0; });
 
-                FlowStepMessage waiting = new OperationAction(actionId).GetFlowWaitingStepsByFlowId(flow.FlowId).Single();
-                Assert.Equal(task, waiting.TemplateStepId);
-                Assert.Equal("11", new FlowAction(actionId).GetFlowInfoById(flow.FlowId).Data.Single(d => d.DataId == version.Result).Values.Single());
-                Assert.Equal(FlowStatus.Active, new FlowAction(actionId).GetFlowStatusById(flow.FlowId));
+            FlowStepMessage waiting = FlowRunTests.WaitingTask(flow.FlowId);
+            Assert.Equal(task, waiting.TemplateStepId);
+            Assert.Equal("11", FlowRunTests.Data(flow.FlowId, version.Result));
+            Assert.Equal(FlowStatus.Active, FlowRunTests.Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
 
-                new TaskAction(actionId).RespondAsync(new TaskMessage { FlowId = flow.FlowId, FlowStepId = waiting.FlowStepId, FlowStepToId = waiting.StepTos.Single().FlowStepToId, ResponseKey = "OK" }).Wait();
-                new EngineAction(actionId).ProcessQueuedThreads();
-                Assert.Equal(FlowStatus.Finalized, new FlowAction(actionId).GetFlowStatusById(flow.FlowId));
-            }
-            finally
-            {
-                BusinessActionPipelineVariables.Release(actionId);
-            }
+            FlowRunTests.Respond(flow.FlowId, waiting, "OK");
+            FlowRunTests.Run(id => { new EngineAction(id).ProcessQueuedThreads(); return 0; });
+            Assert.Equal(FlowStatus.Finalized, FlowRunTests.Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
         }
     }
 }

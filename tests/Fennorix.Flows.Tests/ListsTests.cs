@@ -20,6 +20,7 @@ using Qframework.BusinessLayer.Messages.Security;
 using Qframework.Common;
 using Qframework.Common.DataLayer;
 using Xunit;
+using static Fennorix.Flows.Tests.FlowRunTests;
 
 namespace Fennorix.Flows.Tests
 {
@@ -29,36 +30,11 @@ namespace Fennorix.Flows.Tests
     [Collection("Host")]
     public class ListsTests
     {
-        private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
-        private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
         private readonly string prefix = Guid.NewGuid().ToString("N");
-
-        private static T Run<T>(Func<Guid, T> operation)
-        {
-            Guid actionId = Guid.NewGuid();
-            var variables = BusinessActionPipelineVariables.AddNew(actionId);
-            variables["UserId"] = AdministratorId.ToString();
-            variables["TenantId"] = TenantId.ToString();
-            try
-            {
-                return operation(actionId);
-            }
-            finally
-            {
-                BusinessActionPipelineVariables.Release(actionId);
-            }
-        }
 
         private Guid Start(TemplateVersionBuilder version, string name)
         {
-            var message = new FlowMessage { VersionId = version.VersionId, FlowName = prefix + name };
-            var data = new DataMessageBase { DataId = version.Amount };
-            data.AddValue("1");
-            message.Data.Add(data);
-            var role = new RoleMessageBase { RoleId = version.Responder };
-            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
-            message.Roles.Add(role);
-            return Run(id => new FlowAction(id).StartFlowAsync(message).Result).FlowId;
+            return FlowRunTests.Start(version, "1", prefix + name).FlowId;
         }
 
         private PackageListRequest Request(params string[] columns)
