@@ -33,12 +33,12 @@ namespace Fennorix.Web.Services
 
         public static UserRequestResponse GetUserByLogon(UserByLogonRequest request)
         {
-            return WebSessionManager.Connector.Put<UserRequestResponse>("GetUserByLogon", request);
+            return Garvavik.Put<UserRequestResponse>("GetUserByLogon", request);
         }
 
         public static List<SimpleUserMessage> GetUsersByExtendedProperties(UsersByExtendedPropertiesRequest request)
         {
-            return WebSessionManager.Connector.Put<List<SimpleUserMessage>>("GetUsersByExtendedProperties", request);
+            return Garvavik.Put<List<SimpleUserMessage>>("GetUsersByExtendedProperties", request);
         }
 
         public static List<SimpleUserMessage> GetUsersInGroup(GroupUsersRequest request)
@@ -146,7 +146,7 @@ namespace Fennorix.Web.Services
 
         public static List<SimpleSecurityRoleMessage> GetSecurityRolesWithUser(UserRequestResponse user)
         {
-            return WebSessionManager.Connector.Get<List<SimpleSecurityRoleMessage>>("GetSecurityRolesWithUser", new { userId = user.UserId });
+            return Garvavik.Get<List<SimpleSecurityRoleMessage>>("GetSecurityRolesWithUser", new { userId = user.UserId });
         }
 
         public static List<SimpleSecurityMemberMessage> GetGroupsWithUser(UserRequestResponse user)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Models.Security;
-using Qframework.Web.SessionManagement;
 
 namespace Fennorix.Web.Services
 {
@@ -17,12 +16,12 @@ namespace Fennorix.Web.Services
 
         public static SecurityRoleMessage GetRoles(bool includeDisabled)
         {
-            return WebSessionManager.Connector.Get<SecurityRoleMessage>("GetRoles", new { includeDisabled });
+            return OrganizationInfo.Garvavik.Put<SecurityRoleMessage>("GetSecurityRoles", new SecurityRoleListRequest { IncludeDisabled = includeDisabled });
         }
 
         public static List<SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest request)
         {
-            return WebSessionManager.Connector.Put<List<SecurityMemberModel>>("GetSecurityMembers", request);
+            return OrganizationInfo.Garvavik.Put<List<SecurityMemberModel>>("GetSecurityMembers", request);
         }
     }
 }

@@ -76,5 +76,17 @@ namespace Fennorix.Web.ServicesAPI.Tests
             var users = XDocument.Parse(text).Descendants(Tempuri + "GetUsersInGroupResult").Single().Elements(Tempuri + "SimpleUserMessage");
             Assert.Equal("administrator", Assert.Single(users).Element(Tempuri + "LoginName").Value);
         }
+
+        [Fact]
+        public void WebOrganizationFindsTheAdministratorByLogonAndRefusesALogonWithoutDomain()
+        {
+            var reply = Call("WebOrganization", "GetUserByLogon", "<logon>Default\\administrator</logon>", "Fennorix.2026");
+            var text = reply.Content.ReadAsStringAsync().Result;
+
+            Assert.True(reply.StatusCode == HttpStatusCode.OK, text);
+            var user = XDocument.Parse(text).Descendants(Tempuri + "GetUserByLogonResult").Single();
+            Assert.Equal("8f1c2d3e-0000-4000-8000-000000000002", user.Element(Tempuri + "Id").Value);
+            Assert.Equal(HttpStatusCode.InternalServerError, Call("WebOrganization", "GetUserByLogon", "<logon>administrator</logon>", "Fennorix.2026").StatusCode);
+        }
     }
 }
