@@ -36,14 +36,14 @@ namespace Fennorix.Web.Services
             return Garvavik.Put<UserRequestResponse>("GetUserByLogon", request);
         }
 
-        public static List<SimpleUserMessage> GetUsersByExtendedProperties(UsersByExtendedPropertiesRequest request)
+        public static List<Fennorix.BusinessLayer.Messages.Organization.SimpleUserMessage> GetUsersByExtendedProperties(UsersByExtendedPropertiesRequest request)
         {
-            return Garvavik.Put<List<SimpleUserMessage>>("GetUsersByExtendedProperties", request);
+            return Garvavik.Put<List<Fennorix.BusinessLayer.Messages.Organization.SimpleUserMessage>>("GetUsersByExtendedProperties", request);
         }
 
-        public static List<SimpleUserMessage> GetUsersInGroup(GroupUsersRequest request)
+        public static List<Fennorix.BusinessLayer.Messages.Organization.SimpleUserMessage> GetUsersInGroup(GroupUsersRequest request)
         {
-            return WebSessionManager.Connector.Put<List<SimpleUserMessage>>("GetUsersInGroup", request);
+            return WebSessionManager.Connector.Put<List<Fennorix.BusinessLayer.Messages.Organization.SimpleUserMessage>>("GetUsersInGroup", request);
         }
 
         public static List<OrganizationNodeRequestResponse> SearchMembers(SearchMembersRequest request)

@@ -14,9 +14,9 @@ namespace Fennorix.Web.Services
             return OrganizationInfo.Garvavik.Get<List<SecurityProviderModel>>("GetSecurityProviders", null);
         }
 
-        public static SecurityRoleMessage GetRoles(bool includeDisabled)
+        public static Fennorix.BusinessLayer.Messages.Security.SecurityRoleMessage GetRoles(bool includeDisabled)
         {
-            return OrganizationInfo.Garvavik.Put<SecurityRoleMessage>("GetSecurityRoles", new SecurityRoleListRequest { IncludeDisabled = includeDisabled });
+            return OrganizationInfo.Garvavik.Put<Fennorix.BusinessLayer.Messages.Security.SecurityRoleMessage>("GetSecurityRoles", new SecurityRoleListRequest { IncludeDisabled = includeDisabled });
         }
 
         public static List<SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest request)
