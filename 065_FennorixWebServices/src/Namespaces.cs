@@ -11,7 +11,7 @@ global using SecurityRoleMessage = Fennorix.Web.ServicesAPI.Messages.SecurityRol
 global using SimpleUserMessage = Fennorix.Web.ServicesAPI.Messages.SimpleUserMessage;
 global using UserMessage = Fennorix.Web.ServicesAPI.Messages.UserMessage;
 
-// Lets the `using` lines of WebLists and WebOrganization resolve; the namespaces hold no type those files use.
+// Lets the `using` lines of WebLists, WebOrganization and WebOperations resolve; the namespaces hold no type those files use.
 namespace Fennorix.Web.Services.BusinessLogic
 {
 }
@@ -21,5 +21,9 @@ namespace Fennorix.Web.Common
 }
 
 namespace Fennorix.BusinessLayer.Messages.Node
+{
+}
+
+namespace Qframework.Common.Diagnostics
 {
 }

@@ -9,6 +9,7 @@ using System.Xml.Linq;
 using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
+using Npgsql;
 using Qframework.BusinessLayer.Messages.Lists;
 using Qframework.Client;
 using Qframework.Client.Session;
@@ -87,6 +88,33 @@ namespace Fennorix.Web.ServicesAPI.Tests
             var user = XDocument.Parse(text).Descendants(Tempuri + "GetUserByLogonResult").Single();
             Assert.Equal("8f1c2d3e-0000-4000-8000-000000000002", user.Element(Tempuri + "Id").Value);
             Assert.Equal(HttpStatusCode.InternalServerError, Call("WebOrganization", "GetUserByLogon", "<logon>administrator</logon>", "Fennorix.2026").StatusCode);
+        }
+
+        [Fact]
+        public void WebOperationsDelegatesATaskToItsAddressee()
+        {
+            Guid flow = Guid.NewGuid(), step = Guid.NewGuid(), stepTo = Guid.NewGuid();
+            const string administrator = "8f1c2d3e-0000-4000-8000-000000000002";
+            TokenTests.Psql($"INSERT INTO flow (id, tenant_id, template_version_id, name, status) VALUES ('{flow}', '{Services.TenantId}', '{Guid.NewGuid()}', 'SOAP delegation', 0);"
+                + $" INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{step}', '{flow}', '{Guid.NewGuid()}', 'Review', 0);"
+                + $" INSERT INTO flow_step_to (id, flow_step_id, flow_id, status) VALUES ('{stepTo}', '{step}', '{flow}', 0);");
+
+            var reply = Call("WebOperations", "DelegateTask", $"<request><FlowId>{flow}</FlowId><FlowStepId>{step}</FlowStepId><FlowStepToId>{stepTo}</FlowStepToId>"
+                + $"<Addressees><guid>{administrator}</guid></Addressees><Subject>Review</Subject><DelegateRoles>false</DelegateRoles></request>", "Fennorix.2026");
+
+            Assert.True(reply.StatusCode == HttpStatusCode.OK, reply.Content.ReadAsStringAsync().Result);
+            using (var connection = new NpgsqlConnection(WebPartTests.Database))
+            {
+                connection.Open();
+                var read = new NpgsqlCommand("SELECT user_id, status FROM flow_step_to WHERE id = @id", connection);
+                read.Parameters.AddWithValue("id", stepTo);
+                using (var row = read.ExecuteReader())
+                {
+                    Assert.True(row.Read());
+                    Assert.Equal(new Guid(administrator), row.GetGuid(0));
+                    Assert.Equal((int)StepToStatus.Assigned, row.GetInt32(1));
+                }
+            }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
 {
     public class WebPartTests
     {
-        private const string Database = "Host=127.0.0.1;Username=fennorix;Password=fennorix;Database=fennorix";
+        internal const string Database = "Host=127.0.0.1;Username=fennorix;Password=fennorix;Database=fennorix";
 
         [Fact]
         public void TheListViewWebPartShowsTheRowsOfAView()

@@ -187,7 +187,7 @@ namespace Fennorix.Backend.API.Controllers
 
         [HttpPut]
         [Session(ToolOperation.WebSite)]
-        public Guid DelegateTask(DelegationRequest req)
+        public Guid DelegateTask(Fennorix.BusinessLayer.Messages.Engine.DelegationRequest req)
         {
             return TaskAction.DelegateTask(req);
         }

@@ -289,7 +289,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         /// <summary>
         /// Hands the task to another user; the task's id.
         /// </summary>
-        public Guid DelegateTask(DelegationRequest req)
+        public Guid DelegateTask(Fennorix.BusinessLayer.Messages.Engine.DelegationRequest req)
         {
             ChangeStepTo(req.FlowStepToId, to => { to.UserId = req.DelegateUserId; to.Status = StepToStatus.Assigned; });
             return req.FlowStepToId;

@@ -14,5 +14,21 @@ namespace Fennorix.BusinessLayer.Messages.Engine
         public Guid FlowId { get; set; }
 
         public List<Guid> FlowStepIds { get; set; } = new List<Guid>();
+
+        public FlowStepOperationRequest()
+        {
+        }
+
+        public FlowStepOperationRequest(Guid flowId)
+        {
+            FlowId = flowId;
+        }
+
+        /// <summary>
+        /// The template step whose waiting steps are meant, by name or by id, instead of FlowStepIds.
+        /// </summary>
+        public string TemplateStepName { get; set; }
+
+        public Guid TemplateStepId { get; set; }
     }
 }

@@ -14,5 +14,15 @@ namespace Fennorix.BusinessLayer.Messages.Flows
         public Guid FlowId { get; set; }
 
         public Guid StepId { get; set; }
+
+        public FlowStepRequest()
+        {
+        }
+
+        public FlowStepRequest(Guid flowId, Guid stepId)
+        {
+            FlowId = flowId;
+            StepId = stepId;
+        }
     }
 }

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WebOperations.asmx.cs" Class="Fennorix.Web.Services.WebOperations" %>

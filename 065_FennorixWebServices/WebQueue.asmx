@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WebQueue.asmx.cs" Class="Fennorix.Web.Services.WebQueue" %>
