@@ -35,7 +35,8 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         private OrganizationNodeDataAdapter Nodes => DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
 
         /// <summary>
-        /// The members the request lists, or all of them, of its type, whose name passes its filter.
+        /// The members the request lists, or all of them, of its type, whose name passes its filter
+        /// and who hold all its extended properties.
         /// </summary>
         public SecurityMemberMessage GetSecurityMembers(SecurityMembersListRequest req)
         {
@@ -50,6 +51,11 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                     members = members.Where(member => member.MemberType == req.MemberType.Value || !req.IsMemberTypeExclusive && member.MemberType == SecurityMemberType.OrganizationNode);
                 if (!string.IsNullOrEmpty(req.FilterName))
                     members = members.Where(member => Matches(member.Name, req.FilterName, req.FilterOperator ?? ListFilterOperator.Contains));
+                if (req.ExtendedProperties != null && req.ExtendedProperties.Count > 0)
+                {
+                    Dictionary<Guid, Dictionary<string, string>> properties = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetExtendedProperties(context);
+                    members = members.Where(member => properties.ContainsKey(member.Id) && req.ExtendedProperties.All(p => properties[member.Id].TryGetValue(p.Key, out string value) && value == p.Value));
+                }
                 return ToMessage(members);
             }
         }

@@ -9,7 +9,7 @@ namespace Fennorix.BusinessLayer.Messages.Security
 {
     /// <summary>
     /// Request for listing security members. Every filter is optional: a null nullable, null list
-    /// or null dictionary is left unset by this message.
+    /// or empty dictionary is left unset by this message; the extended properties start empty.
     /// </summary>
     [Serializable]
     public class SecurityMembersListRequest : BaseRequestWithSession
@@ -77,7 +77,7 @@ namespace Fennorix.BusinessLayer.Messages.Security
         private ListFilterOperator? filterOperator;
         private SecurityMemberType? memberType;
         private List<Guid> membersToRetrieve;
-        private XmlSerializableDictionary<string, string> extendedProperties;
+        private XmlSerializableDictionary<string, string> extendedProperties = new XmlSerializableDictionary<string, string>();
 
         #endregion
     }
