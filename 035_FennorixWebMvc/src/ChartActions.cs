@@ -20,7 +20,7 @@ namespace Fennorix.Web.Mvc
     /// package's, their data through the chart operation of the list each chart draws, and a
     /// flow's tracking charts.
     /// </summary>
-    public class ChartActions : FennorixActions
+    public partial class ChartActions : FennorixActions
     {
         public ChartActions()
         {

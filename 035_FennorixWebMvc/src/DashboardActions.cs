@@ -15,7 +15,7 @@ namespace Fennorix.Web.Mvc
     /// The portal's dashboard operations of the Backend API: the user's own dashboards (personal)
     /// and the package's, with their items.
     /// </summary>
-    public class DashboardActions : FennorixActions
+    public partial class DashboardActions : FennorixActions
     {
         public DashboardActions()
         {

@@ -15,7 +15,7 @@ namespace Fennorix.Web.Mvc
     /// The portal's KPI operations of the Backend API: the user's own KPIs (personal) and the
     /// package's, and their values through the KPI operation of each KPI type.
     /// </summary>
-    public class KpiActions : FennorixActions
+    public partial class KpiActions : FennorixActions
     {
         public KpiActions()
         {

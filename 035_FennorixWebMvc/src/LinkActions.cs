@@ -12,7 +12,7 @@ namespace Fennorix.Web.Mvc
     /// <summary>
     /// The portal's link operations of the Backend API.
     /// </summary>
-    public class LinkActions : FennorixActions
+    public partial class LinkActions : FennorixActions
     {
         public LinkActions()
         {

@@ -14,7 +14,7 @@ namespace Fennorix.Web.Mvc
     /// The portal's view operations of the Backend API: a personal view is the user's own
     /// (the My... operations), the others the package's.
     /// </summary>
-    public class ViewActions : FennorixActions
+    public partial class ViewActions : FennorixActions
     {
         public ViewActions()
         {

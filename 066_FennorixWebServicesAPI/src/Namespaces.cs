@@ -1,4 +1,5 @@
-// Lets the `using` lines of StatusController, WebTenantController and UserTaskLoadResponse resolve;
+// Lets the `using` lines of StatusController, WebTenantController, UserTaskLoadResponse, WebChartController and
+// WebListController resolve;
 // the namespaces hold no type those files use.
 namespace Qframework.BusinessLayer.Messages.SecurityMessages
 {
@@ -27,3 +28,12 @@ namespace Fennorix.Web.Utils
 namespace Fennorix.Web.Services.Mvc.Utils
 {
 }
+
+namespace Fennorix.BusinessLayer.Models.Users
+{
+}
+
+namespace Fennorix.Web.ServicesAPI.Shared
+{
+}
+

@@ -72,19 +72,46 @@ namespace Fennorix.Web.ServicesAPI.Tests
         }
 
         [Fact]
-        public void StartingAFlowWithTheTokenIsRefusedWithoutALicence()
+        public void AUserCreatedWithTheTokenIsStoredAndAFlowStartIsRefusedWithoutALicence()
         {
-            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString();
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString(), login = "rest" + template.Substring(0, 8);
             Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'REST start'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
                 + $" INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}'); INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);");
             var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
-            var request = new HttpRequestMessage(HttpMethod.Post, $"api/WebStart/StartFlowNow?templateId={template}&name=From%20REST") { Content = new StringContent("") };
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            var answer = Client.SendAsync(request).Result;
 
+            var created = Send(HttpMethod.Post, "api/WebOrganization/CreateUser", token, new StringContent($"{{\"Name\":\"{login}\",\"Description\":\"From REST\",\"UserNodeId\":\"11111111-1111-1111-1111-111111111111\"}}", System.Text.Encoding.UTF8, "application/json"));
+            var userId = (string)JToken.Parse(created.Content.ReadAsStringAsync().Result);
+            var user = JObject.Parse(Send(HttpMethod.Get, "api/WebOrganization/GetUser?userId=" + userId, token, null).Content.ReadAsStringAsync().Result);
+            var start = Send(HttpMethod.Post, $"api/WebStart/StartFlowNow?templateId={template}&name=From%20REST", token, new StringContent(""));
+
+            Assert.Equal(HttpStatusCode.OK, created.StatusCode);
+            Assert.Equal(login, (string)user["LoginName"]);
+            Assert.Equal("11111111-1111-1111-1111-111111111111", (string)user["NodeId"]);
             // The back end's licence check refuses the start (no installation here holds a licence); the connector reports it as not authorized.
-            Assert.Equal(HttpStatusCode.Unauthorized, answer.StatusCode);
-            Assert.Contains("No licence covers ActiveFlows", answer.Content.ReadAsStringAsync().Result);
+            Assert.Equal(HttpStatusCode.Unauthorized, start.StatusCode);
+            Assert.Contains("No licence covers ActiveFlows", start.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void ThePackageControllerReadsAPackage()
+        {
+            var package = Guid.NewGuid().ToString();
+            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name, description) VALUES ('{package}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Container', 'REST package', 'Read through WebPackage');");
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+            var answer = Send(HttpMethod.Get, "api/WebPackage/GetPackage?packageId=" + package, token, null);
+
+            var read = JObject.Parse(answer.Content.ReadAsStringAsync().Result);
+            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+            Assert.Equal("REST package", (string)read["Name"]);
+            Assert.Equal("Read through WebPackage", (string)read["Description"]);
+            Assert.Equal("e4e28a10-960c-4078-bec7-6f9a3f93e940", (string)read["ContainerId"]);
+        }
+
+        private static HttpResponseMessage Send(HttpMethod method, string path, string token, HttpContent content)
+        {
+            var request = new HttpRequestMessage(method, path) { Content = content };
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            return Client.SendAsync(request).Result;
         }
 
         internal static void Psql(string sql)

@@ -14,5 +14,16 @@ namespace Fennorix.BusinessLayer.Messages.Engine
         public Guid FlowId { get; set; }
 
         public List<Guid> FlowStepIds { get; set; } = new List<Guid>();
+
+        public string TemplateStepName { get; set; }
+
+        public Guid TemplateStepId { get; set; }
+
+        public FlowStepOperationRequest() { }
+
+        public FlowStepOperationRequest(Guid flowId)
+        {
+            FlowId = flowId;
+        }
     }
 }

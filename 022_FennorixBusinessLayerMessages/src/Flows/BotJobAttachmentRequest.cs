@@ -16,5 +16,17 @@ namespace Fennorix.BusinessLayer.Messages.Flows
         public Guid BotId { get; set; }
 
         public Guid AttachId { get; set; }
+
+        public Guid FlowStepId { get; set; }
+
+        public BotJobAttachmentRequest() { }
+
+        public BotJobAttachmentRequest(Guid flowId, Guid flowStepId, Guid botId, Guid attachId)
+        {
+            FlowId = flowId;
+            FlowStepId = flowStepId;
+            BotId = botId;
+            AttachId = attachId;
+        }
     }
 }

@@ -21,5 +21,14 @@ namespace Fennorix.BusinessLayer.Messages.Flows
         public BotJobStatus Status { get; set; }
 
         public string Message { get; set; }
+
+        public BotJobRequestResponse() { }
+
+        public BotJobRequestResponse(Guid flowId, Guid flowStepId, Guid botId)
+        {
+            FlowId = flowId;
+            FlowStepId = flowStepId;
+            BotId = botId;
+        }
     }
 }

@@ -11,5 +11,12 @@ namespace Fennorix.BusinessLayer.Messages.Statistics
     {
         [XmlAttribute]
         public Guid UserId { get; set; }
+
+        public UserStatsRequest() { }
+
+        public UserStatsRequest(Guid packageId, Guid userId) : base(packageId)
+        {
+            UserId = userId;
+        }
     }
 }

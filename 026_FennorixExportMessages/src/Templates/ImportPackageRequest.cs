@@ -17,5 +17,22 @@ namespace Fennorix.BusinessLayer.Messages.Templates.Export
         public long PackageCorrelativeId { get; set; }
 
         public PackageMessage Package { get; set; }
+
+        public bool CreateCopy { get; set; }
+
+        public bool UpdateParameters { get; set; }
+
+        public bool FixMissingReferences { get; set; }
+
+        public ImportPackageRequest() { }
+
+        public ImportPackageRequest(Guid packageId, bool createCopy, bool updateParameters, PackageMessage package, bool fixMissingReferences)
+        {
+            PackageId = packageId;
+            CreateCopy = createCopy;
+            UpdateParameters = updateParameters;
+            Package = package;
+            FixMissingReferences = fixMissingReferences;
+        }
     }
 }

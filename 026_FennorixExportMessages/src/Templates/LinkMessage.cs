@@ -17,5 +17,10 @@ namespace Fennorix.Export.Messages.Templates
         public PackageLinkType Type { get; set; }
         public string IconName { get; set; }
         public List<LinkMessage> ChildNodes { get; set; } = new List<LinkMessage>();
+
+        /// <summary>
+        /// The package the link belongs to, where the REST API's import puts it.
+        /// </summary>
+        public Guid PackageId { get; set; }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Http;
+using Task = System.Threading.Tasks.Task;
 
 using Fennorix.Export;
 using Fennorix.Export.Messages.Templates;

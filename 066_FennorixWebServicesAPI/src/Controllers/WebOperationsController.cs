@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Http;
+using Task = System.Threading.Tasks.Task;
 
 using Fennorix.BusinessLayer.Messages.Engine;
 using Fennorix.Web.Services.Mvc;
@@ -59,7 +60,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
                 throw new ArgumentNullException(nameof(request));
             // Addressees are ids only and are wrapped as role-member models; a null Addressees
             // list throws here before any work is done.
-            var addressees = request.Addressees.Select(id => new Qframework.Web.Mvc.Models.RoleMemberModel { Id = id }).ToList();
+            var addressees = request.Addressees.Select(id => new Fennorix.Web.Mvc.Models.RoleMemberModel { Id = id }).ToList();
             string subject = request.Subject;
             // An empty or missing subject falls back to the current subject of the step being
             // delegated, which costs one extra lookup.

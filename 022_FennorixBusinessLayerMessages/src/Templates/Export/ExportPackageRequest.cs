@@ -13,5 +13,15 @@ namespace Fennorix.BusinessLayer.Messages.Templates.Export
         public Guid PackageId { get; set; }
 
         public long PackageCorrelativeId { get; set; }
+
+        public bool Recursive { get; set; }
+
+        public ExportPackageRequest() { }
+
+        public ExportPackageRequest(Guid packageId, bool recursive)
+        {
+            PackageId = packageId;
+            Recursive = recursive;
+        }
     }
 }

@@ -1,0 +1,346 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Web.Http;
+using Fennorix.Backend.API.Filters;
+using Fennorix.Backend.API.Handlers;
+using Fennorix.BackEnd.BusinessActions.Configuration;
+using Fennorix.BackEnd.BusinessActions.Engine;
+using Fennorix.BackEnd.BusinessActions.Organization;
+using Fennorix.BackEnd.BusinessActions.Templates;
+using Fennorix.BusinessLayer.Messages.Engine;
+using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Common;
+using Qframework.BackEnd.Messages;
+using Qframework.BusinessLayer.Messages.Interaction;
+
+namespace Fennorix.Backend.API.Controllers
+{
+    /// <summary>
+    /// The operations of the public services (066's administration, chart, flow and task calls) that
+    /// the web site's controller did not publish: the organization administrator's operations as
+    /// GARVAVIK publishes them, the template charts as the KPIs are, the flow and task attachments'
+    /// check-out, check-in and deletion, the waiting steps and a task.
+    /// </summary>
+    public partial class WebSiteController
+    {
+        #region Organization
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.User, OrganizationNodeIdPosition.Body)]
+        public UserRequestResponse CreateNewUser(NewUserRequest newUser)
+        {
+            return UserAction.CreateNewUser(newUser);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.User, OrganizationNodeIdPosition.Body)]
+        public UserRequestResponse MoveUser(NewUserRequest newUser)
+        {
+            return UserAction.MoveUser(newUser);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Delete, OrganizationNodeRequestType.ExistingUser, OrganizationNodeIdPosition.Body)]
+        public void DeleteUser(UserRequestResponse user)
+        {
+            UserAction.DeleteUser(user);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Update, OrganizationNodeRequestType.ExistingUser, OrganizationNodeIdPosition.Body)]
+        public UserRequestResponse UpdateUser(UserRequestResponse user)
+        {
+            return UserAction.UpdateUser(user);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.ExistingUser, OrganizationNodeIdPosition.Reserved)]
+        public UserRequestResponse GetUser(UserRequestResponse user)
+        {
+            return UserAction.GetUser(user);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Reserved)]
+        public UserRequestResponse GetUserByLogon(UserByLogonRequest req)
+        {
+            return UserAction.GetUserByLogon(req);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.NewGroup, OrganizationNodeIdPosition.Body)]
+        public GroupRequestResponse CreateNewGroup(NewGroupRequest newGroup)
+        {
+            return new GroupAction(ActionId).CreateNewGroup(newGroup);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.NewGroup, OrganizationNodeIdPosition.Body)]
+        public GroupRequestResponse MoveGroup(NewGroupRequest newGroup)
+        {
+            return new GroupAction(ActionId).MoveGroup(newGroup);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Delete, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Body)]
+        public void DeleteGroup(GroupRequestResponse group)
+        {
+            new GroupAction(ActionId).DeleteGroup(group);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Update, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Body)]
+        public GroupRequestResponse UpdateGroup(GroupRequestResponse group)
+        {
+            return new GroupAction(ActionId).UpdateGroup(group);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Reserved)]
+        public GroupRequestResponse GetGroup(GroupRequestResponse group)
+        {
+            return new GroupAction(ActionId).GetGroup(group);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Update, OrganizationNodeRequestType.Role, OrganizationNodeIdPosition.Body)]
+        public OrganizationNodeRequestResponse UpdateOrganizationNode(OrganizationNodeRequestResponse node)
+        {
+            return new OrganizationAction(ActionId).UpdateOrganizationNode(node);
+        }
+
+        [HttpDelete]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Delete, OrganizationNodeRequestType.None, OrganizationNodeIdPosition.Body)]
+        public void DeleteOrganizationNode(Guid nodeId)
+        {
+            new OrganizationAction(ActionId).DeleteOrganizationNodeById(nodeId);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Role, OrganizationNodeIdPosition.Reserved)]
+        public List<OrganizationNodeRequestResponse> SearchMembers(SearchMembersRequest searchReq)
+        {
+            return new OrganizationAction(ActionId).SearchMembers(searchReq);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Role, OrganizationNodeIdPosition.QueryString)]
+        public Fennorix.Export.Messages.Organization.OrganizationModelMessage ExportOrganizationNode(OrganizationNodeRequest nodeReq)
+        {
+            return new OrganizationAction(ActionId).ExportOrganizationNode(nodeReq);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Update, OrganizationNodeRequestType.Role, OrganizationNodeIdPosition.Body)]
+        public List<string> ImportOrganizationNode(GarvavikSynchRequestResponse node)
+        {
+            return new OrganizationAction(ActionId).ImportOrganizationNode(node);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<Fennorix.BusinessLayer.Models.Security.SecurityProviderModel> GetSecurityProviders()
+        {
+            return SecurityProviderAction.GetSecurityProvidersModel();
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<Fennorix.BusinessLayer.Models.Organization.CalendarModel> GetCalendars()
+        {
+            return new CalendarAction(ActionId).GetCalendarsModel();
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<Fennorix.BusinessLayer.Models.Configuration.NotificationSenderModel> GetNotificationSenders()
+        {
+            return NotificationAction.GetNotificationSenderModels(true);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public DefaultUserPropertiesMessage GetDefaultUserProperties()
+        {
+            return UserAction.GetDefaultUserProperties();
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        public void SaveDefaultUserConfiguration(DefaultUserPropertiesRequest defaultUserConfiguration)
+        {
+            UserAction.SaveDefaultUserConfiguration(defaultUserConfiguration);
+            CacheHelper.InvalidateTenantCache(this.ActionContext, "GetDefaultUserProperties", "GARVAVIK");
+        }
+
+        #endregion
+
+        #region TemplateChartAction
+
+        protected TemplateChartAction TemplateChartAction { get { return new TemplateChartAction(ActionId); } }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public List<TemplateChartMessage> GetMyTemplateCharts(TemplateChartRequestResponse req)
+        {
+            return TemplateChartAction.GetMyTemplateCharts(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public TemplateChartMessage GetMyTemplateChart(Guid chartId)
+        {
+            return TemplateChartAction.GetMyTemplateChartById(chartId);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.ToolConfiguration)]
+        [PackageValidation(PackageOperation.CreatePublish)]
+        public List<TemplateChartMessage> GetTemplateCharts(TemplateChartRequestResponse req)
+        {
+            return TemplateChartAction.GetTemplateCharts(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.ToolConfiguration)]
+        [PackageValidation(PackageOperation.ReadTemplateConfiguration)]
+        public List<TemplateChartMessage> GetTemplateChartsRestrictedByPermissions(TemplateChartRequestResponse req)
+        {
+            return TemplateChartAction.GetTemplateChartsRestrictedByPermissions(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.ToolConfiguration)]
+        [PackageValidation(PackageOperation.ReadTemplateConfiguration, CheckOutStatusRequired.WithoutCheckOut, PackageRequestType.BasicModification)]
+        public TemplateChartMessage GetTemplateChart(Guid chartId)
+        {
+            return TemplateChartAction.GetTemplateChartById(chartId);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.ToolConfiguration)]
+        [PackageValidation(PackageOperation.ReadTemplateConfiguration, CheckOutStatusRequired.WithoutCheckOut, PackageRequestType.BasicModification)]
+        public TemplateChartMessage GetTemplateChartWithPermissions(Guid chartId)
+        {
+            return TemplateChartAction.GetTemplateChartWithPermissionsById(chartId);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.ToolConfiguration)]
+        [PackageValidation(PackageOperation.CreatePublish)]
+        public void ImportTemplateChart(TemplateChartMessage req)
+        {
+            TemplateChartAction.ImportTemplateChart(req);
+        }
+
+        #endregion
+
+        #region Flows and tasks
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        public Task<AttachmentMessageBase> UploadNewFlowAttachment(AttachmentMessage req)
+        {
+            return AttachmentAction.UploadNewAttachmentAsync(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public AttachmentMessageBase CheckOutFlowAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.CheckOutAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public AttachmentMessageBase CheckInFlowAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.CheckInAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public AttachmentMessageBase UndoCheckOutFlowAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.UndoCheckOutAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public VoidResponse DeleteFlowAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.DeleteAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public AttachmentMessageBase CheckOutTaskAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.CheckOutAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public AttachmentMessageBase CheckInTaskAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.CheckInAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public AttachmentMessageBase UndoCheckOutTaskAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.UndoCheckOutAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public VoidResponse DeleteTaskAttachment(AttachmentRequest req)
+        {
+            return AttachmentAction.DeleteAttachment(req);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public void FinalizeWaitingSteps(FlowStepOperationRequest req)
+        {
+            OperationAction.FinalizeWaitingSteps(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<FlowStepMessage> GetFlowWaitingSteps(Guid flowId)
+        {
+            return OperationAction.GetFlowWaitingStepsByFlowId(flowId);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public TaskMessage GetTask(TaskRequest req)
+        {
+            return TaskAction.GetTask(req);
+        }
+
+        #endregion
+    }
+}
