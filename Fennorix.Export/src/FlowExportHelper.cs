@@ -69,5 +69,37 @@ namespace Fennorix.Export
         {
             return (attachments ?? new List<AttachmentMessageBase>()).Select(item => new AttachmentMessage { AttachId = item.AttachId, AttachVersion = item.AttachVersion, Name = item.Name, Content = item.Content }).ToArray();
         }
+
+        /// <summary>
+        /// A task of the back end as the public services give it.
+        /// </summary>
+        public static TaskMessage TransformItem(Fennorix.BusinessLayer.Messages.Flows.TaskMessage task)
+        {
+            return new TaskMessage
+            {
+                FlowId = task.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.FlowStepToId, ResponseKey = task.ResponseKey, Progress = task.Progress,
+                TaskName = task.TaskName, TaskDescription = task.TaskDescription, TaskSubject = task.TaskSubject, FlowCorrelativeId = task.FlowCorrelativeId,
+                FlowName = task.FlowName, FlowDescription = task.FlowDescription, TemplateId = task.TemplateId, VersionId = task.VersionId,
+                TemplateName = task.TemplateName, TemplateDescription = task.TemplateDescription, TemplateVersionName = task.TemplateVersionName,
+                TemplateVersionDescription = task.TemplateVersionDescription, Data = TransformItems(task.Data), Lines = TransformItems(task.Lines),
+                Roles = TransformItems(task.Roles), Attachments = TransformItems(task.Attachments)
+            };
+        }
+
+        /// <summary>
+        /// A task response of the public services as the back end takes it.
+        /// </summary>
+        public static Fennorix.BusinessLayer.Messages.Flows.TaskMessage TransformItem(TaskMessage task)
+        {
+            return new Fennorix.BusinessLayer.Messages.Flows.TaskMessage
+            {
+                FlowId = task.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.FlowStepToId, ResponseKey = task.ResponseKey, Progress = task.Progress,
+                TaskName = task.TaskName, TaskDescription = task.TaskDescription, TaskSubject = task.TaskSubject, FlowCorrelativeId = task.FlowCorrelativeId,
+                FlowName = task.FlowName, FlowDescription = task.FlowDescription, TemplateId = task.TemplateId, VersionId = task.VersionId,
+                TemplateName = task.TemplateName, TemplateDescription = task.TemplateDescription, TemplateVersionName = task.TemplateVersionName,
+                TemplateVersionDescription = task.TemplateVersionDescription, Data = TransformItems(task.Data), Lines = TransformItems(task.Lines),
+                Roles = TransformItems(task.Roles), Attachments = TransformItems(task.Attachments)
+            };
+        }
     }
 }

@@ -8,6 +8,7 @@ using Fennorix.Common;
 using Fennorix.Export;
 using Fennorix.Web.Mvc.SessionManagement;
 using Fennorix.Export.Messages.Flows;
+using AttachmentMessage = Fennorix.BusinessLayer.Messages.Flows.AttachmentMessage;
 
 namespace Fennorix.Web.ServicesAPI.Controllers
 {
