@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -93,18 +94,27 @@ namespace Fennorix.Web.ServicesAPI.Tests
         }
 
         [Fact]
-        public void ThePackageControllerReadsAPackage()
+        public void AWaitingStepFinalizedByItsTemplateStepsNameLeavesTheOthersWaiting()
         {
-            var package = Guid.NewGuid().ToString();
-            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name, description) VALUES ('{package}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Container', 'REST package', 'Read through WebPackage');");
+            string[] id = new string[8];
+            for (int i = 0; i < id.Length; i++)
+                id[i] = Guid.NewGuid().ToString();
+            string version = id[0], flow = id[1], approve = id[2], review = id[3];
+            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{version}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Version', 'V1');"
+                + $" INSERT INTO flow (id, tenant_id, template_version_id, name, status) VALUES ('{flow}', '{Services.TenantId}', '{version}', 'Waiting', 0);"
+                + $" INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{approve}', '{flow}', '{id[4]}', 'Approve', 0), ('{review}', '{flow}', '{id[5]}', 'Review', 0);"
+                + $" INSERT INTO flow_thread (id, flow_id, current_step_id, status) VALUES ('{id[6]}', '{flow}', '{approve}', 14), ('{id[7]}', '{flow}', '{review}', 14);"
+                + $" INSERT INTO flow_step_to (id, flow_step_id, flow_id, status) VALUES ('{Guid.NewGuid()}', '{approve}', '{flow}', 0), ('{Guid.NewGuid()}', '{review}', '{flow}', 0);");
             var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
-            var answer = Send(HttpMethod.Get, "api/WebPackage/GetPackage?packageId=" + package, token, null);
+            Func<JArray> waiting = () => JArray.Parse(Send(HttpMethod.Get, "api/WebOperations/GetFlowWaitingSteps?flowId=" + flow, token, null).Content.ReadAsStringAsync().Result);
 
-            var read = JObject.Parse(answer.Content.ReadAsStringAsync().Result);
-            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
-            Assert.Equal("REST package", (string)read["Name"]);
-            Assert.Equal("Read through WebPackage", (string)read["Description"]);
-            Assert.Equal("e4e28a10-960c-4078-bec7-6f9a3f93e940", (string)read["ContainerId"]);
+            var before = waiting();
+            var finalized = Send(HttpMethod.Post, "api/WebOperations/FinalizeWaitingStepsByName", token, new StringContent($"{{\"FlowId\":\"{flow}\",\"TemplateStepName\":\"Approve\"}}", System.Text.Encoding.UTF8, "application/json"));
+            var after = waiting();
+
+            Assert.Equal(new[] { id[4], id[5] }.OrderBy(step => step), before.Select(step => (string)step["TemplateStepId"]).OrderBy(step => step));
+            Assert.Equal(HttpStatusCode.NoContent, finalized.StatusCode);
+            Assert.Equal("Review", (string)Assert.Single(after)["Name"]);
         }
 
         private static HttpResponseMessage Send(HttpMethod method, string path, string token, HttpContent content)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
@@ -23,7 +24,7 @@ namespace Fennorix.Backend.API.Controllers
     /// The operations of the public services (066's administration, chart, flow and task calls) that
     /// the web site's controller did not publish: the organization administrator's operations as
     /// GARVAVIK publishes them, the template charts as the KPIs are, the flow and task attachments'
-    /// check-out, check-in and deletion, the waiting steps and a task.
+    /// check-out, check-in and deletion, a flow's render information by its id, the waiting steps and a task.
     /// </summary>
     public partial class WebSiteController
     {
@@ -320,10 +321,35 @@ namespace Fennorix.Backend.API.Controllers
             return AttachmentAction.DeleteAttachment(req);
         }
 
+        // The public services read a flow's render information by a GET of its id.
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public FlowMessage GetFlowRenderInfo(Guid flowId)
+        {
+            return FlowAction.GetFlowRenderInfoById(flowId);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public FlowMessage GetEditFlowRenderInfo(Guid flowId)
+        {
+            return FlowAction.GetEditFlowRenderInfoById(flowId);
+        }
+
         [HttpPut]
         [Session(ToolOperation.WebSite)]
         public void FinalizeWaitingSteps(FlowStepOperationRequest req)
         {
+            // Steps named by their template step (its name or id) are the flow's waiting steps made
+            // from it; when none waits, nothing is finalized.
+            if (req.TemplateStepId != Guid.Empty || !string.IsNullOrEmpty(req.TemplateStepName))
+            {
+                req.FlowStepIds = OperationAction.GetFlowWaitingStepsByFlowId(req.FlowId)
+                    .Where(step => req.TemplateStepId != Guid.Empty ? step.TemplateStepId == req.TemplateStepId : step.Name == req.TemplateStepName)
+                    .Select(step => step.FlowStepId).ToList();
+                if (req.FlowStepIds.Count == 0)
+                    return;
+            }
             OperationAction.FinalizeWaitingSteps(req);
         }
 
@@ -331,7 +357,10 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.WebSite)]
         public List<FlowStepMessage> GetFlowWaitingSteps(Guid flowId)
         {
-            return OperationAction.GetFlowWaitingStepsByFlowId(flowId);
+            // The public services read each step's template step.
+            var steps = OperationAction.GetFlowWaitingStepsByFlowId(flowId);
+            steps.ForEach(step => step.TemplateStep = new SimpleTemplateStepMessage { TemplateStepId = step.TemplateStepId });
+            return steps;
         }
 
         [HttpPut]
