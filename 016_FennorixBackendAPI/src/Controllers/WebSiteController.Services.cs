@@ -8,23 +8,27 @@ using Fennorix.Backend.API.Handlers;
 using Fennorix.BackEnd.BusinessActions.Configuration;
 using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Organization;
+using Fennorix.BackEnd.BusinessActions.Statistics;
 using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Engine;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Messages.Statistics;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 using Qframework.BackEnd.Messages;
 using Qframework.BusinessLayer.Messages.Interaction;
+using Qframework.BusinessLayer.Messages.Security;
 
 namespace Fennorix.Backend.API.Controllers
 {
     /// <summary>
-    /// The operations of the public services (066's administration, chart, flow and task calls) that
-    /// the web site's controller did not publish: the organization administrator's operations as
-    /// GARVAVIK publishes them, the template charts as the KPIs are, the flow and task attachments'
-    /// check-out, check-in and deletion, a flow's render information by its id, the waiting steps and a task.
+    /// The operations of the public services (066's administration, statistics, chart, flow and task
+    /// calls) that the web site's controller did not publish: the organization administrator's
+    /// operations as GARVAVIK publishes them, the task load and stage tracking, the template charts
+    /// as the KPIs are, the flow and task attachments' check-out, check-in and deletion, a flow's
+    /// render information by its id, the waiting steps and a task.
     /// </summary>
     public partial class WebSiteController
     {
@@ -158,6 +162,61 @@ namespace Fennorix.Backend.API.Controllers
             return new OrganizationAction(ActionId).ImportOrganizationNode(node);
         }
 
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Reserved)]
+        public List<SimpleUserMessage> GetUsersByExtendedProperties(UsersByExtendedPropertiesRequest req)
+        {
+            return UserAction.GetUsersByExtendedProperties(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Reserved)]
+        public List<SimpleSecurityMemberMessage> GetGroupsWithUser(Guid userId)
+        {
+            return UserAction.GetGroupsWithUserById(userId);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Organization, OrganizationNodeIdPosition.Reserved)]
+        public List<SimpleSecurityRoleMessage> GetSecurityRolesWithUser(Guid userId)
+        {
+            return UserAction.GetSecurityRolesWithUserById(userId);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.Node, OrganizationNodeIdPosition.Body)]
+        public OrganizationNodeRequestResponse CreateNewOrganizationNode(NewOrganizationNodeRequest node)
+        {
+            return new OrganizationAction(ActionId).CreateNewOrganizationNode(node);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.Node, OrganizationNodeIdPosition.Body)]
+        public OrganizationNodeRequestResponse MoveOrganizationNode(NewOrganizationNodeRequest node)
+        {
+            return new OrganizationAction(ActionId).MoveOrganizationNode(node);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        [OrganizationNodeValidation(OrganizationNodeOperation.Read, OrganizationNodeRequestType.Role, OrganizationNodeIdPosition.Reserved)]
+        public OrganizationNodeRequestResponse GetOrganizationNode(OrganizationNodeRequestResponse node)
+        {
+            return new OrganizationAction(ActionId).GetOrganizationNode(node);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public OrganizationNodeRequestResponse GetOrganizationNodeChildren(OrganizationNodeChildrenRequest req)
+        {
+            return new OrganizationAction(ActionId).GetOrganizationNodeChildren(req);
+        }
+
         [HttpGet]
         [Session(ToolOperation.WebSite)]
         public List<Fennorix.BusinessLayer.Models.Security.SecurityProviderModel> GetSecurityProviders()
@@ -192,6 +251,33 @@ namespace Fennorix.Backend.API.Controllers
         {
             UserAction.SaveDefaultUserConfiguration(defaultUserConfiguration);
             CacheHelper.InvalidateTenantCache(this.ActionContext, "GetDefaultUserProperties", "GARVAVIK");
+        }
+
+        #endregion
+
+        #region StatisticsAction
+
+        protected StatisticsAction StatisticsAction { get { return new StatisticsAction(ActionId); } }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<UserTaskLoadResponse> GetMyManagedTaskLoad(Guid packageId)
+        {
+            return StatisticsAction.GetMyManagedTaskLoadByPackageId(packageId);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public UserTaskLoadResponse GetUserTaskLoadByStatus(UserStatsRequest req)
+        {
+            return StatisticsAction.GetUserTaskLoadByStatus(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public StageTrackingResponse GetFlowTracking(Guid flowId)
+        {
+            return StatisticsAction.GetFlowTrackingById(flowId);
         }
 
         #endregion
