@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -72,19 +73,55 @@ namespace Fennorix.Web.ServicesAPI.Tests
         }
 
         [Fact]
-        public void StartingAFlowWithTheTokenIsRefusedWithoutALicence()
+        public void AUserCreatedWithTheTokenIsStoredAndAFlowStartIsRefusedWithoutALicence()
         {
-            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString();
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString(), login = "rest" + template.Substring(0, 8);
             Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'REST start'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
                 + $" INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}'); INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);");
             var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
-            var request = new HttpRequestMessage(HttpMethod.Post, $"api/WebStart/StartFlowNow?templateId={template}&name=From%20REST") { Content = new StringContent("") };
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            var answer = Client.SendAsync(request).Result;
 
+            var created = Send(HttpMethod.Post, "api/WebOrganization/CreateUser", token, new StringContent($"{{\"Name\":\"{login}\",\"Description\":\"From REST\",\"UserNodeId\":\"11111111-1111-1111-1111-111111111111\"}}", System.Text.Encoding.UTF8, "application/json"));
+            var userId = (string)JToken.Parse(created.Content.ReadAsStringAsync().Result);
+            var user = JObject.Parse(Send(HttpMethod.Get, "api/WebOrganization/GetUser?userId=" + userId, token, null).Content.ReadAsStringAsync().Result);
+            var start = Send(HttpMethod.Post, $"api/WebStart/StartFlowNow?templateId={template}&name=From%20REST", token, new StringContent(""));
+
+            Assert.Equal(HttpStatusCode.OK, created.StatusCode);
+            Assert.Equal(login, (string)user["LoginName"]);
+            Assert.Equal("11111111-1111-1111-1111-111111111111", (string)user["NodeId"]);
             // The back end's licence check refuses the start (no installation here holds a licence); the connector reports it as not authorized.
-            Assert.Equal(HttpStatusCode.Unauthorized, answer.StatusCode);
-            Assert.Contains("No licence covers ActiveFlows", answer.Content.ReadAsStringAsync().Result);
+            Assert.Equal(HttpStatusCode.Unauthorized, start.StatusCode);
+            Assert.Contains("No licence covers ActiveFlows", start.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void AWaitingStepFinalizedByItsTemplateStepsNameLeavesTheOthersWaiting()
+        {
+            string[] id = new string[8];
+            for (int i = 0; i < id.Length; i++)
+                id[i] = Guid.NewGuid().ToString();
+            string version = id[0], flow = id[1], approve = id[2], review = id[3];
+            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{version}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Version', 'V1');"
+                + $" INSERT INTO flow (id, tenant_id, template_version_id, name, status) VALUES ('{flow}', '{Services.TenantId}', '{version}', 'Waiting', 0);"
+                + $" INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{approve}', '{flow}', '{id[4]}', 'Approve', 0), ('{review}', '{flow}', '{id[5]}', 'Review', 0);"
+                + $" INSERT INTO flow_thread (id, flow_id, current_step_id, status) VALUES ('{id[6]}', '{flow}', '{approve}', 14), ('{id[7]}', '{flow}', '{review}', 14);"
+                + $" INSERT INTO flow_step_to (id, flow_step_id, flow_id, status) VALUES ('{Guid.NewGuid()}', '{approve}', '{flow}', 0), ('{Guid.NewGuid()}', '{review}', '{flow}', 0);");
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+            Func<JArray> waiting = () => JArray.Parse(Send(HttpMethod.Get, "api/WebOperations/GetFlowWaitingSteps?flowId=" + flow, token, null).Content.ReadAsStringAsync().Result);
+
+            var before = waiting();
+            var finalized = Send(HttpMethod.Post, "api/WebOperations/FinalizeWaitingStepsByName", token, new StringContent($"{{\"FlowId\":\"{flow}\",\"TemplateStepName\":\"Approve\"}}", System.Text.Encoding.UTF8, "application/json"));
+            var after = waiting();
+
+            Assert.Equal(new[] { id[4], id[5] }.OrderBy(step => step), before.Select(step => (string)step["TemplateStepId"]).OrderBy(step => step));
+            Assert.Equal(HttpStatusCode.NoContent, finalized.StatusCode);
+            Assert.Equal("Review", (string)Assert.Single(after)["Name"]);
+        }
+
+        private static HttpResponseMessage Send(HttpMethod method, string path, string token, HttpContent content)
+        {
+            var request = new HttpRequestMessage(method, path) { Content = content };
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            return Client.SendAsync(request).Result;
         }
 
         internal static void Psql(string sql)
