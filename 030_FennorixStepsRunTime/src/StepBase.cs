@@ -17,7 +17,7 @@ namespace Fennorix.Steps.RunTime
     /// class, loads its configuration, runs Execute (or EvaluateWait on a waiting thread) and
     /// follows the connection returned; a null connection leaves the thread where it is.
     /// </summary>
-    public abstract class StepBase
+    public abstract partial class StepBase
     {
         protected StepBase()
         {

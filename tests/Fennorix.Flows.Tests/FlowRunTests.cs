@@ -475,6 +475,60 @@ namespace Fennorix.Flows.Tests
             Run(id => new EngineAction(id).ProcessQueuedThreads());
             Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
         }
+
+        private const string AskScript = "using System.Net; using Fennorix.Steps.Configuration.Scripting; public class Ask : CodeBase, ICodeScript { " +
+            "public void Execute() { GetParameterData(\"answer\").Value = new WebClient().DownloadString(Context.GetParameter(\"url\").Value + \"?amount=\" + GetParameterData(\"amount\").Value); } " +
+            "public int GetMaximumInstanceCount() { return 1; } public void WriteParameters() { } public bool IsParameterMappedToApplicationData(string name) { return false; } }";
+
+        /// <summary>
+        /// A service task runs the production operation of the package's stored integration: its
+        /// code asks a server on 127.0.0.1 with the flow's Amount, and the answer lands in Result.
+        /// </summary>
+        [Fact]
+        public void ServiceTaskRunsItsStoredIntegrationAndGoesOn()
+        {
+            Guid url = Guid.NewGuid(), amount = Guid.NewGuid(), answer = Guid.NewGuid();
+            var definition = new TemplateIntegrationConfiguration { ProductionOperationName = "Ask" };
+            definition.Parameters.AddRange(new[] { new TemplateIntegrationParameter { Id = url, Name = "url" }, new TemplateIntegrationParameter { Id = amount, Name = "amount" }, new TemplateIntegrationParameter { Id = answer, Name = "answer" } });
+            definition.OperationVersions.Add(new TemplateIntegrationOperation { OperationName = "Ask", OperationLanguage = ScriptingLanguage.CSharp, OperationCode = AskScript });
+            var integration = new TemplateIntegration { PackageId = NewPackageRequest.RootPackageId, Name = "Ask", Configuration = SerializationUtility.ObjectToXmlString(definition) };
+            using (var context = new DataAccessContext())
+                DataAdapterFactory.Instance.GetTemplateIntegrationDataAdapter(TenantId).Update(integration, context);
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            string prefix = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var version = new TemplateVersionBuilder();
+            var task = new ServiceTaskConfiguration { IntegrationId = integration.Id };
+            task.ParameterMappings.Add(new IntegrationParameterMapping(url, Guid.Empty, prefix));
+            task.ParameterMappings.Add(new IntegrationParameterMapping(amount, version.Amount, null));
+            task.ParameterMappings.Add(new IntegrationParameterMapping(answer, version.Result, null));
+            var start = version.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var service = version.AddStep("Ask", typeof(Fennorix.Bpmn.RunTime.Activities.ServiceTask), task);
+            var end = version.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            version.Connect(start, service);
+            version.Connect(service, end);
+            version.Save();
+
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add(prefix);
+                server.Start();
+                var request = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var call = server.GetContext();
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes("42");
+                    call.Response.OutputStream.Write(body, 0, body.Length);
+                    call.Response.Close();
+                    return call.Request.Url.PathAndQuery;
+                });
+                FlowResponse flow = Start(version, "21");
+
+                Assert.Equal("/?amount=21", request.Result);
+                Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+                Assert.Equal("42", Data(flow.FlowId, version.Result));
+            }
+        }
     }
 }
 

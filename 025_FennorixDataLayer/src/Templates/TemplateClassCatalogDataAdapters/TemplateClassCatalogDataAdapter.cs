@@ -10,7 +10,7 @@ namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
     /// The step and integration classes a tenant's templates can use, and their assemblies, in
     /// portable SQL: the installation's and the tenant's own.
     /// </summary>
-    public class TemplateClassCatalogDataAdapter : AssemblyDataAdapters.IAssemblyDataAdapter
+    public partial class TemplateClassCatalogDataAdapter : AssemblyDataAdapters.IAssemblyDataAdapter
     {
         public Guid TenantId { get; set; }
 

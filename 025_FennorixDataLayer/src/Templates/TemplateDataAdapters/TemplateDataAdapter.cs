@@ -14,7 +14,7 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
     /// Templates in portable SQL: the package row, the template's own columns, its stages and its
     /// versions.
     /// </summary>
-    public class TemplateDataAdapter : GenericDataAdapter<Template>, ITemplateDataAdapter
+    public partial class TemplateDataAdapter : GenericDataAdapter<Template>, ITemplateDataAdapter
     {
         private PackageDataAdapter Packages
         {

@@ -15,7 +15,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
     /// Template versions in portable SQL: the package row, the version's own columns, its items and
     /// the steps and connections of its graph.
     /// </summary>
-    public class TemplateVersionDataAdapter : GenericDataAdapter<TemplateVersion>, ITemplateVersionDataAdapter
+    public partial class TemplateVersionDataAdapter : GenericDataAdapter<TemplateVersion>, ITemplateVersionDataAdapter
     {
         private PackageDataAdapter Packages
         {

@@ -3,15 +3,19 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Fennorix.BusinessLayer.Packages;
+using Fennorix.BusinessLayer.Templates;
 using Fennorix.BusinessLayer.Templates.Items;
+using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateWorkletStepDataAdapters;
 using Qframework.Common.DataLayer;
 
 namespace Fennorix.DataLayer.Templates.TemplateWorkletDataAdapters
 {
     /// <summary>
-    /// The worklets packages declare.
+    /// The worklets packages declare. A worklet's steps stand in its configuration, which its
+    /// designer writes whole: they are not read or written step by step.
     /// </summary>
-    public class TemplateWorkletDataAdapter : PackageItemDataAdapter<TemplateWorklet>
+    public class TemplateWorkletDataAdapter : PackageItemDataAdapter<TemplateWorklet>, ITemplateWorkletDataAdapter, ITemplateWorkletStepDataAdapter
     {
         public List<TemplateWorklet> GetWorklets(PackageBase package, DataAccessContext context)
         {
@@ -35,6 +39,62 @@ namespace Fennorix.DataLayer.Templates.TemplateWorkletDataAdapters
         {
             return SearchByName(string.Empty, null, context).Where(w => (w.Configuration ?? string.Empty).Contains(templateWorklet.Id.ToString())
                                                                        && !(excludeSelfReferences && w.Id == templateWorklet.Id)).ToList();
+        }
+
+        /// <summary>
+        /// The worklets the given one names in its configuration, and those they name, and so on.
+        /// </summary>
+        public List<TemplateWorklet> GetReferencedWorkletsRecursive(TemplateWorklet templateWorklet, DataAccessContext context)
+        {
+            List<TemplateWorklet> all = SearchByName(string.Empty, null, context);
+            var found = new List<TemplateWorklet>();
+            for (var pending = new Stack<Guid>(new[] { templateWorklet.Id }); pending.Count > 0;)
+            {
+                Guid id = pending.Pop();
+                string configuration = all.Find(w => w.Id == id)?.Configuration ?? string.Empty;
+                foreach (TemplateWorklet worklet in all.Where(w => configuration.Contains(w.Id.ToString()) && !found.Contains(w)).ToList())
+                {
+                    found.Add(worklet);
+                    pending.Push(worklet.Id);
+                }
+            }
+            return found;
+        }
+
+        public List<TemplateVersion> GetReferencingTemplateVersions(TemplateWorklet templateWorklet, DataAccessContext context)
+        {
+            var versions = new TemplateVersionDataAdapter { TenantId = TenantId };
+            return GetReferencingTemplateVersionIds(templateWorklet, context).ConvertAll(id =>
+            {
+                var version = new TemplateVersion { Id = id };
+                versions.Fill(version, context);
+                return version;
+            });
+        }
+
+        public void FillStepValidations(TemplateWorklet templateWorklet, TemplateWorkletStep templateWorkletStep, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template validations are not stored yet.");
+        }
+
+        public void FillValidationMappings(TemplateWorklet templateWorklet, TemplateWorkletStep templateWorkletStep, DataAccessContext context)
+        {
+            throw new NotSupportedException("Template validations are not stored yet.");
+        }
+
+        public void UpdateTemplateStep(TemplateWorklet templateWorklet, TemplateWorkletStep templateWorkletStep, DataAccessContext context)
+        {
+            throw new NotSupportedException("A worklet's steps are stored with its configuration.");
+        }
+
+        void IDataAdapter<TemplateWorkletStep>.Fill(TemplateWorkletStep entity, DataAccessContext context)
+        {
+            throw new NotSupportedException("A worklet's steps are stored with its configuration.");
+        }
+
+        void IDataAdapter<TemplateWorkletStep>.Drop(TemplateWorkletStep entity, DataAccessContext context)
+        {
+            throw new NotSupportedException("A worklet's steps are stored with its configuration.");
         }
 
         /// <summary>
