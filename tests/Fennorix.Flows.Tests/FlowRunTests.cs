@@ -491,9 +491,7 @@ namespace Fennorix.Flows.Tests
             var definition = new TemplateIntegrationConfiguration { ProductionOperationName = "Ask" };
             definition.Parameters.AddRange(new[] { new TemplateIntegrationParameter { Id = url, Name = "url" }, new TemplateIntegrationParameter { Id = amount, Name = "amount" }, new TemplateIntegrationParameter { Id = answer, Name = "answer" } });
             definition.OperationVersions.Add(new TemplateIntegrationOperation { OperationName = "Ask", OperationLanguage = ScriptingLanguage.CSharp, OperationCode = AskScript });
-            var integration = new TemplateIntegration { PackageId = NewPackageRequest.RootPackageId, Name = "Ask", Configuration = SerializationUtility.ObjectToXmlString(definition) };
-            using (var context = new DataAccessContext())
-                DataAdapterFactory.Instance.GetTemplateIntegrationDataAdapter(TenantId).Update(integration, context);
+            var integration = new TemplateIntegration { Id = Guid.NewGuid(), Name = "Ask", Configuration = SerializationUtility.ObjectToXmlString(definition) };
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             probe.Start();
             string prefix = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -509,6 +507,9 @@ namespace Fennorix.Flows.Tests
             version.Connect(start, service);
             version.Connect(service, end);
             version.Save();
+            integration.PackageId = version.VersionId;
+            using (var context = new DataAccessContext())
+                DataAdapterFactory.Instance.GetTemplateIntegrationDataAdapter(TenantId).Update(integration, context);
 
             using (var server = new System.Net.HttpListener())
             {
@@ -528,6 +529,41 @@ namespace Fennorix.Flows.Tests
                 Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
                 Assert.Equal("42", Data(flow.FlowId, version.Result));
             }
+        }
+
+        /// <summary>
+        /// An async service task queues a job for its bot and waits; the bot completes the job with
+        /// the flow's Result, and the flow goes on to its end.
+        /// </summary>
+        [Fact]
+        public void AsyncServiceTaskWaitsForItsBotJobAndGoesOnOnceTheBotCompletesIt()
+        {
+            var bot = new Bot { Id = Guid.NewGuid(), Name = "Clerk" };
+            var version = new TemplateVersionBuilder();
+            var start = version.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var clerk = version.AddStep("Clerk", typeof(Fennorix.Bpmn.RunTime.Activities.AsyncServiceTask), new AsyncServiceTaskConfiguration { BotId = bot.Id });
+            var end = version.AddStep("End", typeof(Fennorix.Bpmn.RunTime.Events.EndEvent), new EndEventConfiguration());
+            version.Connect(start, clerk);
+            version.Connect(clerk, end);
+            version.Save();
+            bot.PackageId = version.VersionId;
+            using (var context = new DataAccessContext())
+                DataAdapterFactory.Instance.GetBotDataAdapter(TenantId).Update(bot, context);
+            FlowResponse flow = Start(version, "5");
+
+            BotJobRequestResponse job = Run(id => new BotJobAction(id).GetActiveBotJobsById(bot.Id)).Single();
+            Assert.Equal(flow.FlowId, job.FlowId);
+            Assert.Equal(FlowStatus.Active, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            var done = new BotJobMessage { FlowId = job.FlowId, FlowStepId = job.FlowStepId, BotId = bot.Id };
+            var result = new DataMessageBase { DataId = version.Result };
+            result.AddValue("6");
+            done.Data.Add(result);
+            Run(id => new BotJobAction(id).CompleteBotJob(done));
+            Run(id => new EngineAction(id).ProcessQueuedThreads());
+
+            Assert.Equal(FlowStatus.Finalized, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+            Assert.Equal("6", Data(flow.FlowId, version.Result));
+            Assert.Empty(Run(id => new BotJobAction(id).GetActiveBotJobsById(bot.Id)));
         }
     }
 }

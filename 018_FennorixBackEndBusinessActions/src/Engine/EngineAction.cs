@@ -211,7 +211,8 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 step.ReadContext = context;
                 step.WriteContext = context;
 
-                bool waiting = thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending;
+                // A step that waits on something outside the flow (a bot's job) leaves its thread Waiting.
+                bool waiting = thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending || thread.ThreadStatus == ThreadStatus.Waiting;
                 FlowStepConnection connection = waiting ? step.EvaluateWait(thread, tenantId) : step.Execute(thread, tenantId);
                 SaveFlow(flow, context);
                 DataAdapterFactory.Instance.GetFlowStepDataAdapter(tenantId).UpdateStatus(current, context);
@@ -220,7 +221,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 {
                     if (thread.ThreadStatus == ThreadStatus.Ended || thread.ThreadStatus == ThreadStatus.Finished)
                         EndThread(thread, context);
-                    else if ((thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending) && thread.Delay != TimeSpan.MaxValue)
+                    else if ((thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending || thread.ThreadStatus == ThreadStatus.Waiting) && thread.Delay != TimeSpan.MaxValue)
                         DataAdapterFactory.Instance.GetEngineDataAdapter(tenantId).WriteThreadToProcessRequest(flow.Id, thread.Id, thread.Delay, context);
                     threads.Update(thread, context);
                     return;

@@ -43,6 +43,7 @@ namespace Fennorix.DataLayer.Templates
                     var bot = item as Bot;
                     if (bot != null && !reader.IsDBNull(5))
                         bot.ExecutableBy = reader.GetGuid(5);
+                    bot?.ReadConfiguration();
                     items.Add(item);
                 }
             }
@@ -88,8 +89,15 @@ namespace Fennorix.DataLayer.Templates
             persistibleObject.Name = stored.Name;
             persistibleObject.Description = stored.Description;
             persistibleObject.Configuration = stored.Configuration;
-            if (stored is Bot)
-                ((Bot)(object)persistibleObject).ExecutableBy = ((Bot)(object)stored).ExecutableBy;
+            var bot = stored as Bot;
+            if (bot != null)
+            {
+                var filled = (Bot)(object)persistibleObject;
+                filled.ExecutableBy = bot.ExecutableBy;
+                filled.Notification = bot.Notification;
+                filled.Parameters = bot.Parameters;
+                filled.Timeout = bot.Timeout;
+            }
         }
 
         protected override void DropImplementation(T persistibleObject, DataAccessContext context)
