@@ -531,6 +531,20 @@ namespace Fennorix.Flows.Tests
             }
         }
 
+        [Fact]
+        public void ServiceTaskWhoseIntegrationIsNotStoredFailsItsThread()
+        {
+            var version = new TemplateVersionBuilder();
+            var start = version.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
+            var service = version.AddStep("Ask", typeof(Fennorix.Bpmn.RunTime.Activities.ServiceTask), new ServiceTaskConfiguration { IntegrationId = Guid.NewGuid() });
+            version.Connect(start, service);
+            version.Save();
+            FlowResponse flow = Start(version, "21");
+
+            Assert.Equal(ThreadStatus.Failed, Run(id => new FlowAction(id).GetFlowThreadsById(flow.FlowId)).Single().Status);
+            Assert.Equal(FlowStatus.Active, Run(id => new FlowAction(id).GetFlowStatusById(flow.FlowId)));
+        }
+
         /// <summary>
         /// An async service task queues a job for its bot and waits; the bot completes the job with
         /// the flow's Result, and the flow goes on to its end.
