@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using Fennorix.BusinessLayer.BuiltInContent;
+using Fennorix.DataLayer.Templates.BuiltInIntegrationDataAdapters;
+using Fennorix.DataLayer.Templates.ConnectionParameterDataAdapters;
+using Qframework.Common.DataLayer;
+
+namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
+{
+    /// <summary>
+    /// The built-in integrations and connection parameter types are the installation's content
+    /// that its maker ships; this installation stores none, so none can be read.
+    /// </summary>
+    public partial class TemplateClassCatalogDataAdapter : IBuiltInIntegrationDataAdapter, IConnectionParameterTypeDataAdapter
+    {
+        private static NotSupportedException NotStored()
+        {
+            return new NotSupportedException("The built-in integrations and connection parameter types are not stored.");
+        }
+
+        void IDataAdapter<BuiltInIntegration>.Fill(BuiltInIntegration entity, DataAccessContext context) { throw NotStored(); }
+
+        void IDataAdapter<BuiltInIntegration>.Drop(BuiltInIntegration entity, DataAccessContext context) { throw NotStored(); }
+
+        public void FillVersion(BuiltInIntegrationVersion version, DataAccessContext context) { throw NotStored(); }
+
+        public List<BuiltInIntegrationGroup> GetBuiltInIntegrationGroups(DataAccessContext context) { throw NotStored(); }
+
+        public List<BuiltInIntegration> GetBuiltInIntegrations(Guid groupId, DataAccessContext context) { throw NotStored(); }
+
+        public BuiltInIntegrationVersion GetVersion(Guid integrationId, Guid versionId, DataAccessContext context) { throw NotStored(); }
+
+        public BuiltInIntegrationVersion GetDefaultVersion(Guid integrationId, DataAccessContext context) { throw NotStored(); }
+
+        public List<ConnectionParameterType> GetAllForGroup(Guid builtInIntegrationGroupId, DataAccessContext context) { throw NotStored(); }
+
+        public ConnectionParameterType Get(Guid id, DataAccessContext context) { throw NotStored(); }
+
+        public ConnectionParameterType Fill(ConnectionParameterType parameterType, DataAccessContext context) { throw NotStored(); }
+    }
+}
