@@ -26,3 +26,8 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Layout { }
 namespace Qframework.Common.ExGlobalization { }
 namespace Qframework.Web.Shared.Resources.Script { }
 namespace Qframework.Common.Extensions { }
+namespace Fennorix.BusinessLayer.Models.Exceptions { }
+namespace Fennorix.BusinessLayer.Models.Interfaces { }
+namespace Fennorix.Shared.Mvc.Site.Resources.Views.Shared { }
+namespace Fennorix.SAM.ViewModels.Services.Response { }
+namespace Qframework.Web.Shared.Resources.Fonts { }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Fennorix.AdminSites.Tests
@@ -40,6 +41,35 @@ namespace Fennorix.AdminSites.Tests
                 Assert.DoesNotContain("\"result\":\"OK\"", answer);
                 Assert.Contains("licence cannot be verified", answer);
             }
+        }
+
+        /// <summary>
+        /// A password left blank keeps the stored one, which a read-only panel leaves out.
+        /// </summary>
+        [Fact]
+        public void ASavedSmtpSenderIsReadBack()
+        {
+            var url = Sites.SystemAdminUrl;
+            var name = "Mail" + Guid.NewGuid().ToString("N");
+            using (var browser = LoggedOn(url))
+            {
+                var saved = Post(browser, url + "NotificationSenders/UpdateNotificationSender", Sender("00000000-0000-0000-0000-000000000000", name, "secret"));
+                Assert.Contains("\"result\":\"OK\"", saved);
+                var id = Regex.Match(browser.GetStringAsync(url + "NotificationSenders/GetNotificationSenders").Result, "\"id\":\"([^\"]+)\",\"serviceName\":\"" + name).Groups[1].Value;
+
+                Post(browser, url + "NotificationSenders/UpdateNotificationSender", Sender(id, name, ""));
+
+                var panel = browser.GetStringAsync(url + "NotificationSenders/ShowNotificationSender?isReadOnly=false&notificationSenderId=" + id).Result;
+                Assert.Contains("smtp.example.org", panel);
+                Assert.Contains("secret", panel);
+                Assert.DoesNotContain("secret", browser.GetStringAsync(url + "NotificationSenders/ShowNotificationSender?isReadOnly=true&notificationSenderId=" + id).Result);
+            }
+        }
+
+        private static StringContent Sender(string id, string name, string password)
+        {
+            var configuration = "{\\\"Host\\\":\\\"smtp.example.org\\\",\\\"Port\\\":2525,\\\"UserName\\\":\\\"mailer\\\",\\\"Password\\\":\\\"" + password + "\\\"}";
+            return new StringContent("{\"Id\":\"" + id + "\",\"ServiceName\":\"" + name + "\",\"Type\":\"GenericSmtp\",\"Enabled\":true,\"CustomConfig\":\"" + configuration + "\"}", Encoding.UTF8, "application/json");
         }
 
         private static HttpClient LoggedOn(string url)

@@ -9,7 +9,7 @@ namespace Fennorix.Backend.BusinessActionsGateway.Engine
     /// <summary>
     /// Notification action gateway
     /// </summary>
-    public class NotificationActionGateway : BaseGateway
+    public partial class NotificationActionGateway : BaseGateway
     {
         /// <summary>
         /// Class that contains methods to queue notification send

@@ -17,6 +17,11 @@ namespace Qframework.Web.Mvc.Models
         Simple,
         LeftCenter,
         Form,
-        Properties
+        Properties,
+        Right,
+        Custom,
+        CustomData,
+        Default,
+        GenericData
     }
 }

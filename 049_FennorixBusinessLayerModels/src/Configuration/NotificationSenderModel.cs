@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Fennorix.Common;
 using Qframework.Common;
 
@@ -7,6 +8,7 @@ namespace Fennorix.BusinessLayer.Models.Configuration
     /// <summary>
     /// A notification sender of the tenant: the service that sends its mails or messages.
     /// </summary>
+    [Serializable]
     public class NotificationSenderModel
     {
         public Guid Id { get; set; }
@@ -20,5 +22,22 @@ namespace Fennorix.BusinessLayer.Models.Configuration
         public MailFormat SelectedMailFormat { get; set; }
 
         public bool UseForExternalNotifications { get; set; }
+
+        public List<MailFormat> AllowedMailFormat { get; set; }
+
+        public string ServerLocation { get; set; }
+
+        public ConnectionProtocol Protocol { get; set; }
+
+        public int ConnectionPort { get; set; }
+
+        public int Timeout { get; set; }
+
+        public MessageQueueConfigurationModel ServiceConfiguration { get; set; }
+
+        /// <summary>
+        /// The settings of its type (an SMTP sender's server, account and address...) as JSON.
+        /// </summary>
+        public string CustomConfig { get; set; }
     }
 }

@@ -18,7 +18,7 @@ using Qframework.Web.Mvc;
 using Qframework.Web.Mvc.Binders;
 using Qframework.Web.Mvc.Handlers;
 using Qframework.Web.Mvc.ViewModels;
-using ViewStrings = Fennorix.SAM.Mvc.Site.Resources.Views.NotificationSendersController;
+using ViewStrings = Fennorix.SAM.Mvc.Site.Views.NotificationSendersController;
 using SharedViewStrings = Fennorix.Shared.Mvc.Site.Resources.Views.Shared;
 
 namespace Fennorix.SAM.Mvc.Site.Controllers

@@ -182,6 +182,30 @@ namespace Fennorix.SAM.Mvc.Site.Properties {
             }
         }
         
+        public static string Configuration {
+            get {
+                return ResourceManager.GetString("Configuration", resourceCulture);
+            }
+        }
+        
+        public static string Enabled {
+            get {
+                return ResourceManager.GetString("Enabled", resourceCulture);
+            }
+        }
+        
+        public static string Type {
+            get {
+                return ResourceManager.GetString("Type", resourceCulture);
+            }
+        }
+        
+        public static string Queue {
+            get {
+                return ResourceManager.GetString("Queue", resourceCulture);
+            }
+        }
+        
         public static string CodeExecutionTimeout {
             get {
                 return ResourceManager.GetString("CodeExecutionTimeout", resourceCulture);

@@ -11,6 +11,23 @@ namespace Fennorix.SAM.Mvc.Helpers
     /// </summary>
     public static class SAMPropertiesHelper
     {
+        // The names of the sender configuration panels' groups, fields and modules.
+        public const string GroupBasic = "Basic";
+        public const string GroupCustomConfiguration = "CustomConfiguration";
+        public const string PropertiesContainer = "PropertiesContainer";
+        public const string CheckCustomConfigurationEnabled = "CustomConfigurationEnabled";
+        public const string CheckUseCustomConfiguration = "UseCustomConfiguration";
+        public const string HiddenSenderId = "SenderId";
+        public const string TextServer = "Host";
+        public const string TextPort = "Port";
+        public const string TextTimeOut = "TimeOut";
+        public const string TextUsername = "UserName";
+        public const string TextPassword = "Password";
+        public const string CheckSMTPConfiguration = "modSMTPConfiguration";
+        public const string TabSMTPConfiguration = "modCustomSMTPConfiguration";
+        public const string CheckFcmPushNotificationConfiguration = "modFcmPushNotificationConfiguration";
+        public const string TabFcmPushNotificationConfiguration = "modCustomFcmPushNotificationConfiguration";
+
         public static TablePropertyModel CreateTableProperty(string name, string label, string groupName, int tabOrder, ItemScope scope,
             Dictionary<string, Dictionary<string, ItemActionModel>> actions, List<ColumnModel> columns, object dataList)
         {

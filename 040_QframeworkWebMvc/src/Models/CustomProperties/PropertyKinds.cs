@@ -25,6 +25,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public bool AllowMultiple { get; set; }
         public string EmptyListMessage { get; set; }
         public string SelectedItemKey { get; set; }
+        public string ContainerCssClasses { get; set; }
     }
 
     /// <summary>
