@@ -543,13 +543,14 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         #region Export and import
 
         /// <summary>
-        /// The package with everything under it, as the export file's message.
+        /// The package with everything under it (only its children's own
+        /// information when the request is not recursive), as the export file's message.
         /// </summary>
         public PackageMessage ExportPackage(ExportPackageRequest req)
         {
             using (var context = new DataAccessContext())
             {
-                var message = ExportHelper.Transform(this.ReadTree(req.PackageId, true, context));
+                var message = ExportHelper.Transform(this.ReadTree(req.PackageId, req.Recursive, context));
                 this.ExportItems(message, context);
                 this.Packages.WriteLogEntry(LogSource, "Export", this.UserId, req.PackageId, null, null, null, context);
                 return message;

@@ -14,7 +14,10 @@ namespace Fennorix.BusinessLayer.Messages.Templates.Export
 
         public long PackageCorrelativeId { get; set; }
 
-        public bool Recursive { get; set; }
+        /// <summary>
+        /// Whether the packages under it are read through too; true unless the caller says not.
+        /// </summary>
+        public bool Recursive { get; set; } = true;
 
         public ExportPackageRequest() { }
 
