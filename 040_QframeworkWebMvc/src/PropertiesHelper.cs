@@ -14,7 +14,7 @@ namespace Qframework.Web.Mvc
     /// Builds the properties of server-built forms. Every property gets its name, label, group, tab
     /// order and scope; the kind of control follows from the method.
     /// </summary>
-    public static class PropertiesHelper
+    public static partial class PropertiesHelper
     {
         private const ItemScope DefaultScope = ItemScope.All;
 

@@ -16,3 +16,4 @@ namespace Fennorix.GARVAVIK.Mvc.Site.BusinessLayer.Actions.References { }
 namespace Fennorix.GARVAVIK.Mvc.Site.Client.Actions { }
 namespace Qframework.Web.Mvc.Models.Menu { }
 namespace Fennorix.BusinessLayer.Models.NLP { }
+namespace Fennorix.GARVAVIK.Mvc.ViewModels { }

@@ -28,7 +28,7 @@ namespace Fennorix.Backend.API.Controllers
     /// position argument says. Each call builds a fresh business action bound to ActionId, and no
     /// action object is shared between requests.
     /// </summary>
-    public class GARVAVIKController : BaseController
+    public partial class GARVAVIKController : BaseController
     {
         /// <summary>
         /// Returns a new instance on every access, so two uses within one method create two actions

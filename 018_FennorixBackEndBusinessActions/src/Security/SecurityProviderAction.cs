@@ -10,9 +10,11 @@ using Fennorix.BackEnd.BusinessActions.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Models.Security;
 using Fennorix.BusinessLayer.Security;
+using Fennorix.Export.Messages.Organization;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
+using Qframework.Common;
 using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
 
@@ -48,7 +50,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                     row.ServiceType = provider.DirectoryType;
                     row.FQDN = provider.Fqdn;
                     row.NetBiosName = provider.NetBiosName;
-                    row.AdditionalInfo = provider.AdditionalInfo;
+                    row.AdditionalInfo = provider.AdditionalInfo ?? string.Empty;
                     message.SecurityProvider.AddSecurityProviderRow(row);
                 }
             }
@@ -101,11 +103,11 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             {
                 Id = model.SecurityProviderId == Guid.Empty ? Guid.NewGuid() : model.SecurityProviderId,
                 Name = model.Name,
-                DirectoryType = model.ServiceType,
+                DirectoryType = model.ServiceType.ToString(),
                 Enabled = model.IsEnabled,
                 Fqdn = model.Fqdn,
                 NetBiosName = model.NetBiosName,
-                AdditionalInfo = model.AdditionalInfo
+                AdditionalInfo = DirectoryServicePropertiesModel.ToXml(model.AdditionalInfo)
             };
             using (var context = new DataAccessContext())
             {
@@ -166,13 +168,48 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             {
                 SecurityProviderId = provider.Id,
                 Name = provider.Name,
-                ServiceType = provider.DirectoryType,
+                ServiceType = GlobalizationHelper.ParseEnum<DirectoryServicesType>(provider.DirectoryType),
                 IsEnabled = provider.Enabled,
                 Fqdn = provider.Fqdn,
                 NetBiosName = provider.NetBiosName,
-                AdditionalInfo = provider.AdditionalInfo,
+                AdditionalInfo = DirectoryServicePropertiesModel.FromXml(provider.AdditionalInfo),
                 IsDefault = provider.Id == defaultId
             };
+        }
+
+        /// <summary>
+        /// The directory's root entry: its base path, named by its last part.
+        /// </summary>
+        public OrganizationNodeMessage GetLdapRootNode(LdapNodeRequest req)
+        {
+            string path = GetTreeBrowser(req.SecurityProviderId).GetBasePath();
+            return new OrganizationNodeMessage { Name = path.Substring(path.LastIndexOf('/') + 1), LdapPath = path };
+        }
+
+        /// <summary>
+        /// The units and groups right under a directory entry.
+        /// </summary>
+        public List<ILdapItem> GetLdapNodeChildren(LdapNodeRequest req)
+        {
+            return GetTreeBrowser(req.SecurityProviderId).GetOUChildren(req.Path, true);
+        }
+
+        /// <summary>
+        /// The users of a directory unit (and its sub-units when asked) or the members of a group.
+        /// </summary>
+        public List<UserMessage> GetLdapNodeUsers(LdapNodeRequest req)
+        {
+            IDirectoryTreeBrowser browser = GetTreeBrowser(req.SecurityProviderId);
+            return req.IsGroup ? browser.GetGroupUsers(req.Path, req.RetrieveOnlyMailUsers) : browser.GetOUUsers(req.Path, req.SearchRecursive, req.RetrieveOnlyMailUsers);
+        }
+
+        /// <summary>
+        /// The stored provider's directory, browsed with its stored settings.
+        /// </summary>
+        private IDirectoryTreeBrowser GetTreeBrowser(Guid securityProviderId)
+        {
+            return DirectoryServiceFactory.GetTreeBrowser(GetSecurityProviders(new VoidRequest()).SecurityProvider.FirstOrDefault(row => row.SecurityProviderId == securityProviderId.ToString())
+                ?? throw new ObjectNotFoundException(securityProviderId.ToString()));
         }
     }
 }

@@ -2676,5 +2676,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Properties {
                 return ResourceManager.GetString(g.fi(-849175017), resourceCulture);
             }
         }
+
+        public static string MainInformation {
+            get {
+                return ResourceManager.GetString("MainInformation", resourceCulture);
+            }
+        }
     }
 }

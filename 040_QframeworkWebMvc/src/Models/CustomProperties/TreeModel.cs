@@ -6,5 +6,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
     public class TreeModel : PropertyModel
     {
         public TreeModelOptions Options { get; set; } = new TreeModelOptions();
+
+        public string ContainerCssClasses { get; set; }
     }
 }

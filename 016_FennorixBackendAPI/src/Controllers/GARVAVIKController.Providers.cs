@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Http;
+using Fennorix.Backend.API.Filters;
+using Fennorix.BackEnd.BusinessActions.Security;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.Export.Messages.Organization;
+using Qframework.BackEnd.Messages;
+using Qframework.BusinessLayer.Messages.Security;
+using Fennorix.Common;
+
+namespace Fennorix.Backend.API.Controllers
+{
+    /// <summary>
+    /// The organization administrator's directory explorer over a stored security provider, and
+    /// the role and member lists of the site's pickers.
+    /// </summary>
+    public partial class GARVAVIKController
+    {
+        [HttpPut]
+        [Session(ToolOperation.Read)]
+        public OrganizationNodeMessage GetLdapRootNode(LdapNodeRequest request)
+        {
+            return this.SecurityProviderAction.GetLdapRootNode(request);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.Read)]
+        public List<ILdapItem> GetLdapNodeChildren(LdapNodeRequest request)
+        {
+            return this.SecurityProviderAction.GetLdapNodeChildren(request);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.Read)]
+        public List<UserMessage> GetLdapNodeUsers(LdapNodeRequest request)
+        {
+            return this.SecurityProviderAction.GetLdapNodeUsers(request);
+        }
+
+        [HttpPut]
+        [Session(ToolOperation.Read)]
+        public SecurityRoleMessage GetSecurityRoles(SecurityRoleListRequest request)
+        {
+            return new SecurityRoleAction(this.ActionId).GetSecurityRoles(request);
+        }
+
+        /// <summary>
+        /// The members whose name holds the search text.
+        /// </summary>
+        [HttpGet]
+        [Session(ToolOperation.Read)]
+        public List<SimpleSecurityMemberMessage> GetSecurityMembers(string search, bool isMultivalued)
+        {
+            var action = new SecurityMemberAction(this.ActionId);
+            var ids = action.GetSecurityMembers(new SecurityMembersListRequest { FilterName = search }).SecurityMember.Select(row => new Guid(row.MemberId)).ToList();
+            return action.GetSecurityMembersById(new AnonymousRequest<List<Guid>> { InnerRequest = ids });
+        }
+    }
+}
