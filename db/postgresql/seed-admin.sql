@@ -3,8 +3,9 @@
 INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
 SELECT '8f1c2d3e-0000-4000-8000-000000000003', 'FennorixSAMWeb', operation
 FROM (VALUES ('None'), ('View'), ('Add'), ('Edit'), ('Modification'), ('Monitoring')) AS operations (operation);
--- The organization admin site (058, tool FennorixGARVAVIK): its security role and calendar pages and home indicators.
+-- The organization admin site (058, tool FennorixGARVAVIK): its security role, calendar and security provider pages and home indicators.
 INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'ReadOnly'),
        ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'Admin'),
-       ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'View');
+       ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'View'),
+       ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'EditProperties');
