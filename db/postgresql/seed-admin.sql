@@ -9,3 +9,6 @@ VALUES ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'ReadOnly'),
        ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'Admin'),
        ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'View'),
        ('8f1c2d3e-0000-4000-8000-000000000003', 'FennorixGARVAVIK', 'EditProperties');
+-- Its node properties page saves a node the administrator may Edit.
+INSERT INTO security_role_node_operation (role_id, node_id, operation)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000003', '11111111-1111-1111-1111-111111111111', 'Edit');

@@ -13,7 +13,7 @@ namespace Fennorix.AdminSites.Tests
     public class OrganizationTests
     {
         [Fact]
-        public void ANodeCreatedUnderTheRootIsReadInTheOrganizationTree()
+        public void ANodeCreatedUnderTheRootAndMovedIsReadInTheOrganizationTree()
         {
             var url = Sites.OrganizationUrl;
             var name = "Sales " + Guid.NewGuid().ToString("N");
@@ -21,11 +21,38 @@ namespace Fennorix.AdminSites.Tests
             {
                 Assert.Equal(HttpStatusCode.Redirect, Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } }).StatusCode);
 
-                var created = Post(browser, url + "OrganizationNode/Create", new Dictionary<string, string> { { "parentId", "11111111-1111-1111-1111-111111111111" }, { "name", name } });
-                Assert.Contains("\"result\":\"OK\"", created.Content.ReadAsStringAsync().Result);
-
+                var created = CreateNode(browser, url, name);
                 var tree = browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result;
                 Assert.Contains("\"Name\":\"" + name + "\"", tree);
+
+                var destination = CreateNode(browser, url, "Regions " + Guid.NewGuid().ToString("N"));
+                var moved = Post(browser, url + "OrganizationNode/Move", new Dictionary<string, string> { { "nodeId", created }, { "destinationNodeId", destination } }).Content.ReadAsStringAsync().Result;
+                Assert.Contains("\"result\":\"OK\"", moved);
+                Assert.Contains("\"Name\":\"" + name + "\"", browser.GetStringAsync(url + "OrganizationNode/GetOrganizationNodeTree?nodeId=" + destination).Result);
+            }
+        }
+
+        [Fact]
+        public void ASecurityRoleGivenOnANodeIsReadInTheNodesProperties()
+        {
+            var url = Sites.OrganizationUrl;
+            var role = "Reviewers " + Guid.NewGuid().ToString("N");
+            using (var browser = Sites.Browser())
+            {
+                Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
+                var node = CreateNode(browser, url, "Audit " + Guid.NewGuid().ToString("N"));
+                var saved = Post(browser, url + "SecurityRole/Save", new Dictionary<string, string> { { "Name", role }, { "MemberType", "Custom" } }).Content.ReadAsStringAsync().Result;
+                var roleId = saved.Substring(saved.IndexOf("\"id\":\"") + 6, 36);
+
+                var given = Post(browser, url + "OrganizationNode/SaveOrganizationNodeConfiguration", new Dictionary<string, string>
+                {
+                    { "nodeConfiguration.NodeId", node }, { "nodeConfiguration.Name", "Audit" },
+                    { "permissions[0].Id", roleId }, { "permissions[0].Name", role },
+                    { "permissions[0].SecurityOperationsAllowed[0].ItemId", node }, { "permissions[0].SecurityOperationsAllowed[0].Operation", "Read" }
+                }).Content.ReadAsStringAsync().Result;
+                Assert.Contains("\"result\":\"OK\"", given);
+
+                Assert.Contains(role, browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + node).Result);
             }
         }
 
@@ -59,6 +86,13 @@ namespace Fennorix.AdminSites.Tests
 
                 Assert.Contains("<td>" + name + "</td>", browser.GetStringAsync(url + "Calendar/ShowCalendars").Result);
             }
+        }
+
+        private static string CreateNode(HttpClient browser, string url, string name)
+        {
+            var created = Post(browser, url + "OrganizationNode/Create", new Dictionary<string, string> { { "parentId", "11111111-1111-1111-1111-111111111111" }, { "name", name } }).Content.ReadAsStringAsync().Result;
+            Assert.Contains("\"result\":\"OK\"", created);
+            return created.Substring(created.IndexOf("\"nodeId\":\"") + 10, 36);
         }
 
         private static HttpResponseMessage Post(HttpClient browser, string url, Dictionary<string, string> form)
