@@ -17,3 +17,5 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Client.Actions { }
 namespace Qframework.Web.Mvc.Models.Menu { }
 namespace Fennorix.BusinessLayer.Models.NLP { }
 namespace Fennorix.GARVAVIK.Mvc.ViewModels { }
+namespace Qframework.Web.Mvc.Generators { }
+namespace Qframework.Web.Mvc.Generators.CustomProperties { }

@@ -13,8 +13,8 @@ using Fennorix.Common;
 namespace Fennorix.Backend.API.Controllers
 {
     /// <summary>
-    /// The organization administrator's directory explorer over a stored security provider, and
-    /// the role and member lists of the site's pickers.
+    /// The organization administrator's directory explorer over a stored security provider, the
+    /// role and member lists of the site's pickers and the roles' operations on the tool.
     /// </summary>
     public partial class GARVAVIKController
     {
@@ -44,6 +44,20 @@ namespace Fennorix.Backend.API.Controllers
         public SecurityRoleMessage GetSecurityRoles(SecurityRoleListRequest request)
         {
             return new SecurityRoleAction(this.ActionId).GetSecurityRoles(request);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.Read)]
+        public SecurityRoleMessage GetToolSecurityRoles(SecurityToolOperationRequest request)
+        {
+            return new SecurityRoleAction(this.ActionId).GetToolSecurityRoles(request);
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.Write)]
+        public void UpdateToolSecurityRoles(SecurityToolOperationRequest request)
+        {
+            new SecurityRoleAction(this.ActionId).UpdateToolSecurityRoles(request);
         }
 
         /// <summary>

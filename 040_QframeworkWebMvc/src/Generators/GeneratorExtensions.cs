@@ -1,6 +1,6 @@
 using System;
 
-namespace Qframework.Web.Mvc.Generators
+namespace Qframework.Web.Mvc
 {
     /// <summary>
     /// Sets up a form property where it is built, in a chain.

@@ -1,4 +1,4 @@
-namespace Qframework.Web.Mvc.Generators.CustomProperties
+namespace Qframework.Web.Mvc
 {
     /// <summary>
     /// How a property lays its label and control out.

@@ -1,10 +1,11 @@
-namespace Qframework.Web.Mvc.Generators.CustomProperties
+namespace Qframework.Web.Mvc
 {
     /// <summary>
     /// The names of the form groups the sites' scripts share.
     /// </summary>
     public enum WebCorePropertyName
     {
-        Group
+        Group,
+        FilterGroup
     }
 }

@@ -33,6 +33,8 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
 
         public Task<object> GetEnabledUsersHistoryIndicator() => Connector.GetAsync<object>("GetEnabledUsersHistoryIndicator");
 
+        public Task<List<NotificationSenderModel>> GetNotificationSenders() => Connector.GetAsync<List<NotificationSenderModel>>("GetNotificationSenders");
+
         /// <summary>
         /// The operations the role holds on nodes, packages and tools.
         /// </summary>

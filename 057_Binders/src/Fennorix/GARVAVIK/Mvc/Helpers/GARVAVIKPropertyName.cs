@@ -10,6 +10,10 @@ namespace Fennorix.GARVAVIK.Mvc.Helpers
         NodeId,
         MemberId,
         ReferencesIn,
-        GroupTable
+        GroupTable,
+        PermissionsGroup,
+        PermissionItemsControl,
+        OperationTrackingGrid,
+        ShowOnlyWorkQueuePermissions
     }
 }

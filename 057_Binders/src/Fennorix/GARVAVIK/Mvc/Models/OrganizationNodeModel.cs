@@ -9,6 +9,8 @@ namespace Fennorix.GARVAVIK.Mvc.Models
     /// </summary>
     public class OrganizationNodeModel
     {
+        public static readonly Guid RootNodeId = Fennorix.BusinessLayer.Messages.Organization.OrganizationNodeRequest.RootNodeId;
+
         public Guid NodeId { get; set; }
         public Guid Id => NodeId;
         public Guid ParentNodeId { get; set; }
