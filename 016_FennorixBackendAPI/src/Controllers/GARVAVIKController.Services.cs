@@ -41,13 +41,6 @@ namespace Fennorix.Backend.API.Controllers
 
         [HttpPut]
         [Session(ToolOperation.Read)]
-        public SecurityRoleMessage GetSecurityRoles(SecurityRoleListRequest req)
-        {
-            return new SecurityRoleAction(this.ActionId).GetSecurityRoles(req);
-        }
-
-        [HttpPut]
-        [Session(ToolOperation.Read)]
         public List<SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest req)
         {
             return new SecurityMemberAction(this.ActionId).GetSecurityMembers(req).SecurityMember
