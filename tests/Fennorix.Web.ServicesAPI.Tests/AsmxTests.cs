@@ -116,5 +116,19 @@ namespace Fennorix.Web.ServicesAPI.Tests
                 }
             }
         }
+
+        [Fact]
+        public void WebOrganizationFindsTheSecurityMembersHoldingAnExtendedProperty()
+        {
+            var office = Guid.NewGuid().ToString();
+            TokenTests.Psql($"INSERT INTO member_extended_property VALUES ('{Services.TenantId}', '8f1c2d3e-0000-4000-8000-000000000002', 'Office', '{office}');");
+
+            var reply = Call("WebOrganization", "GetSecurityMembersByExtendedProperties", $"<properties><ExtendedPropertyMessage><Key>Office</Key><Value>{office}</Value></ExtendedPropertyMessage></properties><includeDisabled>true</includeDisabled>", "Fennorix.2026");
+            var text = reply.Content.ReadAsStringAsync().Result;
+
+            Assert.True(reply.StatusCode == HttpStatusCode.OK, text);
+            var members = XDocument.Parse(text).Descendants(Tempuri + "GetSecurityMembersByExtendedPropertiesResult").Single().Elements(Tempuri + "SecurityMemberMessage");
+            Assert.Equal("Administrator", Assert.Single(members).Element(Tempuri + "Name").Value);
+        }
     }
 }
