@@ -26,7 +26,7 @@ namespace Fennorix.BPM.Mvc.Site.Helpers
                     return Resources.Bots;
                 case CustomForm:
                     return Resources.CustomForms;
-                case Domain:
+                case ViewModels.Tabs.TabType.Domain:
                     return Resources.Domains;
                 case Data:
                     return Resources.Data;
@@ -92,7 +92,7 @@ namespace Fennorix.BPM.Mvc.Site.Helpers
                         { PackageType.Template, Resources.TemplateCustomForms },
                         { PackageType.Version, Resources.VersionCustomForms }
                     };
-                case Domain:
+                case ViewModels.Tabs.TabType.Domain:
                     return new Dictionary<PackageType, string>
                     {
                         { PackageType.Package, Resources.PackageDataDomains },

@@ -7265,5 +7265,284 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("ZoomOut", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageApplicationParameters.
+        /// </summary>
+        public static string PackageApplicationParameters {
+            get {
+                return ResourceManager.GetString("PackageApplicationParameters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageBots.
+        /// </summary>
+        public static string PackageBots {
+            get {
+                return ResourceManager.GetString("PackageBots", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageCustomForms.
+        /// </summary>
+        public static string PackageCustomForms {
+            get {
+                return ResourceManager.GetString("PackageCustomForms", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageData.
+        /// </summary>
+        public static string PackageData {
+            get {
+                return ResourceManager.GetString("PackageData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageDataDomains.
+        /// </summary>
+        public static string PackageDataDomains {
+            get {
+                return ResourceManager.GetString("PackageDataDomains", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageEventHandlers.
+        /// </summary>
+        public static string PackageEventHandlers {
+            get {
+                return ResourceManager.GetString("PackageEventHandlers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageIntegrations.
+        /// </summary>
+        public static string PackageIntegrations {
+            get {
+                return ResourceManager.GetString("PackageIntegrations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageRoles.
+        /// </summary>
+        public static string PackageRoles {
+            get {
+                return ResourceManager.GetString("PackageRoles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageValidations.
+        /// </summary>
+        public static string PackageValidations {
+            get {
+                return ResourceManager.GetString("PackageValidations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PackageWorklets.
+        /// </summary>
+        public static string PackageWorklets {
+            get {
+                return ResourceManager.GetString("PackageWorklets", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Roles.
+        /// </summary>
+        public static string Roles {
+            get {
+                return ResourceManager.GetString("Roles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateApplicationParameters.
+        /// </summary>
+        public static string TemplateApplicationParameters {
+            get {
+                return ResourceManager.GetString("TemplateApplicationParameters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateBots.
+        /// </summary>
+        public static string TemplateBots {
+            get {
+                return ResourceManager.GetString("TemplateBots", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateCustomForms.
+        /// </summary>
+        public static string TemplateCustomForms {
+            get {
+                return ResourceManager.GetString("TemplateCustomForms", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateData.
+        /// </summary>
+        public static string TemplateData {
+            get {
+                return ResourceManager.GetString("TemplateData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateDataDomains.
+        /// </summary>
+        public static string TemplateDataDomains {
+            get {
+                return ResourceManager.GetString("TemplateDataDomains", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateEventHandlers.
+        /// </summary>
+        public static string TemplateEventHandlers {
+            get {
+                return ResourceManager.GetString("TemplateEventHandlers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateIntegrations.
+        /// </summary>
+        public static string TemplateIntegrations {
+            get {
+                return ResourceManager.GetString("TemplateIntegrations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateStages.
+        /// </summary>
+        public static string TemplateStages {
+            get {
+                return ResourceManager.GetString("TemplateStages", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateValidations.
+        /// </summary>
+        public static string TemplateValidations {
+            get {
+                return ResourceManager.GetString("TemplateValidations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TemplateWorklets.
+        /// </summary>
+        public static string TemplateWorklets {
+            get {
+                return ResourceManager.GetString("TemplateWorklets", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionApplicationParameters.
+        /// </summary>
+        public static string VersionApplicationParameters {
+            get {
+                return ResourceManager.GetString("VersionApplicationParameters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionBots.
+        /// </summary>
+        public static string VersionBots {
+            get {
+                return ResourceManager.GetString("VersionBots", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionCustomForms.
+        /// </summary>
+        public static string VersionCustomForms {
+            get {
+                return ResourceManager.GetString("VersionCustomForms", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionData.
+        /// </summary>
+        public static string VersionData {
+            get {
+                return ResourceManager.GetString("VersionData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionDataDomains.
+        /// </summary>
+        public static string VersionDataDomains {
+            get {
+                return ResourceManager.GetString("VersionDataDomains", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionEventHandlers.
+        /// </summary>
+        public static string VersionEventHandlers {
+            get {
+                return ResourceManager.GetString("VersionEventHandlers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionIntegrations.
+        /// </summary>
+        public static string VersionIntegrations {
+            get {
+                return ResourceManager.GetString("VersionIntegrations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionRoles.
+        /// </summary>
+        public static string VersionRoles {
+            get {
+                return ResourceManager.GetString("VersionRoles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionValidations.
+        /// </summary>
+        public static string VersionValidations {
+            get {
+                return ResourceManager.GetString("VersionValidations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to VersionWorklets.
+        /// </summary>
+        public static string VersionWorklets {
+            get {
+                return ResourceManager.GetString("VersionWorklets", resourceCulture);
+            }
+        }
     }
 }

@@ -27,6 +27,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public bool IsArray { get; set; }
         public bool IsReadOnly { get; set; }
         public List<DataInstanceMessage> DefaultValues { get; set; } = new List<DataInstanceMessage>();
+        public string DefaultValue { get; set; }
         public string DefaultValueForNewInstance { get; set; }
         public List<TemplateDataParameterMessage> Parameters { get; set; } = new List<TemplateDataParameterMessage>();
 

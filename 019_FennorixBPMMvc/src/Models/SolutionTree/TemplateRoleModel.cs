@@ -24,6 +24,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public bool IsSystem { get; set; }
         public bool IsReadOnly { get; set; }
         public TemplateRoleRule Rule { get; set; }
+        public TemplateRoleMemberType TemplateRoleMemberType { get; set; }
         public List<TemplateRoleMemberModel> Members { get; set; } = new List<TemplateRoleMemberModel>();
         public List<TemplateRoleMemberRestrictionModel> Restrictions { get; set; } = new List<TemplateRoleMemberRestrictionModel>();
 

@@ -11,6 +11,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
     {
         protected const string listGroupName = "ListGroupName";
 
+        protected TabList(System.Guid containerId, bool isReadonly, Models.SolutionTree.PackageBaseModel packageBase) :
+            base(containerId, isReadonly, packageBase)
+        {
+        }
+
         /// <summary>
         /// Each list tab supplies its own columns; CreateTable calls this so the column set always
         /// matches the subclass.

@@ -13,6 +13,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// </summary>
     public class TemplateDataDomainListTab : TabList
     {
+        public TemplateDataDomainListTab(List<DataDomainModel> dataDomains, System.Guid containerId, bool isReadonly, PackageBaseModel packageBase) :
+            base(containerId, isReadonly, packageBase)
+        {
+            ModuleName = "dataDomains";
+            TabType = TabType.Domain;
+            AddDataDomainTable(isReadonly, dataDomains);
+        }
+
         protected override List<ColumnModel> GetTableColumns()
         {
             var columns = new List<ColumnModel>();

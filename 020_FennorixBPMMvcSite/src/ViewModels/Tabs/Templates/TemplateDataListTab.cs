@@ -13,6 +13,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// </summary>
     public class TemplateDataListTab : TabList
     {
+        public TemplateDataListTab(List<TemplateDataModel> data, System.Guid containerId, bool isReadonly, PackageBaseModel packageBase) :
+            base(containerId, isReadonly, packageBase)
+        {
+            ModuleName = "data";
+            TabType = TabType.Data;
+            AddDataTable(isReadonly, data);
+        }
+
         /// <summary>
         /// Row keys must match the column Field names; DefaultValue, Label, TabOrder, Parameters
         /// and similar values travel in the row with no column defined for them.

@@ -13,6 +13,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// </summary>
     public class TemplateEventHandlerListTab : TabList
     {
+        public TemplateEventHandlerListTab(List<TemplateEventHandlerModel> eventHandlers, System.Guid containerId, bool isReadonly, PackageBaseModel packageBase) :
+            base(containerId, isReadonly, packageBase)
+        {
+            ModuleName = "eventHandlers";
+            TabType = TabType.Event;
+            AddEventHandlerTable(isReadonly, eventHandlers);
+        }
+
         protected override List<ColumnModel> GetTableColumns()
         {
             var columns = new List<ColumnModel>();

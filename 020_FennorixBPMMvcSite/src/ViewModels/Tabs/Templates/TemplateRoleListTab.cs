@@ -14,6 +14,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// </summary>
     public class TemplateRoleListTab : TabList
     {
+        public TemplateRoleListTab(List<TemplateRoleModel> roles, System.Guid containerId, bool isReadonly, PackageBaseModel packageBase) :
+            base(containerId, isReadonly, packageBase)
+        {
+            ModuleName = "roles";
+            TabType = TabType.Role;
+            CreateTemplateRoleTable(isReadonly, roles);
+        }
+
         protected override List<ColumnModel> GetTableColumns()
         {
             var list = new List<ColumnModel>();

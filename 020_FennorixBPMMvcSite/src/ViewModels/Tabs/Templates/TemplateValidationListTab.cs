@@ -12,6 +12,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// </summary>
     public class TemplateValidationListTab : TabList
     {
+        public TemplateValidationListTab(List<TemplateValidationModel> validations, System.Guid containerId, bool isReadonly, PackageBaseModel packageBase) :
+            base(containerId, isReadonly, packageBase)
+        {
+            ModuleName = "validations";
+            TabType = TabType.Validation;
+            CreateTemplateValidationTable(isReadonly, validations);
+        }
+
         protected override List<ColumnModel> GetTableColumns()
         {
             var list = new List<ColumnModel>();
