@@ -33,7 +33,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ATemplateCreatedFromItsPanelIsCheckedOutGivenADataItemAndARoleCheckedInExportedAndDeleted()
+        public void ATemplateCreatedFromItsPanelIsCheckedOutGivenADataItemAndARoleCheckedInFoundExportedAndDeleted()
         {
             using (var browser = Administrator())
             {
@@ -51,9 +51,14 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var templateId = (string)created["data"]["id"];
 
                 var checkedOut = JObject.Parse(Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result));
+                var workingCopy = JObject.Parse(Read(browser.GetAsync("Package/GetTemplateTemp?templateId=" + templateId).Result));
                 var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"RequestedAmount\",\"Label\":\"Amount\"}],\"Roles\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"Approver\",\"IsMultiUser\":true}]}";
                 var saved = JObject.Parse(Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result));
                 var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInPackageFromTemp?comment=First&packageId=" + templateId).Result));
+                var found = JObject.Parse(Read(browser.PostAsync("Package/FindItemsGeneralSearch", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "name", "RequestedAmount" }, { "itemTypes", "ApplicationData" }, { "itemLocation", "SinglePackage" }, { "packageId", templateId }
+                })).Result));
                 var export = Read(browser.GetAsync("Package/ExportPackageFile?packageFileName=purchase&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=" + templateId).Result);
                 var item = "{\"Id\":\"" + templateId + "\"}";
                 var deleted = JObject.Parse(Read(browser.PostAsync("Package/DeletePackage", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", item }, { "json", item } })).Result));
@@ -64,6 +69,9 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Contains("<Name>RequestedAmount</Name>", export);
                 Assert.Contains("<Name>Approver</Name>", export);
                 Assert.Equal("CheckedOut", (string)checkedOut["data"]["checkoutStatus"]);
+                Assert.Equal(name, (string)workingCopy["data"]["name"]);
+                Assert.Equal("CheckedOut", (string)workingCopy["data"]["checkoutStatus"]);
+                Assert.Equal("RequestedAmount", (string)Assert.Single(found["data"])["name"]);
                 Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);
                 Assert.Equal("OK", (string)deleted["result"]);
             }

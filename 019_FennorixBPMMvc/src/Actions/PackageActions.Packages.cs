@@ -69,9 +69,22 @@ namespace Fennorix.BPM.Mvc.Actions
             return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTemp", new { packageId }));
         }
 
-        public Task<TemplateModel> GetTemplateTemp(Guid templateId, CancellationToken cancellationToken = default(CancellationToken))
+        /// <summary>
+        /// The template's working copy: its name, check-out, data items and roles.
+        /// </summary>
+        public async Task<TemplateModel> GetTemplateTemp(Guid templateId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return SessionManager.Connector.GetAsync<TemplateModel>("GetTemplateTemp", new { templateId });
+            var response = await SessionManager.Connector.GetAsync<TemplateRequestResponse>("GetTemplateTemp", new { templateId });
+            var package = ToModel(response);
+            return new TemplateModel
+            {
+                Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description,
+                CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, ProductionVersionId = response.ProductionVersionId,
+                Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
+                    .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, Description = row.Description }).ToList(),
+                Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
+                    .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, IsMultiUser = row.IsMultiUser }).ToList()
+            };
         }
 
         public Task<TemplateVersionModel> GetTemplateVersionTemp(Guid templateId, Guid versionId, CancellationToken cancellationToken = default(CancellationToken))
@@ -79,9 +92,9 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.GetAsync<TemplateVersionModel>("GetTemplateVersionTemp", new { templateId, versionId });
         }
 
-        public Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))
+        public async Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return SessionManager.Connector.GetAsync<PackageBaseModel>("GetPackageTempModel", new { packageId = item.Id });
+            return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTempModel", new { packageId = item.Id }));
         }
 
         public Task<bool> IsPackageCheckedOutByUser(Guid packageId)
@@ -229,7 +242,7 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public Task<List<SearchPackageItemResponse>> SearchPackageItem(string name, List<TemplateItemType> itemTypes, SearchPackageItemLocation itemLocation, Guid packageId)
         {
-            return SessionManager.Connector.PostAsync<List<SearchPackageItemResponse>>("SearchPackageItem", new { name, itemTypes, itemLocation, packageId });
+            return SessionManager.Connector.PostAsync<List<SearchPackageItemResponse>>("SearchPackageItem", new { name, itemTypes, location = itemLocation, packageId });
         }
 
         public Task<List<PackageBaseModel>> GetMyRecentTemplateVersions()

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Web.Http;
+using Fennorix.Backend.API.Filters;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Common;
+
+namespace Fennorix.Backend.API.Controllers
+{
+    /// <summary>
+    /// The process designer's template panels: whether the user holds a package checked out, a
+    /// template's or a package's working copy, and the search of the package tree.
+    /// </summary>
+    public partial class WebSiteController
+    {
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.View)]
+        public bool IsPackageCheckedOutByUser(Guid packageId)
+        {
+            return PackageAction.IsPackageCheckedOutByUser(packageId);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.View)]
+        public PackageRequestResponse GetTemplateTemp(Guid templateId)
+        {
+            return PackageAction.GetPackageTemp(new SimplePackageRequestResponse(templateId));
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.View)]
+        public PackageRequestResponse GetPackageTempModel(Guid packageId)
+        {
+            return PackageAction.GetPackageTemp(new SimplePackageRequestResponse(packageId));
+        }
+
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.View)]
+        public List<SearchPackageItemResponse> SearchPackageItem(SearchPackageItemByItemTypesRequest req)
+        {
+            return PackageAction.SearchPackageItemByItemTypes(req);
+        }
+    }
+}
