@@ -71,7 +71,7 @@ namespace Fennorix.BPM.Mvc.Site
     /// <summary>
     /// The names of the groups and headers of the site's settings panels.
     /// </summary>
-    public static class GlobalizationKeys
+    public static partial class GlobalizationKeys
     {
         public const string Configuration = "Configuration";
         public const string ToolConfigHeader = "ToolConfigHeader";

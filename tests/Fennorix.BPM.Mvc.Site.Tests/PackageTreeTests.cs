@@ -76,5 +76,30 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Equal("OK", (string)deleted["result"]);
             }
         }
+
+        [Fact]
+        public void TheDataPanelOfACheckedOutTemplateIsEditableAndItsStagesTabReadsItsWorkingCopy()
+        {
+            using (var browser = Administrator())
+            {
+                var created = JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "element[ContainerId]", Root }, { "element[Name]", "Leave " + Guid.NewGuid().ToString("N").Substring(0, 8) }, { "element[Description]", "Leave requests" },
+                    { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
+                })).Result));
+                var templateId = (string)created["data"]["id"];
+                var item = "{\"Id\":\"" + Guid.NewGuid() + "\",\"ContainerId\":\"" + templateId + "\",\"Name\":\"Days\",\"Description\":\"Days asked\"}";
+
+                var before = Read(browser.PostAsync("Templates/TemplateDataPanel", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageId", templateId }, { "model", item } })).Result);
+                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+                var panel = Read(browser.PostAsync("Templates/TemplateDataPanel", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageId", templateId }, { "model", item } })).Result);
+                var tab = Read(browser.PostAsync("Templates/StageListTab", new FormUrlEncodedContent(new Dictionary<string, string> { { "tempTemplateId", templateId } })).Result);
+
+                Assert.Contains("data-allow-save=\"false\"", before);
+                Assert.Contains("data-allow-save=\"true\"", panel);
+                Assert.Contains("value=\"Days asked\"", panel);
+                Assert.Contains("data-tab-type=\"Stage\" data-container=\"" + templateId + "\"", tab);
+            }
+        }
     }
 }

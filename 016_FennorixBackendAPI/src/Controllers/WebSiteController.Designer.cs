@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
+using Fennorix.BackEnd.BusinessActions.Organization;
+using Fennorix.BusinessLayer.Models.Organization;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 
@@ -9,7 +11,8 @@ namespace Fennorix.Backend.API.Controllers
 {
     /// <summary>
     /// The process designer's template panels: whether the user holds a package checked out, a
-    /// template's or a package's working copy, and the search of the package tree.
+    /// template's or a package's working copy, the search of the package tree and the calendars a
+    /// template's stages may follow.
     /// </summary>
     public partial class WebSiteController
     {
@@ -43,6 +46,13 @@ namespace Fennorix.Backend.API.Controllers
         public List<SearchPackageItemResponse> SearchPackageItem(SearchPackageItemByItemTypesRequest req)
         {
             return PackageAction.SearchPackageItemByItemTypes(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<CalendarModel> GetCalendars()
+        {
+            return new CalendarAction(ActionId).GetCalendarsModel();
         }
     }
 }

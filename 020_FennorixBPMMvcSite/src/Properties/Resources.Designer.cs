@@ -7544,5 +7544,14 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("VersionWorklets", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title.
+        /// </summary>
+        public static string Title {
+            get {
+                return ResourceManager.GetString("Title", resourceCulture);
+            }
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string AsynchronicHandler {
+        public static string AsynchronicHandler {
             get {
                 return ResourceManager.GetString("AsynchronicHandler", resourceCulture);
             }
@@ -124,7 +124,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string SynchronicHandler {
+        public static string SynchronicHandler {
             get {
                 return ResourceManager.GetString("SynchronicHandler", resourceCulture);
             }

@@ -21,7 +21,6 @@ namespace Qframework.Web.Mvc.Models
         public bool RemoveIfNull { get; set; }
         public int MinInstances { get; set; }
         public int MaxInstances { get; set; } = 1;
-        public string ConfigurationPath { get; set; }
         public string ConfigurationXml { get; set; }
         public string CustomGetValue { get; set; }
         public string CustomSetValue { get; set; }

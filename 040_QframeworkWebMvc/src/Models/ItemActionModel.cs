@@ -27,7 +27,7 @@ namespace Qframework.Web.Mvc.Models
 
         public string SuccessMessage { get; set; }
         public string ErrorMessage { get; set; }
-        public Dictionary<string, object> Parameters { get; set; }
+        public Dictionary<string, string> Parameters { get; set; }
 
         /// <summary>
         /// The action kind, under the lower-case name the client script reads.

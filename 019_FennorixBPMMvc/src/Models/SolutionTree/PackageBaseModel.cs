@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using Fennorix.Common;
 using Qframework.Web.Mvc;
@@ -42,5 +43,9 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public DateTime? CheckoutDate { get; set; }
 
         public SimpleUserModel CheckoutBy { get; set; }
+
+        public List<TemplateEventHandlerModel> EventHandlers { get; set; } = new List<TemplateEventHandlerModel>();
+
+        public List<TemplateValidationModel> Validations { get; set; } = new List<TemplateValidationModel>();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Qframework.Web.Mvc.Models.CustomProperties;
 
 namespace Fennorix.BPM.Mvc.Models.SolutionTree
@@ -9,5 +10,6 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     public class ParameterMappingsModel : PropertyModel
     {
         public Guid CurrentItemId { get; set; }
+        public List<IntegrationParameterMappingModel> ParameterMappings { get; set; } = new List<IntegrationParameterMappingModel>();
     }
 }

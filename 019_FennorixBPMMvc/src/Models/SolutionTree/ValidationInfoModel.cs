@@ -7,5 +7,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     {
         public string Expression { get; set; }
         public string ErrorMessage { get; set; }
+        public Qframework.Common.ClientScriptLanguage Language { get; set; }
+        public string SourceCode { get; set; }
     }
 }

@@ -15,6 +15,8 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
 		protected const string GeneralGroupName = "General";
 		protected const string HeaderGroupName = "Header";
 
+		protected string TextGroupIdName => GeneralGroupName;
+
 		protected void AddHeaderGroupName()
 		{
 			this.Groups.Add("Header", new FormGroupModel(-1, "Header", string.Empty));

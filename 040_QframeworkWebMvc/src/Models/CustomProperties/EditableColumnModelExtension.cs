@@ -7,5 +7,9 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
     {
         public string Display { get; set; }
         public bool Clear { get; set; }
+        public string Type { get; set; }
+        public string Source { get; set; }
+        public string Emptytext { get; set; }
+        public bool SelectTextOnShow { get; set; }
     }
 }

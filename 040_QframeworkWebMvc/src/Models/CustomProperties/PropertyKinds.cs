@@ -101,5 +101,36 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
     public class ListPropertyModel : TablePropertyModel
     {
         public string ItemTypeName { get; set; }
+        public string CustomGetValue { get; set; }
+        public string CustomSetValue { get; set; }
+        public List<ListItemTypeModel> ItemTypes { get; set; } = new List<ListItemTypeModel>();
+        public List<ListItemModel> Items { get; set; } = new List<ListItemModel>();
+    }
+
+    /// <summary>
+    /// A kind of item of a list property: its name, icon and the attributes of its entries.
+    /// </summary>
+    public class ListItemTypeModel
+    {
+        public string Type { get; set; }
+        public string Icon { get; set; }
+        public Dictionary<string, string> aAttr { get; set; } = new Dictionary<string, string>();
+    }
+
+    /// <summary>
+    /// An item of a list property: its kind, value and whether it may be edited.
+    /// </summary>
+    public class ListItemModel
+    {
+        public ListItemModel(string type, string value, bool editable)
+        {
+            Type = type;
+            Value = value;
+            Editable = editable;
+        }
+
+        public string Type { get; set; }
+        public string Value { get; set; }
+        public bool Editable { get; set; }
     }
 }

@@ -24,6 +24,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public PropertyType PropertyType { get; set; }
         public string Value { get; set; }
         public string DefaultValue { get; set; }
+        public string ConfigurationPath { get; set; }
         public IDictionary<string, object> HtmlAttributes { get; set; } = new Dictionary<string, object>();
 
         /// <summary>
