@@ -18,5 +18,10 @@ namespace Fennorix.Form.Connection
         {
             return new QformJwtClient(baseUri, jwt);
         }
+
+        public QformClient GetClient(string authCookie, Guid tenantId)
+        {
+            return new QformClient(baseUri, authCookie, tenantId);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Web.Mvc;
 using Fennorix.BPM.Mvc.Models;
 using Fennorix.BPM.Mvc.Models.CustomProperties;
+using Qframework.Web.Mvc;
 using Qframework.Web.Mvc.Models;
 
 namespace Fennorix.BPM.Mvc.Helpers

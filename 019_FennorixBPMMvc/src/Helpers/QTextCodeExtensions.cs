@@ -7,6 +7,7 @@ using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.Models.CustomProperties;
 using System.Collections.Generic;
 using System.Web.Mvc;
+using System.Web.Mvc.Html;
 using Fennorix.BPM.Mvc.Properties;
 using QRes = Qframework.Web.Mvc.Properties.Resources;
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Mvc.Html;
 using System.Collections.Generic;
 using Fennorix.BPM.Mvc.Models.CustomProperties;
 using Fennorix.Common;
@@ -88,7 +89,7 @@ namespace Fennorix.BPM.Mvc.Helpers
             // This <div> contains both divs with values and dropdown.
             var totalContainerDiv = new TagBuilder("div");
             // The read-only rendering of the subcomponent comes before the edit dropdown.
-            totalContainerDiv.InnerHtml = readonlyDiv + editDiv;
+            totalContainerDiv.InnerHtml = readonlyDiv.ToString() + editDiv;
 
             var recurrentSelector = new TagBuilder("div");
             recurrentSelector.Attributes["class"] = "recurrentSelector";
