@@ -5,7 +5,7 @@ namespace Fennorix.Web.Mvc
     /// <summary>
     /// The portal's data source operations of the Backend API.
     /// </summary>
-    public class DataSourceActions : FennorixActions
+    public partial class DataSourceActions : FennorixActions
     {
         public DataSourceActions()
         {

@@ -10,7 +10,7 @@ namespace Fennorix.Web.Mvc
     /// <summary>
     /// The portal's organization operations of the Backend API.
     /// </summary>
-    public class OrganizationActions : FennorixActions
+    public partial class OrganizationActions : FennorixActions
     {
         public OrganizationActions()
         {

@@ -48,7 +48,8 @@ namespace Fennorix.Web.Mvc
         public async Task<SimpleInteractionItemModel> GetTemplateDataRenderInfo(Guid dataId)
         {
             var info = await SessionManager.Connector.GetAsync<DataRenderInfoMessage>("GetTemplateDataRenderInfo", new { dataId });
-            var model = new SimpleInteractionItemModel { Name = dataId.ToString(), ConfigurationXml = info.ConfigurationXml };
+            var model = new SimpleInteractionItemModel { Name = dataId.ToString(), ConfigurationXml = string.IsNullOrEmpty(info.ConfigurationXml) ? null : System.Xml.Linq.XElement.Parse(info.ConfigurationXml),
+                DomainId = info.DomainId, MinValue = info.MinValue ?? decimal.MinValue, MaxValue = info.MaxValue ?? decimal.MaxValue };
             if (Enum.TryParse(info.DataType, out DomainDataType dataType))
                 model.DataType = dataType;
             if (Enum.TryParse(info.DomainType, out ControlType controlType))

@@ -39,6 +39,11 @@ namespace Qframework.Common
 			return element?.Attribute(attributeName)?.Value;
 		}
 
+		public static int GetAttributeValue(XElement element, string attributeName, int defaultValue)
+		{
+			return int.TryParse(GetAttributeValue(element, attributeName), out int value) ? value : defaultValue;
+		}
+
 		public static string GetValue(XmlNode node, string name)
 		{
 			return GetValue(node, name, null);

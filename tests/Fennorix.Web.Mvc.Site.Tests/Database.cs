@@ -31,6 +31,18 @@ namespace Fennorix.Web.Mvc.Site.Tests
             return (template, version, flow, step, stepTo);
         }
 
+        /// <summary>
+        /// A data domain of the root package whose list source holds the given keys and texts.
+        /// </summary>
+        public static string AddListDomain(string name, params (string Key, string Value)[] items)
+        {
+            string domain = Guid.NewGuid().ToString();
+            string records = string.Concat(System.Linq.Enumerable.Select(items, i => $"<Record><Value>{i.Value}</Value><Key>{i.Key}</Key></Record>"));
+            Run($@"INSERT INTO data_domain (id, tenant_id, package_id, name, data_type, domain_type, data_source_type, data_source_configuration) VALUES
+                     ('{domain}', '{TenantId}', '{RootPackageId}', '{name}', 'System.String', 'ComboBox', 'List', '<Configuration><Crumbs /><Plugin /><RecordType>{records}</RecordType></Configuration>');");
+            return domain;
+        }
+
         private static void Run(string sql)
         {
             var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q")

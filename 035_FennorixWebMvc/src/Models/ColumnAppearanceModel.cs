@@ -24,5 +24,10 @@ namespace Fennorix.Web.Mvc.Models
         }
 
         public bool IsSearchable { get; set; }
+
+        /// <summary>
+        /// The column's heading as the view editor's columns carry it.
+        /// </summary>
+        public string Header { get; set; }
     }
 }

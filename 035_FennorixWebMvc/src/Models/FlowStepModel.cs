@@ -20,5 +20,6 @@ namespace Fennorix.Web.Mvc.Models
         public TemplateStepModel TemplateStep { get; set; } = new TemplateStepModel();
         public List<FlowStepToModel> FlowStepTos { get; set; } = new List<FlowStepToModel>();
         public List<FlowStepActionModel> FlowStepActions { get; set; } = new List<FlowStepActionModel>();
+        public List<Qframework.Web.Mvc.Models.SimpleSecurityMemberModel> AlternativeAddressees { get; set; } = new List<Qframework.Web.Mvc.Models.SimpleSecurityMemberModel>();
     }
 }

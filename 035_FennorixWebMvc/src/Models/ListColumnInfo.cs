@@ -27,6 +27,7 @@ namespace Fennorix.Web.Mvc.Models
         }
 
         public string Id { get; }
+        public string Name { get; set; }
         public ListColumnType ColumnType { get; }
         public Guid? ItemId { get; }
         public bool IsApplicationData => ColumnType == ListColumnType.CustomApplicationData;

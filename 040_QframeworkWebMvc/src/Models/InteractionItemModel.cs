@@ -22,7 +22,7 @@ namespace Qframework.Web.Mvc.Models
         public int MinInstances { get; set; }
         public int MaxInstances { get; set; } = 1;
         public string ConfigurationPath { get; set; }
-        public string ConfigurationXml { get; set; }
+        public System.Xml.Linq.XElement ConfigurationXml { get; set; }
         public string CustomGetValue { get; set; }
         public string CustomSetValue { get; set; }
         public string UpdateItemDependenciesHandler { get; set; }

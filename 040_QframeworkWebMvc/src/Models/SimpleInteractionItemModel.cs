@@ -5,5 +5,11 @@ namespace Qframework.Web.Mvc.Models
     /// </summary>
     public class SimpleInteractionItemModel : InteractionItemModel
     {
+        /// <summary>
+        /// The data domain of the item and the bounds of its numeric values.
+        /// </summary>
+        public System.Guid DomainId { get; set; }
+        public decimal MinValue { get; set; }
+        public decimal MaxValue { get; set; }
     }
 }

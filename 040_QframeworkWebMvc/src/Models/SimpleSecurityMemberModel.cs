@@ -25,6 +25,7 @@ namespace Qframework.Web.Mvc.Models
         public Guid Id { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
+        public string Email { get; set; }
 
         [JsonConverter(typeof(StringEnumConverter))]
         public SecurityMemberType SecurityMemberType { get; set; }
