@@ -11,7 +11,7 @@ namespace Fennorix.BPM.Mvc
     /// <summary>
     /// Builds the properties of the designer's panels.
     /// </summary>
-    public static class BPMPropertiesHelper
+    public static partial class BPMPropertiesHelper
     {
         public static BPMPropertyModel CreateProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, string value, string description = null)
         {

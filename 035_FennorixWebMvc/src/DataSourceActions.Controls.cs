@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Models.DataSource;
 using Qframework.BusinessLayer.Messages.DataSource;
 using Qframework.Common;
@@ -50,10 +49,9 @@ namespace Fennorix.Web.Mvc
         /// The enabled members whose name holds the search text; only users when the picker takes
         /// one value.
         /// </summary>
-        public async Task<List<SimpleSecurityMemberModel>> GetSecurityMembers(string search, bool isMultivalued)
+        public Task<List<SimpleSecurityMemberModel>> GetSecurityMembers(string search, bool isMultivalued)
         {
-            var request = new SecurityMembersListRequest { FilterName = search, FilterOperator = ListFilterOperator.Contains, MemberType = isMultivalued ? (SecurityMemberType?)null : SecurityMemberType.User, IsMemberTypeExclusive = !isMultivalued };
-            return ToMembers(await SessionManager.Connector.PutAsync<DataSet>("GetSecurityMembers", request));
+            return SessionManager.Connector.GetAsync<List<SimpleSecurityMemberModel>>("GetSecurityMembers", new { search, isMultivalued });
         }
 
         /// <summary>

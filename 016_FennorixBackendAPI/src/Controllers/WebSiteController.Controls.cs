@@ -1,19 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
 using Fennorix.BackEnd.BusinessActions.Organization;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Models.Organization;
 using Fennorix.Common;
+using Qframework.BackEnd.Messages;
+using Qframework.Common;
 using Qframework.BusinessLayer.Messages.Security;
 
 namespace Fennorix.Backend.API.Controllers
 {
     /// <summary>
-    /// The organization reads of the sites' pickers (QControls): a node's tree and the user's
-    /// operations on it, members by name and a user's groups.
+    /// The reads of the sites' pickers (QControls): a node's tree and the user's operations on it,
+    /// members and roles by name, a user's groups, the calendars and the system template roles.
     /// </summary>
     public partial class WebSiteController
     {
@@ -31,11 +38,37 @@ namespace Fennorix.Backend.API.Controllers
             return new OrganizationAction(ActionId).GetOrganizationNodeChildren(req);
         }
 
+        /// <summary>
+        /// The enabled members whose name holds the text; only users for a single-valued picker.
+        /// </summary>
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<SimpleSecurityMemberMessage> GetSecurityMembers(string search, bool isMultivalued)
+        {
+            var req = new SecurityMembersListRequest { FilterName = search, FilterOperator = ListFilterOperator.Contains, MemberType = isMultivalued ? (SecurityMemberType?)null : SecurityMemberType.User, IsMemberTypeExclusive = true };
+            return SecurityMemberAction.GetSecurityMembers(req).SecurityMember.Rows.Cast<DataRow>().Select(row => new SimpleSecurityMemberMessage(new Guid((string)row["MemberId"]), row["Name"] as string, row["Description"] as string,
+                true.Equals(row["IsGroup"]), true.Equals(row["IsNode"]), true.Equals(row["IsWorkQueue"])) { Email = row["Email"] as string }).ToList();
+        }
+
         [HttpPut]
         [Session(ToolOperation.WebSite)]
-        public SecurityMemberMessage GetSecurityMembers(SecurityMembersListRequest req)
+        public SecurityRoleMessage GetSecurityRoles(SecurityRoleListRequest req)
         {
-            return SecurityMemberAction.GetSecurityMembers(req);
+            return SecurityRoleAction.GetSecurityRoles(req);
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public List<CalendarModel> GetCalendars()
+        {
+            return new CalendarAction(ActionId).GetCalendarsModel();
+        }
+
+        [HttpGet]
+        [Session(ToolOperation.WebSite)]
+        public TemplateRoleMessage GetTemplateSystemRoles()
+        {
+            return TemplateRoleAction.GetTemplateSystemRoles(new VoidRequest());
         }
 
         [HttpGet]

@@ -11,7 +11,7 @@ namespace Fennorix.BPM.Mvc.Actions
     /// The back end's settings and lookups the whole designer shares; each call goes out through
     /// the current request's session.
     /// </summary>
-    public class BackendActions : BPMActions
+    public partial class BackendActions : BPMActions
     {
         private static readonly Lazy<BackendActions> instance = new Lazy<BackendActions>(() => new BackendActions());
 

@@ -7,6 +7,8 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 {
     public abstract class BPMController : LayoutBaseController<BPMSessionManager, BPMSession>
     {
+        protected const string JsonMediaTypeName = "application/json";
+
         private PackageActions packageActions;
         private BPMSecurityActions bpmSecurityActions;
         private DataSourceActions dataSourceActions;

@@ -75,7 +75,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         public ContentResult RunCode(string runCodeModel)
         {
             var codeExecutionModel = 
-                ControllersHelper.Deserialize<RunCodeViewModel>(this, runCodeModel, TypeNameHandling.Auto, DateParseHandling.DateTime);
+                ControllersHelper.Deserialize<RunCodeViewModel>(this, nameof(runCodeModel), TypeNameHandling.Auto, DateParseHandling.DateTime);
 
             var selectableItems = codeExecutionModel.SelectableItems;
             if (InstallationManager.Instance.GetInstallationType() == InstallationType.On_Premises

@@ -16,6 +16,18 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         private Qframework.Common.TemplateRoleMemberType memberType;
         private string description;
 
+        public TemplateRoleMemberModel()
+        {
+        }
+
+        public TemplateRoleMemberModel(Guid id, Qframework.Common.TemplateRoleMemberType memberType, string name, string description)
+        {
+            this.id = id;
+            this.memberType = memberType;
+            this.name = name;
+            this.description = description;
+        }
+
         public Guid Id
         {
             get
