@@ -43,11 +43,18 @@ namespace Fennorix.Backend.API.Controllers
         /// </summary>
         [HttpGet]
         [Session(ToolOperation.WebSite)]
-        public List<SimpleSecurityMemberMessage> GetSecurityMembers(string search, bool isMultivalued)
+        public List<object> GetSecurityMembers(string search, bool isMultivalued)
         {
             var req = new SecurityMembersListRequest { FilterName = search, FilterOperator = ListFilterOperator.Contains, MemberType = isMultivalued ? (SecurityMemberType?)null : SecurityMemberType.User, IsMemberTypeExclusive = true };
-            return SecurityMemberAction.GetSecurityMembers(req).SecurityMember.Rows.Cast<DataRow>().Select(row => new SimpleSecurityMemberMessage(new Guid((string)row["MemberId"]), row["Name"] as string, row["Description"] as string,
-                true.Equals(row["IsGroup"]), true.Equals(row["IsNode"]), true.Equals(row["IsWorkQueue"])) { Email = row["Email"] as string }).ToList();
+            return SecurityMemberAction.GetSecurityMembers(req).SecurityMember.Rows.Cast<DataRow>().Select(row => (object)new
+            {
+                Id = new Guid((string)row["MemberId"]),
+                Name = row["Name"] as string,
+                Description = row["Description"] as string,
+                Email = row["Email"] as string,
+                SecurityMemberType = (true.Equals(row["IsWorkQueue"]) ? SecurityMemberType.WorkQueue : true.Equals(row["IsNode"]) ? SecurityMemberType.OrganizationNode
+                    : true.Equals(row["IsGroup"]) ? SecurityMemberType.Group : SecurityMemberType.User).ToString()
+            }).ToList();
         }
 
         [HttpPut]

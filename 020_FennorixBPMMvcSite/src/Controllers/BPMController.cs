@@ -2,6 +2,7 @@ using Fennorix.BPM.Mvc.Actions;
 using Fennorix.BPM.Mvc.SessionManagement;
 using Fennorix.Shared.Mvc.Site.Controllers;
 using Qframework.Web.Mvc;
+using Qframework.Web.Mvc.SessionManagement;
 
 namespace Fennorix.BPM.Mvc.Site.Controllers
 {
@@ -12,6 +13,14 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         private PackageActions packageActions;
         private BPMSecurityActions bpmSecurityActions;
         private DataSourceActions dataSourceActions;
+
+        /// <summary>
+        /// The request's session manager, which the action classes below are given.
+        /// </summary>
+        protected BPMController()
+        {
+            SessionManager = SessionManagerHelper.GetSessionManager<BPMSessionManager>();
+        }
 
         protected static BackendActions BackendActions => BackendActions.Instance;
 
