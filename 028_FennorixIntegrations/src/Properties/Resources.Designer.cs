@@ -129,6 +129,15 @@ namespace Fennorix.Integrations.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to EventIdNotFound.
+        /// </summary>
+        public static string EventIdNotFound {
+            get {
+                return ResourceManager.GetString("EventIdNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Fix versions with names &apos;{0}&apos; was not found.
         /// </summary>
         public static string FixVersionsNotFound {
