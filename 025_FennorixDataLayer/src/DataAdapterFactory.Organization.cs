@@ -17,6 +17,7 @@ using Fennorix.DataLayer.Security;
 using Fennorix.DataLayer.Security.SecurityMemberDataAdapters;
 using Fennorix.DataLayer.Security.SecurityProviderDataAdapters;
 using Fennorix.DataLayer.Security.SecurityRoleDataAdapters;
+using Qframework.Common.DataLayer;
 
 namespace Fennorix.DataLayer
 {
@@ -113,7 +114,16 @@ namespace Fennorix.DataLayer
 
         public LicenseUsageDataAdapter GetLicenseUsageDataAdapter(Guid tenantId)
         {
-            return new LicenseUsageDataAdapter { TenantId = tenantId };
+            LicenseUsageDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new LicenseUsageDataAdapterOra() : new LicenseUsageDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
+        }
+
+        public LicenseDataAdapter GetLicenseDataAdapter(Guid tenantId)
+        {
+            LicenseDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new LicenseDataAdapterOra() : new LicenseDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
     }
 }

@@ -140,6 +140,32 @@ CREATE TABLE license_usage_history_sum_up (
     PRIMARY KEY (tenant_id, day)
 );
 
+-- The tenant's licences, as verified when they were added, and the log of the actions on them.
+CREATE TABLE license (
+    id uuid PRIMARY KEY,
+    tenant_id uuid NOT NULL REFERENCES tenant (id),
+    product_id uuid,
+    license_type varchar(32) NOT NULL,
+    users_count integer NOT NULL,
+    ai_credits integer NOT NULL,
+    due_date timestamptz NOT NULL,
+    monthly_start_date timestamptz,
+    enabled boolean NOT NULL,
+    content text NOT NULL
+);
+
+CREATE TABLE license_log (
+    id bigserial PRIMARY KEY,
+    tenant_id uuid NOT NULL,
+    license_id uuid NOT NULL,
+    action_name varchar(64) NOT NULL,
+    member_id uuid,
+    member_name varchar(256),
+    logged_at timestamptz NOT NULL,
+    ip_address varchar(64),
+    mac_address varchar(64)
+);
+
 -- The log of the organization: what was done on a node, or on a group or user of it, by whom.
 CREATE TABLE organization_node_log (
     id bigserial PRIMARY KEY,

@@ -6,7 +6,6 @@ using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BusinessLayer.Models.Security;
 using Fennorix.Common;
 using Qframework.BackEnd.Messages;
-using Qframework.Common.Exceptions;
 using System.Collections.Generic;
 using System.Web.Http;
 
@@ -15,8 +14,7 @@ namespace Fennorix.Backend.API.Controllers
     /// <summary>
     /// The system administrator's operations (the SAM site's connector). Every action is gated by
     /// Session with the operation the site's page asks for, and builds a fresh business action bound to
-    /// ActionId. No licence store is in the build (see LicenseValidatorHandler): no licence is listed,
-    /// and an uploaded licence cannot be verified, so it is refused.
+    /// ActionId. The licences are the tenant's licence store's (LicenseActions).
     /// </summary>
     public partial class SAMController : BaseController
     {
@@ -69,39 +67,39 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.View)]
         public LicenseListModel GetLicenses()
         {
-            return new LicenseListModel();
+            return new LicenseActions(this.ActionId).GetLicenses();
         }
 
         /// <summary>
-        /// A licence is a signed file; with no licence store and no licence key in the build none can be
-        /// verified, so every licence, a made-up one included, is refused.
+        /// A licence is a signed file, stored once the back end has verified it; one that fails, a
+        /// made-up one included, is refused.
         /// </summary>
         [HttpPost]
         [Session(ToolOperation.Add)]
         public System.Guid AddLicense(LicenseWithTenantRequestModel license)
         {
-            throw new FunctionalException("The licence cannot be verified: no licence store is in this installation.");
+            return new LicenseActions(this.ActionId).AddLicense(license?.License);
         }
 
         [HttpGet]
         [Session(ToolOperation.View)]
         public LicenseModel GetLicense(System.Guid licenseId)
         {
-            throw new FunctionalException("No licence " + licenseId + ".");
+            return new LicenseActions(this.ActionId).GetLicense(licenseId);
         }
 
         [HttpGet]
         [Session(ToolOperation.Monitoring)]
         public LicenseLogEntriesModel GetAllLicensesLog()
         {
-            return new LicenseLogEntriesModel { IsValidLogEntriesCount = true };
+            return new LicenseActions(this.ActionId).GetAllLicensesLog();
         }
 
         [HttpGet]
         [Session(ToolOperation.View)]
         public System.DateTime? GetLicenseMonthlyStartDate()
         {
-            return null;
+            return new LicenseActions(this.ActionId).GetLicenseMonthlyStartDate();
         }
 
         [HttpGet]

@@ -6,9 +6,9 @@ using Fennorix.Common;
 namespace Fennorix.Backend.API.Handlers
 {
     /// <summary>
-    /// Refuses a call that needs licence items the installation holds no licence for. No licence
-    /// store is in the build (the licence adapters and entities are absent), so no installation
-    /// holds one: every call that names licence items is refused.
+    /// Refuses a call that needs licence items the installation holds no licence for. The licence
+    /// store takes only licences the back end verifies, and none can be verified here (LicenseActions),
+    /// so no installation holds one: every call that names licence items is refused.
     /// </summary>
     public static class LicenseValidatorHandler
     {

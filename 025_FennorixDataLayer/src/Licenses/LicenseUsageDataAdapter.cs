@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Fennorix.BusinessLayer.License;
 using Fennorix.Common;
@@ -47,12 +48,21 @@ namespace Fennorix.DataLayer.Licenses
 
         public virtual List<PointsUsage> GetTotalPointsUsage(PointUsageAggregation aggregation, string timeZone, DataAccessContext context)
         {
+            string query = GetTotalPointsUsageQuery(aggregation, timeZone);
+            if (query != null)
+                return OrganizationSql.Read(query, reader => new PointsUsage { DateTime = ReadPeriod(reader["Date"]), Points = Convert.ToDecimal(reader["Points"]) }, context);
             return GetTemplatePointsUsage(aggregation, timeZone, context).GroupBy(usage => usage.DateTime)
                 .Select(period => new PointsUsage { DateTime = period.Key, Points = period.Sum(usage => usage.Points) }).ToList();
         }
 
         public virtual List<TemplatePointsUsage> GetTemplatePointsUsage(PointUsageAggregation aggregation, string timeZone, DataAccessContext context)
         {
+            string query = GetTemplatePointsUsageQuery(aggregation, timeZone);
+            if (query != null)
+                return OrganizationSql.Read(query, reader => new TemplatePointsUsage
+                {
+                    TemplateId = new Guid(Convert.ToString(reader["TemplateProvidedId"])), DateTime = ReadPeriod(reader["Date"]), Points = Convert.ToDecimal(reader["Points"])
+                }, context);
             return OrganizationSql.Read("SELECT template_id, version_id, points, created FROM step_execution_points WHERE tenant_id = @tenant ORDER BY created",
                     reader => new TemplatePointsUsage { TemplateId = reader.GetGuid(0), VersionId = reader.GetGuid(1), Points = reader.GetDecimal(2), DateTime = reader.GetDateTime(3) },
                     context, "tenant", TenantId)
@@ -63,12 +73,18 @@ namespace Fennorix.DataLayer.Licenses
 
         public virtual List<RespondedTaskCountHistory> GetRespondedTasksHistory(string timeZone, DataAccessContext context)
         {
+            string query = GetRespondedTasksHistoryQuery(timeZone);
+            if (query != null)
+                return OrganizationSql.Read(query, reader => new RespondedTaskCountHistory { DateTime = ReadPeriod(reader["Date"]), Count = Convert.ToInt32(reader["data"]) }, context);
             return CountByMonth("SELECT t.time_responded FROM flow_step_to t JOIN flow f ON f.id = t.flow_id WHERE f.tenant_id = @tenant AND t.time_responded IS NOT NULL", timeZone, context)
                 .Select(month => new RespondedTaskCountHistory { DateTime = month.Key, Count = month.Value }).ToList();
         }
 
         public virtual List<StartedFlowCountHistory> GetStartedFlowsHistory(string timeZone, DataAccessContext context)
         {
+            string query = GetStartedFlowsHistory(timeZone);
+            if (query != null)
+                return OrganizationSql.Read(query, reader => new StartedFlowCountHistory { DateTime = ReadPeriod(reader["Date"]), Count = Convert.ToInt32(reader["data"]) }, context);
             return CountByMonth("SELECT time_started FROM flow WHERE tenant_id = @tenant", timeZone, context)
                 .Select(month => new StartedFlowCountHistory { DateTime = month.Key, Count = month.Value }).ToList();
         }
@@ -99,6 +115,35 @@ namespace Fennorix.DataLayer.Licenses
                 OrganizationSql.Execute("INSERT INTO guest_license_usage_history (tenant_id, license_id, points, flow_id, flow_step_id, created) " +
                                         "VALUES (@tenant, @license, @points, @flow, @step, @at)", context, "tenant", TenantId, "license", usage.LicenseId,
                     "points", usage.ExecutionPoints, "flow", flowId, "step", flowStepId, "at", DateTime.UtcNow);
+        }
+
+        /// <summary>
+        /// An engine's own query of the usage (columns Date, Points) grouped by the period in the
+        /// zone; null here, where the periods are counted from the rows.
+        /// </summary>
+        protected virtual string GetTotalPointsUsageQuery(PointUsageAggregation aggregation, string timeZone) => null;
+
+        /// <summary>
+        /// As GetTotalPointsUsageQuery, by template (columns TemplateProvidedId, Date, Points).
+        /// </summary>
+        protected virtual string GetTemplatePointsUsageQuery(PointUsageAggregation aggregation, string timeZone) => null;
+
+        /// <summary>
+        /// An engine's own query of the responded tasks of each month (columns Date, data); null here.
+        /// </summary>
+        protected virtual string GetRespondedTasksHistoryQuery(string timeZone) => null;
+
+        /// <summary>
+        /// An engine's own query of the started flows of each month (columns Date, data); null here.
+        /// </summary>
+        protected virtual string GetStartedFlowsHistory(string timeZone) => null;
+
+        /// <summary>
+        /// A period an engine's query gives as text: year-M, year-M-D or year-M-D H.
+        /// </summary>
+        private static DateTime ReadPeriod(object period)
+        {
+            return DateTime.ParseExact(Convert.ToString(period).Trim(), new[] { "yyyy-M", "yyyy-M-d", "yyyy-M-d H" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
         }
 
         private IEnumerable<KeyValuePair<DateTime, int>> CountByMonth(string sql, string timeZone, DataAccessContext context)

@@ -3,7 +3,7 @@ using System;
 namespace Qframework.Common.Security.Licenses
 {
 	[Serializable]
-	public class License
+	public partial class License
 	{
 	}
 }
