@@ -12,6 +12,7 @@ using Fennorix.DataLayer.Flows.FlowStageDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStepToDataAdapters;
 using Fennorix.DataLayer.Flows.FlowDataDataAdapters;
 using Fennorix.DataLayer.Flows.FlowStageToDataAdapters;
+using Qframework.Common.DataLayer;
 
 namespace Fennorix.DataLayer
 {
@@ -47,7 +48,9 @@ namespace Fennorix.DataLayer
 
         public FlowThreadDataAdapter GetFlowThreadDataAdapter(Guid tenantId)
         {
-            return new FlowThreadDataAdapter { TenantId = tenantId };
+            FlowThreadDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new FlowThreadDataAdapterOra() : new FlowThreadDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public EngineDataAdapter GetEngineDataAdapter(Guid? tenantId)
@@ -67,7 +70,9 @@ namespace Fennorix.DataLayer
 
         public FlowStepToDataAdapter GetFlowStepToDataAdapter(Guid tenantId)
         {
-            return new FlowStepToDataAdapter { TenantId = tenantId };
+            FlowStepToDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new FlowStepToDataAdapterOra() : new FlowStepToDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public FlowAttachmentDataAdapter GetFlowAttachmentDataAdapter(Guid tenantId)

@@ -61,12 +61,21 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
         /// </summary>
         public virtual void UpdateResponse(FlowStepTo flowStepTo, DataAccessContext context)
         {
+            ValidateResponse(flowStepTo, context);
             DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET response_key = @response, comments = @comments, status = @status, progress = @progress, time_responded = now() WHERE id = @id", context,
                 DataAccessHelper.CreateParameter(context, "response", (object)flowStepTo.ResponseKey ?? DBNull.Value),
                 DataAccessHelper.CreateParameter(context, "comments", (object)flowStepTo.Comments ?? DBNull.Value),
                 DataAccessHelper.CreateParameter(context, "status", (int)flowStepTo.Status),
                 DataAccessHelper.CreateParameter(context, "progress", (int)flowStepTo.Progress),
                 DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId));
+        }
+
+        /// <summary>
+        /// Checks the response against what is stored before it is recorded; an engine's adapter
+        /// checks its key. Here the flow's engine has checked it against the step's responses.
+        /// </summary>
+        protected virtual void ValidateResponse(FlowStepTo persistibleObject, DataAccessContext context)
+        {
         }
 
         /// <summary>
