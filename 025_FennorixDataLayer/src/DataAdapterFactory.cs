@@ -2,6 +2,7 @@ using System;
 using Fennorix.DataLayer.Organization.UserDataAdapters;
 using Fennorix.DataLayer.Security.SessionDataAdapters;
 using Fennorix.DataLayer.Security.TenantDataAdapter;
+using Qframework.Common.DataLayer;
 
 namespace Fennorix.DataLayer
 {
@@ -15,7 +16,9 @@ namespace Fennorix.DataLayer
 
         public ISessionDataAdapter GetSessionDataAdapter(Guid tenantId)
         {
-            return new SessionDataAdapter { TenantId = tenantId };
+            SessionDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new SessionDataAdapterOra() : new SessionDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public UserDataAdapter GetUserDataAdapter(Guid tenantId)

@@ -8,7 +8,7 @@ namespace Fennorix.BusinessLayer.Security
     /// An open session of a user: who, since when, for how long, and the operations it allows.
     /// </summary>
     [Serializable]
-    public class SessionInfo
+    public partial class SessionInfo
     {
         public Guid Id { get; set; }
         public Guid TenantId { get; set; }

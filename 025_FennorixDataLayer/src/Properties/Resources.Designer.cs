@@ -35,6 +35,12 @@ namespace Fennorix.DataLayer.Properties {
             }
         }
         
+        internal static string ExceptionDbUnexpectedError {
+            get {
+                return ResourceManager.GetString("ExceptionDbUnexpectedError", resourceCulture);
+            }
+        }
+        
         internal static string InvalidResponseKey {
             get {
                 return ResourceManager.GetString("InvalidResponseKey", resourceCulture);

@@ -99,6 +99,18 @@ namespace Fennorix.DataLayer.Security.SessionDataAdapters
             return ReadToolLogEntries("SELECT session_id, user_id, tool_name, tool_version, event_type, logged_at FROM tool_log_entry WHERE tenant_id = @tenant AND event_type = 'LoginSuccess' ORDER BY logged_at DESC LIMIT " + Math.Max(sessionsCount, 0), context);
         }
 
+        /// <summary>
+        /// A log-on of an engine's recent sessions query: the session (RID), its user (IDUSR) and
+        /// time (TIMESTAMP).
+        /// </summary>
+        protected static void ReadRecentSession(ToolLogEntry recentSession, IDataReader reader)
+        {
+            recentSession.SessionId = new Guid(Convert.ToString(reader["RID"]));
+            recentSession.UserId = new Guid(Convert.ToString(reader["IDUSR"]));
+            recentSession.EventType = SessionEventType.LoginSuccess;
+            recentSession.Timestamp = DataAccessHelper.ReadDateTimeOffsetAsUTC(reader["TIMESTAMP"]);
+        }
+
         private List<ToolLogEntry> ReadToolLogEntries(string sql, DataAccessContext context)
         {
             var entries = new List<ToolLogEntry>();
