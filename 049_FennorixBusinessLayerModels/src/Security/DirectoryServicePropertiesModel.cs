@@ -61,7 +61,7 @@ namespace Fennorix.BusinessLayer.Models.Security
                 }
 
                 var json = JObject.Load(reader);
-                var type = json["DirectoryServiceType"]?.ToObject<DirectoryServicesType>(serializer);
+                var type = json.GetValue("DirectoryServiceType", StringComparison.OrdinalIgnoreCase)?.ToObject<DirectoryServicesType>(serializer);
                 DirectoryServicePropertiesModel model = type == DirectoryServicesType.Ldap || type == DirectoryServicesType.LDAP ? new LDAPDirectoryServicePropertiesModel()
                     : type == DirectoryServicesType.ActiveDirectory ? new ActiveDirectoryServicePropertiesModel() : new DirectoryServicePropertiesModel();
                 serializer.Populate(json.CreateReader(), model);
