@@ -33,6 +33,26 @@ namespace Fennorix.AdminSites.Tests
         }
 
         [Fact]
+        public void AUserOfAnImportedOrganizationFileIsAMemberOfTheNodeImportedInto()
+        {
+            var url = Sites.OrganizationUrl;
+            var name = "Ulla " + Guid.NewGuid().ToString("N");
+            using (var browser = Sites.Browser())
+            {
+                Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
+                var node = CreateNode(browser, url, "Imports " + Guid.NewGuid().ToString("N"));
+                var file = new MultipartFormDataContent
+                {
+                    { new StringContent(node), "parentId" },
+                    { new StringContent("{\"Node\":{\"Users\":[{\"Name\":\"" + name + "\",\"LoginName\":\"" + name.Replace(' ', '.') + "\",\"Enabled\":true}]}}"), "file", "organization.json" }
+                };
+                Assert.Contains("\"result\":\"OK\"", browser.PostAsync(url + "OrganizationNode/Import", file).Result.Content.ReadAsStringAsync().Result);
+
+                Assert.Contains("\"Name\":\"" + name + "\"", browser.GetStringAsync(url + "OrganizationNode/GetMembers?nodeId=" + node).Result);
+            }
+        }
+
+        [Fact]
         public void ASecurityRoleGivenOnANodeIsReadInTheNodesProperties()
         {
             var url = Sites.OrganizationUrl;

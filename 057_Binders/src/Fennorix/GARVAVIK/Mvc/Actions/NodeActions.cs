@@ -53,7 +53,7 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task<List<string>> Import(Guid parentId, Stream file, string fileName, bool overrideCurrent, bool deleteCurrentElements)
         {
             var content = new StreamReader(fileName.EndsWith(FileNames.ExportExtension) ? new GZipStream(file, CompressionMode.Decompress) : file).ReadToEnd();
-            return Connector.PostAsync<List<string>>("ImportOrganizationNode", new { NodeId = parentId, Organization = JsonConvert.DeserializeObject(content), OverrideCurrent = overrideCurrent, DeleteCurrentElements = deleteCurrentElements });
+            return Connector.PostAsync<List<string>>("ImportOrganizationNode", new { NodeId = parentId, Data = JsonConvert.DeserializeObject(content), DeleteMissing = deleteCurrentElements });
         }
 
         /// <summary>
