@@ -1,3 +1,6 @@
+// The ASMX services (065) use this assembly's message classes and their Transformer conversions.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Fennorix.Web.Services")]
+
 // Lets the `using` lines of StatusController, WebTenantController, UserTaskLoadResponse, WebChartController and
 // WebListController resolve;
 // the namespaces hold no type those files use.
