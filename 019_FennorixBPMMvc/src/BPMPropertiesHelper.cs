@@ -4,7 +4,6 @@ using Qframework.Common;
 using Qframework.Web.Mvc;
 using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.Models.CustomProperties;
-using SecuritySettingsPropertyModel = Fennorix.BPM.Mvc.Models.CustomProperties.SecuritySettingsPropertyModel;
 
 namespace Fennorix.BPM.Mvc
 {
@@ -45,7 +44,7 @@ namespace Fennorix.BPM.Mvc
                 TabOrder = tabOrder,
                 Scope = scope,
                 ControlType = ControlType.MemberSelector,
-                SecurityRoles = securityRoles,
+                Roles = securityRoles,
                 Permissions = permissions,
                 OwnerPermission = ownerPermission,
                 ItemId = itemId,
