@@ -117,6 +117,37 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.Equal("Review", (string)Assert.Single(after)["Name"]);
         }
 
+        [Fact]
+        public void TheCurrentUsersTaskListHoldsATaskOfAStartedFlow()
+        {
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString(), to = Guid.NewGuid().ToString();
+            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'Listed'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
+                + $" INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}'); INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);"
+                + $" INSERT INTO flow (id, tenant_id, template_version_id, name, status, starter_user_id) VALUES ('{flow}', '{Services.TenantId}', '{version}', 'Listed', 0, '8f1c2d3e-0000-4000-8000-000000000002');"
+                + $" INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{step}', '{flow}', '{Guid.NewGuid()}', 'Approve', 0);"
+                + $" INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{to}', '{step}', '{flow}', '8f1c2d3e-0000-4000-8000-000000000002', 0);");
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+
+            var answer = Send(HttpMethod.Get, "api/WebList/GetCurrentUserTasks", token, null);
+
+            var task = JArray.Parse(answer.Content.ReadAsStringAsync().Result).Single(item => (string)item["ToId"] == to);
+            Assert.Equal(flow, (string)task["FlowId"]);
+            Assert.Equal(step, (string)task["TaskId"]);
+            Assert.Equal("Approve", (string)task["TaskSubject"]);
+        }
+
+        [Fact]
+        public void ATenantCallIsRefusedToAWebSiteSessionWithoutTheSystemAdministratorsOperation()
+        {
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+
+            var answer = Send(HttpMethod.Put, "api/WebTenant/DisableTenant?id=" + Services.TenantId, token, new StringContent(""));
+
+            // The back end answers 403 (the session lacks the tool operation), which the connector reports as not authorized.
+            Assert.Equal(HttpStatusCode.Unauthorized, answer.StatusCode);
+            Psql($"SELECT 1 / count(*) FROM tenant WHERE id = '{Services.TenantId}' AND is_active");
+        }
+
         private static HttpResponseMessage Send(HttpMethod method, string path, string token, HttpContent content)
         {
             var request = new HttpRequestMessage(method, path) { Content = content };

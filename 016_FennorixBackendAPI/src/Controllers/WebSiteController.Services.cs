@@ -34,6 +34,18 @@ namespace Fennorix.Backend.API.Controllers
     {
         #region Organization
 
+        /// <summary>
+        /// The members of the request as the public services read them (GARVAVIK's members' models).
+        /// </summary>
+        [HttpPut]
+        [Session(ToolOperation.WebSite)]
+        public List<Fennorix.BusinessLayer.Models.Security.SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest req)
+        {
+            return SecurityMemberAction.GetSecurityMembers(req).SecurityMember
+                .Select(row => new Fennorix.BusinessLayer.Models.Security.SecurityMemberModel { Id = new Guid(row.MemberId), Name = row.Name, IsEnabled = row.Enabled, IsGroup = row.IsGroup, IsNode = row.IsNode })
+                .ToList();
+        }
+
         [HttpPost]
         [Session(ToolOperation.WebSite)]
         [OrganizationNodeValidation(OrganizationNodeOperation.Create, OrganizationNodeRequestType.User, OrganizationNodeIdPosition.Body)]

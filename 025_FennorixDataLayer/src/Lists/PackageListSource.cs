@@ -46,7 +46,15 @@ namespace Fennorix.DataLayer.Lists
             { "PackageName", "(SELECT p.name FROM package p WHERE p.id = tv.template_id)" },
             { "TemplateVersionId", "f.template_version_id" },
             { "TemplateVersionName", "(SELECT p.name FROM package p WHERE p.id = f.template_version_id)" },
-            { "VersionName", "(SELECT p.name FROM package p WHERE p.id = f.template_version_id)" }
+            { "VersionName", "(SELECT p.name FROM package p WHERE p.id = f.template_version_id)" },
+            { "StepId", "f.id" },
+            { "PackageInstanceReferenceId", "f.correlative_id" },
+            { "PackageInstanceName", "f.name" },
+            { "PackageInstanceStatus", "f.status" },
+            { "PackageInstanceTemplateId", "f.template_version_id" },
+            { "PackageInstanceTemplateName", "(SELECT p.name FROM package p WHERE p.id = tv.template_id)" },
+            { "PackageTemplateId", "f.template_version_id" },
+            { "NodeType", "(SELECT p.package_type FROM package p WHERE p.id = f.template_version_id)" }
         };
 
         private static readonly Dictionary<string, string> TaskColumns = new Dictionary<string, string>
@@ -60,7 +68,10 @@ namespace Fennorix.DataLayer.Lists
             { "TaskTimeStarted", "s.time_started" },
             { "TaskCreationDateTime", "s.time_started" },
             { "CreationDateRaw", "s.time_started" },
-            { "TaskTemplateStepId", "s.template_step_id" }
+            { "TaskTemplateStepId", "s.template_step_id" },
+            { "RelatedInstance", "s.id" },
+            { "StepTemplateId", "s.template_step_id" },
+            { "StepTemplateName", "(SELECT ts.name FROM template_step ts WHERE ts.id = s.template_step_id)" }
         };
 
         private static readonly Dictionary<string, string> TaskToColumns = new Dictionary<string, string>
@@ -73,7 +84,9 @@ namespace Fennorix.DataLayer.Lists
             { "TaskToProgress", "t.progress" },
             { "TaskToResponse", "t.response_key" },
             { "TaskToResponded", "t.time_responded" },
-            { "ResponseDateTime", "t.time_responded" }
+            { "ResponseDateTime", "t.time_responded" },
+            { "RelatedPackageInstance", "t.id" },
+            { "FlowStepToId", "t.id" }
         };
 
         private static Dictionary<string, string> Merge(params Dictionary<string, string>[] parts)
@@ -204,7 +217,9 @@ namespace Fennorix.DataLayer.Lists
                 { "TemplateId", "t.id" },
                 { "TemplateName", "tp.name" },
                 { "TemplateDescription", "tp.description" },
-                { "PackageName", "tp.name" }
+                { "PackageName", "tp.name" },
+                { "PackageTemplateId", "v.id" },
+                { "NodeType", "v.package_type" }
             }
         };
 
