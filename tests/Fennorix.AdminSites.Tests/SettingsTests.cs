@@ -21,6 +21,9 @@ namespace Fennorix.AdminSites.Tests
                 Assert.Contains("\"result\":\"OK\"", saved.Content.ReadAsStringAsync().Result);
 
                 Assert.Contains("value=\"8f1c2d3e-0000-4000-8000-000000000003\"", browser.GetStringAsync(url + "Settings/ShowDefaultUserProperties").Result);
+                // New users of the other tests get no role again.
+                browser.PostAsync(url + "Settings/SaveDefaultUserConfiguration", new FormUrlEncodedContent(new Dictionary<string, string>())).Wait();
+                Assert.DoesNotContain("value=\"8f1c2d3e-0000-4000-8000-000000000003\"", browser.GetStringAsync(url + "Settings/ShowDefaultUserProperties").Result);
             }
         }
     }
