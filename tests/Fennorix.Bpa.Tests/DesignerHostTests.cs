@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using Fennorix.Application.Bpm.BusinessLayer;
 using Fennorix.Bpmn.Design.Activities;
 using Fennorix.Bpmn.Design.Events;
@@ -95,6 +97,28 @@ namespace Fennorix.Bpa.Tests
                 Assert.Equal(saved.Steps.Select(s => (s.Id, s.TemplateStepClassId)).OrderBy(s => s.Id), read.Steps.Select(s => (s.Id, s.TemplateStepClassId)).OrderBy(s => s.Id));
                 Assert.Equal(saved.Connections.Single().ToTemplateStepId, read.Connections.Single().ToTemplateStepId);
             }
+        }
+
+        [Fact]
+        public void WorkletRowOfTheItemsEditorShowsAStoredWorkletAndStoresItsEdit()
+        {
+            Guid container = Create(new NewPackageRequest { ContainerId = NewPackageRequest.RootPackageId, Name = "Items" });
+            Guid template = Create(new NewTemplateRequest { ContainerId = container, Name = "Purchase" });
+            Guid versionId = Create(new NewTemplateVersionRequest { ContainerId = template, Name = "1.0" });
+            ((SolutionVersion)All(Solution.Load().PackageList).Single(node => node.Id == versionId)).Open();
+            var store = new WorkletStore(versionId);
+            store.Worklets.Add(new Worklet { Name = "Approval" });
+            store.SaveWorklets();
+
+            using (var editor = new ItemsEditorForm(new ProjectExplorer(versionId), new WorkletStore(versionId)))
+            {
+                var row = (WorkletListViewItem)((ListView)editor.Controls[0]).Items.Cast<ListViewItem>().Single();
+                Assert.Equal("Approval", row.Text);
+                TypeDescriptor.GetProperties(row.Properties)["Description"].SetValue(row.Properties, "Manager approval");
+                // Mono's SubItems.Clear keeps an empty first column, which .NET drops.
+                Assert.Equal(new[] { "Approval", "Manager approval" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text).Where(text => text != ""));
+            }
+            Assert.Equal("Manager approval", new WorkletStore(versionId).Worklets.Single().Description);
         }
     }
 }
