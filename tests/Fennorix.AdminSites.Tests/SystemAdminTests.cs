@@ -28,6 +28,23 @@ namespace Fennorix.AdminSites.Tests
         }
 
         [Fact]
+        public void ATenantCreatedOnTheSettingsPageIsListed()
+        {
+            var url = Sites.SystemAdminUrl;
+            var name = "Tenant" + Guid.NewGuid().ToString("N");
+            using (var browser = LoggedOn(url))
+            {
+                var added = Post(browser, url + "Settings/AddTenant", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "Tenant.Name", name }, { "AdminLoginName", "admin" }, { "AdminUserName", "Admin" }, { "Language", "EN" }
+                }));
+                Assert.Contains("\"result\":\"OK\"", added);
+
+                Assert.Contains("<td>" + name + "</td>", browser.GetStringAsync(url + "Settings/ShowTenantList").Result);
+            }
+        }
+
+        [Fact]
         public void AMadeUpLicenceIsRefused()
         {
             var url = Sites.SystemAdminUrl;

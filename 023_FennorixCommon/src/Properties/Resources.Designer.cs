@@ -70,7 +70,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Fennorix {
+        public static string Fennorix {
             get {
                 return ResourceManager.GetString("Fennorix", resourceCulture);
             }

@@ -3,7 +3,7 @@ namespace Fennorix.BusinessLayer.Models.Properties
     /// <summary>
     /// The models' strings, which the sites' pages and resource scripts read.
     /// </summary>
-    public class Resources
+    public partial class Resources
     {
         private static global::System.Resources.ResourceManager resourceMan;
 

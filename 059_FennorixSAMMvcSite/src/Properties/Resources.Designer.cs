@@ -1658,6 +1658,36 @@ namespace Fennorix.SAM.Mvc.Site.Properties {
             }
         }
         
+        public static string lblOrganizationName {
+            get {
+                return ResourceManager.GetString("lblOrganizationName", resourceCulture);
+            }
+        }
+        
+        public static string lblOrganizationLanguage {
+            get {
+                return ResourceManager.GetString("lblOrganizationLanguage", resourceCulture);
+            }
+        }
+        
+        public static string WebServerNamePlaceholder {
+            get {
+                return ResourceManager.GetString("WebServerNamePlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string WebSiteVirtualDirectoryNamePlaceholder {
+            get {
+                return ResourceManager.GetString("WebSiteVirtualDirectoryNamePlaceholder", resourceCulture);
+            }
+        }
+        
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+        
         public static string SecurityProviderDomainType {
             get {
                 return ResourceManager.GetString("SecurityProviderDomainType", resourceCulture);

@@ -35,6 +35,19 @@ namespace Fennorix.SAM.Mvc.Helpers
         }
 
         /// <summary>
+        /// A tool's permissions editor: the roles with their operations, the operations offered and the one a new role gets.
+        /// </summary>
+        public static SecuritySettingsPropertyModel CreateSecuritySettingsProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, List<SecurityRoleModel> roles,
+            List<PermissionItem> permissions, PermissionItem defaultPermission, string toolName)
+        {
+            return new SecuritySettingsPropertyModel
+            {
+                Name = name, Label = label, RenderLabel = !string.IsNullOrEmpty(label), GroupName = groupName, TabOrder = tabOrder, Scope = scope,
+                Roles = roles, Permissions = permissions, DefaultPermission = defaultPermission, ItemId = toolName
+            };
+        }
+
+        /// <summary>
         /// A label whose HTML attributes the panel adds to.
         /// </summary>
         public static SimpleInteractionItemModel CreateLabelProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, string value, string toolTip = null, string cssClass = null)

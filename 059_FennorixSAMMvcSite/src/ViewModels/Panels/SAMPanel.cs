@@ -44,6 +44,14 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
         }
 
         /// <summary>
+        /// Adds the general properties group at the given order, with no description
+        /// </summary>
+        protected void AddGeneralGroupName(int order, bool isCollapsible = true)
+        {
+            Groups.Add(GeneralGroupName, new FormGroupModel(order, GeneralGroupName, string.Empty) { ShowInRightPanel = true, IsCollapsible = isCollapsible });
+        }
+
+        /// <summary>
         /// Adds the property that represents the name of the panel
         /// </summary>
         /// <param name="name">The entity name</param>

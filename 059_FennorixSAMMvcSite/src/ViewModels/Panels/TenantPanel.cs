@@ -7,6 +7,7 @@ using Qframework.Web.Mvc.Models;
 using System;
 using System.Collections.Generic;
 using SAM = Fennorix.SAM.Mvc.Helpers.SAMPropertiesHelper;
+using Resources = Fennorix.SAM.Mvc.Site.Properties.Resources;
 
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
 {
