@@ -45,6 +45,18 @@ namespace Fennorix.AdminSites.Tests
         }
 
         [Fact]
+        public void TheStatisticsCountTodaysEnabledUsers()
+        {
+            var url = Sites.SystemAdminUrl;
+            using (var browser = LoggedOn(url))
+            {
+                var history = browser.GetStringAsync(url + "Statistics/GetLicenseUsageHistorySumUp").Result;
+
+                Assert.Contains("{\"date\":\"" + DateTime.Today.ToString("yyyy-MM-dd") + "T00:00:00\",\"enabledUsers\":", history);
+            }
+        }
+
+        [Fact]
         public void AMadeUpLicenceIsRefused()
         {
             var url = Sites.SystemAdminUrl;
