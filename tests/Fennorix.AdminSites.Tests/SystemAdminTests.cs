@@ -28,6 +28,35 @@ namespace Fennorix.AdminSites.Tests
         }
 
         [Fact]
+        public void ATenantCreatedOnTheSettingsPageIsListed()
+        {
+            var url = Sites.SystemAdminUrl;
+            var name = "Tenant" + Guid.NewGuid().ToString("N");
+            using (var browser = LoggedOn(url))
+            {
+                var added = Post(browser, url + "Settings/AddTenant", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "Tenant.Name", name }, { "AdminLoginName", "admin" }, { "AdminUserName", "Admin" }, { "Language", "EN" }
+                }));
+                Assert.Contains("\"result\":\"OK\"", added);
+
+                Assert.Contains("<td>" + name + "</td>", browser.GetStringAsync(url + "Settings/ShowTenantList").Result);
+            }
+        }
+
+        [Fact]
+        public void TheStatisticsCountTodaysEnabledUsers()
+        {
+            var url = Sites.SystemAdminUrl;
+            using (var browser = LoggedOn(url))
+            {
+                var history = browser.GetStringAsync(url + "Statistics/GetLicenseUsageHistorySumUp").Result;
+
+                Assert.Contains("{\"date\":\"" + DateTime.Today.ToString("yyyy-MM-dd") + "T00:00:00\",\"enabledUsers\":", history);
+            }
+        }
+
+        [Fact]
         public void AMadeUpLicenceIsRefused()
         {
             var url = Sites.SystemAdminUrl;
