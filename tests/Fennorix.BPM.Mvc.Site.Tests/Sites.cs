@@ -17,6 +17,11 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         public static string SiteUrl => Root.Value;
 
         /// <summary>
+        /// The Backend API beside the site, once the site is started.
+        /// </summary>
+        public static string ApiUrl { get; private set; }
+
+        /// <summary>
         /// A client with its own cookies that does not follow redirects.
         /// </summary>
         public static HttpClient Browser()
@@ -30,6 +35,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             var sitePort = FreePort();
             var root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
             WebHost.Server.Start(Path.Combine(root, "016_FennorixBackendAPI"), apiPort, "/api");
+            ApiUrl = "http://127.0.0.1:" + apiPort + "/api";
 
             // A copy of the application folder whose Web.config names this Backend API.
             var site = Path.Combine(Path.GetTempPath(), "fennorix-bpm-site-" + sitePort);

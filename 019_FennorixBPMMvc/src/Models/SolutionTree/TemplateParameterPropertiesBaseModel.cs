@@ -1,4 +1,5 @@
 using System;
+using Fennorix.Common;
 
 namespace Fennorix.BPM.Mvc.Models.SolutionTree
 {
@@ -8,5 +9,6 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     [Serializable]
     public abstract class TemplateParameterPropertiesBaseModel
     {
+        public TemplateParameterType ParameterType { get; set; }
     }
 }

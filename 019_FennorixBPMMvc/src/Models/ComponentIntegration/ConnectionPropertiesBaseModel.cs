@@ -1,0 +1,13 @@
+using System;
+using Fennorix.BPM.Mvc.Models.SolutionTree;
+
+namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
+{
+    /// <summary>
+    /// Base of a connection parameter's properties (database, web service, SharePoint list).
+    /// </summary>
+    [Serializable]
+    public class ConnectionPropertiesBaseModel : TemplateParameterPropertiesBaseModel
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
+{
+    [Serializable]
+    public class SharePointOnlineListDataSourceConfigModel : DataSourceConfigBaseModel
+    {
+        public string SiteUrl { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+
+        public Guid ListId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using Fennorix.BPM.Mvc.Models.SolutionTree;
+
+namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
+{
+    [Serializable]
+    public class TextParameterPropertiesModel : TemplateParameterPropertiesBaseModel
+    {
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
+{
+    [Serializable]
+    public class WSDataSourceConfigModel : WSBaseDataSourceConfigModel
+    {
+    }
+}
