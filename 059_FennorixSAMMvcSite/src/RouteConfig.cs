@@ -11,13 +11,11 @@ namespace Fennorix.SAM.Mvc.Site
             routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
 
             // An empty path resolves to Home/Login, so the login page is the site's entry point;
-            // id may be omitted. The site's own controllers answer (020's assembly, whose ModelHelper
-            // the tool security panel calls, holds controllers of the same names).
+            // id may be omitted.
             routes.MapRoute(
                 name: "Default",
                 url: "{controller}/{action}/{id}",
-                defaults: new { controller = "Home", action = "Login", id = UrlParameter.Optional },
-                namespaces: new[] { "Fennorix.SAM.Mvc.Site.Controllers" }
+                defaults: new { controller = "Home", action = "Login", id = UrlParameter.Optional }
             );
         }
     }
