@@ -22,5 +22,17 @@ namespace Fennorix.Backend.API.Tests
 
             Assert.Contains("ActiveFlows", refused.Message);
         }
+
+        [Fact]
+        public void TheStartFormOfATemplateIsLookedUpWithoutAVersion()
+        {
+            var config = BackendApi.Config("FennorixWebSite", "WebSite");
+            var session = new SessionManager().LoginAsync(config, "administrator", "Fennorix.2026", "127.0.0.1", null, null, null, false).Result;
+            var connector = new Connector(config, () => session.SessionId, () => session.TenantId);
+            var templateId = Guid.NewGuid();
+
+            var missing = Assert.Throws<ObjectNotFoundException>(() => connector.Get<JObject>("GetStartFlowCustomForm", new { templateId, versionId = (Guid?)null }));
+            Assert.Equal("Package " + templateId, missing.Message);
+        }
     }
 }

@@ -415,7 +415,7 @@ namespace Fennorix.Backend.API.Controllers
 
         [HttpGet]
         [CacheOutput(ClientTimeSpan = 60, ServerTimeSpan = 60, CacheKeyGenerator = typeof(TenantCacheKeyGenerator))]
-        public CustomFormMessage GetStartFlowCustomForm(Guid templateId, Guid? versionId)
+        public CustomFormMessage GetStartFlowCustomForm(Guid templateId, Guid? versionId = null)
         {
             return CustomFormAction.GetStartFlowCustomFormById(templateId, versionId);
         }
