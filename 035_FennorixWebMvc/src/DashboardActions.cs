@@ -8,6 +8,7 @@ using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
 using Fennorix.Web.Mvc.Models;
 using Fennorix.Web.Mvc.SessionManagement;
+using Newtonsoft.Json.Linq;
 
 namespace Fennorix.Web.Mvc
 {
@@ -34,9 +35,15 @@ namespace Fennorix.Web.Mvc
 
         public async Task<DashboardModel> GetDashboardDisplayInfo(Guid dashboardId, bool isPersonal, CancellationToken cancellationToken = default)
         {
-            return ToModel(await SessionManager.Connector.GetAsync<CustomDashboardWithItemsMessage>(
-                isPersonal ? "GetMyCustomDashboardWithItems" : "GetCustomDashboardWithItems", new { customDashboardId = dashboardId }));
+            // The items come as JSON without their message types: each is read as the message its ItemType names.
+            var dashboard = await SessionManager.Connector.GetAsync<JObject>(
+                isPersonal ? "GetMyCustomDashboardWithItems" : "GetCustomDashboardWithItems", new { customDashboardId = dashboardId });
+            var message = dashboard.ToObject<CustomDashboardWithItemsMessage>();
+            message.Items = (dashboard["Items"] ?? new JArray()).Select(item => (CustomDashboardItemMessage)item.ToObject(ItemMessageTypes[(int)item["ItemType"]])).ToList();
+            return ToModel(message);
         }
+
+        private static readonly Type[] ItemMessageTypes = { typeof(CustomViewDashboardItemMessage), typeof(CustomChartDashboardItemMessage), typeof(CustomKpiDashboardItemMessage) };
 
         public async Task<DashboardModel> GetPackageCustomDashboard(Guid dashboardId, bool isPersonal)
         {

@@ -26,5 +26,21 @@ namespace Fennorix.Web.Mvc.Site.Tests
                 Assert.Equal("1", (string)trace["y"][index]);
             }
         }
+
+        [Fact]
+        public void AChartSavedInTheEditorIsListedInItsPackage()
+        {
+            string name = "Versions " + System.Guid.NewGuid().ToString("N");
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                var chart = "{\"Name\":\"" + name + "\",\"ChartType\":\"TaskTypeSummary\",\"PackageId\":\"" + Database.RootPackageId + "\",\"Aggregation\":\"Distinct\",\"GraphicType\":\"ClusteredColumn\","
+                    + "\"Measure\":{\"Id\":\"TemplateVersionId\",\"Name\":\"Versions\"},\"Dimensions\":[{\"Id\":\"TemplateName\",\"Name\":\"Template\"}],\"Columns\":[{\"Id\":\"TemplateName\"},{\"Id\":\"TemplateVersionId\"}]}";
+                var saved = JObject.Parse(browser.PostAsync("Chart/Edit", new StringContent(chart, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result);
+
+                Assert.Equal("OK", (string)saved["Result"]);
+                Assert.Contains(name, browser.GetStringAsync("Chart/GetAll?packageId=" + Database.RootPackageId).Result);
+            }
+        }
     }
 }

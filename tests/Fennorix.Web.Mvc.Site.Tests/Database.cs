@@ -43,6 +43,17 @@ namespace Fennorix.Web.Mvc.Site.Tests
             return domain;
         }
 
+        /// <summary>
+        /// A chart item on the seed's home dashboard; returns the chart's id.
+        /// </summary>
+        public static string AddChartToTheHomeDashboard()
+        {
+            string chart = Guid.NewGuid().ToString();
+            Run($@"INSERT INTO template_custom_dashboard_item (id, tenant_id, dashboard_id, item_type, item_id, position_x, position_y, width, height)
+                   VALUES ('{Guid.NewGuid()}', '{TenantId}', '00000000-0000-0000-0000-000000000001', 1, '{chart}', 0, 0, 6, 4);");
+            return chart;
+        }
+
         private static void Run(string sql)
         {
             var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q")

@@ -26,6 +26,20 @@ namespace Fennorix.Web.Mvc.Site.Tests
         }
 
         [Fact]
+        public void TheHomeDashboardOpensAfterTheLogOnWithItsItems()
+        {
+            string chart = Database.AddChartToTheHomeDashboard();
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                var home = browser.GetAsync("Dashboard/Display?dashboardId=00000000-0000-0000-0000-000000000001&isPersonal=False").Result;
+
+                Assert.Equal(HttpStatusCode.OK, home.StatusCode);
+                Assert.Contains("data-chart-id=\"" + chart + "\"", home.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordIsRefusedWithTheProductsMessage()
         {
             using (var browser = Portal.NewBrowser())
