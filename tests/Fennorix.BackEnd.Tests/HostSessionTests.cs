@@ -54,11 +54,11 @@ namespace Fennorix.BackEnd.Tests
             dispatcher = host.Dispatcher;
         }
 
-        private SessionResponse LogOn(string password, string tool = "BPA")
+        private SessionResponse LogOn(string password, string tool = "BPA", string userName = "administrator")
         {
             return dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest
             {
-                Credentials = SessionManager.EncodeCredentials("administrator", password, null),
+                Credentials = SessionManager.EncodeCredentials(userName, password, null),
                 ToolName = tool,
                 CultureName = "en-US",
                 UICultureName = "en-US"
@@ -89,6 +89,14 @@ namespace Fennorix.BackEnd.Tests
 
             FunctionalException noTool = Assert.Throws<FunctionalException>(() => LogOn("Fennorix.2026", "NoSuchTool"));
             Assert.EndsWith("NoSuchTool", noTool.Message);
+        }
+
+        [Fact]
+        public void AUserNamedByThePlatformsOwnProviderLogsOnAndAnotherProviderNameIsNotHis()
+        {
+            Assert.Equal(AdministratorId, LogOn("Fennorix.2026", userName: "FENNORIX\\administrator").UserId);
+
+            Assert.Throws<FunctionalException>(() => LogOn("Fennorix.2026", userName: "OTHER\\administrator"));
         }
     }
 }

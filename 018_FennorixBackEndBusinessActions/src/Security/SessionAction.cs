@@ -80,6 +80,16 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             var user = new User { LoginName = req.UserName };
             using (var context = new DataAccessContext())
             {
+                // The sites' login pages name the user by his provider (PROVIDER\login); the
+                // platform's own provider's users log on by their login alone.
+                int slash = req.UserName.IndexOf('\\');
+                if (slash > 0)
+                {
+                    var provider = new SecurityProvider { Fqdn = req.UserName.Substring(0, slash), NetBiosName = req.UserName.Substring(0, slash) };
+                    if (DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(req.TenantId).FillForFqdnOrNetBiosName(provider, context)
+                        && provider.DirectoryType == DirectoryServicesType.Fennorix.ToString())
+                        user.LoginName = req.UserName.Substring(slash + 1);
+                }
                 if (!DataAdapterFactory.Instance.GetUserDataAdapter(req.TenantId).FillForLogon(user, context)
                     || !PasswordHasher.Verify(req.Password, user.PasswordHash))
                     throw new FunctionalException(Resources.InvalidCredentials);
