@@ -87,9 +87,9 @@ namespace Fennorix.BPM.Mvc.Actions
             };
         }
 
-        public Task<TemplateVersionModel> GetTemplateVersionTemp(Guid templateId, Guid versionId, CancellationToken cancellationToken = default(CancellationToken))
+        public async Task<TemplateVersionModel> GetTemplateVersionTemp(Guid templateId, Guid versionId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return SessionManager.Connector.GetAsync<TemplateVersionModel>("GetTemplateVersionTemp", new { templateId, versionId });
+            return ToVersionModel(await SessionManager.Connector.GetAsync<TemplateVersionRequestResponse>("GetTemplateVersionTemp", new { templateId, versionId }));
         }
 
         public async Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))
@@ -143,9 +143,15 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync<TemplateModel>("CreateAIGeneratedTemplate", new { template, createParentPackage, containerId });
         }
 
-        public Task<TemplateVersionModel> CreateNewTemplateVersion(Guid containerId, string name, string description, Guid templatePatternId, Guid templateVersionPatternId, bool isBpmn)
+        public async Task<TemplateVersionModel> CreateNewTemplateVersion(Guid containerId, string name, string description, Guid templatePatternId, Guid templateVersionPatternId, bool isBpmn)
         {
-            return SessionManager.Connector.PostAsync<TemplateVersionModel>("CreateNewTemplateVersion", new { containerId, name, description, templatePatternId, templateVersionPatternId, isBpmn });
+            return ToVersionModel(await SessionManager.Connector.PostAsync<TemplateVersionRequestResponse>("CreateNewTemplateVersion", new { containerId, name, description, templatePatternId, templateVersionPatternId, isBpmn }));
+        }
+
+        private static TemplateVersionModel ToVersionModel(TemplateVersionRequestResponse response)
+        {
+            var package = ToModel(response);
+            return new TemplateVersionModel { Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description, PackageType = PackageType.Version, CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, IsBpmn = response.IsBpmn };
         }
 
         public async Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()
@@ -191,7 +197,7 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public Task<TemplateGraphInfoModel> GetFennorixGraphTemplateVersion(TemplateVersionModel version)
         {
-            return SessionManager.Connector.GetAsync<TemplateGraphInfoModel>("GetTemplateVersionGraphInfo", new { version.Id });
+            return SessionManager.Connector.PutAsync<TemplateGraphInfoModel>("GetTemplateVersionGraphInfo", new { templateId = version.ContainerId, versionId = version.Id });
         }
 
         /// <summary>
@@ -202,9 +208,12 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.Post<List<ValidationResultModel>>("ValidateBPMNTemplateVersion", version);
         }
 
-        public Task<PackageBaseModel> CheckInTemplateVersion(TemplateVersionModel version, List<TemplateStepModel> steps, List<TemplateConnectionModel> connections, XmlDocument graphicConfiguration)
+        /// <summary>
+        /// Checks the version in with the working copy the designer has stored (its steps, connections and graph).
+        /// </summary>
+        public async Task<PackageBaseModel> CheckInTemplateVersion(TemplateVersionModel version, List<TemplateStepModel> steps, List<TemplateConnectionModel> connections, XmlDocument graphicConfiguration)
         {
-            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplateVersion", new { version, steps, connections, graphicConfiguration = graphicConfiguration?.OuterXml });
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInTemplateVersion", new { packageId = version.Id, version.Name, version.Description }));
         }
 
         public Task<PackageBaseModel> CheckInTemplateBPMVersion(TemplateVersionModel version)
@@ -212,9 +221,9 @@ namespace Fennorix.BPM.Mvc.Actions
             return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplateBPMVersion", version);
         }
 
-        public Task<PackageBaseModel> CheckInTemplate(TemplateModel template)
+        public async Task<PackageBaseModel> CheckInTemplate(TemplateModel template)
         {
-            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplate", template);
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInTemplate", new { packageId = template.Id, template.Name, template.Description }));
         }
 
         /// <summary>
