@@ -8,7 +8,7 @@ using Xunit;
 namespace Fennorix.BPM.Mvc.Site.Tests
 {
     /// <summary>
-    /// A template's new version made from its panel and its working copy read.
+    /// A template's new version made from its panel, its working copy read and checked in.
     /// </summary>
     public class TemplateVersionTests
     {
@@ -27,7 +27,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ANewVersionOfATemplateIsMadeCheckedOutAndItsWorkingCopyRead()
+        public void ANewVersionOfATemplateIsMadeCheckedOutReadAndCheckedIn()
         {
             using (var browser = Sites.Browser())
             {
@@ -45,11 +45,14 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 });
                 var versionId = (string)version["data"]["id"];
                 var workingCopy = JObject.Parse(Read(browser.GetAsync("Package/GetTemplateVersionTemp?templateId=" + templateId + "&versionId=" + versionId).Result));
+                var checkedIn = JObject.Parse(Read(browser.GetAsync("Package/CheckInTemplateVersionFromTemp?comment=First&templateId=" + templateId + "&versionId=" + versionId).Result));
 
                 Assert.Equal("Second", (string)version["data"]["name"]);
                 Assert.Equal("CheckedOut", (string)version["data"]["checkoutStatus"]);
                 Assert.Equal(templateId, (string)workingCopy["data"]["containerId"]);
                 Assert.Equal("Second", (string)workingCopy["data"]["name"]);
+                Assert.Equal(versionId, (string)checkedIn["data"]["id"]);
+                Assert.Equal("NotCheckedOut", (string)checkedIn["data"]["checkoutStatus"]);
             }
         }
     }

@@ -197,7 +197,7 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public Task<TemplateGraphInfoModel> GetFennorixGraphTemplateVersion(TemplateVersionModel version)
         {
-            return SessionManager.Connector.PutAsync<TemplateGraphInfoModel>("GetTemplateVersionGraphInfo", new { templateId = version.ContainerId, versionId = version.Id });
+            return SessionManager.Connector.PutAsync<TemplateGraphInfoModel>("GetTemplateVersionGraphInfo", new { packageId = version.Id, containerId = version.ContainerId });
         }
 
         /// <summary>
