@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using Fennorix.BPM.Mvc.Models.SolutionTree;
 using Newtonsoft.Json;
 using Qframework.Web.Mvc;
 
@@ -36,6 +38,27 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         private List<T> GetList<T>(string name = ControllersHelper.CollectionName)
         {
             return this.Deserialize<List<T>>(name, TypeNameHandling.None);
+        }
+
+        /// <summary>
+        /// Every template of the package tree with its data and roles.
+        /// </summary>
+        private Task<List<TemplateModel>> GetTemplatesAsync()
+        {
+            return BackendActions.GetTemplatesAsync();
+        }
+
+        /// <summary>
+        /// The faults the item panels' actions raise.
+        /// </summary>
+        public static class Exception
+        {
+            /// <summary>
+            /// A posted item that did not bind.
+            /// </summary>
+            public class ValueIsNullOrEmptyException : System.Exception
+            {
+            }
         }
     }
 }

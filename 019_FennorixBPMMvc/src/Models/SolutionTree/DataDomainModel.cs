@@ -21,6 +21,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public XmlDocument ConfigurationXml { get; set; }
         public DataSourceType DataSourceType { get; set; }
         public DataSourceConfigBase DataSourceConfiguration { get; set; }
+        public DataSourceConfigBase Source => DataSourceConfiguration;
         public int MaxLength { get; set; }
         public decimal MinValue { get; set; }
         public decimal MaxValue { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Fennorix.Common;
 
 namespace Fennorix.BPM.Mvc.Models.SolutionTree
@@ -14,6 +15,10 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public string Description { get; set; }
         public string Url { get; set; }
         public bool IsReadOnly { get; set; }
+        public List<string> Components { get; set; } = new List<string>();
+        public bool IgnoreDebugInfo { get; set; }
+        public Guid Template { get; set; }
+        public TemplateItemPropertiesModel Properties { get; set; } = new TemplateItemPropertiesModel();
 
         public TemplateItemType ItemType => TemplateItemType.CustomForm;
     }

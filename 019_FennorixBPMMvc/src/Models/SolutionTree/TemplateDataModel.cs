@@ -30,6 +30,8 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public string DefaultValue { get; set; }
         public string DefaultValueForNewInstance { get; set; }
         public List<TemplateDataParameterMessage> Parameters { get; set; } = new List<TemplateDataParameterMessage>();
+        public Guid Template { get; set; }
+        public TemplateItemPropertiesModel Properties { get; set; } = new TemplateItemPropertiesModel();
 
         public TemplateItemType ItemType => TemplateItemType.ApplicationData;
 

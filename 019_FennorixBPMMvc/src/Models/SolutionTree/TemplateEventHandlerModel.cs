@@ -135,6 +135,10 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
             get { return TemplateItemType.EventHandler; }
         }
 
+        public List<string> Components { get; set; } = new List<string>();
+
+        public bool IgnoreDebugInfo { get; set; }
+
         #endregion Properties
 
         /// <summary>

@@ -16,6 +16,8 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public bool IsReadOnly { get; set; }
         public List<string> Components { get; set; } = new List<string>();
         public bool IgnoreDebugInfo { get; set; }
+        public Guid Template { get; set; }
+        public TemplateItemPropertiesModel Properties { get; set; } = new TemplateItemPropertiesModel();
 
         public TemplateItemType ItemType => TemplateItemType.SystemIntegration;
     }

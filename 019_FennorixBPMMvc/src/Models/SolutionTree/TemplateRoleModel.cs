@@ -27,6 +27,8 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public TemplateRoleMemberType TemplateRoleMemberType { get; set; }
         public List<TemplateRoleMemberModel> Members { get; set; } = new List<TemplateRoleMemberModel>();
         public List<TemplateRoleMemberRestrictionModel> Restrictions { get; set; } = new List<TemplateRoleMemberRestrictionModel>();
+        public int MemberCount { get; set; }
+        public int ParticipantAssignmentCount { get; set; }
 
         public TemplateItemType ItemType => TemplateItemType.TemplateRole;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Fennorix.Common;
 using System;
 
@@ -26,6 +27,9 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
 
         private bool isReadOnly;
         public bool IsReadOnly { get => isReadOnly; set => isReadOnly = value; }
+
+        public List<string> Components { get; set; } = new List<string>();
+        public bool IgnoreDebugInfo { get; set; }
 
 
         /// <summary>

@@ -1,0 +1,9 @@
+namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
+{
+    public partial class TemplateDataDefaultValuePanel
+    {
+        private TemplateDataDefaultValuePanel()
+        {
+        }
+    }
+}
