@@ -22,7 +22,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void TheRoleListReadsATemplatesWorkingCopyAndTheRolePanelCountsTheStoredRolesMembers()
+        public void TheRoleListReadsATemplatesWorkingCopyWithADataItemOfNoDescriptionAndTheRolePanelCountsTheStoredRolesMembers()
         {
             using (var browser = Sites.Browser())
             {
@@ -35,7 +35,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 })).Result))["data"]["id"];
                 Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
                 var roleId = Guid.NewGuid().ToString();
-                var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Roles\":[{\"Id\":\"" + roleId + "\",\"Name\":\"Traveller\",\"IsMultiUser\":false}]}";
+                var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"Days\"}],\"Roles\":[{\"Id\":\"" + roleId + "\",\"Name\":\"Traveller\",\"IsMultiUser\":false}]}";
                 Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result);
 
                 var roles = JArray.Parse(Read(browser.GetAsync("Templates/TemplateRoleList?templateId=" + templateId).Result));

@@ -81,7 +81,7 @@ namespace Fennorix.BPM.Mvc.Actions
                 Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description,
                 CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, ProductionVersionId = response.ProductionVersionId, StageCalendarId = response.StageCalendarId,
                 Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
-                    .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, Description = row.Description }).ToList(),
+                    .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description }).ToList(),
                 Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
                     .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, IsMultiUser = row.IsMultiUser }).ToList()
             };
