@@ -22,5 +22,7 @@ public enum TemplatePatternCategory
     Quality,
     RiskManagement,
     Sales,
-    Other
+    Other,
+    Sample,
+    File
 }

@@ -1,4 +1,5 @@
 using System;
+using Fennorix.Common;
 
 
 namespace Fennorix.BPM.Mvc.Models.SolutionTree
@@ -16,6 +17,6 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
 
         public bool IsBpmn { get; set; }
 
-        public TemplateCategory Category { get; set; }
+        public TemplatePatternCategory? Category { get; set; }
     }
 }
