@@ -101,7 +101,9 @@ namespace Fennorix.DataLayer
 
         public CustomFormDataAdapter GetCustomFormDataAdapter(Guid tenantId)
         {
-            return new CustomFormDataAdapter { TenantId = tenantId };
+            CustomFormDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new CustomFormDataAdapterOra() : new CustomFormDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateParameterDataAdapter GetTemplateParameterDataAdapter(Guid tenantId)

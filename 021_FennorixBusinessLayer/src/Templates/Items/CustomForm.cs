@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Fennorix.Common;
 using Qframework.Common;
 
 namespace Fennorix.BusinessLayer.Templates.Items
@@ -24,6 +26,10 @@ namespace Fennorix.BusinessLayer.Templates.Items
         public string Description { get; set; }
 
         public FromDesignerConfiguration FromDesignerConfiguration { get; set; }
+
+        public Guid ContainerId { get; set; }
+
+        public List<CustomFormType> CustomFormTypes { get; set; } = new List<CustomFormType>();
 
         public CustomForm Copy(GuidCopyManager copyManager)
         {

@@ -21,7 +21,7 @@ namespace Fennorix.DataLayer.Templates.BotDataAdapters
             return GetItems(packageBase.Id, context);
         }
 
-        public List<Bot> GetParentsBots(PackageBase packageBase, DataAccessContext context)
+        public virtual List<Bot> GetParentsBots(PackageBase packageBase, DataAccessContext context)
         {
             return GetParentsItems(packageBase, context);
         }

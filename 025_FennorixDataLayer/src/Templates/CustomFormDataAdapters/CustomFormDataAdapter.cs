@@ -54,7 +54,7 @@ namespace Fennorix.DataLayer.Templates.CustomFormDataAdapters
         /// <summary>
         /// The forms of the packages above the given one.
         /// </summary>
-        public List<CustomForm> GetParentsCustomForms(PackageBase packageBase, DataAccessContext context)
+        public virtual List<CustomForm> GetParentsCustomForms(PackageBase packageBase, DataAccessContext context)
         {
             return Packages.GetPackageParents(packageBase.Id, context).Skip(1).SelectMany(id => Packages.GetCustomForms(id, context)).ToList();
         }
@@ -79,6 +79,33 @@ namespace Fennorix.DataLayer.Templates.CustomFormDataAdapters
         protected override void DropImplementation(CustomForm persistibleObject, DataAccessContext context)
         {
             DataAccessHelper.ExecuteNonQuery("DELETE FROM custom_form WHERE tenant_id = @tenant AND id = @id", context, P(context, "tenant", TenantId), P(context, "id", persistibleObject.Id));
+        }
+
+        /// <summary>
+        /// The forms the query selects from a table of the Oracle schema's columns (CustomFormType holds the types joined with "|").
+        /// </summary>
+        protected List<CustomForm> GetCustomForms(string sql, DataAccessContext context)
+        {
+            var forms = new List<CustomForm>();
+            using (System.Data.IDataReader reader = DataAccessHelper.ExecuteReaderQuery(sql, context))
+            {
+                while (reader.Read())
+                    forms.Add(new CustomForm(new Guid(Convert.ToString(reader["Id"])))
+                    {
+                        Name = Convert.ToString(reader["Name"]),
+                        Description = Convert.ToString(reader["Description"]),
+                        ContainerId = new Guid(Convert.ToString(reader["ContainerId"])),
+                        FromDesignerConfiguration = reader["UriConfigurationXml"] is string xml ? Qframework.Common.SerializationUtility.XmlToObject<FromDesignerConfiguration>(xml) : null,
+                        CustomFormTypes = Convert.ToString(reader["CustomFormType"]).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)
+                            .Select(t => (CustomFormType)Enum.Parse(typeof(CustomFormType), t)).ToList(),
+                    });
+            }
+            return forms;
+        }
+
+        protected static string GetUriConfigurationXml(CustomForm customForm)
+        {
+            return customForm.FromDesignerConfiguration == null ? null : Qframework.Common.SerializationUtility.ObjectToXmlString(customForm.FromDesignerConfiguration);
         }
 
         private CustomForm GetVersionForm(Guid versionId, FormType formType, DataAccessContext context)

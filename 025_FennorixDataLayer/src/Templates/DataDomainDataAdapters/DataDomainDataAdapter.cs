@@ -32,7 +32,7 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
         /// <summary>
         /// The domains of the packages above the given one.
         /// </summary>
-        public List<DataDomain> GetParentsDataDomains(PackageBase package, DataAccessContext context)
+        public virtual List<DataDomain> GetParentsDataDomains(PackageBase package, DataAccessContext context)
         {
             return Packages.GetPackageParents(package.Id, context).Skip(1).SelectMany(id => Packages.GetDataDomains(id, context)).ToList();
         }

@@ -15,7 +15,7 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
             return GetItems(package.Id, context);
         }
 
-        public List<TemplateIntegration> GetParentsIntegrations(PackageBase package, DataAccessContext context)
+        public virtual List<TemplateIntegration> GetParentsIntegrations(PackageBase package, DataAccessContext context)
         {
             return GetParentsItems(package, context);
         }
