@@ -46,7 +46,9 @@ namespace Fennorix.DataLayer
 
         public DataDomainDataAdapter GetDataDomainDataAdapter(Guid tenantId)
         {
-            return new DataDomainDataAdapter { TenantId = tenantId };
+            DataDomainDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new DataDomainDataAdapterOra() : new DataDomainDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateRoleDataAdapter GetTemplateRoleDataAdapter(Guid tenantId)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using Fennorix.BusinessLayer.Packages;
 using Fennorix.BusinessLayer.Templates.Items;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
@@ -52,10 +53,66 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
 
         public void SetDescriptionInCache(DataDomain domain, string key, string description, DataAccessContext context)
         {
+            UpdateTemplateDataDomainCache(domain, key, description, !GetDescriptionFromCache(domain, key, out _, context), context);
+        }
+
+        /// <summary>
+        /// Writes the cached description of the key: a new entry when insert is set, else the stored one.
+        /// </summary>
+        protected virtual void UpdateTemplateDataDomainCache(DataDomain domain, string key, string description, bool insert, DataAccessContext context)
+        {
             DataAccessHelper.ExecuteNonQuery("INSERT INTO data_domain_description_cache (domain_id, cache_key, description) VALUES (@domain, @key, @description) " +
                                              "ON CONFLICT (domain_id, cache_key) DO UPDATE SET description = EXCLUDED.description", context,
                 DataAccessHelper.CreateParameter(context, "domain", domain.Id), DataAccessHelper.CreateParameter(context, "key", key),
                 DataAccessHelper.CreateParameter(context, "description", description));
+        }
+
+        /// <summary>
+        /// Whether the database refused a statement for a foreign key with no parent row.
+        /// </summary>
+        protected virtual bool IsFKViolation(System.Data.Common.DbException exc)
+        {
+            return (exc as Npgsql.PostgresException)?.SqlState == "23503";
+        }
+
+        /// <summary>
+        /// The domains the query selects from a table of the Oracle schema's columns.
+        /// </summary>
+        protected List<DataDomain> GetDataDomains(string sql, DataAccessContext context)
+        {
+            var domains = new List<DataDomain>();
+            using (var reader = DataAccessHelper.ExecuteReaderQuery(sql, context))
+            {
+                while (reader.Read())
+                {
+                    var constraints = reader["ConstraintsXml"] is string xml ? XElement.Parse(xml) : new XElement("Constraints");
+                    domains.Add(new DataDomain(new Guid(Convert.ToString(reader["Id"])))
+                    {
+                        Name = Convert.ToString(reader["Name"]),
+                        Description = reader["Description"] as string,
+                        DataTypeName = reader["DataType"] as string,
+                        DomainType = reader["ControlType"] as string,
+                        MinValue = (decimal?)constraints.Attribute("MinValue"),
+                        MaxValue = (decimal?)constraints.Attribute("MaxValue"),
+                        MaxLength = (int?)constraints.Attribute("MaxLength"),
+                        RequiresDataDescription = Convert.ToInt32(reader["RequiresDataDescr"]) != 0,
+                        DataSourceType = reader["DataSourceType"] as string,
+                        Configuration = reader["ConfigurationXml"] as string,
+                        DataSourceConfigurationXml = reader["DataSourceXml"] as string,
+                        ContainerId = new Guid(Convert.ToString(reader["ContainerId"])),
+                    });
+                }
+            }
+            return domains;
+        }
+
+        /// <summary>
+        /// The domain's value constraints as the Oracle schema's ConstraintsXml stores them.
+        /// </summary>
+        protected static string CreateConstraintsXml(DataDomain domain)
+        {
+            return new XElement("Constraints", domain.MinValue == null ? null : new XAttribute("MinValue", domain.MinValue), domain.MaxValue == null ? null : new XAttribute("MaxValue", domain.MaxValue),
+                domain.MaxLength == null ? null : new XAttribute("MaxLength", domain.MaxLength)).ToString(SaveOptions.DisableFormatting);
         }
 
         public List<DataDomain> SearchByName(string name, List<Guid> packagesToSearch, DataAccessContext context)

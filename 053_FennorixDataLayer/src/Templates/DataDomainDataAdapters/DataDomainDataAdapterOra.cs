@@ -61,7 +61,7 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
                 new OracleParameter(OraHelper.ORA_CONTROL_TYPE_PARAM, OracleDbType.Varchar2){Direction = ParameterDirection.Input, Value = Convert.ToString(persistibleObject.ControlType) },
                 new OracleParameter(OraHelper.ORA_SOURCE_TYPE_PARAM, OracleDbType.Varchar2){Direction = ParameterDirection.Input, Value = Convert.ToString(persistibleObject.DataSourceType)},
                 OraHelper.NvlXml(OraHelper.ORA_DATA_SOURCE_CONFIGURATION_XML_PARAM, persistibleObject.DataSourceConfigurationXml, context),
-                OraHelper.NvlXml(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.ConfigurationXml, context),
+                OraHelper.NvlXml(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.Configuration, context),
                 OraHelper.NvlXml(OraHelper.ORA_CONSTRAINTS_XML_PARAM, CreateConstraintsXml(persistibleObject), context),
                 new OracleParameter(OraHelper.ORA_REQUIRES_DATA_DESCR_PARAM, OracleDbType.Decimal){Direction = ParameterDirection.Input, Value = Convert.ToInt32(persistibleObject.RequiresDataDescription)},
                 new OracleParameter(OraHelper.ORA_CONTAINER_ID_PARAM, OracleDbType.Char){Direction = ParameterDirection.Input, Value = Convert.ToString(persistibleObject.ContainerId) },
@@ -74,7 +74,7 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
             if (isNew || OraHelper.ExecuteNonQuery(context, CommandType.Text,
                     sql = "UPDATE DataDomain SET " +
                       "DataSourceXml= " + OraHelper.NvlXmlParam(OraHelper.ORA_DATA_SOURCE_CONFIGURATION_XML_PARAM, persistibleObject.DataSourceConfigurationXml) + "," +
-                      "ConfigurationXml = " + OraHelper.NvlXmlParam(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.ConfigurationXml) + "," +
+                      "ConfigurationXml = " + OraHelper.NvlXmlParam(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.Configuration) + "," +
                       "ConstraintsXml = " + OraHelper.NvlXmlParam(OraHelper.ORA_CONSTRAINTS_XML_PARAM, CreateConstraintsXml(persistibleObject)) +
                       $" WHERE TenantId = '{OraHelper.TENANT_PARAM}' AND Id = '{OraHelper.ID_PARAM}' ",
                     oraParams
@@ -84,7 +84,7 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
                 sql = "INSERT INTO DataDomain (Name,Description,DataType,ControlType,DataSourceType,DataSourceXml,ConfigurationXml,ConstraintsXml,RequiresDataDescr,ContainerId,TenantId,Id) " +
                     $"VALUES ({OraHelper.ORA_NAME_PARAM},{OraHelper.ORA_DESCRIPTION_PARAM},{OraHelper.ORA_DATA_TYPE_PARAM},{OraHelper.ORA_CONTROL_TYPE_PARAM},{OraHelper.ORA_SOURCE_TYPE_PARAM}," +
                     OraHelper.NvlXmlParam(OraHelper.ORA_DATA_SOURCE_CONFIGURATION_XML_PARAM, persistibleObject.DataSourceConfigurationXml) + "," +
-                    OraHelper.NvlXmlParam(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.ConfigurationXml) + "," +
+                    OraHelper.NvlXmlParam(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.Configuration) + "," +
                     OraHelper.NvlXmlParam(OraHelper.ORA_CONSTRAINTS_XML_PARAM, CreateConstraintsXml(persistibleObject)) +
                     $",{OraHelper.ORA_REQUIRES_DATA_DESCR_PARAM},{OraHelper.ORA_CONTAINER_ID_PARAM},{OraHelper.ORA_TENANT_PARAM},{OraHelper.ORA_ID_PARAM})";
                 OraHelper.ExecuteNonQuery(context, CommandType.Text, sql, oraParams);
