@@ -49,7 +49,9 @@ namespace Fennorix.DataLayer
 
         public SecurityProviderDataAdapter GetSecurityProviderDataAdapter(Guid tenantId)
         {
-            return new SecurityProviderDataAdapter { TenantId = tenantId };
+            SecurityProviderDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new SecurityProviderDataAdapterOra() : new SecurityProviderDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public IProfileDataAdapter GetProfileDataAdapter(Guid tenantId)

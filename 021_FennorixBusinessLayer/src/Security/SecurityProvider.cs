@@ -20,5 +20,13 @@ namespace Fennorix.BusinessLayer.Security
         public string NetBiosName { get; set; }
 
         public string AdditionalInfo { get; set; }
+
+        public string Description { get; set; }
+
+        public Guid ClientId { get; set; }
+
+        public string AuthorityAudience { get; set; }
+
+        public Guid DirectoryId { get; set; }
     }
 }

@@ -46,5 +46,11 @@ namespace Fennorix.DataLayer.Properties {
                 return ResourceManager.GetString("InvalidResponseKey", resourceCulture);
             }
         }
+        
+        internal static string OnlyOneGoogleMicrosoftProviderPerTenantAllowed {
+            get {
+                return ResourceManager.GetString("OnlyOneGoogleMicrosoftProviderPerTenantAllowed", resourceCulture);
+            }
+        }
     }
 }

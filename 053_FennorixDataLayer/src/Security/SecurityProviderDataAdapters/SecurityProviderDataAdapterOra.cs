@@ -4,7 +4,6 @@ using Oracle.DataAccess.Client;
 using Fennorix.BusinessLayer.Security;
 using Fennorix.DataLayer.Oracle;
 using Fennorix.DataLayer.Properties;
-using Qframework.Common.Application;
 using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
 using Qframework.Common.Logging;
@@ -18,7 +17,7 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
 
             // This check runs before any write, so a rejected provider leaves the table unchanged.
             // It applies only to the Microsoft service type and passes the provider's own Id.
-            if (persistibleObject.ServiceType == Qframework.Common.DirectoryServicesType.Microsoft && ExistsOAuthProvider(persistibleObject.Id, context))
+            if (persistibleObject.DirectoryType == Qframework.Common.DirectoryServicesType.Microsoft.ToString() && ExistsOAuthProvider(persistibleObject.Id, context))
             {
                 throw new FunctionalException(Resources.OnlyOneGoogleMicrosoftProviderPerTenantAllowed);
             }
@@ -26,7 +25,7 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
             // The same fragment is spliced into both the update and the insert, so the XML column
             // is written by either path. It has to stay in step with the NvlXml parameter added to
             // each parameter list.
-            var verifystatements = OraHelper.NvlXmlParam("AdditionalInfoXml", persistibleObject.AdditionalInfoXml);
+            var verifystatements = OraHelper.NvlXmlParam("AdditionalInfoXml", persistibleObject.AdditionalInfo);
             bool updateSuccess = false;
 
             // An empty Id means the provider has never been saved. The update is skipped and the
@@ -52,11 +51,11 @@ where DIRECTORY_ID = :DIRECTORY_ID and PROVIDER_ID = :PROVIDER_ID and TENANT_ID 
                 var updateParams = new[]{
                         new OracleParameter(":NAME", OracleDbType.Varchar2,128, persistibleObject.Name, ParameterDirection.Input),
                         new OracleParameter(":DESCRIPTION", OracleDbType.Varchar2, persistibleObject.Description, ParameterDirection.Input),
-                        new OracleParameter(":DIRECTORY_TYPE", OracleDbType.Varchar2, Convert.ToString(persistibleObject.ServiceType) , ParameterDirection.Input),
-                        new OracleParameter(":IS_ENABLED", OracleDbType.Decimal, Convert.ToInt32(persistibleObject.IsEnabled), ParameterDirection.Input),
+                        new OracleParameter(":DIRECTORY_TYPE", OracleDbType.Varchar2, persistibleObject.DirectoryType , ParameterDirection.Input),
+                        new OracleParameter(":IS_ENABLED", OracleDbType.Decimal, Convert.ToInt32(persistibleObject.Enabled), ParameterDirection.Input),
                         new OracleParameter(":FQDN", OracleDbType.Varchar2,64, persistibleObject.Fqdn, ParameterDirection.Input),
                         new OracleParameter(":NETBIOS_NAME", OracleDbType.Varchar2,64, persistibleObject.NetBiosName, ParameterDirection.Input),
-                        OraHelper.NvlXml("AdditionalInfoXml", persistibleObject.AdditionalInfoXml, context),
+                        OraHelper.NvlXml("AdditionalInfoXml", persistibleObject.AdditionalInfo, context),
                         new OracleParameter(":CLIENT_ID", OracleDbType.Char, Convert.ToString(persistibleObject.ClientId), ParameterDirection.Input),
                         new OracleParameter(":AUTHORITY_AUDIENCE", OracleDbType.Varchar2,64, persistibleObject.AuthorityAudience, ParameterDirection.Input),
                         new OracleParameter(":DIRECTORY_ID", OracleDbType.Char, Convert.ToString(persistibleObject.DirectoryId), ParameterDirection.Input),
@@ -124,11 +123,11 @@ values (
                 var parameters = new[]{
                         new OracleParameter(":NAME", OracleDbType.Varchar2,128, Convert.ToString(persistibleObject.Name), ParameterDirection.Input),
                         new OracleParameter(":DESCRIPTION", OracleDbType.Varchar2, persistibleObject.Description, ParameterDirection.Input),
-                        new OracleParameter(":DIRECTORY_TYPE", OracleDbType.Varchar2, Convert.ToString(persistibleObject.ServiceType) , ParameterDirection.Input),
-                        new OracleParameter(":IS_ENABLED", OracleDbType.Decimal, Convert.ToInt32(persistibleObject.IsEnabled) , ParameterDirection.Input),
+                        new OracleParameter(":DIRECTORY_TYPE", OracleDbType.Varchar2, persistibleObject.DirectoryType , ParameterDirection.Input),
+                        new OracleParameter(":IS_ENABLED", OracleDbType.Decimal, Convert.ToInt32(persistibleObject.Enabled) , ParameterDirection.Input),
                         new OracleParameter(":FQDN", OracleDbType.Varchar2,64, persistibleObject.Fqdn, ParameterDirection.Input),
                         new OracleParameter(":NETBIOS_NAME", OracleDbType.Varchar2, 64, persistibleObject.NetBiosName, ParameterDirection.Input),
-                        OraHelper.NvlXml("AdditionalInfoXml", persistibleObject.AdditionalInfoXml, context),
+                        OraHelper.NvlXml("AdditionalInfoXml", persistibleObject.AdditionalInfo, context),
                         new OracleParameter(":CLIENT_ID", OracleDbType.Char, Convert.ToString(persistibleObject.Id), ParameterDirection.Input),
                         new OracleParameter(":AUTHORITY_AUDIENCE", OracleDbType.Char, Convert.ToString(TenantId), ParameterDirection.Input),
                         new OracleParameter(":DIRECTORY_ID", OracleDbType.Char, Convert.ToString(persistibleObject.ClientId), ParameterDirection.Input),
