@@ -55,7 +55,9 @@ namespace Fennorix.DataLayer
 
         public EngineDataAdapter GetEngineDataAdapter(Guid? tenantId)
         {
-            return new EngineDataAdapter { TenantId = tenantId };
+            EngineDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new EngineDataAdapterOra() : new EngineDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateRunTimeDataAdapter GetTemplateRunTimeDataAdapter(Guid tenantId)

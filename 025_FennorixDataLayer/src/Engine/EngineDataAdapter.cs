@@ -58,6 +58,21 @@ namespace Fennorix.DataLayer.Engine
                 DataAccessHelper.CreateParameter(context, "status", Released));
         }
 
+        /// <summary>
+        /// The service a queued flow runs on, locked for update; the PostgreSQL queue keeps no services.
+        /// </summary>
+        protected virtual Fennorix.BusinessLayer.Security.ServiceInfo GetServiceInfoWithUpdateLock(Guid flowId, DataAccessContext context, out bool timedOut)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Marks the queued threads whose time has passed as timed out; the PostgreSQL queue keeps them due.
+        /// </summary>
+        public virtual void PurgeTimedOutFlows(DataAccessContext context)
+        {
+        }
+
         protected static DateTime GetCheckAfterDate(TimeSpan delay)
         {
             DateTime now = TimestampFactory.Instance.UTCNow;

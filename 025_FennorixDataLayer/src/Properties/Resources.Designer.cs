@@ -52,5 +52,11 @@ namespace Fennorix.DataLayer.Properties {
                 return ResourceManager.GetString("OnlyOneGoogleMicrosoftProviderPerTenantAllowed", resourceCulture);
             }
         }
+        
+        internal static string TenantMustBeSpecified {
+            get {
+                return ResourceManager.GetString("TenantMustBeSpecified", resourceCulture);
+            }
+        }
     }
 }
