@@ -83,7 +83,9 @@ namespace Fennorix.DataLayer
 
         public BotDataAdapter GetBotDataAdapter(Guid tenantId)
         {
-            return new BotDataAdapter { TenantId = tenantId };
+            BotDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new BotDataAdapterOra() : new BotDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateWorkletDataAdapter GetTemplateWorkletDataAdapter(Guid tenantId)

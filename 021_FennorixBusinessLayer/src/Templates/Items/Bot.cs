@@ -20,6 +20,8 @@ namespace Fennorix.BusinessLayer.Templates.Items
 
         public XmlElement Timeout { get; set; }
 
+        public XmlElement Scope { get; set; }
+
         /// <summary>
         /// Sets the notification, parameters and timeout from the configuration.
         /// </summary>

@@ -21,6 +21,34 @@ namespace Fennorix.DataLayer.Templates.BotDataAdapters
             return GetItems(packageBase.Id, context);
         }
 
+        /// <summary>
+        /// Reads a bot from a row of the Oracle schema's BOTTEMPLATES, its XML fields selected under their column names.
+        /// </summary>
+        protected static void ReadBot(Bot bot, IDataReader reader)
+        {
+            bot.Id = new Guid(Convert.ToString(reader["ID"]));
+            bot.Name = Convert.ToString(reader["NAME"]);
+            bot.Description = reader["DESCRIPTION"] as string;
+            bot.ExecutableBy = reader["EXECUTABLE_BY"] is string executableBy ? new Guid(executableBy) : Guid.Empty;
+            bot.PackageId = new Guid(Convert.ToString(reader["CONTAINER_ID"]));
+            if (reader["PARAMETERS"] is string parameters)
+                bot.Parameters = System.Xml.Linq.XElement.Parse(parameters).Elements("Parameter")
+                    .Select(p => new TemplateIntegrationParameter { Id = new Guid((string)p.Attribute("Id")), Name = (string)p.Attribute("Name") }).ToList();
+            if (reader["NOTIFICATION"] is string notification)
+                bot.Notification = Qframework.Common.SerializationUtility.XmlToObject<BotNotification>(notification);
+            bot.Scope = XmlElementOf(reader["SCOPE"] as string);
+            bot.Timeout = XmlElementOf(reader["TIMEOUT"] as string);
+        }
+
+        private static System.Xml.XmlElement XmlElementOf(string xml)
+        {
+            if (xml == null)
+                return null;
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml(xml);
+            return document.DocumentElement;
+        }
+
         public virtual List<Bot> GetParentsBots(PackageBase packageBase, DataAccessContext context)
         {
             return GetParentsItems(packageBase, context);

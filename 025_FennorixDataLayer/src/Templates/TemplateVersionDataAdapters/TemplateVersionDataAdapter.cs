@@ -17,6 +17,14 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
     /// </summary>
     public partial class TemplateVersionDataAdapter : GenericDataAdapter<TemplateVersion>, ITemplateVersionDataAdapter
     {
+        /// <summary>
+        /// The text of a scope element, as an XML column stores it.
+        /// </summary>
+        public static string GetXmlFromScope(System.Xml.XmlElement scope)
+        {
+            return scope.OuterXml;
+        }
+
         private PackageDataAdapter Packages
         {
             get { return new PackageDataAdapter { TenantId = TenantId }; }

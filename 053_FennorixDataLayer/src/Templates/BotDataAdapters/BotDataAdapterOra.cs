@@ -85,7 +85,7 @@ namespace Fennorix.DataLayer.Templates.BotDataAdapters
                             ,OraHelper.NvlXml("strScope", strScope, context)
                             ,OraHelper.NvlXml("strNotification", strNotification, context)
                             ,OraHelper.NvlXml("strTimeout", strTimeout, context)
-                            ,new OracleParameter("strContainerId", OracleDbType.Char, Convert.ToString(persistibleObject.ContainerId), ParameterDirection.Input)
+                            ,new OracleParameter("strContainerId", OracleDbType.Char, Convert.ToString(persistibleObject.PackageId), ParameterDirection.Input)
                             ,new OracleParameter("strTenantId", OracleDbType.Char, Convert.ToString(TenantId), ParameterDirection.Input)
                             ,new OracleParameter("strId", OracleDbType.Char, Convert.ToString(persistibleObject.Id), ParameterDirection.Input)
                 };
