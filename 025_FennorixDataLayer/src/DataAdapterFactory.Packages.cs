@@ -73,7 +73,9 @@ namespace Fennorix.DataLayer
 
         public TemplateIntegrationDataAdapter GetTemplateIntegrationDataAdapter(Guid tenantId)
         {
-            return new TemplateIntegrationDataAdapter { TenantId = tenantId };
+            TemplateIntegrationDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new TemplateIntegrationDataAdapterOra() : new TemplateIntegrationDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public ValidationDataAdapter GetValidationDataAdapter(Guid tenantId)

@@ -7,5 +7,10 @@ namespace Fennorix.BusinessLayer.Templates.Items
     /// </summary>
     public class TemplateIntegration : PackageItem
     {
+        public System.Collections.Generic.List<TemplateIntegrationParameter> Parameters { get; set; } = new System.Collections.Generic.List<TemplateIntegrationParameter>();
+
+        public string ProductionOperationName { get; set; }
+
+        public System.Collections.Generic.List<TemplateIntegrationOperation> OperationVersions { get; set; } = new System.Collections.Generic.List<TemplateIntegrationOperation>();
     }
 }

@@ -18,5 +18,9 @@ namespace Fennorix.BusinessLayer.Templates.Items
         public ScriptingLanguage OperationLanguage { get; set; }
 
         public string OperationCode { get; set; }
+
+        public string OperationInfo { get; set; }
+
+        public string Description { get; set; }
     }
 }

@@ -25,6 +25,35 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
             return GetItems(package.Id, context);
         }
 
+        /// <summary>
+        /// Stores the integration with its operation versions, which the PostgreSQL row holds in the integration's configuration.
+        /// </summary>
+        protected virtual void UpdateAllImplementation(TemplateIntegration persistibleObject, DataAccessContext context)
+        {
+            UpdateImplementation(persistibleObject, context);
+        }
+
+        protected static string GetConfigurationXml(TemplateIntegration integration)
+        {
+            return integration.Configuration;
+        }
+
+        /// <summary>
+        /// Reads an integration from a row of the Oracle schema's FENNORIX_AGENTINTEGRATION, its XML fields selected as configInfo and integrationInfo.
+        /// </summary>
+        protected static void ReadTemplateIntegration(TemplateIntegration integration, System.Data.IDataReader reader)
+        {
+            integration.Id = new System.Guid(System.Convert.ToString(reader["Id"]));
+            integration.PackageId = new System.Guid(System.Convert.ToString(reader["ContainerId"]));
+            integration.Name = System.Convert.ToString(reader["Name"]);
+            integration.Description = reader["Description"] as string;
+            integration.ProductionOperationName = reader["ProdOpName"] as string;
+            integration.Configuration = reader["configInfo"] as string;
+            if (reader["integrationInfo"] is string parameters)
+                integration.Parameters = System.Xml.Linq.XElement.Parse(parameters).Elements("Parameter")
+                    .Select(p => new TemplateIntegrationParameter { Id = new System.Guid((string)p.Attribute("Id")), Name = (string)p.Attribute("Name") }).ToList();
+        }
+
         public virtual List<TemplateIntegration> GetParentsIntegrations(PackageBase package, DataAccessContext context)
         {
             return GetParentsItems(package, context);

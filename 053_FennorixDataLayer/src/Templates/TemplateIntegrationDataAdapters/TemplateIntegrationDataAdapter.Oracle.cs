@@ -68,7 +68,7 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
             string xmlConfigInfo = OraHelper.NvlXmlParam("configInfo", GetConfigurationXml(persistibleObject));
             OracleParameter[] oraParams =
             {
-                new OracleParameter("AContainerId", OracleDbType.Char, Convert.ToString(persistibleObject.ContainerId),ParameterDirection.Input),
+                new OracleParameter("AContainerId", OracleDbType.Char, Convert.ToString(persistibleObject.PackageId),ParameterDirection.Input),
                 new OracleParameter("AName", OracleDbType.Varchar2, 256, persistibleObject.Name,ParameterDirection.Input),
                 new OracleParameter("ADescription", OracleDbType.Clob, OracleHelperParameterCache.ToOracleClob(persistibleObject.Description, OraHelper.GetClob(context)), ParameterDirection.Input),
                 OraHelper.NvlXml("integrationInfo", GetXmlFromParameters(persistibleObject.Parameters), context),
