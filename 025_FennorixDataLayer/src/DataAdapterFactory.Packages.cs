@@ -46,7 +46,9 @@ namespace Fennorix.DataLayer
 
         public DataDomainDataAdapter GetDataDomainDataAdapter(Guid tenantId)
         {
-            return new DataDomainDataAdapter { TenantId = tenantId };
+            DataDomainDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new DataDomainDataAdapterOra() : new DataDomainDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateRoleDataAdapter GetTemplateRoleDataAdapter(Guid tenantId)
@@ -71,7 +73,9 @@ namespace Fennorix.DataLayer
 
         public TemplateIntegrationDataAdapter GetTemplateIntegrationDataAdapter(Guid tenantId)
         {
-            return new TemplateIntegrationDataAdapter { TenantId = tenantId };
+            TemplateIntegrationDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new TemplateIntegrationDataAdapterOra() : new TemplateIntegrationDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public ValidationDataAdapter GetValidationDataAdapter(Guid tenantId)
@@ -81,7 +85,9 @@ namespace Fennorix.DataLayer
 
         public BotDataAdapter GetBotDataAdapter(Guid tenantId)
         {
-            return new BotDataAdapter { TenantId = tenantId };
+            BotDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new BotDataAdapterOra() : new BotDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateWorkletDataAdapter GetTemplateWorkletDataAdapter(Guid tenantId)
@@ -101,7 +107,9 @@ namespace Fennorix.DataLayer
 
         public CustomFormDataAdapter GetCustomFormDataAdapter(Guid tenantId)
         {
-            return new CustomFormDataAdapter { TenantId = tenantId };
+            CustomFormDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.Oracle ? new CustomFormDataAdapterOra() : new CustomFormDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateParameterDataAdapter GetTemplateParameterDataAdapter(Guid tenantId)

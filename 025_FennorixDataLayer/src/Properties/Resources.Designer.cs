@@ -46,5 +46,17 @@ namespace Fennorix.DataLayer.Properties {
                 return ResourceManager.GetString("InvalidResponseKey", resourceCulture);
             }
         }
+        
+        internal static string OnlyOneGoogleMicrosoftProviderPerTenantAllowed {
+            get {
+                return ResourceManager.GetString("OnlyOneGoogleMicrosoftProviderPerTenantAllowed", resourceCulture);
+            }
+        }
+        
+        internal static string TenantMustBeSpecified {
+            get {
+                return ResourceManager.GetString("TenantMustBeSpecified", resourceCulture);
+            }
+        }
     }
 }
