@@ -1,12 +1,12 @@
 using System;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
+using Fennorix.BackEnd.BusinessActions.Multitenancy;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.BusinessLayer.Models.Security;
 using Fennorix.Common;
 using Fennorix.DataLayer;
-using Qframework.BackEnd.Messages;
 using Qframework.Common.DataLayer;
 
 namespace Fennorix.Backend.API.Controllers
@@ -18,8 +18,6 @@ namespace Fennorix.Backend.API.Controllers
     /// </summary>
     public partial class WebSiteController
     {
-        private static SAMController SystemAdministration => new SAMController();
-
         [HttpPost]
         [Session(ToolOperation.Add)]
         public Guid AddLicenseToTenant(LicenseWithTenantRequestModel license)
@@ -41,21 +39,21 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.Add)]
         public Guid CreateTenant(CreateTenantRequest tenantRequest)
         {
-            return SystemAdministration.AddTenant(tenantRequest);
+            return new TenantAction().AddTenant(tenantRequest);
         }
 
         [HttpDelete]
         [Session(ToolOperation.Modification)]
         public void DeleteTenant(Guid tenantId)
         {
-            SystemAdministration.DeleteTenant(new GenericItemRequest<Guid> { Item = tenantId });
+            new TenantAction().DeleteTenant(tenantId);
         }
 
         [HttpPut]
         [Session(ToolOperation.Modification)]
         public void DisableTenant(TenantModel tenant)
         {
-            SystemAdministration.DisableTenant(new GenericItemRequest<Guid> { Item = tenant.Id });
+            new TenantAction().SetIsActiveTenant(tenant.Id, false);
         }
     }
 }
