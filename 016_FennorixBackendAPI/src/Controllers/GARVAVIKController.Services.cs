@@ -43,9 +43,7 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.Read)]
         public List<SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest req)
         {
-            return new SecurityMemberAction(this.ActionId).GetSecurityMembers(req).SecurityMember
-                .Select(row => new SecurityMemberModel { Id = new System.Guid(row.MemberId), Name = row.Name, IsEnabled = row.Enabled, IsGroup = row.IsGroup, IsNode = row.IsNode })
-                .ToList();
+            return new SecurityMemberAction(this.ActionId).GetSecurityMembersModel(req);
         }
     }
 }

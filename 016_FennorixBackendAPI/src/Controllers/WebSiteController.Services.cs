@@ -41,9 +41,7 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.WebSite)]
         public List<Fennorix.BusinessLayer.Models.Security.SecurityMemberModel> GetSecurityMembers(SecurityMembersListRequest req)
         {
-            return SecurityMemberAction.GetSecurityMembers(req).SecurityMember
-                .Select(row => new Fennorix.BusinessLayer.Models.Security.SecurityMemberModel { Id = new Guid(row.MemberId), Name = row.Name, IsEnabled = row.Enabled, IsGroup = row.IsGroup, IsNode = row.IsNode })
-                .ToList();
+            return SecurityMemberAction.GetSecurityMembersModel(req);
         }
 
         [HttpPost]

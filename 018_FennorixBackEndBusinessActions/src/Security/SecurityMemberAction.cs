@@ -60,6 +60,16 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             }
         }
 
+        /// <summary>
+        /// The members of the request as the sites' and public services' member models.
+        /// </summary>
+        public List<Fennorix.BusinessLayer.Models.Security.SecurityMemberModel> GetSecurityMembersModel(SecurityMembersListRequest req)
+        {
+            return GetSecurityMembers(req).SecurityMember
+                .Select(row => new Fennorix.BusinessLayer.Models.Security.SecurityMemberModel { Id = new Guid(row.MemberId), Name = row.Name, IsEnabled = row.Enabled, IsGroup = row.IsGroup, IsNode = row.IsNode })
+                .ToList();
+        }
+
         public List<Guid> ResolveOrganizationNodeMember(AnonymousRequest<Guid> req)
         {
             using (var context = new DataAccessContext())
