@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.Export.Messages.Organization;
-using Qframework.BackEnd.Messages;
 using Qframework.BusinessLayer.Messages.Security;
 using Fennorix.Common;
 
@@ -67,9 +65,7 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.Read)]
         public List<SimpleSecurityMemberMessage> GetSecurityMembers(string search, bool isMultivalued)
         {
-            var action = new SecurityMemberAction(this.ActionId);
-            var ids = action.GetSecurityMembers(new SecurityMembersListRequest { FilterName = search }).SecurityMember.Select(row => new Guid(row.MemberId)).ToList();
-            return action.GetSecurityMembersById(new AnonymousRequest<List<Guid>> { InnerRequest = ids });
+            return new SecurityMemberAction(this.ActionId).GetSimpleSecurityMembers(new SecurityMembersListRequest { FilterName = search });
         }
     }
 }

@@ -42,22 +42,38 @@ namespace Fennorix.BackEnd.BusinessActions.Security
         {
             using (var context = new DataAccessContext())
             {
-                IEnumerable<SecurityMember> members = Nodes.GetMembers(context);
-                if (req.MembersToRetrieve != null && req.MembersToRetrieve.Count > 0)
-                    members = members.Where(member => req.MembersToRetrieve.Contains(member.Id));
-                if (!req.IncludeDisabled)
-                    members = members.Where(member => member.Enabled);
-                if (req.MemberType.HasValue)
-                    members = members.Where(member => member.MemberType == req.MemberType.Value || !req.IsMemberTypeExclusive && member.MemberType == SecurityMemberType.OrganizationNode);
-                if (!string.IsNullOrEmpty(req.FilterName))
-                    members = members.Where(member => Matches(member.Name, req.FilterName, req.FilterOperator ?? ListFilterOperator.Contains));
-                if (req.ExtendedProperties != null && req.ExtendedProperties.Count > 0)
-                {
-                    Dictionary<Guid, Dictionary<string, string>> properties = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetExtendedProperties(context);
-                    members = members.Where(member => properties.ContainsKey(member.Id) && req.ExtendedProperties.All(p => properties[member.Id].TryGetValue(p.Key, out string value) && value == p.Value));
-                }
-                return ToMessage(members);
+                return ToMessage(FindMembers(req, context));
             }
+        }
+
+        /// <summary>
+        /// The members of the request as the pickers read them.
+        /// </summary>
+        public List<SimpleSecurityMemberMessage> GetSimpleSecurityMembers(SecurityMembersListRequest req)
+        {
+            using (var context = new DataAccessContext())
+            {
+                return FindMembers(req, context).Select(ToSimpleMessage).ToList();
+            }
+        }
+
+        private IEnumerable<SecurityMember> FindMembers(SecurityMembersListRequest req, DataAccessContext context)
+        {
+            IEnumerable<SecurityMember> members = Nodes.GetMembers(context);
+            if (req.MembersToRetrieve != null && req.MembersToRetrieve.Count > 0)
+                members = members.Where(member => req.MembersToRetrieve.Contains(member.Id));
+            if (!req.IncludeDisabled)
+                members = members.Where(member => member.Enabled);
+            if (req.MemberType.HasValue)
+                members = members.Where(member => member.MemberType == req.MemberType.Value || !req.IsMemberTypeExclusive && member.MemberType == SecurityMemberType.OrganizationNode);
+            if (!string.IsNullOrEmpty(req.FilterName))
+                members = members.Where(member => Matches(member.Name, req.FilterName, req.FilterOperator ?? ListFilterOperator.Contains));
+            if (req.ExtendedProperties != null && req.ExtendedProperties.Count > 0)
+            {
+                Dictionary<Guid, Dictionary<string, string>> properties = DataAdapterFactory.Instance.GetUserDataAdapter(TenantId).GetExtendedProperties(context);
+                members = members.Where(member => properties.ContainsKey(member.Id) && req.ExtendedProperties.All(p => properties[member.Id].TryGetValue(p.Key, out string value) && value == p.Value));
+            }
+            return members;
         }
 
         /// <summary>
