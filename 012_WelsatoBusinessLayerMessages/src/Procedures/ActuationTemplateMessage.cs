@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Welsato.BusinessLayer.Messages.Procedures
 {
@@ -11,5 +12,10 @@ namespace Welsato.BusinessLayer.Messages.Procedures
         public Guid Id { get; set; }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// Its versions, when they are asked for with it; else null.
+        /// </summary>
+        public List<ActuationTemplateVersionMessage> Versions { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace Welsato.BusinessLayer.Messages.Procedures
     [Serializable]
     public class ActuationTemplateVersionMessage
     {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
     }
 }

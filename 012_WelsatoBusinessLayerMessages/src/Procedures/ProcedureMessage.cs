@@ -1,13 +1,14 @@
 using System;
+using System.Collections.Generic;
 
 namespace Welsato.BusinessLayer.Messages.Procedures
 {
     /// <summary>
-    /// A procedure, filed under a section.
+    /// A procedure, filed under a section, with its versions.
     /// </summary>
     [Serializable]
-    public class ProcedureMessage
+    public class ProcedureMessage : SimpleProcedureMessage
     {
-        public Guid SectionId { get; set; }
+        public List<ProcedureVersionMessage> Versions { get; set; }
     }
 }
