@@ -53,6 +53,25 @@ namespace Fennorix.AdminSites.Tests
         }
 
         [Fact]
+        public void AUserCreatedInANodeAndMovedIsAMemberOfTheOtherNode()
+        {
+            var url = Sites.OrganizationUrl;
+            using (var browser = Sites.Browser())
+            {
+                Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
+                var from = CreateNode(browser, url, "Staff " + Guid.NewGuid().ToString("N"));
+                var to = CreateNode(browser, url, "Staff " + Guid.NewGuid().ToString("N"));
+                var created = Post(browser, url + "Member/CreateUser", new Dictionary<string, string> { { "nodeId", from }, { "name", "Ulla" }, { "loginName", "ulla" + Guid.NewGuid().ToString("N") } }).Content.ReadAsStringAsync().Result;
+                var user = created.Substring(created.IndexOf("\"UserId\":\"") + 10, 36);
+
+                Assert.Contains("\"result\":\"OK\"", Post(browser, url + "Member/Move", new Dictionary<string, string> { { "members", user }, { "destinationNodeId", to } }).Content.ReadAsStringAsync().Result);
+
+                Assert.Contains("\"MemberId\":\"" + user + "\"", browser.GetStringAsync(url + "OrganizationNode/GetMembers?nodeId=" + to).Result);
+                Assert.DoesNotContain(user, browser.GetStringAsync(url + "OrganizationNode/GetMembers?nodeId=" + from).Result);
+            }
+        }
+
+        [Fact]
         public void ASecurityRoleGivenOnANodeIsReadInTheNodesProperties()
         {
             var url = Sites.OrganizationUrl;

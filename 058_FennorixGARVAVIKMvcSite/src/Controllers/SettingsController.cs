@@ -284,9 +284,9 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
         public ActionResult SaveTimeZonePreference(TimeZoneConfigurationModel timeZonePreferenceConfiguration)
         {
             // A client may send either an IANA id or a Windows id; IanaFormat marks the first, and
-            // the id is turned into a Windows id before it is stored, so the stored preference is
-            // always the Windows form.
-            if (timeZonePreferenceConfiguration.IanaFormat)
+            // the id is turned into a Windows id before it is stored where this machine's zones are
+            // named by Windows ids (under Mono they are the IANA ids).
+            if (timeZonePreferenceConfiguration.IanaFormat && !TimeZoneInfo.GetSystemTimeZones().Any(z => z.Id == timeZonePreferenceConfiguration.Timezone))
             {
                 timeZonePreferenceConfiguration.Timezone = TimeZoneConverter.TZConvert.IanaToWindows(timeZonePreferenceConfiguration.Timezone);
             }
@@ -294,8 +294,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
             // The preference is stored before the lookup, so an id that the lookup then fails on
             // has already been saved.
             UserTimeZoneInfo.SetTimeZonePreference(timeZonePreferenceConfiguration.Timezone);
-            // The reply is built from the converted Windows id, not the id the client sent; an
-            // IANA caller gets back the Windows time zone.
+            // The reply is built from the converted id, not the id the client sent.
             return GetTimeZoneById(timeZonePreferenceConfiguration.Timezone);
         }
 
@@ -312,11 +311,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
         {
             // Same conversion as when saving, so the same IANA id gives the same result whether it
             // is looked up or saved; nothing is stored here.
-            if (timeZonePreferenceConfiguration.IanaFormat)
+            if (timeZonePreferenceConfiguration.IanaFormat && !TimeZoneInfo.GetSystemTimeZones().Any(z => z.Id == timeZonePreferenceConfiguration.Timezone))
             {
                 timeZonePreferenceConfiguration.Timezone = TimeZoneConverter.TZConvert.IanaToWindows(timeZonePreferenceConfiguration.Timezone);
             }
-            // The caller's model has its Timezone overwritten in place with the Windows id before
+            // The caller's model has its Timezone overwritten in place with the converted id before
             // the lookup.
             return this.GetTimeZoneById(timeZonePreferenceConfiguration.Timezone);
         }

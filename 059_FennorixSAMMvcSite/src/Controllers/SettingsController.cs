@@ -40,6 +40,7 @@ using Qframework.Web.Mvc.Models.GridModel;
 using Qframework.Web.Shared.Resources;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
@@ -276,16 +277,15 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
 		[HttpPost]
 		public ActionResult SaveTimeZonePreference(TimeZoneConfigurationModel timeZonePreferenceConfiguration)
 		{
-			// Clients may send either an IANA id or a Windows id. Only IANA ids are converted, so
-			// the id is always Windows-style when it is stored and looked up. For example,
-			// "Europe/Madrid" becomes "Romance Standard Time".
-			if(timeZonePreferenceConfiguration.IanaFormat)
+			// Clients may send either an IANA id or a Windows id. Only IANA ids this machine does
+			// not name its zones by are converted (under Mono the zones are the IANA ids). For
+			// example, on Windows "Europe/Madrid" becomes "Romance Standard Time".
+			if(timeZonePreferenceConfiguration.IanaFormat && !TimeZoneInfo.GetSystemTimeZones().Any(z => z.Id == timeZonePreferenceConfiguration.Timezone))
 			{
 				// TZConvert throws on an IANA id it cannot map, so nothing is stored in that case.
 				timeZonePreferenceConfiguration.Timezone = TZConvert.IanaToWindows(timeZonePreferenceConfiguration.Timezone);
 			}
-			// The stored preference is the converted Windows id, never the IANA id the client
-			// sent.
+			// The stored preference is the converted id.
 			UserTimeZoneInfo.SetTimeZonePreference(timeZonePreferenceConfiguration.Timezone);
 			// The reply carries the zone as looked up again from the stored id, not the raw value
 			// that was posted.
@@ -305,7 +305,7 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
 		{
 			// This does the same conversion as SaveTimeZonePreference, so both endpoints accept
 			// the same input, but here nothing is stored.
-			if(timeZonePreferenceConfiguration.IanaFormat)
+			if(timeZonePreferenceConfiguration.IanaFormat && !TimeZoneInfo.GetSystemTimeZones().Any(z => z.Id == timeZonePreferenceConfiguration.Timezone))
 			{
 				timeZonePreferenceConfiguration.Timezone = TZConvert.IanaToWindows(timeZonePreferenceConfiguration.Timezone);
 			}
@@ -319,8 +319,8 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
 		/// <returns>A <see cref="ContentResult"/> with time zone information.</returns>
 		private ContentResult GetResult(string tzId)
 		{
-			// The id is looked up as a Windows-style id, because both callers convert IANA ids
-			// before calling this.
+			// The id is looked up as this machine names its zones, because both callers convert
+			// IANA ids before calling this.
 			var tz = TimeZoneHelper.GetTimeZoneById(tzId);
 			// The zone is wrapped in an object so the JSON shape is { TimezoneInfo: ... } instead
 			// of the bare zone.

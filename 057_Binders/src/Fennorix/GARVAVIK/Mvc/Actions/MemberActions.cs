@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.Mvc.Actions;
 using Qframework.Web.Mvc.SessionManagement;
 
@@ -11,5 +15,17 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public MemberActions(SessionManagerBase sessionManager) : base(sessionManager)
         {
         }
+
+        /// <summary>
+        /// A new enabled user in the node; the back end gives him the default roles of new users.
+        /// </summary>
+        public Task<object> CreateUser(Guid nodeId, string name, string loginName) =>
+            SessionManager.Connector.PostAsync<object>("CreateNewUser", new NewUserRequest(nodeId, name, null) { LoginName = loginName });
+
+        /// <summary>
+        /// Users and groups pasted into another node.
+        /// </summary>
+        public Task Move(List<Guid> members, Guid destinationNodeId) =>
+            SessionManager.Connector.PostAsync("MoveMembers", new MembersMoveRequest { NodeId = destinationNodeId, Members = members });
     }
 }
