@@ -8,7 +8,7 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
         public static class Views
         {
             public const string TenantList = "_ListPanel";
-            public const string Tenant = "_PropertiesPanel";
+            public const string Tenant = "_TenantPanel";
             public const string ToolSecurityConfiguration = "_PropertiesPanel";
         }
 
