@@ -108,6 +108,7 @@ namespace Fennorix.AdminSites.Tests
                 var id = saved.Substring(saved.IndexOf("\"id\":\"") + 6, 36);
 
                 Assert.Contains("value=\"" + name + "\"", browser.GetStringAsync(url + "SecurityRole/ShowSecurityRoleProperties?securityRoleId=" + id).Result);
+                Assert.Contains(name, browser.GetStringAsync(url + "SecurityRole/ShowSecurityRoles").Result);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             {
                 var message = new SecurityRoleMessage();
                 foreach (SecurityRole role in Roles.GetSecurityRoles(req.IncludeDisabled, req.IncludeSystemRoles, context)
-                    .Where(role => !req.RoleType.HasValue || role.RoleType == req.RoleType.Value)
+                    .Where(role => !req.RoleType.HasValue || (req.RoleType == SecurityRoleType.Normal ? !role.IsSystem : role.RoleType == req.RoleType.Value))
                     .Where(role => string.IsNullOrEmpty(req.FilterName) || role.Name.IndexOf(req.FilterName, StringComparison.OrdinalIgnoreCase) >= 0))
                     AddRoleRow(message, role);
                 return message;
