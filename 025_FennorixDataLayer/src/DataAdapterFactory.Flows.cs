@@ -67,7 +67,10 @@ namespace Fennorix.DataLayer
 
         public FlowRoleDataAdapter GetFlowRoleDataAdapter(Guid tenantId)
         {
-            return new FlowRoleDataAdapter { TenantId = tenantId };
+            FlowRoleDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new FlowRoleDataAdapterOra()
+                : DataAccessHelper.ProviderType == DataProvider.SqlServer ? new FlowRoleDataAdapterSql2005() : new FlowRoleDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public FlowStepToDataAdapter GetFlowStepToDataAdapter(Guid tenantId)
@@ -79,7 +82,7 @@ namespace Fennorix.DataLayer
 
         public FlowAttachmentDataAdapter GetFlowAttachmentDataAdapter(Guid tenantId)
         {
-            return new FlowAttachmentDataAdapter { TenantId = tenantId };
+            return DataAccessHelper.ProviderType == DataProvider.Oracle ? new FlowAttachmentDataAdapterOra(tenantId) : new FlowAttachmentDataAdapter(tenantId);
         }
 
         public FlowStageDataAdapter GetFlowStageDataAdapter(Guid tenantId)
@@ -94,7 +97,9 @@ namespace Fennorix.DataLayer
 
         public FlowDataDataAdapter GetFlowDataDataAdapter(Guid tenantId)
         {
-            return new FlowDataDataAdapter { TenantId = tenantId };
+            FlowDataDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.SqlServer ? new FlowDataDataAdapterSql2005() : new FlowDataDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public FlowStageToDataAdapter GetFlowStageToDataAdapter(Guid tenantId)

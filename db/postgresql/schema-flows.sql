@@ -32,6 +32,21 @@ CREATE TABLE flow_role_member (
     PRIMARY KEY (flow_id, template_role_id, position)
 );
 
+-- The members a flow role had before each change, with the step, addressee and user of the change
+-- (written by the SQL Server role adapter, FlowRoleDataAdapterSql2005).
+CREATE TABLE flow_role_history (
+    tenant_id uuid NOT NULL,
+    flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,
+    template_role_id uuid NOT NULL,
+    time_modified timestamptz NOT NULL,
+    flow_step_id uuid,
+    flow_step_to_id uuid,
+    old_members text,
+    modified_by uuid,
+    flow_step_name varchar(256),
+    edit_action smallint NOT NULL
+);
+
 CREATE TABLE flow_stage (
     id uuid PRIMARY KEY,
     flow_id uuid NOT NULL REFERENCES flow (id) ON DELETE CASCADE,

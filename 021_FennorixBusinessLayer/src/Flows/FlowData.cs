@@ -13,6 +13,25 @@ namespace Fennorix.BusinessLayer.Flows
     {
         private List<FlowDataInstance> values = new List<FlowDataInstance>();
 
+        public FlowData()
+        {
+        }
+
+        /// <summary>
+        /// The flow's item made from the template data item.
+        /// </summary>
+        public FlowData(Flow flow, TemplateData templateData)
+        {
+            FlowId = flow.Id;
+            TemplateData = templateData;
+            Name = templateData.Name;
+        }
+
+        /// <summary>
+        /// The id of the row that stores the item's values, where the store keeps one.
+        /// </summary>
+        public Guid Id { get; set; }
+
         public Guid FlowId { get; set; }
 
         public TemplateData TemplateData { get; set; }

@@ -8,5 +8,7 @@ namespace Fennorix.BusinessLayer.Flows
     public abstract class FlowItem
     {
         public Guid Id { get; set; }
+
+        public Flow Flow { get; set; }
     }
 }

@@ -10,6 +10,8 @@ namespace Fennorix.BusinessLayer.Flows
     {
         public Guid FlowStepToId { get; set; }
 
+        public Guid Id { get { return FlowStepToId; } set { FlowStepToId = value; } }
+
         public Guid FlowStepId { get; set; }
 
         public Guid FlowId { get; set; }

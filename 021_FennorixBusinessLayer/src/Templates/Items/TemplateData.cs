@@ -6,7 +6,7 @@ namespace Fennorix.BusinessLayer.Templates.Items
     /// <summary>
     /// A data item a package declares: a value its flows carry, of a data domain.
     /// </summary>
-    public class TemplateData
+    public partial class TemplateData
     {
         public TemplateData()
         {

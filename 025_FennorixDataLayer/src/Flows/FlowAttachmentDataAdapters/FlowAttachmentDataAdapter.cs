@@ -14,9 +14,18 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
     /// The attachments of a flow and their versions (flow_attachment, flow_attachment_version);
     /// their content goes through the tenant's store (StorageFactory).
     /// </summary>
-    public class FlowAttachmentDataAdapter : GenericDataAdapter<FlowAttachment>, IFlowAttachmentDataAdapter
+    public partial class FlowAttachmentDataAdapter : GenericDataAdapter<FlowAttachment>, IFlowAttachmentDataAdapter
     {
         private const string Columns = "id, name, description, version, content_size, checked_out_by, created";
+
+        public FlowAttachmentDataAdapter()
+        {
+        }
+
+        public FlowAttachmentDataAdapter(Guid tenantId)
+        {
+            TenantId = tenantId;
+        }
 
         protected override void FillImplementation(FlowAttachment persistibleObject, DataAccessContext context)
         {
@@ -246,7 +255,16 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
 
         public virtual void FillAttachmentHistory(FlowAttachment attachment, DataAccessContext context) { throw new NotSupportedException(); }
 
-        public virtual Task RestoreOldAttachmentsAsync(Flow flow, DataAccessContext context) { throw new NotSupportedException(); }
+        /// <summary>
+        /// Undoes the pending saves of the flow's attachments.
+        /// </summary>
+        public virtual async Task RestoreOldAttachmentsAsync(Flow flow, DataAccessContext context)
+        {
+            foreach (FlowAttachment attachment in flow.Attachments)
+                await Restore(attachment, context);
+        }
+
+        protected virtual Task Restore(FlowAttachment persistibleObject, DataAccessContext context) { throw new NotSupportedException(); }
 
         private bool Exists(FlowAttachment attachment, DataAccessContext context)
         {

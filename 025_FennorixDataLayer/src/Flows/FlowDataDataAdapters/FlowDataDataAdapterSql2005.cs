@@ -80,7 +80,7 @@ namespace Fennorix.DataLayer.Flows.FlowDataDataAdapters
                     " , ROW_NUMBER() OVER (PARTITION BY TD.TemplateDataId ORDER BY TD.TemplateDataId) AS ValueRank" +
                     " FROM [Flow.Data] FD INNER JOIN [Template.Data] TD on FD.TemplateDataId = TD.Id" +
                     " CROSS APPLY FD.TavXml.nodes('//t[@d=213]') AS TavList(TAV)" +
-                    " WHERE FlowId = @flowId" +
+                    " WHERE FlowId = @flowId AND FD.TenantId = @tenantId" +
                     " AND FD.Deleted = 0" +
                     " AND TD.Deleted = 0" +
                     " AND CONVERT(DATETIME,TAV.value('.','VARCHAR(50)')) < @dateTime)" +

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Xml.Linq;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Interfaces;
 using Fennorix.BusinessLayer.Organization;
@@ -137,24 +138,57 @@ namespace Fennorix.DataLayer.Flows.FlowRoleDataAdapters
             return roles;
         }
 
+        /// <summary>
+        /// Writes the role's members and records the change with the members it had before.
+        /// </summary>
         public virtual void UpdateFlowRoleMembers(FlowRole flowRole, FlowStep currentStep, FlowStepTo currentStepTo, User user, EditActions editAction, DataAccessContext context)
         {
+            string oldMembersXml = new XElement("Members", GetFlowRoleMembers(flowRole, context).Select(m =>
+                new XElement("Member", new XAttribute("MemberId", m.Id), new XAttribute("MemberType", "user")))).ToString(SaveOptions.DisableFormatting);
             SaveFlowRole(flowRole, context);
+            if (flowRole.Flow == null)
+                flowRole.Flow = new Flow { Id = flowRole.FlowId };
+            UpdateFlowRoleHistory(flowRole, currentStep, currentStepTo, oldMembersXml, user, editAction, context);
         }
 
         public virtual void UpdateRoles(Flow flow, FlowStep currentStep, FlowStepTo currentStepTo, User user, EditActions editAction, DataAccessContext context)
         {
-            SaveFlowRoles(flow, context);
+            foreach (FlowRole role in flow.Roles.Where(r => r.Status != ItemStatus.Unmodified))
+            {
+                role.Flow = flow;
+                role.FlowId = flow.Id;
+                UpdateFlowRoleMembers(role, currentStep, currentStepTo, user, editAction, context);
+            }
         }
 
         public virtual void UpdateRoles(Flow flow, FlowStep currentStep, User user, EditActions editAction, DataAccessContext context)
         {
-            SaveFlowRoles(flow, context);
+            UpdateRoles(flow, currentStep, null, user, editAction, context);
         }
 
         public virtual void UpdateRoles(Flow flow, User user, EditActions editAction, DataAccessContext context)
         {
-            SaveFlowRoles(flow, context);
+            UpdateRoles(flow, null, null, user, editAction, context);
+        }
+
+        /// <summary>
+        /// Records a change of a role's members (its members before as oldMembersXml, Member elements
+        /// with MemberId and MemberType); the members' history is not stored here.
+        /// </summary>
+        protected virtual void UpdateFlowRoleHistory(FlowRole flowRole, FlowStep currentStep, FlowStepTo currentStepTo, string oldMembersXml, User user, EditActions editAction, DataAccessContext context)
+        {
+        }
+
+        /// <summary>
+        /// Gives the roles made from their template role alone, or left empty, the members of their template role.
+        /// </summary>
+        protected void FillFlowRolesWithTemplateRoleMembers(Flow flow)
+        {
+            foreach (FlowRole role in flow.Roles.Where(r => r.TemplateRoleItem != null && r.Status != ItemStatus.Fetched && r.Status != ItemStatus.OldValid))
+            {
+                role.Members.Clear();
+                role.Members.AddRange(role.TemplateRoleItem.Members.Select(m => new SecurityMember { Id = m.Id, Name = m.Name }));
+            }
         }
 
         // The members' history is not stored.

@@ -11,7 +11,7 @@ namespace Fennorix.DataLayer.Templates.TemplateDataDataAdapters
     /// <summary>
     /// The data items of packages, read through the package adapter's portable SQL.
     /// </summary>
-    public class TemplateDataDataAdapter : GenericDataAdapter<TemplateData>, ITemplateDataDataAdapter
+    public partial class TemplateDataDataAdapter : GenericDataAdapter<TemplateData>, ITemplateDataDataAdapter
     {
         private PackageDataAdapter Packages
         {

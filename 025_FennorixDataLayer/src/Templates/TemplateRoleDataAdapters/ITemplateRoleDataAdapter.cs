@@ -12,7 +12,7 @@ namespace Fennorix.DataLayer.Templates.TemplateRoleDataAdapters
 	/// Data access for template roles, covering members, restrictions and round-robin assignment
 	/// state.
 	/// </summary>
-	public interface ITemplateRoleDataAdapter : IDataAdapter<TemplateRole>
+	public partial interface ITemplateRoleDataAdapter : IDataAdapter<TemplateRole>
 	{
 		/// <summary>
 		/// Drop and Update for members and for restrictions are separate calls, so each list can be

@@ -15,7 +15,7 @@ namespace Fennorix.DataLayer.Templates.TemplateRoleDataAdapters
     /// The roles of packages, their members and restrictions and their round-robin rule, in
     /// portable SQL.
     /// </summary>
-    public class TemplateRoleDataAdapter : GenericDataAdapter<TemplateRole>, ITemplateRoleDataAdapter
+    public partial class TemplateRoleDataAdapter : GenericDataAdapter<TemplateRole>, ITemplateRoleDataAdapter
     {
         private PackageDataAdapter Packages
         {
