@@ -39,7 +39,9 @@ namespace Fennorix.DataLayer
 
         public SecurityRoleDataAdapter GetSecurityRoleDataAdapter(Guid tenantId)
         {
-            return new SecurityRoleDataAdapterPostgreSql { TenantId = tenantId };
+            SecurityRoleDataAdapter adapter = DataAccessHelper.ProviderType == DataProvider.Oracle ? new SecurityRoleDataAdapterOra() : new SecurityRoleDataAdapterPostgreSql();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public CalendarDataAdapter GetCalendarDataAdapter(Guid tenantId)

@@ -5,7 +5,6 @@ using Fennorix.DataLayer.Templates.CustomFormDataAdapters;
 using Fennorix.DataLayer.Templates.DataDomainDataAdapters;
 using Fennorix.DataLayer.Templates.LinkCodeMappingDataAdapters;
 using Fennorix.DataLayer.Templates.PackageDataAdapters;
-using Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateDataDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateEventDataAdapters;
@@ -13,6 +12,7 @@ using Fennorix.DataLayer.Templates.TemplateParameterDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters;
 using Fennorix.DataLayer.Templates.TemplatePatternDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateRoleDataAdapters;
+using Fennorix.DataLayer.Templates.TemplateStepClassAdapters;
 using Fennorix.DataLayer.Templates.TemplateVersionDataAdapters;
 using Fennorix.DataLayer.Templates.TemplateWorkletDataAdapters;
 using Fennorix.DataLayer.Templates.ValidationDataAdapters;
@@ -56,9 +56,11 @@ namespace Fennorix.DataLayer
             return new TemplateRoleDataAdapter { TenantId = tenantId };
         }
 
-        public TemplateClassCatalogDataAdapter GetTemplateClassCatalogDataAdapter(Guid tenantId)
+        public TemplateStepClassAdapter GetTemplateStepClassAdapter(Guid tenantId)
         {
-            return new TemplateClassCatalogDataAdapter { TenantId = tenantId };
+            TemplateStepClassAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.SqlServer ? new TemplateStepClassAdapterSql2005() : new TemplateStepClassAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public ITemplatePatternDataAdapter GetTemplatePatternDataAdapter()

@@ -218,7 +218,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                     SecurityRole role = id == Guid.Empty ? null : Roles.GetSecurityRoles(true, true, context).FirstOrDefault(r => r.Id == id);
                     if (role == null)
                     {
-                        role = new SecurityRole(id == Guid.Empty ? Guid.NewGuid() : id) { Name = row.Name, Description = row.Description, Enabled = row.IsEnabled };
+                        role = new SecurityRole(id == Guid.Empty ? Guid.NewGuid() : id) { Name = row.Name, Description = row.Description, IsEnabled = row.IsEnabled };
                         Roles.Create(role, context);
                     }
                     else
@@ -226,7 +226,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                         Roles.Fill(role, context);
                         role.Name = row.Name;
                         role.Description = row.Description;
-                        role.Enabled = row.IsEnabled;
+                        role.IsEnabled = row.IsEnabled;
                         Roles.Update(role, context);
                     }
                     AddRoleRow(message, role);
@@ -271,7 +271,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             row.RoleId = role.Id.ToString();
             row.Name = role.Name;
             row.Description = role.Description;
-            row.IsEnabled = role.Enabled;
+            row.IsEnabled = role.IsEnabled;
             row.Type = role.RoleType.ToString();
             message.Role.AddRoleRow(row);
         }
@@ -284,7 +284,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 foreach (SecurityRoleMessage.RoleRow row in req.Roles.Role)
                 {
                     SecurityRole role = GetRole(new Guid(row.RoleId), context);
-                    role.Enabled = enabled;
+                    role.IsEnabled = enabled;
                     Roles.Update(role, context);
                     AddRoleRow(message, role);
                 }

@@ -20,7 +20,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                byte[] content = DataAdapterFactory.Instance.GetTemplateClassCatalogDataAdapter(TenantId).GetAssembly(name, context);
+                byte[] content = DataAdapterFactory.Instance.GetTemplateStepClassAdapter(TenantId).GetAssembly(name, context);
                 if (content == null)
                     throw new ObjectNotFoundException("Assembly " + name);
                 return content;

@@ -24,7 +24,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             var response = new TemplateIntegrationClassResponse();
             using (var context = new DataAccessContext())
             {
-                response.TemplateIntegrationClasses.AddRange(DataAdapterFactory.Instance.GetTemplateClassCatalogDataAdapter(TenantId).GetIntegrationClasses(context));
+                response.TemplateIntegrationClasses.AddRange(DataAdapterFactory.Instance.GetTemplateStepClassAdapter(TenantId).GetIntegrationClasses(context));
             }
             return response;
         }

@@ -29,7 +29,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                return new TemplateStepClassResponse { StepClasses = DataAdapterFactory.Instance.GetTemplateClassCatalogDataAdapter(TenantId).GetStepClasses(context) };
+                return new TemplateStepClassResponse { StepClasses = DataAdapterFactory.Instance.GetTemplateStepClassAdapter(TenantId).GetStepClasses(context) };
             }
         }
     }

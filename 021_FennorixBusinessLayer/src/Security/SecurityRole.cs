@@ -30,7 +30,7 @@ namespace Fennorix.BusinessLayer.Security
 
         public string Description { get; set; }
 
-        public bool Enabled { get; set; } = true;
+        public bool IsEnabled { get; set; } = true;
 
         public bool IsSystem { get; set; }
 

@@ -1,8 +1,8 @@
 namespace Fennorix.BusinessLayer.Security
 {
     /// <summary>
-    /// Which roles are listed: with the disabled and the system ones or not, of one type, by a part
-    /// of their name.
+    /// Which roles are listed: with the disabled and the system ones or not, of one type, by their
+    /// name (equal to the filter, or like it), at most Count of them.
     /// </summary>
     public class SecurityRoleListConstraints
     {
@@ -12,6 +12,10 @@ namespace Fennorix.BusinessLayer.Security
 
         public Qframework.Common.SecurityRoleType? RoleType { get; set; }
 
-        public string NameFilter { get; set; }
+        public string FilterName { get; set; }
+
+        public Qframework.Common.ListFilterOperator? FilterOperator { get; set; }
+
+        public int? Count { get; set; }
     }
 }

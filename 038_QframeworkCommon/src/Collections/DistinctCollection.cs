@@ -5,7 +5,7 @@ namespace Qframework.Common.Collections
     /// <summary>
     /// The items of a sequence without repeats, in their first order.
     /// </summary>
-    public class DistinctCollection<T> : List<T>
+    public partial class DistinctCollection<T> : List<T>
     {
         public DistinctCollection(IEnumerable<T> items)
         {

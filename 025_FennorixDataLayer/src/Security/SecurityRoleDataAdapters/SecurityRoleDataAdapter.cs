@@ -96,7 +96,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
                 throw new ObjectNotFoundException(persistibleObject.Id.ToString());
             persistibleObject.Name = roles[0].Name;
             persistibleObject.Description = roles[0].Description;
-            persistibleObject.Enabled = roles[0].Enabled;
+            persistibleObject.IsEnabled = roles[0].IsEnabled;
             persistibleObject.IsSystem = roles[0].IsSystem;
             persistibleObject.RoleType = roles[0].RoleType;
             persistibleObject.Members = GetSecurityMembers(persistibleObject, context);
@@ -107,6 +107,15 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
             OrganizationSql.Execute("DELETE FROM security_role_member WHERE role_id = @id", context, "id", persistibleObject.Id);
             OrganizationSql.Execute("DELETE FROM security_role_tool_operation WHERE role_id = @id", context, "id", persistibleObject.Id);
             OrganizationSql.Execute("DELETE FROM security_role WHERE tenant_id = @tenant AND id = @id", context, "tenant", TenantId, "id", persistibleObject.Id);
+            DeleteSecurityPackageOperationHistory(persistibleObject, context);
+        }
+
+        /// <summary>
+        /// Deletes the role's package and node permission history. The history here names the role
+        /// rather than pointing at it, so it stays after the role.
+        /// </summary>
+        protected virtual void DeleteSecurityPackageOperationHistory(SecurityRole persistibleObject, DataAccessContext context)
+        {
         }
 
         public virtual List<SecurityRole> GetSecurityRoles(bool includeDisabled, bool includeSystemRoles, DataAccessContext context)
@@ -119,7 +128,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         {
             OrganizationSql.Execute("INSERT INTO security_role (id, tenant_id, name, description, enabled, is_system, role_type) " +
                                     "VALUES (@id, @tenant, @name, @description, @enabled, @system, @type)", context,
-                "id", role.Id, "tenant", TenantId, "name", role.Name, "description", role.Description, "enabled", role.Enabled,
+                "id", role.Id, "tenant", TenantId, "name", role.Name, "description", role.Description, "enabled", role.IsEnabled,
                 "system", role.IsSystem, "type", role.RoleType.ToString());
             UpdateMembers(role, context);
         }
@@ -127,7 +136,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         public virtual void Update(SecurityRole role, DataAccessContext context)
         {
             OrganizationSql.Execute("UPDATE security_role SET name = @name, description = @description, enabled = @enabled WHERE tenant_id = @tenant AND id = @id", context,
-                "name", role.Name, "description", role.Description, "enabled", role.Enabled, "tenant", TenantId, "id", role.Id);
+                "name", role.Name, "description", role.Description, "enabled", role.IsEnabled, "tenant", TenantId, "id", role.Id);
             UpdateMembers(role, context);
         }
 
@@ -264,7 +273,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
             {
                 Name = reader.GetString(1),
                 Description = OrganizationSql.String(reader, 2),
-                Enabled = reader.GetBoolean(3),
+                IsEnabled = reader.GetBoolean(3),
                 IsSystem = reader.GetBoolean(4),
                 RoleType = GlobalizationHelper.ParseEnum<SecurityRoleType>(reader.GetString(5))
             };
@@ -289,7 +298,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         {
             return GetSecurityRoles(constraints.IncludeDisabled, constraints.IncludeSystemRoles, context).FindAll(role =>
                 (!constraints.RoleType.HasValue || role.RoleType == constraints.RoleType.Value)
-                && (string.IsNullOrEmpty(constraints.NameFilter) || role.Name.IndexOf(constraints.NameFilter, StringComparison.OrdinalIgnoreCase) >= 0));
+                && (string.IsNullOrEmpty(constraints.FilterName) || role.Name.IndexOf(constraints.FilterName, StringComparison.OrdinalIgnoreCase) >= 0));
         }
 
         public virtual void FillSecurityMembers(SecurityRole role, DataAccessContext context)

@@ -293,7 +293,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
             const string query = @"INSERT INTO 
                                             SECURITY_PACKAGE_OPERATION_ROLES_HISTORY (SEQUENCENUM, SECURITYROLE_ID, TENANT_ID, PACKAGEPATH_ID, OPERATION_ID, ALLOWED , APPLYINHERITANCE, WHENCHANGED, WHOCHANGED, ACTION)
                                      (SELECT
-                                            SECURITY_HISTORY_SEQUENCENUM.nextval, '{0}', '{1}', '{2}', OPERATION_ID, {4}, {5}, '{8}', '{7}', '{6}'
+                                            SECURITY_HISTORY_SEQUENCENUM.nextval, {0}, {1}, {2}, OPERATION_ID, {4}, {5}, {8}, {7}, '{6}'
                                      FROM SECURITY_PACKAGE_OPERATION
                                      WHERE SECURITY_PACKAGE_OPERATION.OPERATIONNAME = '{3}')";
 

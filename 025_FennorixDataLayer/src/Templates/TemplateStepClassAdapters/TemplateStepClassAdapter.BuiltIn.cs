@@ -5,13 +5,13 @@ using Fennorix.DataLayer.Templates.BuiltInIntegrationDataAdapters;
 using Fennorix.DataLayer.Templates.ConnectionParameterDataAdapters;
 using Qframework.Common.DataLayer;
 
-namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
+namespace Fennorix.DataLayer.Templates.TemplateStepClassAdapters
 {
     /// <summary>
     /// The built-in integrations and connection parameter types are the installation's content
     /// that its maker ships; this installation stores none, so none can be read.
     /// </summary>
-    public partial class TemplateClassCatalogDataAdapter : IBuiltInIntegrationDataAdapter, IConnectionParameterTypeDataAdapter
+    public partial class TemplateStepClassAdapter : IBuiltInIntegrationDataAdapter, IConnectionParameterTypeDataAdapter
     {
         private static NotSupportedException NotStored()
         {

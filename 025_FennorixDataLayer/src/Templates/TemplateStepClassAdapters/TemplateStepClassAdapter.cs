@@ -4,16 +4,14 @@ using System.Data;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Qframework.Common.DataLayer;
 
-namespace Fennorix.DataLayer.Templates.TemplateClassCatalogDataAdapters
+namespace Fennorix.DataLayer.Templates.TemplateStepClassAdapters
 {
     /// <summary>
     /// The step and integration classes a tenant's templates can use, and their assemblies, in
     /// portable SQL: the installation's and the tenant's own.
     /// </summary>
-    public partial class TemplateClassCatalogDataAdapter : AssemblyDataAdapters.IAssemblyDataAdapter
+    public partial class TemplateStepClassAdapter : GenericDataAdapter<Fennorix.BusinessLayer.Templates.TemplateStepClass>, AssemblyDataAdapters.IAssemblyDataAdapter
     {
-        public Guid TenantId { get; set; }
-
         public List<TemplateStepClassResponse.TemplateClass> GetStepClasses(DataAccessContext context)
         {
             var classes = new List<TemplateStepClassResponse.TemplateClass>();
