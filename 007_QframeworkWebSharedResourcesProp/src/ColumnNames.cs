@@ -3,7 +3,7 @@ namespace Qframework.Web.Shared.Resources
     /// <summary>
     /// The fields of a log table's rows, which its columns and scripts name.
     /// </summary>
-    public static class ColumnNames
+    public static partial class ColumnNames
     {
         public const string TimeStamp = "TimeStamp";
         public const string MemberName = "MemberName";

@@ -2,3 +2,4 @@
 global using ColumnNames = Qframework.Web.Shared.Resources.ColumnNames;
 global using PropertyModel = Qframework.Web.Mvc.Models.CustomProperties.PropertyModel;
 global using ItemScope = Qframework.Common.ItemScope;
+global using ServiceStatus = Fennorix.Common.ServiceStatus;

@@ -95,6 +95,34 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        [Fact]
+        public void AnExtendedPropertyAddedAndChangedIsReadBack()
+        {
+            var url = Sites.SystemAdminUrl;
+            var key = "Badge" + Guid.NewGuid().ToString("N");
+            using (var browser = LoggedOn(url))
+            {
+                var added = Post(browser, url + "ExtendedProperties/AddUserExtendedProperty", new FormUrlEncodedContent(new Dictionary<string, string> { { "Key", key }, { "Text", "Badge" }, { "Type", "String" } }));
+                Assert.Contains("\"result\":\"Success\"", added);
+                Assert.DoesNotContain("\"result\":\"Success\"", Post(browser, url + "ExtendedProperties/AddUserExtendedProperty", new FormUrlEncodedContent(new Dictionary<string, string> { { "Key", key }, { "Text", "Again" } })));
+
+                Post(browser, url + "ExtendedProperties/UpdateUserExtendedProperty", new FormUrlEncodedContent(new Dictionary<string, string> { { "Key", key }, { "Text", "Badge number" }, { "Type", "Number" } }));
+
+                Assert.Contains("value=\"Badge number\"", browser.GetStringAsync(url + "ExtendedProperties/ShowUserExtendedProperty?Key=" + key).Result);
+                Assert.Contains("<td>" + key + "</td>", browser.GetStringAsync(url + "ExtendedProperties/ShowUserExtendedProperties").Result);
+            }
+        }
+
+        [Fact]
+        public void TheServicesStatusListsTheRegisteredServices()
+        {
+            var url = Sites.SystemAdminUrl;
+            using (var browser = LoggedOn(url))
+            {
+                Assert.Contains("<td>Fennorix.BackEnd.HostService</td>", browser.GetStringAsync(url + "ServicesStatus/ShowServicesStatus").Result);
+            }
+        }
+
         private static StringContent Sender(string id, string name, string password)
         {
             var configuration = "{\\\"Host\\\":\\\"smtp.example.org\\\",\\\"Port\\\":2525,\\\"UserName\\\":\\\"mailer\\\",\\\"Password\\\":\\\"" + password + "\\\"}";

@@ -171,5 +171,11 @@ namespace Fennorix.Common.Properties {
                 return ResourceManager.GetString("UnknownAssembliesCodeExecutionErrorMessage", resourceCulture);
             }
         }
+
+        public static string Key {
+            get {
+                return ResourceManager.GetString("Key", resourceCulture);
+            }
+        }
     }
 }

@@ -22,6 +22,7 @@ namespace Qframework.Web.Mvc.Models
         Custom,
         CustomData,
         Default,
-        GenericData
+        GenericData,
+        Site
     }
 }

@@ -6,6 +6,7 @@ namespace Qframework.Web.Mvc.ViewModels
     public enum JsonResultType
     {
         Error,
-        Ok
+        Ok,
+        Success
     }
 }

@@ -146,7 +146,7 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
             switch (securityMemberType)
             {
                 case SecurityMemberType.Group:
-                    panel = new GroupExtendedPropertyPanel(extendedProperty);
+                    panel = new GroupExtendedPropertyPanel(extendedProperty, Properties.Resources.GroupExtendedProperty);
                     break;
                 case SecurityMemberType.User:
                     panel = new UserExtendedPropertyPanel(extendedProperty);

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Fennorix.BusinessLayer.Models.Security;
 using Fennorix.Mvc.Actions;
 using Qframework.Web.Mvc.SessionManagement;
 
@@ -11,5 +14,10 @@ namespace Fennorix.SAM.Mvc.Actions
         public ServicesStatusActions(SessionManagerBase sessionManager) : base(sessionManager)
         {
         }
+
+        /// <summary>
+        /// The services registered with the installation.
+        /// </summary>
+        public Task<List<ServiceInfoModel>> GetServices() => SessionManager.Connector.GetAsync<List<ServiceInfoModel>>("GetRegisteredServices");
     }
 }

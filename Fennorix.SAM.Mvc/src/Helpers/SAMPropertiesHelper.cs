@@ -28,6 +28,22 @@ namespace Fennorix.SAM.Mvc.Helpers
         public const string CheckFcmPushNotificationConfiguration = "modFcmPushNotificationConfiguration";
         public const string TabFcmPushNotificationConfiguration = "modCustomFcmPushNotificationConfiguration";
 
+        // The services status table's name, columns' formatters and sorter, and its reload action.
+        public const string TableServicesStatus = "ServicesStatus";
+        public const string SortOrderAsc = "asc";
+        public const string ActionStatus = "state";
+        public const string ColumnService = "getStringFormatter";
+        public const string SortFilter = "stringSorter";
+        public const string ColumnLocation = ".locationFormatter";
+        public const string ColumnState = ".stateFormatter";
+        public const string ColumnResponse = ".responseFormatter";
+        public const string ColumnAction = ".actionFormatter";
+        public const string CellAlignCenter = "center";
+        public const string WidthState = "80";
+        public const string ActionMore = "More";
+        public const string ActionReload = "Reload";
+        public const string ClassActionReload = "fa-refresh";
+
         public static TablePropertyModel CreateTableProperty(string name, string label, string groupName, int tabOrder, ItemScope scope,
             Dictionary<string, Dictionary<string, ItemActionModel>> actions, List<ColumnModel> columns, object dataList)
         {

@@ -33,6 +33,17 @@ namespace Fennorix.DataLayer.Configuration.SecurityMemberExtendedPropertyDataAda
                 "tenant", TenantId, "key", persistibleObject.Key, "type", persistibleObject.MemberType.ToString());
         }
 
+        /// <summary>
+        /// Stores the definition: its text and data type replace those stored under its key and member type, or it is added.
+        /// </summary>
+        protected override void UpdateImplementation(SecurityMemberExtendedProperty persistibleObject, DataAccessContext context)
+        {
+            object[] values = { "tenant", TenantId, "key", persistibleObject.Key, "type", persistibleObject.MemberType.ToString(), "text", persistibleObject.Text,
+                "dataType", persistibleObject.DataType.ToString() };
+            if (OrganizationSql.Execute("UPDATE extended_property SET text = @text, data_type = @dataType WHERE tenant_id = @tenant AND key = @key AND member_type = @type", context, values) == 0)
+                OrganizationSql.Execute("INSERT INTO extended_property (tenant_id, member_type, key, text, data_type) VALUES (@tenant, @type, @key, @text, @dataType)", context, values);
+        }
+
         public virtual List<SecurityMemberExtendedProperty> GetExtendedPropertiesBySecurityMemberType(SecurityMemberType memberType, DataAccessContext context)
         {
             return OrganizationSql.Read(PropertyColumns + " AND member_type = @type ORDER BY key", ReadProperty, context, "tenant", TenantId, "type", memberType.ToString());

@@ -6,7 +6,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
     /// One column of a client-side table: the row field it shows, its title and how it sorts,
     /// searches, formats and edits. Serialized to the table's column options.
     /// </summary>
-    public class ColumnModel
+    public partial class ColumnModel
     {
         public ColumnModel()
         {

@@ -57,19 +57,19 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
             return new ColumnModel { Field = field, Checkbox = true, Switchable = false, Searchable = false };
         }
 
-        public static ItemActionModel DeleteAction(string description)
+        public static Dictionary<string, ItemActionModel> DeleteAction(string description)
         {
-            return new ItemActionModel { Name = "Delete", Description = description, IconClass = "glyphicon-trash", type = ItemActionType.Client, Position = 90 };
+            return new Dictionary<string, ItemActionModel> { { "Delete", new ItemActionModel { Name = "Delete", Description = description, IconClass = "glyphicon-trash", type = ItemActionType.Client, Position = 90 } } };
         }
 
-        public static ItemActionModel MoveUpAction(string description)
+        public static Dictionary<string, ItemActionModel> MoveUpAction(string description)
         {
-            return new ItemActionModel { Name = "MoveUp", Description = description, IconClass = "glyphicon-arrow-up", type = ItemActionType.Client, AppliesToOnlyOne = true, Position = 80 };
+            return new Dictionary<string, ItemActionModel> { { "MoveUp", new ItemActionModel { Name = "MoveUp", Description = description, IconClass = "glyphicon-arrow-up", type = ItemActionType.Client, AppliesToOnlyOne = true, Position = 80 } } };
         }
 
-        public static ItemActionModel MoveDownAction(string description)
+        public static Dictionary<string, ItemActionModel> MoveDownAction(string description)
         {
-            return new ItemActionModel { Name = "MoveDown", Description = description, IconClass = "glyphicon-arrow-down", type = ItemActionType.Client, AppliesToOnlyOne = true, Position = 81 };
+            return new Dictionary<string, ItemActionModel> { { "MoveDown", new ItemActionModel { Name = "MoveDown", Description = description, IconClass = "glyphicon-arrow-down", type = ItemActionType.Client, AppliesToOnlyOne = true, Position = 81 } } };
         }
     }
 }

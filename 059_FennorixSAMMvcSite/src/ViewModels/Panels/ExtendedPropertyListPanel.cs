@@ -6,6 +6,8 @@ using Qframework.Common;
 using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.Models.CustomProperties;
 using Resources = Fennorix.Common.Properties.Resources;
+using ListItemModel = Fennorix.BusinessLayer.Models.Configuration.ListItemModel;
+using ListPropertyModel = Fennorix.BusinessLayer.Models.Configuration.ListPropertyModel;
 
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
 {

@@ -8,6 +8,8 @@ using Qframework.Web.Mvc.Models.CustomProperties;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
+using ListItemModel = Fennorix.BusinessLayer.Models.Configuration.ListItemModel;
+using ListPropertyModel = Fennorix.BusinessLayer.Models.Configuration.ListPropertyModel;
 
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
 {
@@ -25,7 +27,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
             PanelType = PanelType.Site;
 
             AddHeaderGroupName();
-            AddGeneralGroupName();
+            AddGeneralGroupName(string.Empty);
 
             // Shared running counter giving each added property its assembly position, so the
             // order of the Add calls below is the display order.
@@ -42,7 +44,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
             List<SelectListItem> comboPropertyValues = GetExtendedDataTypes();
             Properties.Add(PropertiesHelper.CreateComboBoxProperty("Type", Fennorix.Common.Properties.Resources.Type + ":", null, comboPropertyValues, assamblyIncrement++, ItemScope.Panel, false, dataType.ToString()));
 
-            var tableProperty = Helpers.SAMPropertiesHelper.CreateTableProperty("DataList", Resources.ItemList + ":", null, assamblyIncrement++,
+            var tableProperty = SAMPropertiesHelper.CreateTableProperty("DataList", Resources.ItemList + ":", null, assamblyIncrement++,
                     ItemScope.Group, CreateItemActions(), CreateItemTableColumns(),  null);
             // Rows are keyed by "Key", so saving the edited list is checked for duplicate keys;
             // renaming the Key column would break this check.

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.SAM.Mvc.Site.Properties;
 
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
@@ -7,6 +9,11 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class GroupExtendedPropertyListPanel : ExtendedPropertyListPanel
     {
+        public GroupExtendedPropertyListPanel(List<ExtendedPropertyModel> customProperties, bool userCanViewHistory)
+            : base(customProperties, Fennorix.SAM.Mvc.Site.Properties.Resources.GroupExtendedProperties, userCanViewHistory)
+        {
+        }
+
         public override string ModuleName
         {
             get

@@ -10,6 +10,16 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
 {
     public class HistoryPanel : SAMPanel
     {
+        // The fields of a log row, as the table's columns name them.
+        protected const string Title = ColumnNames.TimeStamp;
+        protected const string MemberId = "MemberId";
+        protected const string MemberName = ColumnNames.MemberName;
+        protected const string ActionName = ColumnNames.ActionName;
+        protected const string Ip = ColumnNames.IpAddress;
+        protected const string ValidLogEntry = ColumnNames.IsValidEntry;
+        protected const string MacAddress = ColumnNames.MacAddress;
+        protected const string SecurityMemberType = "SecurityMemberType";
+
         public override string ModuleName
         {
             get { return "HistoryPanel"; }

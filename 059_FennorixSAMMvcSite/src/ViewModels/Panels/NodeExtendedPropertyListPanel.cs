@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Newtonsoft.Json;
 using Fennorix.BusinessLayer.Models.Security;
 using Qframework.Web.Mvc.Models.CustomProperties;
@@ -10,6 +12,11 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class NodeExtendedPropertyListPanel : ExtendedPropertyListPanel
     {
+        public NodeExtendedPropertyListPanel(List<ExtendedPropertyModel> customProperties, bool userCanViewHistory)
+            : base(customProperties, Fennorix.SAM.Mvc.Site.Properties.Resources.NodeExtendedProperties, userCanViewHistory)
+        {
+        }
+
         public override string ModuleName => "nodeExtendedProperties";
 
         protected override string GetDeleteUrl()

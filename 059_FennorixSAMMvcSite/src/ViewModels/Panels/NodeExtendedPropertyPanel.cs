@@ -1,3 +1,4 @@
+using Fennorix.BusinessLayer.Models.Configuration;
 using Newtonsoft.Json;
 using Fennorix.BusinessLayer.Models.Security;
 using Qframework.Web.Mvc.Models.CustomProperties;
@@ -10,6 +11,11 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class NodeExtendedPropertyPanel : ExtendedPropertyPanel
     {
+        public NodeExtendedPropertyPanel(ExtendedPropertyModel extendedProperty)
+            : base(extendedProperty, Fennorix.SAM.Mvc.Site.Properties.Resources.NodeExtendedProperty)
+        {
+        }
+
         public override string ModuleName => "nodeExtendedProperties";
 
         public override string HeaderIconClass => "fa fa-save";

@@ -19,6 +19,12 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
         protected const string GeneralGroupName = "General";
         protected const string HeaderGroupName = "Header";
 
+        // The fields of the extended property tables' rows.
+        protected const string Key = "Key";
+        protected const string Text = "Text";
+        protected const string DataType = "DataType";
+        protected const string ListValues = "ListValues";
+
         #endregion
 
         #region Private methods
