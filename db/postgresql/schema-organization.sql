@@ -207,7 +207,7 @@ CREATE TABLE default_user_role (
 
 CREATE TABLE extended_property (
     tenant_id uuid NOT NULL,
-    member_type varchar(16) NOT NULL,        -- SecurityMemberType: User, Group, OrganizationNode
+    member_type varchar(16) NOT NULL,        -- SecurityMemberType: User, Group, Computer (the nodes)
     key varchar(256) NOT NULL,
     text varchar(256) NOT NULL,
     data_type varchar(32) NOT NULL,

@@ -86,7 +86,7 @@ namespace Fennorix.BackEnd.BusinessActions.Configuration
                 List<SecurityMemberExtendedProperty> properties = DataAdapterFactory.Instance.GetSecurityMemberExtendedPropertyDataAdapter(TenantId).GetAll(context);
                 Func<SecurityMemberType, List<ExtendedPropertyModel>> ofType = type => properties.Where(p => p.MemberType == type)
                     .Select(p => new ExtendedPropertyModel { Key = p.Key, Text = p.Text, Type = p.DataType }).ToList();
-                return new ExtendedPropertiesModel { NodeProperties = ofType(SecurityMemberType.OrganizationNode), GroupProperties = ofType(SecurityMemberType.Group), UserProperties = ofType(SecurityMemberType.User) };
+                return new ExtendedPropertiesModel { NodeProperties = ofType(SecurityMemberType.Computer), GroupProperties = ofType(SecurityMemberType.Group), UserProperties = ofType(SecurityMemberType.User) };
             }
         }
 
