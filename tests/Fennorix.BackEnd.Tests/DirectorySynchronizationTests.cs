@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using Fennorix.BackEnd.BusinessActions.Security;
 using Fennorix.BackEnd.Engine;
 using Fennorix.BusinessLayer.Messages.Organization;
@@ -78,6 +79,18 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(new[] { "fin.alice" }, dispatcher.ExecuteSync<List<SimpleUserMessage>>("GetUsersInGroup",
                 new GroupUsersRequest { GroupId = approvers, SessionId = session }).Select(user => user.LoginName));
             Assert.Throws<TechnicalException>(() => dispatcher.ExecuteSync<UserRequestResponse>("GetUserByLogon", new UserByLogonRequest { LoginName = "sup.carla", SessionId = session }));
+        }
+
+        [Fact]
+        public void TheServiceListensBesideTheSmtpSendersListener()
+        {
+            Assert.NotEqual(AppSetting("074_part/App.config", "SenderListenerPort"), AppSetting("055_DirectorySynchronization/App.config", "Port"));
+        }
+
+        private static string AppSetting(string file, string key)
+        {
+            return XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../..", file))
+                .Descendants("add").Single(setting => (string)setting.Attribute("key") == key).Attribute("value").Value;
         }
     }
 }
