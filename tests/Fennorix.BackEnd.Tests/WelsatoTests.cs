@@ -68,6 +68,8 @@ namespace Fennorix.BackEnd.Tests
             // A version or a sub-class that is not the procedure's is refused.
             Assert.Throws<TechnicalException>(() => dispatcher.ExecuteSync<DossierMessage>("GetNewDossier", new NewDossierRequest(Guid.NewGuid(), Guid.Empty, second) { SessionId = sessionId }));
             Assert.Throws<TechnicalException>(() => dispatcher.ExecuteSync<DossierMessage>("GetNewDossier", new NewDossierRequest(procedure, Guid.NewGuid()) { SessionId = sessionId }));
+            // A procedure that names no id has no sub-classes.
+            Assert.Empty(dispatcher.ExecuteSync<List<ProcedureSubClassMessage>>("GetProcedureSubClasses", new SimpleProcedureMessage { SessionId = sessionId }));
         }
     }
 }

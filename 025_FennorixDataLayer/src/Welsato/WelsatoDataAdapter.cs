@@ -121,7 +121,7 @@ namespace Fennorix.DataLayer.Welsato
         private IDataReader Query(string sql, DataAccessContext context, Guid id = default(Guid))
         {
             IDataParameter tenant = DataAccessHelper.CreateParameter(context, "tenant_id", TenantId);
-            return DataAccessHelper.ExecuteReaderQuery(sql, context, id == Guid.Empty ? new[] { tenant } : new[] { tenant, DataAccessHelper.CreateParameter(context, "id", id) });
+            return DataAccessHelper.ExecuteReaderQuery(sql, context, !sql.Contains("@id") ? new[] { tenant } : new[] { tenant, DataAccessHelper.CreateParameter(context, "id", id) });
         }
 
         private static ProcedureMessage ReadProcedure(IDataReader reader)
