@@ -3,7 +3,7 @@ namespace Fennorix.BPM.Mvc.Site
     /// <summary>
     /// The names the site's panels give their groups, properties and modules.
     /// </summary>
-    public static class Constants
+    public static partial class Constants
     {
         public const string COLUMN_SEPARATOR = ": ";
         public const string GENERAL_GROUP_NAMES = "General";

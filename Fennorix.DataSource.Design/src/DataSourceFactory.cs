@@ -5,7 +5,7 @@ namespace Fennorix.DataSource.Design
     /// <summary>
     /// The data sources a data domain can take its values from.
     /// </summary>
-    public static class DataSourceFactory
+    public static partial class DataSourceFactory
     {
         /// <summary>
         /// The name a user reads for a kind of data source: its common resource text, else its name.

@@ -50,5 +50,33 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Equal(0, (int)role["MemberCount"]);
             }
         }
+
+        [Fact]
+        public void ARoleAddedThroughTheRolePanelToACheckedOutTemplateStandsInItsRoleList()
+        {
+            using (var browser = Sites.Browser())
+            {
+                browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
+                var name = "Purchase " + Guid.NewGuid().ToString("N").Substring(0, 8);
+                var templateId = (string)JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "element[ContainerId]", Root }, { "element[Name]", name }, { "element[Description]", "x" },
+                    { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
+                })).Result))["data"]["id"];
+                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+
+                var panel = Read(browser.PostAsync("Templates/RolePanel?templateId=" + templateId, new FormUrlEncodedContent(new Dictionary<string, string>())).Result);
+                var role = JObject.Parse(Read(browser.PostAsync("Templates/TemplateRoleProperties", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "element.Id", Guid.NewGuid().ToString() }, { "element.Name", "Approver" }, { "element.IsMultiUser", "true" }, { "element.Rule", "RoundRobin" }, { "containerId", templateId }
+                })).Result));
+                var template = new JObject { ["Id"] = templateId, ["Name"] = name, ["Roles"] = new JArray(role) }.ToString();
+                Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result);
+                var list = Read(browser.GetAsync("Templates/RoleList?templateId=" + templateId).Result);
+
+                Assert.Contains("BPSitePropertiesTemplateRole", panel);
+                Assert.Contains("Approver", list);
+            }
+        }
     }
 }

@@ -67,9 +67,21 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             return new RoleMessage { RoleId = role.Id, Name = role.Name };
         }
 
+        /// <summary>
+        /// The role and its members; a role that the template's working copy holds and the template
+        /// does not store yet has none.
+        /// </summary>
         public RoleMessage GetTemplateRoleFullById(Guid roleId)
         {
-            TemplateRole role = this.GetRole(roleId);
+            TemplateRole role;
+            try
+            {
+                role = this.GetRole(roleId);
+            }
+            catch (Qframework.Common.Exceptions.ObjectNotFoundException)
+            {
+                return new RoleMessage { RoleId = roleId };
+            }
             var message = new RoleMessage { RoleId = role.Id, Name = role.Name };
             message.Members.AddRange(role.Members.Select(m => new SimpleSecurityMemberMessage { Id = m.Id, Name = m.Name }));
             return message;

@@ -61,6 +61,14 @@ namespace Fennorix.BPM.Mvc.Actions
                 CheckoutStatus = response.CheckOutBy == Guid.Empty ? CheckoutStatus.NotCheckedOut : CheckoutStatus.CheckedOut
             };
             model.SubPackages.AddRange((response.SubItems ?? new List<PackageRequestResponse>()).Select(ToModel));
+            model.Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
+                .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description }).ToList();
+            model.Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
+                .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, IsMultiUser = row.IsMultiUser, IsSystem = row.IsSystem,
+                    RestrictsMemberSelection = row.RestrictsMemberSelection, Rule = row.IsNull("Rule") ? Qframework.Common.TemplateRoleRule.All : (Qframework.Common.TemplateRoleRule)Enum.Parse(typeof(Qframework.Common.TemplateRoleRule), row.Rule),
+                    Description = row.IsNull("Description") ? null : row.Description, Label = row.IsNull("Label") ? null : row.Label, TabOrder = row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
+            model.DataDomains = (response.DataDomains?.DataDomain ?? Enumerable.Empty<DataDomainMessage.DataDomainRow>())
+                .Select(row => new DataDomainModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description, MaxLength = row.MaxLength, MinValue = row.MinValue, MaxValue = row.MaxValue }).ToList();
             return model;
         }
 
@@ -80,10 +88,7 @@ namespace Fennorix.BPM.Mvc.Actions
             {
                 Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description,
                 CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, ProductionVersionId = response.ProductionVersionId, StageCalendarId = response.StageCalendarId,
-                Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
-                    .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description }).ToList(),
-                Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
-                    .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = package.Id, Name = row.Name, IsMultiUser = row.IsMultiUser }).ToList()
+                Data = package.Data, Roles = package.Roles, DataDomains = package.DataDomains
             };
         }
 

@@ -7553,5 +7553,14 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("Title", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Configure data source.
+        /// </summary>
+        public static string ConfigureDataSource {
+            get {
+                return ResourceManager.GetString("ConfigureDataSource", resourceCulture);
+            }
+        }
     }
 }

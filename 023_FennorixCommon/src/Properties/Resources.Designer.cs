@@ -46,7 +46,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string DataBaseConnection {
+        public static string DataBaseConnection {
             get {
                 return ResourceManager.GetString("DataBaseConnection", resourceCulture);
             }
@@ -94,7 +94,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Password {
+        public static string Password {
             get {
                 return ResourceManager.GetString("Password", resourceCulture);
             }
@@ -106,13 +106,13 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string SharePointConnection {
+        public static string SharePointConnection {
             get {
                 return ResourceManager.GetString("SharePointConnection", resourceCulture);
             }
         }
 
-        internal static string SharePointOnlineConnection {
+        public static string SharePointOnlineConnection {
             get {
                 return ResourceManager.GetString("SharePointOnlineConnection", resourceCulture);
             }
@@ -136,7 +136,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string Text {
+        public static string Text {
             get {
                 return ResourceManager.GetString("Text", resourceCulture);
             }
@@ -154,7 +154,7 @@ namespace Fennorix.Common.Properties {
             }
         }
 
-        internal static string WebServiceConnection {
+        public static string WebServiceConnection {
             get {
                 return ResourceManager.GetString("WebServiceConnection", resourceCulture);
             }

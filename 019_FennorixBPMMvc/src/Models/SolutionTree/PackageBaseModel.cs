@@ -47,5 +47,11 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public List<TemplateEventHandlerModel> EventHandlers { get; set; } = new List<TemplateEventHandlerModel>();
 
         public List<TemplateValidationModel> Validations { get; set; } = new List<TemplateValidationModel>();
+
+        public List<TemplateRoleModel> Roles { get; set; } = new List<TemplateRoleModel>();
+
+        public List<TemplateDataModel> Data { get; set; } = new List<TemplateDataModel>();
+
+        public List<DataDomainModel> DataDomains { get; set; } = new List<DataDomainModel>();
     }
 }

@@ -18,13 +18,9 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
 
         public string BpmnXml { get; set; }
 
-        public List<TemplateRoleModel> Roles { get; set; } = new List<TemplateRoleModel>();
-
         public List<TemplateStageModel> Stages { get; set; } = new List<TemplateStageModel>();
 
         public Guid StageCalendarId { get; set; }
-
-        public List<TemplateDataModel> Data { get; set; } = new List<TemplateDataModel>();
 
         public List<TemplateStepModel> Steps { get; set; } = new List<TemplateStepModel>();
     }

@@ -8,7 +8,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public string Display { get; set; }
         public bool Clear { get; set; }
         public string Type { get; set; }
-        public string Source { get; set; }
+        public object Source { get; set; }
         public string Emptytext { get; set; }
         public bool SelectTextOnShow { get; set; }
     }
