@@ -1,7 +1,8 @@
 namespace Fennorix.BPM.Mvc.Site
 {
     /// <summary>
-    /// The names the role panel gives its module, groups, properties (a role's members), columns and actions.
+    /// The names the role panel gives its module, groups, properties (a role's members), columns and
+    /// actions, and the password parameter panel its module and properties.
     /// </summary>
     public static partial class Constants
     {
@@ -30,5 +31,18 @@ namespace Fennorix.BPM.Mvc.Site
         public const string REMOVE_ICON_CLASS_CORE = "fa-trash-o";
         public const string NO_BATCH_ACTION_SETTINGS_CORE = "NoBatchActions";
         public const string BATCH_ACTION_SETTINGS_CORE = "BatchActions";
+
+        public static partial class ModuleName
+        {
+            public const string Parameters = "BPSiteParameterProperties";
+        }
+
+        public static partial class PropertyName
+        {
+            public const string Name = "Name";
+            public const string Type = "ParamType";
+            public const string Username = "Password";
+            public const string ConfirmPassword = "ConfirmPassword";
+        }
     }
 }

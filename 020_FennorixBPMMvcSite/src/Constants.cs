@@ -28,13 +28,13 @@ namespace Fennorix.BPM.Mvc.Site
             public const string Security = "Security";
         }
 
-        public static class ModuleName
+        public static partial class ModuleName
         {
             public const string GeneralInformation = "GeneralInformation";
             public const string Security = "Security";
         }
 
-        public static class PropertyName
+        public static partial class PropertyName
         {
             public const string CheckedOut = "CheckedOut";
             public const string Created = "Created";

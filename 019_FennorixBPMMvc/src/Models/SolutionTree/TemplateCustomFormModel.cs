@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// <summary>
     /// A custom form of a template, shown by its steps.
     /// </summary>
-    public class TemplateCustomFormModel : ITemplateItemModel
+    public partial class TemplateCustomFormModel : ITemplateItemModel
     {
         public Guid Id { get; set; }
         public Guid ContainerId { get; set; }

@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
     using Qframework.Web.Mvc.Models.CustomProperties;
     using System.Collections.Generic;
 
-    public abstract class TabList : Tab
+    public abstract partial class TabList : Tab
     {
         protected const string listGroupName = "ListGroupName";
 

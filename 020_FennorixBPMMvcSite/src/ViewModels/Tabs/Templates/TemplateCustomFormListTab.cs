@@ -10,7 +10,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// Table of a template's custom forms; only Name and Url are shown, and the routing fields stay
     /// hidden.
     /// </summary>
-    public class TemplateCustomFormListTab : TabList
+    public partial class TemplateCustomFormListTab : TabList
     {
         protected override List<ColumnModel> GetTableColumns()
         {

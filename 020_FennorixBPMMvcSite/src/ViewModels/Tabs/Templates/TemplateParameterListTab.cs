@@ -13,7 +13,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// <summary>
     /// Tabpage showing list of template parameters
     /// </summary>
-    public class TemplateParameterListTab : TabList
+    public partial class TemplateParameterListTab : TabList
     {
         /// <summary>
         /// Builds the parameter table as a single list shown on one page, with client-side paging

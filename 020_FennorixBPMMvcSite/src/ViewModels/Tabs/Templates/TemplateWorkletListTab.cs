@@ -11,7 +11,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// <summary>
     /// Tabpage showing list of template worklets, which offers no row actions or context menu.
     /// </summary>
-    public class TemplateWorkletListTab : TabList
+    public partial class TemplateWorkletListTab : TabList
     {
         /// <summary>
         /// Unlike the other template tabs, no state column is added, and ContainerId comes before
