@@ -25,7 +25,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public int MaxLength { get; set; }
         public decimal MinValue { get; set; }
         public decimal MaxValue { get; set; }
-        public Type DataType { get; set; }
+        public Type DataType { get; set; } = typeof(string);
         public bool IsReadOnly { get; set; }
 
         public TemplateItemType ItemType => TemplateItemType.DataDomain;
