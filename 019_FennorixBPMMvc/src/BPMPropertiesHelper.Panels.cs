@@ -63,5 +63,36 @@ namespace Fennorix.BPM.Mvc
         {
             return form.AddGroup(name, order, description, !initiallyCollapsed, allowGroupToggle, showHeader);
         }
+
+        /// <summary>
+        /// The parameters of an integration or a bot in an editable table of their names.
+        /// </summary>
+        public static TablePropertyModel CreateParametersTableProperty(string name, string propertyName, string groupName, int position, ItemScope scope,
+            List<TemplateIntegrationParameterModel> initialValue)
+        {
+            var table = PropertiesHelper.CreateTableProperty(name, propertyName, groupName, position, scope, uniqueId: "Name",
+                dataList: (initialValue ?? new List<TemplateIntegrationParameterModel>()).Select(parameter => new Dictionary<string, object> { { "Id", parameter.Id }, { "Name", parameter.Name } }).ToList());
+            table.Columns.Add(new ColumnModel { Field = "Id", Visible = false });
+            table.Columns.Add(new ColumnModel { Field = "Name", Title = Qframework.Web.Mvc.Properties.Resources.Name, Editable = new EditableColumnModelExtension() });
+            table.CustomActions = new Dictionary<string, Dictionary<string, ItemActionModel>>
+            {
+                { "Buttons", new Dictionary<string, ItemActionModel>
+                    {
+                        { "Add", new ItemActionModel { Name = "Add", IconClass = "fa-plus", type = ItemActionType.AddSpecificItem, KeepAlways = true } },
+                        { "Remove", new ItemActionModel { Name = "Remove", IconClass = "fa-trash-o", type = ItemActionType.AddSpecificItem } }
+                    }
+                }
+            };
+            return table;
+        }
+
+        /// <summary>
+        /// The parameters table shows its names only: no actions, no editors.
+        /// </summary>
+        public static void SetReadonlyParametersTableProperty(TablePropertyModel table)
+        {
+            table.CustomActions = new Dictionary<string, Dictionary<string, ItemActionModel>>();
+            table.Columns.ForEach(column => column.Editable = null);
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// <summary>
     /// A system integration of a template: its code components, called by its steps.
     /// </summary>
-    public class TemplateIntegrationModel : ITemplateItemModel
+    public partial class TemplateIntegrationModel : ITemplateItemModel
     {
         public Guid Id { get; set; }
         public Guid ContainerId { get; set; }

@@ -11,7 +11,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// Editable table of a template's integrations, showing name and description, with operation
     /// and version details kept hidden in each row.
     /// </summary>
-    public class TemplateIntegrationListTab : TabList
+    public partial class TemplateIntegrationListTab : TabList
     {
         /// <summary>
         /// Unlike the other template tables, this one sets paging, header and selection options
