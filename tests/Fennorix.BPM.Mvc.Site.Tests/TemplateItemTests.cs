@@ -52,7 +52,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void ARoleAddedThroughTheRolePanelToACheckedOutTemplateStandsInItsRoleList()
+        public void ARoleAddedThroughTheRolePanelToACheckedOutTemplateStandsInItsRoleListAndANewDataDomainsPanelOpensEditable()
         {
             using (var browser = Sites.Browser())
             {
@@ -66,6 +66,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
 
                 var panel = Read(browser.PostAsync("Templates/RolePanel?templateId=" + templateId, new FormUrlEncodedContent(new Dictionary<string, string>())).Result);
+                var domainPanel = Read(browser.PostAsync("Templates/DataDomainPanel?templateId=" + templateId, new FormUrlEncodedContent(new Dictionary<string, string>())).Result);
                 var role = JObject.Parse(Read(browser.PostAsync("Templates/TemplateRoleProperties", new FormUrlEncodedContent(new Dictionary<string, string>
                 {
                     { "element.Id", Guid.NewGuid().ToString() }, { "element.Name", "Approver" }, { "element.IsMultiUser", "true" }, { "element.Rule", "RoundRobin" }, { "containerId", templateId }
@@ -75,6 +76,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var list = Read(browser.GetAsync("Templates/RoleList?templateId=" + templateId).Result);
 
                 Assert.Contains("BPSitePropertiesTemplateRole", panel);
+                Assert.Contains("data-allow-save=\"true\"", domainPanel);
                 Assert.Contains("Approver", list);
             }
         }
