@@ -1,8 +1,7 @@
 namespace Fennorix.BPM.Mvc.Site
 {
     /// <summary>
-    /// The names the role panel gives its module, groups, properties (a role's members), columns and
-    /// actions, and the password parameter panel its module and properties.
+    /// The names the role panel gives its module, groups, properties (a role's members), columns and actions.
     /// </summary>
     public static partial class Constants
     {
@@ -32,17 +31,5 @@ namespace Fennorix.BPM.Mvc.Site
         public const string NO_BATCH_ACTION_SETTINGS_CORE = "NoBatchActions";
         public const string BATCH_ACTION_SETTINGS_CORE = "BatchActions";
 
-        public static partial class ModuleName
-        {
-            public const string Parameters = "BPSiteParameterProperties";
-        }
-
-        public static partial class PropertyName
-        {
-            public const string Name = "Name";
-            public const string Type = "ParamType";
-            public const string Username = "Password";
-            public const string ConfirmPassword = "ConfirmPassword";
-        }
     }
 }

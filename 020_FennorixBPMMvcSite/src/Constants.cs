@@ -22,7 +22,7 @@ namespace Fennorix.BPM.Mvc.Site
             public const string RightPar = ")";
         }
 
-        public static class GroupName
+        public static partial class GroupName
         {
             public const string GeneralInfo = "GeneralInfo";
             public const string Security = "Security";

@@ -5,6 +5,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     using Fennorix.BPM.Mvc.Models.SolutionTree;
     using Fennorix.BPM.Mvc.Site.Properties;
     using Qframework.Common;
+    using Constants = Fennorix.BPM.Mvc.Site.Constants;
     using Qframework.Web.Mvc;
     using Qframework.Web.Mvc.Models;
     using Qframework.Web.Mvc.Models.CustomProperties;
