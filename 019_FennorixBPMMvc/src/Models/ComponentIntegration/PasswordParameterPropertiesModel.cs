@@ -6,6 +6,6 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
     [Serializable]
     public class PasswordParameterPropertiesModel : TemplateParameterPropertiesBaseModel
     {
-        public string Password { get; set; }
+        public string Value { get; set; }
     }
 }
