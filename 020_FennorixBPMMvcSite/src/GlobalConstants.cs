@@ -57,7 +57,7 @@ namespace Fennorix.BPM.Mvc.Site
     /// <summary>
     /// The groups and columns of the search panel.
     /// </summary>
-    public static class ResourceName
+    public static partial class ResourceName
     {
         public const string AdvancedSearch = "AdvancedSearch";
         public const string Location = "Location";

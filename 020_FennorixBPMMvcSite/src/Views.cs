@@ -3,7 +3,7 @@ namespace Fennorix.BPM.Mvc.Site
     /// <summary>
     /// The partial views the controllers render, by folder.
     /// </summary>
-    public static class Views
+    public static partial class Views
     {
         public static class Package
         {

@@ -28,7 +28,7 @@ namespace Qframework.Web.Mvc
             return JsonConvert.SerializeObject(value, CreateSettings(new CamelCasePropertyNamesContractResolver(), dateParseHandling));
         }
 
-        public static string SerializeObjectWithoutCamel(object value, DateParseHandling dateParseHandling = DateParseHandling.DateTime)
+        public static string SerializeObjectWithoutCamel(this object value, DateParseHandling dateParseHandling = DateParseHandling.DateTime)
         {
             return JsonConvert.SerializeObject(value, CreateSettings(new DefaultContractResolver(), dateParseHandling));
         }

@@ -4,6 +4,7 @@ using Fennorix.BPM.Mvc.Models;
 using Fennorix.BPM.Mvc.Models.BuiltInContent;
 using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.BPM.Mvc.Models.CustomProperties;
+using Fennorix.BPM.Mvc.Models.SolutionTree;
 using Fennorix.BPM.Mvc.Properties;
 using Fennorix.BPM.Mvc.Site.Handlers;
 using Fennorix.BPM.Mvc.Site.ViewModels;
@@ -341,7 +342,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             IntegrationCodeResultViewModel model = new IntegrationCodeResultViewModel()
             {
                 Code = integrationCode,
-                Message = Resources.CodeGeneratedCorrectly
+                Message = Properties.Resources.CodeGeneratedCorrectly
             };
 
             return this.Content(ControllersHelper.SerializeOkJson(this, model), ControllersHelper.JsonArrayContentType);

@@ -7553,5 +7553,23 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("Title", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Integration.
+        /// </summary>
+        public static string IntegrationGroupName {
+            get {
+                return ResourceManager.GetString("IntegrationGroupName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ********.
+        /// </summary>
+        public static string ProtectedPasswordSign {
+            get {
+                return ResourceManager.GetString("ProtectedPasswordSign", resourceCulture);
+            }
+        }
     }
 }

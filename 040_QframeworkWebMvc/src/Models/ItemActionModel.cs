@@ -7,7 +7,7 @@ namespace Qframework.Web.Mvc.Models
     /// An action offered on the items of a list or table: its icon and text, where it sits, when it
     /// is enabled and what it calls.
     /// </summary>
-    public class ItemActionModel
+    public partial class ItemActionModel
     {
         public string Name { get; set; }
         public string Description { get; set; }

@@ -9,5 +9,10 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
     [Serializable]
     public class ConnectionPropertiesBaseModel : TemplateParameterPropertiesBaseModel
     {
+        public bool UseNetworkCredentials { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
     }
 }

@@ -16,12 +16,6 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
 
         public string ServerName { get; set; }
 
-        public bool UseNetworkCredentials { get; set; }
-
-        public string UserName { get; set; }
-
-        public string Password { get; set; }
-
         public string DecryptedConnectionString => ConnectionString;
 
         public void SetDecryptedPassword(string password)

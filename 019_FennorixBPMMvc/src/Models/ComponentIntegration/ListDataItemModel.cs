@@ -5,8 +5,8 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
     [Serializable]
     public class ListDataItemModel
     {
-        public string Id { get; set; }
+        public string Key { get; set; }
 
-        public string Description { get; set; }
+        public string Value { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
     [Serializable]
     public class PasswordParameterPropertiesModel : TemplateParameterPropertiesBaseModel
     {
-        public string Value { get; set; }
+        public string Password { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
     [Serializable]
     public class TextParameterPropertiesModel : TemplateParameterPropertiesBaseModel
     {
-        public string Value { get; set; }
+        public string Text { get; set; }
     }
 }

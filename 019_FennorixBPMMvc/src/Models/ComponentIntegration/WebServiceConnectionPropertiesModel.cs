@@ -10,12 +10,6 @@ namespace Fennorix.BPM.Mvc.Models.ComponentIntegration
     {
         public string Url { get; set; }
 
-        public bool UseNetworkCredentials { get; set; }
-
-        public string UserName { get; set; }
-
-        public string Password { get; set; }
-
         public string DecryptedPassword => Password;
     }
 }

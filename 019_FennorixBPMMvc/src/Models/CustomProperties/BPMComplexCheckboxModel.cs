@@ -5,7 +5,7 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
     /// <summary>
     /// A check box that, once ticked, shows the property whose values may be chosen.
     /// </summary>
-    public class BPMComplexCheckboxModel : BPMPropertyModel
+    public partial class BPMComplexCheckboxModel : BPMPropertyModel
     {
         public PropertyModel PropertiesToBeSelected { get; set; }
 

@@ -1,9 +1,15 @@
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
 {
 	using Fennorix.BPM.Mvc.Site.ViewModels.Panels;
 
 	public class CamlQueryBuilderPanel : BPMPanel
 	{
+		public CamlQueryBuilderPanel(CamlQueryBuilderModel model)
+		{
+			ModelObject = model;
+		}
+
 		public override string HeaderIconClass
 		{
 			get

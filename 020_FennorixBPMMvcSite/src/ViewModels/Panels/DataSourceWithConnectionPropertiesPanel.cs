@@ -38,14 +38,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
             // An empty id is passed as an empty string rather than as Guid text, so the combo box
             // starts with no value.
             var restoreDefaultsBtn = PropertiesHelper.CreateDynamicComboBoxProperty(ParameterNames.ApplicationParametermodelPropertyName, string.Empty,
-                ConnectionPropertiesGroupName, ModuleName + Names.ApplicationParameterIdProperty, 0, itemScope: ItemScope.Admin, parameterIdValue: parameterId != Guid.Empty ? parameterId.ToString() : string.Empty);
+                ConnectionPropertiesGroupName, ModuleName + Names.ApplicationParameterIdProperty, 0, scope: ItemScope.Admin, value: parameterId != Guid.Empty ? parameterId.ToString() : string.Empty);
 
             var customTableButtons = new List<CommandButtonItem>
             {
                 new CommandButtonItem {Class = "btn-configure-parameter", Text = string.Empty, Title = Resources.Configure, Id = ButtonNames.Configure}
             };
             var configureParameterButton = PropertiesHelper.CreateButtonProperty(ButtonNames.Configure, string.Empty, ConnectionPropertiesGroupName,
-                customTableButtons, 0, itemScope: ItemScope.Admin, javaScriptModuleName: ModuleNames.DatasourceButtonsModuleName);
+                customTableButtons, 0, scope: ItemScope.Admin, javaScriptModuleName: ModuleNames.DatasourceButtonsModuleName);
 
             // Guid.Empty means no shared parameter is in use, so the custom definition option is
             // preselected; any other id preselects the parameter option.

@@ -1,3 +1,5 @@
+using Qframework.Web.Mvc.Models;
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.BPM.Mvc.Site.Properties;
 using Qframework.Common;
 
@@ -9,6 +11,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class DatabaseDataSourcePropertiesPanel : DataSourceWithQueryParametersPanel
     {
+        public DatabaseDataSourcePropertiesPanel(DBDataSourceConfigModel model, ConnectionPropertiesBaseModel connectionProperties, Fennorix.DataSource.Design.DataSourceValidations dataSourceValidations, PanelType panelType = PanelType.Accordion)
+            : base(model, connectionProperties, dataSourceValidations, panelType)
+        {
+        }
+
         public override string ModuleName => "Database Data Source";
         public override string HeaderIconClass => "fa fa-puzzle-piece";
 

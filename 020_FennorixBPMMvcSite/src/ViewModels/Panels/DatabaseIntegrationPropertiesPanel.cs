@@ -1,3 +1,6 @@
+using Qframework.Web.Mvc.Models;
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
+using System;
 using Fennorix.BPM.Mvc.Site.Properties;
 using Qframework.Common;
 
@@ -9,6 +12,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class DatabaseIntegrationPropertiesPanel : IntegrationPropertiesPanel
     {
+        public DatabaseIntegrationPropertiesPanel(DBDataSourceConfigModel model, DatabaseConnectionPropertiesModel connectionProperties, Guid componentId)
+            : base(connectionProperties, model.ParameterId, componentId)
+        {
+        }
+
         public override string ModuleName => "Database Integration";
         public override string HeaderIconClass => "fa fa-puzzle-piece";
 

@@ -1,4 +1,6 @@
+using System;
 using System.Web;
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using System.Web.Mvc;
 using Qframework.Common;
 using Qframework.Web.Mvc;
@@ -15,6 +17,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     public abstract class IntegrationPropertiesPanel : DataSourceWithConnectionPropertiesPanel
     {
         private string _panelTitle;
+
+        protected IntegrationPropertiesPanel(ConnectionPropertiesBaseModel connectionProperties, Guid parameterId, Guid componentId)
+            : base(connectionProperties, parameterId)
+        {
+            AddHeaderProperty(PanelTitle, ItemScope.View);
+            Properties.Add(PropertiesHelper.CreateHiddenProperty("ComponentClassId", Resources.IntegrationGroupName, 0, componentId.ToString()));
+        }
+
         public virtual string PanelTitle
         {
             get

@@ -145,11 +145,13 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
             var dict = base.CreateGroups();
             dict[ResourceName.General].SubGroups.Add(ResourceName.Headers,
                 new FormGroupModel(1, ResourceName.Headers,
-                    Resources.HttpHeaders,
-                    allowsGroupModification: true,
-                    allowParameters: true,
-                    collapsed: true,
-                    isReadOnly: true));
+                    Resources.HttpHeaders)
+                {
+                    AllowsGroupModification = true,
+                    AllowParameters = true,
+                    ShowExpanded = false,
+                    IsReadOnly = true
+                });
             return dict;
         }
 

@@ -1,3 +1,4 @@
+using Qframework.Web.Mvc.Models;
 using Fennorix.DataSource.Design;
 using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.BPM.Mvc.Site.Properties;
@@ -11,6 +12,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class SharePointDataSourcePropertiesPanel : DataSourceWithQueryParametersPanel
     {
+        public SharePointDataSourcePropertiesPanel(SharePointListDataSourceConfigModel model, ConnectionPropertiesBaseModel connectionProperties, Fennorix.DataSource.Design.DataSourceValidations dataSourceValidations, PanelType panelType = PanelType.Accordion)
+            : base(model, connectionProperties, dataSourceValidations, panelType)
+        {
+        }
+
         public override string ModuleName
         {
             get 

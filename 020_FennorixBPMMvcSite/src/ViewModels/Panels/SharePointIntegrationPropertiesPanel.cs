@@ -1,3 +1,4 @@
+using System;
 using Fennorix.DataSource.Design;
 using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.BPM.Mvc.Site.Properties;
@@ -11,6 +12,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class SharePointIntegrationPropertiesPanel : IntegrationPropertiesPanel
     {
+        public SharePointIntegrationPropertiesPanel(SharePointListDataSourceConfigModel model, SharePointListConnectionPropertiesModel connectionProperties, Guid componentId)
+            : base(connectionProperties, model.ParameterId, componentId)
+        {
+        }
+
         public override string ModuleName
         {
             get

@@ -1,3 +1,4 @@
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.DataSource.Design;
 using Fennorix.BPM.Mvc.Site.Properties;
 using Qframework.Common;
@@ -12,6 +13,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class SharePointOnlineDataSourcePropertiesPanel : DataSourceWithQueryParametersPanel
     {
+        public SharePointOnlineDataSourcePropertiesPanel(SharePointOnlineListDataSourceConfigModel model, ConnectionPropertiesBaseModel connectionProperties, Fennorix.DataSource.Design.DataSourceValidations dataSourceValidations, PanelType panelType = PanelType.Accordion)
+            : base(model, connectionProperties, dataSourceValidations, panelType)
+        {
+        }
+
         public override string ModuleName
         {
             get

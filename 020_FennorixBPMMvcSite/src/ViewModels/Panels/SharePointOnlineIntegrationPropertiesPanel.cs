@@ -1,3 +1,6 @@
+using Qframework.Web.Mvc.Models;
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
+using System;
 using Fennorix.BPM.Mvc.Site.Properties;
 using Qframework.Common;
 
@@ -8,13 +11,18 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class SharePointOnlineIntegrationPropertiesPanel : IntegrationPropertiesPanel
     {
+        public SharePointOnlineIntegrationPropertiesPanel(SharePointOnlineListDataSourceConfigModel model, SharePointOnlineListConnectionPropertiesModel connectionProperties, Guid componentId)
+            : base(connectionProperties, model.ParameterId, componentId)
+        {
+        }
+
         /// <summary>
         ///     Gets the name of the module.
         /// </summary>
         /// <value>
         ///     The name of the module.
         /// </value>
-        public override string ModuleName { get; } = "SharePointOnlineIntegrationPropertiesPanel";
+        public override string ModuleName { get; set; } = "SharePointOnlineIntegrationPropertiesPanel";
 
         /// <summary>
         ///     Gets the CSS class of the header icon.
@@ -22,7 +30,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
         /// <value>
         ///     The CSS class of the header icon.
         /// </value>
-        public override string HeaderIconClass { get; } = "fa-cog";
+        public override string HeaderIconClass { get; set; } = "fa-cog";
 
         /// <summary>
         /// Gets the type of the data source.

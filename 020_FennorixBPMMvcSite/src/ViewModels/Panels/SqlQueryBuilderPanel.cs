@@ -1,3 +1,4 @@
+using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.BPM.Mvc.Site.Properties;
 using Qframework.Common;
 
@@ -8,6 +9,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class SqlQueryBuilderPanel : BPMPanel
     {
+        public SqlQueryBuilderPanel(SqlQueryBuilderModel model)
+        {
+            ModelObject = model;
+        }
+
         /// <summary>
         /// Gets the CSS class of the header icon.
         /// </summary>

@@ -3,6 +3,7 @@ using Fennorix.BPM.Mvc.Site.Properties;
 using Fennorix.Common;
 using Qframework.Common;
 using Qframework.Web.Mvc;
+using Qframework.Web.Mvc.Models;
 using Qframework.Web.Mvc.Models.CustomProperties;
 
 namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels

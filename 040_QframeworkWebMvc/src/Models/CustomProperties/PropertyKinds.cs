@@ -54,7 +54,7 @@ namespace Qframework.Web.Mvc.Models.CustomProperties
         public string SelectedItemKey { get; set; }
     }
 
-    public class ButtonPropertyModel : SimpleInteractionItemModel
+    public partial class ButtonPropertyModel : SimpleInteractionItemModel
     {
         public List<CommandButtonItem> Items { get; set; } = new List<CommandButtonItem>();
         public string CssClass { get; set; }
