@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
@@ -7,6 +8,7 @@ using Fennorix.BPM.Mvc.Models.ComponentIntegration;
 using Fennorix.BusinessLayer.Models;
 using Fennorix.ComponentIntegration.Interfaces;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Qframework.Client;
 using Qframework.Client.Session;
 using Xunit;
@@ -16,7 +18,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
     public class ComponentIntegrationTests
     {
         [Fact]
-        public void TheCodeOfARestCallMappedToTheTemplatesDataIsGeneratedByTheBackendApi()
+        public void TheCodeOfARestCallMappedToTheTemplatesDataIsGeneratedThroughTheDesignersAction()
         {
             // The REST service the component is designed against: its description is read by the Backend API.
             var service = new TcpListener(IPAddress.Loopback, 0);
@@ -57,7 +59,15 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             component.Method = connector.Post<Dictionary<string, List<ComponentMethodModel>>>("GetIntegrationComponentMethods", component)["orders"][0];
             component.Method.Arguments[0].Parameter = new IntegrationParameter { Name = "Customer" };
             component.Method.Arguments[1].DynamicDataType.SubProperties[0].Parameter = new IntegrationParameter { Name = "OrderId" };
-            var code = connector.Post<string>("GetIntegrationOperationCode", new List<IntegrationComponentMethodModel> { component });
+            // The designer's action asks the Backend API for the code of the methods mapped so.
+            string code;
+            using (var browser = Sites.Browser())
+            {
+                browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
+                var methods = JsonConvert.SerializeObject(new[] { new { IntegrationComponent = new { ComponentClassId = rest.IntegrationComponentId, component.ParameterConfiguration }, component.Method } });
+                var reply = browser.PostAsync("ComponentIntegration/CreateIntegrationCode", new FormUrlEncodedContent(new Dictionary<string, string> { { "methods", methods } })).Result;
+                code = (string)JObject.Parse(reply.Content.ReadAsStringAsync().Result)["data"]["code"];
+            }
             service.Stop();
 
             Assert.Contains("RestHelper.GetRestClient(\"http://127.0.0.1:" + port + "/orders\"", code);
