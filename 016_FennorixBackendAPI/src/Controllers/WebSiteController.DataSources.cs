@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
 using Fennorix.BackEnd.BusinessActions.DataSource;
@@ -51,6 +52,17 @@ namespace Fennorix.Backend.API.Controllers
             return new { Rows = DatabaseDataSourceAction.TestSqlQuery(req.Query, req.ConnectionString, req.Provider, req.Database, req.InputParameters, isDescriptionRequired) };
         }
 
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        public object TestRestWebServiceQuery(RestWebServiceQueryRequest req)
+        {
+            return new
+            {
+                Rows = new RestWebServiceDataSourceAction(ActionId).TestRestWebServiceQuery(req.Url, req.UseNetworkCredentials, req.UserName, req.Password, req.Method, req.HttpMethod.ToString(),
+                    req.Headers?.ToDictionary(h => h.Key, h => h.Value), req.InputObject, req.ColumnMappings?.Where(m => !string.IsNullOrEmpty(m.ColumnName)).ToDictionary(m => m.ColumnName, m => m.Property))
+            };
+        }
+
         /// <summary>
         /// A database connection of the designer and the query run on it.
         /// </summary>
@@ -67,6 +79,37 @@ namespace Fennorix.Backend.API.Controllers
             public Dictionary<string, string> InputParameters { get; set; }
 
             public Fennorix.DataSource.Design.DataSourceValidations DataSourceValidations { get; set; }
+        }
+
+        /// <summary>
+        /// A REST service's method as the designer calls it, and the properties of its answer mapped to columns.
+        /// </summary>
+        public class RestWebServiceQueryRequest
+        {
+            public string Url { get; set; }
+
+            public bool UseNetworkCredentials { get; set; }
+
+            public string UserName { get; set; }
+
+            public string Password { get; set; }
+
+            public string Method { get; set; }
+
+            public Qframework.Common.HttpMethod HttpMethod { get; set; }
+
+            public List<Fennorix.DataSource.Configuration.HeaderModel> Headers { get; set; }
+
+            public string InputObject { get; set; }
+
+            public List<ColumnMapping> ColumnMappings { get; set; }
+        }
+
+        public class ColumnMapping
+        {
+            public string ColumnName { get; set; }
+
+            public string Property { get; set; }
         }
 
         public class DatabaseConnectionRequest
