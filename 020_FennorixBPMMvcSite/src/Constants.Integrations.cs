@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Site
     {
         public static partial class ModuleName
         {
-            public const string Parameters = "Parameters";
+            public const string Parameters = "BPSiteParameterProperties";
             public const string Result = "Result";
         }
 
@@ -15,8 +15,8 @@ namespace Fennorix.BPM.Mvc.Site
         {
             public const string Name = "Name";
             public const string QueryResult = "QueryResult";
-            public const string Type = "Type";
-            public const string Username = "Username";
+            public const string Type = "ParamType";
+            public const string Username = "Password";
             public const string ConfirmPassword = "ConfirmPassword";
         }
     }
