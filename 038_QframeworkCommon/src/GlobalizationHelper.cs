@@ -130,7 +130,8 @@ namespace Qframework.Common
 
 		public static T ParseEnum<T>(string value) where T : struct
 		{
-			return (T)Enum.Parse(typeof(T), value, true);
+			// A name that differs from another only in case (ToolOperation's Read and READ) is that member.
+			return (T)Enum.Parse(typeof(T), value, !Enum.IsDefined(typeof(T), value));
 		}
 
 		public static T ParseJson<T>(string json)

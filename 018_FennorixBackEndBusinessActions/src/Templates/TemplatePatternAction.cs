@@ -15,7 +15,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// <summary>
     /// The patterns a new template or version can be made from.
     /// </summary>
-    public class TemplatePatternAction : BaseActionWithSession
+    public partial class TemplatePatternAction : BaseActionWithSession
     {
         public TemplatePatternAction(Guid actionId)
             : base(actionId)

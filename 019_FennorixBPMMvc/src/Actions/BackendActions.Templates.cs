@@ -23,7 +23,7 @@ namespace Fennorix.BPM.Mvc.Actions
         {
             var packages = new PackageActions(SessionManager);
             var templates = new List<TemplateModel>();
-            foreach (var template in Flatten(await packages.GetPackageTree(Guid.Empty)).Where(p => p.PackageType == PackageType.Template))
+            foreach (var template in Flatten(await packages.GetPackageTree(NewPackageRequest.RootPackageId)).Where(p => p.PackageType == PackageType.Template))
                 templates.Add(await packages.GetTemplateTemp(template.Id));
             return templates;
         }

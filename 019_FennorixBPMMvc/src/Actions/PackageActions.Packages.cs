@@ -15,6 +15,7 @@ using Fennorix.Bpmn.Utils;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
+using Newtonsoft.Json.Linq;
 using Qframework.Web.Mvc;
 
 namespace Fennorix.BPM.Mvc.Actions
@@ -27,7 +28,20 @@ namespace Fennorix.BPM.Mvc.Actions
     {
         public async Task<PackageBaseModel> GetPackageTree(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTree", new { packageId }));
+            var tree = await SessionManager.Connector.GetAsync<JObject>("GetPackageTree", new { packageId });
+            return Typed(ToModel(tree.ToObject<PackageRequestResponse>()), tree);
+        }
+
+        /// <summary>
+        /// The tree's items as the back end's messages tell them apart: a version's carries its
+        /// VersionId, a template's its ProductionVersionId.
+        /// </summary>
+        private static PackageModel Typed(PackageModel model, JToken item)
+        {
+            model.PackageType = item["VersionId"] != null ? PackageType.Version : item["ProductionVersionId"] != null ? PackageType.Template : model.PackageType;
+            for (var i = 0; i < model.SubPackages.Count; i++)
+                Typed((PackageModel)model.SubPackages[i], item["SubItems"][i]);
+            return model;
         }
 
         public async Task<PackageBaseModel> GetPackageBasicInfo(Guid packageId)
@@ -112,6 +126,14 @@ namespace Fennorix.BPM.Mvc.Actions
         /// </summary>
         public Task UpdateTemplateTemp(TemplateModel template)
         {
+            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", ToMessage(template));
+        }
+
+        /// <summary>
+        /// The template's name, description, data and roles as the back end's message.
+        /// </summary>
+        private static TemplateRequestResponse ToMessage(TemplateModel template)
+        {
             var data = new TemplateDataMessage();
             foreach (var item in template.Data)
                 data.TemplateData.Rows.Add(item.Id.ToString(), item.IsArray, item.Name, item.Description, item.DefaultValueForNewInstance,
@@ -119,7 +141,7 @@ namespace Fennorix.BPM.Mvc.Actions
             var roles = new TemplateRoleMessage();
             foreach (var item in template.Roles)
                 roles.TemplateRole.Rows.Add(item.Id.ToString(), item.IsSystem, item.IsMultiUser, item.RestrictsMemberSelection, item.Rule.ToString(), item.Name, item.Description, item.Label, item.TabOrder, item.ToolTip);
-            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles });
+            return new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles };
         }
 
         public Task UpdateTemplateVersionTemp(TemplateVersionModel version)
@@ -138,9 +160,12 @@ namespace Fennorix.BPM.Mvc.Actions
             return new TemplateModel { Id = template.PackageId, ContainerId = template.ContainerId, Name = template.Name, Description = template.Description, PackageType = PackageType.Template };
         }
 
-        public Task<TemplateModel> CreateAIGeneratedTemplate(TemplateModel template, bool createParentPackage, Guid containerId, CancellationToken cancellationToken = default(CancellationToken))
+        public async Task<TemplateModel> CreateAIGeneratedTemplate(TemplateModel template, bool createParentPackage, Guid containerId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return SessionManager.Connector.PostAsync<TemplateModel>("CreateAIGeneratedTemplate", new { template, createParentPackage, containerId });
+            var message = ToMessage(template);
+            message.IsBpmn = message.IsAIGenerated = true;
+            var created = ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CreateAIGeneratedTemplate", new NewAIGeneratedTemplateRequest { ContainerId = containerId, Name = template.Name, Description = template.Description, CreateParentPackage = createParentPackage, TemplateModel = message }));
+            return new TemplateModel { Id = created.Id, ContainerId = created.ContainerId, Name = created.Name, Description = created.Description, PackageType = PackageType.Template, CheckoutBy = created.CheckoutBy, CheckoutStatus = created.CheckoutStatus };
         }
 
         public async Task<TemplateVersionModel> CreateNewTemplateVersion(Guid containerId, string name, string description, Guid templatePatternId, Guid templateVersionPatternId, bool isBpmn)
@@ -213,12 +238,15 @@ namespace Fennorix.BPM.Mvc.Actions
         /// </summary>
         public async Task<PackageBaseModel> CheckInTemplateVersion(TemplateVersionModel version, List<TemplateStepModel> steps, List<TemplateConnectionModel> connections, XmlDocument graphicConfiguration)
         {
-            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInTemplateVersion", new { packageId = version.Id, version.Name, version.Description }));
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInTemplateVersion", new { packageId = version.Id, version.Name, version.Description, version.Comment }));
         }
 
+        /// <summary>
+        /// A BPMN version is checked in as any version: its graph stands in its working copy.
+        /// </summary>
         public Task<PackageBaseModel> CheckInTemplateBPMVersion(TemplateVersionModel version)
         {
-            return SessionManager.Connector.PostAsync<PackageBaseModel>("CheckInTemplateBPMVersion", version);
+            return CheckInTemplateVersion(version, null, null, null);
         }
 
         public async Task<PackageBaseModel> CheckInTemplate(TemplateModel template)
