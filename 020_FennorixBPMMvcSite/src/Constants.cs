@@ -3,7 +3,7 @@ namespace Fennorix.BPM.Mvc.Site
     /// <summary>
     /// The names the site's panels give their groups, properties and modules.
     /// </summary>
-    public static class Constants
+    public static partial class Constants
     {
         public const string COLUMN_SEPARATOR = ": ";
         public const string GENERAL_GROUP_NAMES = "General";
@@ -22,19 +22,19 @@ namespace Fennorix.BPM.Mvc.Site
             public const string RightPar = ")";
         }
 
-        public static class GroupName
+        public static partial class GroupName
         {
             public const string GeneralInfo = "GeneralInfo";
             public const string Security = "Security";
         }
 
-        public static class ModuleName
+        public static partial class ModuleName
         {
             public const string GeneralInformation = "GeneralInformation";
             public const string Security = "Security";
         }
 
-        public static class PropertyName
+        public static partial class PropertyName
         {
             public const string CheckedOut = "CheckedOut";
             public const string Created = "Created";

@@ -2,7 +2,7 @@ using System;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
-    public class BuiltInIntegrationActions : BPMActions
+    public partial class BuiltInIntegrationActions : BPMActions
     {
         private static readonly Lazy<BuiltInIntegrationActions> instance = new Lazy<BuiltInIntegrationActions>(() => new BuiltInIntegrationActions());
 

@@ -6,7 +6,7 @@ using Qframework.Web.Mvc.SessionManagement;
 
 namespace Fennorix.BPM.Mvc.Site.Controllers
 {
-    public abstract class BPMController : LayoutBaseController<BPMSessionManager, BPMSession>
+    public abstract partial class BPMController : LayoutBaseController<BPMSessionManager, BPMSession>
     {
         protected const string JsonMediaTypeName = "application/json";
 

@@ -9,6 +9,10 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
     {
         public List<MappingModel> Mappings { get; set; } = new List<MappingModel>();
 
+        public string TypeName { get; set; }
+
+        public string RefType { get; set; }
+
         public virtual void AddMapping(MappingModel mappingModel)
         {
             Mappings.Add(mappingModel);

@@ -11,6 +11,11 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
     {
         public string Key { get; set; }
 
+        /// <summary>
+        /// The parameter of the integration the mapping gives its value to.
+        /// </summary>
+        public string Target { get; set; }
+
         public string Value { get; set; }
 
         public ParameterMappingSourceType SourceType { get; set; }

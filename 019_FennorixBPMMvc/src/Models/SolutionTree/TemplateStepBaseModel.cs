@@ -106,6 +106,18 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         private Guid versionId;
         public Guid VersionId { get => versionId; set => versionId = value; }
 
+        public TemplateStepModel()
+        {
+        }
+
+        public TemplateStepModel(Guid templateId, Guid versionId, Guid id, Guid templateStepClassId)
+        {
+            TemplateId = templateId;
+            VersionId = versionId;
+            Id = id;
+            TemplateStepClassId = templateStepClassId;
+        }
+
         /// <summary>
         /// Explicit interface member: for a step the container is its version, so ContainerId is
         /// visible only through ITemplateItemModel.

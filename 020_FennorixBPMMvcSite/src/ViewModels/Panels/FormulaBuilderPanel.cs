@@ -18,7 +18,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// </summary>
     public class FormulaBuilderPanel : BPMPanel
     {
-        public FormulaBuilderPanel(FormulaOperationModel model)
+        public FormulaBuilderPanel(FormulaOperationModel model = null)
         {
             this.AllowSave = true;
             this.PanelType = PanelType.DialogFlow;

@@ -4,6 +4,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     using Fennorix.BPM.Mvc.Site.Properties;
     using Fennorix.Common;
     using Qframework.Common;
+    using Constants = Fennorix.Common.Constants;
     using Qframework.Web.Mvc;
     using Qframework.Web.Mvc.Models.CustomProperties;
     using System.Collections.Generic;

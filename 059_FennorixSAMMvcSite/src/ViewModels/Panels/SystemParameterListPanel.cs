@@ -7,6 +7,7 @@ using Fennorix.Mvc.Helpers;
 using Fennorix.SAM.Mvc.Helpers;
 using Fennorix.SAM.Mvc.Site.Properties;
 using Qframework.Common;
+using Constants = Fennorix.Common.Constants;
 using Qframework.Common.ExGlobalization;
 using Qframework.Web.Mvc.Models.CustomProperties;
 using Qframework.Web.Mvc.Models;

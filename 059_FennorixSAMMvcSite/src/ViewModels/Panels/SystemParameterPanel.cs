@@ -10,6 +10,7 @@ using Fennorix.SAM.Mvc.Helpers;
 using Fennorix.SAM.Mvc.Models;
 using Fennorix.SAM.Mvc.Site.Properties;
 using Qframework.Common;
+using Constants = Fennorix.Common.Constants;
 using Qframework.Common.ExGlobalization;
 using Qframework.Web.Mvc;
 using Qframework.Web.Mvc.Models.CustomProperties;
