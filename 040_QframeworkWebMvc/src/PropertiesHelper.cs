@@ -195,6 +195,8 @@ namespace Qframework.Web.Mvc
             var property = Init(new GenericSelectorPropertyModel(), name, label, groupName, tabOrder, scope, ControlType.ItemSelector);
             property.ExtendedControlType = ExtendedControlType.GenericSelector;
             property.Items = items ?? new List<SelectListItem>();
+            // The selector's options are its items (the formula builder adds the saved value to them).
+            property.ListOptions = property.Items;
             property.AllowMultiple = true;
             property.KeysLabel = keysLabel;
             property.EnableSorting = enableSorting;

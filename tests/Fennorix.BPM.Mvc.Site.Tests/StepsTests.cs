@@ -50,6 +50,8 @@ namespace Fennorix.BPM.Mvc.Site.Tests
 
                 var editable = Post(browser, "Steps/StepConfiguration", new Dictionary<string, string> { { "templateStepModel", step("false") } });
                 var readOnly = Post(browser, "Steps/StepConfiguration", new Dictionary<string, string> { { "templateStepModel", step("true") } });
+                var timedAction = Post(browser, "Steps/TaskTimedActions", new Dictionary<string, string> { { "templateVersionId", versionId }, { "panelType", "Modal" } });
+                var formula = Post(browser, "Steps/OperationFormula", new Dictionary<string, string> { { "model", "{\"Id\":\"" + stepId + "\",\"Operator\":\"Equals\",\"FirstOperand\":{\"ItemType\":\"Static\",\"ItemValue\":\"2\"}}" } });
 
                 Assert.Contains("data-step-config=\"StartEventConfigModel\"", editable);
                 Assert.Contains("name=\"Name\" value=\"Trip asked\" type=\"text\" />", editable);
@@ -57,6 +59,10 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Contains("name=\"TemplateStepClassId\" value=\"" + StartEventClass + "\"", editable);
                 Assert.Matches("data-temporary=\"new-1\" data-id=\"[0-9a-f-]{36}\"", editable);
                 Assert.Contains("name=\"Name\" value=\"Trip asked\" type=\"text\" readonly=\"readonly\"", readOnly);
+                Assert.Contains("data-module=\"StateMachineEditor\"", timedAction);
+                Assert.Contains("name=\"ActionClass\"", timedAction);
+                Assert.Contains("data-module=\"FormulaBuilderPanel\"", formula);
+                Assert.Contains("name=\"Id\" value=\"" + stepId + "\"", formula);
             }
         }
     }
