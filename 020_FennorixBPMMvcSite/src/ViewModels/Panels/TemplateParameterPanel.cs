@@ -6,6 +6,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     using Fennorix.BPM.Mvc.Site.Properties;
     using Fennorix.Common;
     using Qframework.Common;
+    using Constants = Fennorix.Common.Constants;
     using Qframework.Web.Mvc;
     using Qframework.Web.Mvc.Models;
     using Qframework.Web.Mvc.Models.CustomProperties;
