@@ -16,7 +16,7 @@ namespace Fennorix.BackEnd.Engine
 {
     /// <summary>
     /// Hands the queued notifications to the sender services: a mail goes to the SMTP sender
-    /// listener (ExternalServices/Service name="SenderListener" server, port; 127.0.0.1:7790 by
+    /// listener (ExternalServices/Service name="SenderListener" server, port; 127.0.0.1:7791 by
     /// default) with the configuration of the tenant's mail sender. Each send is synchronous.
     /// </summary>
     public sealed class SenderNotificationDispatcher
@@ -113,7 +113,7 @@ namespace Fennorix.BackEnd.Engine
             XmlNode service = FennorixSystemConfiguration.Instance.GetSectionSingleNode("ExternalServices");
             service = service == null ? null : service.SelectSingleNode("Service[@name='SenderListener']");
             string server = XmlHelper.GetAttributeValue(service, "server") ?? "127.0.0.1";
-            string port = XmlHelper.GetAttributeValue(service, "port") ?? "7790";
+            string port = XmlHelper.GetAttributeValue(service, "port") ?? "7791";
             return (SenderEndpoint)Activator.GetObject(typeof(SenderEndpoint), "tcp://" + server + ":" + port + "/SenderListener/smtp");
         }
     }

@@ -13,7 +13,7 @@ namespace Qframework.Messaging
     /// <summary>
     /// A service that sends notifications through senders of one type: it publishes a
     /// SenderEndpoint over .NET Remoting at tcp://host:port/SenderListener/&lt;type&gt; (appSettings
-    /// SenderListenerPort, default 7790; RenewSessionMode; SecurityProtocol, default Tls12).
+    /// SenderListenerPort, default 7791; RenewSessionMode; SecurityProtocol, default Tls12).
     /// </summary>
     public abstract class SenderListener : ServiceBase
     {
@@ -52,7 +52,7 @@ namespace Qframework.Messaging
         public void Start()
         {
             string port = ConfigurationManager.AppSettings["SenderListenerPort"];
-            IDictionary properties = new Hashtable { { "port", string.IsNullOrEmpty(port) ? 7790 : int.Parse(port) }, { "name", "SenderListener" }, { "bindTo", "127.0.0.1" } };
+            IDictionary properties = new Hashtable { { "port", string.IsNullOrEmpty(port) ? 7791 : int.Parse(port) }, { "name", "SenderListener" }, { "bindTo", "127.0.0.1" } };
             channel = new TcpChannel(properties, null, new BinaryServerFormatterSinkProvider { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full });
             ChannelServices.RegisterChannel(channel, false);
             RemotingServices.Marshal(new SenderEndpoint(this), "SenderListener/" + GetSenderType());

@@ -21,17 +21,23 @@ namespace Fennorix.Flows.Tests
     {
         private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
         private readonly IActionDispatcher dispatcher;
+        private readonly Guid session;
 
         public ClientTests(RunningHost host)
         {
             var node = new XmlDocument();
             node.LoadXml("<Service connectionMethod='Remoting' protocol='tcp' server='127.0.0.1' port='17778' namespace='Fennorix.Backend.BusinessActionsGateway' />");
             dispatcher = new ActionDispatcherFactory().GetDispatcher(node.DocumentElement);
+            session = dispatcher.ExecuteSync<Qframework.BackEnd.Messages.Security.SessionResponse>("GetNewSession", new Qframework.BackEnd.Messages.Security.SessionRequest
+            {
+                Credentials = Qframework.Client.Session.SessionManager.EncodeCredentials("administrator", "Fennorix.2026", null),
+                ToolName = "BPA"
+            }).SessionId;
         }
 
         private FlowResponse Start(TemplateVersionBuilder version)
         {
-            var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Client" };
+            var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Client", SessionId = session };
             var data = new DataMessageBase { DataId = version.Amount };
             data.AddValue("500");
             message.Data.Add(data);
@@ -51,7 +57,8 @@ namespace Fennorix.Flows.Tests
 
             FlowStepMessage task = dispatcher.ExecuteSync<List<FlowStepMessage>>("GetFlowWaitingSteps", new FlowRequest { FlowId = flow.FlowId }).Single();
             Assert.Equal("Review", task.Name);
-            dispatcher.ExecuteSync("Respond", new TaskMessage { FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, ResponseKey = "OK" }, typeof(Qframework.BackEnd.Messages.VoidResponse));
+            Assert.Equal(AdministratorId, dispatcher.ExecuteSync<FlowMessage>("GetFlowInfo", new FlowRequest { FlowId = flow.FlowId }).StarterUser);
+            dispatcher.ExecuteSync("Respond", new TaskMessage { FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, ResponseKey = "OK", SessionId = session }, typeof(Qframework.BackEnd.Messages.VoidResponse));
             new EngineAction().ProcessQueuedThreads();
 
             List<FlowThreadMessage> threads = dispatcher.ExecuteSync<List<FlowThreadMessage>>("GetFlowThreads", new FlowRequest { FlowId = flow.FlowId });
@@ -68,12 +75,12 @@ namespace Fennorix.Flows.Tests
             FlowResponse flow = Start(version);
             var content = Enumerable.Range(0, 70000).Select(i => (byte)(i * 7)).ToArray();
 
-            Guid id = dispatcher.ExecuteSync<Guid>("UploadNewAttachment", new AttachmentMessage { FlowId = flow.FlowId, Name = "report.bin", Content = content });
-            var request = new AttachmentRequest { FlowId = flow.FlowId, AttachId = id };
+            Guid id = dispatcher.ExecuteSync<Guid>("UploadNewAttachment", new AttachmentMessage { FlowId = flow.FlowId, Name = "report.bin", Content = content, SessionId = session });
+            var request = new AttachmentRequest { FlowId = flow.FlowId, AttachId = id, SessionId = session };
             Assert.Equal(content, dispatcher.ExecuteSync<AttachmentResponse>("DownloadAttachment", request).Content);
 
             dispatcher.ExecuteSync<AttachmentMessageBase>("CheckOutAttachment", request);
-            dispatcher.ExecuteSync("UploadAttachment", new AttachmentMessage { FlowId = flow.FlowId, AttachId = id, Content = new byte[] { 1, 2, 3 } }, typeof(Qframework.BackEnd.Messages.VoidResponse));
+            dispatcher.ExecuteSync("UploadAttachment", new AttachmentMessage { FlowId = flow.FlowId, AttachId = id, Content = new byte[] { 1, 2, 3 }, SessionId = session }, typeof(Qframework.BackEnd.Messages.VoidResponse));
             Assert.Equal(2, dispatcher.ExecuteSync<AttachmentMessageBase>("CheckInAttachment", request).AttachVersion);
             Assert.Equal(new byte[] { 1, 2, 3 }, dispatcher.ExecuteSync<AttachmentResponse>("DownloadAttachment", request).Content);
             request.AttachVersion = 1;

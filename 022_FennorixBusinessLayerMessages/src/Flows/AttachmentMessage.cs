@@ -9,8 +9,14 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// An attachment of a flow, with the task it is added or changed from.
     /// </summary>
     [Serializable]
-    public class AttachmentMessage : AttachmentMessageBase, IAttachmentRequest, IFlowRequest, ITaskRequest
+    public class AttachmentMessage : AttachmentMessageBase, IAttachmentRequest, IFlowRequest, ITaskRequest, Qframework.BackEnd.Messages.Interfaces.IRequestWithSession
     {
+        /// <summary>
+        /// The caller's session, which the host's pipeline hands to the action.
+        /// </summary>
+        [XmlAttribute]
+        public Guid SessionId { get; set; }
+
         [XmlAttribute]
         public Guid FlowId { get; set; }
 

@@ -12,8 +12,14 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// data, roles and attachments.
     /// </summary>
     [Serializable]
-    public class FlowMessage : InteractionMessage, IFlowRequest
+    public class FlowMessage : InteractionMessage, IFlowRequest, Qframework.BackEnd.Messages.Interfaces.IRequestWithSession
     {
+        /// <summary>
+        /// The caller's session, which the host's pipeline hands to the action.
+        /// </summary>
+        [XmlAttribute]
+        public Guid SessionId { get; set; }
+
         private List<AttachmentMessageBase> attachments = new List<AttachmentMessageBase>();
         private List<RoleMessageBase> roles = new List<RoleMessageBase>();
 

@@ -11,8 +11,14 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     /// the data, roles and attachments of the flow.
     /// </summary>
     [Serializable]
-    public class TaskMessage : InteractionMessage, IFlowRequest, ITaskRequest
+    public class TaskMessage : InteractionMessage, IFlowRequest, ITaskRequest, Qframework.BackEnd.Messages.Interfaces.IRequestWithSession
     {
+        /// <summary>
+        /// The caller's session, which the host's pipeline hands to the action.
+        /// </summary>
+        [XmlAttribute]
+        public Guid SessionId { get; set; }
+
         private List<AttachmentMessageBase> attachments = new List<AttachmentMessageBase>();
         private List<RoleMessageBase> roles = new List<RoleMessageBase>();
 
