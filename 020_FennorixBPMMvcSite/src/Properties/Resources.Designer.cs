@@ -7580,5 +7580,14 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("ProtectedPasswordSign", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ShowInFlow.
+        /// </summary>
+        public static string ShowInFlow {
+            get {
+                return ResourceManager.GetString("ShowInFlow", resourceCulture);
+            }
+        }
     }
 }

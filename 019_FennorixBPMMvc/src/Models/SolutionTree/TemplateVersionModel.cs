@@ -5,7 +5,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// <summary>
     /// A version of a template.
     /// </summary>
-    public class TemplateVersionModel : PackageBaseModel
+    public partial class TemplateVersionModel : PackageBaseModel
     {
         public bool IsBpmn { get; set; }
 
