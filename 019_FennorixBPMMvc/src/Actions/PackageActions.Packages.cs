@@ -181,7 +181,8 @@ namespace Fennorix.BPM.Mvc.Actions
         private static TemplateVersionModel ToVersionModel(TemplateVersionRequestResponse response)
         {
             var package = ToModel(response);
-            return new TemplateVersionModel { Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description, PackageType = PackageType.Version, CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, IsBpmn = response.IsBpmn };
+            return new TemplateVersionModel { Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description, PackageType = PackageType.Version, CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, IsBpmn = response.IsBpmn,
+                TemplateId = response.TemplateId, FlowFormConfig = ToFormConfigModel(response.FlowFormConfig), FlowEditFormConfig = ToFormConfigModel(response.FlowEditFormConfig) };
         }
 
         public async Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()

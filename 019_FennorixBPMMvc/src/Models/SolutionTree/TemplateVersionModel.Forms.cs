@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Fennorix.BPM.Mvc.Models.SolutionTree
@@ -7,6 +8,8 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// </summary>
     public partial class TemplateVersionModel
     {
+        public Guid TemplateId { get; set; }
+
         public TemplateFormConfigModel FlowFormConfig { get; set; }
 
         public TemplateFormConfigModel FlowEditFormConfig { get; set; }
