@@ -83,6 +83,10 @@ namespace Fennorix.BPM.Mvc.Actions
                     Description = row.IsNull("Description") ? null : row.Description, Label = row.IsNull("Label") ? null : row.Label, TabOrder = row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
             model.DataDomains = (response.DataDomains?.DataDomain ?? Enumerable.Empty<DataDomainMessage.DataDomainRow>())
                 .Select(row => new DataDomainModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description, MaxLength = row.MaxLength, MinValue = row.MinValue, MaxValue = row.MaxValue }).ToList();
+            model.CustomForms = (response.CustomForms?.CustomForm ?? Enumerable.Empty<CustomFormMessage.CustomFormRow>())
+                .Select(row => new TemplateCustomFormModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name }).ToList();
+            model.TemplateParameters = (response.TemplateParameters ?? new List<TemplateParameterMessage>())
+                .Select(parameter => new TemplateParameterModel { Id = parameter.Id, ContainerId = model.Id, Name = parameter.Name, ParameterType = parameter.ParameterType }).ToList();
             return model;
         }
 

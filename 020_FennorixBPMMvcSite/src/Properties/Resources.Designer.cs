@@ -7580,5 +7580,23 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("ProtectedPasswordSign", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Code.
+        /// </summary>
+        public static string Code {
+            get {
+                return ResourceManager.GetString("Code", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Operation code.
+        /// </summary>
+        public static string OperationCode {
+            get {
+                return ResourceManager.GetString("OperationCode", resourceCulture);
+            }
+        }
     }
 }

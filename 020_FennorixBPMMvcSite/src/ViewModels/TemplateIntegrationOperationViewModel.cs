@@ -11,7 +11,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels
     /// Data for one integration operation: its name, description, script code and script language,
     /// plus the components it can use.
     /// </summary>
-    public class TemplateIntegrationOperationViewModel
+    public partial class TemplateIntegrationOperationViewModel
     {
         #region Members
         private string _operationName;

@@ -7,7 +7,7 @@ namespace Fennorix.BusinessLayer.Models
     /// API creates to list its methods and generate their code.
     /// </summary>
     [Serializable]
-    public class IntegrationComponentDescriptorModel
+    public partial class IntegrationComponentDescriptorModel
     {
         public Guid IntegrationComponentId { get; set; }
 

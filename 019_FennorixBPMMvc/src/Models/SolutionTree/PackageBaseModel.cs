@@ -8,7 +8,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// <summary>
     /// A package tree item (package, template or template version) as the designer shows it.
     /// </summary>
-    public class PackageBaseModel
+    public partial class PackageBaseModel
     {
         public Guid Id { get; set; }
 

@@ -7,7 +7,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// <summary>
     /// A worklet of a template: code its steps run, with its components.
     /// </summary>
-    public class TemplateWorkletModel : ITemplateItemModel
+    public partial class TemplateWorkletModel : ITemplateItemModel
     {
         public Guid Id { get; set; }
         public Guid ContainerId { get; set; }

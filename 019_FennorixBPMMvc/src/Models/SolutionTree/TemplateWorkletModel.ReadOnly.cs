@@ -1,0 +1,10 @@
+namespace Fennorix.BPM.Mvc.Models.SolutionTree
+{
+    public partial class TemplateWorkletModel
+    {
+        public void SetReadOnlyMode()
+        {
+            IsReadOnly = true;
+        }
+    }
+}
