@@ -7589,5 +7589,23 @@ namespace Fennorix.BPM.Mvc.Site.Properties {
                 return ResourceManager.GetString("ShowInFlow", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Code.
+        /// </summary>
+        public static string Code {
+            get {
+                return ResourceManager.GetString("Code", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Operation code.
+        /// </summary>
+        public static string OperationCode {
+            get {
+                return ResourceManager.GetString("OperationCode", resourceCulture);
+            }
+        }
     }
 }
