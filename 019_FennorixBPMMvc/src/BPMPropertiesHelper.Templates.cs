@@ -49,13 +49,13 @@ namespace Fennorix.BPM.Mvc
             return new ParameterMappingsModel { Name = name, Label = label, GroupName = groupName, TabOrder = tabOrder, Scope = scope, CurrentItemId = currentItemId, RenderLabel = !string.IsNullOrEmpty(label) };
         }
 
-        public static TimeInfoPropertyModel CreateTimeInfoProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, Guid containerId, TimeInfo timeInfo,
-            bool allowRelative, TimeUnit defaultUnit, bool allowData)
+        public static TimeInfoPropertyModel CreateTimeInfoProperty(string name, string propertyName, string groupName, int position, ItemScope scope, Guid containerFlowId, TimeInfo valueToEvaluate,
+            bool valueToEvaluateIsDateTime, TimeUnit availableUnits, bool showMinutesPeriodOnHTML)
         {
             return new TimeInfoPropertyModel
             {
-                Name = name, Label = label, GroupName = groupName, TabOrder = tabOrder, Scope = scope, ContainerId = containerId, TimeInfo = timeInfo,
-                AllowRelative = allowRelative, DefaultUnit = defaultUnit, AllowData = allowData, RenderLabel = !string.IsNullOrEmpty(label)
+                Name = name, Label = propertyName, GroupName = groupName, TabOrder = position, Scope = scope, ContainerId = containerFlowId, TimeInfo = valueToEvaluate,
+                AllowRelative = valueToEvaluateIsDateTime, DefaultUnit = availableUnits, AllowData = showMinutesPeriodOnHTML, RenderLabel = !string.IsNullOrEmpty(propertyName)
             };
         }
 

@@ -12,19 +12,19 @@ namespace Fennorix.BPM.Mvc
     /// </summary>
     public static partial class BPMPropertiesHelper
     {
-        public static BPMPropertyModel CreateProperty(string name, string label, string groupName, int tabOrder, ItemScope scope, string value, string description = null)
+        public static BPMPropertyModel CreateProperty(string name, string propertyName, string groupName, int position, ItemScope scope, string value, string description = null)
         {
             return new BPMPropertyModel
             {
                 Name = name,
-                Label = label,
+                Label = propertyName,
                 GroupName = groupName,
-                TabOrder = tabOrder,
+                TabOrder = position,
                 Scope = scope,
                 Value = value,
                 ToolTip = description,
                 ControlType = ControlType.TextBox,
-                RenderLabel = !string.IsNullOrEmpty(label)
+                RenderLabel = !string.IsNullOrEmpty(propertyName)
             };
         }
 

@@ -1,5 +1,7 @@
 using System;
 using Fennorix.BusinessLayer.Messages.Organization;
+using Qframework.Common;
+using Qframework.Web.Mvc.Models;
 
 namespace Qframework.Web.Mvc
 {
@@ -7,25 +9,20 @@ namespace Qframework.Web.Mvc
     /// A user as the designer shows it (who checked out, who modified). It stands here, under the
     /// namespace its callers import, because it is made from the business layer's user message.
     /// </summary>
-    public class SimpleUserModel
+    public class SimpleUserModel : SimpleSecurityMemberModel
     {
         public SimpleUserModel()
         {
+            SecurityMemberType = SecurityMemberType.User;
         }
 
-        public SimpleUserModel(Guid id, string name)
+        public SimpleUserModel(Guid id, string name) : this()
         {
             Id = id;
             Name = name;
         }
 
-        public Guid Id { get; set; }
-
-        public string Name { get; set; }
-
         public string LoginName { get; set; }
-
-        public string Email { get; set; }
 
         public static SimpleUserModel From(SimpleUserMessage message)
         {

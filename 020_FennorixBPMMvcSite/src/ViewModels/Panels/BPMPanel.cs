@@ -10,7 +10,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
 	using Qframework.Web.Mvc.Models.CustomProperties;
 	using Qframework.Web.Mvc.Properties;
 
-	public abstract class BPMPanel : SimpleFormModel
+	public abstract partial class BPMPanel : SimpleFormModel
 	{
 		protected const string GeneralGroupName = "General";
 		protected const string HeaderGroupName = "Header";

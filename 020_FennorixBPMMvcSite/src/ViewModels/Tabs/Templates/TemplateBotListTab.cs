@@ -11,7 +11,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs.Templates
     /// Table of a template's bots; hidden columns carry bot fields to the client without showing
     /// them.
     /// </summary>
-    public class TemplateBotListTab : TabList
+    public partial class TemplateBotListTab : TabList
     {
         protected override List<ColumnModel> GetTableColumns()
         {
