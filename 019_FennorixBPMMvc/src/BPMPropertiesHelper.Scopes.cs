@@ -1,28 +1,45 @@
 using System;
 using System.Collections.Generic;
+using System.Web.Mvc;
 using Fennorix.BPM.Mvc.Models.CustomProperties;
-using Fennorix.BusinessLayer.Messages.Templates;
 using Qframework.Common;
+using Qframework.Web.Mvc.Models.CustomProperties;
+using static Fennorix.BusinessLayer.Messages.Templates.ScopeMessage;
 
 namespace Fennorix.BPM.Mvc
 {
+    /// <summary>
+    /// The properties of an item's scope over its flow (a bot's, a flow form's) and the radio
+    /// button lists of the template items' panels.
+    /// </summary>
     public static partial class BPMPropertiesHelper
     {
-        /// <summary>
-        /// The scope of a form or bot over the items of the flow <paramref name="containerFlowId"/>.
-        /// </summary>
         public static ItemsScopeModel CreateItemsScopeProperty(string name, string propertyName, string groupName, int position, ItemScope scope,
-            ScopeMessage.ScopeMessageAttachmentItem attachmentScope, List<ScopeMessage.ScopeMessageDataItem> dataScope, List<ScopeMessage.ScopeMessageRoleItem> rolesScope,
-            ScopeMessage.ScopeMessageCommentItem commentsScope, List<ScopeMessage.ScopeMessageOrderedGroup> orderedGroups = null, bool showManualSteps = true,
-            bool allowRequired = true, ExtendedItemScope extendedScope = ExtendedItemScope.None, Guid containerFlowId = default(Guid), bool showDataScope = true,
-            bool showCommentsScope = true)
+            ScopeMessageAttachmentItem attachmentScope, List<ScopeMessageDataItem> dataScope, List<ScopeMessageRoleItem> rolesScope, ScopeMessageCommentItem commentsScope,
+            List<ScopeMessageOrderedGroup> orderedGroups = null, bool showRequired = true, bool showInstances = true, ExtendedItemScope extendedScope = ExtendedItemScope.None,
+            Guid containerFlowId = default(Guid), bool showComments = true, bool showManualSteps = true)
         {
-            return new ItemsScopeModel
+            var property = new ItemsScopeModel
             {
-                Name = name, Label = propertyName, GroupName = groupName, TabOrder = position, Scope = scope, ControlType = ControlType.List, RenderLabel = !string.IsNullOrEmpty(propertyName),
-                AttachmentScope = attachmentScope, DataScope = dataScope, RolesScope = rolesScope, CommentsScope = commentsScope,
-                OrderedGroups = orderedGroups ?? new List<ScopeMessage.ScopeMessageOrderedGroup>(), ShowManualSteps = showManualSteps, AllowRequired = allowRequired,
-                ExtendedScope = extendedScope, ContainerFlowId = containerFlowId, ShowDataScope = showDataScope, ShowCommentsScope = showCommentsScope
+                Name = name, Label = propertyName, GroupName = groupName, TabOrder = position, Scope = scope, RenderLabel = !string.IsNullOrEmpty(propertyName),
+                AttachmentScope = attachmentScope, DataScope = dataScope, RolesScope = rolesScope, CommentsScope = commentsScope, OrderedGroups = orderedGroups,
+                ShowRequired = showRequired, ShowInstances = showInstances, ExtendedScope = extendedScope, ContainerFlowId = containerFlowId,
+                ShowComments = showComments, ShowManualSteps = showManualSteps
+            };
+            property.AddSubcomponents();
+            return property;
+        }
+
+        /// <summary>
+        /// Radio buttons of the given options, each showing its own subcomponent.
+        /// </summary>
+        public static BPMComplexRadioButtonListModel CreateComplexRadioButtonProperty(string name, string propertyName, string groupName, int position, ItemScope scope,
+            List<SelectListItem> listOptions = null)
+        {
+            return new BPMComplexRadioButtonListModel
+            {
+                Name = name, Label = propertyName, GroupName = groupName, TabOrder = position, Scope = scope, ControlType = ControlType.RadioButton,
+                RenderLabel = !string.IsNullOrEmpty(propertyName), ListOptions = listOptions
             };
         }
     }

@@ -1,54 +1,60 @@
 using System;
 using System.Collections.Generic;
-using Fennorix.BusinessLayer.Messages.Templates;
+using Newtonsoft.Json;
 using Qframework.Common;
 using Qframework.Web.Mvc.Models.CustomProperties;
+using static Fennorix.BusinessLayer.Messages.Templates.ScopeMessage;
 
 namespace Fennorix.BPM.Mvc.Models.CustomProperties
 {
     /// <summary>
-    /// What a form or bot may see and change of a flow: its attachments, data, roles, comments and ordered groups,
-    /// edited through its subcomponents, which follow the property's scope.
+    /// What an item may see and do of its flow's instance: its attachments, data, roles and
+    /// comments, each edited through its subcomponent (the part as JSON), against the data and
+    /// roles of the flow <see cref="ContainerFlowId"/>.
     /// </summary>
-    public class ItemsScopeModel : PropertyModel
+    public class ItemsScopeModel : BPMPropertyModel
     {
-        public ScopeMessage.ScopeMessageAttachmentItem AttachmentScope { get; set; }
-
-        public List<ScopeMessage.ScopeMessageDataItem> DataScope { get; set; }
-
-        public List<ScopeMessage.ScopeMessageRoleItem> RolesScope { get; set; }
-
-        public ScopeMessage.ScopeMessageCommentItem CommentsScope { get; set; }
-
-        public List<ScopeMessage.ScopeMessageOrderedGroup> OrderedGroups { get; set; }
-
+        public ScopeMessageAttachmentItem AttachmentScope { get; set; }
+        public List<ScopeMessageDataItem> DataScope { get; set; }
+        public List<ScopeMessageRoleItem> RolesScope { get; set; }
+        public ScopeMessageCommentItem CommentsScope { get; set; }
+        public List<ScopeMessageOrderedGroup> OrderedGroups { get; set; }
+        public bool ShowRequired { get; set; }
+        public bool ShowInstances { get; set; }
+        public ExtendedItemScope ExtendedScope { get; set; }
+        public Guid ContainerFlowId { get; set; }
+        public bool ShowComments { get; set; }
         public bool ShowManualSteps { get; set; }
 
-        public bool AllowRequired { get; set; }
-
-        public ExtendedItemScope ExtendedScope { get; set; }
-
-        public Guid ContainerFlowId { get; set; }
-
-        public bool ShowDataScope { get; set; }
-
-        public bool ShowCommentsScope { get; set; }
-
-        public bool ReadOnly { get; private set; }
-
-        public List<PropertyModel> SubcomponentModels { get; set; } = new List<PropertyModel>();
+        public List<PropertyModel> SubcomponentModels { get; } = new List<PropertyModel>();
 
         /// <summary>
-        /// Nothing of the scope may be changed: the subcomponents are lowered to VersionLevel as the property is.
+        /// A subcomponent for each part of the scope, named for it, its value the part as JSON.
+        /// </summary>
+        public void AddSubcomponents()
+        {
+            AddSubcomponent(nameof(AttachmentScope), AttachmentScope);
+            AddSubcomponent(nameof(DataScope), DataScope);
+            AddSubcomponent(nameof(RolesScope), RolesScope);
+            if (ShowComments)
+                AddSubcomponent(nameof(CommentsScope), CommentsScope);
+        }
+
+        /// <summary>
+        /// The scope and its parts are shown, not edited.
         /// </summary>
         public void SetReadOnlyMode()
         {
-            ReadOnly = true;
-            foreach (var subcomponent in SubcomponentModels)
+            foreach (var property in SubcomponentModels)
             {
-                if (subcomponent.Scope > ItemScope.VersionLevel)
-                    subcomponent.Scope = ItemScope.VersionLevel;
+                if (property.Scope > ItemScope.VersionLevel)
+                    property.Scope = ItemScope.VersionLevel;
             }
+        }
+
+        private void AddSubcomponent(string name, object part)
+        {
+            SubcomponentModels.Add(BPMPropertiesHelper.CreateProperty(name, string.Empty, GroupName, SubcomponentModels.Count, Scope, JsonConvert.SerializeObject(part)));
         }
     }
 }
