@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -117,7 +118,12 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public async Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTempModel", new { packageId = item.Id }));
+            var model = ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTempModel", new { packageId = item.Id }));
+            model.Bots = (await SessionManager.Connector.GetAsync<List<BotMessage>>("GetBots", new { packageId = item.Id }))
+                .ConvertAll(bot => new BotModel { Id = bot.Id, ContainerId = model.Id, Name = bot.Name, Description = bot.Description, ExecutableBy = bot.ExecutableBy });
+            model.Integrations = (await SessionManager.Connector.GetAsync<IntegrationMessage>("GetTemplateIntegrations", new { packageId = item.Id })).Integration.Rows.Cast<DataRow>()
+                .Select(row => new TemplateIntegrationModel { Id = new Guid((string)row["Id"]), ContainerId = model.Id, Name = (string)row["Name"], Description = row["Description"] as string }).ToList();
+            return model;
         }
 
         public Task<bool> IsPackageCheckedOutByUser(Guid packageId)

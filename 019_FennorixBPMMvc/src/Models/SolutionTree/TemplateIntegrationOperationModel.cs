@@ -15,7 +15,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// Describes one integration operation by its name, its code and the scripting language that
     /// code is written in.
     /// </summary>
-    public class TemplateIntegrationOperationModel
+    public partial class TemplateIntegrationOperationModel
     {
         private string description;
         private string operationCode;
