@@ -4,6 +4,7 @@ site's login page (typing, clicking), then runs the site's steps; each step save
 
     python3 tools/admin-browser.py organization http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
+    python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
 
 Where no page of the site holds the form of a JSON action (the site's scripts are absent), a plain HTML form
 of the action's fields is added to the page, filled by typing and sent by a click."""
@@ -118,6 +119,34 @@ def organization():
     open_page('SecurityRole/ShowSecurityRoles', 'roles')
 
 
+def designer():
+    """The package tree read, a template created and checked out, a data item and a role added through their panels, checked in, exported."""
+    root, tag = 'e4e28a10-960c-4078-bec7-6f9a3f93e940', uuid.uuid4().hex[:6]
+    name = 'Expenses ' + tag
+    open_page('QControls/GetPackageTree?parentId=' + root, 'package-tree')
+    t = form('Package/AddTemplate', [('element[ContainerId]', root), ('element[Name]', name), ('element[Description]', 'made in chromium'),
+         ('element[TemplatePatternId]', '00000000-0000-0000-0000-000000000000'), ('element[IsBpmn]', 'false'), ('element[CreateParentPackage]', 'false')], 'template-created')
+    template = re.search(r'"id":"([^"]+)"', t).group(1)
+    open_page('QControls/GetPackageTree?parentId=' + root, 'package-tree-after')
+    open_page('Package/CheckOutPackage?compatibleMode=false&packageId=' + template, 'checked-out')
+    items = {}
+    for panel, properties, key, value in (('Templates/TemplateDataPanel?packageId=', 'Templates/TemplateDataProperties', 'Data', 'Amount'),
+                                          ('Templates/RolePanel?templateId=', 'Templates/RolePanel', 'Roles', 'Approver')):
+        form(panel + template, [], key.lower() + '-panel')
+        type_into('input[name=Name]', value)
+        fields = json.loads(js("JSON.stringify([...document.querySelectorAll('input[name]')].filter(i => i.value && i.type != 'checkbox').map(i => ['element.' + i.name, i.value]))"))
+        reply = json.loads(form(properties.replace('RolePanel', 'TemplateRoleProperties'), [('containerId', template)] + fields, key.lower() + '-properties'))
+        items[key] = [reply.get('element', reply)]
+    working_copy = json.dumps(dict(Id=template, Name=name, **items))
+    form('Package/UpdateTemplateTemp', [('packageItem', working_copy), ('json', working_copy)], 'working-copy-saved')
+    open_page('Templates/DataList?templateId=' + template, 'data-list')
+    open_page('Templates/RoleList?templateId=' + template, 'role-list')
+    open_page('Package/CheckInPackageFromTemp?comment=From+chromium&packageId=' + template, 'checked-in')
+    exported = js("fetch('/Package/ExportPackageFile?packageFileName=export&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=%s').then(r => r.text())" % template)
+    js("document.body.innerText = %s" % json.dumps('Export of %s: %d characters\n%s' % (name, len(exported), exported[:1500])))
+    shot('exported')
+
+
 def system():
     """A tenant created, a system parameter changed, an SMTP sender saved, a made-up licence file refused."""
     tag = uuid.uuid4().hex[:6]
@@ -179,7 +208,7 @@ try:
     call('Page.enable', S[0]); call('DOM.enable', S[0])
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
-    click('#submit', 'logged-on')
-    organization() if steps == 'organization' else system()
+    click('#submit' if steps != 'designer' else '#loginButton', 'logged-on')
+    {'organization': organization, 'system': system, 'designer': designer}[steps]()
 finally:
     browser.kill()
