@@ -7,7 +7,7 @@ using Fennorix.BusinessLayer.Models;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
-    public class IntegrationActions : BPMActions
+    public partial class IntegrationActions : BPMActions
     {
         private static readonly Lazy<IntegrationActions> instance = new Lazy<IntegrationActions>(() => new IntegrationActions());
 

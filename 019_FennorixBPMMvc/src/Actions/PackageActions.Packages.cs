@@ -113,7 +113,11 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public async Task<TemplateVersionModel> GetTemplateVersionTemp(Guid templateId, Guid versionId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            return ToVersionModel(await SessionManager.Connector.GetAsync<TemplateVersionRequestResponse>("GetTemplateVersionTemp", new { templateId, versionId }));
+            var version = ToVersionModel(await SessionManager.Connector.GetAsync<TemplateVersionRequestResponse>("GetTemplateVersionTemp", new { templateId, versionId }));
+            // The back end answers CheckedOut to every user; the holder's own check-out is told here.
+            if (version.CheckoutBy != null && version.CheckoutBy.Id == SessionManager.SessionUserId)
+                version.CheckoutStatus = CheckoutStatus.CheckedOutByMe;
+            return version;
         }
 
         public async Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))

@@ -24,7 +24,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 
         protected static BackendActions BackendActions => BackendActions.Instance;
 
-        protected static IntegrationActions IntegrationActions => IntegrationActions.Instance;
+        protected IntegrationActions IntegrationActions => IntegrationActions.Instance;
 
         protected static BuiltInIntegrationActions BuiltInIntegrationActions => BuiltInIntegrationActions.Instance;
 

@@ -13,7 +13,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// serializable for binary or session storage.
     /// </summary>
     [Serializable]
-    public class TemplateParameterModel : ITemplateItemModel
+    public partial class TemplateParameterModel : ITemplateItemModel
     {
         #region Fields
 

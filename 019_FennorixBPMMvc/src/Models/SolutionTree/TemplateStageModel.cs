@@ -8,7 +8,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
     /// Stage of a template as exchanged with the design screens; ContainerId holds the owner id,
     /// and the time limits may be null when unset.
     /// </summary>
-    public class TemplateStageModel
+    public partial class TemplateStageModel
     {
         /// <summary>
         /// Fixed sentinel id standing for "end the current stage" rather than a real stage; it is a

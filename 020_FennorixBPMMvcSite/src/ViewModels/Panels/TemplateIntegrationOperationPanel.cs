@@ -13,6 +13,11 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     {
         public TemplateIntegrationOperationPanel(TemplateIntegrationOperationViewModel model)
         {
+            Build(model);
+        }
+
+        private void Build(TemplateIntegrationOperationViewModel model)
+        {
             PanelType = PanelType.PropertiesWithSave;
             AllowSave = true;
             HeaderPropertyName = "TemplateIntegrationOperation";

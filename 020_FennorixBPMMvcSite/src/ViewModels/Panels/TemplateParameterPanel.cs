@@ -18,9 +18,14 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
     /// Builds the property form for a template parameter: general fields plus a composite
     /// "parameter type" row holding a type combo box and a configure button.
     /// </summary>
-    public class TemplateParameterPanel : BPMPanel
+    public partial class TemplateParameterPanel : BPMPanel
     {
         public TemplateParameterPanel(TemplateParameterModel model, bool isReadOnly)
+        {
+            Build(model, isReadOnly);
+        }
+
+        private void Build(TemplateParameterModel model, bool isReadOnly)
         {
             this.ModuleName = Constants.TEMPLATE_PARAMETER_CORE;
             this.HeaderPropertyName = Constants.NAME_PROPERTY;

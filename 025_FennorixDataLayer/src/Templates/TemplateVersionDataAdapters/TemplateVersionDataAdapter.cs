@@ -238,7 +238,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             string column = formType == FormType.FlowEditForm ? "flow_edit_form_config" : "flow_form_config";
             var message = Qframework.Common.SerializationUtility.XmlToObject<FormConfigurationMessage>((string)DataAccessHelper.ExecuteScalar(
                 "SELECT " + column + " FROM template_version WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", templateVersion.Id)));
-            FormConfiguration configuration = null;
+            FormConfiguration configuration = new FormConfiguration();
             if (message != null)
             {
                 configuration = new FormConfiguration

@@ -1,0 +1,7 @@
+namespace Fennorix.Shared.Mvc.Site.Models.Repository
+{
+    public class RepositoryLogSource
+    {
+        public PanelUpdate PanelUpdate { get; set; }
+    }
+}
