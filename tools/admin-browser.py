@@ -143,7 +143,8 @@ def designer():
     open_page('Templates/RoleList?templateId=' + template, 'role-list')
     open_page('Package/CheckInPackageFromTemp?comment=From+chromium&packageId=' + template, 'checked-in')
     exported = js("fetch('/Package/ExportPackageFile?packageFileName=export&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=%s').then(r => r.text())" % template)
-    js("document.body.innerText = %s" % json.dumps('Export of %s: %d characters\n%s' % (name, len(exported), exported[:1500])))
+    js("document.body.innerText = %s" % json.dumps('Export of %s: %d characters, holds Amount: %s, Approver: %s\n%s' % (
+        name, len(exported), '<Name>Amount</Name>' in exported, '<Name>Approver</Name>' in exported, exported[:1500])))
     shot('exported')
 
 
