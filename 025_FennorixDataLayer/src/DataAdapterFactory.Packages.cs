@@ -36,7 +36,9 @@ namespace Fennorix.DataLayer
 
         public TemplateVersionDataAdapter GetTemplateVersionDataAdapter(Guid tenantId)
         {
-            return new TemplateVersionDataAdapter { TenantId = tenantId };
+            TemplateVersionDataAdapter adapter = Qframework.Common.DataLayer.DataAccessHelper.ProviderType == Qframework.Common.DataLayer.DataProvider.SqlServer ? new TemplateVersionDataAdapterSql2005() : new TemplateVersionDataAdapter();
+            adapter.TenantId = tenantId;
+            return adapter;
         }
 
         public TemplateDataDataAdapter GetTemplateDataDataAdapter(Guid tenantId)

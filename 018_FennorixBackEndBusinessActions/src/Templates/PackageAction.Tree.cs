@@ -1102,7 +1102,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 IsError = connection.IsError,
                 IsTimeOut = connection.IsTimeOut,
                 IsAssociation = connection.IsAssociation,
-                GraphicConfigurationXml = ToDocument(connection.GraphicConfigurationXml),
+                GraphicConfigurationXml = connection.GraphicConfigurationXml,
             };
         }
 
@@ -1120,7 +1120,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 IsError = message.IsError,
                 IsTimeOut = message.IsTimeOut,
                 IsAssociation = message.IsAssociation,
-                GraphicConfigurationXml = FromDocument(message.GraphicConfigurationXml),
+                GraphicConfigurationXml = message.GraphicConfigurationXml,
             };
         }
 

@@ -41,6 +41,33 @@ namespace Fennorix.BusinessLayer.Templates
         public Guid CustomFormId { get; set; }
 
         /// <summary>
+        /// The custom form of <see cref="CustomFormId"/>; null when the step has none.
+        /// </summary>
+        public CustomForm CustomForm
+        {
+            get { return CustomFormId == Guid.Empty ? null : new CustomForm(CustomFormId); }
+            set { CustomFormId = value == null ? Guid.Empty : value.Id; }
+        }
+
+        /// <summary>
+        /// The step's <see cref="Scope"/> XML read as a scope.
+        /// </summary>
+        public TemplateInteractionScope TemplateStepScope
+        {
+            get { return new TemplateInteractionScope(Scope); }
+        }
+
+        public string HelpText { get; set; }
+
+        public bool RequiresSignature { get; set; }
+
+        public bool SendsNotifications { get; set; }
+
+        public Guid TaskManagerId { get; set; }
+
+        public Guid AlternativeAddresseeId { get; set; }
+
+        /// <summary>
         /// The template roles a user step is addressed to.
         /// </summary>
         public List<Guid> AddresseeRoles { get; set; } = new List<Guid>();

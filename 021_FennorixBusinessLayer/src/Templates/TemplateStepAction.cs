@@ -1,4 +1,6 @@
 using System;
+using System.Xml;
+using Fennorix.Common;
 
 namespace Fennorix.BusinessLayer.Templates
 {
@@ -8,5 +10,12 @@ namespace Fennorix.BusinessLayer.Templates
     public class TemplateStepAction
     {
         public Guid Id { get; set; }
+
+        public ActionType ActionClass { get; set; }
+
+        /// <summary>
+        /// When the action fires (a date or an interval), as XML.
+        /// </summary>
+        public XmlDocument TimeInfo { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using Qframework.Common;
 
 namespace Fennorix.BusinessLayer.Templates
@@ -28,7 +29,9 @@ namespace Fennorix.BusinessLayer.Templates
 
         public bool IsAssociation { get; set; }
 
-        public string GraphicConfigurationXml { get; set; }
+        public Guid TemplateStepConnectionId { get { return Id; } }
+
+        public XmlDocument GraphicConfigurationXml { get; set; }
 
         public TemplateStepConnection Copy(GuidCopyManager copyManager)
         {

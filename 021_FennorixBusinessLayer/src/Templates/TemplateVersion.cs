@@ -61,6 +61,26 @@ namespace Fennorix.BusinessLayer.Templates
         public string GraphicConfiguration { get; set; }
 
         /// <summary>
+        /// <see cref="GraphicConfiguration"/> as a document; null when the version has no drawing.
+        /// </summary>
+        public System.Xml.XmlDocument GraphicConfigurationXml
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(GraphicConfiguration))
+                    return null;
+                var document = new System.Xml.XmlDocument();
+                document.LoadXml(GraphicConfiguration);
+                return document;
+            }
+        }
+
+        /// <summary>
+        /// The storage the version's row names.
+        /// </summary>
+        public Guid StorageId { get; set; }
+
+        /// <summary>
         /// The graph as the designer wrote it (XML).
         /// </summary>
         public string GraphXml { get; set; }

@@ -18,6 +18,13 @@ namespace Qframework.Common.Exceptions
 		{
 		}
 
+		/// <summary>
+		/// The object of that kind with that id was not found.
+		/// </summary>
+		public ObjectNotFoundException(string objectType, Guid id) : base(objectType + " " + id)
+		{
+		}
+
 		protected ObjectNotFoundException(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}

@@ -10,6 +10,20 @@ namespace Fennorix.BusinessLayer.Templates.Items
     {
         private List<ValidationMapping> validationMappings = new List<ValidationMapping>();
 
+        public FormConfiguration()
+        {
+        }
+
+        /// <summary>
+        /// With emptyScope the form starts with a scope that names no data, role or attachment (the
+        /// inlet form a guest fills), rather than with none.
+        /// </summary>
+        public FormConfiguration(bool emptyScope)
+        {
+            if (emptyScope)
+                Scope = "<ScopeMessage />";
+        }
+
         public CustomForm CustomForm { get; set; }
 
         public string Scope { get; set; }

@@ -25,6 +25,22 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             return scope.OuterXml;
         }
 
+        /// <summary>
+        /// The scope XML of a step's or form's scope; null for none.
+        /// </summary>
+        public static string GetXmlFromScope(TemplateInteractionScope scope)
+        {
+            return scope == null ? null : scope.Xml;
+        }
+
+        /// <summary>
+        /// The custom form's id as an SQL literal, or NULL.
+        /// </summary>
+        protected static string GetCustomFormIdSqlString(CustomForm customForm)
+        {
+            return customForm == null ? "NULL" : DataAccessHelper.GetString(customForm.Id);
+        }
+
         private PackageDataAdapter Packages
         {
             get { return new PackageDataAdapter { TenantId = TenantId }; }
@@ -60,6 +76,14 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             if (version.Container == null && version.Template != null)
                 version.Container = new BusinessLayer.Packages.Package(version.TemplateId);
             Packages.Update(version, context);
+            UpdateTemplateVersionTable(version, context);
+        }
+
+        /// <summary>
+        /// Stores the version's own columns.
+        /// </summary>
+        protected virtual void UpdateTemplateVersionTable(TemplateVersion version, DataAccessContext context)
+        {
             DataAccessHelper.ExecuteNonQuery("INSERT INTO template_version (id, template_id, is_draft, is_bpmn, is_ai_generated, allow_start_as_guest, graphic_configuration, graph_xml) " +
                                              "VALUES (@id, @template, @draft, @bpmn, @ai, @guest, @graphic, @graph) ON CONFLICT (id) DO UPDATE SET " +
                                              "is_draft = EXCLUDED.is_draft, allow_start_as_guest = EXCLUDED.allow_start_as_guest, " +
@@ -140,7 +164,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                         IsError = reader.GetBoolean(7),
                         IsTimeOut = reader.GetBoolean(8),
                         IsAssociation = reader.GetBoolean(9),
-                        GraphicConfigurationXml = Text(reader, 10),
+                        GraphicConfigurationXml = reader.IsDBNull(10) ? null : Document(reader.GetString(10)),
                     });
             }
         }
@@ -153,38 +177,56 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             DataAccessHelper.ExecuteNonQuery("DELETE FROM template_step WHERE tenant_id = @tenant AND version_id = @id", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "id", version.Id));
             foreach (var step in version.Steps)
-                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, " +
-                                                 "parent_step_id, stage_id, referenced_worklet_id, custom_form_id) VALUES (@id, @tenant, @version, @class, @name, @description, @configuration, " +
-                                                 "@graphic, @responses, @scope, @parent, @stage, @worklet, @form)", context,
-                    DataAccessHelper.CreateParameter(context, "id", step.Id == Guid.Empty ? (step.Id = Guid.NewGuid()) : step.Id),
-                    DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", version.Id),
-                    DataAccessHelper.CreateParameter(context, "class", step.TemplateStepClassId), DataAccessHelper.CreateParameter(context, "name", step.Name),
-                    DataAccessHelper.CreateParameter(context, "description", step.Description), DataAccessHelper.CreateParameter(context, "configuration", step.Configuration),
-                    DataAccessHelper.CreateParameter(context, "graphic", step.GraphicConfiguration), DataAccessHelper.CreateParameter(context, "responses", step.Responses),
-                    DataAccessHelper.CreateParameter(context, "scope", step.Scope), DataAccessHelper.CreateParameter(context, "parent", Nullable(step.ParentStepId)),
-                    DataAccessHelper.CreateParameter(context, "stage", Nullable(step.StageId)), DataAccessHelper.CreateParameter(context, "worklet", Nullable(step.ReferencedWorkletId)),
-                    DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)));
-            foreach (var step in version.Steps)
-                for (int position = 0; position < step.AddresseeRoles.Count; position++)
-                    DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_addressee (step_id, position, role_id) VALUES (@step, @position, @role)", context,
-                        DataAccessHelper.CreateParameter(context, "step", step.Id), DataAccessHelper.CreateParameter(context, "position", position),
-                        DataAccessHelper.CreateParameter(context, "role", step.AddresseeRoles[position]));
+                UpdateTemplateStep(version, step, context);
             foreach (var connection in version.Connections)
-                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_connection (id, tenant_id, version_id, name, from_step_id, from_connector, to_step_id, to_connector, " +
-                                                 "is_default, is_error, is_timeout, is_association, graphic_configuration) VALUES (@id, @tenant, @version, @name, @from, @fromConnector, " +
-                                                 "@to, @toConnector, @default, @error, @timeout, @association, @graphic)", context,
-                    DataAccessHelper.CreateParameter(context, "id", connection.Id == Guid.Empty ? (connection.Id = Guid.NewGuid()) : connection.Id),
-                    DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", version.Id),
-                    DataAccessHelper.CreateParameter(context, "name", connection.Name), DataAccessHelper.CreateParameter(context, "from", connection.FromTemplateStepId),
-                    DataAccessHelper.CreateParameter(context, "fromConnector", connection.FromTemplateStepConnectorId), DataAccessHelper.CreateParameter(context, "to", connection.ToTemplateStepId),
-                    DataAccessHelper.CreateParameter(context, "toConnector", connection.ToTemplateStepConnectorId), DataAccessHelper.CreateParameter(context, "default", connection.IsDefault),
-                    DataAccessHelper.CreateParameter(context, "error", connection.IsError), DataAccessHelper.CreateParameter(context, "timeout", connection.IsTimeOut),
-                    DataAccessHelper.CreateParameter(context, "association", connection.IsAssociation), DataAccessHelper.CreateParameter(context, "graphic", connection.GraphicConfigurationXml));
+            {
+                if (connection.IsAssociation)
+                    InsertTemplateStepAssociation(version, connection, context);
+                else
+                    InsertTemplateStepConnection(version, connection, context);
+            }
+        }
+
+        protected virtual void InsertTemplateStepConnection(TemplateVersion version, TemplateStepConnection connection, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_connection (id, tenant_id, version_id, name, from_step_id, from_connector, to_step_id, to_connector, " +
+                                             "is_default, is_error, is_timeout, is_association, graphic_configuration) VALUES (@id, @tenant, @version, @name, @from, @fromConnector, " +
+                                             "@to, @toConnector, @default, @error, @timeout, @association, @graphic)", context,
+                DataAccessHelper.CreateParameter(context, "id", connection.Id == Guid.Empty ? (connection.Id = Guid.NewGuid()) : connection.Id),
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", version.Id),
+                DataAccessHelper.CreateParameter(context, "name", connection.Name), DataAccessHelper.CreateParameter(context, "from", connection.FromTemplateStepId),
+                DataAccessHelper.CreateParameter(context, "fromConnector", connection.FromTemplateStepConnectorId), DataAccessHelper.CreateParameter(context, "to", connection.ToTemplateStepId),
+                DataAccessHelper.CreateParameter(context, "toConnector", connection.ToTemplateStepConnectorId), DataAccessHelper.CreateParameter(context, "default", connection.IsDefault),
+                DataAccessHelper.CreateParameter(context, "error", connection.IsError), DataAccessHelper.CreateParameter(context, "timeout", connection.IsTimeOut),
+                DataAccessHelper.CreateParameter(context, "association", connection.IsAssociation),
+                DataAccessHelper.CreateParameter(context, "graphic", connection.GraphicConfigurationXml == null ? null : connection.GraphicConfigurationXml.OuterXml));
+        }
+
+        /// <summary>
+        /// An association (a connection drawn to an artifact) is stored as a connection with its flag.
+        /// </summary>
+        protected virtual void InsertTemplateStepAssociation(TemplateVersion version, TemplateStepConnection connection, DataAccessContext context)
+        {
+            InsertTemplateStepConnection(version, connection, context);
+        }
+
+        /// <summary>
+        /// Timed actions are kept in the step's configuration, so the base stores none apart.
+        /// </summary>
+        protected virtual void UpdateTemplateStepAction(TemplateStepAction timedAction, TemplateStep ts, DataAccessContext context)
+        {
         }
 
         private static string Text(IDataReader reader, int i)
         {
             return reader.IsDBNull(i) ? null : reader.GetString(i);
+        }
+
+        private static System.Xml.XmlDocument Document(string xml)
+        {
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml(xml);
+            return document;
         }
 
         private static Guid Id(IDataReader reader, int i)
@@ -235,9 +277,8 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         /// </summary>
         public virtual void FillFormConfiguration(TemplateVersion templateVersion, FormType formType, DataAccessContext context)
         {
-            string column = formType == FormType.FlowEditForm ? "flow_edit_form_config" : "flow_form_config";
             var message = Qframework.Common.SerializationUtility.XmlToObject<FormConfigurationMessage>((string)DataAccessHelper.ExecuteScalar(
-                "SELECT " + column + " FROM template_version WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", templateVersion.Id)));
+                "SELECT " + FormColumn(formType) + " FROM template_version WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", templateVersion.Id)));
             FormConfiguration configuration = new FormConfiguration();
             if (message != null)
             {
@@ -256,10 +297,25 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
 
         public virtual void UpdateFormConfiguration(TemplateVersion templateVersion, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE template_version SET flow_form_config = @flow, flow_edit_form_config = @edit WHERE id = @id", context,
-                DataAccessHelper.CreateParameter(context, "flow", ToXml(templateVersion.FlowFormConfiguration)),
-                DataAccessHelper.CreateParameter(context, "edit", ToXml(templateVersion.FlowEditFormConfiguration)),
-                DataAccessHelper.CreateParameter(context, "id", templateVersion.Id));
+            UpdateTemplateVersionForm(templateVersion.TemplateId, templateVersion.Id, FormType.FlowForm, templateVersion.FlowFormConfiguration, context);
+            UpdateTemplateVersionForm(templateVersion.TemplateId, templateVersion.Id, FormType.FlowEditForm, templateVersion.FlowEditFormConfiguration, context);
+        }
+
+        /// <summary>
+        /// Stores the version's form of that type.
+        /// </summary>
+        protected virtual void UpdateTemplateVersionForm(Guid templateId, Guid versionId, FormType formType, FormConfiguration formConfiguration, DataAccessContext context)
+        {
+            DataAccessHelper.ExecuteNonQuery("UPDATE template_version SET " + FormColumn(formType) + " = @form WHERE id = @id", context,
+                DataAccessHelper.CreateParameter(context, "form", ToXml(formConfiguration)), DataAccessHelper.CreateParameter(context, "id", versionId));
+        }
+
+        /// <summary>
+        /// The column of the version's row that holds the form of that type: the edit form's, or the start form's.
+        /// </summary>
+        private static string FormColumn(FormType formType)
+        {
+            return formType == FormType.FlowEditForm ? "flow_edit_form_config" : "flow_form_config";
         }
 
         private static string ToXml(FormConfiguration configuration)
@@ -280,16 +336,35 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         }
 
         /// <summary>
-        /// Replaces one step of the version; a step without an id is added with a new one.
+        /// Stores one step of the version in place of its row, or as a new row; a step without an id
+        /// is given a new one.
         /// </summary>
-        public virtual void UpdateTemplateStep(TemplateVersion templateVersion, TemplateStep templateStep, DataAccessContext context)
+        public virtual void UpdateTemplateStep(TemplateVersion templateVersion, TemplateStep step, DataAccessContext context)
         {
-            FillSteps(templateVersion, context);
-            templateVersion.Steps.RemoveAll(s => s.Id == templateStep.Id);
-            if (templateStep.Id == Guid.Empty)
-                templateStep.Id = Guid.NewGuid();
-            templateVersion.Steps.Add(templateStep);
-            UpdateSteps(templateVersion, context);
+            if (step.Id == Guid.Empty)
+                step.Id = Guid.NewGuid();
+            Func<IDataParameter[]> parameters = () => new[]
+            {
+                DataAccessHelper.CreateParameter(context, "id", step.Id),
+                DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", templateVersion.Id),
+                DataAccessHelper.CreateParameter(context, "class", step.TemplateStepClassId), DataAccessHelper.CreateParameter(context, "name", step.Name),
+                DataAccessHelper.CreateParameter(context, "description", step.Description), DataAccessHelper.CreateParameter(context, "configuration", step.Configuration),
+                DataAccessHelper.CreateParameter(context, "graphic", step.GraphicConfiguration), DataAccessHelper.CreateParameter(context, "responses", step.Responses),
+                DataAccessHelper.CreateParameter(context, "scope", step.Scope), DataAccessHelper.CreateParameter(context, "parent", Nullable(step.ParentStepId)),
+                DataAccessHelper.CreateParameter(context, "stage", Nullable(step.StageId)), DataAccessHelper.CreateParameter(context, "worklet", Nullable(step.ReferencedWorkletId)),
+                DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)),
+            };
+            if (DataAccessHelper.ExecuteNonQuery("UPDATE template_step SET version_id = @version, step_class_id = @class, name = @name, description = @description, " +
+                                                 "configuration = @configuration, graphic_configuration = @graphic, responses = @responses, scope = @scope, parent_step_id = @parent, " +
+                                                 "stage_id = @stage, referenced_worklet_id = @worklet, custom_form_id = @form WHERE id = @id AND tenant_id = @tenant", context, parameters()) <= 0)
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, " +
+                                                 "parent_step_id, stage_id, referenced_worklet_id, custom_form_id) VALUES (@id, @tenant, @version, @class, @name, @description, @configuration, " +
+                                                 "@graphic, @responses, @scope, @parent, @stage, @worklet, @form)", context, parameters());
+            DataAccessHelper.ExecuteNonQuery("DELETE FROM template_step_addressee WHERE step_id = @step", context, DataAccessHelper.CreateParameter(context, "step", step.Id));
+            for (int position = 0; position < step.AddresseeRoles.Count; position++)
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_addressee (step_id, position, role_id) VALUES (@step, @position, @role)", context,
+                    DataAccessHelper.CreateParameter(context, "step", step.Id), DataAccessHelper.CreateParameter(context, "position", position),
+                    DataAccessHelper.CreateParameter(context, "role", step.AddresseeRoles[position]));
         }
 
         public virtual void FillStepValidations(TemplateVersion templateVersion, TemplateStep templateStep, DataAccessContext context)

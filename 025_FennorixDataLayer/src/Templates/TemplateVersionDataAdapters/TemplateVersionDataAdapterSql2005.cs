@@ -80,7 +80,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             if (forceInsert)
             {
                 DataAccessHelper.ExecuteNonQuery(Resources.TsVersionStepInsert +
-                                                 Resources.FsFilterForTenant + TenantId + Resources.QueryClosingParentheses + Resources.FieldsDelimiter +
+                                                 Resources.SqlQuote + TenantId + Resources.SqlQuote + Resources.FieldsDelimiter +
                                                      Resources.SqlQuote + templateStep.TemplateStepClassId.ToString() + Resources.SqlQuote + Resources.FieldsDelimiter +
                                                      Resources.SqlQuote + DataAccessHelper.StringClean(templateStep.Name, 256) + Resources.SqlQuote + Resources.FieldsDelimiter +
                                                      Resources.SqlQuote + DataAccessHelper.StringClean(templateStep.Description) + Resources.SqlQuote + Resources.FieldsDelimiter +
@@ -134,7 +134,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             if (forceInsert)
             {
                 DataAccessHelper.ExecuteNonQuery(Resources.IafInsert +
-                                                 Resources.FsFilterForTenant + TenantId + Resources.QueryClosingParentheses + Resources.FieldsDelimiter + Resources.SqlQuote + ts.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + timedAction.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + (byte)timedAction.ActionClass + Resources.SqlQuote + Resources.FieldsDelimiter + DataAccessHelper.StringXml(timedAction.TimeInfo.OuterXml) + Resources.FieldValueDelClosePar, context);
+                                                 Resources.SqlQuote + TenantId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + ts.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + timedAction.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + (byte)timedAction.ActionClass + Resources.SqlQuote + Resources.FieldsDelimiter + DataAccessHelper.StringXml(timedAction.TimeInfo.OuterXml) + Resources.FieldValueDelClosePar, context);
             }
         }
 
@@ -148,14 +148,14 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         {
             DataAccessHelper.ExecuteNonQuery(Resources.CnVersionVersionConnectionDelete + TenantId + Resources.CnFromStep + templateStepConnection.FromTemplateStepId + Resources.CnToStep + templateStepConnection.ToTemplateStepId + Resources.TscGraphicsConfiguration + DataAccessHelper.StringXml(templateStepConnection.GraphicConfigurationXml.OuterXml) + Resources.TscId + templateStepConnection.TemplateStepConnectionId + Resources.CnFromConnector + DataAccessHelper.StringClean(templateStepConnection.FromTemplateStepConnectorId) + Resources.CnToConnector + DataAccessHelper.StringClean(templateStepConnection.ToTemplateStepConnectorId) + Resources.CnConnectionEnd, context);
 
-            DataAccessHelper.ExecuteNonQuery(Resources.CnInsert + TenantId + Resources.FsEndQuery + Resources.SqlQuote + version.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + version.TemplateId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + templateStepConnection.TemplateStepConnectionId + Resources.QueryClosingParentheses, context);
+            DataAccessHelper.ExecuteNonQuery(Resources.CnInsert + TenantId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + version.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + version.TemplateId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + templateStepConnection.TemplateStepConnectionId + Resources.QueryClosingParentheses, context);
         }
 
         protected override void InsertTemplateStepAssociation(TemplateVersion version, TemplateStepConnection templateStepConnection, DataAccessContext context)
         {
             DataAccessHelper.ExecuteNonQuery(Resources.CnVersionVersionConnectionDelete + TenantId + Resources.CnFromStep + templateStepConnection.FromTemplateStepId + Resources.CnToStep + templateStepConnection.ToTemplateStepId + Resources.TscGraphicsConfiguration + DataAccessHelper.StringXml(templateStepConnection.GraphicConfigurationXml.OuterXml) + Resources.TscId + templateStepConnection.TemplateStepConnectionId + Resources.CnFromConnector + DataAccessHelper.StringClean(templateStepConnection.FromTemplateStepConnectorId) + Resources.CnToConnector + DataAccessHelper.StringClean(templateStepConnection.ToTemplateStepConnectorId) + Resources.CnAssociationEnd, context);
 
-            DataAccessHelper.ExecuteNonQuery(Resources.CnInsert + TenantId + Resources.FsEndQuery + Resources.SqlQuote + version.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + version.TemplateId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + templateStepConnection.TemplateStepConnectionId + Resources.QueryClosingParentheses, context);
+            DataAccessHelper.ExecuteNonQuery(Resources.CnInsert + TenantId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + version.Id + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + version.TemplateId + Resources.SqlQuote + Resources.FieldsDelimiter + Resources.SqlQuote + templateStepConnection.TemplateStepConnectionId + Resources.QueryClosingParentheses, context);
         }
 
 
