@@ -8,37 +8,14 @@ site's login page (typing, clicking), then runs the site's steps; each step save
 
 Where no page of the site holds the form of a JSON action (the site's scripts are absent), a plain HTML form
 of the action's fields is added to the page, filled by typing and sent by a click."""
-import base64, json, os, re, subprocess, sys, tempfile, time, uuid
+import base64, json, os, re, sys, time, uuid
+from chromium_pipe import start, call
 
 steps, site, out = sys.argv[1], sys.argv[2].rstrip('/'), sys.argv[3]
 os.makedirs(out, exist_ok=True)
-to_browser_r, to_browser_w = os.pipe()
-from_browser_r, from_browser_w = os.pipe()
-browser = subprocess.Popen(
-    ['/usr/lib/chromium/chromium', '--headless', '--no-sandbox', '--disable-gpu', '--remote-debugging-pipe', '--window-size=1280,900',
-     '--user-data-dir=' + tempfile.mkdtemp(), 'about:blank'],
-    close_fds=False, stdin=subprocess.DEVNULL, stdout=subprocess.DEVNULL, stderr=subprocess.DEVNULL,
-    preexec_fn=lambda: [os.dup2(fd, target) for fd, target in ((os.dup(to_browser_r), 3), (os.dup(from_browser_w), 4))])
-reader = os.fdopen(from_browser_r, 'rb')
-next_id, buffer, S = [0], b'', [None]
+browser = start()
+S = [None]
 count = [0]
-
-def call(method, session=None, **params):
-    global buffer
-    next_id[0] += 1
-    message = {'id': next_id[0], 'method': method, 'params': params}
-    if session:
-        message['sessionId'] = session
-    os.write(to_browser_w, json.dumps(message).encode() + b'\0')
-    while True:
-        while b'\0' not in buffer:
-            buffer += reader.read1(65536)
-        raw, buffer = buffer.split(b'\0', 1)
-        reply = json.loads(raw)
-        if reply.get('id') == next_id[0]:
-            if 'error' in reply:
-                raise RuntimeError(method + ': ' + str(reply['error']))
-            return reply.get('result', {})
 
 def js(expr):
     return call('Runtime.evaluate', S[0], expression=expr, awaitPromise=True)['result'].get('value')

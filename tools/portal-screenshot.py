@@ -6,37 +6,12 @@ logs on at the portal's login page, opens each page given and saves a PNG of it.
 
 e.g. PAGE = Flow/TemplateSelect; the files are OUT_DIR/1-login.png, OUT_DIR/2-<page>.png, ...
 The log-on leaves the security provider out: the back end does not resolve a provider-qualified user name yet."""
-import base64, json, os, subprocess, sys, tempfile, time
+import base64, json, os, sys, time
+from chromium_pipe import start, call
 
 site, out, user, password, pages = sys.argv[1].rstrip('/'), sys.argv[2], sys.argv[3], sys.argv[4], sys.argv[5:]
 os.makedirs(out, exist_ok=True)
-to_browser_r, to_browser_w = os.pipe()
-from_browser_r, from_browser_w = os.pipe()
-browser = subprocess.Popen(
-    ['/usr/lib/chromium/chromium', '--headless', '--no-sandbox', '--disable-gpu', '--remote-debugging-pipe', '--window-size=1280,900',
-     '--user-data-dir=' + tempfile.mkdtemp(), 'about:blank'],
-    close_fds=False, stdin=subprocess.DEVNULL, stdout=subprocess.DEVNULL, stderr=subprocess.DEVNULL,
-    preexec_fn=lambda: [os.dup2(fd, target) for fd, target in ((os.dup(to_browser_r), 3), (os.dup(from_browser_w), 4))])
-reader = os.fdopen(from_browser_r, 'rb')
-next_id, buffer = [0], b''
-
-
-def call(method, session=None, **params):
-    global buffer
-    next_id[0] += 1
-    message = {'id': next_id[0], 'method': method, 'params': params}
-    if session:
-        message['sessionId'] = session
-    os.write(to_browser_w, json.dumps(message).encode() + b'\0')
-    while True:
-        while b'\0' not in buffer:
-            buffer += reader.read1(65536)
-        raw, buffer = buffer.split(b'\0', 1)
-        reply = json.loads(raw)
-        if reply.get('id') == next_id[0]:
-            if 'error' in reply:
-                raise RuntimeError(method + ': ' + str(reply['error']))
-            return reply.get('result', {})
+browser = start()
 
 
 def open_page(session, url):

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Web.Http;
 using Fennorix.Backend.API.Filters;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 
@@ -9,8 +10,8 @@ namespace Fennorix.Backend.API.Controllers
 {
     /// <summary>
     /// The process designer's template panels: whether the user holds a package checked out, a
-    /// template's or a package's working copy, the search of the package tree and the calendars a
-    /// template's stages may follow.
+    /// template's or a package's working copy (the package's with its bots and integrations), the
+    /// search of the package tree and the calendars a template's stages may follow.
     /// </summary>
     public partial class WebSiteController
     {
@@ -35,7 +36,10 @@ namespace Fennorix.Backend.API.Controllers
         [PackageValidation(PackageOperation.View)]
         public PackageRequestResponse GetPackageTempModel(Guid packageId)
         {
-            return PackageAction.GetPackageTemp(new SimplePackageRequestResponse(packageId));
+            var workingCopy = PackageAction.GetPackageTemp(new SimplePackageRequestResponse(packageId));
+            workingCopy.Bots = new BotAction(ActionId).GetBots(new SimplePackageRequestResponse(packageId));
+            workingCopy.Integrations = new TemplateIntegrationAction(ActionId).GetTemplateIntegrations(new SimplePackageRequestResponse(packageId));
+            return workingCopy;
         }
 
         [HttpPost]

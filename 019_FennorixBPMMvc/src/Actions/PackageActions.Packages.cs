@@ -122,10 +122,10 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public async Task<PackageBaseModel> GetPackageTempModel(SimplePackageRequest item, CancellationToken cancellationToken = default(CancellationToken))
         {
-            var model = ToModel(await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTempModel", new { packageId = item.Id }));
-            model.Bots = (await SessionManager.Connector.GetAsync<List<BotMessage>>("GetBots", new { packageId = item.Id }))
-                .ConvertAll(bot => new BotModel { Id = bot.Id, ContainerId = model.Id, Name = bot.Name, Description = bot.Description, ExecutableBy = bot.ExecutableBy });
-            model.Integrations = (await SessionManager.Connector.GetAsync<IntegrationMessage>("GetTemplateIntegrations", new { packageId = item.Id })).Integration.Rows.Cast<DataRow>()
+            var response = await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTempModel", new { packageId = item.Id });
+            var model = ToModel(response);
+            model.Bots = response.Bots.ConvertAll(bot => new BotModel { Id = bot.Id, ContainerId = model.Id, Name = bot.Name, Description = bot.Description, ExecutableBy = bot.ExecutableBy });
+            model.Integrations = response.Integrations.Integration.Rows.Cast<DataRow>()
                 .Select(row => new TemplateIntegrationModel { Id = new Guid((string)row["Id"]), ContainerId = model.Id, Name = (string)row["Name"], Description = row["Description"] as string }).ToList();
             return model;
         }

@@ -5,7 +5,8 @@ using System.Xml.Serialization;
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
     /// <summary>
-    /// A package with its content: its template data, roles, data domains, custom forms and parameters, and the packages under it.
+    /// A package with its content: its template data, roles, data domains, custom forms and parameters, and the packages under it;
+    /// the designer's working copy carries its bots and integrations too.
     /// </summary>
     [Serializable]
     [XmlInclude(typeof(TemplateRequestResponse))]
@@ -30,6 +31,10 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public DataDomainMessage DataDomains { get; set; }
 
         public List<TemplateParameterMessage> TemplateParameters { get; set; }
+
+        public List<BotMessage> Bots { get; set; }
+
+        public IntegrationMessage Integrations { get; set; }
 
         public List<PackageRequestResponse> SubItems { get; set; }
     }
