@@ -72,6 +72,8 @@ namespace Fennorix.Export
                         ToTemplateStepConnectorId = connection.ToTemplateStepConnectorId,
                         IsDefault = connection.IsDefault,
                         IsError = connection.IsError,
+                        IsAssociation = connection.IsAssociation,
+                        GraphicConfigurationXml = connection.GraphicConfigurationXml?.OuterXml,
                     }).ToList(),
                 };
             }
@@ -119,6 +121,8 @@ namespace Fennorix.Export
                             ToTemplateStepConnectorId = connection.ToTemplateStepConnectorId,
                             IsDefault = connection.IsDefault,
                             IsError = connection.IsError,
+                            IsAssociation = connection.IsAssociation,
+                            GraphicConfigurationXml = ToDocument(connection.GraphicConfigurationXml),
                         }).ToList(),
                     };
                     break;

@@ -154,6 +154,9 @@ namespace Fennorix.BackEnd.Tests
             var step = new TemplateStepMessage { Id = Guid.NewGuid(), Name = "Approve", TemplateStepClassId = Guid.NewGuid() };
             step.AddresseeRoles.Add(new Guid(sourceTemplate.TemplateRoles.TemplateRole[0].Id));
             workingCopy.Steps.Add(step);
+            var drawing = new System.Xml.XmlDocument();
+            drawing.LoadXml("<Connection />");
+            workingCopy.Connections.Add(new Fennorix.BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage { Id = Guid.NewGuid(), FromTemplateStepId = step.Id, ToTemplateStepId = step.Id, GraphicConfigurationXml = drawing });
             workingCopy.SessionId = sessionId;
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("UpdatePackageTemp", workingCopy);
             dispatcher.ExecuteSync<SimplePackageRequestResponse>("CheckInPackage", new PackageRequestResponse(workingCopy.PackageId) { SessionId = sessionId });
@@ -180,7 +183,9 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal(original.TemplateData.TemplateData.Select(d => d.Name), copy.TemplateData.TemplateData.Select(d => d.Name));
             Assert.Equal(original.TemplateRoles.TemplateRole.Select(r => r.Name), copy.TemplateRoles.TemplateRole.Select(r => r.Name));
             Assert.Equal("1.0", Assert.Single(copy.SubItems).Name);
-            var copiedStep = Assert.Single(dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = copy.SubItems[0].PackageId, SessionId = sessionId }).Steps);
+            var copiedGraph = dispatcher.ExecuteSync<TemplateVersionRequestResponse>("GetTemplateVersionGraphInfo", new SimpleTemplateVersionRequestResponse { PackageId = copy.SubItems[0].PackageId, SessionId = sessionId });
+            var copiedStep = Assert.Single(copiedGraph.Steps);
+            Assert.Equal("<Connection />", Assert.Single(copiedGraph.Connections).GraphicConfigurationXml.OuterXml);
             Assert.Equal(new Guid(copy.TemplateRoles.TemplateRole[0].Id), Assert.Single(copiedStep.AddresseeRoles));
             var copied = new SimplePackageRequestResponse(copy.PackageId) { SessionId = sessionId };
             Assert.Equal("<Erp />", dispatcher.ExecuteSync<IntegrationMessage>("GetTemplateIntegrationItems", copied).Integration.Rows[0]["Configuration"]);
