@@ -28,6 +28,17 @@ namespace Qframework.Common
             }
         }
 
+        /// <summary>
+        /// The XML text as a document; an empty document for no text.
+        /// </summary>
+        public static XmlDocument ToDocument(string xml)
+        {
+            var document = new XmlDocument();
+            if (!string.IsNullOrEmpty(xml))
+                document.LoadXml(xml);
+            return document;
+        }
+
         public static XmlDocument ObjectToXml(object value)
         {
             var document = new XmlDocument();

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Messages.Templates.Actions;
 using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
+using Qframework.Common;
 
 namespace Fennorix.Export
 {
@@ -101,9 +101,9 @@ namespace Fennorix.Export
                             Description = step.Description,
                             TemplateStepClassId = step.TemplateStepClassId,
                             ParentTemplateStepId = step.ParentTemplateStepId == Guid.Empty ? (Guid?)null : step.ParentTemplateStepId,
-                            ConfigurationXml = ToDocument(step.ConfigurationXml),
-                            GraphicConfigurationXml = ToDocument(step.GraphicConfigurationXml),
-                            ResponsesXml = ToDocument(step.ResponsesXml),
+                            ConfigurationXml = SerializationUtility.ToDocument(step.ConfigurationXml),
+                            GraphicConfigurationXml = SerializationUtility.ToDocument(step.GraphicConfigurationXml),
+                            ResponsesXml = SerializationUtility.ToDocument(step.ResponsesXml),
                             Scope = step.Scope,
                             CustomFormId = step.CustomFormId,
                             StageId = step.StageId,
@@ -122,7 +122,7 @@ namespace Fennorix.Export
                             IsDefault = connection.IsDefault,
                             IsError = connection.IsError,
                             IsAssociation = connection.IsAssociation,
-                            GraphicConfigurationXml = ToDocument(connection.GraphicConfigurationXml),
+                            GraphicConfigurationXml = SerializationUtility.ToDocument(connection.GraphicConfigurationXml),
                         }).ToList(),
                     };
                     break;
@@ -162,12 +162,5 @@ namespace Fennorix.Export
             return items == null ? new List<T>() : new List<T> { items };
         }
 
-        private static XmlDocument ToDocument(string xml)
-        {
-            var document = new XmlDocument();
-            if (!string.IsNullOrEmpty(xml))
-                document.LoadXml(xml);
-            return document;
-        }
     }
 }

@@ -36,9 +36,10 @@ namespace Fennorix.Backend.API.Controllers
         [PackageValidation(PackageOperation.View)]
         public PackageRequestResponse GetPackageTempModel(Guid packageId)
         {
-            var workingCopy = PackageAction.GetPackageTemp(new SimplePackageRequestResponse(packageId));
-            workingCopy.Bots = new BotAction(ActionId).GetBots(new SimplePackageRequestResponse(packageId));
-            workingCopy.Integrations = new TemplateIntegrationAction(ActionId).GetTemplateIntegrations(new SimplePackageRequestResponse(packageId));
+            var package = new SimplePackageRequestResponse(packageId);
+            var workingCopy = PackageAction.GetPackageTemp(package);
+            workingCopy.Bots = new BotAction(ActionId).GetBots(package);
+            workingCopy.Integrations = new TemplateIntegrationAction(ActionId).GetTemplateIntegrations(package);
             return workingCopy;
         }
 

@@ -750,8 +750,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 versionResponse.FlowEditFormConfig = Fennorix.DataLayer.Templates.TemplateVersionDataAdapters.TemplateVersionDataAdapter.ToMessage(version.FlowEditFormConfiguration);
                 versionResponse.Steps = version.Steps.ConvertAll(ToStepMessage);
                 versionResponse.Connections = version.Connections.ConvertAll(ToConnectionMessage);
-                versionResponse.GraphicConfigurationXml = version.GraphicConfiguration == null ? null : ToDocument(version.GraphicConfiguration);
-                versionResponse.GraphicXml = version.GraphXml == null ? null : ToDocument(version.GraphXml);
+                versionResponse.GraphicConfigurationXml = version.GraphicConfiguration == null ? null : SerializationUtility.ToDocument(version.GraphicConfiguration);
+                versionResponse.GraphicXml = version.GraphXml == null ? null : SerializationUtility.ToDocument(version.GraphXml);
             }
         }
 
@@ -1058,9 +1058,9 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 TemplateStepClassId = step.TemplateStepClassId,
                 ParentTemplateStepId = step.ParentStepId == Guid.Empty ? (Guid?)null : step.ParentStepId,
                 CustomFormId = step.CustomFormId,
-                ConfigurationXml = ToDocument(step.Configuration),
-                GraphicConfigurationXml = ToDocument(step.GraphicConfiguration),
-                ResponsesXml = ToDocument(step.Responses),
+                ConfigurationXml = SerializationUtility.ToDocument(step.Configuration),
+                GraphicConfigurationXml = SerializationUtility.ToDocument(step.GraphicConfiguration),
+                ResponsesXml = SerializationUtility.ToDocument(step.Responses),
                 Scope = string.IsNullOrEmpty(step.Scope) ? null : SerializationUtility.XmlToObject<ScopeMessage>(step.Scope),
                 StageId = step.StageId,
                 ReferencedWorkletId = step.ReferencedWorkletId,
@@ -1122,14 +1122,6 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 IsAssociation = message.IsAssociation,
                 GraphicConfigurationXml = message.GraphicConfigurationXml,
             };
-        }
-
-        private static XmlDocument ToDocument(string xml)
-        {
-            var document = new XmlDocument();
-            if (!string.IsNullOrEmpty(xml))
-                document.LoadXml(xml);
-            return document;
         }
 
         private static string FromDocument(XmlDocument document)

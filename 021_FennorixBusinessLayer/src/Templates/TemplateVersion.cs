@@ -65,14 +65,7 @@ namespace Fennorix.BusinessLayer.Templates
         /// </summary>
         public System.Xml.XmlDocument GraphicConfigurationXml
         {
-            get
-            {
-                if (string.IsNullOrEmpty(GraphicConfiguration))
-                    return null;
-                var document = new System.Xml.XmlDocument();
-                document.LoadXml(GraphicConfiguration);
-                return document;
-            }
+            get { return string.IsNullOrEmpty(GraphicConfiguration) ? null : SerializationUtility.ToDocument(GraphicConfiguration); }
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
+using Qframework.Common;
 
 namespace Fennorix.BusinessLayer.Messages.Templates
 {
@@ -66,18 +67,10 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            configurationXml = ToDocument(serializedXml?[0]);
-            graphicConfigurationXml = ToDocument(serializedXml?[1]);
-            responsesXml = ToDocument(serializedXml?[2]);
+            configurationXml = SerializationUtility.ToDocument(serializedXml?[0]);
+            graphicConfigurationXml = SerializationUtility.ToDocument(serializedXml?[1]);
+            responsesXml = SerializationUtility.ToDocument(serializedXml?[2]);
             serializedXml = null;
-        }
-
-        internal static XmlDocument ToDocument(string xml)
-        {
-            var document = new XmlDocument();
-            if (!string.IsNullOrEmpty(xml))
-                document.LoadXml(xml);
-            return document;
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            GraphicXml = serializedGraphicXml == null ? null : TemplateStepMessage.ToDocument(serializedGraphicXml);
+            GraphicXml = serializedGraphicXml == null ? null : Qframework.Common.SerializationUtility.ToDocument(serializedGraphicXml);
             serializedGraphicXml = null;
         }
     }

@@ -57,7 +57,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates.Actions
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            GraphicConfigurationXml = serializedGraphicConfiguration == null ? null : TemplateStepMessage.ToDocument(serializedGraphicConfiguration);
+            GraphicConfigurationXml = serializedGraphicConfiguration == null ? null : Qframework.Common.SerializationUtility.ToDocument(serializedGraphicConfiguration);
             serializedGraphicConfiguration = null;
         }
     }

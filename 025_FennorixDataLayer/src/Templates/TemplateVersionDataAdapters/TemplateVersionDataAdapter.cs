@@ -164,7 +164,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                         IsError = reader.GetBoolean(7),
                         IsTimeOut = reader.GetBoolean(8),
                         IsAssociation = reader.GetBoolean(9),
-                        GraphicConfigurationXml = reader.IsDBNull(10) ? null : Document(reader.GetString(10)),
+                        GraphicConfigurationXml = reader.IsDBNull(10) ? null : Qframework.Common.SerializationUtility.ToDocument(reader.GetString(10)),
                     });
             }
         }
@@ -220,13 +220,6 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         private static string Text(IDataReader reader, int i)
         {
             return reader.IsDBNull(i) ? null : reader.GetString(i);
-        }
-
-        private static System.Xml.XmlDocument Document(string xml)
-        {
-            var document = new System.Xml.XmlDocument();
-            document.LoadXml(xml);
-            return document;
         }
 
         private static Guid Id(IDataReader reader, int i)
@@ -343,8 +336,13 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         {
             if (step.Id == Guid.Empty)
                 step.Id = Guid.NewGuid();
-            Func<IDataParameter[]> parameters = () => new[]
-            {
+            DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, " +
+                                             "parent_step_id, stage_id, referenced_worklet_id, custom_form_id) VALUES (@id, @tenant, @version, @class, @name, @description, @configuration, " +
+                                             "@graphic, @responses, @scope, @parent, @stage, @worklet, @form) ON CONFLICT (id) DO UPDATE SET version_id = EXCLUDED.version_id, " +
+                                             "step_class_id = EXCLUDED.step_class_id, name = EXCLUDED.name, description = EXCLUDED.description, configuration = EXCLUDED.configuration, " +
+                                             "graphic_configuration = EXCLUDED.graphic_configuration, responses = EXCLUDED.responses, scope = EXCLUDED.scope, parent_step_id = EXCLUDED.parent_step_id, " +
+                                             "stage_id = EXCLUDED.stage_id, referenced_worklet_id = EXCLUDED.referenced_worklet_id, custom_form_id = EXCLUDED.custom_form_id " +
+                                             "WHERE template_step.tenant_id = EXCLUDED.tenant_id", context,
                 DataAccessHelper.CreateParameter(context, "id", step.Id),
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", templateVersion.Id),
                 DataAccessHelper.CreateParameter(context, "class", step.TemplateStepClassId), DataAccessHelper.CreateParameter(context, "name", step.Name),
@@ -352,14 +350,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                 DataAccessHelper.CreateParameter(context, "graphic", step.GraphicConfiguration), DataAccessHelper.CreateParameter(context, "responses", step.Responses),
                 DataAccessHelper.CreateParameter(context, "scope", step.Scope), DataAccessHelper.CreateParameter(context, "parent", Nullable(step.ParentStepId)),
                 DataAccessHelper.CreateParameter(context, "stage", Nullable(step.StageId)), DataAccessHelper.CreateParameter(context, "worklet", Nullable(step.ReferencedWorkletId)),
-                DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)),
-            };
-            if (DataAccessHelper.ExecuteNonQuery("UPDATE template_step SET version_id = @version, step_class_id = @class, name = @name, description = @description, " +
-                                                 "configuration = @configuration, graphic_configuration = @graphic, responses = @responses, scope = @scope, parent_step_id = @parent, " +
-                                                 "stage_id = @stage, referenced_worklet_id = @worklet, custom_form_id = @form WHERE id = @id AND tenant_id = @tenant", context, parameters()) <= 0)
-                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, " +
-                                                 "parent_step_id, stage_id, referenced_worklet_id, custom_form_id) VALUES (@id, @tenant, @version, @class, @name, @description, @configuration, " +
-                                                 "@graphic, @responses, @scope, @parent, @stage, @worklet, @form)", context, parameters());
+                DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)));
             DataAccessHelper.ExecuteNonQuery("DELETE FROM template_step_addressee WHERE step_id = @step", context, DataAccessHelper.CreateParameter(context, "step", step.Id));
             for (int position = 0; position < step.AddresseeRoles.Count; position++)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_addressee (step_id, position, role_id) VALUES (@step, @position, @role)", context,
