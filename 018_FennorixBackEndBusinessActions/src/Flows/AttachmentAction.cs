@@ -23,7 +23,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
     /// The attachments of the flows: upload, download, check-out and check-in with versions,
     /// properties, deletion.
     /// </summary>
-    public class AttachmentAction : FlowActionBase
+    public partial class AttachmentAction : FlowActionBase
     {
         public AttachmentAction()
         {

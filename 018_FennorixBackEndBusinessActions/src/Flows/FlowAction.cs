@@ -21,7 +21,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
     /// <summary>
     /// Starts flows and reads them: their data, roles, steps and threads.
     /// </summary>
-    public class FlowAction : FlowActionBase
+    public partial class FlowAction : FlowActionBase
     {
         public FlowAction()
         {

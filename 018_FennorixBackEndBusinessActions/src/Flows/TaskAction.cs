@@ -21,7 +21,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
     /// <summary>
     /// The tasks of the flows: the assignments of their user steps, read and responded.
     /// </summary>
-    public class TaskAction : FlowActionBase
+    public partial class TaskAction : FlowActionBase
     {
         public TaskAction()
         {
