@@ -504,7 +504,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
             using (var context = new DataAccessContext())
             {
                 var package = this.LoadPackage(req.PackageId, context);
-                package.Owner = new User(req.Owner);
+                package.Owner = new User(req.Owner == Guid.Empty ? this.UserId : req.Owner);
                 package.ModifiedBy = new User(this.UserId);
                 this.Packages.UpdateOwnerInfo(package, context);
                 this.Packages.WriteLogEntry(LogSource, "UpdateOwner", this.UserId, package.Id, null, null, req.Comment, context);
