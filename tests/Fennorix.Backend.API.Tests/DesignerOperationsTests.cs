@@ -77,5 +77,16 @@ namespace Fennorix.Backend.API.Tests
             Assert.Equal(new[] { "TemplateId", "VersionId", "TemplateName", "VersionName" }, columns.Select(c => (string)c));
             Assert.Equal(service.url, designer.Post<string>("SetWebServiceUrl", service));
         }
+
+        [Fact]
+        public void TheAIAssistantIsDeactivatedWhereNoLicenceGivesCreditsAndTheBuiltInContentIsEmpty()
+        {
+            var designer = Designer();
+
+            Assert.Equal("Deactivated", designer.Get<string>("AIAssistant/Status"));
+            Assert.False(designer.Get<bool>("IsAIAssistantEnabled"));
+            Assert.Empty(designer.Get<JArray>("GetBuiltInIntegrations", new { groupId = Guid.NewGuid() }));
+            Assert.Empty(designer.Get<JArray>("GetConnectionParameterTypes", new { groupId = Guid.NewGuid() }));
+        }
     }
 }

@@ -39,7 +39,7 @@ namespace Microsoft.SharePoint.Client
 
         public void Load<T>(T clientObject) where T : ClientObject
         {
-            AddQuery(() => clientObject.Fill(Get(clientObject.Path)));
+            AddQuery(() => clientObject.Fill(Get(clientObject.Path, clientObject.Body)));
         }
 
         /// <summary>
@@ -60,14 +60,26 @@ namespace Microsoft.SharePoint.Client
             pendingQueries.Add(query);
         }
 
-        internal JToken Get(string relativePath)
+        /// <summary>
+        /// The JSON the site's REST endpoint answers: a GET, or a POST of the body where one is given.
+        /// </summary>
+        internal JToken Get(string relativePath, JToken body = null)
         {
             var request = (HttpWebRequest)WebRequest.Create(Url.TrimEnd('/') + "/_api/" + relativePath);
-            request.Method = "GET";
+            request.Method = body == null ? "GET" : "POST";
             request.Accept = "application/json;odata=nometadata";
             if (AuthenticationMode != ClientAuthenticationMode.Anonymous)
             {
                 request.Credentials = Credentials;
+            }
+
+            if (body != null)
+            {
+                request.ContentType = "application/json;odata=nometadata";
+                using (var writer = new StreamWriter(request.GetRequestStream()))
+                {
+                    writer.Write(body.ToString());
+                }
             }
 
             using (var response = (HttpWebResponse)request.GetResponse())
@@ -104,6 +116,11 @@ namespace Microsoft.SharePoint.Client
         public ClientRuntimeContext Context { get; }
 
         internal string Path { get; }
+
+        /// <summary>
+        /// What a load posts to the object's path (null: the object is read with a GET).
+        /// </summary>
+        internal virtual JToken Body => null;
 
         internal abstract void Fill(JToken json);
     }

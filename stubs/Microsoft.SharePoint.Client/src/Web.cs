@@ -52,6 +52,8 @@ namespace Microsoft.SharePoint.Client
 
         public ContentTypeCollection ContentTypes { get; }
 
+        public ListItemCollection GetItems(CamlQuery query) => new ListItemCollection(Context, Path + "/GetItems", query);
+
         internal override void Fill(JToken json)
         {
             Id = (Guid)json["Id"];

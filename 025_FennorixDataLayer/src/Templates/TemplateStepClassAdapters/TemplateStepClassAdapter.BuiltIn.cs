@@ -9,7 +9,7 @@ namespace Fennorix.DataLayer.Templates.TemplateStepClassAdapters
 {
     /// <summary>
     /// The built-in integrations and connection parameter types are the installation's content
-    /// that its maker ships; this installation stores none, so none can be read.
+    /// that its maker ships; this installation stores none: their lists are empty, a lookup finds none.
     /// </summary>
     public partial class TemplateStepClassAdapter : IBuiltInIntegrationDataAdapter, IConnectionParameterTypeDataAdapter
     {
@@ -24,17 +24,17 @@ namespace Fennorix.DataLayer.Templates.TemplateStepClassAdapters
 
         public void FillVersion(BuiltInIntegrationVersion version, DataAccessContext context) { throw NotStored(); }
 
-        public List<BuiltInIntegrationGroup> GetBuiltInIntegrationGroups(DataAccessContext context) { throw NotStored(); }
+        public List<BuiltInIntegrationGroup> GetBuiltInIntegrationGroups(DataAccessContext context) { return new List<BuiltInIntegrationGroup>(); }
 
-        public List<BuiltInIntegration> GetBuiltInIntegrations(Guid groupId, DataAccessContext context) { throw NotStored(); }
+        public List<BuiltInIntegration> GetBuiltInIntegrations(Guid groupId, DataAccessContext context) { return new List<BuiltInIntegration>(); }
 
-        public BuiltInIntegrationVersion GetVersion(Guid integrationId, Guid versionId, DataAccessContext context) { throw NotStored(); }
+        public BuiltInIntegrationVersion GetVersion(Guid integrationId, Guid versionId, DataAccessContext context) { return null; }
 
-        public BuiltInIntegrationVersion GetDefaultVersion(Guid integrationId, DataAccessContext context) { throw NotStored(); }
+        public BuiltInIntegrationVersion GetDefaultVersion(Guid integrationId, DataAccessContext context) { return null; }
 
-        public List<ConnectionParameterType> GetAllForGroup(Guid builtInIntegrationGroupId, DataAccessContext context) { throw NotStored(); }
+        public List<ConnectionParameterType> GetAllForGroup(Guid builtInIntegrationGroupId, DataAccessContext context) { return new List<ConnectionParameterType>(); }
 
-        public ConnectionParameterType Get(Guid id, DataAccessContext context) { throw NotStored(); }
+        public ConnectionParameterType Get(Guid id, DataAccessContext context) { return null; }
 
         public ConnectionParameterType Fill(ConnectionParameterType parameterType, DataAccessContext context) { throw NotStored(); }
     }
