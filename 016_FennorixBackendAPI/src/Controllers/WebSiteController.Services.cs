@@ -290,6 +290,14 @@ namespace Fennorix.Backend.API.Controllers
             return StatisticsAction.GetFlowTrackingById(flowId);
         }
 
+        [HttpPut]
+        [ActionName("GetFlowTracking")]
+        [Session(ToolOperation.WebSite)]
+        public StageTrackingResponse GetFlowTrackingOfRequest(FlowRequest request)
+        {
+            return GetFlowTracking(request.FlowId);
+        }
+
         #endregion
 
         #region TemplateChartAction
