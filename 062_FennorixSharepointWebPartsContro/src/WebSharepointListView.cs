@@ -241,18 +241,18 @@ namespace Fennorix.Sharepoint.WebParts.Controls
                 string scriptGlobalBlock = Fennorix.Sharepoint.WebParts.BusinessLayer.FennorixConfig.GetGlobalScriptBlock();
                 scriptGlobalBlock = scriptGlobalBlock.Replace("$FennorixUrl", FennorixUrl);
                 if (scriptGlobalBlock != null && scriptGlobalBlock != string.Empty)
-                    Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNick", scriptGlobalBlock);
+                    Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNick", scriptGlobalBlock, true);
             }
             // The key is fixed, so when there are several controls only the first control's
             // elementId is registered.
             string var = "var elementId = '{0}';";
             string block = string.Format(var, this.ClientID);
-            Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNickMix", block);
+            Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNickMix", block, true);
 
 
             string varDialogInstance = "var __DIALOG_INSTANCE ='{0}';";
             string blockDialogInstance = string.Format(varDialogInstance, "");
-            Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNickDialogInstance", blockDialogInstance);
+            Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNickDialogInstance", blockDialogInstance, true);
 
             StringBuilder sb = new StringBuilder();
             sb.Append("itemActionMenuContent = '<div style=\"background:#F9FFBF\">';");
@@ -280,26 +280,28 @@ namespace Fennorix.Sharepoint.WebParts.Controls
                     lastSelectedId += "var " + this.ClientID + colkey + " = ";
                     lastSelectedId += "table.rows[i].getAttribute(\"at";
                     lastSelectedId += colkey;
-                    lastSelectedId += "\");";
-                    lastSelectedRow += "  if(" + this.ClientID + colkey + " == idtable.rows[i].getAttribute(\"" + colkey + "\") )";
+                    lastSelectedId += "\");}";
+                    lastSelectedRow += "  if(i != -1 && " + this.ClientID + colkey + " == idtable.rows[i].getAttribute(\"" + colkey + "\") )";
                     lastSelectedRow += " lastSelectedRow = i;";
                 }
                 {
                     {
-                        string script = "<!--";
+                        // The HTML comment marks stand on lines of their own, so that the
+                        // statements between them run.
+                        string script = "<!--\n";
                         script += lastSelectedId;
-                        script += "-->";
+                        script += "\n";
                         script += "var elementId = '" + this.ClientID + "';";
                         script += lastSelectedRow;
                         script += sb.ToString();
-                        script += "-->";
+                        script += "\n-->";
                         block = script;
                         // The key is per control, so each list view on a page registers its own
                         // block. The custom block below is keyed by list type, so views of the
                         // same type share the first one registered.
-                        Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), this.ClientID + "0", block);
+                        Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), this.ClientID + "0", block, true);
                         string clientScriptBlockValue = Fennorix.Sharepoint.WebParts.BusinessLayer.FennorixConfig.GetCustomScriptBlock(viewMessage.ViewId, viewMessage.ListType.ToString());
-                        Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "Fennorix" + viewMessage.ListType.ToString(), clientScriptBlockValue);
+                        Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "Fennorix" + viewMessage.ListType.ToString(), clientScriptBlockValue, true);
                     }
                 }
             }

@@ -64,8 +64,9 @@ namespace Fennorix.Web.Services
                 case ViewType.TemplatesVersions:
                     return "GetTemplateVersions";
                 case ViewType.Instances:
-                case ViewType.RunningFlowsInstances:
                     return "GetFlows";
+                case ViewType.RunningFlowsInstances:
+                    return "GetTasksTo";
                 default:
                     return "Get" + viewType;
             }

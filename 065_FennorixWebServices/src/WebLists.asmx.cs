@@ -35,7 +35,7 @@ namespace Fennorix.Web.Services
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.StateUniqueId.ToString()));
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TaskType.ToString()));
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TaskHandlerId.ToString()));
-            request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.FlowId.ToString()));
+            request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
             // PageSize of int.MaxValue with page 1 returns every matching row in one page, with no
             // paging.
             request.PageSize = int.MaxValue;
@@ -48,9 +48,9 @@ namespace Fennorix.Web.Services
             {
                 // Rows are read by position, so the order of ColumnsToRetrieve above must match
                 // these indexes: 0 Id, 1 State, 2 StateUniqueId, 3 TaskType, 4 TaskHandlerId, 5
-                // FlowId. new Guid throws FormatException if any of those cells is empty or
-                // DBNull.
-                tasks.Add(new Fennorix.Web.Services.Messages.Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), new Guid(row[4].ToString()), new Guid(row[5].ToString())));
+                // TaskToWorkQueueId (empty for a task addressed to no work queue). new Guid
+                // throws FormatException if any of the other id cells is empty or DBNull.
+                tasks.Add(new Fennorix.Web.Services.Messages.Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), new Guid(row[4].ToString()), Guid.TryParse(row[5].ToString(), out Guid workQueueId) ? workQueueId : Guid.Empty));
             }
 
             return tasks.ToArray();
@@ -71,7 +71,7 @@ namespace Fennorix.Web.Services
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.StateUniqueId.ToString()));
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TaskType.ToString()));
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TaskHandlerId.ToString()));
-            request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.FlowId.ToString()));
+            request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
             // The filter is on the Id column with the flow id, so only rows of that flow instance
             // are returned from the running-flows view.
             request.Filters.Add(new Qframework.BusinessLayer.Messages.Lists.FilterCondition(ListColumnType.Id.ToString(), Qframework.Common.ListFilterOperator.Equals, flowid.ToString()));
@@ -85,7 +85,7 @@ namespace Fennorix.Web.Services
             {
                 // Same positional mapping as GetCurrentUserTasks; the column order above must stay
                 // the same.
-                tasks.Add(new Fennorix.Web.Services.Messages.Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), new Guid(row[4].ToString()), new Guid(row[5].ToString())));
+                tasks.Add(new Fennorix.Web.Services.Messages.Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), new Guid(row[4].ToString()), Guid.TryParse(row[5].ToString(), out Guid workQueueId) ? workQueueId : Guid.Empty));
             }
 
             return tasks.ToArray();

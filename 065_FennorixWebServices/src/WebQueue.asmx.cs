@@ -21,20 +21,20 @@ namespace Fennorix.Web.Services
         [WebMethod(EnableSession = true)]
         public Messages.Task[] GetUnassignedWorkQueueTasks(Guid workQueueId)
         {
-            // Lists waiting tasks of the queue, oldest first, that are locked by someone, since
-            // the filter keeps rows whose lock id is not empty.
+            // Lists waiting tasks of the queue, oldest first, that nobody has locked.
             var request = new WorkQueueTasksToListRequest(NewPackageRequest.RootPackageId, workQueueId);
             // The order of the retrieved columns fixes the row indexes read below.
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.DestinationFlowStepId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.DestinationFlowId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.StepToStatus.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskName.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.LockedById.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
 
             request.SortConditions.Add(new SortCondition(ListColumnType.CreationDateRaw.ToString(), Qframework.Common.SortDirection.Ascending));
             // Fill6 is compared with the numeric value of the Waiting status, written as a string.
             request.Filters.Add(new FilterCondition(ListColumnType.Fill6.ToString(), Qframework.Common.ListFilterOperator.EqualTo, Convert.ToInt32(StepToStatus.Waiting).ToString()));
-            request.Filters.Add(new FilterCondition(ListColumnType.LockedById.ToString(), Qframework.Common.ListFilterOperator.Different, string.Empty));
+            request.Filters.Add(new FilterCondition(ListColumnType.LockedById.ToString(), Qframework.Common.ListFilterOperator.IsNull, string.Empty));
             // The maximum page size on page 1 returns every matching row in a single call.
             request.PageSize = int.MaxValue;
             request.PageToRetrieve = 1;
@@ -46,8 +46,8 @@ namespace Fennorix.Web.Services
             {
                 var row = result.ListData.Rows[f];
                 // Index 3 is read as text and the other indexes as Guids, so the column list above
-                // must keep those types in place; a null or malformed Guid cell throws.
-                tasks[f] = new Messages.Task(new Guid(Convert.ToString(row[0])), new Guid(Convert.ToString(row[1])), new Guid(Convert.ToString(row[2])), Convert.ToString(row[3]), new Guid(Convert.ToString(row[4])), new Guid(Convert.ToString(row[5])));
+                // must keep those types in place; the lock holder is empty until a user locks it.
+                tasks[f] = new Messages.Task(new Guid(Convert.ToString(row[0])), new Guid(Convert.ToString(row[1])), new Guid(Convert.ToString(row[2])), Convert.ToString(row[3]), Guid.TryParse(Convert.ToString(row[4]), out Guid lockedById) ? lockedById : Guid.Empty, new Guid(Convert.ToString(row[5])));
             }
             return tasks;
         }
@@ -67,14 +67,12 @@ namespace Fennorix.Web.Services
         {
             // Lists waiting tasks of the queue locked by the current session user, oldest first.
             var request = new WorkQueueTasksToListRequest(NewPackageRequest.RootPackageId, workQueueId);
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.DestinationFlowStepId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.DestinationFlowId.ToString()));
-            // LockedBy adds a sixth column, so the indexes read below differ from the unassigned
-            // listing.
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.LockedBy.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.StepToStatus.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskName.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.LockedById.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
             request.SortConditions.Add(new SortCondition(ListColumnType.CreationDateRaw.ToString(), Qframework.Common.SortDirection.Ascending));
             request.Filters.Add(new FilterCondition(ListColumnType.Fill6.ToString(), Qframework.Common.ListFilterOperator.EqualTo, Convert.ToInt32(StepToStatus.Waiting).ToString()));
             // The session user id filter depends on an active session; without one there is no
@@ -87,7 +85,7 @@ namespace Fennorix.Web.Services
             for (int f = 0; f < result.RecordsCount; f++)
             {
                 var row = result.ListData.Rows[f];
-                tasks[f] = new Messages.Task(new Guid(Convert.ToString(row[0])), new Guid(Convert.ToString(row[1])), new Guid(Convert.ToString(row[2])), Convert.ToString(row[3]), new Guid(Convert.ToString(row[4])), new Guid(Convert.ToString(row[5])));
+                tasks[f] = new Messages.Task(new Guid(Convert.ToString(row[0])), new Guid(Convert.ToString(row[1])), new Guid(Convert.ToString(row[2])), Convert.ToString(row[3]), Guid.TryParse(Convert.ToString(row[4]), out Guid lockedById) ? lockedById : Guid.Empty, new Guid(Convert.ToString(row[5])));
             }
             return tasks;
         }

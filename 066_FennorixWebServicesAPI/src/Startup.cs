@@ -36,6 +36,7 @@ namespace Fennorix.Web.ServicesAPI
             var httpConfig = new HttpConfiguration();
             ConfigureAuth(app);
             WebApiConfig.Register(httpConfig);
+            SwaggerConfig.Register(httpConfig);
             app.UseCors(CorsOptions.AllowAll);
             EnableWindowsAuthentication(app);
             app.UseWebApi(httpConfig);

@@ -14,11 +14,11 @@ namespace Fennorix.Web.ServicesAPI
     public class SwaggerConfig
     {
 
-        public static void Register()
+        public static void Register(HttpConfiguration httpConfig)
         {
             var thisAssembly = typeof(SwaggerConfig).Assembly;
 
-            var config = GlobalConfiguration.Configuration
+            var config = httpConfig
                 .EnableSwagger(c =>
                     {
                         c.SingleApiVersion("v1", "Fennorix.Web.ServicesAPI");

@@ -115,6 +115,24 @@ namespace Fennorix.Backend.API.Controllers
             formAction.RenameForm(renameFormRequest);
         }
 
+        /// <summary>
+        /// The session's user, as the task site shows it, in the server's time zone.
+        /// </summary>
+        [System.Web.Http.HttpGet]
+        [Session(ToolOperation.Designer)]
+        public Fennorix.BusinessLayer.Security.CurrentUser GetCurrentUser()
+        {
+            var user = new Fennorix.BackEnd.BusinessActions.Organization.UserAction(ActionId).GetCurrentUser(new Qframework.BackEnd.Messages.VoidRequest());
+            return new Fennorix.BusinessLayer.Security.CurrentUser { UserId = user.UserId, UserName = user.LoginName, Email = user.Email, TimeZone = TimeZoneInfo.Local.Id };
+        }
+
+        [System.Web.Http.HttpGet]
+        [Session(GuestUserPolicy.Deny)]
+        public string GetGuestTimeZone()
+        {
+            return TimeZoneInfo.Local.Id;
+        }
+
 
 
     }

@@ -197,7 +197,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
 
         /// <summary>
         /// What the task site's start form shows: the version's data items and the roles its
-        /// user steps are addressed to.
+        /// user steps are addressed to. A guest gets it only of a version open to guests.
         /// </summary>
         public Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRenderInfoResponse GetNewFlowRenderInfoWithDataAndRoles(NewFlowRequest req)
         {
@@ -205,7 +205,11 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             {
                 ResolveSession(context);
                 TemplateVersion version = GetTemplateVersion(req.TemplateId, req.VersionId, context);
-                var response = new Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRenderInfoResponse { TemplateId = version.TemplateId, VersionId = version.Id, VersionName = version.Name };
+                if (req is NewGuestFlowRequest && !version.AllowStartAsGuest)
+                    throw new Qframework.Common.Exceptions.NotAuthorizedException(Qframework.Common.Properties.Resources.AccessDenied);
+                var template = new Template { Id = version.TemplateId };
+                DataAdapterFactory.Instance.GetTemplateDataAdapter(TenantId).Fill(template, context);
+                var response = new Fennorix.BusinessLayer.Messages.Qform.Flow.StartFlowRenderInfoResponse { TemplateId = version.TemplateId, VersionId = version.Id, TemplateName = template.Name, VersionName = version.Name };
                 response.FlowDatas.AddRange(version.Data.Select(d => new Fennorix.Angular.Messages.Flow.FlowDataResponse { Id = d.Id, Name = d.Name }));
                 response.FlowRoles.AddRange(version.Steps.SelectMany(s => s.AddresseeRoles).Distinct()
                     .Select(role => new Fennorix.BusinessLayer.Messages.Qform.Flow.FlowRoleResponse { Id = role, AllowsMultipleMembers = true }));

@@ -38,7 +38,7 @@ namespace Fennorix.DataLayer.Lists
             string where = BuildWhere(source, constraints, parameters, context);
             recordCount = Convert.ToInt32(DataAccessHelper.ExecuteScalar("SELECT COUNT(*) FROM " + source.From + " WHERE " + where, context, Copy(parameters, context)));
 
-            string select = string.Join(", ", columns.Select((c, i) => Column(source, c) + " AS c" + i));
+            string select = string.Join(", ", columns.Select((c, i) => Column(source, c, parameters, context) + " AS c" + i));
             string sql = "SELECT " + select + " FROM " + source.From + " WHERE " + where + " ORDER BY " + BuildOrder(source, constraints.SortConditions);
             if (constraints.PageSize > 0)
                 sql += " LIMIT " + constraints.PageSize.ToString(CultureInfo.InvariantCulture) + " OFFSET " +
@@ -281,9 +281,21 @@ namespace Fennorix.DataLayer.Lists
             }
         }
 
-        private static string Column(PackageListSource source, string id)
+        /// <summary>
+        /// The SQL of a column of the source; on a list of flows, TemplateData_{data id} is the
+        /// flow's (first) value of that template data item.
+        /// </summary>
+        private static string Column(PackageListSource source, string id, List<IDataParameter> parameters = null, DataAccessContext context = null)
         {
             string expression;
+            Guid dataId;
+            string prefix = ListColumnType.TemplateData + "_";
+            if (parameters != null && id != null && id.StartsWith(prefix, StringComparison.Ordinal) && source.Columns.ContainsKey("FlowId") && Guid.TryParse(id.Substring(prefix.Length), out dataId))
+            {
+                string name = "d" + parameters.Count;
+                parameters.Add(DataAccessHelper.CreateParameter(context, name, dataId));
+                return "(SELECT d.value FROM flow_data d WHERE d.flow_id = f.id AND d.template_data_id = @" + name + " ORDER BY d.position LIMIT 1)";
+            }
             if (id == null || !source.Columns.TryGetValue(id, out expression))
                 throw new FunctionalException("Unknown list column: " + id);
             return expression;
@@ -329,7 +341,7 @@ namespace Fennorix.DataLayer.Lists
         /// </summary>
         private string BuildCondition(PackageListSource source, ListFilterCondition condition, List<IDataParameter> parameters, DataAccessContext context)
         {
-            string column = Column(source, condition.Id);
+            string column = Column(source, condition.Id, parameters, context);
             string text = "CAST(" + column + " AS text)";
             List<string> values = condition.Values ?? new List<string>();
             Func<int, string> value = i => Parameter(values.Count > i ? values[i] : null, parameters, context, false);

@@ -54,7 +54,17 @@ namespace Fennorix.DataLayer.Lists
             { "PackageInstanceTemplateId", "f.template_version_id" },
             { "PackageInstanceTemplateName", "(SELECT p.name FROM package p WHERE p.id = tv.template_id)" },
             { "PackageTemplateId", "f.template_version_id" },
-            { "NodeType", "(SELECT p.package_type FROM package p WHERE p.id = f.template_version_id)" }
+            { "NodeType", "(SELECT p.package_type FROM package p WHERE p.id = f.template_version_id)" },
+            { "Id", "f.id" },
+            { "Name", "(SELECT p.name FROM package p WHERE p.id = tv.template_id)" },
+            { "PackageId", "f.template_version_id" },
+            { "PdfTemplateFilePath", "CAST(NULL AS text)" },
+            { "Description", "f.description" },
+            { "Creator", "(SELECT u.name FROM app_user u WHERE u.id = f.starter_user_id)" },
+            { "Created", "(SELECT CAST(100 * count(*) FILTER (WHERE s2.status IN (9, 11)) / GREATEST(count(*), 1) AS smallint) FROM flow_step s2 WHERE s2.flow_id = f.id)" },
+            { "LastModification", "(SELECT max(t2.time_responded) FROM flow_step_to t2 WHERE t2.flow_id = f.id)" },
+            { "LastModify", "(SELECT u.login_name FROM flow_step_to t2 JOIN app_user u ON u.id = t2.user_id WHERE t2.flow_id = f.id AND t2.time_responded IS NOT NULL ORDER BY t2.time_responded DESC LIMIT 1)" },
+            { "LastModifyFullname", "(SELECT u.name FROM flow_step_to t2 JOIN app_user u ON u.id = t2.user_id WHERE t2.flow_id = f.id AND t2.time_responded IS NOT NULL ORDER BY t2.time_responded DESC LIMIT 1)" }
         };
 
         private static readonly Dictionary<string, string> TaskColumns = new Dictionary<string, string>
@@ -71,7 +81,10 @@ namespace Fennorix.DataLayer.Lists
             { "TaskTemplateStepId", "s.template_step_id" },
             { "RelatedInstance", "s.id" },
             { "StepTemplateId", "s.template_step_id" },
-            { "StepTemplateName", "(SELECT ts.name FROM template_step ts WHERE ts.id = s.template_step_id)" }
+            { "StepTemplateName", "(SELECT ts.name FROM template_step ts WHERE ts.id = s.template_step_id)" },
+            { "State", "s.id" },
+            { "TaskType", "s.name" },
+            { "Sequence", "s.time_started" }
         };
 
         private static readonly Dictionary<string, string> TaskToColumns = new Dictionary<string, string>
@@ -86,7 +99,15 @@ namespace Fennorix.DataLayer.Lists
             { "TaskToResponded", "t.time_responded" },
             { "ResponseDateTime", "t.time_responded" },
             { "RelatedPackageInstance", "t.id" },
-            { "FlowStepToId", "t.id" }
+            { "FlowStepToId", "t.id" },
+            { "StateUniqueId", "t.id" },
+            { "TaskHandlerId", "t.user_id" },
+            { "Ad", "t.user_id" },
+            { "TaskToWorkQueueId", "(SELECT n.id FROM organization_node n WHERE n.id = t.user_id AND n.is_work_queue)" },
+            { "Fill6", "t.status" },
+            { "LockedById", "t.locked_by" },
+            { "TakenBy", "t.locked_by" },
+            { "LockedBy", "(SELECT u.name FROM app_user u WHERE u.id = t.locked_by)" }
         };
 
         private static Dictionary<string, string> Merge(params Dictionary<string, string>[] parts)
@@ -219,7 +240,10 @@ namespace Fennorix.DataLayer.Lists
                 { "TemplateDescription", "tp.description" },
                 { "PackageName", "tp.name" },
                 { "PackageTemplateId", "v.id" },
-                { "NodeType", "v.package_type" }
+                { "NodeType", "v.package_type" },
+                { "PackageId", "v.id" },
+                { "Name", "tp.name" },
+                { "PdfTemplateFilePath", "CAST(NULL AS text)" }
             }
         };
 

@@ -33,9 +33,8 @@ public class FlowTaskAppService(
 
         var formCodeForTask = await _taskManager.GetCustomFormIdFromTask(taskToInputDto.FlowId, taskToInputDto.TaskId);
 
-        // Guid.Parse throws on a null or malformed form code, so a task whose form code is not a
-        // GUID fails here.
-        var customForm = await _customFormManager.GetCustomForm(Guid.Parse(formCodeForTask));
+        // A task without a custom form has no form code, and gets no form.
+        var customForm = await _customFormManager.GetCustomForm(Guid.TryParse(formCodeForTask, out var formId) ? formId : null);
 
         var dto = Mapper.Map<TaskRenderInfoOutputDto>(task);
 
@@ -62,7 +61,7 @@ public class FlowTaskAppService(
         // in order.
         var formCodeForTask = await _taskManager.GetCustomFormIdFromTask(task.FlowId, task.TaskId);
 
-        var customForm = await _customFormManager.GetCustomForm(Guid.Parse(formCodeForTask));
+        var customForm = await _customFormManager.GetCustomForm(Guid.TryParse(formCodeForTask, out var formId) ? formId : null);
 
         var dto = Mapper.Map<GuestTaskRenderInfoOutputDto>(task);
 

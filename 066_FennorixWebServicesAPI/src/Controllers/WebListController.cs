@@ -48,8 +48,8 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.RelatedInstance.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.RelatedPackageInstance.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskName.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.StepTemplateId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.PackageInstanceTemplateId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToUserId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
 
 
             var listResponse = await this.PackageActions.GetPackageList(ViewType.ViewMyOpenTasks, request);
@@ -60,8 +60,9 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             {
                 // Positional indexes 0 to 5 match the order of the ColumnsToRetrieve calls above.
                 // Reordering those calls or inserting a column shifts the values given to Task.
-                // Every Guid column must hold a valid Guid, or the constructor throws.
-                resultList.Add(new Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), new Guid(row[4].ToString()), new Guid(row[5].ToString())));
+                // The first three Guid columns must hold a valid Guid, or the constructor throws; a
+                // task addressed to no work queue has an empty WorkQueueId.
+                resultList.Add(new Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), Guid.TryParse(row[4].ToString(), out Guid userId) ? userId : Guid.Empty, Guid.TryParse(row[5].ToString(), out Guid workQueueId) ? workQueueId : Guid.Empty));
             }
 
             return resultList.ToArray();
@@ -77,8 +78,8 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.RelatedInstance.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.RelatedPackageInstance.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskName.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.StepTemplateId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.PackageInstanceTemplateId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToUserId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.StepTemplateName.ToString()));
 
             // The flowId is compared against the StepId column in the package-instance-tasks view.
@@ -92,7 +93,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             {
                 // Index 6 is StepTemplateName, the extra seventh column this method requests
                 // beyond GetCurrentUserTasks.
-                resultList.Add(new Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), new Guid(row[4].ToString()), new Guid(row[5].ToString()), row[6].ToString()));
+                resultList.Add(new Task(new Guid(row[0].ToString()), new Guid(row[1].ToString()), new Guid(row[2].ToString()), row[3].ToString(), Guid.TryParse(row[4].ToString(), out Guid userId) ? userId : Guid.Empty, Guid.TryParse(row[5].ToString(), out Guid workQueueId) ? workQueueId : Guid.Empty, row[6].ToString()));
             }
 
             return resultList.ToArray();

@@ -42,13 +42,13 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             request.PageToRetrieve = 1;
 
             // Column order here sets the row indexes read below: 0 flow, 1 step, 2 recipient, 3
-            // view reference, 4 view id, 5 view version id. Reordering these breaks the parsing.
+            // subject, 4 taker (none here), 5 queue. Reordering these breaks the parsing.
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToViewReference.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToViewId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToViewVerId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskName.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TakenBy.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
 
             request.SortConditions.Add(new SortCondition(ListColumnType.Sequence.ToString(), SortDirection.Asc));
             request.Filters.Add(new FilterCondition(ListColumnType.StepToStatus.ToString(), ListFilterOperator.Equal, Convert.ToInt32(StepToStatus.Available).ToString()));
@@ -66,7 +66,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
 
                 // Guid.Parse throws if any id column is empty or not a GUID, failing the whole
                 // list.
-                tasks[i] = new Messages.Task(Guid.Parse(Convert.ToString(row[0])), Guid.Parse(Convert.ToString(row[1])), Guid.Parse(Convert.ToString(row[2])), Convert.ToString(row[3]), Guid.Parse(Convert.ToString(row[4])), Guid.Parse(Convert.ToString(row[5])));
+                tasks[i] = new Messages.Task(Guid.Parse(Convert.ToString(row[0])), Guid.Parse(Convert.ToString(row[1])), Guid.Parse(Convert.ToString(row[2])), Convert.ToString(row[3]), Guid.TryParse(Convert.ToString(row[4]), out Guid takenBy) ? takenBy : Guid.Empty, Guid.Parse(Convert.ToString(row[5])));
             }
                 
             return tasks;
@@ -108,9 +108,9 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepId.ToString()));
             request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToViewReference.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToViewId.ToString()));
-            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.FlowStepToViewVerId.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskName.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TakenBy.ToString()));
+            request.ColumnsToRetrieve.Add(new ColumnDescriptionBase(ListColumnType.TaskToWorkQueueId.ToString()));
 
             request.SortConditions.Add(new SortCondition(ListColumnType.Sequence.ToString(), SortDirection.Asc));
             request.Filters.Add(new FilterCondition(ListColumnType.StepToStatus.ToString(), ListFilterOperator.Equal, Convert.ToInt32(StepToStatus.Available).ToString()));
@@ -124,7 +124,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             {
                 DataRow row = response.ListData.Rows[i];
 
-                tasks[i] = new Messages.Task(Guid.Parse(Convert.ToString(row[0])), Guid.Parse(Convert.ToString(row[1])), Guid.Parse(Convert.ToString(row[2])), Convert.ToString(row[3]), Guid.Parse(Convert.ToString(row[4])), Guid.Parse(Convert.ToString(row[5])));
+                tasks[i] = new Messages.Task(Guid.Parse(Convert.ToString(row[0])), Guid.Parse(Convert.ToString(row[1])), Guid.Parse(Convert.ToString(row[2])), Convert.ToString(row[3]), Guid.TryParse(Convert.ToString(row[4]), out Guid takenBy) ? takenBy : Guid.Empty, Guid.Parse(Convert.ToString(row[5])));
             }
 
             return tasks;
