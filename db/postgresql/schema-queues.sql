@@ -1,3 +1,3 @@
 -- Work queues: the user who checked a queue's task out (its lock holder), kept beside the
--- task's addressee, the queue; the work-queue lists read it (LockedById, LockedBy, TakenBy).
+-- task's addressee, the queue; the work-queue lists read it (LockedById, TakenBy).
 ALTER TABLE flow_step_to ADD COLUMN locked_by uuid;

@@ -106,8 +106,7 @@ namespace Fennorix.DataLayer.Lists
             { "TaskToWorkQueueId", "(SELECT n.id FROM organization_node n WHERE n.id = t.user_id AND n.is_work_queue)" },
             { "Fill6", "t.status" },
             { "LockedById", "t.locked_by" },
-            { "TakenBy", "t.locked_by" },
-            { "LockedBy", "(SELECT u.name FROM app_user u WHERE u.id = t.locked_by)" }
+            { "TakenBy", "t.locked_by" }
         };
 
         private static Dictionary<string, string> Merge(params Dictionary<string, string>[] parts)
