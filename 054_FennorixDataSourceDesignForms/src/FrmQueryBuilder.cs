@@ -132,16 +132,18 @@ namespace Fennorix.DataSource.Design.Forms
 
             if (lvWheres.Items.Count > 0)
             {
-                sb.Append(" AND ");
+                // The null checks follow the joins' conditions, or open the WHERE clause, joined as they are.
+                sb.Append(lvJoins.Items.Count > 0 ? (rdoAnd.Checked ? " AND " : " OR ") : " WHERE ");
                 for (int i = 0; i < lvWheres.Items.Count; i++)
                 {
-
+                    if (i > 0)
+                    {
+                        sb.Append(rdoAnd.Checked ? " AND " : " OR ");
+                    }
                     sb.Append(Add(lvWheres.Items[i].SubItems[0].Text));
                     sb.Append(" ");
-                    sb.Append(lvWheres.Items[i].SubItems[1].Text);
-                    sb.Append(",");
+                    sb.Append(lvWheres.Items[i].SubItems[1].Text.TrimEnd());
                 }
-                sb.Remove(sb.Length - 2, 2);
             }
 
             return sb.ToString();

@@ -123,7 +123,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                     {
                         context.Rollback();
                         Tracer.Instance.Trace(exception.Message, exception);
-                        MarkThreadFailed(item.Item1, item.Item3, exception.Message);
+                        MarkThreadFailed(item.Item1, item.Item2, item.Item3, exception.Message);
                     }
                 }
             }
@@ -381,10 +381,14 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             return status == ThreadStatus.Ended || status == ThreadStatus.Finished || status == ThreadStatus.Finalized || status == ThreadStatus.Cancelled;
         }
 
-        private static void MarkThreadFailed(Guid tenantId, Guid threadId, string message)
+        /// <summary>
+        /// Marks the thread failed with the error and takes it from the queue (the rollback gave it back), where a retry puts it again.
+        /// </summary>
+        private static void MarkThreadFailed(Guid tenantId, Guid flowId, Guid threadId, string message)
         {
             using (var context = new DataAccessContext())
             {
+                DataAdapterFactory.Instance.GetEngineDataAdapter(tenantId).ReleaseThreadToProcessRequest(flowId, threadId, context);
                 var thread = new FlowThread { Id = threadId, TenantId = tenantId };
                 var threads = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(tenantId);
                 threads.Fill(thread, context);

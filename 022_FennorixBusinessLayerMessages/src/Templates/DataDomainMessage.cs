@@ -187,15 +187,18 @@ namespace Fennorix.BusinessLayer.Messages.Templates
                 set { this["DomainType"] = value; }
             }
 
+            /// <summary>
+            /// Zero for a domain stored without this limit, as MaxValue and MaxLength are.
+            /// </summary>
             public decimal MinValue
             {
-                get { return Get<decimal>("MinValue"); }
+                get { return IsNull("MinValue") ? 0 : Get<decimal>("MinValue"); }
                 set { this["MinValue"] = value; }
             }
 
             public decimal MaxValue
             {
-                get { return Get<decimal>("MaxValue"); }
+                get { return IsNull("MaxValue") ? 0 : Get<decimal>("MaxValue"); }
                 set { this["MaxValue"] = value; }
             }
 
@@ -207,7 +210,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 
             public int MaxLength
             {
-                get { return Get<int>("MaxLength"); }
+                get { return IsNull("MaxLength") ? 0 : Get<int>("MaxLength"); }
                 set { this["MaxLength"] = value; }
             }
 
