@@ -80,7 +80,7 @@ namespace Fennorix.BPM.Mvc.Actions
                 .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description }).ToList();
             model.Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
                 .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, IsMultiUser = row.IsMultiUser, IsSystem = row.IsSystem,
-                    RestrictsMemberSelection = row.RestrictsMemberSelection, Rule = row.IsNull("Rule") ? Qframework.Common.TemplateRoleRule.All : (Qframework.Common.TemplateRoleRule)Enum.Parse(typeof(Qframework.Common.TemplateRoleRule), row.Rule),
+                    RestrictsMemberSelection = row.RestrictsMemberSelection, Rule = row.IsNull("Rule") || row.Rule.Length == 0 ? Qframework.Common.TemplateRoleRule.All : (Qframework.Common.TemplateRoleRule)Enum.Parse(typeof(Qframework.Common.TemplateRoleRule), row.Rule),
                     Description = row.IsNull("Description") ? null : row.Description, Label = row.IsNull("Label") ? null : row.Label, TabOrder = row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
             model.DataDomains = (response.DataDomains?.DataDomain ?? Enumerable.Empty<DataDomainMessage.DataDomainRow>())
                 .Select(row => new DataDomainModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description, MaxLength = row.MaxLength, MinValue = row.MinValue, MaxValue = row.MaxValue }).ToList();
