@@ -1,17 +1,27 @@
 #!/usr/bin/env python3
 """Looks at the user portal as a user does: Debian's headless chromium, driven over its DevTools pipe,
-logs on at the portal's login page, opens each page given and saves a PNG of it.
+logs on at the portal's login page by typing and clicking, opens each page given and saves a PNG of it.
 
     python3 tools/portal-screenshot.py http://127.0.0.1:8091 OUT_DIR USER PASSWORD PAGE...
 
 e.g. PAGE = Flow/TemplateSelect; the files are OUT_DIR/1-login.png, OUT_DIR/2-<page>.png, ...
-The log-on leaves the security provider out: the back end does not resolve a provider-qualified user name yet."""
-import base64, json, os, sys, time
+With PAGE = walk it goes from the home page by the pages' own links, fields and buttons only: a view and its
+second page, a flow's attachment uploaded and downloaded, its history and threads, a task responded, a new view,
+chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved; each step saves a
+PNG and prints the page's text."""
+import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
 
 site, out, user, password, pages = sys.argv[1].rstrip('/'), sys.argv[2], sys.argv[3], sys.argv[4], sys.argv[5:]
 os.makedirs(out, exist_ok=True)
+downloads = tempfile.mkdtemp()
 browser = start()
+S = [None]
+count = [0]
+
+
+def js(expression):
+    return call('Runtime.evaluate', S[0], expression=expression, awaitPromise=True)['result'].get('value')
 
 
 def open_page(session, url):
@@ -19,12 +29,13 @@ def open_page(session, url):
     wait_loaded(session)
 
 
-def wait_loaded(session):
-    time.sleep(1)
+def wait_loaded(session=None):
+    time.sleep(1.5)
     for _ in range(120):
-        if call('Runtime.evaluate', session, expression='document.readyState')['result'].get('value') == 'complete':
-            return
+        if js('document.readyState') == 'complete':
+            break
         time.sleep(0.5)
+    time.sleep(1.5)  # the page's own script reads its JSON
 
 
 def shot(session, name):
@@ -34,17 +45,176 @@ def shot(session, name):
     print(name, call('Runtime.evaluate', session, expression='document.title')['result'].get('value'))
 
 
+def step(name):
+    count[0] += 1
+    shot(S[0], '%02d-%s.png' % (count[0], name))
+    text = js('document.body ? document.body.innerText : ""') or ''
+    print('  [%s]\n%s\n' % (js('location.pathname + location.search'), text[:900]))
+    return text
+
+
+def click_at(expression):
+    """A mouse click in the middle of the element the expression gives."""
+    box = js("var e=%s;e.scrollIntoView({block:'center'});var r=e.getBoundingClientRect();JSON.stringify([r.x+r.width/2,r.y+r.height/2])" % expression)
+    x, y = json.loads(box)
+    for kind in ('mousePressed', 'mouseReleased'):
+        call('Input.dispatchMouseEvent', S[0], type=kind, x=x, y=y, button='left', clickCount=1)
+    wait_loaded()
+
+
+def click(selector):
+    click_at('document.querySelector(%s)' % json.dumps(selector))
+
+
+def click_link(text, within='body'):
+    """Clicks the first link of that text inside the given element."""
+    click_at("Array.prototype.find.call(document.querySelectorAll(%s), function (a) { return a.textContent.trim() == %s; })"
+             % (json.dumps(within + ' a'), json.dumps(text)))
+
+
+def type_into(selector, value):
+    click_at('document.querySelector(%s)' % json.dumps(selector))
+    call('Input.dispatchKeyEvent', S[0], type='rawKeyDown', key='a', code='KeyA', windowsVirtualKeyCode=65, modifiers=2)
+    call('Input.dispatchKeyEvent', S[0], type='keyUp', key='a', code='KeyA', windowsVirtualKeyCode=65, modifiers=2)
+    call('Input.insertText', S[0], text=value)
+
+
+def key(name, code):
+    for kind in ('rawKeyDown', 'keyUp'):
+        call('Input.dispatchKeyEvent', S[0], type=kind, key=name, code=name, windowsVirtualKeyCode=code)
+
+
+def choose(selector, text):
+    """Picks an option of a select by the keyboard, as a user does with the arrow keys."""
+    element = 'document.querySelector(%s)' % json.dumps(selector)
+    js(element + '.focus()')
+    wanted = js("Array.prototype.findIndex.call(%s.options, function (o) { return o.text == %s; })" % (element, json.dumps(text)))
+    for _ in range(200):
+        now = js(element + '.selectedIndex')
+        if now == wanted:
+            break
+        key('ArrowDown', 40) if now < wanted else key('ArrowUp', 38)
+    time.sleep(1)
+
+
+def back():
+    """The browser's Back button."""
+    history = call('Page.getNavigationHistory', S[0])
+    call('Page.navigateToHistoryEntry', S[0], entryId=history['entries'][history['currentIndex'] - 1]['id'])
+    wait_loaded()
+
+
+def walk():
+    step('home')
+    click_link('System views', '#menu')
+    step('views')
+    click_link('My tasks', 'main')
+    step('my-tasks-view')
+    click_link('Next page')
+    step('my-tasks-second-page')
+    click_at("document.querySelector('#viewGrid tbody a')")
+    step('task')
+    type_into('#FlowComment', 'Done by the walk')
+    click('#respondTask')
+    step('task-responded')
+    click_link('ViewFlow')
+    step('flow')
+    path = os.path.join(downloads, 'note.txt')
+    with open(path, 'w') as f:
+        f.write('attached by the walk')
+    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#attachmentFile')['nodeId']
+    call('DOM.setFileInputFiles', S[0], nodeId=node, files=[path])
+    click('#uploadAttachment')
+    step('attachment-uploaded')
+    os.remove(path)
+    click('#attachments a')
+    time.sleep(2)
+    print('downloaded:', [(n, open(os.path.join(downloads, n)).read()) for n in os.listdir(downloads)])
+    click_link('Back to the flow')
+    step('flow-with-attachment')
+    click_link('History', '#flowLinks')
+    step('history')
+    click_link('Back to the flow')
+    click_link('Threads', '#flowLinks')
+    step('threads')
+    for button in ('Retry', 'Step back'):
+        click_at("Array.prototype.find.call(document.querySelectorAll('#flowThreads button'), function (b) { return b.textContent == %s; })" % json.dumps(button))
+        step('thread-' + button.replace(' ', '-').lower())
+        back()
+    click_link('view', '#menu')
+    step('new-view')
+    choose('[name=ListType]', 'MyTasks')
+    click('#save')
+    step('new-view-without-a-name')
+    back()
+    click_link('view', '#menu')
+    choose('[name=ListType]', 'MyTasks')
+    type_into('[name=Name]', 'Walked view')
+    click_at("Array.prototype.find.call(document.querySelectorAll('#columns label'), function (l) { return l.textContent == 'TaskName'; }).firstChild")
+    click_at("Array.prototype.find.call(document.querySelectorAll('#columns label'), function (l) { return l.textContent == 'FlowName'; }).firstChild")
+    click('#save')
+    step('new-view-saved')
+    back()
+    click_link('Home', '#menu')
+    click_link('Walked view', '#menu')
+    step('walked-view')
+
+    click_link('chart', '#menu')
+    choose('[name=ChartType]', 'TaskDoughnutChart')
+    type_into('[name=Name]', 'My current tasks')
+    choose('[name=Aggregation]', 'Distinct')
+    choose('[name="Measure.Id"]', 'FlowStepToId')
+    choose('[name="Dimensions[0].Id"]', 'TaskName')
+    click_at("Array.prototype.find.call(document.querySelectorAll('#columns label'), function (l) { return l.textContent == 'TaskName'; }).firstChild")
+    step('new-chart')
+    click('#save')
+    step('new-chart-saved')
+    back()
+    click_link('Home', '#menu')
+    click_link('My current tasks', '#menu')
+    step('chart')
+
+    click_link('KPI', '#menu')
+    choose('[name=KpiType]', 'CurrentFlows')
+    type_into('[name=Name]', 'Flows now')
+    click('#save')
+    step('new-kpi-saved')
+    back()
+    click_link('Home', '#menu')
+    click_link('Flows now', '#menu')
+    step('kpi')
+
+    click_link('sidebar menu', '#menu')
+    type_into('#links tbody tr:last-child input[name$=".Name"]', 'Handbook')
+    type_into('#links tbody tr:last-child input[name$=".Url"]', 'http://127.0.0.1/handbook')
+    click('#saveLinks')
+    step('sidebar-menu-saved')
+    back()
+    click_link('my links', '#menu')
+    type_into('#links tbody tr:last-child input[name$=".Name"]', 'My notes')
+    type_into('#links tbody tr:last-child input[name$=".Url"]', 'http://127.0.0.1/notes')
+    click('#saveLinks')
+    step('my-links-saved')
+    back()
+    click_link('my links', '#menu')
+    step('my-links')
+    click_link('tool settings', '#menu')
+    step('tool-settings')
+
+
 try:
     target = call('Target.createTarget', url='about:blank')['targetId']
-    session = call('Target.attachToTarget', targetId=target, flatten=True)['sessionId']
+    S[0] = session = call('Target.attachToTarget', targetId=target, flatten=True)['sessionId']
     call('Page.enable', session)
+    call('Browser.setDownloadBehavior', behavior='allow', downloadPath=downloads)
     open_page(session, site + '/Home/Login')
-    call('Runtime.evaluate', session, expression=
-         "var p=document.getElementById('provider');if(p)p.remove();document.querySelector('[name=UserName]').value=%s;document.querySelector('[name=Password]').value=%s;"
-         "document.getElementById('loginForm').submit()" % (json.dumps(user), json.dumps(password)))
-    wait_loaded(session)
+    type_into('#userName', user)
+    type_into('#password', password)
+    click('#logIn')
     shot(session, '1-login.png')
-    for number, page in enumerate(pages, 2):
+    if pages == ['walk']:
+        walk()
+    for number, page in enumerate(pages if pages != ['walk'] else [], 2):
         open_page(session, site + '/' + page)
         shot(session, '%d-%s.png' % (number, page.replace('/', '-').split('?')[0]))
 finally:

@@ -21,7 +21,7 @@ namespace Fennorix.Web.Mvc
         {
             var nonSearchable = onlyFilters ? ListColumnHelper.GetNonSearchableColumnTypes() : new List<ListColumnType>();
             return Enum.GetValues(typeof(ListColumnType)).Cast<ListColumnType>()
-                .Where(c => !c.ToString().StartsWith("Process") && !nonSearchable.Contains(c)).ToList();
+                .Where(c => !c.ToString().StartsWith("Process") && !c.ToString().StartsWith("Custom") && !nonSearchable.Contains(c)).ToList();
         }
 
         /// <summary>

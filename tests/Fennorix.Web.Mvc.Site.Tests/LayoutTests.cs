@@ -19,7 +19,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
                 browser.PostAsync("Views/Edit", new StringContent(view, Encoding.UTF8, "application/json")).Wait();
 
                 var menu = JObject.Parse(browser.GetStringAsync("Layout/GetViewsMenu").Result);
-                Assert.Contains((JArray)menu["items"], i => ((string)i["li"]).Contains("Menu view") && ((string)i["li"]).Contains("/Views/ShowView?viewId=") && ((string)i["li"]).Contains("isPersonalView=True"));
+                Assert.Contains((JArray)menu["items"], i => ((string)i["li"]).Contains("Menu view") && ((string)i["li"]).Contains("/Views/ShowView?viewId=") && ((string)i["li"]).Contains("isPersonal=True"));
 
                 var count = JObject.Parse(browser.GetStringAsync("Layout/GetMyTasksCount").Result);
                 Assert.True(int.Parse((string)count["myTasksCount"]) >= 1);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Fennorix.Common;
 
 namespace Fennorix.Web.Mvc.Models
@@ -9,6 +10,8 @@ namespace Fennorix.Web.Mvc.Models
     {
         public FlowViewModel(ViewType viewType) : base(viewType)
         {
+            // The ids the list page links each row by.
+            ColumnsId = new List<string> { "FlowId" };
         }
     }
 }

@@ -169,9 +169,9 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (SimpleDashboardModel item in dashboards)
             {
-                // isPersonalDashboard tells the Display action which kind of dashboard the id
+                // isPersonal tells the Display action which kind of dashboard the id
                 // belongs to.
-                string url = Url.Action("Display", "Dashboard", new { id = item.Id, isPersonalDashboard = item.IsPersonal });
+                string url = Url.Action("Display", "Dashboard", new { dashboardId = item.Id, isPersonal = item.IsPersonal });
 
                 menu += BuildMenuItem(item.Name, item.Description, url, "_self");
                 menu += ",";
@@ -256,7 +256,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (OrganizationNodeRequestResponse child in orgNodeList.OrderBy(c => c.Name).ToList())
             {
-                string url = Url.Action("ShowWorkQueue", "WorkQueue", new { workQueueId = child.NodeId });
+                string url = Url.Action("ShowWorkQueue", "WorkQueue", new { nodeId = child.NodeId });
                 workQueueStructureMenu += BuildMenuItem(child.Name, child.Description, url, "_self") + ",";
             }
 
@@ -476,7 +476,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
                 foreach (TemplateViewModel selectedView in selectedViews)
                 {
                     // A non-empty owner marks a personal view. Guid.Empty means a shared one.
-                    string url = Url.Action(action, "Views", new { viewId = selectedView.ListId, isPersonalView = selectedView.ListOwner != Guid.Empty });
+                    string url = Url.Action(action, "Views", new { viewId = selectedView.ListId, isPersonal = selectedView.ListOwner != Guid.Empty });
 
                     views += BuildMenuItem(selectedView.Name, selectedView.Description, url, "_self");
                     views += ",";
@@ -497,7 +497,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             {
                 foreach (SimpleChartModel selectedItem in selected)
                 {
-                    string url = Url.Action(action, "Chart", new { id = selectedItem.Id, isPersonalChart = selectedItem.ChartOwner != Guid.Empty });
+                    string url = Url.Action(action, "Chart", new { chartId = selectedItem.Id, isPersonal = selectedItem.ChartOwner != Guid.Empty });
 
                     views += BuildMenuItem(selectedItem.Name, selectedItem.Description, url, "_self");
                     views += ",";
@@ -518,7 +518,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             {
                 foreach (SimpleKpiModel selectedItem in selected)
                 {
-                    string url = Url.Action(action, "Kpi", new { id = selectedItem.Id, isPersonalKpi = selectedItem.KpiOwner != Guid.Empty });
+                    string url = Url.Action(action, "Kpi", new { kpiId = selectedItem.Id, isPersonal = selectedItem.KpiOwner != Guid.Empty });
 
                     views += BuildMenuItem(selectedItem.Name, selectedItem.Description, url, "_self");
                     views += ",";

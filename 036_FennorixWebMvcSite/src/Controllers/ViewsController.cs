@@ -552,6 +552,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
         [HttpPost]
         public async Task<ContentResult> Edit(ViewModel templateView)
         {
+            Validate(templateView);
             await ViewActions.UpdateTemplateView(templateView);
 
             return Content(JsonHelper.SerializeObjectWithoutCamel(new ViewModels.JsonResultViewModel() { Result = ViewModels.JsonResultType.OK }, DateParseHandling.DateTime).ToString(), "application/json");
