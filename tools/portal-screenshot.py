@@ -114,6 +114,7 @@ def walk():
     step('my-tasks-second-page')
     click_at("document.querySelector('#viewGrid tbody a')")
     step('task')
+    type_into('#taskResponse', 'Approved')
     type_into('#FlowComment', 'Done by the walk')
     click('#respondTask')
     step('task-responded')
