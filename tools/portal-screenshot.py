@@ -114,7 +114,10 @@ def walk():
     step('my-tasks-second-page')
     click_at("document.querySelector('#viewGrid tbody a')")
     step('task')
-    type_into('#taskResponse', 'Approved')
+    if js("document.querySelector('#taskResponse').tagName") == 'SELECT':
+        choose('#taskResponse', 'OK')
+    else:
+        type_into('#taskResponse', 'Approved')
     type_into('#FlowComment', 'Done by the walk')
     click('#respondTask')
     step('task-responded')
@@ -163,6 +166,7 @@ def walk():
     click_link('chart', '#menu')
     choose('[name=ChartType]', 'TaskDoughnutChart')
     type_into('[name=Name]', 'My current tasks')
+    choose('[name=GraphicType]', 'ClusteredColumn')
     choose('[name=Aggregation]', 'Distinct')
     choose('[name="Measure.Id"]', 'FlowStepToId')
     choose('[name="Dimensions[0].Id"]', 'TaskName')
@@ -178,6 +182,7 @@ def walk():
     click_link('KPI', '#menu')
     choose('[name=KpiType]', 'CurrentFlows')
     type_into('[name=Name]', 'Flows now')
+    click('[name=IsPersonal]')  # a package KPI: the KPI menu lists the package's
     click('#save')
     step('new-kpi-saved')
     back()
