@@ -28,7 +28,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
 
         /// <summary>
         /// Two flows of the template with the data item's values 100 and 250: the first with a task
-        /// of the administrator, the second with tasks of a work queue (status, lock holder).
+        /// of the administrator, the second with tasks of a work queue.
         /// </summary>
         public ListsTests()
         {
@@ -44,13 +44,15 @@ namespace Fennorix.Web.ServicesAPI.Tests
         }
 
         /// <summary>
-        /// A task of the work queue on the second flow, by its name, status and lock holder.
+        /// A task of the work queue on the second flow, by its name and status; its step's and
+        /// addressee row's ids.
         /// </summary>
-        private void QueueTask(string taskName, int status, string lockedBy)
+        private Guid[] QueueTask(string taskName, int status)
         {
-            var step = Guid.NewGuid();
-            TokenTests.Psql($"INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{step}', '{flow2}', '{Guid.NewGuid()}', '{taskName}', 0);"
-                + $" INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status, locked_by) VALUES ('{Guid.NewGuid()}', '{step}', '{flow2}', '{queue}', {status}, {(lockedBy == null ? "NULL" : "'" + lockedBy + "'")});");
+            var ids = new[] { Guid.NewGuid(), Guid.NewGuid() };
+            TokenTests.Psql($"INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{ids[0]}', '{flow2}', '{Guid.NewGuid()}', '{taskName}', 0);"
+                + $" INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{ids[1]}', '{ids[0]}', '{flow2}', '{queue}', {status});");
+            return ids;
         }
 
         private static string Token()
@@ -62,11 +64,16 @@ namespace Fennorix.Web.ServicesAPI.Tests
             return (string)JObject.Parse(reply.Content.ReadAsStringAsync().Result)["access_token"];
         }
 
+        private static HttpResponseMessage RestCall(HttpMethod method, string path)
+        {
+            var request = new HttpRequestMessage(method, path);
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", Token());
+            return Rest.SendAsync(request).Result;
+        }
+
         private static JArray RestGet(string path)
         {
-            var request = new HttpRequestMessage(HttpMethod.Get, path);
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", Token());
-            var answer = Rest.SendAsync(request).Result;
+            var answer = RestCall(HttpMethod.Get, path);
             var text = answer.Content.ReadAsStringAsync().Result;
             Assert.True(answer.StatusCode == HttpStatusCode.OK, text);
             return JArray.Parse(text);
@@ -117,7 +124,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
         [Fact]
         public void WebListsAnswersTheTasksTemplatesAndFlowsOfTheTemplateAndAnUnknownViewItsFault()
         {
-            QueueTask("Buy", 20, null);
+            QueueTask("Buy", 20);
             Func<XElement, string, IEnumerable<string>> values = (result, element) => result.Descendants().Where(e => e.Name.LocalName == element).Select(e => e.Value);
 
             var myTask = SoapResult("WebLists", "GetCurrentUserTasks").Elements(Tempuri + "Task").Single(t => t.Element(Tempuri + "TaskId").Value == userTask);
@@ -139,13 +146,17 @@ namespace Fennorix.Web.ServicesAPI.Tests
         }
 
         [Fact]
-        public void TheWorkQueueListsGiveTheQueuesUnlockedTasksAndTheUsersLockedOnes()
+        public void TheWorkQueueListsGiveTheQueuesUnlockedTasksAndThoseTheUserCheckedOutUntilCheckedIn()
         {
-            QueueTask("Waiting", 20, null);
-            QueueTask("Waiting, mine", 20, Administrator);
-            QueueTask("Available", 21, null);
-            QueueTask("Available, mine", 21, Administrator);
-            Func<XElement, IEnumerable<string>> subjects = result => result.Descendants(Tempuri + "TaskSubject").Select(e => e.Value);
+            QueueTask("Waiting", 20);
+            var waiting = QueueTask("Waiting, mine", 20);
+            QueueTask("Available", 21);
+            var available = QueueTask("Available, mine", 21);
+            Func<XElement, IEnumerable<string>> subjects = result => result.Descendants(Tempuri + "TaskSubject").Select(e => e.Value).OrderBy(subject => subject);
+            var soapIds = $"<flowId>{flow2}</flowId><taskId>{waiting[0]}</taskId><taskToId>{waiting[1]}</taskToId>";
+
+            Assert.Equal(HttpStatusCode.OK, Soap("WebQueue", "CheckOutTask", soapIds).StatusCode);
+            Assert.True(RestCall(HttpMethod.Get, $"api/WebQueue/CheckOutTask?flowId={flow2}&taskId={available[0]}&taskToId={available[1]}").IsSuccessStatusCode);
 
             var unassigned = SoapResult("WebQueue", "GetUnassignedWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>");
             var mine = SoapResult("WebQueue", "GetMyWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>");
@@ -156,6 +167,11 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.Equal(Administrator, mine.Descendants(Tempuri + "UserId").Single().Value);
             Assert.Equal("Available", (string)RestGet("api/WebQueue/GetUnassignedWorkQueueTasks?workQueueId=" + queue).Single()["TaskSubject"]);
             Assert.Equal("Available, mine", (string)RestGet("api/WebQueue/GetMyWorkQueueTasks?workQueueId=" + queue).Single()["TaskSubject"]);
+            Assert.Equal(queue, (string)RestGet("api/WebList/GetCurrentUserTasks").Single(task => (string)task["TaskId"] == available[0].ToString())["WorkQueueId"]);
+
+            Assert.Equal(HttpStatusCode.OK, Soap("WebQueue", "CheckInTask", soapIds).StatusCode);
+            Assert.Equal(new[] { "Waiting", "Waiting, mine" }, subjects(SoapResult("WebQueue", "GetUnassignedWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>")));
+            Assert.Empty(subjects(SoapResult("WebQueue", "GetMyWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>")));
         }
     }
 }

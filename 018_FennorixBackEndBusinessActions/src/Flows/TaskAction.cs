@@ -256,11 +256,11 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         }
 
         /// <summary>
-        /// Takes a work-queue task: it becomes the user's own.
+        /// Takes a work-queue task: it stays the queue's, with the user as its lock holder.
         /// </summary>
         public VoidResponse CheckOutTask(WorkQueueTaskRequest req)
         {
-            return ChangeStepTo(req.FlowStepToId, to => { to.UserId = UserId; to.Status = StepToStatus.Assigned; });
+            return ChangeStepTo(req.FlowStepToId, to => to.LockedById = UserId);
         }
 
         /// <summary>
@@ -268,7 +268,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         /// </summary>
         public VoidResponse CheckInTask(WorkQueueTaskRequest req)
         {
-            return ChangeStepTo(req.FlowStepToId, to => { to.Status = StepToStatus.Available; });
+            return ChangeStepTo(req.FlowStepToId, to => to.LockedById = null);
         }
 
         public VoidResponse AssignTask(TaskActionRequest req)

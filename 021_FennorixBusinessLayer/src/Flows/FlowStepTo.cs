@@ -26,6 +26,11 @@ namespace Fennorix.BusinessLayer.Flows
 
         public Guid? UserId { get; set; }
 
+        /// <summary>
+        /// The user who checked the work-queue task out (its lock holder); null when nobody has.
+        /// </summary>
+        public Guid? LockedById { get; set; }
+
         public string Comments { get; set; }
     }
 }

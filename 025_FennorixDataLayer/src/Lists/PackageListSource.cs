@@ -179,12 +179,13 @@ namespace Fennorix.DataLayer.Lists
 
         /// <summary>
         /// The addressees of the steps of a kind: one row for each user or work queue a step went
-        /// to; the current ones are those not yet responded nor finalized.
+        /// to; the user's own are those addressed to the user or a work queue's the user checked
+        /// out; the current ones are those not yet responded nor finalized.
         /// </summary>
         public static PackageListSource StepsTo(string stepKind)
         {
             PackageListSource source = Of(StepToTables, KindCondition(stepKind),
-                "t.user_id = @user", "t.time_responded IS NULL AND t.status NOT IN (16, 19)", "s.time_started DESC", FlowColumns, TaskColumns, TaskToColumns);
+                "(t.user_id = @user OR t.locked_by = @user)", "t.time_responded IS NULL AND t.status NOT IN (16, 19)", "s.time_started DESC", FlowColumns, TaskColumns, TaskToColumns);
             source.WorkQueueCondition = "t.user_id = @queue";
             return source;
         }

@@ -15,7 +15,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
     /// </summary>
     public class FlowStepToDataAdapter : GenericDataAdapter<FlowStepTo>, IFlowStepToDataAdapter
     {
-        internal const string Columns = "t.id, t.flow_step_id, t.flow_id, t.user_id, t.status, t.progress, t.response_key, t.is_external, t.comments";
+        internal const string Columns = "t.id, t.flow_step_id, t.flow_id, t.user_id, t.status, t.progress, t.response_key, t.is_external, t.comments, t.locked_by";
 
         protected override void FillImplementation(FlowStepTo persistibleObject, DataAccessContext context)
         {
@@ -79,13 +79,15 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
         }
 
         /// <summary>
-        /// Gives the task to another user (assignment, delegation, check-out) with a status.
+        /// Gives the task to another user (assignment, delegation) with a status, and to its lock
+        /// holder (check-out, check-in).
         /// </summary>
         public virtual void UpdateUserAndStatus(FlowStepTo flowStepTo, DataAccessContext context)
         {
-            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET user_id = @user, status = @status WHERE id = @id", context,
+            DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_to SET user_id = @user, status = @status, locked_by = @locked WHERE id = @id", context,
                 DataAccessHelper.CreateParameter(context, "user", flowStepTo.UserId.HasValue ? (object)flowStepTo.UserId.Value : DBNull.Value),
                 DataAccessHelper.CreateParameter(context, "status", (int)flowStepTo.Status),
+                DataAccessHelper.CreateParameter(context, "locked", (object)flowStepTo.LockedById ?? DBNull.Value),
                 DataAccessHelper.CreateParameter(context, "id", flowStepTo.FlowStepToId));
         }
 
@@ -163,15 +165,14 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
 
         public virtual void CheckOutFlowStepTo(FlowStepTo flowStepTo, User user, DataAccessContext context)
         {
-            flowStepTo.UserId = user.Id;
-            flowStepTo.Status = StepToStatus.Assigned;
+            flowStepTo.LockedById = user.Id;
             UpdateUserAndStatus(flowStepTo, context);
         }
 
         public virtual void CheckInFlowStepTo(FlowStepTo flowStepTo, DataAccessContext context)
         {
-            flowStepTo.Status = StepToStatus.Available;
-            UpdateProgressAndStatus(flowStepTo, context);
+            flowStepTo.LockedById = null;
+            UpdateUserAndStatus(flowStepTo, context);
         }
 
         public virtual bool Exists(FlowStepTo flowStepTo, DataAccessContext context)
@@ -220,7 +221,8 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
                         Progress = (byte)reader.GetInt16(5),
                         ResponseKey = reader.IsDBNull(6) ? null : reader.GetString(6),
                         IsExternal = reader.GetBoolean(7),
-                        Comments = reader.IsDBNull(8) ? null : reader.GetString(8)
+                        Comments = reader.IsDBNull(8) ? null : reader.GetString(8),
+                        LockedById = reader.IsDBNull(9) ? (Guid?)null : reader.GetGuid(9)
                     });
                 }
             }
@@ -237,6 +239,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
             to.ResponseKey = from.ResponseKey;
             to.IsExternal = from.IsExternal;
             to.Comments = from.Comments;
+            to.LockedById = from.LockedById;
         }
     }
 }
