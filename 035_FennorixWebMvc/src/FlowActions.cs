@@ -254,17 +254,17 @@ namespace Fennorix.Web.Mvc
 
         private static TaskMessage ToMessage(TaskModel task)
         {
-            var message = new TaskMessage
-            {
-                FlowId = task.FlowId,
-                FlowStepId = task.FlowStepId,
-                FlowStepToId = task.FlowStepToId,
-                TemplateId = task.TemplateId,
-                VersionId = task.VersionId,
-                ResponseKey = task.TaskResponse?.Value,
-                FlowComment = task.FlowComment,
-                Progress = task.Progress
-            };
+            var message = task is GuestTaskModel guest
+                ? new GuestTaskMessage { Token = guest.Token, Email = guest.Email, TenantId = guest.TenantId }
+                : new TaskMessage();
+            message.FlowId = task.FlowId;
+            message.FlowStepId = task.FlowStepId;
+            message.FlowStepToId = task.FlowStepToId;
+            message.TemplateId = task.TemplateId;
+            message.VersionId = task.VersionId;
+            message.ResponseKey = task.TaskResponse?.Value;
+            message.FlowComment = task.FlowComment;
+            message.Progress = task.Progress;
             AddData(message, task);
             return message;
         }
