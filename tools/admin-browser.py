@@ -97,32 +97,79 @@ def organization():
 
 
 def designer():
-    """The package tree read, a template created and checked out, a data item and a role added through their panels, checked in, exported."""
-    root, tag = 'e4e28a10-960c-4078-bec7-6f9a3f93e940', uuid.uuid4().hex[:6]
-    name = 'Expenses ' + tag
-    open_page('QControls/GetPackageTree?parentId=' + root, 'package-tree')
-    t = form('Package/AddTemplate', [('element[ContainerId]', root), ('element[Name]', name), ('element[Description]', 'made in chromium'),
-         ('element[TemplatePatternId]', '00000000-0000-0000-0000-000000000000'), ('element[IsBpmn]', 'false'), ('element[CreateParentPackage]', 'false')], 'template-created')
-    template = re.search(r'"id":"([^"]+)"', t).group(1)
-    open_page('QControls/GetPackageTree?parentId=' + root, 'package-tree-after')
-    open_page('Package/CheckOutPackage?compatibleMode=false&packageId=' + template, 'checked-out')
-    items = {}
-    for panel, properties, key, value in (('Templates/TemplateDataPanel?packageId=', 'Templates/TemplateDataProperties', 'Data', 'Amount'),
-                                          ('Templates/RolePanel?templateId=', 'Templates/RolePanel', 'Roles', 'Approver')):
-        form(panel + template, [], key.lower() + '-panel')
-        type_into('input[name=Name]', value)
-        fields = json.loads(js("JSON.stringify([...document.querySelectorAll('input[name]')].filter(i => i.value && i.type != 'checkbox').map(i => ['element.' + i.name, i.value]))"))
-        reply = json.loads(form(properties.replace('RolePanel', 'TemplateRoleProperties'), [('containerId', template)] + fields, key.lower() + '-properties'))
-        items[key] = [reply.get('element', reply)]
-    working_copy = json.dumps(dict(Id=template, Name=name, **items))
-    form('Package/UpdateTemplateTemp', [('packageItem', working_copy), ('json', working_copy)], 'working-copy-saved')
-    open_page('Templates/DataList?templateId=' + template, 'data-list')
-    open_page('Templates/RoleList?templateId=' + template, 'role-list')
-    open_page('Package/CheckInPackageFromTemp?comment=From+chromium&packageId=' + template, 'checked-in')
-    exported = js("fetch('/Package/ExportPackageFile?packageFileName=export&downloadFormat=Xml&isRecursive=false&gZipCompress=false&packageId=%s').then(r => r.text())" % template)
-    js("document.body.innerText = %s" % json.dumps('Export of %s: %d characters, holds Amount: %s, Approver: %s\n%s' % (
-        name, len(exported), '<Name>Amount</Name>' in exported, '<Name>Approver</Name>' in exported, exported[:1500])))
-    shot('exported')
+    """From the main page by its links and buttons: a package and a template in it, checked out, two data items, a role,
+    a stage and a validation added, checked in; a version made; the package's history; the package exported and imported
+    into another; the template's item lists; a template with an empty name refused with the site's message."""
+    tag = uuid.uuid4().hex[:6]
+    package, template = 'Claims ' + tag, 'Expenses ' + tag
+    call('Browser.setDownloadBehavior', behavior='allow', downloadPath=os.path.abspath(out), eventsEnabled=True)
+
+    def item(name, shot_name):
+        return click('#packageTree a[data-name=%s]' % json.dumps(name), shot_name)
+
+    def back(shot_name):
+        # the browser's Back button, after an operation that answers with its JSON reply
+        js('history.back()')
+        wait_loaded()
+        return shot(shot_name)
+
+    def new_item(link, name, shot_name):
+        click(link, shot_name + '-panel')
+        type_into('input[name="element[Name]"]', name)
+        click('#save', shot_name)
+        return click('#open', shot_name + '-page')
+
+    def add(button, name, shot_name):
+        click(button, shot_name + '-panel')
+        type_into('input[name="element[Name]"]', name)
+        t = click('#save', shot_name)
+        click('#open', 'template-page')
+        return t
+
+    open_page('Home/Index', 'main-page')
+    click('#packageTree a', 'root-page')
+    new_item('#newPackage', package, 'package-created')
+    click('#newTemplate', 'template-panel')
+    click('#save', 'empty-name-refused')
+    type_into('input[name="element[Name]"]', template)
+    click('#save', 'template-created')
+    click('#open', 'template-page')
+    click('#checkOut', 'checked-out')
+    back('template-page')
+    add('#addData', 'Amount', 'data-added')
+    add('#addData', 'Approved', 'second-data-added')
+    add('#addRole', 'Approver', 'role-added')
+    add('#addStage', 'Review', 'stage-added')
+    add('#addValidation', 'Amount is positive', 'validation-added')
+    click('#dataList', 'data-list')
+    click('#back', 'template-page')
+    click('#roleList', 'role-list')
+    click('#back', 'template-page')
+    type_into('#checkIn input[name=comment]', 'From chromium')
+    click('#checkIn button', 'checked-in')
+    back('template-page')
+    new_item('#newVersion', 'Second ' + tag, 'version-created')
+    click('#main', 'main-page-after')
+    item(package, 'package-page')
+    click('#history button', 'package-history')
+    back('package-page')
+    click('#export button', 'export-panel')
+    click('#exportFile', 'exported')
+    time.sleep(2)
+    exported = [f for f in os.listdir(out) if f.upper().endswith('.QPKG')]
+    print('exported files:', exported)
+    click('#main', 'main-page')
+    click('#packageTree a', 'root-page')
+    new_item('#newPackage', 'Imported ' + tag, 'second-package-created')
+    click('#import button', 'import-panel')
+    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#importPackage input[type=file]')['nodeId']
+    call('DOM.setFileInputFiles', S[0], nodeId=node, files=[os.path.join(os.path.abspath(out), exported[0])])
+    click('#importFile', 'imported')
+    open_page('Home/Index', 'main-page-after-import')
+    item(template, 'template-page')
+    for link in ('#botList', '#eventHandlerList', '#integrationList', '#validationList', '#workletList'):
+        click(link, link[1:])
+        back('template-page')
 
 
 def system():

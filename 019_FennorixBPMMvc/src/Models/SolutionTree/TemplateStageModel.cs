@@ -38,10 +38,10 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         /// Entries linking template, stage and role that the expected time applies to; kept
         /// separate from the maximum-time list so each limit can target different roles.
         /// </summary>
-        private List<TemplateStageToModel> expectedTimeTos;
+        private List<TemplateStageToModel> expectedTimeTos = new List<TemplateStageToModel>();
         public List<TemplateStageToModel> ExpectedTimeTos { get => expectedTimeTos; set => expectedTimeTos = value; }
 
-        private List<TemplateStageToModel> maximumTimeTos;
+        private List<TemplateStageToModel> maximumTimeTos = new List<TemplateStageToModel>();
         public List<TemplateStageToModel> MaximumTimeTos { get => maximumTimeTos; set => maximumTimeTos = value; }
 
         private bool isReadOnly;

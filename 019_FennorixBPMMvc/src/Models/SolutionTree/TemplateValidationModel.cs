@@ -22,7 +22,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         private string description;
         public string Description { get => description; set => description = value; }
 
-        private ValidationInfoModel info;
+        private ValidationInfoModel info = new ValidationInfoModel();
         public ValidationInfoModel Info { get => info; set => info = value; }
 
         private bool isReadOnly;
