@@ -832,7 +832,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 		{
 			var result = new ValidationResult();
 			var validRegex = new Regex(@"(.*?)(\.[^.]*$|$)");
-			var validExtension = validRegex.Match(fileName).Value.ToLower();
+			var validExtension = validRegex.Match(fileName).Groups[2].Value.ToLower();
 
 			if (validExtension != null)
 			{

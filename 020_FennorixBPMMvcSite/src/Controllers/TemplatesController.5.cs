@@ -217,11 +217,14 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         public async Task<ActionResult> StageList(
             Guid templateId,
             List<TemplateStageModel> stages,
-            bool disabled,
-            Guid parentId)
+            bool disabled = false,
+            Guid? parentId = null)
         {
             var isCheckedoutOrDisabled = disabled ||
                 !await this.PackageActions.IsPackageCheckedOutByUser(templateId);
+
+            // With no stages posted, the template's own.
+            stages = stages ?? await this.PackageActions.GetTemplateStages(null, templateId);
 
             // parentId is passed straight through; this tab also takes no package model.
             var viewModel = new StageListTab(
@@ -229,7 +232,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
                 templateId,
                 isCheckedoutOrDisabled,
                 null,
-                parentId);
+                parentId.GetValueOrDefault());
 
             return PartialView(PartialViews.Tab, viewModel);
         }
