@@ -178,6 +178,8 @@ def designer():
     for link in ('#botList', '#eventHandlerList', '#integrationList', '#validationList', '#workletList'):
         click(link, link[1:])
         back('template-page')
+    type_into('#webServiceSource input', site.rsplit(':', 1)[0] + ':8096/WebLists.asmx?WSDL')
+    click('#webServiceSource button', 'web-service-methods')
 
 
 def system():
