@@ -105,7 +105,9 @@ def designer():
     call('Browser.setDownloadBehavior', behavior='allow', downloadPath=os.path.abspath(out), eventsEnabled=True)
 
     def item(name, shot_name):
-        return click('#packageTree a[data-name=%s]' % json.dumps(name), shot_name)
+        link = '#packageTree a[data-name=%s]' % json.dumps(name)
+        js("document.querySelector(%s).scrollIntoView({block: 'center'})" % json.dumps(link))
+        return click(link, shot_name)
 
     def back(shot_name):
         # the browser's Back button, after an operation that answers with its JSON reply
