@@ -4,6 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# No inotify instance per file watcher (the user's limit is 128): the sites the tests start don't change.
+export MONO_MANAGED_WATCHER=disabled
 dotnet build Fennorix.slnx -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 status=0

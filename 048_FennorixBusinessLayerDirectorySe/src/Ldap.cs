@@ -5,7 +5,9 @@ using Qframework.Common.Exceptions;
 using Qframework.Common.Security.Cryptography;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.DirectoryServices;
+using System.Reflection;
 using System.Text;
 
 namespace Fennorix.BusinessLayer.DirectoryServices
@@ -72,6 +74,7 @@ namespace Fennorix.BusinessLayer.DirectoryServices
                 {
                     searcher.SearchScope = SearchScope.Base;
                     searcher.FindOne();
+                    EndUserBind(searcher);
                 }
 
                 localLogon = Convert.ToString(user.Properties[LoginNameAttribute][0]);
@@ -256,6 +259,22 @@ namespace Fennorix.BusinessLayer.DirectoryServices
                 searcher.Filter = "(&" + UserFilter + "(" + LoginNameAttribute + "=" + EscapeLdapFilterValue(loginName) + "))";
                 searcher.PropertiesToLoad.Add(LoginNameAttribute);
                 return searcher.FindOne();
+            }
+        }
+
+        /// <summary>
+        /// Under Mono, System.DirectoryServices runs over Novell's LDAP client: disposing a connection that
+        /// is bound as a user sends an unbind and closes the stream under the connection's reader thread,
+        /// whose unhandled exception (ObjectDisposedException) ends the process. Bound anonymously again, the
+        /// connection's disposal only stops its reader. .NET's own client has no such connection.
+        /// </summary>
+        private static void EndUserBind(Component component)
+        {
+            object connection = component.GetType().GetField("_conn", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(component);
+            PropertyInfo bound = connection?.GetType().GetProperty("Bound");
+            if (bound != null && (bool)bound.GetValue(connection))
+            {
+                connection.GetType().GetMethod("Bind", new[] { typeof(string), typeof(string) }).Invoke(connection, new object[] { null, null });
             }
         }
 

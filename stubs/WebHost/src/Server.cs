@@ -24,6 +24,13 @@ namespace WebHost
         /// </summary>
         public static Server Start(string folder, int port, string virtualPath)
         {
+            // ASP.NET watches the application's files with an inotify instance each (a user has 128 on
+            // this machine); the stand-in serves built folders that don't change, so Mono's watchers are off.
+            if (Environment.GetEnvironmentVariable("MONO_MANAGED_WATCHER") == null)
+            {
+                Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "disabled");
+            }
+
             var bin = Path.Combine(folder, "bin");
             Directory.CreateDirectory(bin);
             var self = typeof(Server).Assembly.Location;

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Qframework.BackEnd.Messages.Security;
+using Qframework.BusinessLayer.Messages.Security;
+using Qframework.Client;
+using Qframework.Client.Session;
+using Qframework.Common;
+using Xunit;
+
+namespace Fennorix.BackEnd.Tests
+{
+    /// <summary>
+    /// GetSecurityMembers as the Welsato dialogs' BackendActions calls it on the host: the security
+    /// member selector's search for a typed name.
+    /// </summary>
+    [Collection("Host")]
+    public class SecurityMembersTests
+    {
+        private readonly IActionDispatcher dispatcher;
+
+        public SecurityMembersTests(RunningHost host)
+        {
+            dispatcher = host.Dispatcher;
+        }
+
+        [Fact]
+        public void TheUsersAndGroupsWhoseNameHoldsTheTypedNameAreFound()
+        {
+            Guid session = dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest
+            {
+                Credentials = SessionManager.EncodeCredentials("administrator", "Fennorix.2026", null),
+                ToolName = "BPA"
+            }).SessionId;
+            string name = "sel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            dispatcher.ExecuteSync<UserRequestResponse>("CreateNewUser", new NewUserRequest(OrganizationNodeRequest.RootNodeId, name + ".user", null) { SessionId = session });
+            dispatcher.ExecuteSync<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(OrganizationNodeRequest.RootNodeId, name + " group", null) { SessionId = session });
+
+            SecurityMemberMessage found = dispatcher.ExecuteSync<SecurityMemberMessage>("GetSecurityMembers", new SecurityMembersListRequest
+            {
+                FilterName = name,
+                FilterOperator = ListFilterOperator.Contains,
+                SessionId = session
+            });
+
+            Assert.Equal(new[] { name + " group:True", name + ".user:False" },
+                found.SecurityMember.Select(member => member.Name + ":" + member.IsGroup).OrderBy(member => member));
+        }
+    }
+}
