@@ -44,8 +44,9 @@ namespace Fennorix.BackEnd.Tests
                 SessionId = session
             });
 
-            Assert.Equal(new[] { name + " group:True", name + ".user:False" },
-                found.SecurityMember.Select(member => member.Name + ":" + member.IsGroup).OrderBy(member => member));
+            // Neither was given a description, which the selector's rows read as empty.
+            Assert.Equal(new[] { name + " group:True:", name + ".user:False:" },
+                found.SecurityMember.Select(member => member.Name + ":" + member.IsGroup + ":" + member.Description).OrderBy(member => member));
         }
     }
 }

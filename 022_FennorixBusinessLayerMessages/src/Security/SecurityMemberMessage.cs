@@ -135,9 +135,12 @@ namespace Fennorix.BusinessLayer.Messages.Security
                 set { this["Name"] = value; }
             }
 
+            /// <summary>
+            /// Empty for a member stored without a description.
+            /// </summary>
             public string Description
             {
-                get { return Get<string>("Description"); }
+                get { return IsNull("Description") ? string.Empty : Get<string>("Description"); }
                 set { this["Description"] = value; }
             }
 
