@@ -24,8 +24,8 @@ namespace WebHost
         /// </summary>
         public static Server Start(string folder, int port, string virtualPath)
         {
-            // ASP.NET watches the application's files with an inotify instance each (a user has 128 on
-            // this machine); the stand-in serves built folders that don't change, so Mono's watchers are off.
+            // ASP.NET watches the application's files with an inotify instance each (a user has 128 by
+            // default); the stand-in serves built folders that don't change, so Mono's watchers are off.
             if (Environment.GetEnvironmentVariable("MONO_MANAGED_WATCHER") == null)
             {
                 Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "disabled");
