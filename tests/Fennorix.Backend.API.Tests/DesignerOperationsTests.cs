@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using Newtonsoft.Json.Linq;
 using Qframework.Client;
 using Qframework.Client.Session;
-using Qframework.Common.Exceptions;
 using Xunit;
 
 namespace Fennorix.Backend.API.Tests
@@ -48,7 +47,7 @@ namespace Fennorix.Backend.API.Tests
         }
 
         [Fact]
-        public void AFreshTemplatesItemListsAreEmptyAndAnUnknownItemIsNotFound()
+        public void AFreshTemplatesItemListsAreEmptyAndAnItemNotStoredYetAnswersEmpty()
         {
             var designer = Designer();
             var templateId = NewTemplate(designer);
@@ -56,7 +55,9 @@ namespace Fennorix.Backend.API.Tests
             foreach (var items in new[] { "Bots", "EventHandlers", "Integrations", "Validations", "Worklets" })
                 Assert.Empty(designer.Get<JArray>("GetPackageTemplate" + items, new { packageId = templateId, templateId, versionId = Guid.Empty }));
             var missing = Guid.NewGuid();
-            Assert.Equal("Validation " + missing, Assert.Throws<ObjectNotFoundException>(() => designer.Get<JObject>("FindTemplateValidationById", new { id = missing })).Message);
+            // a new item's panel saves: its lookup answers it empty under its id, as a new role's does
+            foreach (var find in new[] { "FindTemplateValidationById", "FindTemplateEventHandlerById", "FindTemplateDataDomainById" })
+                Assert.Equal(missing, (Guid)designer.Get<JObject>(find, new { id = missing })["Id"]);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Web.Http;
 using Fennorix.Backend.API.Filters;
 using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Messages.Templates.Export;
 using Fennorix.BusinessLayer.Templates.Items;
 using Fennorix.Common;
 using Newtonsoft.Json.Linq;
@@ -66,6 +67,18 @@ namespace Fennorix.Backend.API.Controllers
             var owner = ItemsOwner(packageId, templateId);
             return TemplateWorkletAction.GetTemplateWorkletsByPackageId(owner)
                 .ConvertAll(worklet => ItemModel(worklet.Id, owner, worklet.Name, worklet.Description, worklet.Configuration));
+        }
+
+        /// <summary>
+        /// The event handlers and validations a template's panels save, stored as its items (the working copy
+        /// holds no items of theirs).
+        /// </summary>
+        [HttpPost]
+        [Session(ToolOperation.WebSite)]
+        [PackageValidation(PackageOperation.Update)]
+        public SimplePackageRequestResponse UpdatePackageItems(ImportPackageRequest req)
+        {
+            return PackageAction.UpdatePackageItems(req);
         }
 
         [HttpGet]

@@ -34,7 +34,7 @@ namespace Fennorix.Backend.API.Controllers
                 Entries = log.Entries.Select(entry => new
                 {
                     log.PackageId, Timestamp = entry.Time, User = new { Id = entry.UserId, Name = entry.UserName },
-                    entry.ActionName, entry.Source, entry.Comment, IsValid = true
+                    entry.ActionName, ActionDescription = entry.ActionName, entry.Source, entry.Comment, IsValid = true
                 }).ToList()
             };
         }

@@ -12,7 +12,8 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// <summary>
     /// A package's item by its id, as the designer's item panels open it: a bot, event handler,
     /// integration, validation or worklet (with the package that declares it), a data domain or a
-    /// custom form.
+    /// custom form. An item not stored yet (one new in a working copy) is answered empty under its
+    /// id, as a role is, so that the panel of a new item saves.
     /// </summary>
     public class TemplateItemAction : BaseActionWithSession
     {
@@ -31,26 +32,27 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
 
         public TemplateWorklet GetTemplateWorklet(Guid id) => Find(DataAdapterFactory.Instance.GetTemplateWorkletDataAdapter(TenantId), id);
 
-        public DataDomain GetDataDomain(Guid id)
-        {
-            var domain = new DataDomain(id);
-            using (var context = new DataAccessContext())
-                DataAdapterFactory.Instance.GetDataDomainDataAdapter(TenantId).Fill(domain, context);
-            return domain;
-        }
+        public DataDomain GetDataDomain(Guid id) => Fill(DataAdapterFactory.Instance.GetDataDomainDataAdapter(TenantId), new DataDomain(id));
 
-        public CustomForm GetCustomForm(Guid id)
-        {
-            var form = new CustomForm(id);
-            using (var context = new DataAccessContext())
-                DataAdapterFactory.Instance.GetCustomFormDataAdapter(TenantId).Fill(form, context);
-            return form;
-        }
+        public CustomForm GetCustomForm(Guid id) => Fill(DataAdapterFactory.Instance.GetCustomFormDataAdapter(TenantId), new CustomForm(id));
 
         private static T Find<T>(PackageItemDataAdapter<T> items, Guid id) where T : PackageItem, new()
         {
             using (var context = new DataAccessContext())
-                return items.GetItem(id, context) ?? throw new ObjectNotFoundException(typeof(T).Name + " " + id);
+                return items.GetItem(id, context) ?? new T { Id = id };
+        }
+
+        private static T Fill<T>(GenericDataAdapter<T> items, T item)
+        {
+            try
+            {
+                using (var context = new DataAccessContext())
+                    items.Fill(item, context);
+            }
+            catch (ObjectNotFoundException)
+            {
+            }
+            return item;
         }
     }
 }

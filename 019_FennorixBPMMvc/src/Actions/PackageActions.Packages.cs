@@ -141,11 +141,17 @@ namespace Fennorix.BPM.Mvc.Actions
         }
 
         /// <summary>
-        /// Stores the template's name, description, data and roles as its working copy.
+        /// Stores the template's name, description, data and roles as its working copy, and its event handlers and
+        /// validations, which the working copy's message does not hold, as the template's items.
         /// </summary>
-        public Task UpdateTemplateTemp(TemplateModel template)
+        public async Task UpdateTemplateTemp(TemplateModel template)
         {
-            return SessionManager.Connector.PostAsync("UpdateTemplateTemp", ToMessage(template));
+            await SessionManager.Connector.PostAsync("UpdateTemplateTemp", ToMessage(template));
+            await SessionManager.Connector.PostAsync("UpdatePackageItems", new Fennorix.BusinessLayer.Messages.Templates.Export.ImportPackageRequest { PackageId = template.Id, Package = new PackageMessage
+            {
+                EventHandlers = template.EventHandlers.ConvertAll(e => new EventHandlerMessage { Id = e.Id, Name = e.Name, Description = e.Description, Configuration = e.HandlerInfo?.OuterXml }),
+                Validations = template.Validations.ConvertAll(v => new ValidationMessage { Id = v.Id, Name = v.Name, Description = v.Description, Configuration = Newtonsoft.Json.JsonConvert.SerializeObject(v.Info) })
+            } });
         }
 
         /// <summary>
