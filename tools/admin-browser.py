@@ -104,7 +104,14 @@ def designer():
     package, template = 'Claims ' + tag, 'Expenses ' + tag
     call('Browser.setDownloadBehavior', behavior='allow', downloadPath=os.path.abspath(out), eventsEnabled=True)
 
+    def tree():
+        # the main page's script fills the package tree from its JSON after the page has loaded
+        for _ in range(60):
+            if js("!!document.querySelector('#packageTree a')"): return
+            time.sleep(0.5)
+
     def item(name, shot_name):
+        tree()
         link = '#packageTree a[data-name=%s]' % json.dumps(name)
         js("document.querySelector(%s).scrollIntoView({block: 'center'})" % json.dumps(link))
         return click(link, shot_name)
@@ -128,7 +135,7 @@ def designer():
         click('#open', 'template-page') if js("!!document.querySelector('#open')") else back('template-page')
         return t
 
-    open_page('Home/Index', 'main-page')
+    tree()
     click('#packageTree a', 'root-page')
     new_item('#newPackage', package, 'package-created')
     click('#newTemplate', 'template-panel')
@@ -169,13 +176,16 @@ def designer():
     print('exported files:', exported)
     back('package-page')
     click('#main', 'main-page')
+    tree()
     click('#packageTree a', 'root-page')
     new_item('#newPackage', 'Imported ' + tag, 'second-package-created')
     click('#import button', 'import-panel')
     node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#importPackage input[type=file]')['nodeId']
     call('DOM.setFileInputFiles', S[0], nodeId=node, files=[os.path.join(os.path.abspath(out), exported[0])])
     click('#importFile', 'imported')
-    open_page('Home/Index', 'main-page-after-import')
+    back('import-panel')
+    back('second-package-page')
+    click('#main', 'main-page-after-import')
     item(template, 'template-page')
     for link in ('#botList', '#eventHandlerList', '#integrationList', '#validationList', '#workletList'):
         click(link, link[1:])

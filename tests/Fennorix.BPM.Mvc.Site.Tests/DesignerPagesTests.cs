@@ -8,8 +8,8 @@ using Xunit;
 namespace Fennorix.BPM.Mvc.Site.Tests
 {
     /// <summary>
-    /// The site's pages as a user reaches them: an item's page, its panels' forms, the stage list and an exported package
-    /// imported into another.
+    /// The site's pages as a user reaches them: an item's page, its panels' forms (a new validation saved into the
+    /// template), the stage list and an exported package imported into another.
     /// </summary>
     public class DesignerPagesTests
     {
@@ -57,6 +57,15 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var dataPanel = Read(Post(browser, "Templates/TemplateDataPanel", new Dictionary<string, string> { { "packageId", templateId } }));
                 Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
                 var editable = Read(Post(browser, "Templates/TemplateValidationPanel", new Dictionary<string, string> { { "packageId", templateId } }));
+                // a new validation saved by its panel and put into the working copy as the panel's script does
+                var saved = Read(Post(browser, "Templates/TemplateValidationProperties", new Dictionary<string, string>
+                {
+                    { "containerId", templateId }, { "element[Id]", Guid.NewGuid().ToString() }, { "element[ContainerId]", templateId }, { "element[Name]", "Positive" }
+                }));
+                var template = (JObject)JObject.Parse(Read(browser.GetAsync("Package/GetTemplateTemp?templateId=" + templateId).Result))["data"];
+                template["validations"] = new JArray(JObject.Parse(saved));
+                Read(Post(browser, "Package/UpdateTemplateTemp", new Dictionary<string, string> { { "packageItem", new JObject { ["Id"] = templateId }.ToString() }, { "json", template.ToString() } }));
+                var validations = Read(browser.GetAsync("Templates/TemplateValidationList?templateId=" + templateId).Result);
 
                 Assert.Contains("data-root=\"" + Root + "\"", main);
                 Assert.Contains("/Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId, page);
@@ -68,6 +77,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.DoesNotContain("id=\"save\"", dataPanel);
                 Assert.Contains("action=\"/Templates/TemplateValidationProperties\"", editable);
                 Assert.Contains("id=\"save\"", editable);
+                Assert.Equal("Positive", (string)JArray.Parse(validations)[0]["Name"]);
             }
         }
 
