@@ -215,6 +215,9 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 bool waiting = thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending || thread.ThreadStatus == ThreadStatus.Waiting;
                 FlowStepConnection connection = waiting ? step.EvaluateWait(thread, tenantId) : step.Execute(thread, tenantId);
                 SaveFlow(flow, context);
+                if (!waiting)
+                    DataAdapterFactory.Instance.GetLicenseUsageDataAdapter(tenantId).AddStepExecutionPoints(flow.Id, current.Id, step.GetExecutionPoints(false), current.TemplateStepId,
+                        flow.TemplateVersionId, flow.TemplateVersion.TemplateId, context);
                 DataAdapterFactory.Instance.GetFlowStepDataAdapter(tenantId).UpdateStatus(current, context);
 
                 if (connection == null)

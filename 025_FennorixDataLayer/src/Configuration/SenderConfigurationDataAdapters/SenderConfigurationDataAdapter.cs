@@ -32,6 +32,25 @@ namespace Fennorix.DataLayer.Configuration.SenderConfigurationDataAdapters
         }
 
         /// <summary>
+        /// Stores the settings, replacing those stored under their id.
+        /// </summary>
+        protected override void UpdateImplementation(CustomSenderConfiguration persistibleObject, DataAccessContext context)
+        {
+            OrganizationSql.Execute("DELETE FROM custom_sender_configuration WHERE tenant_id = @tenant AND id = @id", context, "tenant", TenantId, "id", persistibleObject.Id);
+            OrganizationSql.Execute("INSERT INTO custom_sender_configuration (id, tenant_id, sender_id, type, enabled, configuration) VALUES (@id, @tenant, @sender, @type, @enabled, @configuration)",
+                context, "id", persistibleObject.Id, "tenant", TenantId, "sender", persistibleObject.SenderId, "type", (int)persistibleObject.Type, "enabled", persistibleObject.Enabled,
+                "configuration", persistibleObject.Configuration);
+        }
+
+        /// <summary>
+        /// The tenant's settings of the sender, enabled or not; null when it has none.
+        /// </summary>
+        public virtual CustomSenderConfiguration GetBySenderId(Guid senderId, DataAccessContext context)
+        {
+            return OrganizationSql.Read(Columns + " AND sender_id = @sender", ReadConfiguration, context, "tenant", TenantId, "sender", senderId).Find(c => true);
+        }
+
+        /// <summary>
         /// Turns the sender's settings on or off.
         /// </summary>
         public virtual void SetEnabled(Guid notificationSenderId, bool isEnabled, DataAccessContext context)
