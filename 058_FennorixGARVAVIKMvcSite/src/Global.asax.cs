@@ -6,13 +6,14 @@ using System.Web.Routing;
 namespace Fennorix.GARVAVIK.Mvc.Site
 {
     /// <summary>
-    /// Registers the site's routes; the views are Razor views under Views/.
+    /// Registers the site's routes and shows a panel opened as a page in the layout; the views are Razor views under Views/.
     /// </summary>
     public class MvcApplication : HttpApplication
     {
         protected void Application_Start()
         {
             RouteConfig.RegisterRoutes(RouteTable.Routes);
+            GlobalFilters.Filters.Add(new Fennorix.Shared.Mvc.Site.Helpers.PageLayoutFilter());
         }
 
         /// <summary>

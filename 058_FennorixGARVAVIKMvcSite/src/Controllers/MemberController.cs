@@ -10,7 +10,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
     using Qframework.Web.Mvc;
 
     /// <summary>
-    /// The users of a node: a new user (NewUser) and the members cut from one node and pasted into another.
+    /// The users and groups of a node: a new user (NewUser), a new group of members (NewGroup) and the members cut from one node and pasted into another.
     /// </summary>
     public class MemberController : GARVAVIKController
     {
@@ -21,6 +21,15 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
         {
             var user = await this.MemberActions.CreateUser(nodeId, name, loginName);
             return this.Content(this.SerializeOkJson(user), MimeTypes.ApplicationJson);
+        }
+
+        [HttpPost]
+        [JsonErrorHandler(false)]
+        [ValidateInput(false)]
+        public async Task<ContentResult> CreateGroup(Guid nodeId, string name, List<Guid> members)
+        {
+            var group = await this.MemberActions.CreateGroup(nodeId, name, members);
+            return this.Content(this.SerializeOkJson(group), MimeTypes.ApplicationJson);
         }
 
         [HttpPost]

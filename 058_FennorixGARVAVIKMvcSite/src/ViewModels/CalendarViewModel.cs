@@ -22,6 +22,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
         /// </summary>
         public CalendarViewModel(CalendarModel model)
         {
+            this.Calendar = model;
             this.AllowCollapse = true;
             this.AllowSave = true;
 
@@ -350,5 +351,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
         }
 
         #endregion
+
+        /// <summary>
+        /// The calendar the form shows, whose fields the page posts by their names.
+        /// </summary>
+        public CalendarModel Calendar { get; }
+
     }
 }

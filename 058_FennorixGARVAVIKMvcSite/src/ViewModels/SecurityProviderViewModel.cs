@@ -16,6 +16,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
     {
         public SecurityProviderViewModel(SecurityProviderModel securityProvider, List<SelectListItem> serviceTypes)
         {
+            SecurityProvider = securityProvider;
             AllowSave = true;
             HeaderPropertyName = "Name";
             Groups.Add("General", new FormGroupModel(0, "General", Resources.General));
@@ -30,5 +31,10 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
             Properties.Add(PropertiesHelper.CreateProperty("AuthorityAudience", Resources.AuthorityAudience, "General", i++, ItemScope.Default, securityProvider.AuthorityAudience));
             ModuleName = "GARVAVIKSecurityProvider";
         }
+
+        /// <summary>
+        /// The provider the form shows; its directory settings (AdditionalInfo) are posted with it.
+        /// </summary>
+        public SecurityProviderModel SecurityProvider { get; }
     }
 }

@@ -131,10 +131,10 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
         private async Task<ActionResult> LoadExtendedPropertyPanel(ExtendedPropertyModel extendedPropertyModel, SecurityMemberType securityMemberType)
         {
             ExtendedPropertyModel extendedProperty;
-            // A null model, as when no property is selected, yields an empty panel for creating a
-            // new property instead of a lookup; a non-null model is resolved against the store for
-            // the given member type.
-            if ( extendedPropertyModel!=null )
+            // A null model, as when no property is selected (MVC binds it as a model without a key),
+            // yields an empty panel for creating a new property instead of a lookup; a model with a
+            // key is resolved against the store for the given member type.
+            if ( extendedPropertyModel!=null && !string.IsNullOrEmpty(extendedPropertyModel.Key) )
             {
                 extendedProperty = await ExtendedPropertiesActions.GetExtendedProperty(extendedPropertyModel, securityMemberType);
             }

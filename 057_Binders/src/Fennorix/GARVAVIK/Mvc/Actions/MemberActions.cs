@@ -23,6 +23,18 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
             SessionManager.Connector.PostAsync<object>("CreateNewUser", new NewUserRequest(nodeId, name, null) { LoginName = loginName });
 
         /// <summary>
+        /// A new enabled group in the node (NewGroup), holding the given members.
+        /// </summary>
+        public async Task<GroupRequestResponse> CreateGroup(Guid nodeId, string name, List<Guid> members)
+        {
+            var group = await SessionManager.Connector.PostAsync<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(nodeId, name, null));
+            group.NodeId = nodeId;
+            group.Enabled = true;
+            group.Members = members ?? new List<Guid>();
+            return await SessionManager.Connector.PostAsync<GroupRequestResponse>("UpdateGroup", group);
+        }
+
+        /// <summary>
         /// Users and groups pasted into another node.
         /// </summary>
         public Task Move(List<Guid> members, Guid destinationNodeId) =>
