@@ -6,8 +6,9 @@ site's login page (typing, clicking), then runs the site's steps; each step save
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
 
-Where no page of the site holds the form of a JSON action (the site's scripts are absent), a plain HTML form
-of the action's fields is added to the page, filled by typing and sent by a click."""
+In the organization and system sites every step is a click on a page's link or button or typing into its fields; in the
+designer, where no page of the site holds the form of a JSON action, a plain HTML form of the action's fields is added to the
+page, filled by typing and sent by a click."""
 import base64, json, os, re, sys, time, uuid
 from chromium_pipe import start, call
 
@@ -63,37 +64,94 @@ def form(action, fields, name):
         type_into('#f input:nth-of-type(%d)' % (i + 1), v)
     return click('#send', name)
 
+def wait_for(expr):
+    for _ in range(60):
+        if js(expr):
+            return True
+        time.sleep(0.5)
+    return False
+
+def link(text, name, within='body'):
+    """Clicks the link whose text is the given one."""
+    found = "[...document.querySelectorAll(%s)].find(a => a.textContent.trim() == %s)" % (json.dumps(within + ' a'), json.dumps(text))
+    wait_for(found)
+    js("var a=%s;a.id=a.id||'clicked-link';a.scrollIntoView()" % found)
+    return click('#' + js("%s.id" % found), name)
+
+def send(selector, name):
+    """Clicks a form's button and waits for the answer the page shows (forms whose actions answer JSON)."""
+    js("document.getElementById('message').textContent=''")
+    js("document.querySelector(%s).scrollIntoView()" % json.dumps(selector))
+    click(selector, name + '-sending')
+    wait_for("document.getElementById('message').textContent")
+    return shot(name)
+
+def choose(selector, text):
+    """Picks the option of a list by its text."""
+    wait_for("[...document.querySelector(%s).options].some(o => o.text.trim() == %s)" % (json.dumps(selector), json.dumps(text)))
+    js("var s=document.querySelector(%s);s.value=[...s.options].find(o => o.text.trim() == %s).value;s.dispatchEvent(new Event('change'))" % (json.dumps(selector), json.dumps(text)))
+
 def organization():
-    """The organization tree read, two nodes created, one moved into the other, a user created and moved, a role saved and given on a node."""
-    root = '11111111-1111-1111-1111-111111111111'
+    """From the home page by its links and forms: the tree opened, two nodes created and one moved under the other, a user created
+    in it and a group holding him, a role made and given on the node, a calendar with its working days (and one without a name,
+    refused), the directory provider's settings saved and its directory browsed."""
     tag = uuid.uuid4().hex[:6]
-    tree = open_page('OrganizationNode/GetOrganizationTree', 'organization-tree')
-    t = form('OrganizationNode/Create', [('parentId', root), ('name', 'Sales ' + tag)], 'node-created')
-    sales = re.search(r'"nodeId":"([^"]+)"', t).group(1)
-    open_page('Home/Index', 'home')
-    t = form('OrganizationNode/Create', [('parentId', root), ('name', 'Regions ' + tag)], 'second-node-created')
-    regions = re.search(r'"nodeId":"([^"]+)"', t).group(1)
-    open_page('Home/Index', 'home')
-    form('OrganizationNode/Move', [('nodeId', sales), ('destinationNodeId', regions)], 'node-moved')
-    open_page('OrganizationNode/GetOrganizationNodeTree?nodeId=' + regions, 'regions-subtree')
-    open_page('Home/Index', 'home')
-    t = form('Member/CreateUser', [('nodeId', sales), ('name', 'Ulla ' + tag), ('loginName', 'ulla' + tag)], 'user-created')
-    user = re.search(r'"userId":"([^"]+)"', t, re.I).group(1)
-    open_page('OrganizationNode/GetMembers?nodeId=' + sales, 'sales-members')
-    open_page('Home/Index', 'home')
-    form('Member/Move', [('members', user), ('destinationNodeId', regions)], 'user-moved')
-    open_page('OrganizationNode/GetMembers?nodeId=' + regions, 'regions-members')
-    open_page('OrganizationNode/GetMembers?nodeId=' + sales, 'sales-members-after')
-    open_page('SecurityRole/ShowSecurityRoleProperties', 'new-role-form')
-    type_into('input[name=Name]', 'Reviewers ' + tag); type_into('input[name=Description]', 'Read the sales node')
-    t = click('#securityRole button', 'role-saved')
-    role = re.search(r'"id":"([^"]+)"', t).group(1)
-    open_page('Home/Index', 'home')
-    form('OrganizationNode/SaveOrganizationNodeConfiguration', [('nodeConfiguration.NodeId', sales), ('nodeConfiguration.Name', 'Sales ' + tag),
-         ('permissions[0].Id', role), ('permissions[0].Name', 'Reviewers ' + tag),
-         ('permissions[0].SecurityOperationsAllowed[0].ItemId', sales), ('permissions[0].SecurityOperationsAllowed[0].Operation', 'Read')], 'role-given')
-    open_page('OrganizationNode/ShowOrganizationNodeProperties?nodeId=' + sales, 'node-properties')
-    open_page('SecurityRole/ShowSecurityRoles', 'roles')
+    sales, regions = 'Sales ' + tag, 'Regions ' + tag
+    link('Organization', 'root-node', '#tree')
+    type_into('#newNode [name=name]', sales); send('#newNode button', 'node-created')
+    type_into('#newNode [name=name]', regions); send('#newNode button', 'second-node-created')
+    link('Organization tree', 'tree', '#menu')
+    link(sales, 'sales-node', '#tree')
+    choose('#moveNode select', regions)
+    send('#moveNode button', 'node-moved')
+    link('Organization tree', 'tree-after-move', '#menu')
+    link(sales, 'sales-node-moved', '#tree')
+    type_into('#newUser [name=name]', 'Ulla ' + tag); type_into('#newUser [name=loginName]', 'ulla' + tag)
+    send('#newUser button', 'user-created')
+    link('Organization tree', 'tree', '#menu')
+    link(sales, 'sales-node-with-user', '#tree')
+    wait_for("document.querySelector('#newGroup .members input')")
+    type_into('#newGroup [name=name]', 'Reviewers group ' + tag)
+    js("[...document.querySelectorAll('#newGroup .members label')].find(l => l.textContent.includes(%s)).querySelector('input').click()" % json.dumps('Ulla ' + tag))
+    send('#newGroup button', 'group-created')
+    link('Roles', 'roles', '#menu')
+    link('New role', 'new-role-form')
+    type_into('#securityRole [name=Name]', 'Reviewers ' + tag); type_into('#securityRole [name=Description]', 'Read the sales node')
+    send('#securityRole button', 'role-saved')
+    link('Roles', 'roles-after', '#menu')
+    link('Organization tree', 'tree', '#menu')
+    link(sales, 'sales-node-members', '#tree')
+    type_into('#roleSearch', 'Reviewers ' + tag)
+    js("document.getElementById('roleSearch').dispatchEvent(new Event('input'))")
+    choose('#role', 'Reviewers ' + tag)
+    send('#giveRole button', 'role-given')
+    link('Organization tree', 'tree', '#menu')
+    link(sales, 'sales-node-roles', '#tree')
+    link('Calendars', 'calendars', '#menu')
+    link('New calendar', 'new-calendar-form')
+    send('#calendar button', 'calendar-without-name-refused')
+    type_into('#calendar [name=Name]', 'Shifts ' + tag); type_into('#calendar [name=Description]', 'Weekdays and Saturday')
+    js("document.querySelector('#workingDays input[value=\"6\"]').click()")
+    send('#calendar button', 'calendar-saved')
+    link('Calendars', 'calendars-after', '#menu')
+    link('Security providers', 'providers', '#menu')
+    link('Directory', 'directory-provider')
+    for name, value in [('ServerPort', '3890'), ('BaseDistinguishedName', 'dc=fennorix,dc=local'), ('UserLoginNameAttribute', 'uid'), ('UserNameAttribute', 'cn'),
+                        ('UserDescriptionAttribute', 'description'), ('UserObjectClass', 'inetOrgPerson'), ('UserEmailAttribute', 'mail'),
+                        ('OrganizationalUnitObjectClass', 'organizationalUnit'), ('OrganizationalUnitNameAttribute', 'ou'), ('GroupObjectClass', 'groupOfNames'),
+                        ('GroupNameAttribute', 'cn'), ('GroupMemberAttribute', 'member')]:
+        type_into('#provider [name="AdditionalInfo.%s"]' % name, value)
+    send('#provider button', 'provider-saved')
+    link('Directory', 'directory-explorer', '#menu')
+    js("document.getElementById('browse').scrollIntoView()")
+    click('#browse', 'directory-root')
+    wait_for("document.querySelector('#DirectoryTree .open')")
+    click('#DirectoryTree .open', 'directory-opened')
+    wait_for("document.querySelectorAll('#DirectoryTree li').length > 1")
+    js("[...document.querySelectorAll('#DirectoryTree li')].find(li => li.textContent.startsWith('Finance')).querySelector('.users').id = 'finance-users'")
+    click('#finance-users', 'directory-users-asked')
+    wait_for("document.querySelector('#users td')")
+    shot('directory-users')
 
 
 def designer():
@@ -126,58 +184,76 @@ def designer():
 
 
 def system():
-    """A tenant created, a system parameter changed, an SMTP sender saved, a made-up licence file refused."""
+    """From the home page by its links and forms: a system parameter changed, a tenant added and disabled, a GenericSmtp sender
+    with its configuration and the tenant's own settings of it, a made-up licence (refused), a user extended property added
+    (and one without a key, refused), each statistics page."""
     tag = uuid.uuid4().hex[:6]
-    def saved(selector='form'):
-        for _ in range(40):
-            t = js("var f=document.querySelector(%s);f&&f.getAttribute('data-saved')" % json.dumps(selector))
-            if t: return t
-            time.sleep(0.5)
-    def select(selector, value):
-        js("var s=document.querySelector(%s);s.value=%s;s.dispatchEvent(new Event('change'))" % (json.dumps(selector), json.dumps(value)))
+    # system parameter
+    link('System parameters', 'system-parameters', '#menu')
+    js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes('SmtpFromAddress')).querySelector('a').id = 'open-parameter'")
+    click('#open-parameter', 'parameter-form')
+    js("var b=document.querySelector('[name=UseDefaultValue]');if(b&&b.checked)b.click()")
+    type_into('[name=DefaultValue]:not([type=hidden])', 'mailer' + tag + '@example.org')
+    send('form.panel button', 'parameter-saved')
+    link('System parameters', 'system-parameters-after', '#menu')
     # tenant
-    open_page('Settings/ShowTenantList', 'tenants-before')
-    open_page('Settings/ShowTenant?tenantId=00000000-0000-0000-0000-000000000000&readOnly=false', 'new-tenant-form')
+    link('Tenants', 'tenants-before', '#menu')
+    link('New', 'new-tenant-form')
     for name, value in [('Name', 'Tenant' + tag), ('lblOrganizationName', 'Org ' + tag), ('securityProviderDomain', 'FENNORIX'), ('lblAdministratorName', 'Admin ' + tag),
                         ('lblAdministratorEmail', 'admin@example.org'), ('lblAdministratorUserName', 'admin' + tag), ('lblWebServerName', '127.0.0.1'), ('lblWebsiteVirtualDirectoryName', 'Fennorix')]:
         type_into('[name=%s]' % name, value)
-    select('[name=lblOrganizationLanguage]', 'en-US'); select('[name=lblOrganizationTimeZone]', 'Europe/Helsinki')
+    choose('[name=lblOrganizationLanguage]', js("[...document.querySelector('[name=lblOrganizationLanguage]').options].find(o => o.value == 'en-US').text"))
+    choose('[name=lblOrganizationTimeZone]', js("[...document.querySelector('[name=lblOrganizationTimeZone]').options].find(o => o.value == 'Europe/Helsinki').text"))
     js("document.querySelector('[name=IsActive]').click()")
-    click('form button', 'tenant-form-sent')
-    print('tenant saved:', saved())
-    open_page('Settings/ShowTenantList', 'tenants-after')
-    # system parameter
-    open_page('SystemParameters/ShowSystemParameters', 'system-parameters')
-    open_page('SystemParameters/ShowSystemParameter?systemParameterName=SmtpFromAddress&readOnly=false', 'parameter-form')
-    js("var b=document.querySelector('[name=UseDefaultValue]');if(b&&b.checked)b.click()")
-    type_into('[name=DefaultValue]:not([type=hidden])', 'mailer' + tag + '@example.org')
-    click('form button', 'parameter-sent')
-    print('parameter saved:', saved())
-    open_page('SystemParameters/ShowSystemParameter?systemParameterName=SmtpFromAddress&readOnly=true', 'parameter-after')
-    # SMTP sender
-    open_page('NotificationSenders/ShowNotificationSender?isReadOnly=false&notificationSenderId=00000000-0000-0000-0000-000000000000', 'new-sender-form')
-    select('[name=Type]', 'GenericSmtp')
-    # what the sender type button's script does: the type's configuration panel is loaded into the page
-    js("fetch('/NotificationSenders/ShowNotificationSenderConfiguration?type=GenericSmtp&senderConfiguration=&isReadOnly=false',{credentials:'same-origin'}).then(r=>r.text()).then(h=>{document.body.insertAdjacentHTML('beforeend',h);return 1})")
-    shot('smtp-configuration-loaded')
+    send('form.panel button', 'tenant-added')
+    link('Tenants', 'tenants-after', '#menu')
+    js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes(%s)).querySelector('a').id = 'open-tenant'" % json.dumps('Tenant' + tag))
+    click('#open-tenant', 'tenant-page')
+    send('#disableTenant button', 'tenant-disabled')
+    link('Tenants', 'tenants-disabled', '#menu')
+    # sender
+    link('Senders', 'senders', '#menu')
+    link('New', 'new-sender-form')
+    type_into('[name=headerTitle]', 'Mail' + tag)
+    choose('[name=Type]', 'GenericSmtp')
+    js("var c=document.querySelector('[name=Enabled]');if(!c.checked)c.click()")
+    send('form[data-module=modNotificationSender] button', 'sender-saved')
+    link('Senders', 'senders-after', '#menu')
+    js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes(%s)).querySelector('a').id = 'open-sender'" % json.dumps('Mail' + tag))
+    click('#open-sender', 'sender-page-with-configuration')
     forms = 'form:not([data-module=modNotificationSender])'
     for name, value in [('Host', '127.0.0.1'), ('Port', '2525'), ('UserName', 'mailer'), ('Password', 'secret' + tag)]:
         if js("!!document.querySelector(%s)" % json.dumps(forms + ' [name=%s]' % name)):
             type_into(forms + ' [name=%s]' % name, value)
-    click(forms + ' button', 'smtp-configuration-applied')
-    type_into('[name=headerTitle]', 'Mail' + tag)
-    js("var c=document.querySelector('[name=Enabled]');if(!c.checked)c.click()")
-    click('form[data-module=modNotificationSender] button', 'sender-sent')
-    print('sender saved:', saved('form[data-module=modNotificationSender]'))
-    open_page('NotificationSenders/ShowNotificationSenders', 'senders-after')
+    send(forms + ' button', 'sender-configuration-saved')
+    link("The tenant's own settings of this sender", 'sender-own-settings')
+    js("document.querySelectorAll('[name=CustomConfigurationEnabled],[name=UseCustomConfiguration]').forEach(c => { if (!c.checked) c.click(); })")
+    for name, value in [('Host', '127.0.0.1'), ('Port', '2526'), ('UserName', 'tenant' + tag)]:
+        if js("!!document.querySelector('form [name=%s]')" % name):
+            type_into('form [name=%s]' % name, value)
+    send('form.panel button', 'sender-own-settings-saved')
+    link('Senders', 'senders', '#menu')
+    js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes(%s)).querySelector('a').id = 'open-sender'" % json.dumps('Mail' + tag))
+    click('#open-sender', 'sender-page-again')
+    link("The tenant's own settings of this sender", 'sender-own-settings-read-back')
     # licence
-    open_page('License/ShowLicenseViewer', 'licences')
+    link('Licences', 'licences', '#menu')
     open(os.path.join(out, 'license.json'), 'w').write('{"Organization":"Fennorix","LicenseType":"Unlimited","Users":1000,"Signature":"AAAA"}')
-    js("document.body.insertAdjacentHTML('beforeend','<form id=\"lic\" method=\"post\" enctype=\"multipart/form-data\" action=\"/License/AddLicense\"><input type=\"file\" name=\"licenseFile\"><button id=\"up\">Upload</button></form>')")
-    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#lic input')['nodeId']
+    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#licenseUpload input')['nodeId']
     call('DOM.setFileInputFiles', S[0], nodeId=node, files=[os.path.join(out, 'license.json')])
-    click('#up', 'licence-refused')
-    open_page('License/ShowLicenseViewer', 'licences-after')
+    send('#licenseUpload button', 'licence-refused')
+    # extended property
+    link('Users', 'user-extended-properties', '#menu')
+    link('New', 'new-extended-property-form')
+    send('form.panel button', 'extended-property-without-key-refused')
+    type_into('form.panel [name=Key]', 'badge' + tag); type_into('form.panel [name=Text]', 'Badge ' + tag)
+    send('form.panel button', 'extended-property-added')
+    link('Users', 'user-extended-properties-after', '#menu')
+    # statistics
+    for statistic in ('StartedFlowsHistory', 'RespondedTasksHistory', 'TotalPointsUsage', 'TemplatePointsUsage', 'LicenseUsageHistorySumUp'):
+        link(statistic, 'statistics-' + statistic, '#menu')
+        wait_for("document.querySelector('#figures td') || document.getElementById('message').textContent")
+        shot('statistics-' + statistic + '-shown')
 
 
 try:

@@ -33,7 +33,7 @@ namespace Fennorix.Backend.API.Controllers
         [Session(ToolOperation.Modification)]
         public void UpdateCustomSenderConfiguration(JObject senderConfiguration)
         {
-            new NotificationAction(this.ActionId).UpdateCustomSenderConfiguration(senderConfiguration.Value<Guid>("SenderId"), senderConfiguration.Value<bool>("Enabled"),
+            new NotificationAction(this.ActionId).UpdateCustomSenderConfiguration(senderConfiguration["SenderId"].ToObject<Guid>(), senderConfiguration["Enabled"].ToObject<bool>(),
                 senderConfiguration["Configuration"]);
         }
     }

@@ -98,7 +98,12 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task SaveWorkQueueConfiguration(WorkQueueConfigurationModel workQueueConfiguration) =>
             Connector.PostAsync("SaveWorkQueueConfiguration", new { workQueueConfiguration.NodeId, WorkQueueConfiguration = workQueueConfiguration });
 
-        public Task UpdateWorkQueuePermissions(Guid nodeId, List<SecurityRoleModel> securityRoles) => UpdateOrganizationNodePermissions(nodeId, securityRoles);
+        /// <summary>
+        /// A work queue's roles are the node's; a node saved with no work queue roles keeps its roles (the node's own
+        /// permissions are saved beside, at the same time).
+        /// </summary>
+        public Task UpdateWorkQueuePermissions(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
+            securityRoles == null || securityRoles.Count == 0 ? Task.CompletedTask : UpdateOrganizationNodePermissions(nodeId, securityRoles);
 
         public Task<List<UserOperationsModel>> EvaluateUserWorkMiteRexs(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
             Connector.PutAsync<List<UserOperationsModel>>("EvaluateUserNodeOperations", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId, Roles = ModelToMessageHelper.TransformSecurityRole(securityRoles ?? new List<SecurityRoleModel>(), nodeId.ToString()) });
