@@ -135,7 +135,7 @@ def organization():
     send('#calendar button', 'calendar-saved')
     link('Calendars', 'calendars-after', '#menu')
     link('Security providers', 'providers', '#menu')
-    link('Directory', 'directory-provider')
+    link('Directory', 'directory-provider', '#SecurityProvidersList')
     for name, value in [('ServerPort', '3890'), ('BaseDistinguishedName', 'dc=fennorix,dc=local'), ('UserLoginNameAttribute', 'uid'), ('UserNameAttribute', 'cn'),
                         ('UserDescriptionAttribute', 'description'), ('UserObjectClass', 'inetOrgPerson'), ('UserEmailAttribute', 'mail'),
                         ('OrganizationalUnitObjectClass', 'organizationalUnit'), ('OrganizationalUnitNameAttribute', 'ou'), ('GroupObjectClass', 'groupOfNames'),
