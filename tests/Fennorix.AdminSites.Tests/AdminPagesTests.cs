@@ -56,7 +56,7 @@ namespace Fennorix.AdminSites.Tests
                 var refused = Post(browser, url + "Calendar/SaveCalendarConfiguration", "CalendarId", Guid.Empty.ToString(), "Name", "", "WorkingDays", "1,2,3,4,5");
                 var saved = Post(browser, url + "Calendar/SaveCalendarConfiguration", "CalendarId", Guid.Empty.ToString(), "Name", name, "WorkingDays", "1,2,3,4,5,6");
                 var list = browser.GetStringAsync(url + "Calendar/ShowCalendars").Result;
-                var calendarId = Regex.Match(list, "calendarId=([0-9a-f-]+)\">" + name + "<").Groups[1].Value;
+                var calendarId = Regex.Match(list, "<td>" + name + "</td>.*?calendarId=([0-9a-f-]+)").Groups[1].Value;
                 var page = browser.GetStringAsync(url + "Calendar/ShowCalendarProperties?calendarId=" + calendarId).Result;
 
                 Assert.Contains("\"result\":\"Error\"", refused);
