@@ -156,8 +156,9 @@ def organization():
 
 def designer():
     """From the main page by its links and buttons: a package and a template in it, checked out, two data items, a role,
-    a stage and a validation added, checked in; a version made; the package's history; the package exported and imported
-    into another; the template's item lists; a template with an empty name refused with the site's message."""
+    a stage, a validation and a data domain added, checked in, the domain listed; a version made; the package's history;
+    the package exported and imported into another; the template's item lists; a template with an empty name refused with
+    the site's message."""
     tag = uuid.uuid4().hex[:6]
     package, template = 'Claims ' + tag, 'Expenses ' + tag
     call('Browser.setDownloadBehavior', behavior='allow', downloadPath=os.path.abspath(out), eventsEnabled=True)
@@ -208,6 +209,11 @@ def designer():
     add('#addRole', 'Approver', 'role-added')
     add('#addStage', 'Review', 'stage-added')
     add('#addValidation', 'Amount is positive', 'validation-added')
+    click('#addDomain', 'domain-panel')
+    type_into('input[name="element[Name]"]', 'Due date')
+    choose('select[name="element[ControlType]"]', 'DatePicker')
+    click('#save', 'domain-added')
+    click('#open', 'template-page')
     click('#dataList', 'data-list')
     click('#back', 'template-page')
     click('#roleList', 'role-list')
@@ -216,6 +222,8 @@ def designer():
     click('#back', 'template-page')
     type_into('#checkIn input[name=comment]', 'From chromium')
     click('#checkIn button', 'checked-in')
+    back('template-page')
+    click('#domainList', 'domain-list-checked-in')
     back('template-page')
     click('#history button', 'template-history')
     back('template-page')

@@ -83,7 +83,9 @@ namespace Fennorix.BPM.Mvc.Actions
                     RestrictsMemberSelection = row.RestrictsMemberSelection, Rule = row.IsNull("Rule") || row.Rule.Length == 0 ? Qframework.Common.TemplateRoleRule.All : (Qframework.Common.TemplateRoleRule)Enum.Parse(typeof(Qframework.Common.TemplateRoleRule), row.Rule),
                     Description = row.IsNull("Description") ? null : row.Description, Label = row.IsNull("Label") ? null : row.Label, TabOrder = row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
             model.DataDomains = (response.DataDomains?.DataDomain ?? Enumerable.Empty<DataDomainMessage.DataDomainRow>())
-                .Select(row => new DataDomainModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description, MaxLength = row.MaxLength, MinValue = row.MinValue, MaxValue = row.MaxValue }).ToList();
+                .Select(row => new DataDomainModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description, MaxLength = row.MaxLength, MinValue = row.MinValue, MaxValue = row.MaxValue,
+                    ControlType = Enum.TryParse(row.IsNull("DomainType") ? null : row.DomainType, out Qframework.Common.ControlType control) ? control : default(Qframework.Common.ControlType), DataType = (row.IsNull("DataType") ? null : Type.GetType(row.DataType)) ?? typeof(string),
+                    DataSourceType = Enum.TryParse(row.IsNull("DataSourceType") ? null : row.DataSourceType, out Qframework.Common.DataSourceType source) ? source : default(Qframework.Common.DataSourceType), RequiresDataDescription = row.RequiresDataDescription }).ToList();
             model.CustomForms = (response.CustomForms?.CustomForm ?? Enumerable.Empty<CustomFormMessage.CustomFormRow>())
                 .Select(row => new TemplateCustomFormModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name }).ToList();
             model.TemplateParameters = (response.TemplateParameters ?? new List<TemplateParameterMessage>())
@@ -141,7 +143,7 @@ namespace Fennorix.BPM.Mvc.Actions
         }
 
         /// <summary>
-        /// Stores the template's name, description, data and roles as its working copy, and its event handlers and
+        /// Stores the template's name, description, data, roles and data domains as its working copy, and its event handlers and
         /// validations, which the working copy's message does not hold, as the template's items.
         /// </summary>
         public async Task UpdateTemplateTemp(TemplateModel template)
@@ -155,7 +157,7 @@ namespace Fennorix.BPM.Mvc.Actions
         }
 
         /// <summary>
-        /// The template's name, description, data and roles as the back end's message.
+        /// The template's name, description, data, roles and data domains as the back end's message.
         /// </summary>
         private static TemplateRequestResponse ToMessage(TemplateModel template)
         {
@@ -166,7 +168,11 @@ namespace Fennorix.BPM.Mvc.Actions
             var roles = new TemplateRoleMessage();
             foreach (var item in template.Roles)
                 roles.TemplateRole.Rows.Add(item.Id.ToString(), item.IsSystem, item.IsMultiUser, item.RestrictsMemberSelection, item.Rule.ToString(), item.Name, item.Description, item.Label, item.TabOrder, item.ToolTip);
-            return new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles };
+            var domains = new DataDomainMessage();
+            foreach (var item in template.DataDomains)
+                domains.DataDomain.AddDataDomainRow(item.Id.ToString(), item.DataType.FullName, item.ControlType.ToString(), item.MinValue, item.MaxValue, item.DataSourceType.ToString(), item.MaxLength, item.RequiresDataDescription,
+                    item.ConfigurationXml?.OuterXml ?? string.Empty, item.DataSourceConfiguration != null ? Qframework.Common.SerializationUtility.ObjectToXmlString(item.DataSourceConfiguration) : string.Empty, item.Name, item.Description ?? string.Empty);
+            return new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles, DataDomains = domains };
         }
 
         public Task UpdateTemplateVersionTemp(TemplateVersionModel version)

@@ -174,11 +174,11 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             if (ModelState.IsValid)
             {
                 // The lookup is awaited but its result is not used; the reply is the posted domain
-                // as sent.
+                // as sent, written by Json.NET, which writes its DataType as the type's name (MVC's serializer refuses a Type).
                 var task = BackendActions.FindTemplateDataDomainByIdAsync(element.Id);
                 await task;
 
-                return Json(element, JsonRequestBehavior.AllowGet);
+                return Content(JsonConvert.SerializeObject(element), "application/json");
             }
             else
             {
