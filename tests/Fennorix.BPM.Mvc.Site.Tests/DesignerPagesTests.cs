@@ -8,8 +8,8 @@ using Xunit;
 namespace Fennorix.BPM.Mvc.Site.Tests
 {
     /// <summary>
-    /// The site's pages as a user reaches them: an item's page, its panels' forms (a new validation saved into the
-    /// template), the stage list and an exported package imported into another.
+    /// The site's pages as a user reaches them: an item's page, its panels' forms (a new validation and a data domain saved
+    /// into the template, the domain kept through check-in), the stage list and an exported package imported into another.
     /// </summary>
     public class DesignerPagesTests
     {
@@ -62,10 +62,18 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 {
                     { "containerId", templateId }, { "element[Id]", Guid.NewGuid().ToString() }, { "element[ContainerId]", templateId }, { "element[Name]", "Positive" }
                 }));
+                // and a data domain, by its panel's form, with a control type
+                var domain = Read(Post(browser, "Templates/TemplateDataDomainProperties", new Dictionary<string, string>
+                {
+                    { "containerId", templateId }, { "element[Id]", Guid.NewGuid().ToString() }, { "element[ContainerId]", templateId }, { "element[Name]", "Due date" }, { "element[ControlType]", "DatePicker" }
+                }));
                 var template = (JObject)JObject.Parse(Read(browser.GetAsync("Package/GetTemplateTemp?templateId=" + templateId).Result))["data"];
                 template["validations"] = new JArray(JObject.Parse(saved));
+                template["dataDomains"] = new JArray(JObject.Parse(domain));
                 Read(Post(browser, "Package/UpdateTemplateTemp", new Dictionary<string, string> { { "packageItem", new JObject { ["Id"] = templateId }.ToString() }, { "json", template.ToString() } }));
                 var validations = Read(browser.GetAsync("Templates/TemplateValidationList?templateId=" + templateId).Result);
+                Read(browser.GetAsync("Package/CheckInTemplateFromTemp?comment=Domain&templateId=" + templateId).Result);
+                var domains = Read(browser.GetAsync("Templates/DataDomainList?templateId=" + templateId).Result);
 
                 Assert.Contains("data-root=\"" + Root + "\"", main);
                 Assert.Contains("/Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId, page);
@@ -78,6 +86,8 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Contains("action=\"/Templates/TemplateValidationProperties\"", editable);
                 Assert.Contains("id=\"save\"", editable);
                 Assert.Equal("Positive", (string)JArray.Parse(validations)[0]["Name"]);
+                Assert.Contains("Due date", domains);
+                Assert.Contains("DatePicker", domains);
             }
         }
 

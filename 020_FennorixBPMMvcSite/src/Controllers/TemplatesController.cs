@@ -60,9 +60,10 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         {
             // All templates are fetched; the package, template and version ids are not used by
             // this call.
+            // Json.NET writes the data domains' DataType as the type's name (MVC's serializer refuses a Type).
             var task = BackendActions.GetTemplatesAsync();
             var entity = await task;
-            return Json(entity, JsonRequestBehavior.AllowGet);
+            return Content(JsonConvert.SerializeObject(entity), "application/json");
         }
         #endregion
 
@@ -161,7 +162,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             // three ids still makes the backend call with an empty Guid in its place.
             var task = BackendActions.GetPackageTemplateDataDomainsAsync(packageId.GetValueOrDefault(), templateId.GetValueOrDefault(), versionId.GetValueOrDefault());
             var entity = await task;
-            return Json(entity, JsonRequestBehavior.AllowGet);
+            return Content(JsonConvert.SerializeObject(entity), "application/json");
         }
         #endregion
 
