@@ -7,7 +7,7 @@ logs on at the portal's login page by typing and clicking, opens each page given
 e.g. PAGE = Flow/TemplateSelect; the files are OUT_DIR/1-login.png, OUT_DIR/2-<page>.png, ...
 With PAGE = walk it goes from the home page by the pages' own links, fields and buttons only: a view and its
 second page, a flow's attachment uploaded and downloaded, its history and threads, a task responded, a new view,
-chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved; each step saves a
+chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved, the package settings saved; each step saves a
 PNG and prints the page's text."""
 import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
@@ -206,6 +206,10 @@ def walk():
     step('my-links')
     click_link('tool settings', '#menu')
     step('tool-settings')
+    click_link('package settings', '#menu')
+    step('package-settings')
+    click('#saveRoleSettings')
+    step('package-settings-saved')
 
 
 try:
