@@ -23,11 +23,12 @@ CONF
 slapadd -f "$dir/slapd.conf" -l "$here/directory.ldif"
 slapd -f "$dir/slapd.conf" -h ldap://127.0.0.1:3890/
 echo "slapd listening on ldap://127.0.0.1:3890 (dc=fennorix,dc=local)"
-# The default tenant's security provider for this directory (the database of db/postgresql/create.sh).
+# The default tenant's security provider for this directory (the database of db/postgresql/create.sh); its NetBIOS
+# name, which the log-on pages give as its value, is not the platform's own provider's FENNORIX.
 PGPASSWORD=fennorix psql -h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q <<'SQL'
 DELETE FROM security_provider WHERE id = '8f1c2d3e-0000-4000-8000-000000000006';
 INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000006', '8f1c2d3e-0000-4000-8000-000000000001', 'Directory', 'Ldap', true,
-        '127.0.0.1:3890/dc=fennorix,dc=local', 'FENNORIX');
+        '127.0.0.1:3890/dc=fennorix,dc=local', 'DIRECTORY');
 SQL
 echo "security provider 'Directory' registered for the default tenant"

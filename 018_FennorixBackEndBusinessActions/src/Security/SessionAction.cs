@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Fennorix.BackEnd.BusinessActions.Properties;
+using Fennorix.BusinessLayer.DirectoryServices;
 using Fennorix.BusinessLayer.Messages.Security;
 using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Security;
@@ -81,19 +82,47 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             using (var context = new DataAccessContext())
             {
                 // The sites' login pages name the user by his provider (PROVIDER\login); the
-                // platform's own provider's users log on by their login alone.
+                // platform's own provider's users log on by their login alone, an enabled
+                // directory's users by the directory's logon, as the imported user.
                 int slash = req.UserName.IndexOf('\\');
                 if (slash > 0)
                 {
                     var provider = new SecurityProvider { Fqdn = req.UserName.Substring(0, slash), NetBiosName = req.UserName.Substring(0, slash) };
-                    if (DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(req.TenantId).FillForFqdnOrNetBiosName(provider, context)
-                        && provider.DirectoryType == DirectoryServicesType.Fennorix.ToString())
-                        user.LoginName = req.UserName.Substring(slash + 1);
+                    if (DataAdapterFactory.Instance.GetSecurityProviderDataAdapter(req.TenantId).FillForFqdnOrNetBiosName(provider, context))
+                    {
+                        if (provider.DirectoryType == DirectoryServicesType.Fennorix.ToString())
+                            user.LoginName = req.UserName.Substring(slash + 1);
+                        else if (provider.Enabled)
+                            return ValidateDirectoryUser(req, provider, context);
+                    }
                 }
                 if (!DataAdapterFactory.Instance.GetUserDataAdapter(req.TenantId).FillForLogon(user, context)
                     || !PasswordHasher.Verify(req.Password, user.PasswordHash))
                     throw new FunctionalException(Resources.InvalidCredentials);
             }
+            if (!user.Enabled)
+                throw new FunctionalException(Resources.UnableToLogon);
+            return user.Id;
+        }
+
+        /// <summary>
+        /// The id of the enabled user the directory imported (named "NETBIOS\login" with domain export,
+        /// else by his login) once the provider's directory logs him on.
+        /// </summary>
+        private static Guid ValidateDirectoryUser(ValidateUserRequest req, SecurityProvider provider, DataAccessContext context)
+        {
+            SecurityProviderMessage.SecurityProviderRow row = new SecurityProviderMessage().SecurityProvider.NewSecurityProviderRow();
+            row.ServiceType = provider.DirectoryType;
+            row.FQDN = provider.Fqdn;
+            row.NetBiosName = provider.NetBiosName;
+            row.AdditionalInfo = provider.AdditionalInfo ?? string.Empty;
+            string localLogon;
+            if (!DirectoryServiceFactory.GetService(row).LogOnUser(req.UserName, req.Password, out localLogon))
+                throw new FunctionalException(Resources.InvalidCredentials);
+            var users = DataAdapterFactory.Instance.GetUserDataAdapter(req.TenantId);
+            var user = new User { LoginName = provider.NetBiosName + "\\" + localLogon };
+            if (!users.FillForLogon(user, context) && !users.FillForLogon(user = new User { LoginName = localLogon }, context))
+                throw new FunctionalException(Resources.InvalidCredentials);
             if (!user.Enabled)
                 throw new FunctionalException(Resources.UnableToLogon);
             return user.Id;
