@@ -30,7 +30,7 @@ namespace Fennorix.Bpa.Tests
     /// waits on a user task, and holds and resumes one of them from its threads window.
     /// </summary>
     [Collection("Host")]
-    public class FlowAdministrationTests : IDisposable
+    public partial class FlowAdministrationTests : IDisposable
     {
         private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
         private readonly Guid versionId = Guid.NewGuid();

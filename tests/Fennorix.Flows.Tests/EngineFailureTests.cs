@@ -55,13 +55,14 @@ namespace Fennorix.Flows.Tests
             Assert.Single(thread.ErrorMessage.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
             Assert.Equal(FlowStatus.Finalized, Status(fine.FlowId));
 
-            // With its steps back, the retry queues the thread again, which runs its step again and waits on its task.
+            // With its steps back, the retry queues the thread again, which goes on from its answered task to the flow's end.
             failing.Save();
             FlowRunTests.Run(id => { new OperationAction(id).RetryThreadExecutionById(broken.FlowId, thread.Id); return 0; });
             FlowRunTests.Run(id => new EngineAction(id).ProcessQueuedThreads());
             thread = Thread(broken.FlowId);
-            Assert.Equal(ThreadStatus.Wait, thread.ThreadStatus);
+            Assert.Equal(ThreadStatus.Ended, thread.ThreadStatus);
             Assert.Equal("", thread.ErrorMessage.ToString());
+            Assert.Equal(FlowStatus.Finalized, Status(broken.FlowId));
         }
     }
 }

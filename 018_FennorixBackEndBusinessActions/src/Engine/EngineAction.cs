@@ -211,8 +211,10 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 step.ReadContext = context;
                 step.WriteContext = context;
 
-                // A step that waits on something outside the flow (a bot's job) leaves its thread Waiting.
-                bool waiting = thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending || thread.ThreadStatus == ThreadStatus.Waiting;
+                // A step that waits on something outside the flow (a bot's job) leaves its thread Waiting;
+                // a step begun before its thread failed (a user task answered) is evaluated, not begun again.
+                bool waiting = thread.ThreadStatus == ThreadStatus.Wait || thread.ThreadStatus == ThreadStatus.Pending || thread.ThreadStatus == ThreadStatus.Waiting
+                    || current.StepStatus == StepStatus.OnProgress;
                 FlowStepConnection connection = waiting ? step.EvaluateWait(thread, tenantId) : step.Execute(thread, tenantId);
                 SaveFlow(flow, context);
                 if (!waiting)

@@ -34,15 +34,25 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
         }
 
         /// <summary>
-        /// Resumes a paused flow; its waiting threads are evaluated again.
+        /// Resumes a paused flow; its waiting threads are evaluated again, its failed ones run again
+        /// as a retry runs them.
         /// </summary>
         public void ResumeFlowById(Guid flowId)
         {
             Flow flow = ChangeStatus(flowId, FlowStatus.Paused, FlowStatus.Active, Resources.FlowCannotBeResumend);
             using (var context = new DataAccessContext())
             {
-                foreach (FlowThread thread in DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).GetActiveThreads(flow, context))
+                var threads = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId);
+                foreach (FlowThread thread in threads.GetActiveThreads(flow, context))
+                {
+                    if (IsFailed(thread.ThreadStatus))
+                    {
+                        thread.ThreadStatus = ThreadStatus.Ready;
+                        thread.ErrorMessage.Clear();
+                        threads.Update(thread, context);
+                    }
                     DataAdapterFactory.Instance.GetEngineDataAdapter(TenantId).WriteThreadToProcessRequest(flow.Id, thread.Id, TimeSpan.Zero, context);
+                }
             }
         }
 
@@ -108,7 +118,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                 var thread = new FlowThread { Id = threadId, TenantId = TenantId };
                 var threads = DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId);
                 threads.Fill(thread, context);
-                if (thread.FlowId != flowId || (thread.ThreadStatus != ThreadStatus.Failed && thread.ThreadStatus != ThreadStatus.AbortedError && thread.ThreadStatus != ThreadStatus.Error))
+                if (thread.FlowId != flowId || !IsFailed(thread.ThreadStatus))
                     throw new FunctionalException(Resources.InvalidFlowStatus);
                 thread.ThreadStatus = ThreadStatus.Ready;
                 thread.ErrorMessage.Clear();
@@ -200,6 +210,11 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             thread.ThreadStatus = ThreadStatus.Ready;
             DataAdapterFactory.Instance.GetFlowThreadDataAdapter(TenantId).Update(thread, context);
             DataAdapterFactory.Instance.GetEngineDataAdapter(TenantId).WriteThreadToProcessRequest(flow.Id, thread.Id, TimeSpan.Zero, context);
+        }
+
+        private static bool IsFailed(ThreadStatus status)
+        {
+            return status == ThreadStatus.Failed || status == ThreadStatus.AbortedError || status == ThreadStatus.Error;
         }
 
         private Flow ChangeStatus(Guid flowId, FlowStatus from, FlowStatus to, string refusal)
