@@ -53,8 +53,8 @@ namespace Fennorix.Backend.API.Controllers
         public List<SimpleSecurityProviderModel> GetEnabledSimpleSecurityProviders(Guid? tenantId = null)
         {
             PipelineVariablesHelper.GetVariables(Request)["TenantId"] = (tenantId ?? Guid.Empty).ToString();
-            return new SecurityProviderAction(ActionId).GetSecurityProviders(new VoidRequest()).SecurityProvider.Where(row => row.IsEnabled)
-                .Select(row => new SimpleSecurityProviderModel { Name = row.Name, NetBiosName = row.NetBiosName, Fqdn = row.FQDN }).ToList();
+            return new SecurityProviderAction(ActionId).GetSecurityProvidersModel().Where(provider => provider.IsEnabled)
+                .Select(provider => new SimpleSecurityProviderModel { Name = provider.Name, NetBiosName = provider.NetBiosName, Fqdn = provider.Fqdn, IsDefault = provider.IsDefault }).ToList();
         }
 
         [HttpGet]
