@@ -5,6 +5,7 @@ site's login page (typing, clicking), then runs the site's steps; each step save
     python3 tools/admin-browser.py organization http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
+    python3 tools/admin-browser.py designer-items http://127.0.0.1:8091 OUT_DIR
 
 In the organization and system sites every step is a click on a page's link or button or typing into its fields; in the
 designer, where no page of the site holds the form of a JSON action, a plain HTML form of the action's fields is added to the
@@ -260,6 +261,34 @@ def designer():
     click('#webServiceSource button', 'web-service-methods')
 
 
+def designer_items():
+    """From the main page by its links and buttons: a template made from the home tab's pattern (chosen in the new-template
+    page's list), checked out; a data item, a role and a domain added from their lists' Add, which stays offered; the
+    template's eleven item lists, each a table."""
+    name = 'Approval ' + uuid.uuid4().hex[:6]
+    click('#homeTab', 'home-tab')
+    link('Approval', 'pattern-panel', '#templatePatterns')
+    choose('select[name="element[TemplatePatternId]"]', 'Approval')
+    type_into('input[name="element[Name]"]', name)
+    click('#save', 'template-from-pattern')
+    click('#open', 'template-page')
+    click('#checkOut', 'checked-out')
+    js('history.back()'); wait_loaded()
+    for list_link, item in (('#dataList', 'Amount'), ('#roleList', 'Reviewer'), ('#domainList', 'Money')):
+        click(list_link, list_link[1:])
+        click('#add', list_link[1:] + '-add')
+        type_into('input[name="element[Name]"]', item)
+        click('#save', list_link[1:] + '-saved')
+        click('#open', 'template-page')
+        click(list_link, list_link[1:] + '-after')
+        print('Add offered:', js("!!document.querySelector('#add')"), 'rows:', js("document.querySelectorAll('table tr').length - 1"))
+        click('#back', 'template-page')
+    for list_link in ('#stageList', '#parameterList', '#integrationList', '#eventHandlerList', '#validationList', '#workletList', '#botList', '#customFormList'):
+        click(list_link, list_link[1:])
+        print('table:', js("!!document.querySelector('section.tab table th')"))
+        js('history.back()'); wait_loaded()
+
+
 def system():
     """From the home page by its links and forms: a system parameter changed, a tenant added and disabled, a GenericSmtp sender
     with its configuration and the tenant's own settings of it, a made-up licence (refused), a user extended property added
@@ -339,7 +368,7 @@ try:
     call('Page.enable', S[0]); call('DOM.enable', S[0])
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
-    click('#submit' if steps != 'designer' else '#loginButton', 'logged-on')
-    {'organization': organization, 'system': system, 'designer': designer}[steps]()
+    click('#submit' if not steps.startswith('designer') else '#loginButton', 'logged-on')
+    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items}[steps]()
 finally:
     browser.kill()

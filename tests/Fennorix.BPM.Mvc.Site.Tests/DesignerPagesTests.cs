@@ -78,7 +78,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Contains("data-root=\"" + Root + "\"", main);
                 Assert.Contains("/Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId, page);
                 Assert.Contains("action=\"/Package/CheckInTemplateFromTemp\"", page);
-                Assert.Contains("/Templates/TemplateBotList?templateId=" + templateId, page);
+                Assert.Contains("/Templates/ListBot?versionId=" + templateId, page);
                 Assert.Contains("action=\"/Package/AddTemplate\"", newTemplate);
                 Assert.Contains("id=\"save\"", newTemplate);
                 Assert.Contains("action=\"/Templates/TemplateDataProperties\"", dataPanel);

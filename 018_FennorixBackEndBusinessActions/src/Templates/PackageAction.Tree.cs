@@ -445,6 +445,10 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             var package = this.LoadCheckedOutPackage(req.PackageId, context);
             req.ContainerId = package.Container == null ? Guid.Empty : package.Container.Id;
+            // The working copy keeps the package's check-out, which the item lists read from it.
+            req.CheckOutBy = package.CheckoutBy.Id;
+            req.CheckOutByName = NameOf(package.CheckoutBy);
+            req.CheckOutDate = package.CheckoutDate;
             this.Packages.UpdatePackageTemp(req, context);
         }
 

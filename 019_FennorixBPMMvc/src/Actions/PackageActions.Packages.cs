@@ -214,7 +214,7 @@ namespace Fennorix.BPM.Mvc.Actions
         public async Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()
         {
             return (await SessionManager.Connector.GetAsync<List<TemplateRequestResponse>>("GetSimpleTemplatePatterns"))
-                .Select(pattern => new SimpleTemplatePatternModel { Id = pattern.PackageId, Name = pattern.Name, Description = pattern.Description }).ToList();
+                .Select(pattern => new SimpleTemplatePatternModel { Id = pattern.PackageId, Name = pattern.Name, Description = pattern.Description, IsBpmn = pattern.IsBpmn }).ToList();
         }
 
         public Task<SimpleTemplatePatternModel> GetSimpleTemplatePatternById(Guid templatePatternId)

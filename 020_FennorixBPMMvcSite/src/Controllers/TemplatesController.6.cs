@@ -130,6 +130,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         }
 
         [HttpPost]
+        [ActionName("TemplateEventHandlerListEdit")]
         public async Task<ActionResult> TemplateEventHandlerListTab(Guid packageId, bool changed = false)
         {
             bool hasChangesForce = changed || !await PackageActions.IsPackageCheckedOutByUser(packageId);
@@ -151,6 +152,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         }
 
         [HttpPost]
+        [ActionName("TemplateValidationListEdit")]
         public async Task<ActionResult> TemplateValidationListTab(Guid packageId, List<TemplateValidationModel> validations, bool changed = false)
         {
             bool hasChangesForce = changed || !await PackageActions.IsPackageCheckedOutByUser(packageId);

@@ -48,6 +48,8 @@ namespace Fennorix.DataLayer.Templates.TemplatePatternDataAdapters
                         VisibilityOrder = reader.IsDBNull(5) ? (int?)null : reader.GetInt32(5),
                         DefaultLanguage = reader.GetString(6),
                         PatternXml = reader.IsDBNull(7) ? null : reader.GetString(7),
+                        // The table holds no localized texts: a pattern's XML is taken as stored.
+                        LocalizedTexts = null,
                     };
                     pattern.LocalizedName[pattern.DefaultLanguage] = pattern.Name;
                     patterns.Add(pattern);
