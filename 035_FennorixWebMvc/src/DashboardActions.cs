@@ -28,9 +28,10 @@ namespace Fennorix.Web.Mvc
 
         public async Task<List<DashboardModel>> GetAllDashboards(CancellationToken cancellationToken = default)
         {
-            var dashboards = await SessionManager.Connector.PutAsync<List<CustomDashboardMessage>>("GetCustomDashboardsRestrictedByPermissions",
-                new CustomDashboardRequest(PackageInfo.RootPackageId) { IncludeInherited = true });
-            return dashboards.Select(d => ToModel(d)).ToList();
+            var request = new CustomDashboardRequest(PackageInfo.RootPackageId) { IncludeInherited = true };
+            var mine = await SessionManager.Connector.PutAsync<List<CustomDashboardMessage>>("GetMyCustomDashboards", request);
+            var dashboards = await SessionManager.Connector.PutAsync<List<CustomDashboardMessage>>("GetCustomDashboardsRestrictedByPermissions", request);
+            return mine.Concat(dashboards).Select(d => ToModel(d)).ToList();
         }
 
         public async Task<DashboardModel> GetDashboardDisplayInfo(Guid dashboardId, bool isPersonal, CancellationToken cancellationToken = default)

@@ -27,9 +27,10 @@ namespace Fennorix.Web.Mvc
 
         public async Task<List<KpiModel>> GetAllKpis(Guid packageId, CancellationToken cancellationToken = default)
         {
-            var kpis = await SessionManager.Connector.PutAsync<List<TemplateKpiMessage>>("GetTemplateKpisRestrictedByPermissions",
-                new TemplateKpiRequestResponse { PackageId = packageId, IncludeInherited = true });
-            return kpis.Select(k => ToModel(k, false)).ToList();
+            var request = new TemplateKpiRequestResponse { PackageId = packageId, IncludeInherited = true };
+            var mine = await SessionManager.Connector.PutAsync<List<TemplateKpiMessage>>("GetMyTemplateKpis", request);
+            var kpis = await SessionManager.Connector.PutAsync<List<TemplateKpiMessage>>("GetTemplateKpisRestrictedByPermissions", request);
+            return mine.Select(k => ToModel(k, true)).Concat(kpis.Select(k => ToModel(k, false))).ToList();
         }
 
         public async Task<KpiModel> GetKpi(Guid kpiId, bool isPersonal, CancellationToken cancellationToken = default)

@@ -51,9 +51,12 @@ namespace Fennorix.Web.Mvc
                 .Select(d => new SimpleDashboardModel { Id = d.Id, Name = d.Name, Description = d.Description, IsPersonal = d.IsPersonal }).ToList();
         }
 
+        /// <summary>
+        /// The user's own links (my links), which the Links menu lists; the sidebar menu holds the package's.
+        /// </summary>
         public async Task<List<PackageLinkModel>> GetPackageLinksForMenu()
         {
-            return (await GetLinks()).Select(ToLinkModel).ToList();
+            return (await SessionManager.Connector.GetAsync<List<PackageLinkMessage>>("GetMyPackageLinks", new { })).Select(ToLinkModel).ToList();
         }
 
         public async Task<List<MenuItemModel>> GetMenuItems()

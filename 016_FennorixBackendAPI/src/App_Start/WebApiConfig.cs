@@ -30,6 +30,7 @@ namespace Fennorix.Backend.API
 
             config.Formatters.Remove(config.Formatters.XmlFormatter);
             ((JsonMediaTypeFormatter)config.Formatters.JsonFormatter).SerializerSettings.ContractResolver = new DefaultContractResolver();
+            ((JsonMediaTypeFormatter)config.Formatters.JsonFormatter).SerializerSettings.Converters.Add(new Controllers.DashboardItemMessageConverter());
         }
     }
 }

@@ -85,7 +85,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             {
                 kpiDashboard.Id = Guid.NewGuid();
             }
-            kpiDashboard.DataModel = await KpiActions.GetKpi(kpiDashboard.KpiId, false, cancellationToken);
+            kpiDashboard.DataModel = await KpiActions.GetKpi(kpiDashboard.KpiId, kpiDashboard.IsPersonal, cancellationToken);
             return PartialView("_KpiDashboard" + kpiDashboard.GraphicType, kpiDashboard);
         }
 
@@ -114,6 +114,11 @@ namespace Fennorix.Web.Mvc.Site.Controllers
         public async Task<ActionResult> Edit(Guid dashboardId, bool isPersonal)
         {
             var dashboardModel = await DashboardActions.GetPackageCustomDashboard(dashboardId, isPersonal);
+            // The page lists the dashboard's items and every view, chart and KPI the user may place on it.
+            dashboardModel.Items = (await DashboardActions.GetDashboardDisplayInfo(dashboardId, isPersonal)).Items;
+            ViewBag.Views = (await NavigationActions.GetPackageViewsForMenu(PackageInfo.RootPackageId)).Cast<ViewModel>().Concat(await ViewActions.GetSystemViews()).ToList();
+            ViewBag.Charts = await ChartActions.GetAllCustomCharts(PackageInfo.RootPackageId);
+            ViewBag.Kpis = await KpiActions.GetAllKpis(PackageInfo.RootPackageId);
             return View("Edit", dashboardModel);
         }
 

@@ -427,6 +427,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             var package = (await PackageActions.GetSimplePackageItemAsync(packageId.Value));
 
             KeyValuePair<Guid, String> viewModel = new KeyValuePair<Guid, string>(packageId.Value, package.Name);
+            ViewBag.Operations = SecurityActions.GetSecurityWebOperations();
 
             return View(viewModel);
         }
