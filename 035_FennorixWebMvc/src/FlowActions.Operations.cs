@@ -201,9 +201,10 @@ namespace Fennorix.Web.Mvc
                 Id = a.AttachId,
                 Name = a.Name,
                 Version = a.AttachVersion,
-                Size = a.Content?.Length ?? 0,
-                CreatedBy = new SimpleUserModel { Id = a.CreatedBy },
-                ModifiedBy = new SimpleUserModel { Id = a.ModifiedBy },
+                Size = (int)a.Size,
+                CreatedBy = new SimpleUserModel { Id = a.CreatedBy, DisplayName = a.CreatedByName },
+                ModifiedBy = new SimpleUserModel { Id = a.ModifiedBy, DisplayName = a.ModifiedByName },
+                TimeLastModified = a.Created,
                 Versions = a.Versions.Select(v => new AttachmentVersionModel { Id = v }).ToList()
             }).ToList();
         }
@@ -223,13 +224,29 @@ namespace Fennorix.Web.Mvc
                     TemplateStepId = step.TemplateStep?.TemplateStepId ?? step.TemplateStepId,
                     TemplateStepClassId = step.TemplateStep?.TemplateStepClassId ?? Guid.Empty
                 },
-                FlowStepTos = step.StepTos.Select(t => new FlowStepToModel
-                {
-                    Id = t.FlowStepToId,
-                    User = t.UserId.HasValue ? new SimpleUserModel { Id = t.UserId.Value } : null,
-                    ResponseKey = t.ResponseKey,
-                    Progress = t.Progress
-                }).ToList()
+                FlowStepTos = step.StepTos.Select(t => ToModel(t, t.UserId.HasValue ? new SimpleUserModel { Id = t.UserId.Value, DisplayName = t.UserName } : null)).ToList()
+            };
+        }
+
+        /// <summary>
+        /// An addressee of a step with its name (a work queue's as the queue), its answer and its
+        /// notice's times, which the addressee read and answered.
+        /// </summary>
+        private static FlowStepToModel ToModel(FlowStepToMessage stepTo, SimpleUserModel user)
+        {
+            return new FlowStepToModel
+            {
+                Id = stepTo.FlowStepToId,
+                User = user,
+                WorkQueue = stepTo.IsWorkQueue ? new Qframework.Web.Mvc.Models.SimpleSecurityMemberModel { Id = user.Id, Name = user.DisplayName } : null,
+                Dispatched = stepTo.Dispatched,
+                Delivered = stepTo.Delivered,
+                Read = stepTo.Read,
+                ReadBy = stepTo.Read.HasValue ? user : null,
+                Responded = stepTo.Responded,
+                RespondedBy = stepTo.Responded.HasValue ? user : null,
+                ResponseKey = stepTo.ResponseKey,
+                Progress = stepTo.Progress
             };
         }
 

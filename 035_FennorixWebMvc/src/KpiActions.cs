@@ -89,7 +89,7 @@ namespace Fennorix.Web.Mvc
 
         /// <summary>
         /// The KPI operation of a KPI type: the list it reads (all, or the current items only, or
-        /// the user's own).
+        /// the user's own), or the operation of a type of the new-KPI form.
         /// </summary>
         private static string GetKpiOperation(KpiType kpiType)
         {
@@ -113,7 +113,10 @@ namespace Fennorix.Web.Mvc
                 case KpiType.MyCurrentTasks: return "GetMyCurrentFlowTaskKpi";
                 case KpiType.MyFlows: return "GetMyFlowKpi";
                 case KpiType.MyNotifications: return "GetMyFlowNotificationKpi";
-                default: return "GetFlowKpi";
+                case KpiType.Flows:
+                case KpiType.All: return "GetFlowKpi";
+                // The types of the new-KPI form, each computed by the back end as its name says.
+                default: return "Get" + kpiType + "Kpi";
             }
         }
 

@@ -158,10 +158,23 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             return new VoidResponse();
         }
 
-        internal static AttachmentMessageBase ToMessage(FlowAttachment attachment, List<FlowAttachmentVersion> versions)
+        /// <summary>
+        /// The attachment as its lists show it: with its stored size, the author of its first version
+        /// (CreatedBy) and of the current one (ModifiedBy) and the current version's date; the
+        /// authors' names where a lookup of members' names is given.
+        /// </summary>
+        internal static AttachmentMessageBase ToMessage(FlowAttachment attachment, List<FlowAttachmentVersion> versions, Func<Guid, string> nameOf = null)
         {
+            Guid modifiedBy = attachment.CreatedBy == null ? Guid.Empty : attachment.CreatedBy.Id;
+            Guid createdBy = versions.Where(v => v.Id == 1).Select(v => v.CreatedBy.Id).DefaultIfEmpty(modifiedBy).First();
             return new AttachmentResponse
             {
+                Size = attachment.ContentSize,
+                Created = attachment.Created,
+                CreatedBy = createdBy,
+                ModifiedBy = modifiedBy,
+                CreatedByName = createdBy == Guid.Empty || nameOf == null ? null : nameOf(createdBy),
+                ModifiedByName = modifiedBy == Guid.Empty || nameOf == null ? null : nameOf(modifiedBy),
                 AttachId = attachment.Id,
                 FlowId = attachment.Flow.Id,
                 Name = attachment.Name,

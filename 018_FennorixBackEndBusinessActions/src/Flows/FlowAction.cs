@@ -149,8 +149,38 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             {
                 ResolveSession(context);
                 var stepTos = DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId);
-                return DataAdapterFactory.Instance.GetFlowStepDataAdapter(TenantId).GetFlowSteps(req.FlowId, context)
-                    .Select(step => ToMessage(step, stepTos.GetByFlowStep(step.Id, context))).ToList();
+                var flowSteps = DataAdapterFactory.Instance.GetFlowStepDataAdapter(TenantId);
+                List<FlowStepMessage> steps = flowSteps.GetFlowSteps(req.FlowId, context).Select(step => ToMessage(step, stepTos.GetByFlowStep(step.Id, context))).ToList();
+                Dictionary<Guid, Guid> classes = flowSteps.GetFlowStepClasses(req.FlowId, context);
+                foreach (FlowStepMessage step in steps.Where(s => classes.ContainsKey(s.TemplateStepId)))
+                    step.TemplateStep = new Fennorix.BusinessLayer.Messages.Templates.SimpleTemplateStepMessage { TemplateStepId = step.TemplateStepId, TemplateStepClassId = classes[step.TemplateStepId] };
+                FillAddressees(req.FlowId, steps, stepTos, context);
+                return steps;
+            }
+        }
+
+        /// <summary>
+        /// Each addressee's name, the time of its answer and of its notice's dispatch, delivery and
+        /// reading, as the flow's tracking shows them.
+        /// </summary>
+        private void FillAddressees(Guid flowId, List<FlowStepMessage> steps, Fennorix.DataLayer.Flows.FlowStepToDataAdapters.FlowStepToDataAdapter stepTos, DataAccessContext context)
+        {
+            var nodes = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
+            var responses = stepTos.GetResponses(flowId, context);
+            var notices = stepTos.GetNotices(flowId, context);
+            foreach (FlowStepMessage step in steps)
+            {
+                foreach (FlowStepToMessage to in step.StepTos.Where(t => t.UserId.HasValue))
+                {
+                    var member = nodes.GetMember(to.UserId.Value, context);
+                    var notice = notices.FirstOrDefault(n => n.Item1 == step.FlowStepId && n.Item2 == to.UserId.Value);
+                    to.UserName = member == null ? null : member.Name;
+                    to.IsWorkQueue = member != null && member.MemberType == SecurityMemberType.WorkQueue;
+                    to.Responded = responses.Where(r => r.Item1 == to.FlowStepToId).Select(r => (DateTime?)r.Item4).FirstOrDefault();
+                    to.Dispatched = notice == null ? null : notice.Item3;
+                    to.Delivered = notice == null ? null : notice.Item4;
+                    to.Read = notice == null ? null : notice.Item5;
+                }
             }
         }
 
@@ -339,7 +369,8 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
                 var flow = new Flow { Id = flowId };
                 var attachments = DataAdapterFactory.Instance.GetFlowAttachmentDataAdapter(TenantId);
                 attachments.FillFlowAttachments(flow, context);
-                return flow.Attachments.Select(a => AttachmentAction.ToMessage(a, attachments.GetVersions(a, context))).ToList();
+                var nodes = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(TenantId);
+                return flow.Attachments.Select(a => AttachmentAction.ToMessage(a, attachments.GetVersions(a, context), id => nodes.GetMember(id, context)?.Name)).ToList();
             }
         }
 

@@ -19,7 +19,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
     /// The KPIs of packages and of the session user, and their values over the lists of a
     /// package. The "My" KPIs are the user's own; the "My" values count the user's own rows.
     /// </summary>
-    public class TemplateKpiAction : ListItemAction<TemplateKpi, TemplateKpiDataAdapter>
+    public partial class TemplateKpiAction : ListItemAction<TemplateKpi, TemplateKpiDataAdapter>
     {
         public TemplateKpiAction(Guid actionId) : base(actionId, Resources.NotAuthorizedToAccessKpi)
         {

@@ -17,5 +17,16 @@ namespace Fennorix.BusinessLayer.Messages.Flows
         public Guid? CheckedOutBy { get; set; }
 
         public List<int> Versions { get; set; } = new List<int>();
+
+        /// <summary>
+        /// The stored size of the current version's content, in bytes, and its date.
+        /// </summary>
+        public long Size { get; set; }
+
+        public DateTime Created { get; set; }
+
+        public string CreatedByName { get; set; }
+
+        public string ModifiedByName { get; set; }
     }
 }

@@ -21,5 +21,21 @@ namespace Fennorix.BusinessLayer.Messages.Flows
         public string ResponseKey { get; set; }
 
         public string Comments { get; set; }
+
+        /// <summary>
+        /// The addressee's name and whether it is a work queue; when the task was answered, and
+        /// when its notice was dispatched, delivered and read (the tracking page shows them).
+        /// </summary>
+        public string UserName { get; set; }
+
+        public bool IsWorkQueue { get; set; }
+
+        public DateTime? Responded { get; set; }
+
+        public DateTime? Dispatched { get; set; }
+
+        public DateTime? Delivered { get; set; }
+
+        public DateTime? Read { get; set; }
     }
 }

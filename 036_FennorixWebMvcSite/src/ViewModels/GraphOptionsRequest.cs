@@ -19,5 +19,12 @@ namespace Fennorix.Web.Mvc.Site.ViewModels
         public Guid? stepId { get; set; }
         public bool filterByParentStepId { get; set; }
         public int flowStepIndex { get; set; }
+
+        /// <summary>
+        /// The image type and step class under the names the flow pages' links give them.
+        /// </summary>
+        public ImageRequestType flowImageType { get { return requestType; } set { requestType = value; } }
+
+        public Guid? classId { get { return stepClassId; } set { stepClassId = value; } }
     }
 }

@@ -16,7 +16,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
     /// </summary>
     public partial class FlowAttachmentDataAdapter : GenericDataAdapter<FlowAttachment>, IFlowAttachmentDataAdapter
     {
-        private const string Columns = "id, name, description, version, content_size, checked_out_by, created";
+        private const string Columns = "id, name, description, version, content_size, checked_out_by, created, created_by";
 
         public FlowAttachmentDataAdapter()
         {
@@ -36,7 +36,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
                     throw new Qframework.Common.Exceptions.ObjectNotFoundException(persistibleObject.Id.ToString());
                 ReadAttachment(reader, persistibleObject);
                 if (persistibleObject.Flow == null)
-                    persistibleObject.Flow = new Flow { Id = reader.GetGuid(7) };
+                    persistibleObject.Flow = new Flow { Id = reader.GetGuid(8) };
             }
         }
 
@@ -282,7 +282,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
             {
                 while (reader.Read())
                 {
-                    var attachment = new FlowAttachment { Flow = new Flow { Id = reader.GetGuid(7) } };
+                    var attachment = new FlowAttachment { Flow = new Flow { Id = reader.GetGuid(8) } };
                     ReadAttachment(reader, attachment);
                     attachments.Add(attachment);
                 }
@@ -299,6 +299,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
             attachment.ContentSize = reader.GetInt64(4);
             attachment.CheckedOutBy = reader.IsDBNull(5) ? null : new User(reader.GetGuid(5));
             attachment.Created = reader.GetDateTime(6);
+            attachment.CreatedBy = reader.IsDBNull(7) ? null : new User(reader.GetGuid(7));
         }
     }
 }

@@ -92,6 +92,21 @@ namespace Fennorix.DataLayer.Flows.FlowStepDataAdapters
             return Read("SELECT " + Columns + " WHERE flow_id = @key ORDER BY time_started, id", flowId, context);
         }
 
+        /// <summary>
+        /// The step class of each template step a flow's steps stand at, by template step.
+        /// </summary>
+        public virtual Dictionary<Guid, Guid> GetFlowStepClasses(Guid flowId, DataAccessContext context)
+        {
+            var classes = new Dictionary<Guid, Guid>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT DISTINCT ts.id, ts.step_class_id FROM flow_step s JOIN template_step ts ON ts.id = s.template_step_id WHERE s.flow_id = @flow", context,
+                DataAccessHelper.CreateParameter(context, "flow", flowId)))
+            {
+                while (reader.Read())
+                    classes[reader.GetGuid(0)] = reader.GetGuid(1);
+            }
+            return classes;
+        }
+
         public virtual void FillFlowStepTo(FlowStep flowStep, DataAccessContext context)
         {
             flowStep.FlowStepTos = DataAdapterFactory.Instance.GetFlowStepToDataAdapter(TenantId).GetByFlowStep(flowStep.FlowStepId, context);

@@ -107,6 +107,24 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
             return responses;
         }
 
+        /// <summary>
+        /// The notices of a flow's steps to their addressees, the first of each: (step, user,
+        /// dispatched, delivered, read), from the actions fired on the steps.
+        /// </summary>
+        public virtual List<Tuple<Guid, Guid, DateTime?, DateTime?, DateTime?>> GetNotices(Guid flowId, DataAccessContext context)
+        {
+            var notices = new List<Tuple<Guid, Guid, DateTime?, DateTime?, DateTime?>>();
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT a.flow_step_id, x.user_id, min(x.time_dispatched), min(x.time_delivered), min(x.time_read) " +
+                "FROM flow_step_action_to x JOIN flow_step_action a ON a.id = x.flow_step_action_id WHERE a.flow_id = @flow AND x.user_id IS NOT NULL GROUP BY a.flow_step_id, x.user_id", context,
+                DataAccessHelper.CreateParameter(context, "flow", flowId)))
+            {
+                Func<int, DateTime?> time = i => reader.IsDBNull(i) ? (DateTime?)null : reader.GetDateTime(i);
+                while (reader.Read())
+                    notices.Add(Tuple.Create(reader.GetGuid(0), reader.GetGuid(1), time(2), time(3), time(4)));
+            }
+            return notices;
+        }
+
         public virtual List<FlowStepTo> GetByFlowStep(Guid flowStepId, DataAccessContext context)
         {
             return Read("SELECT " + Columns + " FROM flow_step_to t WHERE t.flow_step_id = @key ORDER BY t.id", flowStepId, context);

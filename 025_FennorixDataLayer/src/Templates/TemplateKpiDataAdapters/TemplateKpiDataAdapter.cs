@@ -20,7 +20,7 @@ namespace Fennorix.DataLayer.Templates.TemplateKpiDataAdapters
     /// The KPIs of packages and users in portable SQL, and their values: the formula of a KPI
     /// becomes an SQL aggregate over the rows of the list it counts.
     /// </summary>
-    public class TemplateKpiDataAdapter : TemplateListItemDataAdapter<TemplateKpi>, ITemplateKpiDataAdapter
+    public partial class TemplateKpiDataAdapter : TemplateListItemDataAdapter<TemplateKpi>, ITemplateKpiDataAdapter
     {
         protected override string Kind { get { return "Kpi"; } }
 
