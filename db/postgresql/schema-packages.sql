@@ -108,7 +108,9 @@ CREATE TABLE template_stage (
     name varchar(256) NOT NULL,
     description text,
     stage_order integer NOT NULL DEFAULT 0,
-    duration integer
+    duration integer,
+    expected_time text,                          -- TimeInfo XML
+    maximum_time text
 );
 
 CREATE TABLE template_step (

@@ -164,7 +164,13 @@ namespace Fennorix.Backend.API.Controllers
         /// </summary>
         private static object EventHandlerModel(Guid id, Guid containerId, string name, string description, string configuration)
         {
-            return new { Id = id, ContainerId = containerId, Name = name, Description = description, HandlerInfo = Xml(configuration) };
+            // the handler's type and order stand on its information's root
+            var info = Xml(configuration);
+            var root = info == null ? null : info.DocumentElement;
+            int order;
+            return new { Id = id, ContainerId = containerId, Name = name, Description = description, HandlerInfo = info,
+                HandlerType = root == null || root.GetAttribute("HandlerType").Length == 0 ? default(HandlerType).ToString() : root.GetAttribute("HandlerType"),
+                Order = root != null && int.TryParse(root.GetAttribute("Order"), out order) ? order : 0 };
         }
 
         /// <summary>

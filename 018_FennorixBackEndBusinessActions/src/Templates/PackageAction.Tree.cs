@@ -118,6 +118,10 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 DataAdapterFactory.Instance.GetTemplateDataAdapter(this.TenantId).FillStages(template, context);
                 var response = new TemplateRequestResponse();
                 this.FillPackageRequestResponse(response, template);
+                // a checked-out template's stages stand in its working copy
+                var workingCopy = this.Packages.GetPackageTemp(template.Id, context) as TemplateRequestResponse;
+                if (workingCopy != null)
+                    response.Stages = workingCopy.Stages ?? new List<TemplateStageMessage>();
                 return response;
             }
         }
@@ -736,7 +740,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 templateResponse.IsBpmn = template.IsBpmn;
                 templateResponse.IsAIGenerated = template.IsAIGenerated;
                 templateResponse.StageCalendarId = template.StageCalendarId;
-                templateResponse.Stages = template.Stages.ConvertAll(s => new TemplateStageMessage { Id = s.Id, Name = s.Name, Description = s.Description, Order = s.Order, Duration = s.Duration });
+                templateResponse.Stages = template.Stages.ConvertAll(s => new TemplateStageMessage { Id = s.Id, Name = s.Name, Description = s.Description, Order = s.Order, Duration = s.Duration, ExpectedTime = s.ExpectedTime, MaximumTime = s.MaximumTime });
             }
             var version = package as TemplateVersion;
             var versionResponse = response as TemplateVersionRequestResponse;
@@ -817,7 +821,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                     StageCalendarId = templateResponse.StageCalendarId,
                 };
                 template.Stages = (templateResponse.Stages ?? new List<TemplateStageMessage>())
-                    .ConvertAll(s => new TemplateStage { Id = s.Id, Name = s.Name, Description = s.Description, Order = s.Order, Duration = s.Duration });
+                    .ConvertAll(s => new TemplateStage { Id = s.Id, Name = s.Name, Description = s.Description, Order = s.Order, Duration = s.Duration, ExpectedTime = s.ExpectedTime, MaximumTime = s.MaximumTime });
                 foreach (var sub in (response.SubItems ?? new List<PackageRequestResponse>()).OfType<TemplateVersionRequestResponse>())
                 {
                     var version = (TemplateVersion)this.CreateNewTemplateVersionPackage(sub, false, copyManager);

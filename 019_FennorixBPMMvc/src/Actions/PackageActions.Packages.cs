@@ -76,8 +76,6 @@ namespace Fennorix.BPM.Mvc.Actions
                 CheckoutStatus = response.CheckOutBy == Guid.Empty ? CheckoutStatus.NotCheckedOut : CheckoutStatus.CheckedOut
             };
             model.SubPackages.AddRange((response.SubItems ?? new List<PackageRequestResponse>()).Select(ToModel));
-            model.Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
-                .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description }).ToList();
             model.Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
                 .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, IsMultiUser = row.IsMultiUser, IsSystem = row.IsSystem,
                     RestrictsMemberSelection = row.RestrictsMemberSelection, Rule = row.IsNull("Rule") || row.Rule.Length == 0 ? Qframework.Common.TemplateRoleRule.All : (Qframework.Common.TemplateRoleRule)Enum.Parse(typeof(Qframework.Common.TemplateRoleRule), row.Rule),
@@ -86,11 +84,23 @@ namespace Fennorix.BPM.Mvc.Actions
                 .Select(row => new DataDomainModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description, MaxLength = row.MaxLength, MinValue = row.MinValue, MaxValue = row.MaxValue,
                     ControlType = Enum.TryParse(row.IsNull("DomainType") ? null : row.DomainType, out Qframework.Common.ControlType control) ? control : default(Qframework.Common.ControlType), DataType = (row.IsNull("DataType") ? null : Type.GetType(row.DataType)) ?? typeof(string),
                     DataSourceType = Enum.TryParse(row.IsNull("DataSourceType") ? null : row.DataSourceType, out Qframework.Common.DataSourceType source) ? source : default(Qframework.Common.DataSourceType), RequiresDataDescription = row.RequiresDataDescription }).ToList();
+            // A data item's domain is named as the domain of the working copy it stands for.
+            model.Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
+                .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description,
+                    IsArray = !row.IsNull("IsArray") && row.IsArray, DefaultValue = row.IsNull("DefaultValue") ? null : row.DefaultValue, DefaultValueForNewInstance = row.IsNull("DefaultValue") ? null : row.DefaultValue,
+                    DataDomainId = DomainIdOf(row), DataDomainName = model.DataDomains.FirstOrDefault(d => d.Id == DomainIdOf(row))?.Name ?? (row.IsNull("DomainName") ? null : row.DomainName),
+                    GroupName = row.IsNull("GroupName") ? null : row.GroupName, LineBlock = row.IsNull("LineBlock") ? null : row.LineBlock, Label = row.IsNull("Label") ? null : row.Label,
+                    TabOrder = row.IsNull("TabOrder") ? (short)0 : row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
             model.CustomForms = (response.CustomForms?.CustomForm ?? Enumerable.Empty<CustomFormMessage.CustomFormRow>())
                 .Select(row => new TemplateCustomFormModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name }).ToList();
             model.TemplateParameters = (response.TemplateParameters ?? new List<TemplateParameterMessage>())
                 .Select(parameter => new TemplateParameterModel { Id = parameter.Id, ContainerId = model.Id, Name = parameter.Name, ParameterType = parameter.ParameterType }).ToList();
             return model;
+        }
+
+        private static Guid DomainIdOf(TemplateDataMessage.TemplateDataRow row)
+        {
+            return row.IsNull("DomainId") || row.DomainId.Length == 0 ? Guid.Empty : new Guid(row.DomainId);
         }
 
         public async Task<PackageModel> GetPackageTemp(Guid packageId, CancellationToken cancellationToken = default(CancellationToken))
@@ -109,7 +119,7 @@ namespace Fennorix.BPM.Mvc.Actions
             {
                 Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description,
                 CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, ProductionVersionId = response.ProductionVersionId, StageCalendarId = response.StageCalendarId,
-                Data = package.Data, Roles = package.Roles, DataDomains = package.DataDomains
+                Data = package.Data, Roles = package.Roles, DataDomains = package.DataDomains, Stages = ToStageModels(response, package.Id)
             };
         }
 
@@ -151,9 +161,26 @@ namespace Fennorix.BPM.Mvc.Actions
             await SessionManager.Connector.PostAsync("UpdateTemplateTemp", ToMessage(template));
             await SessionManager.Connector.PostAsync("UpdatePackageItems", new Fennorix.BusinessLayer.Messages.Templates.Export.ImportPackageRequest { PackageId = template.Id, Package = new PackageMessage
             {
-                EventHandlers = template.EventHandlers.ConvertAll(e => new EventHandlerMessage { Id = e.Id, Name = e.Name, Description = e.Description, Configuration = e.HandlerInfo?.OuterXml }),
+                EventHandlers = template.EventHandlers.ConvertAll(e => new EventHandlerMessage { Id = e.Id, Name = e.Name, Description = e.Description, Configuration = HandlerConfiguration(e) }),
                 Validations = template.Validations.ConvertAll(v => new ValidationMessage { Id = v.Id, Name = v.Name, Description = v.Description, Configuration = Newtonsoft.Json.JsonConvert.SerializeObject(v.Info) })
             } });
+        }
+
+        /// <summary>
+        /// The handler's information with its type and order on its root; a handler the panel gave none is a script handler
+        /// of no code, as the panel reads it.
+        /// </summary>
+        private static string HandlerConfiguration(TemplateEventHandlerModel handler)
+        {
+            var info = handler.HandlerInfo ?? new XmlDocument();
+            if (info.DocumentElement == null)
+            {
+                info.AppendChild(info.CreateElement("HandlerInfo")).AppendChild(info.CreateElement("Code"));
+                info.DocumentElement.SetAttribute("UseIntegration", "false");
+            }
+            info.DocumentElement.SetAttribute("HandlerType", handler.HandlerType.ToString());
+            info.DocumentElement.SetAttribute("Order", handler.Order.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            return info.OuterXml;
         }
 
         /// <summary>
@@ -172,7 +199,8 @@ namespace Fennorix.BPM.Mvc.Actions
             foreach (var item in template.DataDomains)
                 domains.DataDomain.AddDataDomainRow(item.Id.ToString(), item.DataType.FullName, item.ControlType.ToString(), item.MinValue, item.MaxValue, item.DataSourceType.ToString(), item.MaxLength, item.RequiresDataDescription,
                     item.ConfigurationXml?.OuterXml ?? string.Empty, item.DataSourceConfiguration != null ? Qframework.Common.SerializationUtility.ObjectToXmlString(item.DataSourceConfiguration) : string.Empty, item.Name, item.Description ?? string.Empty);
-            return new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles, DataDomains = domains };
+            return new TemplateRequestResponse { PackageId = template.Id, Name = template.Name, Description = template.Description, TemplateData = data, TemplateRoles = roles, DataDomains = domains,
+                Stages = template.Stages.Select(ToStageMessage).ToList() };
         }
 
         public Task UpdateTemplateVersionTemp(TemplateVersionModel version)
@@ -283,7 +311,7 @@ namespace Fennorix.BPM.Mvc.Actions
 
         public async Task<PackageBaseModel> CheckInTemplate(TemplateModel template)
         {
-            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInTemplate", new { packageId = template.Id, template.Name, template.Description }));
+            return ToModel(await SessionManager.Connector.PostAsync<PackageRequestResponse>("CheckInTemplate", new { packageId = template.Id, template.Name, template.Description, template.Comment }));
         }
 
         /// <summary>

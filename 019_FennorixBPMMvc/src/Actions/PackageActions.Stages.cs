@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Fennorix.BPM.Mvc.Models.SolutionTree;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.Steps.Configuration;
 
 namespace Fennorix.BPM.Mvc.Actions
 {
@@ -23,8 +24,7 @@ namespace Fennorix.BPM.Mvc.Actions
         /// </summary>
         public List<TemplateStageModel> AddTemplateStage(Guid? packageId, Guid containerId, TemplateStageModel stage)
         {
-            var message = new TemplateStageMessage { Id = stage.Id, Name = stage.Name, Description = stage.Description };
-            return ToStageModels(SessionManager.Connector.Post<TemplateRequestResponse>("AddTemplateStage", new { templateId = containerId, stage = message }), containerId);
+            return ToStageModels(SessionManager.Connector.Post<TemplateRequestResponse>("AddTemplateStage", new { templateId = containerId, stage = ToStageMessage(stage) }), containerId);
         }
 
         public Task<Guid> GetOrCreateLinkToCalendar(Guid containerId, Guid calendarId)
@@ -47,7 +47,23 @@ namespace Fennorix.BPM.Mvc.Actions
 
         private static List<TemplateStageModel> ToStageModels(TemplateRequestResponse response, Guid templateId)
         {
-            return response.Stages.OrderBy(s => s.Order).Select(s => new TemplateStageModel { Id = s.Id, ContainerId = templateId, Name = s.Name, Description = s.Description, CalendarId = response.StageCalendarId }).ToList();
+            return response.Stages.OrderBy(s => s.Order).Select(s => new TemplateStageModel { Id = s.Id, ContainerId = templateId, Name = s.Name, Description = s.Description, CalendarId = response.StageCalendarId,
+                ExpectedTime = ToTimeInfo(s.ExpectedTime), MaximumTime = ToTimeInfo(s.MaximumTime) }).ToList();
+        }
+
+        /// <summary>
+        /// A stage as the back end's message, its times as their TimeInfo's XML.
+        /// </summary>
+        private static TemplateStageMessage ToStageMessage(TemplateStageModel stage, int order = 0)
+        {
+            return new TemplateStageMessage { Id = stage.Id, Name = stage.Name, Description = stage.Description, Order = order,
+                ExpectedTime = stage.ExpectedTime == null ? null : Qframework.Common.SerializationUtility.ObjectToXmlString(stage.ExpectedTime),
+                MaximumTime = stage.MaximumTime == null ? null : Qframework.Common.SerializationUtility.ObjectToXmlString(stage.MaximumTime) };
+        }
+
+        private static TimeInfo ToTimeInfo(string xml)
+        {
+            return string.IsNullOrEmpty(xml) ? null : Qframework.Common.SerializationUtility.XmlToObject<TimeInfo>(xml);
         }
     }
 }

@@ -58,6 +58,9 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             }
 
             var viewModel = new TemplateDataPanel(templateData, isReadOnly.GetValueOrDefault(), isNew);
+            // the domain is one of the working copy's domains, offered as the list's options
+            var domains = (await PackageActions.GetPackageTemp(packageId)).DataDomains;
+            ((Qframework.Web.Mvc.Models.InteractionItemModel)viewModel.Properties.Find(p => p.Name == "DataDomainId")).ListOptions = domains.ConvertAll(d => new SelectListItem { Value = d.Id.ToString(), Text = d.Name });
 
             if (isReadOnly == true || !await PackageActions.IsPackageCheckedOutByUser(packageId))
             {

@@ -18,6 +18,13 @@ namespace Fennorix.BusinessLayer.Templates
 
         public int? Duration { get; set; }
 
+        /// <summary>
+        /// The stage's expected and maximum time, each a TimeInfo's XML.
+        /// </summary>
+        public string ExpectedTime { get; set; }
+
+        public string MaximumTime { get; set; }
+
         public TemplateStage Copy(GuidCopyManager copyManager)
         {
             var copy = (TemplateStage)MemberwiseClone();

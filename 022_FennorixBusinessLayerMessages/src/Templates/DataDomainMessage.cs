@@ -232,9 +232,12 @@ namespace Fennorix.BusinessLayer.Messages.Templates
                 set { this["DataSourceConfigurationXml"] = value; }
             }
 
+            /// <summary>
+            /// Empty for a domain saved without a name.
+            /// </summary>
             public string Name
             {
-                get { return Get<string>("Name"); }
+                get { return IsNull("Name") ? string.Empty : Get<string>("Name"); }
                 set { this["Name"] = value; }
             }
 

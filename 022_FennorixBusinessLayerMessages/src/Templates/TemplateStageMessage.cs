@@ -17,5 +17,12 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         public int Order { get; set; }
 
         public int? Duration { get; set; }
+
+        /// <summary>
+        /// The stage's expected and maximum time, each a TimeInfo's XML.
+        /// </summary>
+        public string ExpectedTime { get; set; }
+
+        public string MaximumTime { get; set; }
     }
 }

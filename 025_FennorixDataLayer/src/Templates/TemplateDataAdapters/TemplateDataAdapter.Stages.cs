@@ -14,7 +14,7 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
     {
         void IDataAdapter<TemplateStage>.Fill(TemplateStage entity, DataAccessContext context)
         {
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT name, description, stage_order, duration FROM template_stage WHERE tenant_id = @tenant AND id = @id", context,
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT name, description, stage_order, duration, expected_time, maximum_time FROM template_stage WHERE tenant_id = @tenant AND id = @id", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "id", entity.Id)))
             {
                 if (!reader.Read())
@@ -23,6 +23,8 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
                 entity.Description = reader.IsDBNull(1) ? null : reader.GetString(1);
                 entity.Order = reader.GetInt32(2);
                 entity.Duration = reader.IsDBNull(3) ? (int?)null : reader.GetInt32(3);
+                entity.ExpectedTime = reader.IsDBNull(4) ? null : reader.GetString(4);
+                entity.MaximumTime = reader.IsDBNull(5) ? null : reader.GetString(5);
             }
         }
 

@@ -61,17 +61,18 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
             DataAccessHelper.ExecuteNonQuery("DELETE FROM template_stage WHERE tenant_id = @tenant AND template_id = @id", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "id", template.Id));
             foreach (var stage in template.Stages)
-                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_stage (id, tenant_id, template_id, name, description, stage_order, duration) VALUES (@id, @tenant, @template, @name, @description, @order, @duration)", context,
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO template_stage (id, tenant_id, template_id, name, description, stage_order, duration, expected_time, maximum_time) VALUES (@id, @tenant, @template, @name, @description, @order, @duration, @expected, @maximum)", context,
                     DataAccessHelper.CreateParameter(context, "id", stage.Id == Guid.Empty ? (stage.Id = Guid.NewGuid()) : stage.Id),
                     DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "template", template.Id),
                     DataAccessHelper.CreateParameter(context, "name", stage.Name), DataAccessHelper.CreateParameter(context, "description", stage.Description),
-                    DataAccessHelper.CreateParameter(context, "order", stage.Order), DataAccessHelper.CreateParameter(context, "duration", stage.Duration));
+                    DataAccessHelper.CreateParameter(context, "order", stage.Order), DataAccessHelper.CreateParameter(context, "duration", stage.Duration),
+                    DataAccessHelper.CreateParameter(context, "expected", stage.ExpectedTime), DataAccessHelper.CreateParameter(context, "maximum", stage.MaximumTime));
         }
 
         public virtual void FillStages(Template template, DataAccessContext context)
         {
             template.Stages = new List<TemplateStage>();
-            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, name, description, stage_order, duration FROM template_stage WHERE tenant_id = @tenant AND template_id = @id ORDER BY stage_order", context,
+            using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery("SELECT id, name, description, stage_order, duration, expected_time, maximum_time FROM template_stage WHERE tenant_id = @tenant AND template_id = @id ORDER BY stage_order", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "id", template.Id)))
             {
                 while (reader.Read())
@@ -82,6 +83,8 @@ namespace Fennorix.DataLayer.Templates.TemplateDataAdapters
                         Description = reader.IsDBNull(2) ? null : reader.GetString(2),
                         Order = reader.GetInt32(3),
                         Duration = reader.IsDBNull(4) ? (int?)null : reader.GetInt32(4),
+                        ExpectedTime = reader.IsDBNull(5) ? null : reader.GetString(5),
+                        MaximumTime = reader.IsDBNull(6) ? null : reader.GetString(6),
                     });
             }
         }
