@@ -1006,7 +1006,9 @@ namespace Fennorix.Common
         Ended = 11
     }
     /// <summary>
-    /// Finalized is 16 rather than 2; existing stored values depend on these exact numbers.
+    /// Finalized is 16 rather than 2; existing stored values depend on these exact numbers. A task
+    /// in a work queue has one status, which the portal reads as Assigned, the ASMX services as
+    /// Waiting and the REST API as Available; who has taken it is kept beside it.
     /// </summary>
     public enum StepToStatus
     {
@@ -1016,8 +1018,8 @@ namespace Fennorix.Common
         Sended = 17,
         Assigned = 18,
         ResponseSent = 19,
-        Waiting = 20,
-        Available = 21
+        Waiting = Assigned,
+        Available = Assigned
     }
     public enum StepToType
     {

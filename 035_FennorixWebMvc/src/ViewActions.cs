@@ -7,6 +7,7 @@ using Fennorix.Common;
 using Fennorix.Export.Messages.Templates;
 using Fennorix.Web.Mvc.Models;
 using Fennorix.Web.Mvc.SessionManagement;
+using Qframework.Web.Mvc;
 
 namespace Fennorix.Web.Mvc
 {
@@ -151,13 +152,14 @@ namespace Fennorix.Web.Mvc
         #region Work queues
 
         /// <summary>
-        /// A view of the work queue's tasks: the one asked for, else the first of the queue's tray.
+        /// A view of the work queue's tasks: the one asked for, else the first of the queue's tray,
+        /// else of the system tray, else the queue's default columns.
         /// </summary>
         public async Task<WorkQueueViewModel> GetWorkQueueView(Guid nodeId, Guid viewId)
         {
             var message = viewId != Guid.Empty
                 ? await SessionManager.Connector.GetAsync<TemplateViewMessage>("GetTemplateView", new { viewId })
-                : (await GetTray(nodeId)).TrayViews.FirstOrDefault() ?? new TemplateViewMessage { ListType = ViewType.WorkQueueInbox, PackageId = PackageInfo.RootPackageId };
+                : (await GetTray(nodeId)).TrayViews.FirstOrDefault() ?? (await GetTray(Guid.Empty)).TrayViews.FirstOrDefault() ?? DefaultWorkQueueView();
             var view = ToModel(message, false);
             var queueView = new WorkQueueViewModel
             {
@@ -166,6 +168,20 @@ namespace Fennorix.Web.Mvc
                 ParameterConditions = view.ParameterConditions, PageSize = view.PageSize, PageButtonCount = view.PageButtonCount
             };
             return queueView;
+        }
+
+        /// <summary>
+        /// The view of a queue with no tray view: each task, its flow and template, when it came,
+        /// its status and who has it.
+        /// </summary>
+        private static TemplateViewMessage DefaultWorkQueueView()
+        {
+            var message = new TemplateViewMessage { ListType = ViewType.WorkQueueInbox, PackageId = PackageInfo.RootPackageId, Name = ViewType.WorkQueueInbox.ToString().GetTranslatedMessage(), PageSize = 10,
+                Columns = new List<Qframework.BusinessLayer.Messages.Lists.ColumnAppearance>(), SortConditions = new List<Qframework.BusinessLayer.Messages.Lists.SortCondition>() };
+            foreach (var column in new[] { ListColumnType.TaskName, ListColumnType.FlowName, ListColumnType.TemplateName, ListColumnType.TaskTimeStarted, ListColumnType.TaskToStatus, ListColumnType.TaskToUser })
+                message.Columns.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnAppearance(column.ToString(), column.ToString().GetTranslatedMessage()));
+            message.SortConditions.Add(new Qframework.BusinessLayer.Messages.Lists.SortCondition(ListColumnType.TaskTimeStarted.ToString(), Qframework.Common.SortDirection.Ascending));
+            return message;
         }
 
         public async Task<List<ViewModel>> GetNodeTrayViews(Guid nodeId)

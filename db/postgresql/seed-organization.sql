@@ -1,6 +1,7 @@
 -- Organization area seed of a fresh install: the tenant's root node (OrganizationNodeRequest.RootNodeId)
 -- holding the administrator, the default calendar, the administrators' role as a system role that
--- may do every operation on the whole tree, and the users' system role that opens the web site.
+-- may do every operation on the whole tree, and the users' system role that opens the web site and
+-- uses its operations (a work queue's lists ask for ToolConfiguration).
 INSERT INTO organization_node (id, tenant_id, parent_id, name, description)
 VALUES ('11111111-1111-1111-1111-111111111111', '8f1c2d3e-0000-4000-8000-000000000001', NULL, 'Organization', 'Root node');
 
@@ -22,7 +23,9 @@ VALUES ('8f1c2d3e-0000-4000-8000-000000000005', '8f1c2d3e-0000-4000-8000-0000000
 
 INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'AccessTool'),
-       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Read');
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Read'),
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'WebSite'),
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'ToolConfiguration');
 
 -- The platform's own users' provider, which the sites' logon pages list and preselect.
 INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, is_default)

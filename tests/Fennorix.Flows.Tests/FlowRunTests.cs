@@ -275,14 +275,14 @@ namespace Fennorix.Flows.Tests
             }
         }
 
-        internal static FlowResponse Start(TemplateVersionBuilder version, string amount, string name = null)
+        internal static FlowResponse Start(TemplateVersionBuilder version, string amount, string name = null, Guid? responder = null)
         {
             var message = new FlowMessage { VersionId = version.VersionId, FlowName = name ?? "Review " + amount };
             var data = new DataMessageBase { DataId = version.Amount };
             data.AddValue(amount);
             message.Data.Add(data);
             var role = new RoleMessageBase { RoleId = version.Responder, Name = "Responder" };
-            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
+            role.Members.Add(new SimpleSecurityMemberMessage { Id = responder ?? AdministratorId });
             message.Roles.Add(role);
             return Run(id => new FlowAction(id).StartFlowAsync(message).Result);
         }

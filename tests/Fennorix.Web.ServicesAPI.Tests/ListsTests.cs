@@ -12,8 +12,8 @@ using Xunit;
 namespace Fennorix.Web.ServicesAPI.Tests
 {
     /// <summary>
-    /// The REST API's and the ASMX services' task, template, flow and work-queue lists over flows
-    /// of one template with a data item, started in the test.
+    /// The REST API's and the ASMX services' task, template and flow lists over flows of one
+    /// template with a data item, started in the test (the work-queue lists: Fennorix.Flows.Tests).
     /// </summary>
     public class ListsTests
     {
@@ -143,35 +143,6 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.Equal(userTask, Assert.Single(values(byNames, "State")));
             Assert.Equal(HttpStatusCode.InternalServerError, unknownView.StatusCode);
             Assert.Contains("View ", unknownView.Content.ReadAsStringAsync().Result);
-        }
-
-        [Fact]
-        public void TheWorkQueueListsGiveTheQueuesUnlockedTasksAndThoseTheUserCheckedOutUntilCheckedIn()
-        {
-            QueueTask("Waiting", 20);
-            var waiting = QueueTask("Waiting, mine", 20);
-            QueueTask("Available", 21);
-            var available = QueueTask("Available, mine", 21);
-            Func<XElement, IEnumerable<string>> subjects = result => result.Descendants(Tempuri + "TaskSubject").Select(e => e.Value).OrderBy(subject => subject);
-            var soapIds = $"<flowId>{flow2}</flowId><taskId>{waiting[0]}</taskId><taskToId>{waiting[1]}</taskToId>";
-
-            Assert.Equal(HttpStatusCode.OK, Soap("WebQueue", "CheckOutTask", soapIds).StatusCode);
-            Assert.True(RestCall(HttpMethod.Get, $"api/WebQueue/CheckOutTask?flowId={flow2}&taskId={available[0]}&taskToId={available[1]}").IsSuccessStatusCode);
-
-            var unassigned = SoapResult("WebQueue", "GetUnassignedWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>");
-            var mine = SoapResult("WebQueue", "GetMyWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>");
-
-            Assert.Equal(new[] { "Waiting" }, subjects(unassigned));
-            Assert.Equal(queue, unassigned.Descendants(Tempuri + "WorkQueueId").Single().Value);
-            Assert.Equal(new[] { "Waiting, mine" }, subjects(mine));
-            Assert.Equal(Administrator, mine.Descendants(Tempuri + "UserId").Single().Value);
-            Assert.Equal("Available", (string)RestGet("api/WebQueue/GetUnassignedWorkQueueTasks?workQueueId=" + queue).Single()["TaskSubject"]);
-            Assert.Equal("Available, mine", (string)RestGet("api/WebQueue/GetMyWorkQueueTasks?workQueueId=" + queue).Single()["TaskSubject"]);
-            Assert.Equal(queue, (string)RestGet("api/WebList/GetCurrentUserTasks").Single(task => (string)task["TaskId"] == available[0].ToString())["WorkQueueId"]);
-
-            Assert.Equal(HttpStatusCode.OK, Soap("WebQueue", "CheckInTask", soapIds).StatusCode);
-            Assert.Equal(new[] { "Waiting", "Waiting, mine" }, subjects(SoapResult("WebQueue", "GetUnassignedWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>")));
-            Assert.Empty(subjects(SoapResult("WebQueue", "GetMyWorkQueueTasks", $"<workQueueId>{queue}</workQueueId>")));
         }
     }
 }

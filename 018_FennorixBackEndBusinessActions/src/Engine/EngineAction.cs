@@ -340,7 +340,9 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                     {
                         if (!assigned.Add(member.Id))
                             continue;
-                        var stepTo = new FlowStepTo { FlowStepId = step.Id, FlowId = flow.Id, UserId = member.Id, Status = StepToStatus.Normal };
+                        // A work queue's task waits in the queue until one of its members takes it.
+                        var node = DataAdapterFactory.Instance.GetOrganizationNodeDataAdapter(flow.TenantId).GetNode(member.Id, context);
+                        var stepTo = new FlowStepTo { FlowStepId = step.Id, FlowId = flow.Id, UserId = member.Id, Status = node != null && node.IsWorkQueue ? StepToStatus.Waiting : StepToStatus.Normal };
                         DataAdapterFactory.Instance.GetFlowStepToDataAdapter(flow.TenantId).Insert(stepTo, context);
                         step.FlowStepTos.Add(stepTo);
                     }

@@ -271,9 +271,13 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             return ChangeStepTo(req.FlowStepToId, to => to.LockedById = null);
         }
 
+        /// <summary>
+        /// Gives a work-queue task to a member of the queue: it stays the queue's, with the member
+        /// as the one who has it.
+        /// </summary>
         public VoidResponse AssignTask(TaskActionRequest req)
         {
-            return ChangeStepTo(req.FlowStepToId, to => { to.UserId = req.Addressees[0]; to.Status = StepToStatus.Assigned; });
+            return ChangeStepTo(req.FlowStepToId, to => { to.LockedById = req.Addressees[0]; to.Status = StepToStatus.Assigned; });
         }
 
         public VoidResponse FileTask(TaskRequest req)
@@ -281,9 +285,12 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
             return ChangeStepTo(req.FlowStepToId, to => to.Status = StepToStatus.Filed);
         }
 
+        /// <summary>
+        /// Puts a filed work-queue task back in its queue.
+        /// </summary>
         public VoidResponse RestoreTask(TaskRequest req)
         {
-            return ChangeStepTo(req.FlowStepToId, to => to.Status = StepToStatus.Normal);
+            return ChangeStepTo(req.FlowStepToId, to => to.Status = StepToStatus.Waiting);
         }
 
         /// <summary>

@@ -1,4 +1,7 @@
 using System;
+using System.Data;
+using Fennorix.Common;
+using Qframework.Common;
 using Fennorix.BusinessLayer.Lists;
 using Fennorix.BusinessLayer.Messages.Lists;
 using Fennorix.DataLayer;
@@ -139,13 +142,25 @@ namespace Fennorix.BackEnd.BusinessActions.Lists
         }
 
         /// <summary>
-        /// The current tasks addressed to the request's work queue.
+        /// The current tasks addressed to the request's work queue; a task's status is given by its
+        /// friendly name, as the portal's work queue page reads it.
         /// </summary>
         public ListResponse GetWorkQueueTasksTo(WorkQueueTasksToListRequest req)
         {
             PackageListConstraints constraints = Constraints(req, false, true);
             constraints.WorkQueueId = req.WorkQueueId;
-            return GetList(PackageListSource.StepsTo(Task), constraints);
+            ListResponse response = GetList(PackageListSource.WorkQueueTasks(), constraints);
+            DataColumn status = response.ListData.Columns[ListColumnType.TaskToStatus.ToString()];
+            if (status != null)
+            {
+                var name = response.ListData.Columns.Add(status.ColumnName + "Name", typeof(string));
+                foreach (DataRow row in response.ListData.Rows)
+                    row[name] = GlobalizationHelper.GetFriendlyName((StepToStatus)Convert.ToInt32(row[status]), Fennorix.Common.Properties.Resources.ResourceManager);
+                name.SetOrdinal(status.Ordinal);
+                response.ListData.Columns.Remove(status);
+                name.ColumnName = status.ColumnName;
+            }
+            return response;
         }
 
         private ListResponse GetList(PackageListSource source, PackageListRequest req, bool mine, bool currentOnly)

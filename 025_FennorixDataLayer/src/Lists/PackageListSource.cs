@@ -190,6 +190,18 @@ namespace Fennorix.DataLayer.Lists
             return source;
         }
 
+        /// <summary>
+        /// The tasks addressed to a work queue, as StepsTo's: their user is the one who has taken
+        /// the task (its lock holder), none while it waits in the queue.
+        /// </summary>
+        public static PackageListSource WorkQueueTasks()
+        {
+            PackageListSource source = StepsTo("Task");
+            source.Columns["TaskToUserId"] = "t.locked_by";
+            source.Columns["TaskToUser"] = "(SELECT u.name FROM app_user u WHERE u.id = t.locked_by)";
+            return source;
+        }
+
         private static string KindCondition(string stepKind)
         {
             return stepKind == "Notification" ? " AND " + NotificationStep
