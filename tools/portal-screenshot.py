@@ -8,7 +8,8 @@ e.g. PAGE = Flow/TemplateSelect; the files are OUT_DIR/1-login.png, OUT_DIR/2-<p
 With PAGE = walk it goes from the home page by the pages' own links, fields and buttons only: a view and its
 second page, a flow's attachment uploaded and downloaded, its history and threads, a task responded, a new view,
 chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved, the package settings saved; each step saves a
-PNG and prints the page's text."""
+PNG and prints the page's text. PAGE = queue does a work queue's jobs as its member (its task taken and opened, left, filed, restored,
+assigned to the member Carol), PAGE = queue-views as the administrator (a work queue view saved and chosen for the system tray)."""
 import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
 
@@ -212,6 +213,50 @@ def walk():
     step('package-settings-saved')
 
 
+def work_queue():
+    """As a member of a work queue: its task taken (and opened), left, filed, restored and assigned to another member."""
+    step('home')
+    click_link('Work queues', '#menu')
+    step('work-queues')
+    click_at("document.querySelector('#workQueues a')")
+    step('queue')
+    for button in ('take', 'open', 'leave', 'file', 'restore', 'assign'):
+        if button == 'open':
+            click_at("document.querySelector('#workQueueGrid tbody a')")
+            step('task-opened')
+            back()
+            continue
+        if button == 'assign':
+            type_into('#memberSearch', 'Carol')
+            key('Tab', 9)
+            time.sleep(2)
+        click_at("document.querySelector('#workQueueGrid tbody input[name=task]')")
+        click('#' + button)
+        time.sleep(2)
+        step('task-' + button)
+
+
+def queue_views():
+    """As the administrator: a new work queue view, chosen for the system tray (the queues without views of their own)."""
+    click_link('Work queues', '#menu')
+    click_link('work queue views', 'main')
+    step('work-queue-views')
+    click_link('New work queue view', 'main')
+    type_into('[name=Name]', 'Queue by flow')
+    click('[name=IsPersonal]')
+    for column in ('FlowName', 'TaskName', 'TaskToStatus'):
+        click_at("Array.prototype.find.call(document.querySelectorAll('#columns label'), function (l) { return l.textContent == %s; }).firstChild" % json.dumps(column))
+    click('#save')
+    step('work-queue-view-saved')
+    back()
+    click_link('Home', '#menu')
+    click_link('Work queues', '#menu')
+    click_link('system tray', 'main')
+    click_at("Array.prototype.find.call(document.querySelectorAll('#trayViews label'), function (l) { return l.textContent == 'Queue by flow'; }).firstChild")
+    click('#saveTray')
+    step('system-tray-saved')
+
+
 try:
     target = call('Target.createTarget', url='about:blank')['targetId']
     S[0] = session = call('Target.attachToTarget', targetId=target, flatten=True)['sessionId']
@@ -222,9 +267,10 @@ try:
     type_into('#password', password)
     click('#logIn')
     shot(session, '1-login.png')
-    if pages == ['walk']:
-        walk()
-    for number, page in enumerate(pages if pages != ['walk'] else [], 2):
+    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views}
+    if len(pages) == 1 and pages[0] in steps:
+        steps[pages[0]]()
+    for number, page in enumerate(pages if not (len(pages) == 1 and pages[0] in steps) else [], 2):
         open_page(session, site + '/' + page)
         shot(session, '%d-%s.png' % (number, page.replace('/', '-').split('?')[0]))
 finally:

@@ -1,7 +1,7 @@
 -- Organization area seed of a fresh install: the tenant's root node (OrganizationNodeRequest.RootNodeId)
 -- holding the administrator, the default calendar, the administrators' role as a system role that
 -- may do every operation on the whole tree, and the users' system role that opens the web site and
--- uses its operations (a work queue's lists ask for ToolConfiguration).
+-- uses its operations (a work queue's lists ask for ToolConfiguration, the dashboards for Post).
 INSERT INTO organization_node (id, tenant_id, parent_id, name, description)
 VALUES ('11111111-1111-1111-1111-111111111111', '8f1c2d3e-0000-4000-8000-000000000001', NULL, 'Organization', 'Root node');
 
@@ -25,7 +25,12 @@ INSERT INTO security_role_tool_operation (role_id, tool_name, operation)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'AccessTool'),
        ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Read'),
        ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'WebSite'),
-       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'ToolConfiguration');
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'ToolConfiguration'),
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Post');
+-- The users read the root package's lists and dashboards and open its tasks' forms.
+INSERT INTO security_role_package_operation (role_id, package_id, operation)
+VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Read'),
+       ('8f1c2d3e-0000-4000-8000-000000000005', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Publish');
 
 -- The platform's own users' provider, which the sites' logon pages list and preselect.
 INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, is_default)
