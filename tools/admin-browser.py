@@ -152,6 +152,29 @@ def organization():
     click('#finance-users', 'directory-users-asked')
     wait_for("document.querySelector('#users td')")
     shot('directory-users')
+    audit(sales, 'Ulla ' + tag)
+
+
+def audit(node, user):
+    """The home page's indicators, the node's log (its creation and move), the user's references (the group holding him) and
+    the permission audit of the node (the role given on it), by the pages' links, lists and buttons."""
+    link('Organization tree', 'home', '#menu')
+    wait_for("document.getElementById('enabledUserCount').textContent && document.getElementById('enabledLicenseCount').textContent")
+    shot('home-indicators')
+    link(node, 'node-page', '#tree')
+    link('Log', 'node-log')
+    link('Organization tree', 'tree', '#menu')
+    link(node, 'node-members', '#tree')
+    wait_for("document.querySelector('#moveMembers .members a')")
+    js("[...document.querySelectorAll('#moveMembers .members div')].find(d => d.textContent.includes(%s)).querySelector('a').id = 'user-references'" % json.dumps(user))
+    click('#user-references', 'user-references-asked')
+    wait_for("document.querySelector('table td')")
+    shot('user-references')
+    link('Permission audit', 'permission-audit', '#menu')
+    choose('#permissionAudit [name=nodeId]', node)
+    click('#permissionAudit button', 'permission-audit-asked')
+    wait_for("document.querySelector('#permissionHistory td')")
+    shot('permission-audit-of-node')
 
 
 def designer():

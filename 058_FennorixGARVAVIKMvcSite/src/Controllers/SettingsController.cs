@@ -84,10 +84,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
         /// <summary>
         /// Gets the list of node permission audits
         /// </summary>
+        /// <param name="nodeId">The node (the root node when none is given)</param>
         /// <returns>The list of node permission audits</returns>
         [HttpGet]
         [JsonErrorHandler(false)]
-        public async Task<ContentResult> GetNodePermissions()
+        public async Task<ContentResult> GetNodePermissions(Guid? nodeId = null)
         {
             // Check if user is allowed to view permission audits (OC Administrator role)
             bool isAllowed = await this.GARVAVIKSecurityActions.IsOperationAllowed(OrganizationNodeModel.RootNodeId, OrganizationNodeOperation.UpdatePermissions);
@@ -100,7 +101,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
 
             // Node permission history, guarded by the same root-node permission check as the other
             // audit lists.
-            List<NodePermissionHistoryModel> nodePermissionHistories = await this.SettingsActions.GetNodePermissions();
+            List<NodePermissionHistoryModel> nodePermissionHistories = await this.SettingsActions.GetNodePermissions(nodeId ?? OrganizationNodeModel.RootNodeId);
             return this.Content(ControllersHelper.SerializeOkJson(this, nodePermissionHistories), MediaTypeNames.Application.Json);
         }
 

@@ -1,17 +1,19 @@
 namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
 {
+    using Fennorix.BusinessLayer.Messages.Organization;
+
     /// <summary>
     /// A node's log as the Backend API gives it, under the node's name.
     /// </summary>
     public class NodeHistoryViewModel
     {
-        public NodeHistoryViewModel(object history, string nodeName)
+        public NodeHistoryViewModel(OrganizationNodeLogResponse history, string nodeName)
         {
             History = history;
             NodeName = nodeName;
         }
 
-        public object History { get; }
+        public OrganizationNodeLogResponse History { get; }
         public string NodeName { get; }
     }
 }

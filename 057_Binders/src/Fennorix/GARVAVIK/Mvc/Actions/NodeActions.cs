@@ -78,7 +78,7 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
             }
         }
 
-        public Task<object> GetHistory(Guid nodeId) => Connector.GetAsync<object>("GetOrganizationNodeHistory", new { nodeId });
+        public Task<OrganizationNodeLogResponse> GetHistory(Guid nodeId) => Connector.GetAsync<OrganizationNodeLogResponse>("GetOrganizationNodeHistory", new { nodeId });
 
         /// <summary>
         /// The queue's configuration, with its roles' operations on the node out of the back end's role message.

@@ -27,10 +27,10 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task<List<ToolPermissionHistoryModel>> GetToolPermissions() => Connector.GetAsync<List<ToolPermissionHistoryModel>>("GetToolPermissionHistory", null);
 
         /// <summary>
-        /// The changes of the permissions on the organization's root node.
+        /// The changes of the permissions on a node.
         /// </summary>
-        public Task<List<NodePermissionHistoryModel>> GetNodePermissions() =>
-            Connector.GetAsync<List<NodePermissionHistoryModel>>("GetNodePermissionHistory", new { nodeId = OrganizationNodeRequest.RootNodeId });
+        public Task<List<NodePermissionHistoryModel>> GetNodePermissions(Guid nodeId) =>
+            Connector.GetAsync<List<NodePermissionHistoryModel>>("GetNodePermissionHistory", new { nodeId });
 
         public Task<List<GroupPermissionHistoryModel>> GetGroupPermissions() => Connector.GetAsync<List<GroupPermissionHistoryModel>>("GetGroupPermissionHistory", null);
 
