@@ -262,7 +262,8 @@ def designer():
 
 def system():
     """From the home page by its links and forms: a system parameter changed, a tenant added and disabled, a GenericSmtp sender
-    with its configuration and the tenant's own settings of it, a made-up licence (refused), a user extended property added
+    with its configuration and the tenant's own settings of it, the Email sender's page, a licence upload without a file and a
+    made-up licence (both refused), a user extended property added
     (and one without a key, refused), each statistics page."""
     tag = uuid.uuid4().hex[:6]
     # system parameter
@@ -299,9 +300,9 @@ def system():
     js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes(%s)).querySelector('a').id = 'open-sender'" % json.dumps('Mail' + tag))
     click('#open-sender', 'sender-page-with-configuration')
     forms = 'form:not([data-module=modNotificationSender])'
-    for name, value in [('Host', '127.0.0.1'), ('Port', '2525'), ('UserName', 'mailer'), ('Password', 'secret' + tag)]:
-        if js("!!document.querySelector(%s)" % json.dumps(forms + ' [name=%s]' % name)):
-            type_into(forms + ' [name=%s]' % name, value)
+    for name, value in [('Host', '127.0.0.1'), ('Port', '2525'), ('UserName', 'mailer'), ('Password', 'secret' + tag), ('Name', 'Mailer ' + tag)]:
+        if js("!!document.querySelector(%s)" % json.dumps(forms + ' [name=%s]:not(.panel-title)' % name)):
+            type_into(forms + ' [name=%s]:not(.panel-title)' % name, value)
     send(forms + ' button', 'sender-configuration-saved')
     link("The tenant's own settings of this sender", 'sender-own-settings')
     js("document.querySelectorAll('[name=CustomConfigurationEnabled],[name=UseCustomConfiguration]').forEach(c => { if (!c.checked) c.click(); })")
@@ -313,8 +314,12 @@ def system():
     js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes(%s)).querySelector('a').id = 'open-sender'" % json.dumps('Mail' + tag))
     click('#open-sender', 'sender-page-again')
     link("The tenant's own settings of this sender", 'sender-own-settings-read-back')
+    link('Senders', 'senders', '#menu')
+    js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes('Default')).querySelector('a').id = 'open-sender'")
+    click('#open-sender', 'email-sender-page')
     # licence
     link('Licences', 'licences', '#menu')
+    send('#licenseUpload button', 'licence-without-file-refused')
     open(os.path.join(out, 'license.json'), 'w').write('{"Organization":"Fennorix","LicenseType":"Unlimited","Users":1000,"Signature":"AAAA"}')
     node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#licenseUpload input')['nodeId']
     call('DOM.setFileInputFiles', S[0], nodeId=node, files=[os.path.join(out, 'license.json')])

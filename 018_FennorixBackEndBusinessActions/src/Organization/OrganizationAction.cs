@@ -47,7 +47,22 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             {
                 OrganizationNode node = GetNode(req.NodeId, context);
                 Nodes.FillSubNodes(node, context, req.Recursive);
-                return ToMessage(node, req.IncludeDisabledNodes);
+                OrganizationNodeRequestResponse message = ToMessage(node, req.IncludeDisabledNodes);
+                // Each work queue of the tree carries its settings, which the public services read with it.
+                var nodes = new List<OrganizationNodeRequestResponse>();
+                Flatten(new List<OrganizationNodeRequestResponse> { message }, nodes);
+                foreach (OrganizationNodeRequestResponse workQueue in nodes.Where(item => item.IsWorkQueue))
+                {
+                    var configuration = new OrganizationNode(workQueue.NodeId);
+                    Nodes.FillWorkQueueConfiguration(configuration, context);
+                    workQueue.WorkQueueConfiguration = new WorkQueueConfigurationMessage
+                    {
+                        DefinesValidity = configuration.DefinesValidity, ValidFrom = configuration.ValidFrom, ValidTo = configuration.ValidTo,
+                        NotifiesNewTasks = configuration.NotifiesNewTasks, NotifiesSignature = configuration.NotifiesSignature,
+                        NotifiesTimeActions = configuration.NotifiesTimeActions, DefinesMembersToNotify = configuration.DefinesMembersToNotify
+                    };
+                }
+                return message;
             }
         }
 

@@ -163,6 +163,7 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 row.Name = member.Name;
                 row.Description = member.Description;
                 row.LdapPath = member.LdapPath;
+                row.Email = (member as User)?.Email;
                 row.Enabled = member.Enabled;
                 row.IsGroup = member is Group;
                 row.IsNode = member is OrganizationNode;

@@ -108,6 +108,12 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
             {
                 panel.SetReadOnlyMode();
             }
+            else if (type == SenderType.GenericSmtp)
+            {
+                // The sender's own page sets its server: the default panel's read-only server and account fields are opened.
+                panel.Properties.Where(property => property.Scope == Qframework.Common.ItemScope.ReadOnly).ToList()
+                    .ForEach(property => property.Scope = Qframework.Common.ItemScope.MiddleChild);
+            }
 
             return this.PartialView(ViewStrings.Constants.NotificationSenderConfigurationPanelPartialName, panel);
         }

@@ -126,9 +126,9 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
         }
 
         private const string AllMembers =
-            "SELECT id, name, description, enabled, ldap_path, 4 AS kind, is_work_queue, parent_id FROM organization_node WHERE tenant_id = @tenant " +
-            "UNION ALL SELECT id, name, description, enabled, ldap_path, 2, false, node_id FROM app_group WHERE tenant_id = @tenant " +
-            "UNION ALL SELECT id, name, description, enabled, ldap_path, 1, false, node_id FROM app_user WHERE tenant_id = @tenant AND node_id IS NOT NULL";
+            "SELECT id, name, description, enabled, ldap_path, 4 AS kind, is_work_queue, parent_id, NULL AS email FROM organization_node WHERE tenant_id = @tenant " +
+            "UNION ALL SELECT id, name, description, enabled, ldap_path, 2, false, node_id, NULL FROM app_group WHERE tenant_id = @tenant " +
+            "UNION ALL SELECT id, name, description, enabled, ldap_path, 1, false, node_id, email FROM app_user WHERE tenant_id = @tenant AND node_id IS NOT NULL";
 
         /// <summary>
         /// Every node, group and user of the tenant's tree, each kind by name.
@@ -231,6 +231,9 @@ namespace Fennorix.DataLayer.Organization.OrganizationNodeDataAdapters
             member.Enabled = reader.GetBoolean(3);
             member.LdapPath = OrganizationSql.String(reader, 4);
             member.ParentNodeId = OrganizationSql.Guid(reader, 7);
+            // A user's e-mail, where the query gives it.
+            if (member is User && reader.FieldCount > 8 && reader.GetName(8) == "email")
+                ((User)member).Email = OrganizationSql.String(reader, 8);
             return member;
         }
 
