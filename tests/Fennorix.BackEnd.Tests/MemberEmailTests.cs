@@ -5,6 +5,7 @@ using Qframework.BusinessLayer.Messages.Security;
 using Qframework.Client;
 using Qframework.Client.Session;
 using Qframework.Common;
+using Welsato.Common.Forms;
 using Xunit;
 
 namespace Fennorix.BackEnd.Tests
@@ -40,7 +41,9 @@ namespace Fennorix.BackEnd.Tests
                 SessionId = session
             });
 
-            Assert.Equal("administrator@localhost", Assert.Single(found.SecurityMember).Email);
+            // The selector's row shows the member's name, description and e-mail.
+            var row = new SecurityMemberListViewItem(Assert.Single(found.SecurityMember));
+            Assert.Equal("administrator@localhost", row.SubItems[2].Text);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Welsato.Common.Forms
       public SecurityMemberListViewItem(SecurityMemberMessage.SecurityMemberRow row)
       {
          // new Guid throws if MemberId is not a valid Guid string.
-         securityMember = new SimpleSecurityMemberMessage(new Guid(row.MemberId), row.Name, row.Description, row.IsGroup, row.IsNode, row.IsWorkQueue);
+         securityMember = new SimpleSecurityMemberMessage(new Guid(row.MemberId), row.Name, row.Description, row.IsGroup, row.IsNode, row.IsWorkQueue) { Email = row.Email };
          this.Load();
       }
 
