@@ -21,10 +21,12 @@ namespace Fennorix.Web.Mvc.Site.ViewModels
         public int flowStepIndex { get; set; }
 
         /// <summary>
-        /// The image type and step class under the names the flow pages' links give them.
+        /// The image type, step class and version under the names the flow pages' links give them.
         /// </summary>
         public ImageRequestType flowImageType { get { return requestType; } set { requestType = value; } }
 
         public Guid? classId { get { return stepClassId; } set { stepClassId = value; } }
+
+        public Guid? versionId { get { return templateVersionId; } set { templateVersionId = value; } }
     }
 }
