@@ -310,6 +310,29 @@ def designer_items():
         click(list_link, list_link[1:])
         print('table:', js("!!document.querySelector('section.tab table th')"))
         js('history.back()'); wait_loaded()
+    lists_add_for_the_holder_only(('#stageList', 'Review'), ('#eventHandlerList', 'Notifier'), ('#validationList', 'Amount set'))
+
+
+def lists_add_for_the_holder_only(*lists):
+    """On the checked-out template's page: each list's Add opens its panel, whose item is saved and listed; after the
+    check-in the lists offer no Add."""
+    for list_link, item in lists:
+        click(list_link, list_link[1:] + '-checked-out')
+        print('Add offered:', js("!!document.querySelector('#add')"))
+        click('#add', list_link[1:] + '-add')
+        type_into('input[name="element[Name]"]', item)
+        click('#save', list_link[1:] + '-saved')
+        js('history.go(-2)'); wait_loaded()
+        click(list_link, list_link[1:] + '-after')
+        print('rows:', js("[...document.querySelectorAll('table td')].map(td => td.textContent).join('|')"))
+        js('history.back()'); wait_loaded()
+    type_into('#checkIn input[name=comment]', 'Lists')
+    click('#checkIn button', 'checked-in')
+    js('history.back()'); wait_loaded()
+    for list_link, _ in lists:
+        click(list_link, list_link[1:] + '-checked-in')
+        print('Add offered:', js("!!document.querySelector('#add')"))
+        js('history.back()'); wait_loaded()
 
 
 def system():

@@ -64,6 +64,27 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
+        public void TheStageEventHandlerAndValidationListsOfferAddToTheHolderOfTheCheckOutUntilItsCheckIn()
+        {
+            using (var browser = Administrator())
+            {
+                var templateId = AddTemplate(browser, Guid.Empty.ToString());
+                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+                Func<string[]> lists = () => new[]
+                {
+                    Post(browser, "Templates/StageListTab", new Dictionary<string, string> { { "tempTemplateId", templateId } }),
+                    Post(browser, "Templates/TemplateEventHandlerListTab", new Dictionary<string, string> { { "packageId", templateId } }),
+                    Post(browser, "Templates/TemplateValidationListTab", new Dictionary<string, string> { { "packageId", templateId } })
+                };
+                var checkedOut = lists();
+                Read(browser.GetAsync("Package/CheckInTemplateFromTemp?comment=Lists&templateId=" + templateId).Result);
+
+                Assert.All(checkedOut, list => Assert.Contains("id=\"add\"", list));
+                Assert.All(lists(), list => Assert.DoesNotContain("id=\"add\"", list));
+            }
+        }
+
+        [Fact]
         public void ATemplateMadeFromTheHomeTabsPatternHoldsThePatternsDataAndRole()
         {
             using (var browser = Administrator())

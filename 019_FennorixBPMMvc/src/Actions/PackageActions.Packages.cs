@@ -115,6 +115,8 @@ namespace Fennorix.BPM.Mvc.Actions
         {
             var response = await SessionManager.Connector.GetAsync<TemplateRequestResponse>("GetTemplateTemp", new { templateId });
             var package = ToModel(response);
+            // A working copy is checked out to the holder of its check-out; to anyone else it is locked.
+            if (package.CheckoutBy != null && package.CheckoutBy.Id != SessionManager.SessionUserId) package.CheckoutStatus = CheckoutStatus.Locked;
             return new TemplateModel
             {
                 Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description,
@@ -136,6 +138,7 @@ namespace Fennorix.BPM.Mvc.Actions
         {
             var response = await SessionManager.Connector.GetAsync<PackageRequestResponse>("GetPackageTempModel", new { packageId = item.Id });
             var model = ToModel(response);
+            if (model.CheckoutBy != null && model.CheckoutBy.Id != SessionManager.SessionUserId) model.CheckoutStatus = CheckoutStatus.Locked;
             model.Bots = response.Bots.ConvertAll(bot => new BotModel { Id = bot.Id, ContainerId = model.Id, Name = bot.Name, Description = bot.Description, ExecutableBy = bot.ExecutableBy });
             model.Integrations = response.Integrations.Integration.Rows.Cast<DataRow>()
                 .Select(row => new TemplateIntegrationModel { Id = new Guid((string)row["Id"]), ContainerId = model.Id, Name = (string)row["Name"], Description = row["Description"] as string }).ToList();

@@ -117,7 +117,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         {
             CancellationToken linkedToken = LinkCancellationAndDisconnectedToken(ct);
             var package = await PackageActions.GetTemplateTemp(tempTemplateId, linkedToken);
-            bool isReadOnly = package.CheckoutStatus != CheckoutStatus._Self;
+            bool isReadOnly = package.CheckoutStatus != CheckoutStatus.CheckedOut;
             var viewModel = new StageListTab(package.Stages, package.Id,  isReadOnly, package, package.StageCalendarId);
             return PartialView(_TAB_PARTIALVIEW_NAME, viewModel);
         }
@@ -127,7 +127,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         {
             CancellationToken linkedToken = LinkCancellationAndDisconnectedToken(ct);
             var package = await PackageActions.GetPackageTempModel(packageId, templateId, tempTemplateId, linkedToken);
-            bool isReadOnly = package.CheckoutStatus != CheckoutStatus._Self;
+            bool isReadOnly = package.CheckoutStatus != CheckoutStatus.CheckedOut;
             var viewModel = new TemplateEventHandlerListTab(package.EventHandlers, package.Id, isReadOnly, package);
             return PartialView(_TAB_PARTIALVIEW_NAME, viewModel);
         }
@@ -149,7 +149,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         {
             CancellationToken linkedToken = LinkCancellationAndDisconnectedToken(ct);
             var package = await PackageActions.GetPackageTempModel(packageId, templateId, tempTemplateId, linkedToken);
-            bool isReadOnly = package.CheckoutStatus != CheckoutStatus._Self;
+            bool isReadOnly = package.CheckoutStatus != CheckoutStatus.CheckedOut;
             var viewModel = new TemplateValidationListTab(package.Validations, package.Id, isReadOnly, package);
             return PartialView(_TAB_PARTIALVIEW_NAME, viewModel);
         }
