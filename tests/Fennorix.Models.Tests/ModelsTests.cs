@@ -41,6 +41,8 @@ namespace Fennorix.Models.Tests
             Assert.Equal("stored", ((ExchangeWSConfigurationModel)sender.Configuration).Password);
 
             Assert.False(new ExchangeWSConfigurationModel { UserName = null, Password = null }.NeedsToRetrieveStoredPassword());
+            // The SMTP panel shows the stored password as a mask, which a save sends back.
+            Assert.True(new SMTPConfigurationModel { UserName = "svc", Password = "**********" }.NeedsToRetrieveStoredPassword());
 
             SenderConfigurationModel mapi = new ExtendedMAPIConfigurationModel { ProfileName = "Outlook", ProfilePassword = null };
             Assert.True(mapi.NeedsToRetrieveStoredPassword());

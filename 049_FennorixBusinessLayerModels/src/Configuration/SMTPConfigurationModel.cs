@@ -23,9 +23,12 @@ namespace Fennorix.BusinessLayer.Models.Configuration
 
         public String SystemEmail { get; set; }
 
+        /// <summary>
+        /// An account given with no password, or with the mask its panel shows for the stored one, keeps the stored one.
+        /// </summary>
         public override Boolean NeedsToRetrieveStoredPassword()
         {
-            return !String.IsNullOrEmpty(UserName) && String.IsNullOrEmpty(Password);
+            return !String.IsNullOrEmpty(UserName) && (String.IsNullOrEmpty(Password) || Password == "**********");
         }
 
         public override String GetSenderConfigurationPassword()
