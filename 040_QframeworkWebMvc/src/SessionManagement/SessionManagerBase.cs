@@ -65,8 +65,9 @@ namespace Qframework.Web.Mvc.SessionManagement
                 }
                 else
                 {
-                    session[SessionInfoKey] = value;
+                    // The tenant first: a signed-in user's SessionInfoKey is made from it.
                     session[SessionTenantKey] = value.TenantId;
+                    session[SessionInfoKey] = value;
                 }
             }
         }

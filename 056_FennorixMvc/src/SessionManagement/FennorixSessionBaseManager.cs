@@ -110,14 +110,18 @@ namespace Fennorix.Mvc.SessionManagement
                                             macAddress, providerKey, tenantId, false);
         }
 
+        /// <summary>
+        /// A sign-in ticket whose session this application no longer holds (it restarted) names
+        /// no tenant: the tenant is then resolved as for an anonymous request.
+        /// </summary>
         public override async Task<Guid> ResolveTenantIdAsync()
         {
-            return IsAuthenticated ? SessionTenantId : await TenantResolver.ResolveAnonymousTenantIdAsync();
+            return IsAuthenticated && SessionTenantId != Guid.Empty ? SessionTenantId : await TenantResolver.ResolveAnonymousTenantIdAsync();
         }
 
         public override Guid ResolveTenantId()
         {
-            return IsAuthenticated ? SessionTenantId : TenantResolver.ResolveAnonymousTenantId();
+            return IsAuthenticated && SessionTenantId != Guid.Empty ? SessionTenantId : TenantResolver.ResolveAnonymousTenantId();
         }
 
         protected override async Task<bool> IsSessionObjectValidAsync(SessionBase session)
