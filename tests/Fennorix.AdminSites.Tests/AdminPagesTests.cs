@@ -105,14 +105,14 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
-        private static HttpClient LoggedOn(string url)
+        internal static HttpClient LoggedOn(string url)
         {
             var browser = Sites.Browser();
             Post(browser, url + "Home/Login", "UserName", "administrator", "Password", "Fennorix.2026");
             return browser;
         }
 
-        private static string Post(HttpClient browser, string url, params string[] form)
+        internal static string Post(HttpClient browser, string url, params string[] form)
         {
             var fields = new List<KeyValuePair<string, string>>();
             for (int i = 0; i < form.Length; i += 2)

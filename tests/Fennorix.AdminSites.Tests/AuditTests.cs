@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -18,10 +17,10 @@ namespace Fennorix.AdminSites.Tests
         public void ANodeCreatedAndMovedShowsBothInItsLogLinkedFromItsPage()
         {
             var url = Sites.OrganizationUrl;
-            using (var browser = LoggedOn(url))
+            using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var node = Node(browser, url, "Sales " + Guid.NewGuid().ToString("N"));
-                Post(browser, url + "OrganizationNode/Move", "nodeId", node, "destinationNodeId", Node(browser, url, "Regions " + Guid.NewGuid().ToString("N")));
+                AdminPagesTests.Post(browser, url + "OrganizationNode/Move", "nodeId", node, "destinationNodeId", Node(browser, url, "Regions " + Guid.NewGuid().ToString("N")));
                 var page = browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + node).Result;
                 var log = browser.GetStringAsync(url + Regex.Match(page, "href=\"/(OrganizationNode/GetHistory[^\"]+)\"").Groups[1].Value.Replace("&amp;", "&")).Result;
 
@@ -34,11 +33,11 @@ namespace Fennorix.AdminSites.Tests
         public void ARoleGivenOnANodeIsInThatNodesPermissionAudit()
         {
             var url = Sites.OrganizationUrl;
-            using (var browser = LoggedOn(url))
+            using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var name = "Audited " + Guid.NewGuid().ToString("N");
                 var node = Node(browser, url, name);
-                var saved = Post(browser, url + "OrganizationNode/SaveOrganizationNodeConfiguration", "nodeConfiguration.NodeId", node, "nodeConfiguration.ParentNodeId", Root,
+                var saved = AdminPagesTests.Post(browser, url + "OrganizationNode/SaveOrganizationNodeConfiguration", "nodeConfiguration.NodeId", node, "nodeConfiguration.ParentNodeId", Root,
                     "nodeConfiguration.Enabled", "true", "nodeConfiguration.Name", name, "permissions[0].Id", UsersRole, "permissions[0].MemberType", "Role",
                     "permissions[0].SecurityOperationsAllowed[0].ItemId", node, "permissions[0].SecurityOperationsAllowed[0].Operation", "Read",
                     "permissions[0].SecurityOperationsAllowed[0].AccessLevel", "Allow", "permissions[0].SecurityOperationsAllowed[0].ApplyInheritance", "true");
@@ -53,7 +52,7 @@ namespace Fennorix.AdminSites.Tests
         public void TheReferencesPageAsksForWhatItsListChoosesAndTheHomeIndicatorsAnswer()
         {
             var url = Sites.OrganizationUrl;
-            using (var browser = LoggedOn(url))
+            using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var references = browser.GetStringAsync(url + "References/ShowUserReferences?nodeId=" + Root + "&memberId=" + Guid.Empty + "&memberName=x").Result;
                 var licences = browser.GetStringAsync(url + "Home/GetEnabledLicenseCount").Result;
@@ -65,22 +64,7 @@ namespace Fennorix.AdminSites.Tests
 
         private static string Node(HttpClient browser, string url, string name)
         {
-            return Regex.Match(Post(browser, url + "OrganizationNode/Create", "parentId", Root, "name", name), "\"nodeId\":\"([^\"]+)\"").Groups[1].Value;
-        }
-
-        private static HttpClient LoggedOn(string url)
-        {
-            var browser = Sites.Browser();
-            Post(browser, url + "Home/Login", "UserName", "administrator", "Password", "Fennorix.2026");
-            return browser;
-        }
-
-        private static string Post(HttpClient browser, string url, params string[] form)
-        {
-            var fields = new List<KeyValuePair<string, string>>();
-            for (int i = 0; i < form.Length; i += 2)
-                fields.Add(new KeyValuePair<string, string>(form[i], form[i + 1]));
-            return browser.PostAsync(url, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
+            return Regex.Match(AdminPagesTests.Post(browser, url + "OrganizationNode/Create", "parentId", Root, "name", name), "\"nodeId\":\"([^\"]+)\"").Groups[1].Value;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Fennorix.AdminSites.Tests
         public void AnSmtpSendersServerIsEditableAndTheEmailSendersSettingsAreShown()
         {
             var url = Sites.SystemAdminUrl;
-            using (var browser = LoggedOn(url))
+            using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var page = SmtpSenderPage(browser, url, "");
                 var email = browser.GetStringAsync(url + "NotificationSenders/ShowNotificationSender?isReadOnly=false&notificationSenderId=" + EmailSender).Result;
@@ -32,7 +32,7 @@ namespace Fennorix.AdminSites.Tests
         public void TheConfigurationPanelsTitleIsToldApartFromTheSendersName()
         {
             var url = Sites.SystemAdminUrl;
-            using (var browser = LoggedOn(url))
+            using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var page = SmtpSenderPage(browser, url, ",\\\"SystemUserName\\\":\\\"Mailer\\\"");
 
@@ -45,7 +45,7 @@ namespace Fennorix.AdminSites.Tests
         public void ALicenceUploadWithoutAFileShowsTheSitesMessage()
         {
             var url = Sites.SystemAdminUrl;
-            using (var browser = LoggedOn(url))
+            using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var upload = new MultipartFormDataContent { { new StringContent("Upload"), "submit" } };
                 var answer = browser.PostAsync(url + "License/AddLicense", upload).Result.Content.ReadAsStringAsync().Result;
@@ -63,17 +63,6 @@ namespace Fennorix.AdminSites.Tests
             var list = browser.GetStringAsync(url + "NotificationSenders/ShowNotificationSenders").Result;
             var senderId = Regex.Match(list, "data-id=\"([0-9a-f-]+)\"> <td></td>  <td>" + name + "<").Groups[1].Value;
             return browser.GetStringAsync(url + "NotificationSenders/ShowNotificationSender?isReadOnly=false&notificationSenderId=" + senderId).Result;
-        }
-
-        private static HttpClient LoggedOn(string url)
-        {
-            var browser = Sites.Browser();
-            browser.PostAsync(url + "Home/Login", new FormUrlEncodedContent(new[]
-            {
-                new System.Collections.Generic.KeyValuePair<string, string>("UserName", "administrator"),
-                new System.Collections.Generic.KeyValuePair<string, string>("Password", "Fennorix.2026")
-            })).Wait();
-            return browser;
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
             return (string)JObject.Parse(reply.Content.ReadAsStringAsync().Result)["access_token"];
         }
 
-        private static HttpResponseMessage RestCall(HttpMethod method, string path)
+        internal static HttpResponseMessage RestCall(HttpMethod method, string path)
         {
             var request = new HttpRequestMessage(method, path);
             request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", Token());

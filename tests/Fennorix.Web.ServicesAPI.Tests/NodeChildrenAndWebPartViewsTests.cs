@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -20,15 +18,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
         {
             var queue = Guid.NewGuid();
             TokenTests.Psql($"INSERT INTO organization_node (id, tenant_id, parent_id, name, is_work_queue) VALUES ('{queue}', '{Services.TenantId}', '11111111-1111-1111-1111-111111111111', 'Children queue', true);");
-            var rest = new HttpClient { BaseAddress = new Uri(Services.RestApiUrl), Timeout = TimeSpan.FromMinutes(2) };
-            var token = rest.PostAsync("Token", new FormUrlEncodedContent(new Dictionary<string, string>
-            {
-                { "grant_type", "password" }, { "userLogon", "administrator" }, { "password", "Fennorix.2026" }, { "tenantId", Services.TenantId }
-            })).Result.Content.ReadAsStringAsync().Result;
-            var request = new HttpRequestMessage(HttpMethod.Get, "api/WebOrganization/GetOrganizationNodeChildren?nodeId=11111111-1111-1111-1111-111111111111&recursive=false");
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", (string)JObject.Parse(token)["access_token"]);
-
-            var answer = rest.SendAsync(request).Result;
+            var answer = ListsTests.RestCall(HttpMethod.Get, "api/WebOrganization/GetOrganizationNodeChildren?nodeId=11111111-1111-1111-1111-111111111111&recursive=false");
             var text = answer.Content.ReadAsStringAsync().Result;
 
             Assert.True(answer.StatusCode == HttpStatusCode.OK, text);

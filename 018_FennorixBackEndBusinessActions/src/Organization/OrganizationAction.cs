@@ -55,12 +55,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 {
                     var configuration = new OrganizationNode(workQueue.NodeId);
                     Nodes.FillWorkQueueConfiguration(configuration, context);
-                    workQueue.WorkQueueConfiguration = new WorkQueueConfigurationMessage
-                    {
-                        DefinesValidity = configuration.DefinesValidity, ValidFrom = configuration.ValidFrom, ValidTo = configuration.ValidTo,
-                        NotifiesNewTasks = configuration.NotifiesNewTasks, NotifiesSignature = configuration.NotifiesSignature,
-                        NotifiesTimeActions = configuration.NotifiesTimeActions, DefinesMembersToNotify = configuration.DefinesMembersToNotify
-                    };
+                    workQueue.WorkQueueConfiguration = ToConfigurationMessage<WorkQueueConfigurationMessage>(configuration);
                 }
                 return message;
             }
@@ -227,20 +222,29 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             {
                 OrganizationNode node = GetNode(nodeId, context);
                 Nodes.FillWorkQueueConfiguration(node, context);
-                return new WorkQueueConfigurationWithSecurityRolesMessage
-                {
-                    DefinesValidity = node.DefinesValidity,
-                    ValidFrom = node.ValidFrom,
-                    ValidTo = node.ValidTo,
-                    NotifiesNewTasks = node.NotifiesNewTasks,
-                    NotifiesSignature = node.NotifiesSignature,
-                    NotifiesTimeActions = node.NotifiesTimeActions,
-                    DefinesMembersToNotify = node.DefinesMembersToNotify,
-                    MembersToNotify = node.MembersToNotify.Select(id => Nodes.GetMember(id, context)).Where(member => member != null)
-                        .Select(SecurityMemberAction.ToSimpleMessage).ToList(),
-                    SecurityRoles = new SecurityRoleAction(ActionGuid).GetOrganizationNodeSecurityRoles(new SecurityOrganizationNodeOperationRequest { NodeId = nodeId })
-                };
+                var message = ToConfigurationMessage<WorkQueueConfigurationWithSecurityRolesMessage>(node);
+                message.MembersToNotify = node.MembersToNotify.Select(id => Nodes.GetMember(id, context)).Where(member => member != null)
+                    .Select(SecurityMemberAction.ToSimpleMessage).ToList();
+                message.SecurityRoles = new SecurityRoleAction(ActionGuid).GetOrganizationNodeSecurityRoles(new SecurityOrganizationNodeOperationRequest { NodeId = nodeId });
+                return message;
             }
+        }
+
+        /// <summary>
+        /// A work queue's settings, as its node holds them once filled.
+        /// </summary>
+        private static T ToConfigurationMessage<T>(OrganizationNode node) where T : WorkQueueConfigurationMessage, new()
+        {
+            return new T
+            {
+                DefinesValidity = node.DefinesValidity,
+                ValidFrom = node.ValidFrom,
+                ValidTo = node.ValidTo,
+                NotifiesNewTasks = node.NotifiesNewTasks,
+                NotifiesSignature = node.NotifiesSignature,
+                NotifiesTimeActions = node.NotifiesTimeActions,
+                DefinesMembersToNotify = node.DefinesMembersToNotify
+            };
         }
 
         #endregion

@@ -86,11 +86,15 @@ namespace Fennorix.BPM.Mvc.Actions
                     DataSourceType = Enum.TryParse(row.IsNull("DataSourceType") ? null : row.DataSourceType, out Qframework.Common.DataSourceType source) ? source : default(Qframework.Common.DataSourceType), RequiresDataDescription = row.RequiresDataDescription }).ToList();
             // A data item's domain is named as the domain of the working copy it stands for.
             model.Data = (response.TemplateData?.TemplateData ?? Enumerable.Empty<TemplateDataMessage.TemplateDataRow>())
-                .Select(row => new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description,
+                .Select(row =>
+                {
+                    Guid domainId = DomainIdOf(row);
+                    return new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description,
                     IsArray = !row.IsNull("IsArray") && row.IsArray, DefaultValue = row.IsNull("DefaultValue") ? null : row.DefaultValue, DefaultValueForNewInstance = row.IsNull("DefaultValue") ? null : row.DefaultValue,
-                    DataDomainId = DomainIdOf(row), DataDomainName = model.DataDomains.FirstOrDefault(d => d.Id == DomainIdOf(row))?.Name ?? (row.IsNull("DomainName") ? null : row.DomainName),
+                    DataDomainId = domainId, DataDomainName = model.DataDomains.FirstOrDefault(d => d.Id == domainId)?.Name ?? (row.IsNull("DomainName") ? null : row.DomainName),
                     GroupName = row.IsNull("GroupName") ? null : row.GroupName, LineBlock = row.IsNull("LineBlock") ? null : row.LineBlock, Label = row.IsNull("Label") ? null : row.Label,
-                    TabOrder = row.IsNull("TabOrder") ? (short)0 : row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
+                    TabOrder = row.IsNull("TabOrder") ? (short)0 : row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip };
+                }).ToList();
             model.CustomForms = (response.CustomForms?.CustomForm ?? Enumerable.Empty<CustomFormMessage.CustomFormRow>())
                 .Select(row => new TemplateCustomFormModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name }).ToList();
             model.TemplateParameters = (response.TemplateParameters ?? new List<TemplateParameterMessage>())
