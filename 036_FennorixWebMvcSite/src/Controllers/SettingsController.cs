@@ -448,12 +448,24 @@ namespace Fennorix.Web.Mvc.Site.Controllers
         [HttpPost]
         public async Task<ContentResult> UpdatePackageSettings(Guid packageId, List<Qframework.Web.Mvc.Models.SecurityRoleModel> roles)
         {
-            await SecurityActions.UpdatePackageSettings(packageId, roles);
+            await SecurityActions.UpdatePackageSettings(packageId, TickedOperations(roles));
 
             return
                 Content(
                     JsonHelper.SerializeObjectWithoutCamel(new JsonResultViewModel()
                         {Result = JsonResultType.OK}).ToString(), "application/json");
+        }
+
+        /// <summary>
+        /// The role form (_RoleSettings) posts every operation's fields and an Index for each ticked box: a role with
+        /// no box ticked posts no Index, which the binder reads as all its fields in order, so it is given none.
+        /// </summary>
+        private List<Qframework.Web.Mvc.Models.SecurityRoleModel> TickedOperations(List<Qframework.Web.Mvc.Models.SecurityRoleModel> roles)
+        {
+            for (int r = 0; r < (roles?.Count ?? 0); r++)
+                if (Request.Form["roles[" + r + "].SecurityOperationsAllowed[0].Operation"] != null && Request.Form["roles[" + r + "].SecurityOperationsAllowed.Index"] == null)
+                    roles[r].SecurityOperationsAllowed.Clear();
+            return roles;
         }
 
         public ActionResult ManageToolSettings()
@@ -492,7 +504,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
                 throw new NotAuthorizedException(string.Format(Fennorix.Web.Mvc.Site.Properties.Resources.NotAuthorizedToPerformThisAction, GlobalizationHelper.GetFriendlyName(PackageOperation.ManageSecurity, Fennorix.Common.Properties.Resources.ResourceManager)));
             }
 
-            await SecurityActions.UpdateToolSettings(roles);
+            await SecurityActions.UpdateToolSettings(TickedOperations(roles));
 
             return
                 Content(
