@@ -63,6 +63,19 @@ namespace Fennorix.BackEnd.Tests
             Assert.Equal("administrator@localhost", row.SubItems[2].Text);
         }
 
+        [Fact]
+        public void TheEmptySearchListsAGroupWithAnEmptyEmail()
+        {
+            Guid session = NewSession();
+            string name = "sel" + Guid.NewGuid().ToString("N").Substring(0, 8) + " group";
+            dispatcher.ExecuteSync<GroupRequestResponse>("CreateNewGroup", new NewGroupRequest(OrganizationNodeRequest.RootNodeId, name, null) { SessionId = session });
+
+            // The selector's request for an empty search box lists every member, each as its row.
+            var rows = dispatcher.ExecuteSync<SecurityMemberMessage>("GetSecurityMembers", new SecurityMembersListRequest { SessionId = session })
+                .SecurityMember.Select(member => new SecurityMemberListViewItem(member)).ToList();
+            Assert.Equal("", Assert.Single(rows, row => row.Text == name).SubItems[2].Text);
+        }
+
         private Guid NewSession()
         {
             return dispatcher.ExecuteSync<SessionResponse>("GetNewSession", new SessionRequest

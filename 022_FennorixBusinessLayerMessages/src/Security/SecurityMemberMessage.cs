@@ -144,9 +144,12 @@ namespace Fennorix.BusinessLayer.Messages.Security
                 set { this["Description"] = value; }
             }
 
+            /// <summary>
+            /// Empty for a member without an e-mail (a group, a node, a user given none).
+            /// </summary>
             public string Email
             {
-                get { return Get<string>("Email"); }
+                get { return IsNull("Email") ? string.Empty : Get<string>("Email"); }
                 set { this["Email"] = value; }
             }
 
