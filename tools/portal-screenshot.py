@@ -9,7 +9,8 @@ With PAGE = walk it goes from the home page by the pages' own links, fields and 
 second page, a flow's attachment uploaded and downloaded, its history and threads, a task responded, a new view,
 chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved, the package settings saved; each step saves a
 PNG and prints the page's text. PAGE = queue does a work queue's jobs as its member (its task taken and opened, left, filed, restored,
-assigned to the member Carol), PAGE = queue-views as the administrator (a work queue view saved and chosen for the system tray)."""
+assigned to the member Carol), PAGE = queue-views as the administrator (a work queue view saved and chosen for the system tray); PAGE = roles [OPERATION]
+unticks and ticks again an operation of the role Users on the tool settings (Read) and on the package settings (OPERATION, else Read)."""
 import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
 
@@ -213,6 +214,25 @@ def walk():
     step('package-settings-saved')
 
 
+def role_settings():
+    """Tool settings, then package settings: a box of the role Users clicked (unticked) and saved, the page opened again
+    by its link, the box clicked again (ticked) and saved; each step prints the roles' ticked operations."""
+    ticked = ("Array.prototype.map.call(document.querySelectorAll('#roles tbody tr'), function (tr) { return tr.cells[0].textContent + ': ' + "
+              "Array.prototype.filter.call(tr.querySelectorAll('label'), function (l) { return l.firstChild.checked; }).map(function (l) { return l.textContent.trim(); }).join(' '); }).join(' | ')")
+    for link, operation in (('tool settings', 'Read'), ('package settings', sys.argv[6] if len(sys.argv) > 6 else 'Read')):
+        for state in ('unticked', 'ticked'):
+            click_link(link, '#menu')
+            step(link.replace(' ', '-'))
+            print('  before:', js(ticked))
+            click_at("Array.prototype.find.call(Array.prototype.find.call(document.querySelectorAll('#roles tbody tr'), function (tr) { return tr.cells[0].textContent == 'Users'; })"
+                     ".querySelectorAll('label'), function (l) { return l.textContent.trim() == %s; }).firstChild" % json.dumps(operation))
+            click('#saveRoleSettings')
+            step('%s-%s-%s-saved' % (link.replace(' ', '-'), operation, state))
+            back()
+            click_link(link, '#menu')
+            print('  read back:', js(ticked))
+
+
 def work_queue():
     """As a member of a work queue: its task taken (and opened), left, filed, restored and assigned to another member."""
     step('home')
@@ -267,10 +287,10 @@ try:
     type_into('#password', password)
     click('#logIn')
     shot(session, '1-login.png')
-    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views}
-    if len(pages) == 1 and pages[0] in steps:
+    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings}
+    if pages and pages[0] in steps:
         steps[pages[0]]()
-    for number, page in enumerate(pages if not (len(pages) == 1 and pages[0] in steps) else [], 2):
+    for number, page in enumerate(pages if not (pages and pages[0] in steps) else [], 2):
         open_page(session, site + '/' + page)
         shot(session, '%d-%s.png' % (number, page.replace('/', '-').split('?')[0]))
 finally:
