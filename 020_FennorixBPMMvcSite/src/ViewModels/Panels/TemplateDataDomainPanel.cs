@@ -91,8 +91,8 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
             // Data type
             this.Properties.Add(PropertiesHelper.CreateComboBoxProperty(JsGlobal.DataType, Resources.DataType + JsGlobal.Param,
                     JsGlobal.GeneralGroupName, new List<SelectListItem> {
-                    new SelectListItem { Value = model.DataType.ToString() }},
-                     uid++, ItemScope.FormAndList));
+                    new SelectListItem { Text = model.DataType.ToString(), Value = model.DataType.ToString() }},
+                     uid++, ItemScope.FormAndList, false, model.DataType.ToString()));
 
             #region Datasource
 
