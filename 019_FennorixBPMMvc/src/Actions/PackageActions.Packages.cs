@@ -77,7 +77,7 @@ namespace Fennorix.BPM.Mvc.Actions
             };
             model.SubPackages.AddRange((response.SubItems ?? new List<PackageRequestResponse>()).Select(ToModel));
             model.Roles = (response.TemplateRoles?.TemplateRole ?? Enumerable.Empty<TemplateRoleMessage.TemplateRoleRow>())
-                .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, IsMultiUser = row.IsMultiUser, IsSystem = row.IsSystem,
+                .Select(row => new TemplateRoleModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.IsNull("Name") ? string.Empty : row.Name, IsMultiUser = row.IsMultiUser, IsSystem = row.IsSystem,
                     RestrictsMemberSelection = row.RestrictsMemberSelection, Rule = row.IsNull("Rule") || row.Rule.Length == 0 ? Qframework.Common.TemplateRoleRule.All : (Qframework.Common.TemplateRoleRule)Enum.Parse(typeof(Qframework.Common.TemplateRoleRule), row.Rule),
                     Description = row.IsNull("Description") ? null : row.Description, Label = row.IsNull("Label") ? null : row.Label, TabOrder = row.TabOrder, ToolTip = row.IsNull("ToolTip") ? null : row.ToolTip }).ToList();
             model.DataDomains = (response.DataDomains?.DataDomain ?? Enumerable.Empty<DataDomainMessage.DataDomainRow>())
@@ -89,7 +89,7 @@ namespace Fennorix.BPM.Mvc.Actions
                 .Select(row =>
                 {
                     Guid domainId = DomainIdOf(row);
-                    return new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.Name, Description = row.IsNull("Description") ? null : row.Description,
+                    return new TemplateDataModel { Id = new Guid(row.Id), ContainerId = model.Id, Name = row.IsNull("Name") ? string.Empty : row.Name, Description = row.IsNull("Description") ? null : row.Description,
                     IsArray = !row.IsNull("IsArray") && row.IsArray, DefaultValue = row.IsNull("DefaultValue") ? null : row.DefaultValue, DefaultValueForNewInstance = row.IsNull("DefaultValue") ? null : row.DefaultValue,
                     DataDomainId = domainId, DataDomainName = model.DataDomains.FirstOrDefault(d => d.Id == domainId)?.Name ?? (row.IsNull("DomainName") ? null : row.DomainName),
                     GroupName = row.IsNull("GroupName") ? null : row.GroupName, LineBlock = row.IsNull("LineBlock") ? null : row.LineBlock, Label = row.IsNull("Label") ? null : row.Label,
