@@ -42,7 +42,7 @@ namespace Fennorix.BPM.Mvc.Site
         public const string MinValue = "MinValue";
         public const string Name = "Name";
         public const string OperationVersions = "OperationVersions";
-        public const string OrderRule = "OrderRule";
+        public const string OrderRule = "Order";
         public const string Parameters = "Parameters";
         public const string ProductionOperationName = "ProductionOperationName";
         public const string SelectFormatter = "SelectFormatter";
