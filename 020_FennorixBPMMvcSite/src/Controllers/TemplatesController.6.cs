@@ -11,6 +11,7 @@ using Fennorix.Common;
 using Qframework.Web.Mvc;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Mvc;
@@ -23,6 +24,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         public async Task<ActionResult> StageDetailsPanel(TemplateStageModel stage, Guid packageId, bool? isReadOnly = null)
         {
             stage = this.Deserialize<TemplateStageModel>(_MODEL, TypeNameHandling.Auto, DateParseHandling.None);
+            var stored = stage != null;
 
             stage = stage ?? new TemplateStageModel()
             {
@@ -31,6 +33,9 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             };
 
             var viewModel = new TemplateStagePanel(stage, isReadOnly.GetValueOrDefault());
+            // a stored stage's time that is none reads back blank, not as a new stage's default
+            foreach (var time in viewModel.Properties.OfType<Fennorix.BPM.Mvc.Models.CustomProperties.TimeInfoPropertyModel>())
+                if (stored && (time.Name == GlobalizationKeys.ExpectedTime ? stage.ExpectedTime : stage.MaximumTime) == null) time.TimeInfo = null;
 
             if (isReadOnly == true || !await PackageActions.IsPackageCheckedOutByUser(packageId))
             {
