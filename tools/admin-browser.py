@@ -6,6 +6,7 @@ site's login page (typing, clicking), then runs the site's steps; each step save
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py designer-items http://127.0.0.1:8091 OUT_DIR
+    python3 tools/admin-browser.py designer-read-back http://127.0.0.1:8091 OUT_DIR
 
 In the organization and system sites every step is a click on a page's link or button or typing into its fields; in the
 designer, where no page of the site holds the form of a JSON action, a plain HTML form of the action's fields is added to the
@@ -335,6 +336,83 @@ def lists_add_for_the_holder_only(*lists):
         js('history.back()'); wait_loaded()
 
 
+def designer_read_back():
+    """From the main page by its links and buttons, on a checked-out template made from the home tab's pattern: a domain saved
+    with its Data Type chosen and opened again from its list; a data item saved with no name, after which the data, role and
+    domain lists and the data list's Add still answer; an event handler saved with order 3 and opened again from its list; a
+    stage saved with its maximum time left blank and opened again from its list."""
+    name = 'Read back ' + uuid.uuid4().hex[:6]
+    click('#homeTab', 'home-tab')
+    link('Approval', 'pattern-panel', '#templatePatterns')
+    choose('select[name="element[TemplatePatternId]"]', 'Approval')
+    type_into('input[name="element[Name]"]', name)
+    click('#save', 'template-from-pattern')
+    click('#open', 'template-page')
+    click('#checkOut', 'checked-out')
+    js('history.back()'); wait_loaded()
+
+    def reopen(list_link, item, shot_name):
+        """The list's row of the item opened in its panel."""
+        click(list_link, shot_name + '-list')
+        js("[...document.querySelectorAll('table tr')].find(r => r.textContent.includes(%s)).querySelector('button').id = 'open-row'" % json.dumps(item))
+        return click('#open-row', shot_name)
+
+    def value(selector):
+        return js("(document.querySelector(%s) || {}).value" % json.dumps(selector))
+
+    click('#domainList', 'domain-list')
+    click('#add', 'domain-panel')
+    type_into('input[name="element[Name]"]', 'Text domain')
+    print('Data Type options:', js("JSON.stringify([...document.querySelector(%s).options].map(o => o.text))" % json.dumps('select[name="element[DataType]"]')))
+    choose('select[name="element[DataType]"]', 'System.String')
+    click('#save', 'domain-saved')
+    click('#open', 'template-page')
+    reopen('#domainList', 'Text domain', 'domain-read-back')
+    print('Data Type read back:', value('select[name="element[DataType]"]'))
+    click('#main', 'main-page') if js("!!document.querySelector('#main')") else None
+    js('history.go(-2)'); wait_loaded()
+
+    click('#dataList', 'data-list')
+    click('#add', 'nameless-data-panel')
+    click('#save', 'nameless-data-saved')
+    click('#open', 'template-page')
+    for list_link in ('#dataList', '#roleList', '#domainList'):
+        click(list_link, list_link[1:] + '-after-nameless-data')
+        print('table:', js("!!document.querySelector('section.tab table th')"), 'rows:', js("document.querySelectorAll('table tr').length - 1"))
+        click('#back', 'template-page')
+    click('#dataList', 'data-list-again')
+    click('#add', 'data-add-after-nameless-data')
+    print('data panel:', js("!!document.querySelector('form.panel #save')"))
+    js('history.go(-2)'); wait_loaded()
+
+    click('#eventHandlerList', 'event-handler-list')
+    click('#add', 'event-handler-panel')
+    type_into('input[name="element[Name]"]', 'Notifier')
+    type_into('input[name="element[Order]"]', '3')
+    click('#save', 'event-handler-saved')
+    js('history.go(-2)'); wait_loaded()
+    reopen('#eventHandlerList', 'Notifier', 'event-handler-read-back')
+    print('Order read back:', value('input[name="element[Order]"]'))
+    js('history.go(-2)'); wait_loaded()
+
+    click('#stageList', 'stage-list')
+    click('#add', 'stage-panel')
+    type_into('input[name="element[Name]"]', 'Review')
+    type_into('input[name="element[MaximumTime]"][data-time=number]', '')
+    click('#save', 'stage-saved')
+    js('history.go(-2)'); wait_loaded()
+    reopen('#stageList', 'Review', 'stage-read-back')
+    print('maximum time read back:', value('input[name="element[MaximumTime]"][data-time=number]'), value('select[name="element[MaximumTime]"]'))
+    print('expected time read back:', value('input[name="element[ExpectedTime]"][data-time=number]'), value('select[name="element[ExpectedTime]"]'))
+    js('history.go(-2)'); wait_loaded()
+    type_into('#checkIn input[name=comment]', 'Read back')
+    click('#checkIn button', 'checked-in')
+    js('history.back()'); wait_loaded()
+    reopen('#stageList', 'Review', 'stage-read-back-checked-in')
+    print('maximum time read back after the check-in:', value('input[name="element[MaximumTime]"][data-time=number]'))
+    print('template:', name)
+
+
 def system():
     """From the home page by its links and forms: a system parameter changed, a tenant added and disabled, a GenericSmtp sender
     with its configuration and the tenant's own settings of it, the Email sender's page, a licence upload without a file and a
@@ -420,6 +498,6 @@ try:
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
     click('#submit' if not steps.startswith('designer') else '#loginButton', 'logged-on')
-    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items}[steps]()
+    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items, 'designer-read-back': designer_read_back}[steps]()
 finally:
     browser.kill()
