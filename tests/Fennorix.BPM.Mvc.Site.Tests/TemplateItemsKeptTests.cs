@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -9,7 +11,8 @@ namespace Fennorix.BPM.Mvc.Site.Tests
 {
     /// <summary>
     /// What a template's panels save is kept as the designer posts its working copy back: a data item's domain, a domain of no
-    /// name, stages with their times through check-in, the check-in's comment, an event handler's type and order.
+    /// name, stages with their times through check-in, the check-in's comment, an event handler's type and order; and what a
+    /// list's row opens in its panel reads back as saved.
     /// </summary>
     public class TemplateItemsKeptTests
     {
@@ -45,6 +48,77 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         private static void UpdateTemplateTemp(HttpClient browser, string templateId, JObject template)
         {
             Post(browser, "Package/UpdateTemplateTemp", new Dictionary<string, string> { { "packageItem", new JObject { ["Id"] = templateId }.ToString() }, { "json", template.ToString() } });
+        }
+
+        /// <summary>
+        /// The item a list's row holds, as its Open button posts it to the item's panel.
+        /// </summary>
+        private static string RowModel(string list, string text)
+        {
+            var row = Regex.Matches(list, "<tr data-id.*?</tr>", RegexOptions.Singleline).Cast<Match>().First(m => m.Value.Contains(text)).Value;
+            return WebUtility.HtmlDecode(Regex.Match(row, "name=\"model\" value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
+        [Fact]
+        public void ADomainSavedWithTheDataTypeItsPanelOffersReopensWithIt()
+        {
+            using (var browser = Sites.Browser())
+            {
+                var templateId = CheckedOutTemplate(browser);
+                var panel = Post(browser, "Templates/DataDomainPanel?templateId=" + templateId, new Dictionary<string, string>());
+                var domain = JObject.Parse(Post(browser, "Templates/TemplateDataDomainProperties", new Dictionary<string, string>
+                {
+                    { "containerId", templateId }, { "element[Id]", Guid.NewGuid().ToString() }, { "element[ContainerId]", templateId }, { "element[Name]", "Plain words" }, { "element[DataType]", "System.String" }
+                }));
+                UpdateTemplateTemp(browser, templateId, new JObject { ["Id"] = templateId, ["DataDomains"] = new JArray(domain) });
+                var list = Read(browser.GetAsync("Templates/DataDomainList?templateId=" + templateId).Result);
+                var reopened = Post(browser, "Templates/DataDomainPanel?templateId=" + templateId, new Dictionary<string, string> { { "model", RowModel(list, "Plain words") } });
+
+                Assert.Contains("<option value=\"System.String\" selected=\"selected\">System.String</option>", panel);
+                Assert.Contains("<option value=\"System.String\" selected=\"selected\">System.String</option>", reopened);
+                Assert.Contains("value=\"Plain words\"", reopened);
+            }
+        }
+
+        [Fact]
+        public void ADataItemAndARoleOfNoNameLeaveTheListsAndAddDataWorking()
+        {
+            using (var browser = Sites.Browser())
+            {
+                var templateId = CheckedOutTemplate(browser);
+                UpdateTemplateTemp(browser, templateId, new JObject
+                {
+                    ["Id"] = templateId,
+                    ["Data"] = new JArray(new JObject { ["Id"] = Guid.NewGuid().ToString(), ["Label"] = "Nameless" }),
+                    ["Roles"] = new JArray(new JObject { ["Id"] = Guid.NewGuid().ToString(), ["Label"] = "No name" })
+                });
+
+                Assert.Contains("data-module=\"data\"", Read(browser.GetAsync("Templates/DataList?templateId=" + templateId).Result));
+                Assert.Contains("data-module=\"roles\"", Read(browser.GetAsync("Templates/RoleList?templateId=" + templateId).Result));
+                Assert.Contains("data-module=\"dataDomains\"", Read(browser.GetAsync("Templates/DataDomainList?templateId=" + templateId).Result));
+                Assert.Contains("id=\"save\"", Post(browser, "Templates/TemplateDataPanel", new Dictionary<string, string> { { "packageId", templateId } }));
+            }
+        }
+
+        [Fact]
+        public void AStageSavedWithNoMaximumTimeOpensFromItsListWithTheTimeBlank()
+        {
+            using (var browser = Sites.Browser())
+            {
+                var templateId = CheckedOutTemplate(browser);
+                var stage = Guid.NewGuid().ToString();
+                // the panel's script posts no time for a blank number
+                Post(browser, "Templates/TemplateStageProperties", new Dictionary<string, string>
+                {
+                    { "containerId", templateId }, { "element[Id]", stage }, { "element[Name]", "Review" },
+                    { "list", new JObject { ["Id"] = stage, ["Name"] = "Review", ["ExpectedTime"] = new JObject { ["TimeUnits"] = "Hour", ["TimeSpanTicks"] = TimeSpan.FromHours(4).Ticks } }.ToString() }
+                });
+                var list = Read(browser.GetAsync("Templates/StageList?templateId=" + templateId).Result);
+                var panel = Post(browser, "Templates/StageDetailsPanel", new Dictionary<string, string> { { "packageId", templateId }, { "model", RowModel(list, "Review") } });
+
+                Assert.Matches("<input [^>]*name=\"element\\[ExpectedTime\\]\" data-time=\"number\"[^>]* value=\"4\"", panel);
+                Assert.Matches("<input [^>]*name=\"element\\[MaximumTime\\]\" data-time=\"number\" data-info-type=\"Relative\" />", panel);
+            }
         }
 
         [Fact]
@@ -116,9 +190,13 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                     ["EventHandlers"] = new JArray(new JObject { ["Id"] = Guid.NewGuid().ToString(), ["Name"] = "Notify", ["HandlerType"] = "Asynchronous", ["Order"] = 3 })
                 });
                 var handler = JArray.Parse(Read(browser.GetAsync("Templates/TemplateEventHandlerList?templateId=" + templateId).Result))[0];
+                // and opened from its list's row in its panel
+                var list = Post(browser, "Templates/TemplateEventHandlerListTab", new Dictionary<string, string> { { "packageId", templateId } });
+                var panel = Post(browser, "Templates/TemplateEventHandlerPanel", new Dictionary<string, string> { { "packageId", templateId }, { "model", RowModel(list, "Notify") } });
 
                 Assert.Equal(5, (int)handler["HandlerType"]);
                 Assert.Equal(3, (int)handler["Order"]);
+                Assert.Contains("name=\"element[Order]\" value=\"3\"", panel);
             }
         }
     }
