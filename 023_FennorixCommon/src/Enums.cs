@@ -934,6 +934,10 @@ namespace Fennorix.Common
         PackageAncestors,
         EntireSolution
     }
+    /// <summary>
+    /// A mail sender through an SMTP server is one type, which the engine and the mail steps read as
+    /// Email and the system admin site configures as GenericSmtp.
+    /// </summary>
     public enum SenderType
     {
         SMTP,
@@ -941,8 +945,8 @@ namespace Fennorix.Common
         ExchangeWS,
         FcmPushNotifications,
         Email,
-        GenericSmtp,
-        ExchangeWebServices,
+        GenericSmtp = Email,
+        ExchangeWebServices = 6,
         SPR,
         Firebase
     }

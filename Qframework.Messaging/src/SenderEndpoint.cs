@@ -8,12 +8,12 @@ namespace Qframework.Messaging
     /// What a sender listener publishes over .NET Remoting: the engine hands it each notification
     /// with the configuration of the sender to send it through. A sender is made once per sender
     /// configuration and kept logged on (in renew-session mode it logs on and off around each
-    /// message).
+    /// message): a sender whose stored settings change gets a new one.
     /// </summary>
     public class SenderEndpoint : MarshalByRefObject
     {
         private readonly SenderListener listener;
-        private readonly Dictionary<Guid, ISender> senders = new Dictionary<Guid, ISender>();
+        private readonly Dictionary<string, ISender> senders = new Dictionary<string, ISender>();
 
         public SenderEndpoint(SenderListener listener)
         {
@@ -28,14 +28,15 @@ namespace Qframework.Messaging
         public void Send(NotificationRemotingMessage message, SenderConfigurationMessage configuration)
         {
             ISender sender;
+            string key = configuration.SenderId + "\n" + configuration.Configuration;
             lock (senders)
             {
-                if (!senders.TryGetValue(configuration.SenderId, out sender))
+                if (!senders.TryGetValue(key, out sender))
                 {
                     sender = listener.MakeSender(configuration.Configuration);
                     if (configuration.TimeOut > 0)
                         sender.TimeOut = TimeSpan.FromSeconds(configuration.TimeOut);
-                    senders[configuration.SenderId] = sender;
+                    senders[key] = sender;
                 }
             }
             lock (sender)

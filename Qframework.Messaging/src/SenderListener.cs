@@ -18,6 +18,7 @@ namespace Qframework.Messaging
     public abstract class SenderListener : ServiceBase
     {
         private TcpChannel channel;
+        private SenderEndpoint endpoint;
 
         protected SenderListener()
         {
@@ -55,7 +56,7 @@ namespace Qframework.Messaging
             IDictionary properties = new Hashtable { { "port", string.IsNullOrEmpty(port) ? 7790 : int.Parse(port) }, { "name", "SenderListener" }, { "bindTo", "127.0.0.1" } };
             channel = new TcpChannel(properties, null, new BinaryServerFormatterSinkProvider { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full });
             ChannelServices.RegisterChannel(channel, false);
-            RemotingServices.Marshal(new SenderEndpoint(this), "SenderListener/" + GetSenderType());
+            RemotingServices.Marshal(endpoint = new SenderEndpoint(this), "SenderListener/" + GetSenderType());
             Tracer.Instance.Trace("Sender listener " + GetSenderType() + " started", TraceLevel.Info);
         }
 
@@ -64,6 +65,7 @@ namespace Qframework.Messaging
             if (channel == null)
                 return;
             ChannelServices.UnregisterChannel(channel);
+            RemotingServices.Disconnect(endpoint);
             channel = null;
         }
 

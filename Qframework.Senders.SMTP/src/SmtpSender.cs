@@ -20,7 +20,7 @@ namespace Qframework.Senders.SMTP
             this.configuration = configuration;
             if (configuration.EnableSsl)
                 ServicePointManager.SecurityProtocol = securityProtocolType;
-            client = new SmtpClient(configuration.Server, configuration.Port) { EnableSsl = configuration.EnableSsl, DeliveryMethod = SmtpDeliveryMethod.Network };
+            client = new SmtpClient(configuration.Host, configuration.Port) { EnableSsl = configuration.EnableSsl, DeliveryMethod = SmtpDeliveryMethod.Network };
             if (!string.IsNullOrEmpty(configuration.UserName))
                 client.Credentials = new NetworkCredential(configuration.UserName, configuration.Password);
         }
@@ -29,7 +29,7 @@ namespace Qframework.Senders.SMTP
         {
             using (var mail = new System.Net.Mail.MailMessage())
             {
-                mail.From = new MailAddress(configuration.FromAddress, configuration.FromName);
+                mail.From = new MailAddress(configuration.SystemEmail, configuration.SystemUserName);
                 foreach (string address in message.Address.Split(new[] { ';', ',' }, System.StringSplitOptions.RemoveEmptyEntries))
                     mail.To.Add(address.Trim());
                 var mailMessage = message as Qframework.BackEnd.Messages.MailMessage;

@@ -2,7 +2,7 @@
 -- 127.0.0.1:2525 (Debian's python3-aiosmtpd, as the README starts it).
 INSERT INTO notification_sender (id, tenant_id, name, type, enabled, configuration)
 VALUES ('8f1c2d3e-0000-4000-8000-000000000101', '8f1c2d3e-0000-4000-8000-000000000001', 'Default', 4, true,
-        '{"Server":"127.0.0.1","Port":2525,"EnableSsl":false,"FromAddress":"notifications@localhost","FromName":"Fennorix"}');
+        '{"Host":"127.0.0.1","Port":2525,"EnableSsl":false,"SystemEmail":"notifications@localhost","SystemUserName":"Fennorix"}');
 
 -- The task site works with the portal's session: the administrators start flows and respond to
 -- tasks there (the Backend API's TaskAngular operations ask for the Designer operation).

@@ -14,7 +14,7 @@ namespace Fennorix.AdminSites.Tests
         private const string EmailSender = "8f1c2d3e-0000-4000-8000-000000000101";
 
         [Fact]
-        public void AnSmtpSendersServerIsEditableAndTheEmailSendersSettingsAreShown()
+        public void AnSmtpSendersServerIsEditableAndTheSeededMailSenderHasTheSameForm()
         {
             var url = Sites.SystemAdminUrl;
             using (var browser = AdminPagesTests.LoggedOn(url))
@@ -24,7 +24,8 @@ namespace Fennorix.AdminSites.Tests
 
                 Assert.Matches("name=\"Host\" value=\"127.0.0.1\"\\s*/>", page);
                 Assert.Matches("name=\"Port\" value=\"2525\"\\s*/>", page);
-                Assert.Contains("<th>Server</th><td>127.0.0.1</td>", email);
+                Assert.Matches("name=\"Host\" value=\"127.0.0.1\"\\s*/>", email);
+                Assert.Matches("name=\"SystemEmail\" value=\"notifications@localhost\"\\s*/>", email);
             }
         }
 

@@ -5,6 +5,7 @@ using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.Engine;
 using Fennorix.BusinessLayer;
 using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.Common;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
@@ -24,35 +25,18 @@ namespace Fennorix.Flows.Tests
     {
         private static readonly Guid AdministratorId = new Guid("8f1c2d3e-0000-4000-8000-000000000002");
         private static readonly Guid TenantId = new Guid("8f1c2d3e-0000-4000-8000-000000000001");
+        private static readonly Guid DefaultSenderId = new Guid("8f1c2d3e-0000-4000-8000-000000000101");
 
         [Fact]
         public void TaskReminderIsSentThroughTheSmtpSenderService()
         {
-            Guid userTask;
-            var version = TemplateVersionBuilder.Standard(out userTask);
-            version.Save();
-            Guid actionId = Guid.NewGuid();
-            var variables = BusinessActionPipelineVariables.AddNew(actionId);
-            variables["UserId"] = AdministratorId.ToString();
-            variables["TenantId"] = TenantId.ToString();
-            var message = new FlowMessage { VersionId = version.VersionId, FlowName = "Reminded" };
-            var role = new RoleMessageBase { RoleId = version.Responder };
-            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
-            message.Roles.Add(role);
-            FlowResponse flow = new FlowAction(actionId).StartFlowAsync(message).Result;
-            FlowStepMessage task = new OperationAction(actionId).GetFlowWaitingStepsByFlowId(flow.FlowId).Single();
-            Guid notificationId = new TaskAction(actionId).SendTaskReminder(new TaskActionRequest
-            {
-                FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, Message = "Please review"
-            });
-            BusinessActionPipelineVariables.Release(actionId);
+            Guid notificationId = QueueReminder("Reminded");
 
             using (var server = new SmtpReceiver())
             using (var listener = new SmtpSenderListener())
             {
                 listener.Start();
-                SenderNotification pending = DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetPendingNotifications().Single(n => n.NotificationId == notificationId);
-                SenderNotificationDispatcher.Instance.ProcessNotificationSend(SenderNotificationDispatcher.Instance.TransformItem(pending));
+                Send(notificationId);
                 listener.Stop();
 
                 string text = server.WaitFor("Please review");
@@ -64,6 +48,79 @@ namespace Fennorix.Flows.Tests
             {
                 Assert.Equal(NotificationStatus.Sent, DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetNotificationStatus(notificationId, false, context));
             }
+        }
+
+        /// <summary>
+        /// The seeded sender's port changed as the system admin site saves it (its SMTP sender type, its
+        /// settings' names): the next mail of the same running sender service goes to the new port.
+        /// </summary>
+        [Fact]
+        public void TheNextMailGoesThroughTheSendersChangedSettings()
+        {
+            Guid before = QueueReminder("Before");
+            Guid after = QueueReminder("After");
+
+            using (var server = new SmtpReceiver())
+            using (var changed = new SmtpReceiver(2526))
+            using (var listener = new SmtpSenderListener())
+            {
+                listener.Start();
+                try
+                {
+                    Send(before);
+                    SaveDefaultSender(2526);
+                    Send(after);
+                }
+                finally
+                {
+                    SaveDefaultSender(2525);
+                    listener.Stop();
+                }
+
+                Assert.Contains("Subject: Before", server.WaitFor("Subject: Before"));
+                Assert.Contains("Subject: After", changed.WaitFor("Subject: After"));
+            }
+        }
+
+        private static Guid QueueReminder(string flowName)
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Guid actionId = Guid.NewGuid();
+            var variables = BusinessActionPipelineVariables.AddNew(actionId);
+            variables["UserId"] = AdministratorId.ToString();
+            variables["TenantId"] = TenantId.ToString();
+            var message = new FlowMessage { VersionId = version.VersionId, FlowName = flowName };
+            var role = new RoleMessageBase { RoleId = version.Responder };
+            role.Members.Add(new SimpleSecurityMemberMessage { Id = AdministratorId });
+            message.Roles.Add(role);
+            FlowResponse flow = new FlowAction(actionId).StartFlowAsync(message).Result;
+            FlowStepMessage task = new OperationAction(actionId).GetFlowWaitingStepsByFlowId(flow.FlowId).Single();
+            Guid notificationId = new TaskAction(actionId).SendTaskReminder(new TaskActionRequest
+            {
+                FlowId = flow.FlowId, FlowStepId = task.FlowStepId, FlowStepToId = task.StepTos.Single().FlowStepToId, Message = "Please review"
+            });
+            BusinessActionPipelineVariables.Release(actionId);
+            return notificationId;
+        }
+
+        private static void Send(Guid notificationId)
+        {
+            SenderNotification pending = DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetPendingNotifications().Single(n => n.NotificationId == notificationId);
+            SenderNotificationDispatcher.Instance.ProcessNotificationSend(SenderNotificationDispatcher.Instance.TransformItem(pending));
+        }
+
+        private static void SaveDefaultSender(int port)
+        {
+            Guid actionId = Guid.NewGuid();
+            BusinessActionPipelineVariables.AddNew(actionId)["TenantId"] = TenantId.ToString();
+            new NotificationAction(actionId).UpdateNotificationSender(new NotificationSenderModel
+            {
+                Id = DefaultSenderId, ServiceName = "Default", Type = SenderType.GenericSmtp, Enabled = true,
+                CustomConfig = "{\"Host\":\"127.0.0.1\",\"Port\":" + port + ",\"EnableSsl\":false,\"SystemEmail\":\"notifications@localhost\",\"SystemUserName\":\"Fennorix\"}"
+            });
+            BusinessActionPipelineVariables.Release(actionId);
         }
     }
 }

@@ -7,16 +7,16 @@ namespace Fennorix.Flows.Tests
 {
     /// <summary>
     /// Debian's aiosmtpd on 127.0.0.1:2525 (the SMTP server of the system configuration and of
-    /// the seeded mail sender), printing what it receives.
+    /// the seeded mail sender), or on the port given, printing what it receives.
     /// </summary>
     public sealed class SmtpReceiver : IDisposable
     {
         private readonly Process server;
         private readonly StringBuilder received = new StringBuilder();
 
-        public SmtpReceiver()
+        public SmtpReceiver(int port = 2525)
         {
-            server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Debugging")
+            server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port + " -c aiosmtpd.handlers.Debugging")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true

@@ -1,11 +1,13 @@
 namespace Qframework.Senders.Common.SendersConfiguration
 {
     /// <summary>
-    /// The configuration of an SMTP sender, stored as JSON with the sender.
+    /// The configuration of an SMTP sender, stored as JSON with the sender in the names the system admin
+    /// site writes (its SMTPConfigurationModel): the server is Host, the address sent as SystemEmail and
+    /// its display name SystemUserName.
     /// </summary>
     public class SMTPConfiguration
     {
-        public string Server { get; set; }
+        public string Host { get; set; }
 
         public int Port { get; set; } = 25;
 
@@ -15,8 +17,8 @@ namespace Qframework.Senders.Common.SendersConfiguration
 
         public string Password { get; set; }
 
-        public string FromAddress { get; set; }
+        public string SystemEmail { get; set; }
 
-        public string FromName { get; set; }
+        public string SystemUserName { get; set; }
     }
 }
