@@ -4,6 +4,7 @@ site's login page (typing, clicking), then runs the site's steps; each step save
 
     python3 tools/admin-browser.py organization http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
+    python3 tools/admin-browser.py system-default-sender http://127.0.0.1:8092 OUT_DIR [PORT]
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py designer-items http://127.0.0.1:8091 OUT_DIR
 
@@ -413,6 +414,21 @@ def system():
         shot('statistics-' + statistic + '-shown')
 
 
+def default_sender():
+    """From the home page by its links and fields: the seeded sender Default opened, its port (the fourth argument, 2525 unless
+    given) typed into its SMTP form and saved, and its page opened again, which reads the port back."""
+    port = sys.argv[4] if len(sys.argv) > 4 else '2525'
+    forms = 'form:not([data-module=modNotificationSender])'
+    for name in ('default-sender-page', 'default-sender-page-again'):
+        link('Senders', 'senders', '#menu')
+        js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes('Default')).querySelector('a').id = 'open-sender'")
+        click('#open-sender', name)
+        if name == 'default-sender-page':
+            type_into(forms + ' [name=Port]', port)
+            send(forms + ' button', 'default-sender-port-saved')
+    print('Port read back: %s' % js("document.querySelector(%s).value" % json.dumps(forms + ' [name=Port]')))
+
+
 try:
     target = call('Target.createTarget', url='about:blank')['targetId']
     S[0] = call('Target.attachToTarget', targetId=target, flatten=True)['sessionId']
@@ -420,6 +436,6 @@ try:
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
     click('#submit' if not steps.startswith('designer') else '#loginButton', 'logged-on')
-    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items}[steps]()
+    {'organization': organization, 'system': system, 'system-default-sender': default_sender, 'designer': designer, 'designer-items': designer_items}[steps]()
 finally:
     browser.kill()
