@@ -12,7 +12,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
     /// <summary>
     /// What a template's panels save is kept as the designer posts its working copy back: a data item's domain, a domain of no
     /// name, stages with their times through check-in, the check-in's comment, an event handler's type and order; and what a
-    /// list's row opens in its panel reads back as saved.
+    /// list's row opens in its panel reads back as saved, under its template.
     /// </summary>
     public class TemplateItemsKeptTests
     {
@@ -101,7 +101,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
-        public void AStageSavedWithNoMaximumTimeOpensFromItsListWithTheTimeBlank()
+        public void AStageSavedWithNoMaximumTimeOpensFromItsListUnderItsTemplateWithTheTimeBlank()
         {
             using (var browser = Sites.Browser())
             {
@@ -116,6 +116,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 var list = Read(browser.GetAsync("Templates/StageList?templateId=" + templateId).Result);
                 var panel = Post(browser, "Templates/StageDetailsPanel", new Dictionary<string, string> { { "packageId", templateId }, { "model", RowModel(list, "Review") } });
 
+                Assert.Contains("name=\"element[ContainerId]\" value=\"" + templateId + "\"", panel);
                 Assert.Matches("<input [^>]*name=\"element\\[ExpectedTime\\]\" data-time=\"number\"[^>]* value=\"4\"", panel);
                 Assert.Matches("<input [^>]*name=\"element\\[MaximumTime\\]\" data-time=\"number\" data-info-type=\"Relative\" />", panel);
             }

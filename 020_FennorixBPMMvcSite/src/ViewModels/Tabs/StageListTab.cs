@@ -64,6 +64,8 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
                 {"description", m.Description},
                 {"id", m.Id},
                 {"parentId", m.ContainerId},
+                // and under the name the stage's panel reads, which it posts back (it showed an empty id)
+                {"ContainerId", m.ContainerId},
                 {"name", m.Name},
                 {"expectedTime", m.ExpectedTime},
                 {"maximumTime", m.MaximumTime},
