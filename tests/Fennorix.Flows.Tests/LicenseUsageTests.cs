@@ -10,13 +10,13 @@ namespace Fennorix.Flows.Tests
 {
     /// <summary>
     /// The system administrator's statistics of a flow's run: its start, its responded task and the
-    /// execution points its steps stored as they ran.
+    /// execution points its steps stored as they ran, under its version's name.
     /// </summary>
     [Collection("Host")]
     public class LicenseUsageTests
     {
         [Fact]
-        public void AFlowRunCountsItsStartItsRespondedTaskAndItsStepsPoints()
+        public void AFlowRunCountsItsStartItsRespondedTaskAndItsStepsPointsUnderItsVersionName()
         {
             Guid userTask;
             var version = TemplateVersionBuilder.Standard(out userTask);
@@ -32,6 +32,7 @@ namespace Fennorix.Flows.Tests
             Assert.Equal(started + 1, FlowRunTests.Run(id => new LicenseUsageAction(id).GetStartedFlowsHistory(null)).Sum(month => month.Count));
             Assert.Equal(responded + 1, FlowRunTests.Run(id => new LicenseUsageAction(id).GetRespondedTasksHistory(null)).Sum(month => month.Count));
             Assert.True(points.Last().Points > 0);
+            Assert.Equal("Review", points.Last().TemplateVersionName);
             Assert.Equal(points.Last().Points, FlowRunTests.Run(id => new LicenseUsageAction(id).GetTemplatePointsUsage(null, PointUsageAggregation.Day, false))
                 .Where(day => day.TemplateId == version.TemplateId).Sum(day => day.Points));
         }

@@ -63,11 +63,14 @@ namespace Fennorix.DataLayer.Licenses
                 {
                     TemplateId = new Guid(Convert.ToString(reader["TemplateProvidedId"])), DateTime = ReadPeriod(reader["Date"]), Points = Convert.ToDecimal(reader["Points"])
                 }, context);
-            return OrganizationSql.Read("SELECT template_id, version_id, points, created FROM step_execution_points WHERE tenant_id = @tenant ORDER BY created",
-                    reader => new TemplatePointsUsage { TemplateId = reader.GetGuid(0), VersionId = reader.GetGuid(1), Points = reader.GetDecimal(2), DateTime = reader.GetDateTime(3) },
+            return OrganizationSql.Read("SELECT s.template_id, s.version_id, s.points, s.created, v.name FROM step_execution_points s " +
+                                        "LEFT JOIN package v ON v.id = s.version_id WHERE s.tenant_id = @tenant ORDER BY s.created",
+                    reader => new TemplatePointsUsage { TemplateId = reader.GetGuid(0), VersionId = reader.GetGuid(1), Points = reader.GetDecimal(2), DateTime = reader.GetDateTime(3),
+                                                        TemplateVersionName = reader.IsDBNull(4) ? null : reader.GetString(4) },
                     context, "tenant", TenantId)
-                .GroupBy(usage => new { usage.TemplateId, usage.VersionId, Period = Period(usage.DateTime, aggregation, timeZone) })
-                .Select(period => new TemplatePointsUsage { TemplateId = period.Key.TemplateId, VersionId = period.Key.VersionId, DateTime = period.Key.Period, Points = period.Sum(u => u.Points) })
+                .GroupBy(usage => new { usage.TemplateId, usage.VersionId, usage.TemplateVersionName, Period = Period(usage.DateTime, aggregation, timeZone) })
+                .Select(period => new TemplatePointsUsage { TemplateId = period.Key.TemplateId, VersionId = period.Key.VersionId, TemplateVersionName = period.Key.TemplateVersionName,
+                                                            DateTime = period.Key.Period, Points = period.Sum(u => u.Points) })
                 .ToList();
         }
 
