@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -14,7 +15,7 @@ namespace Fennorix.AdminSites.Tests
     public class SystemAdminTests
     {
         [Fact]
-        public void AChangedSystemParameterIsReadBack()
+        public void AChangedSystemParameterIsReadBackOnItsFormThatNamesItAndLabelsItsFields()
         {
             var url = Sites.SystemAdminUrl;
             var value = "mail" + Guid.NewGuid().ToString("N") + "@localhost";
@@ -23,8 +24,51 @@ namespace Fennorix.AdminSites.Tests
                 var updated = Post(browser, url + "SystemParameters/UpdateSystemParameter", new FormUrlEncodedContent(new Dictionary<string, string> { { "Name", "SmtpFromAddress" }, { "ParameterValue", value } }));
                 Assert.Contains("\"result\":\"OK\"", updated);
 
-                Assert.Contains("value=\"" + value + "\"", browser.GetStringAsync(url + "SystemParameters/ShowSystemParameter?systemParameterName=SmtpFromAddress&readOnly=false").Result);
+                var form = browser.GetStringAsync(url + "SystemParameters/ShowSystemParameter?systemParameterName=SmtpFromAddress&readOnly=false").Result;
+                Assert.Contains("value=\"" + value + "\"", form);
+                Assert.Contains("name=\"Name\" value=\"SmtpFromAddress\"  class=\"panel-title\"", form);
+                Assert.Contains("/> UseDefaultValue</label>", form);
+                Assert.Contains("<label>CustomValue</label><input type=\"text\" name=\"DefaultValue\"", form);
             }
+        }
+
+        /// <summary>
+        /// The tool security page's form posted as a browser sends it (an unticked box posts nothing): the role Users is given
+        /// one operation, then none, and the administrators keep theirs.
+        /// </summary>
+        [Fact]
+        public void AnOperationTickedForARoleOnTheToolSecurityPageIsSavedAndUntickedAgain()
+        {
+            var url = Sites.SystemAdminUrl;
+            const string users = "8f1c2d3e-0000-4000-8000-000000000005";
+            using (var browser = AdminPagesTests.LoggedOn(url))
+            {
+                Func<string> page = () => browser.GetStringAsync(url + "Settings/ShowToolSecurityConfiguration").Result;
+                Func<string, string> row = html => html.Substring(html.IndexOf("data-role=\"" + users)).Split(new[] { "</tr>" }, StringSplitOptions.None)[0];
+                var administrators = Regex.Matches(page(), " checked />").Count - Regex.Matches(row(page()), " checked />").Count;
+
+                Assert.Contains("\"result\":\"OK\"", AdminPagesTests.Post(browser, url + "Settings/SaveToolSecurityConfiguration", ToolSecurityForm(page(), users, "AuditItem")));
+                var ticked = page();
+                AdminPagesTests.Post(browser, url + "Settings/SaveToolSecurityConfiguration", ToolSecurityForm(ticked, users, null));
+                var unticked = page();
+
+                Assert.Equal(new[] { "AuditItem" }, Regex.Matches(row(ticked), "title=\"(\\w+)\" checked").Cast<Match>().Select(m => m.Groups[1].Value));
+                Assert.DoesNotContain(" checked />", row(unticked));
+                Assert.Equal(administrators, Regex.Matches(unticked, " checked />").Count);
+            }
+        }
+
+        /// <summary>
+        /// The fields the tool security form posts: every hidden one, and the ticked boxes, in the role's row only the one named.
+        /// </summary>
+        private static string[] ToolSecurityForm(string page, string role, string tick)
+        {
+            var fields = new List<string>();
+            foreach (var row in page.Split(new[] { "<tr data-role=\"" }, StringSplitOptions.None).Skip(1))
+                foreach (Match input in Regex.Matches(row, "<input type=\"(hidden|checkbox)\" name=\"([^\"]*)\" value=\"([^\"]*)\"(?: title=\"(\\w+)\")? ?(checked)?"))
+                    if (input.Groups[1].Value == "hidden" || (row.StartsWith(role) ? input.Groups[4].Value == tick : input.Groups[5].Success))
+                        fields.AddRange(new[] { input.Groups[2].Value, input.Groups[3].Value });
+            return fields.ToArray();
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
         {
             public const string TenantList = "_ListPanel";
             public const string Tenant = "_TenantPanel";
-            public const string ToolSecurityConfiguration = "_PropertiesPanel";
+            public const string ToolSecurityConfiguration = "_ToolSecurityConfigurationPanel";
         }
 
         public static class MimeTypes
