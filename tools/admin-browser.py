@@ -66,8 +66,9 @@ def form(action, fields, name):
     return click('#send', name)
 
 def wait_for(expr):
+    """Waits until the expression is true (a DOM element found counts: it comes back with no value, so it is made a boolean)."""
     for _ in range(60):
-        if js(expr):
+        if js('!!(%s)' % expr):
             return True
         time.sleep(0.5)
     return False
@@ -336,7 +337,8 @@ def lists_add_for_the_holder_only(*lists):
 
 
 def system():
-    """From the home page by its links and forms: a system parameter changed, a tenant added and disabled, a GenericSmtp sender
+    """From the home page by its links and forms: a system parameter changed (its form names it and labels its fields), an operation
+    of the tool ticked for the role Users and unticked again on the tool security page, a tenant added and disabled, a GenericSmtp sender
     with its configuration and the tenant's own settings of it, the Email sender's page, a licence upload without a file and a
     made-up licence (both refused), a user extended property added
     (and one without a key, refused), each statistics page."""
@@ -345,10 +347,21 @@ def system():
     link('System parameters', 'system-parameters', '#menu')
     js("[...document.querySelectorAll('tr')].find(r => r.textContent.includes('SmtpFromAddress')).querySelector('a').id = 'open-parameter'")
     click('#open-parameter', 'parameter-form')
+    print('parameter form (label = value):', js("[...document.querySelectorAll('form.panel div')].filter(d => d.querySelector('input:not([type=hidden])'))"
+                                                 ".map(d => d.textContent.trim() + ' = ' + d.querySelector('input').value).join(' | ')"))
     js("var b=document.querySelector('[name=UseDefaultValue]');if(b&&b.checked)b.click()")
     type_into('[name=DefaultValue]:not([type=hidden])', 'mailer' + tag + '@example.org')
     send('form.panel button', 'parameter-saved')
     link('System parameters', 'system-parameters-after', '#menu')
+    # tool security: an operation ticked for the role Users, saved and read back, then unticked and saved
+    users = "[...document.querySelectorAll('#SecurityRoleSettings tr')].find(r => r.cells[0].textContent.trim() == 'Users')"
+    for state in ('ticked', 'unticked'):
+        link('Tool security', 'tool-security', '#menu')
+        js("var b=%s.querySelector('input[title=AuditItem]');b.id='users-audit';b.scrollIntoView()" % users)
+        click('#users-audit', 'tool-security-' + state)
+        send('form.panel button', 'tool-security-%s-saved' % state)
+        link('Tool security', 'tool-security-%s-read-back' % state, '#menu')
+        print('Users hold, read back:', js("[...%s.querySelectorAll('input:checked')].map(b => b.title).join(',') || 'none'" % users))
     # tenant
     link('Tenants', 'tenants-before', '#menu')
     link('New', 'new-tenant-form')
@@ -410,6 +423,7 @@ def system():
     for statistic in ('StartedFlowsHistory', 'RespondedTasksHistory', 'TotalPointsUsage', 'TemplatePointsUsage', 'LicenseUsageHistorySumUp'):
         link(statistic, 'statistics-' + statistic, '#menu')
         wait_for("document.querySelector('#figures td') || document.getElementById('message').textContent")
+        print(js("document.getElementById('figures').innerText"))
         shot('statistics-' + statistic + '-shown')
 
 
