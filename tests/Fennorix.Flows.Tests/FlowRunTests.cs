@@ -81,11 +81,14 @@ namespace Fennorix.Flows.Tests
             connections.Add(Tuple.Create(from, to, isDefault));
         }
 
-        public static TemplateVersionBuilder Standard(out Guid userTask)
+        /// <summary>
+        /// With a subject, the user task sends notifications with that subject.
+        /// </summary>
+        public static TemplateVersionBuilder Standard(out Guid userTask, string notificationSubject = null)
         {
             var builder = new TemplateVersionBuilder();
             var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
-            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any };
+            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any, SendsNotifications = notificationSubject != null, Subject = notificationSubject ?? string.Empty };
             task.FinalResponses.Add("OK");
             userTask = builder.AddStep("Review", typeof(Fennorix.Bpmn.RunTime.Activities.UserTask), task);
             builder.addressees.Add(Tuple.Create(userTask, builder.Responder));

@@ -65,6 +65,30 @@ namespace Fennorix.Flows.Tests
                 Assert.Equal(NotificationStatus.Sent, DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetNotificationStatus(notificationId, false, context));
             }
         }
+
+        /// <summary>
+        /// A user task that sends notifications queues its addressee's mail as it begins, which the
+        /// dispatcher sends as the reminder above; one without the flag queues none.
+        /// </summary>
+        [Fact]
+        public void UserTaskThatSendsNotificationsQueuesItsAddresseesMailWithItsSubject()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask, "Please review {{FlowName}}");
+            version.Save();
+            var silent = TemplateVersionBuilder.Standard(out userTask);
+            silent.Save();
+            FlowResponse flow = FlowRunTests.Start(version, "5", "Notified");
+            FlowResponse quiet = FlowRunTests.Start(silent, "5", "Quiet");
+
+            var pending = DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetPendingNotifications();
+            Assert.DoesNotContain(pending, n => n.FlowId == quiet.FlowId);
+            SenderNotification mail = pending.Single(n => n.FlowId == flow.FlowId);
+            Assert.Equal("Please review Notified", mail.Subject);
+            Assert.Equal("administrator@localhost", mail.Email);
+            Assert.Contains("Notified", mail.Body);
+            Assert.Contains("Review", mail.Body);
+        }
     }
 }
 

@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fennorix.BusinessLayer;
 using Fennorix.BusinessLayer.Flows;
 using Fennorix.BusinessLayer.Interfaces;
 using Fennorix.BusinessLayer.Messages.Engine;
 using Fennorix.BusinessLayer.Messages.Templates;
+using Fennorix.BusinessLayer.Organization;
 using Fennorix.BusinessLayer.Templates;
 using Fennorix.Common;
 using Fennorix.DataLayer;
 using Fennorix.Steps.Configuration;
 using Fennorix.Steps.RunTime;
+using Fennorix.Steps.RunTime.Interfaces;
 using Qframework.BackEnd.BusinessActions;
 using Qframework.BackEnd.Messages;
 using Qframework.Common;
@@ -307,7 +310,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
 
         /// <summary>
         /// Records the flow step of a template step; a user step gets one task for each member of
-        /// the flow roles its configuration addresses.
+        /// the flow roles its configuration addresses, and one that sends notifications queues their mails.
         /// </summary>
         internal static FlowStep CreateFlowStep(Flow flow, TemplateStep templateStep, FlowStep previous, DataAccessContext context)
         {
@@ -329,7 +332,8 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
             DataAdapterFactory.Instance.GetFlowStepDataAdapter(flow.TenantId).Insert(step, context);
             flow.Steps.Add(step);
 
-            var userConfig = CreateStep(templateStep).Configuration as UserStepConfigBase;
+            StepBase runTime = CreateStep(templateStep);
+            var userConfig = runTime.Configuration as UserStepConfigBase;
             if (userConfig != null)
             {
                 var assigned = new HashSet<Guid>();
@@ -349,8 +353,40 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                         step.FlowStepTos.Add(stepTo);
                     }
                 }
+                var mailStep = runTime as IMailStep;
+                if (userConfig.SendsNotifications && mailStep != null)
+                    QueueStepMails(flow, step, mailStep.Subject, context);
             }
             return step;
+        }
+
+        /// <summary>
+        /// Queues the mail of a user step that sends notifications to each addressee with an e-mail:
+        /// the step's subject (its tags replaced), the flow and task named in the body.
+        /// </summary>
+        private static void QueueStepMails(Flow flow, FlowStep step, string subject, DataAccessContext context)
+        {
+            foreach (FlowStepTo stepTo in step.FlowStepTos)
+            {
+                var user = new User { Id = stepTo.UserId ?? Guid.Empty };
+                DataAdapterFactory.Instance.GetUserDataAdapter(flow.TenantId).Fill(user, context);
+                if (string.IsNullOrEmpty(user.Email))
+                    continue;
+                DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().PersistNotification(new SenderNotification
+                {
+                    TenantId = flow.TenantId,
+                    MailType = MailType.InteractiveStepMessage,
+                    ToId = user.Id,
+                    FlowId = flow.Id,
+                    FlowStepId = step.Id,
+                    Email = user.Email,
+                    Subject = string.IsNullOrEmpty(subject) ? subject : TagMatchEvaluator.ReplaceTags(subject, flow, flow.TenantId, context),
+                    Body = "Flow: " + flow.Name + Environment.NewLine + "Task: " + step.Name,
+                    MailFormat = MailFormat.Text,
+                    Status = NotificationStatus.Pending,
+                    PushStatus = NotificationStatus.Sent
+                }, context);
+            }
         }
 
         private static void SaveFlow(Flow flow, DataAccessContext context)
