@@ -6,6 +6,7 @@ site's login page (typing, clicking), then runs the site's steps; each step save
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py designer-items http://127.0.0.1:8091 OUT_DIR
+    python3 tools/admin-browser.py designer-steps http://127.0.0.1:8091 OUT_DIR VERSION_NAME
 
 In the organization and system sites every step is a click on a page's link or button or typing into its fields; in the
 designer, where no page of the site holds the form of a JSON action, a plain HTML form of the action's fields is added to the
@@ -313,6 +314,36 @@ def designer_items():
     lists_add_for_the_holder_only(('#stageList', 'Review'), ('#eventHandlerList', 'Notifier'), ('#validationList', 'Amount set'))
 
 
+def designer_steps():
+    """From the main page by its links and buttons: the named version checked out, its step Review's configuration panel
+    opened from the version's steps, "Sends notifications" ticked and saved, the panel opened again, the version checked in
+    and the panel opened once more."""
+    def step_panel(name):
+        js('location.reload()'); wait_loaded()  # the steps as stored now, not as the page kept them
+        wait_for("[...document.querySelectorAll('#steps button')].some(b => b.textContent == 'Review')")
+        js("[...document.querySelectorAll('#steps button')].find(b => b.textContent == 'Review').id = 'review'")
+        t = click('#review', name)
+        print('Sends notifications ticked:', js("document.querySelector('input[name=SendsNotifications][type=checkbox]').checked"),
+              'save offered:', js("!!document.querySelector('#saveStep')"))
+        return t
+    for _ in range(60):
+        if js("!!document.querySelector('#packageTree a[data-name=%s]')" % json.dumps(sys.argv[4])): break
+        time.sleep(0.5)
+    click('#packageTree a[data-name=%s]' % json.dumps(sys.argv[4]), 'version-page')
+    click('#checkOut', 'checked-out')
+    js('history.back()'); wait_loaded()
+    step_panel('step-panel')
+    click('input[name=SendsNotifications][type=checkbox]', 'ticked')
+    click('#saveStep', 'step-saved')
+    js('history.go(-2)'); wait_loaded()
+    step_panel('step-panel-again')
+    js('history.back()'); wait_loaded()
+    type_into('#checkIn input[name=comment]', 'Notifies the reviewer')
+    click('#checkIn button', 'checked-in')
+    js('history.back()'); wait_loaded()
+    step_panel('step-panel-checked-in')
+
+
 def lists_add_for_the_holder_only(*lists):
     """On the checked-out template's page: each list's Add opens its panel, whose item is saved and listed; after the
     check-in the lists offer no Add."""
@@ -420,6 +451,6 @@ try:
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
     click('#submit' if not steps.startswith('designer') else '#loginButton', 'logged-on')
-    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items}[steps]()
+    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items, 'designer-steps': designer_steps}[steps]()
 finally:
     browser.kill()

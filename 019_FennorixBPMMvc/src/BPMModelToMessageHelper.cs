@@ -24,7 +24,8 @@ namespace Fennorix.BPM.Mvc
                     TemplateStepClassId = step.TemplateStepClassId,
                     ParentTemplateStepId = step.ParentStepId == Guid.Empty ? (Guid?)null : step.ParentStepId,
                     ConfigurationXml = step.ConfigurationXml,
-                    ResponsesXml = step.ResponsesXml
+                    ResponsesXml = step.ResponsesXml,
+                    SendsNotifications = step.SendsNotifications
                 });
             }
         }

@@ -59,6 +59,7 @@ namespace Fennorix.Export
                         CustomFormId = step.CustomFormId,
                         StageId = step.StageId,
                         ReferencedWorkletId = step.ReferencedWorkletId,
+                        SendsNotifications = step.SendsNotifications,
                         AddresseeRoles = step.AddresseeRoles,
                     }).ToList(),
                     Connections = version.Connections.Select(connection => new Messages.Templates.TemplateStepConnectionMessage
@@ -108,6 +109,7 @@ namespace Fennorix.Export
                             CustomFormId = step.CustomFormId,
                             StageId = step.StageId,
                             ReferencedWorkletId = step.ReferencedWorkletId,
+                            SendsNotifications = step.SendsNotifications,
                             AddresseeRoles = step.AddresseeRoles ?? new List<Guid>(),
                         }).ToList(),
                         Connections = graph.Connections.Select(connection => new BusinessLayer.Messages.Templates.Actions.TemplateStepConnectionMessage

@@ -127,7 +127,8 @@ CREATE TABLE template_step (
     parent_step_id uuid,
     stage_id uuid,
     referenced_worklet_id uuid,
-    custom_form_id uuid
+    custom_form_id uuid,
+    sends_notifications boolean NOT NULL DEFAULT false
 );
 
 CREATE TABLE template_step_connection (

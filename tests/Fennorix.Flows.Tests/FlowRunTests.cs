@@ -82,13 +82,13 @@ namespace Fennorix.Flows.Tests
         }
 
         /// <summary>
-        /// With a subject, the user task sends notifications with that subject.
+        /// The user task's mail subject is the given one.
         /// </summary>
-        public static TemplateVersionBuilder Standard(out Guid userTask, string notificationSubject = null)
+        public static TemplateVersionBuilder Standard(out Guid userTask, string subject = null)
         {
             var builder = new TemplateVersionBuilder();
             var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
-            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any, SendsNotifications = notificationSubject != null, Subject = notificationSubject ?? string.Empty };
+            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any, Subject = subject ?? string.Empty };
             task.FinalResponses.Add("OK");
             userTask = builder.AddStep("Review", typeof(Fennorix.Bpmn.RunTime.Activities.UserTask), task);
             builder.addressees.Add(Tuple.Create(userTask, builder.Responder));

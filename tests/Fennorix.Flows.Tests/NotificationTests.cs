@@ -4,7 +4,9 @@ using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.Engine;
 using Fennorix.BusinessLayer;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Common;
 using Fennorix.DataLayer;
 using Qframework.BackEnd.BusinessActions;
@@ -67,8 +69,9 @@ namespace Fennorix.Flows.Tests
         }
 
         /// <summary>
-        /// A user task that sends notifications queues its addressee's mail as it begins, which the
-        /// dispatcher sends as the reminder above; one without the flag queues none.
+        /// A user task that the designer marks as sending notifications (in the version's working
+        /// copy, then checked in) queues its addressee's mail as it begins, which the dispatcher
+        /// sends as the reminder above; one without the flag queues none.
         /// </summary>
         [Fact]
         public void UserTaskThatSendsNotificationsQueuesItsAddresseesMailWithItsSubject()
@@ -76,8 +79,14 @@ namespace Fennorix.Flows.Tests
             Guid userTask;
             var version = TemplateVersionBuilder.Standard(out userTask, "Please review {{FlowName}}");
             version.Save();
-            var silent = TemplateVersionBuilder.Standard(out userTask);
+            var silent = TemplateVersionBuilder.Standard(out userTask, "Please review {{FlowName}}");
             silent.Save();
+            var package = new SimplePackageRequestResponse(version.VersionId);
+            FlowRunTests.Run(id => new PackageAction(id).CheckOutPackage(package));
+            var workingCopy = (TemplateVersionRequestResponse)FlowRunTests.Run(id => new PackageAction(id).GetPackageTemp(package));
+            workingCopy.Steps.Single(s => s.Name == "Review").SendsNotifications = true;
+            FlowRunTests.Run(id => new PackageAction(id).UpdatePackageTemp(workingCopy));
+            FlowRunTests.Run(id => new PackageAction(id).CheckInPackage(new PackageRequestResponse { PackageId = version.VersionId }));
             FlowResponse flow = FlowRunTests.Start(version, "5", "Notified");
             FlowResponse quiet = FlowRunTests.Start(silent, "5", "Quiet");
 

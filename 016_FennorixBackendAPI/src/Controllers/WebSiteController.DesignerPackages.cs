@@ -57,7 +57,8 @@ namespace Fennorix.Backend.API.Controllers
         }
 
         /// <summary>
-        /// The version's name, description, draft state and graph stored in its working copy.
+        /// The version's name, description, draft state and graph stored in its working copy, and the
+        /// name, description and notifications of each posted step (a step's configuration panel).
         /// </summary>
         [HttpPost]
         [Session(ToolOperation.WebSite)]
@@ -72,6 +73,15 @@ namespace Fennorix.Backend.API.Controllers
                 versionCopy.IsDraft = (bool?)version["IsDraft"] ?? versionCopy.IsDraft;
                 if (version["GraphicXml"] != null && version["GraphicXml"].Type != JTokenType.Null)
                     versionCopy.GraphicXml = version["GraphicXml"].ToObject<XmlDocument>();
+                foreach (JToken posted in version["Steps"] as JArray ?? new JArray())
+                {
+                    var step = versionCopy.Steps.Find(s => s.Id == (Guid)posted["Id"]);
+                    if (step == null)
+                        continue;
+                    step.Name = (string)posted["Name"] ?? step.Name;
+                    step.Description = (string)posted["Description"] ?? step.Description;
+                    step.SendsNotifications = (bool?)posted["SendsNotifications"] ?? step.SendsNotifications;
+                }
             }
             return PackageAction.UpdatePackageTemp(workingCopy);
         }

@@ -354,7 +354,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
                     }
                 }
                 var mailStep = runTime as IMailStep;
-                if (userConfig.SendsNotifications && mailStep != null)
+                if ((templateStep.SendsNotifications || userConfig.SendsNotifications) && mailStep != null)
                     QueueStepMails(flow, step, mailStep.Subject, context);
             }
             return step;

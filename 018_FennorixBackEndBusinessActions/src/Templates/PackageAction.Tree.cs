@@ -1072,6 +1072,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Scope = string.IsNullOrEmpty(step.Scope) ? null : SerializationUtility.XmlToObject<ScopeMessage>(step.Scope),
                 StageId = step.StageId,
                 ReferencedWorkletId = step.ReferencedWorkletId,
+                SendsNotifications = step.SendsNotifications,
                 AddresseeRoles = new List<Guid>(step.AddresseeRoles),
             };
         }
@@ -1092,6 +1093,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
                 Scope = message.Scope == null ? null : SerializationUtility.ObjectToXmlString(message.Scope),
                 StageId = message.StageId,
                 ReferencedWorkletId = message.ReferencedWorkletId,
+                SendsNotifications = message.SendsNotifications,
                 AddresseeRoles = new List<Guid>(message.AddresseeRoles ?? new List<Guid>()),
             };
         }

@@ -242,8 +242,10 @@ namespace Fennorix.BPM.Mvc.Actions
         private static TemplateVersionModel ToVersionModel(TemplateVersionRequestResponse response)
         {
             var package = ToModel(response);
-            return new TemplateVersionModel { Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description, PackageType = PackageType.Version, CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, IsBpmn = response.IsBpmn,
-                TemplateId = response.TemplateId, FlowFormConfig = ToFormConfigModel(response.FlowFormConfig), FlowEditFormConfig = ToFormConfigModel(response.FlowEditFormConfig) };
+            return new TemplateVersionModel { Id = package.Id, ContainerId = package.ContainerId, Name = package.Name, Description = package.Description, PackageType = PackageType.Version, CheckoutBy = package.CheckoutBy, CheckoutStatus = package.CheckoutStatus, IsBpmn = response.IsBpmn, IsDraft = response.IsDraft,
+                TemplateId = response.TemplateId, FlowFormConfig = ToFormConfigModel(response.FlowFormConfig), FlowEditFormConfig = ToFormConfigModel(response.FlowEditFormConfig),
+                Steps = (response.Steps ?? new List<Fennorix.BusinessLayer.Messages.Templates.TemplateStepMessage>()).ConvertAll(s => new TemplateStepModel(response.TemplateId, package.Id, s.Id, s.TemplateStepClassId)
+                    { Name = s.Name, Description = s.Description, SendsNotifications = s.SendsNotifications, ConfigurationXml = s.ConfigurationXml }) };
         }
 
         public async Task<List<SimpleTemplatePatternModel>> GetSimpleTemplatePatternsAsync()

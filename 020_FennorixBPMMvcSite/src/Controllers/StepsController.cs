@@ -49,7 +49,9 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             var templateStepModel = ControllersHelper.Deserialize<StepConfigurationViewModel>(
                 this, "templateStepModel", TypeNameHandling.Auto);
 
-            var stepTypes = BackendActions.GetStepClass(templateStepModel.StepType, templateStepModel.EventDefinitionType) ??
+            // A stored step listed without its BPMN element type is known by its class.
+            var stepTypes = (templateStepModel.StepType == null ? BackendActions.GetStepClass(templateStepModel.TemplateStep.TemplateStepClassId) : null) ??
+                BackendActions.GetStepClass(templateStepModel.StepType, templateStepModel.EventDefinitionType) ??
                 BackendActions.GetStepClass(Bpmn.Utils.GraphXmlHelper.GetTemplateStepClass(templateStepModel.StepType, templateStepModel.EventDefinitionType));
 
             var model = Activator.CreateInstance(Type.GetType(stepTypes.StepConfigTypeName + "," + stepTypes.StepConfigAssemblyName)) as StepConfigBaseModel;
@@ -106,6 +108,23 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             ViewData["connectionIdsDictionary"] = connectionIdsDic;
 
             return PartialView("StepConfiguration", model);
+        }
+
+        /// <summary>
+        /// Stores the name, description and notifications of a step's configuration panel in the
+        /// working copy of its version, which the version's check-in stores.
+        /// </summary>
+        [HttpPost, JsonErrorHandler(false)]
+        [PackageOperationAuthorize(PackageOperation.Update, "versionId")]
+        public async Task<ContentResult> SaveStepConfiguration(Guid templateId, Guid versionId, Guid templateStepId, string name, string description, bool sendsNotifications)
+        {
+            var version = await PackageActions.GetTemplateVersionTemp(templateId, versionId);
+            var step = version.Steps.Single(s => s.Id == templateStepId);
+            step.Name = name;
+            step.Description = description;
+            step.SendsNotifications = sendsNotifications;
+            await PackageActions.UpdateTemplateVersionTemp(version);
+            return Content(ControllersHelper.SerializeOkJson(this), JsonContentType);
         }
 
         /// <summary>

@@ -45,6 +45,11 @@ namespace Fennorix.BusinessLayer.Messages.Templates
 
         public Guid ReferencedWorkletId { get; set; }
 
+        /// <summary>
+        /// A user step's addressees are mailed as it begins (the designer's "Sends notifications").
+        /// </summary>
+        public bool SendsNotifications { get; set; }
+
         public XmlDocument ConfigurationXml { get { return configurationXml; } set { configurationXml = value; } }
 
         public XmlDocument GraphicConfigurationXml { get { return graphicConfigurationXml; } set { graphicConfigurationXml = value; } }

@@ -19,6 +19,7 @@ namespace Fennorix.Export.Messages.Templates
         public Guid CustomFormId { get; set; }
         public Guid StageId { get; set; }
         public Guid ReferencedWorkletId { get; set; }
+        public bool SendsNotifications { get; set; }
         public System.Collections.Generic.List<Guid> AddresseeRoles { get; set; } = new System.Collections.Generic.List<Guid>();
     }
 }

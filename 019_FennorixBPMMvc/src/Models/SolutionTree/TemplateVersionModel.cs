@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml;
 
 namespace Fennorix.BPM.Mvc.Models.SolutionTree
@@ -12,5 +13,10 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
         public bool IsDraft { get; set; }
 
         public XmlDocument GraphicXml { get; set; }
+
+        /// <summary>
+        /// The steps of the version's graph.
+        /// </summary>
+        public List<TemplateStepModel> Steps { get; set; } = new List<TemplateStepModel>();
     }
 }

@@ -20,7 +20,7 @@ namespace Fennorix.BPM.Mvc.Models.StepsConfig
         public PropertyModel Name { get; } = new PropertyModel { Name = "Name", Label = Mvc.Properties.Resources.Name, Scope = ItemScope.NonVersionLevel };
         public PropertyModel Description { get; } = new PropertyModel { Name = "Description", Label = Mvc.Properties.Resources.Description, Scope = ItemScope.NonVersionLevel };
         public PropertyModel HelpText { get; } = new PropertyModel { Name = "HelpText", Scope = ItemScope.NonVersionLevel };
-        public PropertyModel SendsNotifications { get; } = new PropertyModel { Name = "SendsNotifications", Scope = ItemScope.NonVersionLevel };
+        public PropertyModel SendsNotifications { get; } = new PropertyModel { Name = "SendsNotifications", Label = Mvc.Properties.Resources.SendsNotifications, Scope = ItemScope.NonVersionLevel };
         public PropertyModel TaskManagerId { get; } = new PropertyModel { Name = "TaskManagerId", Scope = ItemScope.NonVersionLevel };
         public PropertyModel AlternativeAddresseeId { get; } = new PropertyModel { Name = "AlternativeAddresseeId", Scope = ItemScope.NonVersionLevel };
         public PropertyModel RequiresSignature { get; } = new PropertyModel { Name = "RequiresSignature", Scope = ItemScope.NonVersionLevel };

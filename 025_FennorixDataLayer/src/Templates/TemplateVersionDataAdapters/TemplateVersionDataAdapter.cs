@@ -113,7 +113,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
         {
             version.Steps = new List<TemplateStep>();
             using (IDataReader reader = DataAccessHelper.ExecuteReaderQuery(
-                "SELECT id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, parent_step_id, stage_id, referenced_worklet_id, custom_form_id " +
+                "SELECT id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, parent_step_id, stage_id, referenced_worklet_id, custom_form_id, sends_notifications " +
                 "FROM template_step WHERE tenant_id = @tenant AND version_id = @id ORDER BY name", context,
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "id", version.Id)))
             {
@@ -133,6 +133,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                         StageId = Id(reader, 9),
                         ReferencedWorkletId = Id(reader, 10),
                         CustomFormId = Id(reader, 11),
+                        SendsNotifications = reader.GetBoolean(12),
                     };
                     version.Steps.Add(step);
                 }
@@ -337,11 +338,11 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
             if (step.Id == Guid.Empty)
                 step.Id = Guid.NewGuid();
             DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, description, configuration, graphic_configuration, responses, scope, " +
-                                             "parent_step_id, stage_id, referenced_worklet_id, custom_form_id) VALUES (@id, @tenant, @version, @class, @name, @description, @configuration, " +
-                                             "@graphic, @responses, @scope, @parent, @stage, @worklet, @form) ON CONFLICT (id) DO UPDATE SET version_id = EXCLUDED.version_id, " +
+                                             "parent_step_id, stage_id, referenced_worklet_id, custom_form_id, sends_notifications) VALUES (@id, @tenant, @version, @class, @name, @description, @configuration, " +
+                                             "@graphic, @responses, @scope, @parent, @stage, @worklet, @form, @notifications) ON CONFLICT (id) DO UPDATE SET version_id = EXCLUDED.version_id, " +
                                              "step_class_id = EXCLUDED.step_class_id, name = EXCLUDED.name, description = EXCLUDED.description, configuration = EXCLUDED.configuration, " +
                                              "graphic_configuration = EXCLUDED.graphic_configuration, responses = EXCLUDED.responses, scope = EXCLUDED.scope, parent_step_id = EXCLUDED.parent_step_id, " +
-                                             "stage_id = EXCLUDED.stage_id, referenced_worklet_id = EXCLUDED.referenced_worklet_id, custom_form_id = EXCLUDED.custom_form_id " +
+                                             "stage_id = EXCLUDED.stage_id, referenced_worklet_id = EXCLUDED.referenced_worklet_id, custom_form_id = EXCLUDED.custom_form_id, sends_notifications = EXCLUDED.sends_notifications " +
                                              "WHERE template_step.tenant_id = EXCLUDED.tenant_id", context,
                 DataAccessHelper.CreateParameter(context, "id", step.Id),
                 DataAccessHelper.CreateParameter(context, "tenant", TenantId), DataAccessHelper.CreateParameter(context, "version", templateVersion.Id),
@@ -350,7 +351,7 @@ namespace Fennorix.DataLayer.Templates.TemplateVersionDataAdapters
                 DataAccessHelper.CreateParameter(context, "graphic", step.GraphicConfiguration), DataAccessHelper.CreateParameter(context, "responses", step.Responses),
                 DataAccessHelper.CreateParameter(context, "scope", step.Scope), DataAccessHelper.CreateParameter(context, "parent", Nullable(step.ParentStepId)),
                 DataAccessHelper.CreateParameter(context, "stage", Nullable(step.StageId)), DataAccessHelper.CreateParameter(context, "worklet", Nullable(step.ReferencedWorkletId)),
-                DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)));
+                DataAccessHelper.CreateParameter(context, "form", Nullable(step.CustomFormId)), DataAccessHelper.CreateParameter(context, "notifications", step.SendsNotifications));
             DataAccessHelper.ExecuteNonQuery("DELETE FROM template_step_addressee WHERE step_id = @step", context, DataAccessHelper.CreateParameter(context, "step", step.Id));
             for (int position = 0; position < step.AddresseeRoles.Count; position++)
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO template_step_addressee (step_id, position, role_id) VALUES (@step, @position, @role)", context,
