@@ -4,7 +4,9 @@ using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.Engine;
 using Fennorix.BusinessLayer;
+using Fennorix.BackEnd.BusinessActions.Templates;
 using Fennorix.BusinessLayer.Messages.Flows;
+using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.BusinessLayer.Models.Configuration;
 using Fennorix.Common;
 using Fennorix.DataLayer;
@@ -121,6 +123,37 @@ namespace Fennorix.Flows.Tests
                 CustomConfig = "{\"Host\":\"127.0.0.1\",\"Port\":" + port + ",\"EnableSsl\":false,\"SystemEmail\":\"notifications@localhost\",\"SystemUserName\":\"Fennorix\"}"
             });
             BusinessActionPipelineVariables.Release(actionId);
+        }
+
+        /// <summary>
+        /// A user task that the designer marks as sending notifications (in the version's working
+        /// copy, then checked in) queues its addressee's mail as it begins, which the dispatcher
+        /// sends as the reminder above; one without the flag queues none.
+        /// </summary>
+        [Fact]
+        public void UserTaskThatSendsNotificationsQueuesItsAddresseesMailWithItsSubject()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask, "Please review {{FlowName}}");
+            version.Save();
+            var silent = TemplateVersionBuilder.Standard(out userTask, "Please review {{FlowName}}");
+            silent.Save();
+            var package = new SimplePackageRequestResponse(version.VersionId);
+            FlowRunTests.Run(id => new PackageAction(id).CheckOutPackage(package));
+            var workingCopy = (TemplateVersionRequestResponse)FlowRunTests.Run(id => new PackageAction(id).GetPackageTemp(package));
+            workingCopy.Steps.Single(s => s.Name == "Review").SendsNotifications = true;
+            FlowRunTests.Run(id => new PackageAction(id).UpdatePackageTemp(workingCopy));
+            FlowRunTests.Run(id => new PackageAction(id).CheckInPackage(new PackageRequestResponse { PackageId = version.VersionId }));
+            FlowResponse flow = FlowRunTests.Start(version, "5", "Notified");
+            FlowResponse quiet = FlowRunTests.Start(silent, "5", "Quiet");
+
+            var pending = DataAdapterFactory.Instance.GetEngineNotificationDataAdapter().GetPendingNotifications();
+            Assert.DoesNotContain(pending, n => n.FlowId == quiet.FlowId);
+            SenderNotification mail = pending.Single(n => n.FlowId == flow.FlowId);
+            Assert.Equal("Please review Notified", mail.Subject);
+            Assert.Equal("administrator@localhost", mail.Email);
+            Assert.Contains("Notified", mail.Body);
+            Assert.Contains("Review", mail.Body);
         }
     }
 }
