@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BusinessLayer.Messages.Organization;
 using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.DataLayer;
+using Fennorix.Export.Messages.Organization;
 using Qframework.BackEnd.Messages;
 using Qframework.BackEnd.Messages.Security;
 using Qframework.BusinessLayer.Messages.Provider;
 using Qframework.Client;
 using Qframework.Client.Session;
+using Qframework.Common.DataLayer;
 using Qframework.Common.Exceptions;
 using Xunit;
 
@@ -116,6 +119,28 @@ namespace Fennorix.BackEnd.Tests
             user.SecurityRoles = roles;
             Run<UserRequestResponse>("UpdateUser", user);
             Assert.Equal(new[] { "AccessTool" }, Run<List<string>>("GetToolUserSecurityDescriptor", descriptorRequest));
+        }
+
+        [Fact]
+        public void AUserTheDirectorySynchronizationImportsGetsTheDefaultUserRoles()
+        {
+            var references = DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(new Guid("8f1c2d3e-0000-4000-8000-000000000001"));
+            using (var context = new DataAccessContext())
+                references.UpdateDefaultUserRoles(new List<Guid> { UsersRoleId }, context);
+            try
+            {
+                var directory = new OrganizationNodeMessage();
+                directory.Users.Add(new UserMessage { Name = "Dana", LoginName = "dana" + run, Enabled = true });
+                Run<List<string>>("ImportOrganizationNode", new GarvavikSynchRequestResponse { NodeId = OrganizationNodeRequest.RootNodeId, Data = new OrganizationModelMessage { Node = directory } });
+
+                UserRequestResponse dana = Run<UserRequestResponse>("GetUserByLogon", new UserByLogonRequest { LoginName = "dana" + run });
+                Assert.Equal(new[] { UsersRoleId.ToString() }, dana.SecurityRoles.Role.Cast<SecurityRoleMessage.RoleRow>().Select(role => role.RoleId));
+            }
+            finally
+            {
+                using (var context = new DataAccessContext())
+                    references.UpdateDefaultUserRoles(new List<Guid>(), context);
+            }
         }
 
         [Fact]

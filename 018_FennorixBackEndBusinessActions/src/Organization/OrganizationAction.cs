@@ -52,11 +52,7 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 var nodes = new List<OrganizationNodeRequestResponse>();
                 Flatten(new List<OrganizationNodeRequestResponse> { message }, nodes);
                 foreach (OrganizationNodeRequestResponse workQueue in nodes.Where(item => item.IsWorkQueue))
-                {
-                    var configuration = new OrganizationNode(workQueue.NodeId);
-                    Nodes.FillWorkQueueConfiguration(configuration, context);
-                    workQueue.WorkQueueConfiguration = ToConfigurationMessage<WorkQueueConfigurationMessage>(configuration);
-                }
+                    FillWorkQueueConfiguration(workQueue, context);
                 return message;
             }
         }
@@ -83,7 +79,10 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
         {
             using (var context = new DataAccessContext())
             {
-                return ToMessage(GetNode(nodeId, context), true);
+                OrganizationNodeRequestResponse message = ToMessage(GetNode(nodeId, context), true);
+                if (message.IsWorkQueue)
+                    FillWorkQueueConfiguration(message, context);
+                return message;
             }
         }
 
@@ -228,6 +227,16 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                 message.SecurityRoles = new SecurityRoleAction(ActionGuid).GetOrganizationNodeSecurityRoles(new SecurityOrganizationNodeOperationRequest { NodeId = nodeId });
                 return message;
             }
+        }
+
+        /// <summary>
+        /// Gives a work queue's message its settings, which the public services read with it.
+        /// </summary>
+        private void FillWorkQueueConfiguration(OrganizationNodeRequestResponse workQueue, DataAccessContext context)
+        {
+            var configuration = new OrganizationNode(workQueue.NodeId);
+            Nodes.FillWorkQueueConfiguration(configuration, context);
+            workQueue.WorkQueueConfiguration = ToConfigurationMessage<WorkQueueConfigurationMessage>(configuration);
         }
 
         /// <summary>
@@ -546,7 +555,10 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
                     users.UpdateParentNode(user, context);
                 }
                 else
+                {
                     users.Create(user, context);
+                    UserAction.GiveDefaultRoles(TenantId, user.Id, context);
+                }
             }
         }
 

@@ -262,11 +262,19 @@ namespace Fennorix.BackEnd.BusinessActions.Organization
             {
                 RequireNode(req.NodeId, context);
                 Users.Create(user, context);
-                DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(TenantId).UpdateMemberRoles(user.Id,
-                    DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(TenantId).GetDefaultUserRoles(context), context);
+                GiveDefaultRoles(TenantId, user.Id, context);
                 OrganizationAction.Log(TenantId, UserId, user.NodeId, user.Id, user.Name, "Create", context);
             }
             return GetUser(user.Id);
+        }
+
+        /// <summary>
+        /// Makes a new user of the tenant a member of the tenant's default user roles.
+        /// </summary>
+        internal static void GiveDefaultRoles(Guid tenantId, Guid userId, DataAccessContext context)
+        {
+            DataAdapterFactory.Instance.GetSecurityRoleDataAdapter(tenantId).UpdateMemberRoles(userId,
+                DataAdapterFactory.Instance.GetSecurityMemberReferencesDataAdapter(tenantId).GetDefaultUserRoles(context), context);
         }
 
         public void UpdateUserEnabledStateById(Guid userId, bool enabled)
