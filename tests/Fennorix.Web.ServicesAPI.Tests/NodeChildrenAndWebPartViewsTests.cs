@@ -7,7 +7,7 @@ using Xunit;
 namespace Fennorix.Web.ServicesAPI.Tests
 {
     /// <summary>
-    /// The REST children of the root with a work queue among them, and the list web part's tasks overview and All views.
+    /// The REST children of the root with a work queue among them, a work queue read by its id, and the list web part's tasks overview and All views.
     /// </summary>
     public class NodeChildrenAndWebPartViewsTests
     {
@@ -24,6 +24,18 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.True(answer.StatusCode == HttpStatusCode.OK, text);
             var child = Assert.Single(JObject.Parse(text)["Children"], node => (string)node["Node"]["Id"] == queue.ToString());
             Assert.False((bool)child["Node"]["WorkQueueConfiguration"]["DefinesValidity"]);
+        }
+
+        [Fact]
+        public void AWorkQueueReadByItsIdCarriesItsConfiguration()
+        {
+            var queue = Guid.NewGuid();
+            TokenTests.Psql($"INSERT INTO organization_node (id, tenant_id, parent_id, name, is_work_queue) VALUES ('{queue}', '{Services.TenantId}', '11111111-1111-1111-1111-111111111111', 'Read queue', true);");
+            var answer = ListsTests.RestCall(HttpMethod.Get, "api/WebOrganization/GetOrganizationNode?nodeId=" + queue);
+            var text = answer.Content.ReadAsStringAsync().Result;
+
+            Assert.True(answer.StatusCode == HttpStatusCode.OK, text);
+            Assert.False((bool)JObject.Parse(text)["WorkQueueConfiguration"]["DefinesValidity"]);
         }
 
         [Fact]
