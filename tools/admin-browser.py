@@ -3,6 +3,7 @@
 site's login page (typing, clicking), then runs the site's steps; each step saves a PNG and prints the page's text.
 
     python3 tools/admin-browser.py organization http://127.0.0.1:8091 OUT_DIR
+    python3 tools/admin-browser.py organization-settings http://127.0.0.1:8091 OUT_DIR   (its Settings steps alone)
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py designer-items http://127.0.0.1:8091 OUT_DIR
@@ -95,7 +96,7 @@ def choose(selector, text):
 def organization():
     """From the home page by its links and forms: the tree opened, two nodes created and one moved under the other, a user created
     in it and a group holding him, a role made and given on the node, a calendar with its working days (and one without a name,
-    refused), the directory provider's settings saved and its directory browsed."""
+    refused), the directory provider's settings saved and its directory browsed; then the audit's and the settings' steps."""
     tag = uuid.uuid4().hex[:6]
     sales, regions = 'Sales ' + tag, 'Regions ' + tag
     link('Organization', 'root-node', '#tree')
@@ -154,6 +155,26 @@ def organization():
     wait_for("document.querySelector('#users td')")
     shot('directory-users')
     audit(sales, 'Ulla ' + tag)
+    settings()
+
+
+def settings():
+    """Settings by the menu's links and the pages' boxes and Save buttons: the tool security page's operation Open ticked for the
+    role Users, saved and read back; the new users' page's role Users ticked, saved and read back."""
+    link('Tool security', 'tool-security', '#menu')
+    js("document.querySelector('tr[data-name=Users] input[value=Open]').scrollIntoView()")
+    if not js("document.querySelector('tr[data-name=Users] input[value=Open]').checked"):
+        click('tr[data-name=Users] input[value=Open]', 'tool-security-open-ticked')
+    send('#toolSecurity button', 'tool-security-saved')
+    link('Tool security', 'tool-security-read-back', '#menu')
+    print('Users holds Open:', js("document.querySelector('tr[data-name=Users] input[value=Open]').checked"))
+    link('New users', 'new-users', '#menu')
+    js("[...document.querySelectorAll('#SecurityRoles label')].find(l => l.textContent.trim() == 'Users').querySelector('input').id = 'users-role'")
+    if not js("document.getElementById('users-role').checked"):
+        click('#users-role', 'new-users-role-ticked')
+    send('#defaultUserProperties button', 'new-users-saved')
+    link('New users', 'new-users-read-back', '#menu')
+    print('Ticked roles:', js("[...document.querySelectorAll('#SecurityRoles input:checked')].map(i => i.parentNode.textContent.trim()).join(', ')"))
 
 
 def audit(node, user):
@@ -420,6 +441,6 @@ try:
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
     click('#submit' if not steps.startswith('designer') else '#loginButton', 'logged-on')
-    {'organization': organization, 'system': system, 'designer': designer, 'designer-items': designer_items}[steps]()
+    {'organization': organization, 'organization-settings': settings, 'system': system, 'designer': designer, 'designer-items': designer_items}[steps]()
 finally:
     browser.kill()

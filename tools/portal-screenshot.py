@@ -4,6 +4,7 @@ logs on at the portal's login page by typing and clicking, opens each page given
 
     python3 tools/portal-screenshot.py http://127.0.0.1:8091 OUT_DIR USER PASSWORD PAGE...
 
+USER given as PROVIDER\\login chooses that provider in the login page's list (e.g. 'Directory\\fin.alice').
 e.g. PAGE = Flow/TemplateSelect; the files are OUT_DIR/1-login.png, OUT_DIR/2-<page>.png, ...
 With PAGE = walk it goes from the home page by the pages' own links, fields and buttons only: a view and its
 second page, a flow's attachment uploaded and downloaded, its history and threads, a task responded, a new view,
@@ -263,6 +264,9 @@ try:
     call('Page.enable', session)
     call('Browser.setDownloadBehavior', behavior='allow', downloadPath=downloads)
     open_page(session, site + '/Home/Login')
+    if '\\' in user:  # PROVIDER\login: the provider chosen in the page's list by its name or value (e.g. Directory\fin.alice)
+        provider, user = user.split('\\', 1)
+        js("var s=document.getElementById('provider');s.value=[...s.options].find(o => o.text == %s || o.value == %s).value" % (json.dumps(provider), json.dumps(provider)))
     type_into('#userName', user)
     type_into('#password', password)
     click('#logIn')

@@ -120,7 +120,7 @@ namespace Fennorix.AdminSites.Tests
             return browser.PostAsync(url, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
         }
 
-        private static string Json(HttpClient browser, string url, string json)
+        internal static string Json(HttpClient browser, string url, string json)
         {
             return browser.PostAsync(url, new StringContent(json, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
         }

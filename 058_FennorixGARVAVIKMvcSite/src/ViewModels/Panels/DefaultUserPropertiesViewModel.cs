@@ -10,7 +10,7 @@ using Qframework.Web.Mvc.Models;
 namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels.Panels
 {
     /// <summary>
-    /// A new user's default properties: his security roles, and the notification services he can
+    /// A new user's default properties: his security roles, chosen among the tenant's, and the notification services he can
     /// be reached through.
     /// </summary>
     public class DefaultUserPropertiesViewModel : SimpleFormModel
@@ -19,7 +19,8 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels.Panels
         {
             AllowSave = allowSave;
             Groups.Add("General", new FormGroupModel(0, "General", Resources.General));
-            Properties.Add(PropertiesHelper.CreateProperty("SecurityRoles", string.Empty, "General", 0, ItemScope.Default, string.Join(",", model.SecurityRoles)));
+            Properties.Add(PropertiesHelper.CreateCheckBoxListProperty("SecurityRoles", string.Empty, "General",
+                model.Roles.Select(role => new System.Web.Mvc.SelectListItem { Value = role.Id.ToString(), Text = role.Name }).ToList(), 0, ItemScope.Default, model.SecurityRoles.Select(role => role.ToString()).ToList()));
             Properties.Add(PropertiesHelper.CreateComboBoxProperty("NotificationSenders", string.Empty, "General",
                 notificationSenders.Select(sender => new System.Web.Mvc.SelectListItem { Value = sender.ServiceName, Text = sender.ServiceName }).ToList(), 1));
             ModuleName = "DefaultUserPropertiesModule";

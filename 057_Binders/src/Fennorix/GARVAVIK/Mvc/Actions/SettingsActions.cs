@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Messages.Organization;
+using Fennorix.BusinessLayer.Messages.Security;
+using Fennorix.Mvc;
 using Fennorix.GARVAVIK.Mvc.Models.Other;
 using Fennorix.GARVAVIK.Mvc.Models.PermissionAudit;
 using Fennorix.Mvc.Actions;
@@ -45,12 +47,17 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task UpdateToolSecurityRoles(List<SecurityRoleModel> securityRoles) => new SecurityActions(SessionManager).UpdateToolSettings(securityRoles ?? new List<SecurityRoleModel>());
 
         /// <summary>
-        /// The session tenant's default user properties (the session names the tenant to the back end).
+        /// The session tenant's default user properties (the session names the tenant to the back end), with the roles to choose them from.
         /// </summary>
         public async Task<DefaultUserPropertiesModel> GetDefaultUserProperties(Guid tenantId)
         {
             var message = await Connector.GetAsync<JObject>("GetDefaultUserProperties", null);
-            return new DefaultUserPropertiesModel { SecurityRoles = message["SecurityRoles"]?.Select(role => role["Id"].ToObject<Guid>()).ToList() ?? new List<Guid>() };
+            var roles = await Connector.PutAsync<SecurityRoleMessage>("GetSecurityRoles", new SecurityRoleListRequest { IncludeSystemRoles = true });
+            return new DefaultUserPropertiesModel
+            {
+                SecurityRoles = message["SecurityRoles"]?.Select(role => role["Id"].ToObject<Guid>()).ToList() ?? new List<Guid>(),
+                Roles = MessageHelper.TransformSecurityRole(roles, string.Empty)
+            };
         }
 
         public Task SaveDefaultUserConfiguration(DefaultUserPropertiesModel defaultUserConfiguration) =>

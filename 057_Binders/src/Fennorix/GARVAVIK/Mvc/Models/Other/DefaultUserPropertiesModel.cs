@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Qframework.Web.Mvc.Models;
 
 namespace Fennorix.GARVAVIK.Mvc.Models.Other
 {
@@ -9,5 +10,10 @@ namespace Fennorix.GARVAVIK.Mvc.Models.Other
     public class DefaultUserPropertiesModel
     {
         public List<Guid> SecurityRoles { get; set; } = new List<Guid>();
+
+        /// <summary>
+        /// The tenant's enabled roles, system roles too, that the default ones are chosen from.
+        /// </summary>
+        public List<SecurityRoleModel> Roles { get; set; } = new List<SecurityRoleModel>();
     }
 }
