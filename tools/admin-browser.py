@@ -4,6 +4,7 @@ site's login page (typing, clicking), then runs the site's steps; each step save
 
     python3 tools/admin-browser.py organization http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py organization-settings http://127.0.0.1:8091 OUT_DIR   (its Settings steps alone)
+    python3 tools/admin-browser.py organization-work-queue http://127.0.0.1:8091 OUT_DIR
     python3 tools/admin-browser.py system http://127.0.0.1:8092 OUT_DIR
     python3 tools/admin-browser.py system-default-sender http://127.0.0.1:8092 OUT_DIR [PORT]
     python3 tools/admin-browser.py designer http://127.0.0.1:8091 OUT_DIR
@@ -179,6 +180,44 @@ def settings():
     send('#defaultUserProperties button', 'new-users-saved')
     link('New users', 'new-users-read-back', '#menu')
     print('Ticked roles:', js("[...document.querySelectorAll('#SecurityRoles input:checked')].map(i => i.parentNode.textContent.trim()).join(', ')"))
+
+
+def work_queue():
+    """From the home page by its links, fields and buttons: a new node's work queue page opened empty, made a work queue with a
+    validity window, "notifies new tasks" and the administrator to notify, saved and opened again; a second node's queue saved with
+    a validity ending before it starts, then with members to notify defined and none chosen (both refused), opened again, and saved as
+    it comes (no validity, no members) and opened again."""
+    tag = uuid.uuid4().hex[:6]
+    for queue in ('Claims ' + tag, 'Appeals ' + tag):
+        link('Organization tree', 'tree', '#menu')
+        link('Organization', 'root-node', '#tree')
+        type_into('#newNode [name=name]', queue); send('#newNode button', 'node-created')
+    def open_queue(queue, name):
+        link('Organization tree', 'tree', '#menu')
+        link(queue, 'node-page', '#tree')
+        return link('Work queue', name)
+    def tick(name, on=True):
+        if js("document.querySelector('#workQueue [name=%s]').checked" % name) != on:
+            js("document.querySelector('#workQueue [name=%s]').click()" % name)
+    open_queue('Claims ' + tag, 'claims-queue-empty')
+    tick('NotifiesNewTasks'); tick('DefinesMembersToNotify'); tick('DefinesValidity')
+    type_into('#workQueue [name=ValidFrom]', '2027-01-04T08:00:00Z'); type_into('#workQueue [name=ValidTo]', '2027-06-30T16:00:00Z')
+    type_into('#memberSearch', 'Administrator')
+    js("document.getElementById('memberSearch').dispatchEvent(new Event('input'))")
+    choose('#memberToNotify', 'Administrator (User)')
+    send('#workQueue button', 'claims-queue-saved')
+    open_queue('Claims ' + tag, 'claims-queue-read-back')
+    print('Read back:', js("[...document.querySelectorAll('#workQueue input')].filter(i => i.type != 'checkbox' || i.checked).map(i => i.name + '=' + i.value).join(' ')"))
+    open_queue('Appeals ' + tag, 'appeals-queue-empty')
+    tick('DefinesValidity')
+    type_into('#workQueue [name=ValidFrom]', '2027-07-01T08:00:00Z'); type_into('#workQueue [name=ValidTo]', '2027-06-30T16:00:00Z')
+    send('#workQueue button', 'appeals-validity-reversed-refused')
+    tick('DefinesValidity', False); tick('DefinesMembersToNotify')
+    send('#workQueue button', 'appeals-no-members-refused')
+    open_queue('Appeals ' + tag, 'appeals-queue-read-back')
+    send('#workQueue button', 'appeals-saved-as-it-came')
+    open_queue('Appeals ' + tag, 'appeals-queue-saved-read-back')
+    print('Read back:', js("[...document.querySelectorAll('#workQueue input')].filter(i => i.type != 'checkbox' || i.checked).map(i => i.name + '=' + i.value).join(' ')"))
 
 
 def audit(node, user):
@@ -580,7 +619,7 @@ try:
     open_page('Home/Login', 'login-page')
     type_into('#UserName', 'administrator'); type_into('#Password', 'Fennorix.2026')
     click('#submit' if not steps.startswith('designer') else '#loginButton', 'logged-on')
-    {'organization': organization, 'organization-settings': settings, 'system': system, 'system-default-sender': default_sender,
+    {'organization': organization, 'organization-settings': settings, 'organization-work-queue': work_queue, 'system': system, 'system-default-sender': default_sender,
      'designer': designer, 'designer-items': designer_items, 'designer-read-back': designer_read_back, 'designer-steps': designer_steps}[steps]()
 finally:
     browser.kill()

@@ -128,6 +128,40 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        /// <summary>
+        /// The node page links its work queue's page, whose form saves the queue's settings and reads them back; a validity ending
+        /// before it starts, or members to notify defined with none chosen, is refused with the controller's messages
+        /// (DateFromCannotBeAfterDateToForWorkQueueValidity, WorkQueueNotificationAddresseesCannotBeEmpty: hidden strings' tokens) and
+        /// nothing is stored.
+        /// </summary>
+        [Fact]
+        public void AWorkQueueSavedFromItsPageIsReadBackAndAnInvalidOneIsNotStored()
+        {
+            var url = Sites.OrganizationUrl;
+            const string administrator = "8f1c2d3e-0000-4000-8000-000000000002";
+            using (var browser = AdminPagesTests.LoggedOn(url))
+            {
+                var node = CreateNode(browser, url, "Claims " + Guid.NewGuid().ToString("N"));
+                var save = url + "OrganizationNode/SaveWorkQueueConfiguration";
+                Assert.Contains("/OrganizationNode/GetWorkQueueConfiguration?nodeId=" + node, browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + node).Result);
+
+                var saved = AdminPagesTests.Post(browser, save, "NodeId", node, "NotifiesNewTasks", "true", "DefinesMembersToNotify", "true", "MembersToNotify.Index", "new",
+                    "MembersToNotify[new].Id", administrator, "DefinesValidity", "true", "ValidFrom", "2027-01-04T08:00:00.0000000Z", "ValidTo", "2027-06-30T16:00:00.0000000Z");
+                var reversed = AdminPagesTests.Post(browser, save, "NodeId", node, "DefinesValidity", "true", "ValidFrom", "2027-07-01T08:00:00.0000000Z", "ValidTo", "2027-06-30T16:00:00.0000000Z");
+                var noMembers = AdminPagesTests.Post(browser, save, "NodeId", node, "DefinesMembersToNotify", "true", "MembersToNotify.Index", "new");
+                var page = browser.GetStringAsync(url + "OrganizationNode/GetWorkQueueConfiguration?nodeId=" + node + "&nodeName=Claims").Result;
+
+                Assert.Contains("\"result\":\"OK\"", saved);
+                Assert.Contains("#-849168184", reversed);
+                Assert.Contains("#-849174585", noMembers);
+                Assert.Contains("name=\"NotifiesNewTasks\" value=\"true\" checked=\"checked\"", page);
+                Assert.Contains("name=\"NotifiesSignature\" value=\"true\" />", page);
+                Assert.Contains("name=\"MembersToNotify[" + administrator + "].Id\" value=\"" + administrator + "\" checked=\"checked\"", page);
+                Assert.Contains("name=\"ValidFrom\" value=\"2027-01-04T08:00:00.0000000Z\"", page);
+                Assert.Contains("name=\"ValidTo\" value=\"2027-06-30T16:00:00.0000000Z\"", page);
+            }
+        }
+
         private static string CreateNode(HttpClient browser, string url, string name)
         {
             var created = Post(browser, url + "OrganizationNode/Create", new Dictionary<string, string> { { "parentId", "11111111-1111-1111-1111-111111111111" }, { "name", name } }).Content.ReadAsStringAsync().Result;
