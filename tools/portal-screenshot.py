@@ -11,7 +11,9 @@ second page, a flow's attachment uploaded and downloaded, its history and thread
 chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved, the package settings saved; each step saves a
 PNG and prints the page's text. PAGE = queue does a work queue's jobs as its member (its task taken and opened, left, filed, restored,
 assigned to the member Carol), PAGE = queue-views as the administrator (a work queue view saved and chosen for the system tray); PAGE = roles [OPERATION]
-unticks and ticks again an operation of the role Users on the tool settings (Read) and on the package settings (OPERATION, else Read)."""
+unticks and ticks again an operation of the role Users on the tool settings (Read) and on the package settings (OPERATION, else Read);
+PAGE = data TEMPLATE... opens each template's start form from 'Start a flow' (a value typed in its first data item, Start), then
+each task of My tasks (a value typed, answered) and its flow: each page's data items labelled."""
 import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
 
@@ -278,6 +280,32 @@ def queue_views():
     step('system-tray-saved')
 
 
+def data_labels():
+    """Each template's start form (a value typed, Start), each task of My tasks (a value typed, answered) and its flow."""
+    step('home')
+    for template in sys.argv[6:]:
+        click_link('Start a flow', '#menu')
+        click_link(template, '#templates')
+        step('start-form')
+        if js("document.querySelector('[name=\"Data[0].Value\"]') != null"):
+            type_into('[name="Data[0].Value"]', 'typed at the start')
+        click('#startFlow')
+        step('start-form-sent')
+    click_link('System views', '#menu')
+    click_link('My tasks', 'main')
+    for row in range(js("document.querySelectorAll('#viewGrid tbody a').length")):
+        click_at("document.querySelector('#viewGrid tbody a')")
+        step('task')
+        if js("document.querySelector('[name=\"Data[0].Value\"]') != null"):
+            type_into('[name="Data[0].Value"]', 'typed in the task')
+        type_into('#taskResponse', 'Approved')
+        click('#respondTask')
+        click_link('ViewFlow')
+        step('flow')
+        click_link('System views', '#menu')
+        click_link('My tasks', 'main')
+
+
 try:
     target = call('Target.createTarget', url='about:blank')['targetId']
     S[0] = session = call('Target.attachToTarget', targetId=target, flatten=True)['sessionId']
@@ -291,7 +319,7 @@ try:
     type_into('#password', password)
     click('#logIn')
     shot(session, '1-login.png')
-    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings}
+    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings, 'data': data_labels}
     if pages and pages[0] in steps:
         steps[pages[0]]()
     for number, page in enumerate(pages if not (pages and pages[0] in steps) else [], 2):

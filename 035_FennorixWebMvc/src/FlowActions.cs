@@ -223,7 +223,7 @@ namespace Fennorix.Web.Mvc
             return message.Data.Select(d => new DataItemModel
             {
                 DataId = d.DataId,
-                Name = d.DataId.ToString(),
+                Name = d.Name,
                 Values = d.Values.Select(v => new DataInstanceValue { Value = v }).ToList()
             }).ToList();
         }

@@ -54,6 +54,16 @@ namespace Fennorix.Web.Mvc.Site.Tests
             return chart;
         }
 
+        /// <summary>
+        /// A data item of the version, named as given, holding the value in the flow.
+        /// </summary>
+        public static void AddDataItem(string version, string flow, string name, string value)
+        {
+            string data = Guid.NewGuid().ToString();
+            Run($@"INSERT INTO template_data (id, tenant_id, package_id, name) VALUES ('{data}', '{TenantId}', '{version}', '{name}');
+                   INSERT INTO flow_data (flow_id, template_data_id, position, value) VALUES ('{flow}', '{data}', 0, '{value}');");
+        }
+
         private static void Run(string sql)
         {
             var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q")

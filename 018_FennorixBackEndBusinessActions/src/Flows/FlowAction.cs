@@ -220,7 +220,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
                 ResolveSession(context);
                 TemplateVersion version = GetTemplateVersion(req.TemplateId, req.VersionId, context);
                 var message = new FlowMessage { TemplateId = version.TemplateId, VersionId = version.Id, TemplateVersionName = version.Name, FlowName = version.Name, StarterUser = UserId };
-                message.Data.AddRange(version.Data.Select(d => new DataMessageBase { DataId = d.Id }));
+                message.Data.AddRange(version.Data.Select(d => new DataMessageBase { DataId = d.Id, Name = d.Name }));
                 return message;
             }
         }
@@ -467,7 +467,7 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
         {
             return flow.Data.Select(d =>
             {
-                var message = new DataMessageBase { DataId = d.TemplateData.Id };
+                var message = new DataMessageBase { DataId = d.TemplateData.Id, Name = d.TemplateData.Name };
                 message.Values.AddRange(d.Values.Select(v => v.Value));
                 return message;
             }).ToList();

@@ -10,6 +10,5 @@ namespace Fennorix.BusinessLayer.Messages.Flows
     [Serializable]
     public class DataMessage : DataMessageBase
     {
-        public string Name { get; set; }
     }
 }

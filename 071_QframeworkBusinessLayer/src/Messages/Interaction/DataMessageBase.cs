@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace Qframework.BusinessLayer.Messages.Interaction
 {
     /// <summary>
-    /// One data of an interaction and its values, as text.
+    /// One data of an interaction, named as its template data, and its values, as text.
     /// </summary>
     [Serializable]
     public class DataMessageBase
@@ -14,6 +14,8 @@ namespace Qframework.BusinessLayer.Messages.Interaction
 
         [XmlAttribute]
         public Guid DataId { get; set; }
+
+        public string Name { get; set; }
 
         public List<string> Values { get { return values; } set { values = value; } }
 
