@@ -11,7 +11,9 @@ second page, a flow's attachment uploaded and downloaded, its history and thread
 chart and KPI saved (and a view without a name refused), the sidebar menu and my links saved, the package settings saved; each step saves a
 PNG and prints the page's text. PAGE = queue does a work queue's jobs as its member (its task taken and opened, left, filed, restored,
 assigned to the member Carol), PAGE = queue-views as the administrator (a work queue view saved and chosen for the system tray); PAGE = roles [OPERATION]
-unticks and ticks again an operation of the role Users on the tool settings (Read) and on the package settings (OPERATION, else Read)."""
+unticks and ticks again an operation of the role Users on the tool settings (Read) and on the package settings (OPERATION, else Read);
+PAGE = respond FLOW RESPONSE opens the task of the flow named FLOW from My tasks, prints the responses offered, responds with none
+chosen (refused), then with RESPONSE (chosen from the offered ones, else typed) and a comment."""
 import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
 
@@ -234,6 +236,26 @@ def role_settings():
             print('  read back:', js(ticked))
 
 
+def respond():
+    """The flow's task opened from My tasks: responded with no response chosen, then with the one given and a comment."""
+    flow, response = sys.argv[6], sys.argv[7]
+    click_link('System views', '#menu')
+    click_link('My tasks', 'main')
+    step('my-tasks-view')
+    click_at("Array.prototype.find.call(document.querySelectorAll('#viewGrid tbody tr'), function (r) { return r.textContent.indexOf(%s) >= 0; }).querySelector('a')" % json.dumps(flow))
+    step('task')
+    print('  responses offered:', js("JSON.stringify(Array.prototype.map.call(document.querySelectorAll('#taskResponse option'), function (o) { return o.text; }))"))
+    click('#respondTask')
+    step('task-no-response')
+    if js("document.querySelector('#taskResponse').tagName") == 'SELECT':
+        choose('#taskResponse', response)
+    else:
+        type_into('#taskResponse', response)
+    type_into('#FlowComment', 'Answered by the walk')
+    click('#respondTask')
+    step('task-responded')
+
+
 def work_queue():
     """As a member of a work queue: its task taken (and opened), left, filed, restored and assigned to another member."""
     step('home')
@@ -291,7 +313,7 @@ try:
     type_into('#password', password)
     click('#logIn')
     shot(session, '1-login.png')
-    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings}
+    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings, 'respond': respond}
     if pages and pages[0] in steps:
         steps[pages[0]]()
     for number, page in enumerate(pages if not (pages and pages[0] in steps) else [], 2):

@@ -4,8 +4,10 @@ using System.Threading.Tasks;
 using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Templates;
 using Fennorix.Web.Mvc.Models;
+using Fennorix.Web.Mvc.Properties;
 using Fennorix.Web.Mvc.SessionManagement;
 using Qframework.BusinessLayer.Messages.Interaction;
+using Qframework.Common.Exceptions;
 
 namespace Fennorix.Web.Mvc
 {
@@ -155,7 +157,9 @@ namespace Fennorix.Web.Mvc
         public async Task<TaskModel> GetTaskRenderInfoAsync(Guid flowId, Guid taskId, Guid taskToId)
         {
             var message = await SessionManager.Connector.PutAsync<TaskMessage>("GetTaskRenderInfo", new TaskRequest(flowId, taskId, taskToId));
-            return ToModel(message, new TaskModel());
+            var model = ToModel(message, new TaskModel());
+            model.TaskResponse.Options = (await GetAction(flowId, taskId, Guid.Empty, taskToId)).Responses.Select(r => new System.Web.Mvc.SelectListItem { Value = r, Text = r }).ToList();
+            return model;
         }
 
         public async Task<GuestTaskModel> GetGuestTaskRenderInfoAsync(string token)
@@ -168,6 +172,8 @@ namespace Fennorix.Web.Mvc
 
         public async Task<RespondedTaskModel> RespondTask(TaskModel task)
         {
+            if (string.IsNullOrEmpty(task.TaskResponse?.Value))
+                throw new FunctionalException(Resources.InvalidTaskResponse);
             await SessionManager.Connector.PostAsync("Respond", ToMessage(task));
             return new RespondedTaskModel { FlowStepId = task.FlowStepId, FlowStepToId = task.FlowStepToId };
         }

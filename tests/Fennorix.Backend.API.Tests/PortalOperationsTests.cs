@@ -84,6 +84,15 @@ namespace Fennorix.Backend.API.Tests
         }
 
         [Fact]
+        public void AnEmptyResponseIsRefusedAndTheTaskStaysOpen()
+        {
+            Connector connector = LogOn();
+
+            Assert.Throws<FunctionalException>(() => connector.Post("Respond", new { FlowId = flow, FlowStepId = step, FlowStepToId = stepTo, ResponseKey = "" }));
+            Assert.Equal("0|", Psql($"SELECT status || '|' || coalesce(response_key, '') FROM flow_step_to WHERE id = '{stepTo}'"));
+        }
+
+        [Fact]
         public void AGuestCompletesTheSecondFactorWithTheMailedCodeAndATemplateNotOpenToGuestsRefusesAGuest()
         {
             SystemConfiguration.Instance.Initialize(new SystemConfigurationFileAccessor(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../016_FennorixBackendAPI/bin/SystemConfiguration.config"))));

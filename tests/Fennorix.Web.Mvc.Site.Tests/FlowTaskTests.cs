@@ -27,6 +27,38 @@ namespace Fennorix.Web.Mvc.Site.Tests
         }
 
         [Fact]
+        public void TheTaskPageOffersTheResponsesOfItsStep()
+        {
+            var task = Database.AddTemplateWithATask("Template " + System.Guid.NewGuid().ToString("N"), "Decide", "Approve", "Reject");
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                string page = browser.GetStringAsync("CustomForms/Flow/DisplayTask?flowId=" + task.Flow + "&taskId=" + task.Step + "&taskToId=" + task.StepTo).Result;
+
+                Assert.Contains("<option value=\"Approve\">Approve</option>", page);
+                Assert.Contains("<option value=\"Reject\">Reject</option>", page);
+            }
+        }
+
+        [Fact]
+        public void AnEmptyResponseIsRefusedWithTheSitesMessage()
+        {
+            var task = Database.AddTemplateWithATask("Template " + System.Guid.NewGuid().ToString("N"), "Decide", "Approve", "Reject");
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                var respond = new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "FlowId", task.Flow }, { "FlowStepId", task.Step }, { "FlowStepToId", task.StepTo }, { "VersionId", task.Version }, { "TaskResponse.Value", "" }
+                });
+                var responded = browser.PostAsync("CustomForms/Flow/DisplayTask", respond).Result;
+
+                Assert.Equal(HttpStatusCode.OK, responded.StatusCode);
+                Assert.Contains("class=\"error\">InvalidTaskResponse</p>", responded.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        [Fact]
         public void AnAttachmentUploadedToAFlowIsDownloaded()
         {
             var task = Database.AddTemplateWithATask("Template " + System.Guid.NewGuid().ToString("N"), "Read");

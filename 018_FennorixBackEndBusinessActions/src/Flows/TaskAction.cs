@@ -95,6 +95,8 @@ namespace Fennorix.BackEnd.BusinessActions.Flows
 
         public Task RespondAsync(TaskMessage req)
         {
+            if (string.IsNullOrEmpty(req.ResponseKey))
+                throw new FunctionalException(Resources.InvalidTaskResponse);
             using (var context = new DataAccessContext())
             {
                 context.BeginTransaction();
