@@ -30,10 +30,10 @@ namespace Fennorix.Steps.Configuration
 		/// If the workflow ends before the amount of needed replies is reached, the workflow with throw an exception that it can't be continued.
 		/// </remarks>
 		AtLeastXUsersPercentageHasAnswered,
-		// Members used by the BPMN user task run time.
-		Any,
-		All,
-		Number,
-		Percentage
+		// The BPMN user task run time's names for the members above.
+		Any = FirstQuestionAnswered,
+		All = AllQuestionsAnswered,
+		Number = AtLeastXUsersHasAnswered,
+		Percentage = AtLeastXUsersPercentageHasAnswered
 	}
 }

@@ -82,13 +82,13 @@ namespace Fennorix.Flows.Tests
         }
 
         /// <summary>
-        /// The user task's mail subject is the given one.
+        /// The user task's mail subject is the given one; its continue behaviour the default, as a step the designer saves.
         /// </summary>
         public static TemplateVersionBuilder Standard(out Guid userTask, string subject = null)
         {
             var builder = new TemplateVersionBuilder();
             var start = builder.AddStep("Start", typeof(Fennorix.Bpmn.RunTime.Events.StartEvent), new StartEventConfiguration());
-            var task = new UserTaskConfiguration { ContinueBehavior = MultiResponseContinueBehavior.Any, Subject = subject ?? string.Empty };
+            var task = new UserTaskConfiguration { Subject = subject ?? string.Empty };
             task.FinalResponses.Add("OK");
             userTask = builder.AddStep("Review", typeof(Fennorix.Bpmn.RunTime.Activities.UserTask), task);
             builder.addressees.Add(Tuple.Create(userTask, builder.Responder));
