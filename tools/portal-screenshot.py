@@ -320,7 +320,10 @@ def data_labels():
         step('task')
         if js("document.querySelector('[name=\"Data[0].Value\"]') != null"):
             type_into('[name="Data[0].Value"]', 'typed in the task')
-        type_into('#taskResponse', 'Approved')
+        if js("document.querySelector('#taskResponse').tagName") == 'SELECT':  # the step's responses offered: its first chosen
+            choose('#taskResponse', js("document.querySelector('#taskResponse').options[1].text"))
+        else:
+            type_into('#taskResponse', 'Approved')
         click('#respondTask')
         click_link('ViewFlow')
         step('flow')
