@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -41,24 +40,6 @@ namespace Fennorix.AdminSites.Tests
                 Assert.Contains("\"result\":\"OK\"", group);
                 Assert.Contains("\"members\":[\"" + userId + "\"]", group);
                 Assert.Contains("\"Name\":\"Reviewers " + tag + "\"", members);
-            }
-        }
-
-        [Fact]
-        public void AWorkQueuesPropertiesSavedWithItsPagesFormKeepItAWorkQueue()
-        {
-            var url = Sites.OrganizationUrl;
-            var name = "Claims " + Guid.NewGuid().ToString("N");
-            using (var browser = LoggedOn(url))
-            {
-                var nodeId = Regex.Match(Post(browser, url + "OrganizationNode/Create", "parentId", Root, "name", name), "\"nodeId\":\"([^\"]+)\"").Groups[1].Value;
-                Json(browser, url + "OrganizationNode/SaveWorkQueueConfiguration", "{\"workQueueConfiguration\":{\"NodeId\":\"" + nodeId + "\"}}");
-                var page = browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + nodeId).Result;
-                var form = Regex.Match(page, "<form id=\"nodeProperties\".*?</form>", RegexOptions.Singleline).Value;
-                var fields = Regex.Matches(form, "name=\"([^\"]+)\" value=\"([^\"]*)\"").Cast<Match>().SelectMany(m => new[] { m.Groups[1].Value, m.Groups[2].Value }).ToArray();
-
-                Assert.Contains("\"result\":\"OK\"", Post(browser, url + "OrganizationNode/SaveOrganizationNodeConfiguration", fields));
-                Assert.Matches("\"Name\":\"" + name + "\"[^}]*\"IsWorkQueue\":true", browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result);
             }
         }
 

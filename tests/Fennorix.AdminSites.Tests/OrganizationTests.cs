@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Fennorix.AdminSites.Tests
@@ -159,6 +161,24 @@ namespace Fennorix.AdminSites.Tests
                 Assert.Contains("name=\"MembersToNotify[" + administrator + "].Id\" value=\"" + administrator + "\" checked=\"checked\"", page);
                 Assert.Contains("name=\"ValidFrom\" value=\"2027-01-04T08:00:00.0000000Z\"", page);
                 Assert.Contains("name=\"ValidTo\" value=\"2027-06-30T16:00:00.0000000Z\"", page);
+            }
+        }
+
+        [Fact]
+        public void AWorkQueuesPropertiesSavedWithItsPagesFormKeepItAWorkQueue()
+        {
+            var url = Sites.OrganizationUrl;
+            var name = "Claims " + Guid.NewGuid().ToString("N");
+            using (var browser = AdminPagesTests.LoggedOn(url))
+            {
+                var nodeId = CreateNode(browser, url, name);
+                AdminPagesTests.Json(browser, url + "OrganizationNode/SaveWorkQueueConfiguration", "{\"workQueueConfiguration\":{\"NodeId\":\"" + nodeId + "\"}}");
+                var page = browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + nodeId).Result;
+                var form = Regex.Match(page, "<form id=\"nodeProperties\".*?</form>", RegexOptions.Singleline).Value;
+                var fields = Regex.Matches(form, "name=\"([^\"]+)\" value=\"([^\"]*)\"").Cast<Match>().SelectMany(m => new[] { m.Groups[1].Value, m.Groups[2].Value }).ToArray();
+
+                Assert.Contains("\"result\":\"OK\"", AdminPagesTests.Post(browser, url + "OrganizationNode/SaveOrganizationNodeConfiguration", fields));
+                Assert.Matches("\"Name\":\"" + name + "\"[^}]*\"IsWorkQueue\":true", browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result);
             }
         }
 

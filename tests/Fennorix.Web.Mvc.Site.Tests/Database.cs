@@ -29,7 +29,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
                    INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);
                    INSERT INTO flow (id, tenant_id, template_version_id, name, status, starter_user_id) VALUES ('{flow}', '{TenantId}', '{version}', 'A flow', 0, '{AdministratorId}');
                    INSERT INTO flow_step (id, flow_id, template_step_id, name, status) VALUES ('{step}', '{flow}', '{templateStep}', '{taskName}', 0);
-                   INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{stepTo}', '{step}', '{flow}', '{AdministratorId}', 0);" + $@"
+                   INSERT INTO flow_step_to (id, flow_step_id, flow_id, user_id, status) VALUES ('{stepTo}', '{step}', '{flow}', '{AdministratorId}', 0);
                    INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, configuration) VALUES
                      ('{templateStep}', '{TenantId}', '{version}', '636d110f-0277-4cbb-9d81-d4ee38c9873d', '{taskName}', '{configuration}');");
             return (template, version, flow, step, stepTo);
