@@ -27,10 +27,11 @@ VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'AccessTool')
        ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'WebSite'),
        ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'ToolConfiguration'),
        ('8f1c2d3e-0000-4000-8000-000000000005', 'FennorixWebSite', 'Post');
--- The users read the root package's lists and dashboards and open its tasks' forms.
+-- The users do on the root package what the portal's views, My tasks, task and flow pages, charts, KPIs,
+-- dashboards and start form ask of it; the settings and security pages' operations stay the administrators'.
 INSERT INTO security_role_package_operation (role_id, package_id, operation)
-VALUES ('8f1c2d3e-0000-4000-8000-000000000005', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Read'),
-       ('8f1c2d3e-0000-4000-8000-000000000005', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Publish');
+SELECT '8f1c2d3e-0000-4000-8000-000000000005', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', operation
+FROM unnest(string_to_array('Read,Publish,View,EditPackage,EditTemplate,MyTask,ViewSelfFlow,SendToFlow,ReadTemplateConfiguration,CreatePublish,GetTemplateDiffData,ReadGraphQuery', ',')) AS operation;
 
 -- The platform's own users' provider, which the sites' logon pages list and preselect.
 INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, is_default)

@@ -23,6 +23,7 @@ namespace Fennorix.Backend.API.Tests
     {
         private const string TenantId = "8f1c2d3e-0000-4000-8000-000000000001";
         private const string AdministratorId = "8f1c2d3e-0000-4000-8000-000000000002";
+        private const string RootPackageId = "e4e28a10-960c-4078-bec7-6f9a3f93e940";
         private const string UserTaskClassId = "636d110f-0277-4cbb-9d81-d4ee38c9873d";
 
         private readonly ServerConfig config = BackendApi.Config("FennorixWebSite", "WebSite");
@@ -33,7 +34,7 @@ namespace Fennorix.Backend.API.Tests
         {
             string configuration = "<UserTaskConfiguration><FinalResponses><string>OK</string></FinalResponses></UserTaskConfiguration>";
             Psql($@"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES
-                      ('{template}', '{TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'Portal {template}'), ('{version}', '{TenantId}', '{template}', 'Version', 'V1');
+                      ('{template}', '{TenantId}', '{RootPackageId}', 'Template', 'Portal {template}'), ('{version}', '{TenantId}', '{template}', 'Version', 'V1');
                     INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}');
                     INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);
                     INSERT INTO template_step (id, tenant_id, version_id, step_class_id, name, configuration) VALUES
@@ -45,9 +46,9 @@ namespace Fennorix.Backend.API.Tests
                     INSERT INTO flow_thread (id, flow_id, current_step_id, status, error_message) VALUES ('{thread}', '{flow}', '{step}', 4, 'failed');");
         }
 
-        private Connector LogOn()
+        private Connector LogOn(string login = "administrator")
         {
-            var session = new SessionManager().LoginAsync(config, "administrator", "Fennorix.2026", "127.0.0.1", null, null, null, false).Result;
+            var session = new SessionManager().LoginAsync(config, login, "Fennorix.2026", "127.0.0.1", null, null, null, false).Result;
             return new Connector(config, () => session.SessionId, () => session.TenantId);
         }
 
@@ -66,6 +67,27 @@ namespace Fennorix.Backend.API.Tests
 
             Assert.Equal("1", (string)counts.Single()["Measure"]["Text"]);
             Assert.Empty(stages);
+        }
+
+        [Fact]
+        public void AUserWithOnlyTheRoleUsersReadsTheRootPackagesItemsListsTheirTaskAndAnswersIt()
+        {
+            string user = Guid.NewGuid().ToString(), login = "user-" + user;
+            Psql($@"INSERT INTO app_user (id, tenant_id, login_name, name, password_hash, node_id) SELECT '{user}', tenant_id, '{login}', 'A user', password_hash, node_id FROM app_user WHERE id = '{AdministratorId}';
+                    INSERT INTO security_role_member (role_id, user_id) VALUES ('8f1c2d3e-0000-4000-8000-000000000005', '{user}');
+                    UPDATE flow_step_to SET user_id = '{user}' WHERE id = '{stepTo}';");
+            Connector connector = LogOn(login);
+            var root = new { PackageId = RootPackageId, IncludeInherited = true };
+
+            foreach (string list in new[] { "GetTemplateViews", "GetTemplateViewsRestrictedByPermissions", "GetTemplateCharts", "GetTemplateKpisRestrictedByPermissions" })
+                connector.Put<JArray>(list, root);
+            var tasks = connector.Post<JObject>("GetMyTasks", new { PackageId = RootPackageId, Recursive = true, PageSize = 50, PageToRetrieve = 1, ColumnsToRetrieve = new[] { new { Id = "TaskToId" } } });
+            var templates = connector.Post<JObject>("GetTemplateVersionsToStartFlow", new { PackageId = RootPackageId, Recursive = true, PageSize = 500, PageToRetrieve = 1, ColumnsToRetrieve = new[] { new { Id = "TemplateVersionId" } } });
+            connector.Post("Respond", new { FlowId = flow, FlowStepId = step, FlowStepToId = stepTo, ResponseKey = "OK" });
+
+            Assert.Equal(new[] { stepTo.ToString() }, tasks["ListData"].Select(row => (string)row["TaskToId"]).ToArray());
+            Assert.Contains(templates["ListData"], row => (string)row["TemplateVersionId"] == version.ToString());
+            Assert.Equal("OK", Psql($"SELECT response_key FROM flow_step_to WHERE id = '{stepTo}'"));
         }
 
         [Fact]
