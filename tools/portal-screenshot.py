@@ -15,7 +15,9 @@ unticks and ticks again an operation of the role Users on the tool settings (Rea
 PAGE = data TEMPLATE... opens each template's start form from 'Start a flow' (a value typed in its first data item, Start), then
 each task of My tasks (a value typed, answered) and its flow: each page's data items labelled;
 PAGE = respond FLOW RESPONSE opens the task of the flow named FLOW from My tasks, prints the responses offered, responds with none
-chosen (refused), then with RESPONSE (chosen from the offered ones, else typed) and a comment."""
+chosen (refused), then with RESPONSE (chosen from the offered ones, else typed) and a comment;
+PAGE = user RESPONSE walks a plain user's pages: each view, chart and KPI listed opened, the first task of My tasks answered with
+RESPONSE chosen from its list, its flow opened by ViewFlow and a file attached and downloaded there, the first start form sent."""
 import base64, json, os, sys, tempfile, time
 from chromium_pipe import start, call
 
@@ -331,6 +333,45 @@ def data_labels():
         click_link('My tasks', 'main')
 
 
+def user_pages():
+    """A plain user's pages: the lists and their items, a task answered, its flow's attachment, a start form."""
+    step('home')
+    for menu in ('Views', 'Charts', 'KPIs'):
+        click_link(menu, '#menu')
+        step(menu.lower())
+        for name in json.loads(js("JSON.stringify(Array.prototype.map.call(document.querySelectorAll('main a'), function (a) { return a.textContent.trim(); }))")):
+            click_link(name, 'main')
+            step(menu.lower() + '-item')
+            back()
+    click_link('System views', '#menu')
+    click_link('My tasks', 'main')
+    step('my-tasks-view')
+    click_at("document.querySelector('#viewGrid tbody a')")
+    step('task')
+    choose('#taskResponse', sys.argv[6])
+    click('#respondTask')
+    step('task-responded')
+    click_link('ViewFlow')
+    step('flow')
+    path = os.path.join(downloads, 'user.txt')
+    with open(path, 'w') as f:
+        f.write('attached by the user')
+    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#attachmentFile')['nodeId']
+    call('DOM.setFileInputFiles', S[0], nodeId=node, files=[path])
+    click('#uploadAttachment')
+    step('attachment-uploaded')
+    os.remove(path)
+    click('#attachments a')
+    time.sleep(2)
+    print('downloaded:', [(n, open(os.path.join(downloads, n)).read()) for n in os.listdir(downloads)])
+    click_link('Back to the flow')
+    click_link('Start a flow', '#menu')
+    click_at("document.querySelector('#templates a')")
+    step('start-form')
+    click('#startFlow')
+    step('start-form-sent')
+
+
 try:
     target = call('Target.createTarget', url='about:blank')['targetId']
     S[0] = session = call('Target.attachToTarget', targetId=target, flatten=True)['sessionId']
@@ -344,7 +385,7 @@ try:
     type_into('#password', password)
     click('#logIn')
     shot(session, '1-login.png')
-    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings, 'data': data_labels, 'respond': respond}
+    steps = {'walk': walk, 'queue': work_queue, 'queue-views': queue_views, 'roles': role_settings, 'data': data_labels, 'respond': respond, 'user': user_pages}
     if pages and pages[0] in steps:
         steps[pages[0]]()
     for number, page in enumerate(pages if not (pages and pages[0] in steps) else [], 2):
