@@ -113,6 +113,21 @@ def back():
     wait_loaded()
 
 
+def attach_and_download(name, text):
+    """A file of that text attached on the flow page by its upload form, then downloaded by its link in the list."""
+    path = os.path.join(downloads, name)
+    with open(path, 'w') as f:
+        f.write(text)
+    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#attachmentFile')['nodeId']
+    call('DOM.setFileInputFiles', S[0], nodeId=node, files=[path])
+    click('#uploadAttachment')
+    step('attachment-uploaded')
+    os.remove(path)
+    click('#attachments a')
+    time.sleep(2)
+    print('downloaded:', [(n, open(os.path.join(downloads, n)).read()) for n in os.listdir(downloads)])
+
+
 def walk():
     step('home')
     click_link('System views', '#menu')
@@ -132,17 +147,7 @@ def walk():
     step('task-responded')
     click_link('ViewFlow')
     step('flow')
-    path = os.path.join(downloads, 'note.txt')
-    with open(path, 'w') as f:
-        f.write('attached by the walk')
-    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#attachmentFile')['nodeId']
-    call('DOM.setFileInputFiles', S[0], nodeId=node, files=[path])
-    click('#uploadAttachment')
-    step('attachment-uploaded')
-    os.remove(path)
-    click('#attachments a')
-    time.sleep(2)
-    print('downloaded:', [(n, open(os.path.join(downloads, n)).read()) for n in os.listdir(downloads)])
+    attach_and_download('note.txt', 'attached by the walk')
     click_link('Back to the flow')
     step('flow-with-attachment')
     click_link('History', '#flowLinks')
@@ -353,17 +358,7 @@ def user_pages():
     step('task-responded')
     click_link('ViewFlow')
     step('flow')
-    path = os.path.join(downloads, 'user.txt')
-    with open(path, 'w') as f:
-        f.write('attached by the user')
-    node = call('DOM.querySelector', S[0], nodeId=call('DOM.getDocument', S[0])['root']['nodeId'], selector='#attachmentFile')['nodeId']
-    call('DOM.setFileInputFiles', S[0], nodeId=node, files=[path])
-    click('#uploadAttachment')
-    step('attachment-uploaded')
-    os.remove(path)
-    click('#attachments a')
-    time.sleep(2)
-    print('downloaded:', [(n, open(os.path.join(downloads, n)).read()) for n in os.listdir(downloads)])
+    attach_and_download('user.txt', 'attached by the user')
     click_link('Back to the flow')
     click_link('Start a flow', '#menu')
     click_at("document.querySelector('#templates a')")

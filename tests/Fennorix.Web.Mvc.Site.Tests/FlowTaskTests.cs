@@ -8,6 +8,17 @@ namespace Fennorix.Web.Mvc.Site.Tests
 {
     public class FlowTaskTests
     {
+        /// <summary>
+        /// The task page's form posted with the response given.
+        /// </summary>
+        private static HttpResponseMessage Respond(HttpClient browser, (string Template, string Version, string Flow, string Step, string StepTo) task, string response)
+        {
+            return browser.PostAsync("CustomForms/Flow/DisplayTask", new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                { "FlowId", task.Flow }, { "FlowStepId", task.Step }, { "FlowStepToId", task.StepTo }, { "VersionId", task.Version }, { "TaskResponse.Value", response }
+            })).Result;
+        }
+
         [Fact]
         public void ATaskRespondedThroughTheFlowFormConfirmsTheResponse()
         {
@@ -15,11 +26,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
             using (var browser = Portal.NewBrowser())
             {
                 Portal.LogOn(browser);
-                var respond = new FormUrlEncodedContent(new Dictionary<string, string>
-                {
-                    { "FlowId", task.Flow }, { "FlowStepId", task.Step }, { "FlowStepToId", task.StepTo }, { "VersionId", task.Version }, { "TaskResponse.Value", "Approved" }
-                });
-                var responded = browser.PostAsync("CustomForms/Flow/DisplayTask", respond).Result;
+                var responded = Respond(browser, task, "Approved");
 
                 Assert.Equal(HttpStatusCode.Redirect, responded.StatusCode);
                 Assert.Contains("DisplayConfirmationMessage", responded.Headers.Location.ToString());
@@ -63,11 +70,7 @@ namespace Fennorix.Web.Mvc.Site.Tests
             using (var browser = Portal.NewBrowser())
             {
                 Portal.LogOn(browser);
-                var respond = new FormUrlEncodedContent(new Dictionary<string, string>
-                {
-                    { "FlowId", task.Flow }, { "FlowStepId", task.Step }, { "FlowStepToId", task.StepTo }, { "VersionId", task.Version }, { "TaskResponse.Value", "" }
-                });
-                var responded = browser.PostAsync("CustomForms/Flow/DisplayTask", respond).Result;
+                var responded = Respond(browser, task, "");
 
                 Assert.Equal(HttpStatusCode.OK, responded.StatusCode);
                 Assert.Contains("class=\"error\">InvalidTaskResponse</p>", responded.Content.ReadAsStringAsync().Result);
