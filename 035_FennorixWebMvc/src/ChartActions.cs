@@ -22,6 +22,19 @@ namespace Fennorix.Web.Mvc
     /// </summary>
     public partial class ChartActions : FennorixActions
     {
+        /// <summary>
+        /// The message's chart type each graphic type of the form is stored as; a Funnel, which has none, is stored and read back as a clustered column.
+        /// </summary>
+        private static readonly Dictionary<GraphicTypeModel, GraphicChartType> GraphicTypes = new Dictionary<GraphicTypeModel, GraphicChartType>
+        {
+            { GraphicTypeModel.Bubble, GraphicChartType.Bubble }, { GraphicTypeModel.Doughnut, GraphicChartType.Doughnut2D },
+            { GraphicTypeModel.OverlaidArea, GraphicChartType.MSArea }, { GraphicTypeModel.ClusteredBar, GraphicChartType.MSBar2D },
+            { GraphicTypeModel.ClusteredColumn, GraphicChartType.MSColumn2D }, { GraphicTypeModel.Line, GraphicChartType.MSLine },
+            { GraphicTypeModel.Pie, GraphicChartType.Pie2D }, { GraphicTypeModel.Scatter, GraphicChartType.Scatter },
+            { GraphicTypeModel.StackedArea, GraphicChartType.StackedArea2D }, { GraphicTypeModel.StackedBar, GraphicChartType.StackedBar2D },
+            { GraphicTypeModel.StackedColumn, GraphicChartType.StackedColumn2D }
+        };
+
         public ChartActions()
         {
         }
@@ -171,7 +184,7 @@ namespace Fennorix.Web.Mvc
                 ParameterConditions = message.ParameterConditions ?? new List<ParameterCondition>(),
                 PageSize = message.PageSize,
                 PageButtonCount = message.PageButtonCount,
-                GraphicType = Enum.TryParse(message.GraphicType.ToString(), out GraphicTypeModel graphicType) ? graphicType : GraphicTypeModel.ClusteredColumn,
+                GraphicType = GraphicTypes.Where(t => t.Value == message.GraphicType).Select(t => (GraphicTypeModel?)t.Key).FirstOrDefault() ?? GraphicTypeModel.ClusteredColumn,
                 Measure = message.Measure,
                 Dimensions = message.Dimensions ?? new List<SeriesAppearance>(),
                 Aggregation = message.Aggregation
@@ -194,7 +207,7 @@ namespace Fennorix.Web.Mvc
                 ParameterConditions = chart.ParameterConditions,
                 PageSize = chart.PageSize,
                 PageButtonCount = chart.PageButtonCount,
-                GraphicType = Enum.TryParse(chart.GraphicType.ToString(), out GraphicChartType graphicType) ? graphicType : default(GraphicChartType),
+                GraphicType = GraphicTypes.TryGetValue(chart.GraphicType, out GraphicChartType graphicType) ? graphicType : GraphicChartType.MSColumn2D,
                 Measure = chart.Measure,
                 Dimensions = chart.Dimensions,
                 Aggregation = chart.Aggregation

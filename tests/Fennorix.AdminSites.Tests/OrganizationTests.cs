@@ -164,21 +164,32 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        /// <summary>
+        /// A node brought in with a directory link, as the directory synchronization brings nodes in, and made a work queue: its
+        /// properties saved with its page's form keep it a work queue and keep its link.
+        /// </summary>
         [Fact]
-        public void AWorkQueuesPropertiesSavedWithItsPagesFormKeepItAWorkQueue()
+        public void AWorkQueuesPropertiesSavedWithItsPagesFormKeepItAWorkQueueAndItsDirectoryLink()
         {
             var url = Sites.OrganizationUrl;
             var name = "Claims " + Guid.NewGuid().ToString("N");
             using (var browser = AdminPagesTests.LoggedOn(url))
             {
-                var nodeId = CreateNode(browser, url, name);
+                var parent = CreateNode(browser, url, "Imports " + Guid.NewGuid().ToString("N"));
+                var file = new MultipartFormDataContent
+                {
+                    { new StringContent(parent), "parentId" },
+                    { new StringContent("{\"Node\":{\"SubNodes\":[{\"Name\":\"" + name + "\",\"LdapPath\":\"OU=Sales,DC=example,DC=org\"}]}}"), "file", "organization.json" }
+                };
+                Assert.Contains("\"result\":\"OK\"", browser.PostAsync(url + "OrganizationNode/Import", file).Result.Content.ReadAsStringAsync().Result);
+                var nodeId = Regex.Match(browser.GetStringAsync(url + "OrganizationNode/GetOrganizationNodeTree?nodeId=" + parent).Result, "\"NodeId\":\"([^\"]+)\",\"ParentNodeId\":\"" + parent).Groups[1].Value;
                 AdminPagesTests.Json(browser, url + "OrganizationNode/SaveWorkQueueConfiguration", "{\"workQueueConfiguration\":{\"NodeId\":\"" + nodeId + "\"}}");
                 var page = browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + nodeId).Result;
                 var form = Regex.Match(page, "<form id=\"nodeProperties\".*?</form>", RegexOptions.Singleline).Value;
                 var fields = Regex.Matches(form, "name=\"([^\"]+)\" value=\"([^\"]*)\"").Cast<Match>().SelectMany(m => new[] { m.Groups[1].Value, m.Groups[2].Value }).ToArray();
 
                 Assert.Contains("\"result\":\"OK\"", AdminPagesTests.Post(browser, url + "OrganizationNode/SaveOrganizationNodeConfiguration", fields));
-                Assert.Matches("\"Name\":\"" + name + "\"[^}]*\"IsWorkQueue\":true", browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result);
+                Assert.Matches("\"Name\":\"" + name + "\"[^}]*\"IsWorkQueue\":true,\"LdapPath\":\"OU=Sales,DC=example,DC=org\"", browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result);
             }
         }
 

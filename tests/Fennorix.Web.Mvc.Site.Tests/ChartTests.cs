@@ -27,19 +27,23 @@ namespace Fennorix.Web.Mvc.Site.Tests
             }
         }
 
+        /// <summary>
+        /// The chart is saved as a Pie; its edit page reads the Pie back (stored under the message's own name of the type).
+        /// </summary>
         [Fact]
-        public void AChartSavedInTheEditorIsListedInItsPackage()
+        public void AChartSavedInTheEditorIsListedInItsPackageWithItsGraphicType()
         {
             string name = "Versions " + System.Guid.NewGuid().ToString("N");
             using (var browser = Portal.NewBrowser())
             {
                 Portal.LogOn(browser);
-                var chart = "{\"Name\":\"" + name + "\",\"ChartType\":\"TaskTypeSummary\",\"PackageId\":\"" + Database.RootPackageId + "\",\"Aggregation\":\"Distinct\",\"GraphicType\":\"ClusteredColumn\","
+                var chart = "{\"Name\":\"" + name + "\",\"ChartType\":\"TaskTypeSummary\",\"PackageId\":\"" + Database.RootPackageId + "\",\"Aggregation\":\"Distinct\",\"GraphicType\":\"Pie\","
                     + "\"Measure\":{\"Id\":\"TemplateVersionId\",\"Name\":\"Versions\"},\"Dimensions\":[{\"Id\":\"TemplateName\",\"Name\":\"Template\"}],\"Columns\":[{\"Id\":\"TemplateName\"},{\"Id\":\"TemplateVersionId\"}]}";
                 var saved = JObject.Parse(browser.PostAsync("Chart/Edit", new StringContent(chart, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result);
+                var listed = ((JArray)JObject.Parse(browser.GetStringAsync("Chart/GetAll?packageId=" + Database.RootPackageId).Result)["Data"]).Single(c => (string)c["Name"] == name);
 
                 Assert.Equal("OK", (string)saved["Result"]);
-                Assert.Contains(name, browser.GetStringAsync("Chart/GetAll?packageId=" + Database.RootPackageId).Result);
+                Assert.Contains("<option selected=\"selected\">Pie</option>", browser.GetStringAsync("Chart/Edit?isPersonal=false&chartId=" + listed["Id"]).Result);
             }
         }
     }

@@ -18,6 +18,7 @@ namespace Fennorix.GARVAVIK.Mvc.Models
         public string Description { get; set; }
         public bool Enabled { get; set; } = true;
         public bool IsWorkQueue { get; set; }
+        public string LdapPath { get; set; }
         public List<SecurityMemberModel> Managers { get; set; } = new List<SecurityMemberModel>();
         public WorkQueueConfigurationModel WorkQueueConfiguration { get; set; }
     }
