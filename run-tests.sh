@@ -24,7 +24,7 @@ rm -f /tmp/fennorix-stuck.out
     PGPASSWORD=fennorix psql -h 127.0.0.1 -U fennorix -d fennorix -Atc "SELECT pid, state, wait_event_type,
       left(query, 80) FROM pg_stat_activity WHERE state <> 'idle' AND pid <> pg_backend_pid()"
     echo "The test it stopped in:"; grep "\[STARTING\]" /tmp/fennorix-tests.out | tail -1
-  } > /tmp/fennorix-stuck.out 2>&1; kill -9 "$m" ) & watchdog=$!
+  } > /tmp/fennorix-stuck.out 2>&1; kill -9 "$m" ) 2>/dev/null & watchdog=$!
 "${display[@]}" mono "${packages%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/*/bin/Debug/*.Tests.dll \
   -noshadow -parallel none -verbose | tee /tmp/fennorix-tests.out | grep -v "\] Time: \|\[STARTING\]" || status=$?
 pkill -P $watchdog sleep || true
