@@ -43,12 +43,7 @@ namespace Fennorix.AdminSites.Tests
             {
                 Post(browser, url + "Home/Login", new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } });
                 var node = CreateNode(browser, url, "Imports " + Guid.NewGuid().ToString("N"));
-                var file = new MultipartFormDataContent
-                {
-                    { new StringContent(node), "parentId" },
-                    { new StringContent("{\"Node\":{\"Users\":[{\"Name\":\"" + name + "\",\"LoginName\":\"" + name.Replace(' ', '.') + "\",\"Enabled\":true}]}}"), "file", "organization.json" }
-                };
-                Assert.Contains("\"result\":\"OK\"", browser.PostAsync(url + "OrganizationNode/Import", file).Result.Content.ReadAsStringAsync().Result);
+                Import(browser, url, node, "{\"Node\":{\"Users\":[{\"Name\":\"" + name + "\",\"LoginName\":\"" + name.Replace(' ', '.') + "\",\"Enabled\":true}]}}");
 
                 Assert.Contains("\"Name\":\"" + name + "\"", browser.GetStringAsync(url + "OrganizationNode/GetMembers?nodeId=" + node).Result);
             }
@@ -176,12 +171,7 @@ namespace Fennorix.AdminSites.Tests
             using (var browser = AdminPagesTests.LoggedOn(url))
             {
                 var parent = CreateNode(browser, url, "Imports " + Guid.NewGuid().ToString("N"));
-                var file = new MultipartFormDataContent
-                {
-                    { new StringContent(parent), "parentId" },
-                    { new StringContent("{\"Node\":{\"SubNodes\":[{\"Name\":\"" + name + "\",\"LdapPath\":\"OU=Sales,DC=example,DC=org\"}]}}"), "file", "organization.json" }
-                };
-                Assert.Contains("\"result\":\"OK\"", browser.PostAsync(url + "OrganizationNode/Import", file).Result.Content.ReadAsStringAsync().Result);
+                Import(browser, url, parent, "{\"Node\":{\"SubNodes\":[{\"Name\":\"" + name + "\",\"LdapPath\":\"OU=Sales,DC=example,DC=org\"}]}}");
                 var nodeId = Regex.Match(browser.GetStringAsync(url + "OrganizationNode/GetOrganizationNodeTree?nodeId=" + parent).Result, "\"NodeId\":\"([^\"]+)\",\"ParentNodeId\":\"" + parent).Groups[1].Value;
                 AdminPagesTests.Json(browser, url + "OrganizationNode/SaveWorkQueueConfiguration", "{\"workQueueConfiguration\":{\"NodeId\":\"" + nodeId + "\"}}");
                 var page = browser.GetStringAsync(url + "OrganizationNode/ShowOrganizationNodeProperties?nodeId=" + nodeId).Result;
@@ -198,6 +188,15 @@ namespace Fennorix.AdminSites.Tests
             var created = Post(browser, url + "OrganizationNode/Create", new Dictionary<string, string> { { "parentId", "11111111-1111-1111-1111-111111111111" }, { "name", name } }).Content.ReadAsStringAsync().Result;
             Assert.Contains("\"result\":\"OK\"", created);
             return created.Substring(created.IndexOf("\"nodeId\":\"") + 10, 36);
+        }
+
+        /// <summary>
+        /// An organization file of the given JSON imported under the node by the site's Import.
+        /// </summary>
+        private static void Import(HttpClient browser, string url, string parentId, string json)
+        {
+            var file = new MultipartFormDataContent { { new StringContent(parentId), "parentId" }, { new StringContent(json), "file", "organization.json" } };
+            Assert.Contains("\"result\":\"OK\"", browser.PostAsync(url + "OrganizationNode/Import", file).Result.Content.ReadAsStringAsync().Result);
         }
 
         private static HttpResponseMessage Post(HttpClient browser, string url, Dictionary<string, string> form)
