@@ -33,10 +33,16 @@ namespace Fennorix.Client.SecurityServices.BusinessLayer
                     securityRoleMessage.SecurityOperations.AddSecurityOperationsRow(operationRow);
                 }
 
-                // Delete is called only after the row and its children are added, so the row stays
-                // in the message marked as deleted rather than being dropped as a never-added row.
+                // Delete is called only after the row and its children are added and accepted, so the row stays
+                // in the message marked as deleted rather than being dropped as a newly added row.
                 if (securityRole.DeleteInBackend)
                 {
+                    foreach (var childRow in roleRow.GetSecurityOperationsRows())
+                    {
+                        childRow.AcceptChanges();
+                    }
+
+                    roleRow.AcceptChanges();
                     roleRow.Delete();
                 }
             }
