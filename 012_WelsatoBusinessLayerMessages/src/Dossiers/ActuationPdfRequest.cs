@@ -17,9 +17,12 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
 
 
         /// <summary>
-        /// No parameterless constructor, and neither the base class nor this one has one, so
-        /// XmlSerializer cannot rebuild this message from XML.
+        /// Parameterless constructor required by XmlSerializer to rebuild this type.
         /// </summary>
+        public ActuationPdfRequest()
+        {
+        }
+
         public ActuationPdfRequest(Guid actuationId, Boolean removeWatermarks) : base(actuationId)
         {
             // Repeats the assignment already made by the base constructor; the result is the same.

@@ -20,8 +20,12 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
         #endregion Members
 
         /// <summary>
-        /// The only constructor, so every derived request must pass an actuation id.
+        /// Parameterless constructor required by XmlSerializer to rebuild this type.
         /// </summary>
+        public ActuationRequest()
+        {
+        }
+
         public ActuationRequest(Guid actuationId)
         {
             this._ActuationId = actuationId;

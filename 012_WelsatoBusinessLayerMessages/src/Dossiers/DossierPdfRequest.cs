@@ -10,6 +10,13 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
    public class DossierPdfRequest : DossierRequest
    {
       /// <summary>
+      /// Parameterless constructor required by XmlSerializer to rebuild this type.
+      /// </summary>
+      public DossierPdfRequest()
+      {
+      }
+
+      /// <summary>
       /// Sets the protected base field directly. The base default constructor runs first, so
       /// DossierParents starts empty.
       /// </summary>

@@ -15,6 +15,13 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
         private List<Guid> _DossiersToUnfuse;
 
         /// <summary>
+        /// Parameterless constructor required by XmlSerializer to rebuild this type.
+        /// </summary>
+        public DossierUnfuseRequest()
+        {
+        }
+
+        /// <summary>
         /// Stores the caller's list reference as is, without copying it.
         /// </summary>
         public DossierUnfuseRequest(Guid dossierFuserId, List<Guid> dossiersToUnfuse) : base()

@@ -16,8 +16,14 @@ namespace Welsato.BusinessLayer.Messages.Dossiers
         private Guid _ActuationTemplateVersionId;
 
         /// <summary>
-        /// Only a parameterised constructor is declared, so the class has no parameterless
-        /// constructor. XmlSerializer requires one, so it cannot rebuild this type as declared.
+        /// Parameterless constructor required by XmlSerializer to rebuild this type.
+        /// </summary>
+        public NewActuationRequest()
+        {
+        }
+
+        /// <summary>
+        /// Creates the request for the given case file, template and template version.
         /// </summary>
         public NewActuationRequest(Guid dossierId, Guid actuationTemplateId, Guid actuationTemplateVersionId)
         {
