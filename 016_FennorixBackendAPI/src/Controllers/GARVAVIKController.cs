@@ -136,13 +136,13 @@ namespace Fennorix.Backend.API.Controllers
         }
 
         /// <summary>
-        /// Cached for 60 seconds without TenantCacheKeyGenerator, so the cache key does not carry
-        /// the tenant. The result depends on the caller's own rights on the node, so changes to
-        /// those rights can take up to 60 seconds to appear here.
+        /// Cached for 60 seconds on the client only, with no server copy, because the result
+        /// depends on the caller's own rights on the node. Changes to those rights can take up to
+        /// 60 seconds to appear here.
         /// </summary>
         [HttpGet]
         [Session(ToolOperation.Read)]
-        [WebApi.OutputCache.V2.CacheOutput(ClientTimeSpan = 60, ServerTimeSpan = 60)]
+        [WebApi.OutputCache.V2.CacheOutput(ClientTimeSpan = 60, ServerTimeSpan = 0)]
         public List<string> GetMyOrganizationNodeSecurityDescriptor(System.Guid nodeId)
         {
             var action = new SecurityAction(this.ActionId);
