@@ -68,7 +68,7 @@ namespace Fennorix.BPM.Mvc.Helpers
                 var buttonTag = new TagBuilder("a");
                 buttonTag.AddCssClass("tag-add-button");
                 buttonTag.Attributes["href"] = "#newTag";
-                buttonTag.Attributes["onclick"] = "return typed Js.Parser.TagExtensions.AddEditorTag(this);";
+                buttonTag.Attributes["onclick"] = "return Js.Parser.TagExtensions.AddEditorTag(this);";
                 buttonTag.Attributes["data-title"] = Resources.AddTag;
 
                 var iconTag = new TagBuilder("i");
