@@ -8,7 +8,7 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
 {
     /// <summary>
     /// Holds typed tokens for a tag-style property. Tokens is only populated through AddToken and
-    /// AddTokensFromTagList, and both assume the list already exists.
+    /// AddTokensFromTagList, and both create the list if it does not exist yet.
     /// </summary>
     public class TokenizerPropertyModel : BPMPropertyModel
     {
@@ -29,6 +29,7 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
 
         public void AddToken(Token token)
         {
+            if (Tokens == null) Tokens = new List<Token>();
             Tokens.Add(token);
         }
 
@@ -36,6 +37,7 @@ namespace Fennorix.BPM.Mvc.Models.CustomProperties
         {
             // A null or empty tag list adds nothing rather than failing.
             if (string.IsNullOrEmpty(tags)) return;
+            if (Tokens == null) Tokens = new List<Token>();
 
             // Empty entries are dropped, so "a,,b" yields two tokens. Entries are not trimmed, so
             // " a" keeps its leading space.
