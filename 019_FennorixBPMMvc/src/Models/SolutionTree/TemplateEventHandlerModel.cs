@@ -156,7 +156,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
             parameterMappings = new List<IntegrationParameterMapping>();
             // The loop stops at the first sibling not named ParameterMapping, so any other element
             // ends the mapping list. With no mappings, the list comes back empty, never null.
-            while (codeReader.Read() && codeReader.Name == "ParameterMapping")
+            while (codeReader.Name == "ParameterMapping")
             {
                 codeReader.Read();
                 var integrationParameterId = new Guid(codeReader.ReadElementString());
@@ -171,6 +171,7 @@ namespace Fennorix.BPM.Mvc.Models.SolutionTree
                 // a mapping matters.
                 var value = codeReader.ReadElementString();
                 parameterMappings.Add(new IntegrationParameterMapping(integrationParameterId, operationParameterId, value));
+                codeReader.Read();
             }
         }
 
