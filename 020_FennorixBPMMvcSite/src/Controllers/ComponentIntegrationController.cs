@@ -723,7 +723,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             dbConfig = dbConfig ?? (this.Get("dbConfig") != null
                 ? ControllersHelper.Deserialize<DatabaseConnectionPropertiesModel>(this, "dbConfig")
                 : null);
-            DataTable columns = DBDataSourceActions.Instance.ExecuteQuery(dbConfig.Provider, dbConfig.DecryptedConnectionString, dbConfig.Database, @"SELECT Table_Name = OBJECT_NAME(c.OBJECT_ID), Field_Name = c.name, Field_Type = TYPE_NAME(system_type_id), c.max_length, c.precision FROM sys.columns AS c WHERE c.OBJECT_ID = OBJECT_ID(N'AdventureWorks2016.Person.CountryRegion')").Tables[0];
+            DataTable columns = DBDataSourceActions.Instance.ExecuteQuery(dbConfig.Provider, dbConfig.DecryptedConnectionString, dbConfig.Database, @"SELECT Table_Name = OBJECT_NAME(c.OBJECT_ID), Field_Name = c.name, Field_Type = TYPE_NAME(system_type_id), c.max_length, c.precision FROM sys.columns AS c").Tables[0];
             List<ColumnViewModel> cols = new List<ColumnViewModel>();
             DataRow[] rows = columns.Select("Table_Name='" + tableName?.Replace("'", "''") + "'", "Field_Name ASC");
             foreach (DataRow c in rows)
@@ -814,7 +814,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             }
 
             outputParameters.Clear();
-            foreach (var key in queryResult.Rows.FirstOrDefault())
+            foreach (var key in queryResult.Rows.Take(1).SelectMany(r => r))
             {
                 var value = parameters == null || !parameters.ContainsKey(i.ToString()) ? string.Empty : parameters[i.ToString()];
                 outputParameters.Add(key.Key, value);
@@ -861,7 +861,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             QueryResultModel resultQuery = RestWSDataSourceActions.Instance.TestRestWSQuery(connectionProperties.Url, connectionProperties.UseNetworkCredentials, connectionProperties.UserName, connectionProperties.DecryptedPassword, columnMappings ?? new List<PropertyToColumnMapping>(), inputObject, method, (HttpMethod)Enum.Parse(typeof(HttpMethod), httpMethod), headers);
             Dictionary<string, string> outputParameters = new Dictionary<string, string>();
 
-            foreach (var col in resultQuery.Rows.First())
+            foreach (var col in resultQuery.Rows.Take(1).SelectMany(r => r))
             {
                 if (col.Key.Where(c => c == '.').Count() < 3)
                 {
@@ -891,7 +891,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             }
 
             outputParameters.Clear();
-            foreach (var key in queryResult.Rows.FirstOrDefault())
+            foreach (var key in queryResult.Rows.Take(1).SelectMany(r => r))
             {
                 var value = parameters == null || !parameters.ContainsKey(i.ToString()) ? string.Empty : parameters[i.ToString()];
                 outputParameters.Add(key.Key, value);

@@ -26,8 +26,8 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
 
             AddHeaderProperty(Resources.QueryResult, ItemScope.GeneralInfo);
             var table = BPMPropertiesHelper.CreateTableProperty(Constants.PropertyName.QueryResult, string.Empty, Constants.GroupName.GeneralInfo, 0, ItemScope.GeneralInfo);
-            // Rows must be a non-empty List of string-to-object dictionaries: the cast throws for
-            // any other type, and First throws when there are no rows.
+            // Rows must be a List of string-to-object dictionaries: the cast throws for any other
+            // type. No rows give no columns.
             table.Columns = CreateColumnsFromFirstRow((List<Dictionary<string, object>>)model.Rows);
             table.DataList = model.Rows;
             // More than three columns switch the table to card view with a fixed header and turn
@@ -48,7 +48,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
 
         private List<ColumnModel> CreateColumnsFromFirstRow(List<Dictionary<string, object>> rows)
         {
-            var first = rows.First();
+            var first = rows.Take(1).SelectMany(r => r);
             // Keys with fewer than three dots get the default formatter; keys such as "a.b.c.d",
             // with three or more dots, are hidden.
             return first.Select(p => new ColumnModel { Field = p.Key, Formatter = p.Key.Count(d => d == '.') < 3 ? BPMPropertiesHelper.FormatterDefault : BPMPropertiesHelper.Hidden, Title = p.Key }).ToList();
