@@ -47,7 +47,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         public async Task<ActionResult> StepConfiguration()
         {
             var templateStepModel = ControllersHelper.Deserialize<StepConfigurationViewModel>(
-                this, "templateStepModel", TypeNameHandling.Auto);
+                this, "templateStepModel", TypeNameHandling.None);
 
             // A stored step listed without its BPMN element type is known by its class.
             var stepTypes = (templateStepModel.StepType == null ? BackendActions.GetStepClass(templateStepModel.TemplateStep.TemplateStepClassId) : null) ??
@@ -56,9 +56,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 
             var model = Activator.CreateInstance(Type.GetType(stepTypes.StepConfigTypeName + "," + stepTypes.StepConfigAssemblyName)) as StepConfigBaseModel;
 
-            var connectionIdsDic = GetConnectionDictionary(templateStepModel.IncomingConnections, templateStepModel.TemplateStep.TemplateId, templateStepModel.TemplateStep.VersionId)
-                .Concat(GetConnectionDictionary(templateStepModel.OutgoingConnections, templateStepModel.TemplateStep.TemplateId, templateStepModel.TemplateStep.VersionId))
-                .ToDictionary(x => x.Key, x => x.Value);
+            var connectionIdsDic = GetConnectionDictionary(templateStepModel.IncomingConnections.Concat(templateStepModel.OutgoingConnections).ToList(), templateStepModel.TemplateStep.TemplateId, templateStepModel.TemplateStep.VersionId);
             if (stepTypes.TemplateStepClassId == templateStepModel.TemplateStep.TemplateStepClassId)
             {
                 model.LoadConfiguration(templateStepModel.TemplateStep, templateStepModel.IncomingConnections, templateStepModel.OutgoingConnections);
@@ -140,9 +138,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 
             model.TemplateStepId.Value = !string.IsNullOrEmpty(newStepModel.NewId) ? newStepModel.NewId : Guid.NewGuid().ToString();
 
-            var connectionIdsDic = GetConnectionDictionary(newStepModel.IncomingConnections, newStepModel.TemplateId, newStepModel.TemplateVersionId)
-                .Concat(GetConnectionDictionary(newStepModel.OutgoingConnections, newStepModel.TemplateId, newStepModel.TemplateVersionId))
-                .ToDictionary(x => x.Key, x => x.Value);
+            var connectionIdsDic = GetConnectionDictionary(newStepModel.IncomingConnections.Concat(newStepModel.OutgoingConnections).ToList(), newStepModel.TemplateId, newStepModel.TemplateVersionId);
 
             model.LoadDefaultConfiguration(
                 newStepModel.TemplateId, newStepModel.TemplateVersionId,
@@ -188,7 +184,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
                 namespacePrefix = "Fennorix.SubProcess";
                 designAssemblyName = "Fennorix.SubProcess.PlugIn";
             }
-            var designsKlasa = Activator.CreateInstance(Type.GetType(namespacePrefix + assemblyName+ designAssemblyName + "," + namespacePrefix)) as StepConfigBase;
+            var designsKlasa = Activator.CreateInstance(Type.GetType(namespacePrefix + assemblyName + "," + designAssemblyName)) as StepConfigBase;
             
             var templateStepModel = new TemplateStepModel(templateId,templateVersionId,templateStepId,templateStepClassId)
             {
@@ -268,7 +264,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         public ActionResult TaskTimedActions(Guid templateVersionId, PanelType panelType)
         {
             var data = ControllersHelper.Deserialize<TimedActionInfoModel>(
-                this, "model", TypeNameHandling.Auto);
+                this, "model", TypeNameHandling.None);
 
             var viewModel =
                 (data == null)
