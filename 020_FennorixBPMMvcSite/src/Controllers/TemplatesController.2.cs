@@ -276,13 +276,13 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             {
                 // Graph info is fetched only when the posted model has no start form config.
                 var templateGraphInfo = await this.PackageActions.GetTemplateVersionGraphInfo(templateVersionModel.TemplateId, templateVersionModel.Id);
-                templateVersionModel.FlowFormConfig = templateGraphInfo.FlowEditFormConfig;
+                templateVersionModel.FlowFormConfig = templateGraphInfo.FlowFormConfig;
                 if (templateVersionModel.FlowEditFormConfig == null)
                 {
-                    templateVersionModel.FlowEditFormConfig = templateGraphInfo.FlowFormConfig;
+                    templateVersionModel.FlowEditFormConfig = templateGraphInfo.FlowEditFormConfig;
                 }
             }
-            var panel = new FlowFormPanel(templateVersionModel, true);
+            var panel = new FlowFormPanel(templateVersionModel, false);
 
             // The checkout status is taken from the posted model, so read-only mode follows what
             // the client sent.
@@ -308,10 +308,10 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             if (templateVersionModel.FlowFormConfig == null)
             {
                 var templateGraphInfo = await this.PackageActions.GetTemplateVersionGraphInfo(templateVersionModel.TemplateId, templateVersionModel.Id);
-                templateVersionModel.FlowFormConfig = templateGraphInfo.FlowEditFormConfig;
+                templateVersionModel.FlowFormConfig = templateGraphInfo.FlowFormConfig;
                 if (templateVersionModel.FlowEditFormConfig == null)
                 {
-                    templateVersionModel.FlowEditFormConfig = templateGraphInfo.FlowFormConfig;
+                    templateVersionModel.FlowEditFormConfig = templateGraphInfo.FlowEditFormConfig;
                 }
             }
             var panel = new FlowFormPanel(templateVersionModel, true);
@@ -346,7 +346,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             {
                 panel.SetReadOnlyMode();
             }
-            return PartialView(Views.Templates.TemplateFlowFormPanel, panel);
+            return PartialView(Views.Templates.TemplateFlowEventHandlersPanel, panel);
         }
 
         /// <summary>
