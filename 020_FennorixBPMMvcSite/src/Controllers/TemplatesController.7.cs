@@ -47,9 +47,9 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             var cancellationToken = LinkCancellationAndDisconnectedToken(canToken);
             var package = await PackageActions.GetPackageTempModel(packageId, itemId, subItemId, cancellationToken);
 
-            // A package is editable only while some checkout exists; with no checkout status the
+            // A package is editable only while the current user holds its checkout; otherwise the
             // worklet list is shown read-only.
-            var packageIsReadOnly = package.CheckoutStatus == CheckoutStatus.None;
+            var packageIsReadOnly = !await PackageActions.IsPackageCheckedOutByUser(package.Id);
             return PartialView(_emptyView, new TemplateWorkletListTab(package.Worklets, package.Id, packageIsReadOnly, package));
         }
 
