@@ -599,7 +599,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
                 JsGlobal.Layout, typeof(RepeatDirection), Qframework.Common.Properties.Resources.ResourceManager,
                 uid++, ItemScope.Form);
 
-            CreateExtendedProperty(orientationValue, string.Empty, JsGlobal.KeyBpmReadonlyProperty, JsGlobal.StringTrue, Resources.RepeatDirectionDescription);
+            CreateExtendedProperty(orientationValue, JsGlobal.KeyBpmReadonlyProperty, JsGlobal.StringTrue, JsGlobal.RepeatDirection, Resources.RepeatDirectionDescription);
 
             if (node != null)
             {
