@@ -108,7 +108,7 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
                 position: index++,
                 scope: ItemScope.Edit,
                 mandatory: false,
-                readOnly: true,
+                readOnly: false,
                 subcomponent: templateRoleRuleSelector,
                 disabled: false,
                 useCamelCase: true,
