@@ -36,9 +36,9 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Tabs
             table.CustomActions = this.GetTableActions(isReadonly);
             table.ShowCheckBoxInHeader = true;
             table.EnableDoubleClickForDefaultAction = true;
-            // Double-click fires the edit handler name even when the table is read-only, where the
-            // row action is registered under the view name instead.
-            table.EventForCallingDefaultAction = "OnCustomActionClickEditElement";
+            // Double-click fires the handler the row action is registered under: the view name when
+            // the table is read-only, the edit name otherwise.
+            table.EventForCallingDefaultAction = isReadonly ? "OnCustomActionClickViewElement" : "OnCustomActionClickEditElement";
             // Sorting by Name needs a "Name" column in GetTableColumns, which both subclasses
             // provide.
             table.SortName = "Name";
