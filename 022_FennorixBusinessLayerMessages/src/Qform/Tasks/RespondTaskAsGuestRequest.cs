@@ -2,6 +2,7 @@ using Fennorix.BusinessLayer.Messages.Flows;
 using Fennorix.BusinessLayer.Messages.Interfaces;
 using Qframework.Common.Security;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Fennorix.BusinessLayer.Messages.Qform.Tasks
@@ -28,7 +29,7 @@ namespace Fennorix.BusinessLayer.Messages.Qform.Tasks
             return new GuestTaskMessage
             {
                 FlowId = this.FlowId,
-                Attachments = this.Attachments.Select(e => (Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase)e).ToList(),
+                Attachments = this.Attachments?.Select(e => (Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase)e).ToList() ?? new List<Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase>(),
                 FlowComment = this.Comment,
                 FlowStepId = this.FlowStepId,
                 FlowStepToId = this.FlowStepToId,
