@@ -38,7 +38,7 @@ namespace Fennorix.BusinessLayer.Messages.Qform.Tasks
             return new TaskMessage
             {
                 FlowId = this.FlowId,
-                Attachments = this.Attachments.Select(e => (Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase)e).ToList(),
+                Attachments = (this.Attachments ?? Enumerable.Empty<AttachmentMessage>()).Select(e => (Qframework.BusinessLayer.Messages.Interaction.AttachmentMessageBase)e).ToList(),
                 FlowComment = this.Comment,
                 FlowStepId = this.FlowStepId,
                 FlowStepToId = this.FlowStepToId,
