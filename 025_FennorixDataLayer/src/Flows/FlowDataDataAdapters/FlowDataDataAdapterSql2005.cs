@@ -77,7 +77,7 @@ namespace Fennorix.DataLayer.Flows.FlowDataDataAdapters
                     " WITH FlowData_CTE (Id, FlowId, TemplateDataId, TavXml, LastValue, ValueRank)" +
                     " AS" +
                     " (SELECT FD.Id, FD.FlowId, FD.TemplateDataId, FD.TavXml, CONVERT(DATETIME,TAV.value('.','VARCHAR(50)')) AS LastValue" +
-                    " , ROW_NUMBER() OVER (PARTITION BY TD.TemplateDataId ORDER BY TD.TemplateDataId) AS ValueRank" +
+                    " , ROW_NUMBER() OVER (PARTITION BY FD.TemplateDataId ORDER BY CONVERT(DATETIME,TAV.value('.','VARCHAR(50)')) DESC) AS ValueRank" +
                     " FROM [Flow.Data] FD INNER JOIN [Template.Data] TD on FD.TemplateDataId = TD.Id" +
                     " CROSS APPLY FD.TavXml.nodes('//t[@d=213]') AS TavList(TAV)" +
                     " WHERE FlowId = @flowId AND FD.TenantId = @tenantId" +
@@ -146,7 +146,7 @@ namespace Fennorix.DataLayer.Flows.FlowDataDataAdapters
                             ", F.Name, T.Name, TD.TavXml" +
                             " FROM [Flow.Data] TD" +
                             " INNER JOIN [Flow] F ON F.Id = TD.FlowId INNER JOIN [Template.Data] T ON T.Id = TD.TemplateDataId" +
-                            " WHERE TenantId = " + string.Format("'{0}'", TenantId) +
+                            " WHERE TD.TenantId = " + string.Format("'{0}'", TenantId) +
                             " AND TD.Deleted = 0" +
                             " AND FlowId = " + string.Format("'{0}'", flow.Id) +
                             " AND TD.Id = " + "'" + flowData.Id.ToString() + "'",
