@@ -12,8 +12,8 @@ namespace Fennorix.DataLayer.Statistics
         protected override string GetDateDifferenceAggregationInMinutes(string aggregationType, string lowerDate, string greaterDate)
         {
             // The gap is taken in seconds, added to a fixed base date, then measured in minutes
-            // back from that same base; dates become quoted literals.
-            return aggregationType + "(mi,dateadd(s,DATEDIFF(s,'" + lowerDate + "','" + greaterDate + "'),'2000-1-1'),'2000-1-1')";
+            // back from that same base; the date expressions are used as given.
+            return aggregationType + "(DATEDIFF(mi,'2000-1-1',dateadd(s,DATEDIFF(s," + lowerDate + "," + greaterDate + "),'2000-1-1')))";
         }
     }
 }
