@@ -32,7 +32,7 @@ namespace Fennorix.DataLayer.Storage {
 
                 await m_client.PutObjectAsync(new PutObjectRequest {
                     BucketName = m_bucketName,
-                    Key = Path(flowAttachment),
+                    Key = PathVersion(flowAttachment),
                     InputStream = stream
                 });
             }
@@ -69,8 +69,8 @@ namespace Fennorix.DataLayer.Storage {
         }
 
         /// <summary>
-        /// Removes every object whose key begins with the attachment's base path: the base object,
-        /// all versions and their checkouts.
+        /// Removes every object whose key begins with the attachment's base path: all versions and
+        /// their checkouts.
         /// </summary>
         public async Task Delete(FlowAttachment flowAttachment) {
 
@@ -180,7 +180,7 @@ namespace Fennorix.DataLayer.Storage {
 
                 await m_client.PutObjectAsync(new PutObjectRequest {
                     BucketName = m_bucketName,
-                    Key = Path(flowAttachment),
+                    Key = PathVersion(flowAttachment),
                     InputStream = stream
                 });
             }
