@@ -148,7 +148,7 @@ namespace Fennorix.DataLayer.Templates.TemplateTrayViewDataAdapters
 						ON [SchemeView].SchemeId = [SchemeShareView].SchemeId 
 						AND [SchemeView].TenantId = [SchemeShareView].TenantId AND ([SchemeShareView].RoleId IN ";
 
-			string roles = new DistinctCollection<string>(userRoles.ConvertAll(s => s.ToString()))
+			string roles = new DistinctCollection<string>(userRoles.ConvertAll(s => "'" + s.ToString() + "'"))
 					.Join(",");
 
 			// The IN list is built from the distinct role ids; an empty role list yields "()".
@@ -156,7 +156,7 @@ namespace Fennorix.DataLayer.Templates.TemplateTrayViewDataAdapters
 
 			for (int i = 0; i < substitutedRoles.Count; i++)
 			{ 
-				roles = new DistinctCollection<string>(substitutedRoles[i].ConvertAll(s => s.ToString())).Join(",");
+				roles = new DistinctCollection<string>(substitutedRoles[i].ConvertAll(s => "'" + s.ToString() + "'")).Join(",");
 
 				query = query + 
 				                           @" OR [SchemeShareView].RoleId IN " + 
