@@ -59,6 +59,21 @@ namespace Fennorix.Integrations.Atlassian.Jira
         #region Private GET,POST, PUT and DELETE Async method (used to call jira cloud api)
 
         /// <summary>
+        /// Reads an error reply body. Returns null when the body is empty or not JSON.
+        /// </summary>
+        private static JiraErrorResponse ParseErrorResponse(string responseContent)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// This method is used to call the Jira cloud API's for GET.
         /// </summary>
         /// <param name="path">request path</param>
@@ -88,7 +103,11 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
+                if (jsonResponse == null)
+                {
+                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
+                }
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 // The message lists ErrorMessages one per line, then one "key: value" line per
@@ -134,7 +153,11 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
+                if (jsonResponse == null)
+                {
+                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
+                }
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
@@ -172,7 +195,11 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
+                if (jsonResponse == null)
+                {
+                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
+                }
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
@@ -210,7 +237,11 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
+                if (jsonResponse == null)
+                {
+                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
+                }
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
@@ -244,7 +275,11 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
+                if (jsonResponse == null)
+                {
+                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
+                }
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
