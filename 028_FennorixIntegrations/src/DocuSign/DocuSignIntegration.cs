@@ -342,10 +342,13 @@ namespace Fennorix.Integrations.DocuSign
 
         private void RemoveEmptyValues(EnvelopeInformation envelopeInformation)
         {
-            envelopeInformation.SignersEmails = envelopeInformation.SignersEmails.Where(x => !string.IsNullOrEmpty(x)).ToList();
-            envelopeInformation.SignersNames = envelopeInformation.SignersNames.Where(x => !string.IsNullOrEmpty(x)).ToList();
-            envelopeInformation.CarbonCopyEmails = envelopeInformation.CarbonCopyEmails.Where(x => !string.IsNullOrEmpty(x)).ToList();
-            envelopeInformation.CarbonCopyNames = envelopeInformation.CarbonCopyNames.Where(x => !string.IsNullOrEmpty(x)).ToList();
+            var emails = envelopeInformation.SignersEmails;
+            envelopeInformation.SignersEmails = emails.Where(x => !string.IsNullOrEmpty(x)).ToList();
+            envelopeInformation.SignersNames = envelopeInformation.SignersNames.Where((x, i) => !string.IsNullOrEmpty(x) && (i >= emails.Count || !string.IsNullOrEmpty(emails[i]))).ToList();
+            envelopeInformation.SignersOrder = envelopeInformation.SignersOrder.Where((x, i) => i >= emails.Count || !string.IsNullOrEmpty(emails[i])).ToList();
+            var ccEmails = envelopeInformation.CarbonCopyEmails;
+            envelopeInformation.CarbonCopyEmails = ccEmails.Where(x => !string.IsNullOrEmpty(x)).ToList();
+            envelopeInformation.CarbonCopyNames = envelopeInformation.CarbonCopyNames.Where((x, i) => !string.IsNullOrEmpty(x) && (i >= ccEmails.Count || !string.IsNullOrEmpty(ccEmails[i]))).ToList();
         }
 
         private void ValidateInconsistentInformation(EnvelopeInformation envelopeInformation)
