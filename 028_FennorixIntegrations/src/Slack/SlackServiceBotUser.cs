@@ -89,8 +89,12 @@ namespace Fennorix.Integrations.Slack {
               // Blocks on the body read inside an async method.
               string responsePayload = response.Content.ReadAsStringAsync().Result;
               JObject jsonResponse = JObject.Parse(responsePayload);
+              if ((bool?)jsonResponse["ok"] == false)
+              {
+                throw new FunctionalException((string?)jsonResponse["error"] ?? Resources.InvalidConnectionData);
+              }
               // Returns the message timestamp, which the caller can pass back as replyId to post
-              // in a thread; an ok=false reply has no ts and makes this throw.
+              // in a thread; an ok=false reply raises a FunctionalException with the API's error text.
               return (jsonResponse["ts"]!).ToString();
             }
 
