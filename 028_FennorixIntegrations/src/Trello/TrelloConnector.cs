@@ -258,7 +258,7 @@ namespace Fennorix.Integrations.Trello
 
             List<TrelloMember> members = await _trelloConection.GetBoardMembers(trelloCard.BoardId);
 
-            foreach (var username in trelloCard.MemberUsersNames.Where(x => !string.IsNullOrEmpty(x)))
+            foreach (var username in (trelloCard.MemberUsersNames ?? Enumerable.Empty<string>()).Where(x => !string.IsNullOrEmpty(x)))
             {
                 TrelloMember member = members.FirstOrDefault(x => x.UserName == username);
 
