@@ -49,9 +49,9 @@ namespace Fennorix.Integrations.TuID
                 // get rewritten.
                 SanitizeAdvanceParameters(input);
 
-                // Blocks the caller on the async call. ConfigureAwait(false) keeps the
-                // continuation off the captured context.
-                var response = CreateSignProcessForSingleDocument(input).ConfigureAwait(false).GetAwaiter().GetResult();
+                // Blocks the caller on the async call. Task.Run keeps the async work and its
+                // continuations off the captured context.
+                var response = Task.Run(() => CreateSignProcessForSingleDocument(input)).GetAwaiter().GetResult();
                 return response;
             }
             catch (FunctionalException)
