@@ -33,7 +33,7 @@ namespace Fennorix.Integrations.WhatsApp
             {
                 To = recipient,
                 ContentTemplateId = dto.ContentTemplateId,
-                ContentVariables = dto.ContentVariables
+                ContentVariables = dto.ContentVariables ?? new SendMessageWithTemplateRequest().ContentVariables
             });
         }
     }
