@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Fennorix.Integrations.Properties;
 
 namespace Fennorix.Integrations.WhatsApp.Response
@@ -24,11 +25,11 @@ namespace Fennorix.Integrations.WhatsApp.Response
         {
             // Failed lookups are marked by the resource string in place of a status. All is true
             // for an empty sequence, so no results counts as Error.
-            if (StatusResults.All(r => r == Resources.WhatsAppErrorFetchingStatus))
+            if (StatusResults.All(IsFetchError))
             {
                 return GetMessageStatusResponseStatus.Error;
             }
-            else if (StatusResults.Any(r => r == Resources.WhatsAppErrorFetchingStatus))
+            else if (StatusResults.Any(IsFetchError))
             {
                 return GetMessageStatusResponseStatus.PartiallyOk;
             }
@@ -36,6 +37,12 @@ namespace Fennorix.Integrations.WhatsApp.Response
             {
                 return GetMessageStatusResponseStatus.Ok;
             }
+        }
+
+        private static bool IsFetchError(string result)
+        {
+            var pattern = "^" + Regex.Replace(Regex.Escape(Resources.WhatsAppErrorFetchingStatus), @"\\\{\d+[^}]*}", ".*") + "$";
+            return result != null && Regex.IsMatch(result, pattern, RegexOptions.Singleline);
         }
     }
 }
