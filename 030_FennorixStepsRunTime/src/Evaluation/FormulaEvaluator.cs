@@ -269,7 +269,7 @@ namespace Fennorix.Steps.RunTime.Evaluation
             // Add on a bool. The field is then left unchanged.
             if (operationResult == null)
             {
-                throw new InvalidOperationException();
+                return;
             }
 
             // Clearing happens only after both operands have been read. An operand may be this
