@@ -289,7 +289,7 @@ namespace Fennorix.Steps.RunTime {
                 // DateTime results are reformatted to suit the field's control type before they
                 // are stored: date-only controls get yyyy-MM-dd, others get a UTC value with a
                 // trailing Z.
-                if (returnValue.DataType == typeof(DateTime)) {
+                if (returnValue.DataType == typeof(DateTime) && result != String.Empty) {
                     result = GetValue(result, returnValue.TemplateData.ControlType, timeZone);
                 }
 
@@ -612,7 +612,7 @@ namespace Fennorix.Steps.RunTime {
                     // Stored DateTime field values are converted to the step's time zone before
                     // they are used as operands.
                     if ( flowData.TemplateData.DataType == typeof(DateTime)) {
-                        return GetDate(flowData.Value, timeZone).GetString();
+                        return String.IsNullOrEmpty(flowData.Value) ? String.Empty : GetDate(flowData.Value, timeZone).GetString();
                     }
                     else {
                         return flowData.Value;
