@@ -234,9 +234,9 @@ public class DateTimeConversionService : IDateTimeConversionService
 
     private static bool TryParseDateTimeOffset(string value, out DateTimeOffset dto)
     {
-        // Text with no offset is given an offset by the parser, so plain date-time strings also
+        // Text with no offset is read as UTC, so plain date-time strings also
         // succeed here.
-        return DateTimeOffset.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dto);
+        return DateTimeOffset.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out dto);
     }
 
     /// <summary>
