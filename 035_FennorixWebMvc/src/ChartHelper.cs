@@ -120,9 +120,9 @@ namespace Fennorix.Web.Mvc
                 if ((timeUnit != TimeUnit.Days && response.TotalHours <= response.MaximumHours) ||
                     (timeUnit == TimeUnit.Days && response.TotalDays <= response.MaximumDays))
                 {
-                    var value5 = (decimal)(response.MaximumDays - response.ExpectedDays);
+                    var value5 = (decimal)(response.MaximumDays - Math.Max(response.TotalDays, response.ExpectedDays));
                     if (timeUnit != TimeUnit.Days)
-                        value5 = GetChartValue((decimal)(response.MaximumHours - response.ExpectedHours), timeUnit);
+                        value5 = GetChartValue((decimal)(response.MaximumHours - Math.Max(response.TotalHours, response.ExpectedHours)), timeUnit);
 
                     var chartFra = GetChartTrace(value5.ToString(CultureInfo.InvariantCulture),
                         Resources.RemainingTime + "\n" + Qframework.Common.GlobalizationHelper.GetFriendlyName(
