@@ -49,7 +49,7 @@ namespace Fennorix.Web.Mvc.Helpers {
 
             // VerificationUrl is a format string: {0} receives ApiKey and {1} the token, so a
             // configured URL lacking those placeholders sends neither.
-            string url = string.Format(VerificationUrl, ApiKey, token);
+            string url = string.Format(VerificationUrl, ApiKey, Uri.EscapeDataString(token));
             using (HttpClient client = new HttpClient())
             {
                 var httpResponseMessage = await client.GetAsync(url);
