@@ -365,8 +365,8 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             // response is always OK overall, with one result per item.
             foreach (FlowSimpleModel flow in items)
             {
-                // Permission is checked against the item's container, as sent by the client.
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, flow.ContainerId))
+                // Permission is checked against the flow's own version, as stored on the server.
+                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
                 {
                     try
                     {
@@ -410,7 +410,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowSimpleModel flow in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, flow.ContainerId))
+                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
                 {
                     try
                     {
@@ -447,7 +447,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowSimpleModel flow in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, flow.ContainerId))
+                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
                 {
                     try
                     {
@@ -484,7 +484,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowSimpleModel flow in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, flow.ContainerId))
+                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
                 {
                     try
                     {
@@ -521,7 +521,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowThreadModel flowThread in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, flowThread.ContainerId))
+                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flowThread.FlowId)).VersionId))
                 {
                     try
                     {
@@ -558,7 +558,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowThreadModel flowThread in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, flowThread.ContainerId))
+                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flowThread.FlowId)).VersionId))
                 {
                     try
                     {
@@ -595,8 +595,6 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             var info = await FlowActions.GetFlowInfoAsync(flowId);
 
-            // The permission check here uses the flow's version id, while the batch actions use
-            // the container id.
             if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, info.VersionId))
             {
                 try
@@ -1640,9 +1638,9 @@ namespace Fennorix.Web.Mvc.Site.Controllers
                 // Request 2FA validation, if needed
                 if (await FlowActions.DoesGuestTaskRequire2FA(token))
                 {
-                    // The return URL carries the key and the comment flag, so the response can be
-                    // completed after verification.
-                    string returnUrl = Url.Action("GuestRespondEmailTask", DefaultCustomFormController, new { key, commentRequired }, Request.Url.Scheme);
+                    // The return URL carries the token, tenant, key and comment flag, so the
+                    // response can be completed after verification.
+                    string returnUrl = Url.Action("GuestRespondEmailTask", DefaultCustomFormController, new { token, TenantId = SessionManager.ResolveTenantId(), key, commentRequired }, Request.Url.Scheme);
 
                     return RedirectToAction("GuestTask2FA",
                                             new
