@@ -59,6 +59,10 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             // An unmatched request type leaves the bitmap null, and this sends an empty body
             // labelled as PNG.
             byte[] img = ImageToByteArray(bitmap);
+            if (bitmap != null)
+            {
+                bitmap.Dispose();
+            }
             return File(img, "image/png");
         }
 
