@@ -533,7 +533,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
         /// <summary>
         /// Returns one {"li":"&lt;a ...&gt;"} entry with the anchor HTML inside a JSON string.
-        /// Name, description and URL are HTML-encoded, and single quotes are used for attributes so
+        /// Name, description, URL and target are HTML-encoded, and single quotes are used for attributes so
         /// they need no JSON escaping. An empty URL gives a folder item linking to "#". A parent
         /// with a link has no tooltip or target, and the last "}" of its result is what callers
         /// strip in order to add children.
@@ -547,7 +547,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             if (!isParentWithLink)
             {
-                return "{\"li\":\"<a href='" + HttpUtility.HtmlEncode(url) + "' data-toggle='tooltip' title='" + HttpUtility.HtmlEncode(description) + "' target='" + target + "' ><i class='fa fa-circle'></i>" + HttpUtility.HtmlEncode(name) + "</a>\"}";
+                return "{\"li\":\"<a href='" + HttpUtility.HtmlEncode(url) + "' data-toggle='tooltip' title='" + HttpUtility.HtmlEncode(description) + "' target='" + HttpUtility.HtmlEncode(target) + "' ><i class='fa fa-circle'></i>" + HttpUtility.HtmlEncode(name) + "</a>\"}";
             }
             else
             {
