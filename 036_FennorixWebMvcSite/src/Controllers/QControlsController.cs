@@ -258,11 +258,11 @@ namespace Fennorix.Web.Mvc.Site.Controllers
                 {
                     // Decimal columns are also read as Double, so the value goes through a double
                     // conversion before it is formatted invariantly.
-                    return row.Field<Double>(index).ToString(CultureInfo.InvariantCulture);
+                    return row.IsNull(index) ? "" : Convert.ToDouble(row[index], CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                 }
                 if(dataType == typeof(DateTime))
                 {
-                    return row.Field<DateTime>(index).ToString(CultureInfo.InvariantCulture);
+                    return row.IsNull(index) ? "" : row.Field<DateTime>(index).ToString(CultureInfo.InvariantCulture);
                 }
                 return row[index].ToString();
             }
