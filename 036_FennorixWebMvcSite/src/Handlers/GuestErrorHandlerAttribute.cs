@@ -3,6 +3,7 @@ using System.Web.Mvc;
 using Fennorix.Common.Security;
 using Fennorix.Web.Mvc.Site.Properties;
 using Fennorix.Web.Mvc.Site.ViewModels;
+using Qframework.Common.Exceptions;
 
 namespace Fennorix.Web.Mvc.Site.Handlers
 {
@@ -11,7 +12,7 @@ namespace Fennorix.Web.Mvc.Site.Handlers
         public void OnException(ExceptionContext filterContext)
         {
             Exception exception = filterContext.Exception;
-            string message = exception.Message;
+            string message = exception is FunctionalException ? exception.Message : Resources.AnErrorOcurred;
 
             if (exception is ExpiredTokenException)
             {
