@@ -65,10 +65,10 @@ namespace Fennorix.Web.Mvc.Site.Helpers
                     // operand.
                     if (rule.value.Type != JTokenType.Null)
                     {
-                        // A single string value becomes one entry. An array, as used by operators
+                        // A single scalar value becomes one entry. An array, as used by operators
                         // like "between", adds one entry per element, in order.
-                        if (rule.value.Type == JTokenType.String)
-                            AddConditionValue(condition, rule.value.ToString());
+                        if (rule.value is JValue)
+                            AddConditionValue(condition, ((JValue)rule.value).ToString(CultureInfo.InvariantCulture));
                         else
                             foreach (var val in rule.value)
                             {
