@@ -33,12 +33,12 @@ namespace Qframework.Common
             var queryParams = uri.Query.TrimStart('?').Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var param in queryParams)
             {
-                // Splitting on every '=' keeps only the text before the second one, so "x=a=b"
-                // yields "a".
-                var parts = param.Split(new char[] { '=' });
-                // Only the value is URL-decoded; the key keeps its encoded form, and Add throws on
-                // a duplicate key such as "a=1&a=2".
-                QueryParameters.Add(parts[0], parts.Length > 1 ? HttpUtility.UrlDecode(parts[1]) : string.Empty);
+                // Splitting on the first '=' only keeps the rest of the value, so "x=a=b"
+                // yields "a=b".
+                var parts = param.Split(new char[] { '=' }, 2);
+                // Only the value is URL-decoded; the key keeps its encoded form, and a duplicate
+                // key such as "a=1&a=2" keeps the last value.
+                QueryParameters[parts[0]] = parts.Length > 1 ? HttpUtility.UrlDecode(parts[1]) : string.Empty;
             }
         }
 
