@@ -119,7 +119,7 @@ namespace Welsato.Steps.RunTime
                     byte[] content = null;
                     string name = null;
 
-                    if (parsedData.Contains(@":\\"))
+                    if (parsedData.Contains(@":\"))
                     {
                         //Anexo enviado do ficheiro local
                         content = System.IO.File.ReadAllBytes(parsedData);
