@@ -36,10 +36,10 @@ namespace Fennorix.Bpmn.Design.Activities
         {
             // The four sides allow a time-out connector in place of the error connector that the
             // other tasks use.
-            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Out, true).AllowTimeOut = true;
-            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Out, true).AllowTimeOut = true;
-            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Out, true).AllowTimeOut = true;
-            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Out, true).AllowTimeOut = true;
+            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Both, true).AllowTimeOut = true;
+            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Both, true).AllowTimeOut = true;
+            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Both, true).AllowTimeOut = true;
+            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Both, true).AllowTimeOut = true;
             // Minimum size is 150 by 56, and the shape does not resize when its text changes.
             MinSize = new SizeF(150F, 56F);
             NodeColor = Color.FromArgb(200, 220, 180);

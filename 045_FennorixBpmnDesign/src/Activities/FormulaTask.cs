@@ -40,10 +40,10 @@ namespace Fennorix.Bpmn.Design.Activities
         {
             // Any side may be marked as the error connector, which is limited to one by the
             // validation below.
-            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Out, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Both, true).AllowError = true;
             // Minimum size is 150 by 56, and the shape does not resize when its text changes.
             MinSize = new SizeF(150F, 56F);
             NodeColor = Color.FromArgb(237, 255, 178);

@@ -38,12 +38,12 @@ namespace Fennorix.Bpmn.Design.Activities
         public ScriptTask()
             : base(new ScriptTaskConfiguration())
         {
-            // Each of the four sides is an outgoing connector, and any one of them may be marked
+            // Each of the four sides is an incoming and outgoing connector, and any one of them may be marked
             // as the error connector.
-            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Out, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Both, true).AllowError = true;
             // The shape never grows below 150 by 56, and it keeps its size when the text changes
             // because ResizeOnTextChange is false.
             MinSize = new SizeF(150F, 56F);

@@ -38,10 +38,10 @@ namespace Fennorix.Bpmn.Design.Activities
         public ServiceTask()
             : base(new ServiceTaskConfiguration())
         {
-            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Out, true).AllowError = true;
-            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Out, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Both, true).AllowError = true;
+            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Both, true).AllowError = true;
             // Keeps the same minimum size as the other task shapes, so they line up on the canvas.
             MinSize = new SizeF(150F, 56F);
             NodeColor = Color.FromArgb(205, 212, 162);

@@ -41,12 +41,12 @@ namespace Fennorix.Bpmn.Design.Activities
         public UserNotificationTask()
             : base(new UserNotificationTaskConfiguration())
         {
-            // Plain outgoing connectors that allow neither an error nor a time-out route, so only
+            // Plain incoming and outgoing connectors that allow neither an error nor a time-out route, so only
             // the standard connection rules apply.
-            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Out, true);
-            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Out, true);
-            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Out, true);
-            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Out, true);
+            Connectors.Add(this, ConnectorLocation.Top, ConnectorDirection.Both, true);
+            Connectors.Add(this, ConnectorLocation.Bottom, ConnectorDirection.Both, true);
+            Connectors.Add(this, ConnectorLocation.Right, ConnectorDirection.Both, true);
+            Connectors.Add(this, ConnectorLocation.Left, ConnectorDirection.Both, true);
             // Minimum size is 150 by 56, and the shape does not resize when its text changes.
             MinSize = new SizeF(150F, 56F);
             NodeColor = Color.FromArgb(208, 242, 240);
