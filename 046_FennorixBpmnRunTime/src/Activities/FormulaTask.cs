@@ -50,7 +50,7 @@ namespace Fennorix.Bpmn.RunTime.Activities
 
                 EndExecute(thread);
 
-                thread.ThreadStatus = ThreadStatus.Executing;
+                thread.ThreadStatus = ThreadStatus.Active;
                 thread.Delay = TimeSpan.Zero;
 
                 return new FlowStepConnection(StepConfigBase.GetAllStandardConnectorNames());
