@@ -1525,19 +1525,9 @@ namespace Fennorix.Bpmn.Utils
                     var defaultEdge = plane.Elements(BpmnDiagramNS + "BPMNEdge").FirstOrDefault(elem => elem.Attribute("bpmnElement").Value == flowElement.DefaultConnectionId);
                     if (defaultEdge != null)
                     {
+                        // Default-flow waypoints inside an expanded sub-process use the same
+                        // absolute frame, so only the origin shift applies.
                         var displacement = origin;
-                        // Default-flow waypoints inside a sub-process are shifted by the
-                        // container's position as well. The container is only found if it is in
-                        // the same list.
-                        var subProcessId = flowElement.ExportMessage.ParentTemplateStepId;
-                        if (subProcessId != Guid.Empty)
-                        {
-                            FlowElement subProcessFlowElem = flowElements.Find(elem => elem.ExportMessage.Id == subProcessId);
-                            if (subProcessFlowElem != null)
-                            {
-                                displacement = new PointF(subProcessFlowElem.Step.X + origin.X, subProcessFlowElem.Step.Y + origin.Y);
-                            }
-                        }
 
                         var waypointStart = defaultEdge.Elements(OmgDiagramInterchangeNS + "waypoint").First();
                         var direction = GetClosestConnector(flowElement.Step, waypointStart, displacement);
