@@ -24,7 +24,7 @@ namespace Fennorix.Bpmn.Utils
                 @"\<(\/?)qflowbpmn:(?<type>.*?)(\s|\>)",
                 m => m.Value.Contains("/")
                     ? "</" + GetBpmnDefinitionType(m.Groups["type"].Value) + ">"
-                    : "<" + GetBpmnDefinitionType(m.Groups["type"].Value) + " fennorixType=\"" + m.Groups["type"].Value + "\" ");
+                    : "<" + GetBpmnDefinitionType(m.Groups["type"].Value) + " fennorixType=\"" + m.Groups["type"].Value + "\"" + (m.Groups[2].Value == ">" ? ">" : " "));
         }
 
         /// <summary>
