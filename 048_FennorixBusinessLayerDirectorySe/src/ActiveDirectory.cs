@@ -119,9 +119,10 @@ namespace Fennorix.BusinessLayer.DirectoryServices
                     // only matches if some account's UPN is exactly that. The value is escaped so
                     // characters such as '*' cannot widen the filter.
                     deSearch.Filter = "(&(objectClass=user)(userPrincipalName=" + EscapeLdapFilterValue(userName) + "))";
-                    SearchResultCollection results = deSearch.FindAll();
-
-                    return (results != null && results.Count > 0);
+                    using (SearchResultCollection results = deSearch.FindAll())
+                    {
+                        return (results != null && results.Count > 0);
+                    }
                 }
             }
             catch (System.Exception)
