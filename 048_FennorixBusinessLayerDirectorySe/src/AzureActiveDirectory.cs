@@ -77,10 +77,10 @@ namespace Fennorix.BusinessLayer.DirectoryServices
             {
                 // Only the known bad-user and bad-password codes map to false. Every other
                 // failure, including network errors, is rethrown.
-                if (ex.InnerException != null && ex.InnerException is MsalClientException productEx)
+                if (ex.InnerException != null && ex.InnerException is MsalServiceException productEx)
                 {
-                    string errorCode = productEx.ErrorCode;
-                    if ((errorCode == this._aadBadPassword) || (errorCode == this._aadInvalidUser))
+                    string errorCode = productEx.Message ?? string.Empty;
+                    if (errorCode.Contains(this._aadBadPassword) || errorCode.Contains(this._aadInvalidUser))
                     {
                         localLogon = userName;
                         result = false;
