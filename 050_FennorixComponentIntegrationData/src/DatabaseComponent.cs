@@ -131,7 +131,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration
 		/// Gives the variable name used in generated code, for example "srv-01.corp@Sales_DB"
 		/// becomes "srv01ATcorpATSalesDB".
 		/// </summary>
-		public string CodeFriendlyComponentName => ComponentName.Replace("_", string.Empty).Replace("@", "AT").Replace("-", string.Empty).Replace(".", "AT");
+		public string CodeFriendlyComponentName => ComponentName.Replace("_", string.Empty).Replace("@", "AT").Replace("-", string.Empty).Replace(".", "AT").Replace("\\", string.Empty);
 
 		public string InstanceString => null;
 
@@ -161,7 +161,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration
 			string additionalParameters;
 			if (provider == DatabaseIntegrationGenerator.Provider_SQLServer && !string.IsNullOrEmpty(database))
 			{
-				additionalParameters = ", Database = " + database;
+				additionalParameters = ", Database = \"" + database.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 			}
 			else
 			{
