@@ -75,7 +75,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration.DatabaseIntegrationC
                 builder.AppendLine();
                 builder.Append(generateArgumentDeclarations());
                 builder.AppendLine();
-                builder.AppendLine("return __Current;");
+                builder.AppendLine(string.Format("return __Current{0};", CodeFriendlyTargetName));
             }
             // Matches the Indent above and closes the get accessor or the opened block.
             builder.Unindent();
@@ -134,12 +134,12 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration.DatabaseIntegrationC
             StringBuilder builder = new StringBuilder();
             foreach (DatabaseIntegrationArgument nullArgument in args)
             {
-                builder.Append(string.Format(", {0} = {1}", nullArgument.CodeFriendlyName, nullArgument.DBParameterName));
+                builder.Append(string.Format("{0} = {1}, ", nullArgument.CodeFriendlyName, nullArgument.DBParameterName));
             }
             string parameters = builder.ToString();
             if (String.IsNullOrEmpty(parameters))
                 return string.Empty;
-            return parameters.Remove(parameters.Length - 5, 5);
+            return parameters.Remove(parameters.Length - 2, 2);
         }
         private string getUpsertParameterCall()
         {
@@ -179,7 +179,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration.DatabaseIntegrationC
                     IIntegrationArgument argument = Arguments.Find((arg) => arg.Name == pk.ColumnName);
                     if (argument != null)
                     {
-                        builder.Append(string.Format("(({0}?){0}:null), ", (argument as DatabaseIntegrationArgument).SanitizedParameterName));
+                        builder.Append(string.Format("(({0}?){0}:null) && ", (argument as DatabaseIntegrationArgument).SanitizedParameterName));
                     }
                     else
                     {
