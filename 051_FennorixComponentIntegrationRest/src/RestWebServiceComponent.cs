@@ -202,7 +202,9 @@ namespace Fennorix.ComponentIntegration.RestWebServiceIntegration
             {
                 return $"TemplateParameter {prefix}Parameter = Host.GetTemplateParameter(\"{_WSConnectionParameter.Name}\");\nvar {prefix} = {prefix}Parameter.GetRestClient();\n";
             }
-            return $"var {prefix} = RestHelper.GetRestClient(\"{_Uri}\", {_UseNetworkCredentials.ToString().ToLower()}, @\"{_UserName}\",\"{_Password}\");\n";
+            string userNameLiteral = (_UserName ?? string.Empty).Replace("\"", "\"\"");
+            string passwordLiteral = (_Password ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"");
+            return $"var {prefix} = RestHelper.GetRestClient(\"{_Uri}\", {_UseNetworkCredentials.ToString().ToLower()}, @\"{userNameLiteral}\",\"{passwordLiteral}\");\n";
         }
 
         public string InstanceString => _InstanceString;
