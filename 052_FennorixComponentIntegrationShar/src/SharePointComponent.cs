@@ -65,7 +65,7 @@ config{0}.UseNetworkCredentials = bool.Parse(""{2}"");
 config{0}.UserName = ""{3}"";
 config{0}.Password = ""{4}"";
 config{0}.ListId = new Guid(""{5}"");
-", CodeFriendlyComponentName, SiteUrl, _useNetworkCredentials, _userName, _password, ListId);
+", CodeFriendlyComponentName, SharePointIntegrationCall.EscapeForStringConstant(SiteUrl ?? string.Empty), _useNetworkCredentials, SharePointIntegrationCall.EscapeForStringConstant(_userName ?? string.Empty), SharePointIntegrationCall.EscapeForStringConstant(_password ?? string.Empty), ListId);
 
             // The generated code opens a using block and brace that this method never closes; the
             // code emitted after it must supply the closing brace.
