@@ -79,10 +79,10 @@ namespace Fennorix.ComponentIntegration.SharePointIntegration
 
 			IIntegrationArgument destinationPathArgument = Arguments.Find(arg => arg.Name == DestinationPathArgumentId);
 			if (destinationPathArgument.Parameter == null)
-				sb.AppendLineFormat("string fileUrl{0} = Path.Combine(list{0}.RootFolder.ServerRelativeUrl, fileName{0});",
+				sb.AppendLineFormat("string fileUrl{0} = list{0}.RootFolder.ServerRelativeUrl.TrimEnd('/') + \"/\" + fileName{0};",
 					MemberName);
 			else
-				sb.AppendLineFormat("string fileUrl{0} = Path.Combine(Path.Combine(list{0}.RootFolder.ServerRelativeUrl, Binder.ChangeType<string>(GetParameterData(\"{1}\").Value)), fileName{0});",
+				sb.AppendLineFormat("string fileUrl{0} = (list{0}.RootFolder.ServerRelativeUrl.TrimEnd('/') + \"/\" + Binder.ChangeType<string>(GetParameterData(\"{1}\").Value).Trim('/')).TrimEnd('/') + \"/\" + fileName{0};",
 					MemberName,
 					EscapeForStringConstant(destinationPathArgument.Parameter.Name));
 
