@@ -99,7 +99,7 @@ namespace Fennorix.DataLayer.Engine
             // get an error rather than blocking.
             string request =
                 string.Format(
-                    @"SELECT {0}.{1}, {0}.{2}, {0}.{3}, {0}.{4}, {0}.{5}, {0}.{6}, {0}.{7} FROM {0} WHERE {0}.{8} = '{9}' AND {0}.{1} = '{10}' FOR UPDATE NOWAIT"
+                    @"SELECT {0}.{1}, {0}.{2}, {0}.{3}, {0}.{4}, {0}.{5}, {0}.{6}, {0}.{7}, {0}.{11}, {0}.{12}, {0}.{13}, {0}.{14}, {0}.{15} FROM {0} WHERE {0}.{8} = '{9}' AND {0}.{1} = '{10}' FOR UPDATE NOWAIT"
                     , DataTable.FlowToProcess
                     , DataColumn.FtP_TenantId
                     , DataColumn.FtP_FlowID
@@ -111,6 +111,11 @@ namespace Fennorix.DataLayer.Engine
                     , DataColumn.FlowID
                     , flowId
                     , TenantId
+                    , DataColumn.FtP_ServerPort
+                    , DataColumn.FtP_ConnectionProtocol
+                    , DataColumn.FtP_ServerPath
+                    , DataColumn.FtP_ServerMachine
+                    , DataColumn.FtP_TargetNamespace
                     );
             // Set before the query so the out value is defined even when no row is found.
             timedOut = false;
