@@ -19,8 +19,8 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
     {
         private string insertCommand = "insert into " + DataAccessHelper.StringReservedWord("FLOW_ATTACHMENT") + " " +
                                        @"
-					(TENANT_ID,FLOW_ID,ID,ATTACH_VERSION,ATTACH_NAME,ATTACH_DESCRIPTION,ATTACH_DATE_MODIFIED,ATTACH_DATE_CREATED,ATTACH_CREATED_BY,ATTACH_FILE_SIZE,STORAGE_ID,ATTACH_CHKOT_SIZE,ATTACH_CHKOT_DATE,ATTACH_CHKOT_BY,FLOW_STEP_ID,FLOW_STEP_TO,ATTACH_PROPERTIES,REF_DATA,VER_REF_DATA) " +
-                                       "values (:TENANT_ID_,:FLOW_ID_,:ID_,:ATTACH_VERSION,:ATTACH_NAME,:ATTACH_DESCRIPTION,:ATTACH_DATE_MODIFIED,:ATTACH_DATE_CREATED,:ATTACH_CREATED_BY,:ATTACH_FILE_SIZE,:STORAGE_ID,:ATTACH_CHKOT_SIZE,:ATTACH_CHKOT_DATE,:ATTACH_CHKOT_BY,:FLOW_STEP_ID,:FLOW_STEP_TO,:ATTACH_PROPERTIES,:REF_DATA,:VER_REF_DATA)";
+					(TENANT_ID,FLOW_ID,ID,ATTACH_VERSION,ATTACH_NAME,ATTACH_DESCRIPTION,ATTACH_DATE_MODIFIED,ATTACH_DATE_CREATED,ATTACH_CREATED_BY,ATTACH_MODIFIED_BY,ATTACH_FILE_SIZE,STORAGE_ID,ATTACH_CHKOT_SIZE,ATTACH_CHKOT_DATE,ATTACH_CHKOT_BY,FLOW_STEP_ID,FLOW_STEP_TO,ATTACH_PROPERTIES,REF_DATA,VER_REF_DATA) " +
+                                       "values (:TENANT_ID_,:FLOW_ID_,:ID_,:ATTACH_VERSION,:ATTACH_NAME,:ATTACH_DESCRIPTION,:ATTACH_DATE_MODIFIED,:ATTACH_DATE_CREATED,:ATTACH_CREATED_BY,:ATTACH_MODIFIED_BY,:ATTACH_FILE_SIZE,:STORAGE_ID,:ATTACH_CHKOT_SIZE,:ATTACH_CHKOT_DATE,:ATTACH_CHKOT_BY,:FLOW_STEP_ID,:FLOW_STEP_TO,:ATTACH_PROPERTIES,:REF_DATA,:VER_REF_DATA)";
 
         /// <summary>
         /// The where clause limits each update to one attachment within this tenant and flow.
@@ -302,7 +302,7 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
         /// </summary>
         private OracleParameter[] CreateUpdateCmdParms(FlowAttachment t, DataAccessContext context)
         {
-            return new OracleParameter[17]
+            return new OracleParameter[18]
             {
                 new OracleParameter("ATTACH_NAME", OracleDbType.Char, 256, (object) t.Name, ParameterDirection.Input),
                 new OracleParameter("ATTACH_DESCRIPTION", OracleDbType.Clob,
@@ -320,6 +320,9 @@ namespace Fennorix.DataLayer.Flows.FlowAttachmentDataAdapters
                 new OracleParameter("ATTACH_CHKOT_SIZE", OracleDbType.Decimal, (object) t.CheckoutContentSize,
                     ParameterDirection.Input),
                 new OracleParameter("ATTACH_VERSION", OracleDbType.Decimal, (object) t.AttachVersion,
+                    ParameterDirection.Input),
+                new OracleParameter("ATTACH_CHKOT_DATE", OracleDbType.Date,
+                    t.CheckoutDate.HasValue ? (object) OraHelper.DateForParameter(t.CheckoutDate.Value) : DBNull.Value,
                     ParameterDirection.Input),
                 new OracleParameter("FLOW_STEP_ID", OracleDbType.Char,
                     t.FlowStep == null ? (object) DBNull.Value : t.FlowStep.Id.ToString(), ParameterDirection.Input),
