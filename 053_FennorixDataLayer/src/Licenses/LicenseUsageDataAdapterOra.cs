@@ -22,7 +22,7 @@ namespace Fennorix.DataLayer.Licenses
             return @"SELECT " + selectDateColumn + @" AS [Date], COUNT(TemplateUsageId) AS Points
                 FROM fennorix.flowTemplateUsages (NOLOCK)" +
                 @" WHERE TenantProvidedId = '" + TenantId + @"'
-                GROUP BY" + groupByDateColumn;
+                GROUP BY " + groupByDateColumn;
         }
 
         /// <summary>
