@@ -29,14 +29,14 @@ namespace Fennorix.DataLayer.Oracle.Templates
                 query += "* " + string.Format("FROM Template_CustomDashboards WHERE Template_CustomDashboards.\"TenantId\" = V'{0}' AND PackageId = V'{1}'{2}", TenantId, packageBase.Id, constraintQuery);
             }
 
-            query += ") tcd";
+            query += ") tcd WHERE EXISTS (SELECT 1 FROM \"SecurityLists\" WHERE ObjectType = V'Dashboard' AND ObjectId = tcd.\"Id\" AND (";
 
-            query += string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})", user.Id, DashboardOperation.View, TenantId);
+            query += string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})", user.Id, (int)DashboardOperation.View, TenantId);
 
             foreach (var member in userSubstitutedMembers)
-                query += " OR " + string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})", member, DashboardOperation.View, TenantId);
+                query += " OR " + string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})", member, (int)DashboardOperation.View, TenantId);
 
-            query += ") t ORDER BY DisplayOrder";
+            query += ")) ORDER BY DisplayOrder";
 
             return GetFromQuery(query, context);
         }
@@ -47,16 +47,17 @@ namespace Fennorix.DataLayer.Oracle.Templates
                 "SELECT MAX(\"Operation\") FROM \"SecurityLists\" WHERE TenantId = {0} AND ObjectType = V'Dashboard' AND ObjectId = V'{1}' AND (", TenantId, dashboard.Id);
 
 
-            query += string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})", user.Id, operation, TenantId);
+            query += string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})", user.Id, (int)operation, TenantId);
 
             foreach (var member in userSubstitutedMembers)
             {
                 query += " OR " + string.Format("(MemberId = V'{0}' AND Operation = {1} AND TenantId = {2})",
-                    member, operation, TenantId);
+                    member, (int)operation, TenantId);
             }
 
             query += ")";
-            return DataAccessHelper.ExecuteScalar(query, context) != null;
+            var result = DataAccessHelper.ExecuteScalar(query, context);
+            return result != null && !(result is DBNull);
         }
 
     }
