@@ -287,7 +287,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         /// <param name="context">The necessary security and audit information</param>
         public override void CreateHistory(SecurityRole securityRole, PackageBase package, string packageOperation, bool? isAllowed, bool? applyInheritance, CrudOperation action, Guid userId, DataAccessContext context)
         {
-            // Writes one history row for each operation row carrying this name; no matching
+            // Writes one history row for each tenant operation row carrying this name; no matching
             // operation inserts nothing. Placeholders are numbered out of order, so argument
             // positions must match the {n} indexes, not the column order.
             const string query = @"INSERT INTO 
@@ -295,7 +295,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
                                      (SELECT
                                             SECURITY_HISTORY_SEQUENCENUM.nextval, {0}, {1}, {2}, OPERATION_ID, {4}, {5}, {8}, {7}, '{6}'
                                      FROM SECURITY_PACKAGE_OPERATION
-                                     WHERE SECURITY_PACKAGE_OPERATION.OPERATIONNAME = '{3}')";
+                                     WHERE SECURITY_PACKAGE_OPERATION.OPERATIONNAME = '{3}' AND SECURITY_PACKAGE_OPERATION.TENANT_ID = {1})";
 
             DataAccessHelper.ExecuteNonQuery(String.Format(query, DataAccessHelper.GetString(securityRole.Id),
                                                                     DataAccessHelper.GetString(TenantId),
