@@ -28,7 +28,7 @@ namespace Fennorix.DataLayer.Templates.CustomFormDataAdapters
         public override List<CustomForm> GetParentsCustomForms(PackageBase package, DataAccessContext context)
         {
             var sql = "SELECT CustomForm.* FROM Package " +
-                $"INNER JOIN CustomForm ON CustomForm.Id = Package.CustomFormId WHERE Package.Id = {package.Id} {$"AND Package.TenantId = '{base.TenantId}'"}";
+                $"INNER JOIN CustomForm ON CustomForm.Id = Package.CustomFormId WHERE Package.Id = '{package.Id}' {$"AND Package.TenantId = '{base.TenantId}'"}";
             return base.GetCustomForms(sql, context);
         }
 
@@ -78,7 +78,7 @@ namespace Fennorix.DataLayer.Templates.CustomFormDataAdapters
                 $"UriConfigurationXml = {OraHelper.ORA_URI_CONFIGURATION_XML_PARAM}, " +
                 $"Description = {OraHelper.ORA_DESCRIPTION_PARAM}, " +
                 $"CustomFormType = {OraHelper.ORA_FORM_TYPE_PARAM} " +
-                $"WHERE TenantId = '{OraHelper.TENANT_PARAM}' AND Id = '{OraHelper.ID_PARAM}'", oraParams) < 1)
+                $"WHERE TenantId = {OraHelper.ORA_TENANT_PARAM} AND Id = {OraHelper.ORA_ID_PARAM}", oraParams) < 1)
             {
                 // The INSERT column order must match the parameter names used in the VALUES list.
                 sql = "INSERT INTO CustomForm (Name, ContainerId, UriConfigurationXml, Description, CustomFormType, TenantId, Id) VALUES " +
