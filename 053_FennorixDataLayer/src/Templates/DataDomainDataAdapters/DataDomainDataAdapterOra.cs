@@ -29,7 +29,7 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
         public override List<DataDomain> GetParentsDataDomains(PackageBase package, DataAccessContext context)
         {
             string cmdText = "SELECT DataDomain.* FROM Package " +
-                $"INNER JOIN DataDomain ON DataDomain.Id = Package.DataDomainId WHERE Package.Id = {package.Id} {$"AND Package.TenantId = '{base.TenantId}'"} " +
+                $"INNER JOIN DataDomain ON DataDomain.Id = Package.DataDomainId WHERE Package.Id = '{package.Id}' {$"AND Package.TenantId = '{base.TenantId}'"} " +
                 $"ORDER BY DataDomain.Name ASC";
             return GetDataDomains(cmdText, context);
         }
@@ -76,7 +76,7 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
                       "DataSourceXml= " + OraHelper.NvlXmlParam(OraHelper.ORA_DATA_SOURCE_CONFIGURATION_XML_PARAM, persistibleObject.DataSourceConfigurationXml) + "," +
                       "ConfigurationXml = " + OraHelper.NvlXmlParam(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.Configuration) + "," +
                       "ConstraintsXml = " + OraHelper.NvlXmlParam(OraHelper.ORA_CONSTRAINTS_XML_PARAM, CreateConstraintsXml(persistibleObject)) +
-                      $" WHERE TenantId = '{OraHelper.TENANT_PARAM}' AND Id = '{OraHelper.ID_PARAM}' ",
+                      $" WHERE TenantId = {OraHelper.ORA_TENANT_PARAM} AND Id = {OraHelper.ORA_ID_PARAM} ",
                     oraParams
                     ) < 1)
             {
@@ -91,7 +91,13 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
             }
             else
             {
-                DataAccessHelper.ExecuteNonQuery(string.Format("UPDATE DataDomain SET Name=:name, Description=:description, DataType=:dataType, ControlType=:controlType, DataSourceType=:sourceType,  DataSourceXml=:dataSourceXml, ConfigurationXml=:configurationXml, ConstraintsXml=:constraintsXml, RequiresDataDescr=:requiresDataDescr, ContainerId=:containerId WHERE TenantId='{0}' AND Id='{1}'", TenantId, persistibleObject.Id), context);
+                sql = "UPDATE DataDomain SET " +
+                    $"Name={OraHelper.ORA_NAME_PARAM}, Description={OraHelper.ORA_DESCRIPTION_PARAM}, DataType={OraHelper.ORA_DATA_TYPE_PARAM}, ControlType={OraHelper.ORA_CONTROL_TYPE_PARAM}, DataSourceType={OraHelper.ORA_SOURCE_TYPE_PARAM}, " +
+                    "DataSourceXml=" + OraHelper.NvlXmlParam(OraHelper.ORA_DATA_SOURCE_CONFIGURATION_XML_PARAM, persistibleObject.DataSourceConfigurationXml) + "," +
+                    "ConfigurationXml=" + OraHelper.NvlXmlParam(OraHelper.ORA_CONFIGURATION_XML_PARAM, persistibleObject.Configuration) + "," +
+                    "ConstraintsXml=" + OraHelper.NvlXmlParam(OraHelper.ORA_CONSTRAINTS_XML_PARAM, CreateConstraintsXml(persistibleObject)) +
+                    $", RequiresDataDescr={OraHelper.ORA_REQUIRES_DATA_DESCR_PARAM}, ContainerId={OraHelper.ORA_CONTAINER_ID_PARAM} WHERE TenantId={OraHelper.ORA_TENANT_PARAM} AND Id={OraHelper.ORA_ID_PARAM}";
+                OraHelper.ExecuteNonQuery(context, CommandType.Text, sql, oraParams);
             }
             OraHelper.DisposeOraParams(oraParams);
         }
@@ -106,14 +112,14 @@ namespace Fennorix.DataLayer.Templates.DataDomainDataAdapters
             string cmdText;
             if (insert)
             {
-                    cmdText = "INSERT INTO DataDomainEntry( TenantId, DataDomainId, Name, Description, CreateDate) VALUES({0}, {1}, '{2}', :description, {3})";
+                    cmdText = "INSERT INTO DataDomainEntry( TenantId, DataDomainId, Name, Description, CreateDate) VALUES('{0}', '{1}', '{2}', :description, {3})";
                 // The key is cut to 256 characters by StringClean. Key lookups therefore compare
                 // against the shortened Name.
                 cmdText = string.Format(cmdText, TenantId, domain.Id, DataAccessHelper.StringClean(key, 256), DataAccessHelper.ForDateTimeOffset(TimestampFactory.Instance.UTCNow));
             }
             else
             {
-                    cmdText = "UPDATE DataDomainEntry SET Description = :description WHERE TenantId='{0}' AND DataDomainId = {1} AND Name = '{2}'";
+                    cmdText = "UPDATE DataDomainEntry SET Description = :description WHERE TenantId='{0}' AND DataDomainId = '{1}' AND Name = '{2}'";
                 // This format string has no {3} placeholder, so the timestamp argument does not
                 // appear in the UPDATE.
                 cmdText = string.Format(cmdText, TenantId, domain.Id, DataAccessHelper.StringClean(key, 256), DataAccessHelper.ForDateTimeOffset(TimestampFactory.Instance.UTCNow));
