@@ -80,8 +80,8 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
 
             if (!insert)
             {
-                string query = "UPDATE FENNORIX_AGENTINTEGRATION SET CONTAINERID=:AContainerId, NAME=:AName, DESCRIPTION=:ADescription,"
-                               + integrationInfoXml + ", PRODOPNAME=:AProdOpName, " + xmlConfigInfo
+                string query = "UPDATE FENNORIX_AGENTINTEGRATION SET CONTAINERID=:AContainerId, NAME=:AName, DESCRIPTION=:ADescription, INTEGRATIONINFO="
+                               + integrationInfoXml + ", PRODOPNAME=:AProdOpName, CONFIGINFO=" + xmlConfigInfo
                                + " WHERE TENANTID=:ATenantId AND ID=:AId";
                 // When the update matches no row for this tenant and id, for example because an id
                 // was set on the object but never stored, the same parameters are reused to insert
@@ -91,9 +91,9 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
 
             if (insert)
             {
-                string query = @"INSERT INTO FENNORIX_AGENTINTEGRATION(CONTAINERID, NAME, DESCRIPTION,"
-                                + integrationInfoXml + ", PRODOPNAME, " + xmlConfigInfo
-                                + ", TENANTID, ID) VALUES (:AContainerId,:AName,:ADescription,:integrationInfo,:AProdOpName,:configInfo,:ATenantId,:AId)";
+                string query = @"INSERT INTO FENNORIX_AGENTINTEGRATION(CONTAINERID, NAME, DESCRIPTION, INTEGRATIONINFO, PRODOPNAME, CONFIGINFO"
+                                + ", TENANTID, ID) VALUES (:AContainerId,:AName,:ADescription," + integrationInfoXml
+                                + ",:AProdOpName," + xmlConfigInfo + ",:ATenantId,:AId)";
                 OraHelper.ExecuteNonQuery(context, CommandType.Text, query, oraParams);
             }
 
