@@ -38,7 +38,7 @@ namespace Fennorix.Mvc.Configuration
             var cfg = SiteConfigurationSection.GetConfig();
             // Only ids known to this machine are stored; an unknown or null id is silently ignored
             // and the old preference kept.
-            if (TimeZoneInfo.GetSystemTimeZones().Any(x => x.Id == timeZonePreference))
+            if (profile != null && TimeZoneInfo.GetSystemTimeZones().Any(x => x.Id == timeZonePreference))
             {
                 profile[TimeZoneProfileKey] = timeZonePreference;
                 profile.Save();
