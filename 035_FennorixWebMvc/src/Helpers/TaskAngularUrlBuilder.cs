@@ -11,16 +11,14 @@ namespace Fennorix.Web.Mvc.Helpers
     /// </summary>
     public static class TaskAngularUrlBuilder
     {
-        private static readonly SessionManagerBase s_sessionManager;
+        private static SessionManagerBase s_sessionManager => SessionManagerHelper.GetCurrentSessionManagerOrNull();
         private static readonly string s_bpmWebClientUrl;
         /// <summary>
-        /// Both fields are read once per app domain, so later changes to the setting or session
-        /// manager are not picked up until restart.
+        /// The setting is read once per app domain, so later changes to it are not picked up until
+        /// restart; the session manager is looked up for the current request on every call.
         /// </summary>
         static TaskAngularUrlBuilder()
         {
-            s_sessionManager = SessionManagerHelper.GetCurrentSessionManagerOrNull();
-
             s_bpmWebClientUrl = WebConfigurationManager.AppSettings["BPMWebClientUrl"];
         }
 

@@ -10,16 +10,10 @@ namespace Fennorix.Mvc.Helpers
 {
     public static class FennorixUrlBuilder
     {
-        private static readonly SessionManagerBase _sessionManager;
-
         /// <summary>
-        /// The session manager is captured once, on first use of this class, and reused for every
-        /// later call.
+        /// The session manager is looked up for the current request on every call.
         /// </summary>
-        static FennorixUrlBuilder()
-        {
-            _sessionManager = SessionManagerHelper.GetCurrentSessionManagerOrNull();
-        }
+        private static SessionManagerBase _sessionManager => SessionManagerHelper.GetCurrentSessionManagerOrNull();
 
         public static UrlBuilder ForStartFlow(Guid templateId)
         {
@@ -31,7 +25,7 @@ namespace Fennorix.Mvc.Helpers
 
         public static async Task<string> GetSystemParameterAsync(string parameterName)
         {
-            // Throws if no session manager was available when this class was first used.
+            // Throws if no session manager is available for the current request.
             return await _sessionManager.Connector.GetAsync<string>("GetSystemParameter", new { parameterName });
         }
 
