@@ -41,7 +41,7 @@ namespace Fennorix.Mvc.Helpers
     public static string ConvertUTCToUserTimeZone(string date)
     {
       // Offsets in the input are honoured before converting; output uses invariant format.
-      return ConvertUTCToUserTimeZone(DateTimeOffset.Parse(date, CultureInfo.InvariantCulture).UtcDateTime).ToString(CultureInfo.InvariantCulture);
+      return ConvertUTCToUserTimeZone(DateTimeOffset.Parse(date, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal).UtcDateTime).ToString(CultureInfo.InvariantCulture);
     }
   }
 }
