@@ -44,14 +44,18 @@ namespace Fennorix.Mvc.Provider
                     settingsToReturn.Add(settingsValue);
                 }
             }
-            // When any value is missing, every property in the collection is rebuilt from the
-            // response, including cached ones.
+            // When any value is missing, every property not already cached is built from the
+            // response.
             if (request.Properties.Count > 0)
             {
                 var response = ProviderInfo.GetProfileData(request, session);
 
                 foreach (SettingsProperty settingsProperty in collection)
                 {
+                    if (settingsToReturn[settingsProperty.Name] != null)
+                    {
+                        continue;
+                    }
                     var settingsValue = new SettingsPropertyValue(settingsProperty);
                     string value = response.PropertyValues[settingsProperty.Name];
                     // An empty or missing backend value leaves the property at its default, and
