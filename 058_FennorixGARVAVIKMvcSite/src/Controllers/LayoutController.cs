@@ -33,8 +33,9 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
             Qframework.Web.Mvc.CommonsHelper.AppendResourceManagerResources(Qframework.Web.Shared.Resources.Properties.Resources.ResourceManager, ref sb);
 
             // The value is JavaScript-string encoded before it is written into the script.
-            sb.AppendLine("True:" + HttpUtility.JavaScriptStringEncode(Qframework.Common.Properties.Resources.True) + '#');
-            sb.AppendLine("False:" + HttpUtility.JavaScriptStringEncode(Qframework.Common.Properties.Resources.False) + '#');
+            sb.AppendLine("True:" + HttpUtility.JavaScriptStringEncode(Qframework.Common.Properties.Resources.True, true) + ',');
+            sb.AppendLine("False:" + HttpUtility.JavaScriptStringEncode(Qframework.Common.Properties.Resources.False, true));
+            sb.AppendLine("};");
 
             // Marks the response as the resource script so it can be recognized by this header.
             Response.AddHeader(FennorixGlobals.ResourceManagerCacheHTTPHeader, "1");
