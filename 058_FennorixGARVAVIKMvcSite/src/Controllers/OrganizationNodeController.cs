@@ -55,7 +55,7 @@ using Qframework.Common.Exceptions;
 
             var data = new Dictionary<string, object>();
             data.Add("members", await members);
-            data.Add("allowUpdate", (await allowedOperations)[OrganizationNodeOperation.Read]);
+            data.Add("allowUpdate", (await allowedOperations)[OrganizationNodeOperation.Edit]);
             data.Add("allowDelete", (await allowedOperations)[OrganizationNodeOperation.Edit]);
 
             return this.Content(this.SerializeOkJson(data), MimeTypes.ApplicationJson);
