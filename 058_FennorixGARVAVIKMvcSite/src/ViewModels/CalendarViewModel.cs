@@ -155,7 +155,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
                 dataList.Add(new Dictionary<string, object>()
                 {
                     { g.fi(-849160297), i2 },
-                    { g.fi(-849160318), holiday.ToString(DateTimeFormatInfo.InvariantInfo.ShortDatePattern) }
+                    { g.fi(-849160318), holiday.ToString(DateTimeFormatInfo.InvariantInfo.ShortDatePattern, DateTimeFormatInfo.InvariantInfo) }
                 });
 
                 i2++;
