@@ -52,9 +52,9 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
             var nameProperty = PropertiesHelper.CreateProperty(ModelPropertiesNames.Name, string.Empty, Resources.General, i++, ItemScope.Header, string.IsNullOrEmpty(model.ItemName) ? Resources.DirectoryExplorer : (model.IsUserSelect ? string.Format(Resources.ImportDataToUser, model.ItemName) : string.Format(Resources.ImportUsersToNode, model.ItemName)));
             nameProperty.HtmlAttributes = new Dictionary<string, object> { { HtmlAttributeKeys.HTML_ATTRIBUTE_KEY_CLASS, HtmlAttributeValues.HTML_ATTRIBUTE_VALUE_TEXT_BOLD } };
             var idProperty = PropertiesHelper.CreateProperty(ModelPropertiesNames.Id, string.Empty, Resources.MainInformation, i++, ItemScope.Edition, model.ItemId.ToString());
-            // Only here is nodeId dereferenced, so a user-select model must come with a non-null
-            // nodeId or the Value access throws.
-            if (model.IsUserSelect)
+            // Only here is nodeId dereferenced, and only when a node id was passed for a model
+            // that is not a user select.
+            if (!model.IsUserSelect && nodeId.HasValue)
             {
                 //if the model is for the selection of users to be imported in specific organization unit, the node id is sent and set as hidden field
                 Properties.Add(PropertiesHelper.CreateProperty(ModelPropertiesNames.NodeId, string.Empty, Resources.MainInformation, i++, ItemScope.Edition, nodeId.Value.ToString()));
