@@ -71,10 +71,10 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
             properties.Add(Qframework.Web.Mvc.PropertiesHelper.CreateProperty("NodeId", string.Empty, TabsProperty.SecurityGroup,
                 i++, ItemScope.Hidden, model.NodeId.ToString()));
 
-            // Role permissions stay SimpleEdit | Edit even when allowEditing is false, unlike the
+            // Role permissions take Edit only when allowEditSecurityRoles is true, unlike the
             // notification and validity fields, which follow editableScope.
             properties.Add(GARVAVIKPropertiesHelper.CreateSecuritySettingsProperty("Security", Qframework.Web.Mvc.Properties.Resources.PermissionsForRolesOrOrganizationMembers, TabsProperty.SecurityGroup,
-                i++, ItemScope.SimpleEdit | ItemScope.Edit,
+                i++, allowEditSecurityRoles ? ItemScope.SimpleEdit | ItemScope.Edit : ItemScope.SimpleEdit,
                 model.SecurityRoles,
                 new List<PermissionItem>
                 {
