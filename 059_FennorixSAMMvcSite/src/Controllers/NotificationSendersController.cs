@@ -305,9 +305,10 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
         }
 
         /// <summary>
-        /// Unlike the other write actions this one has no HttpPost or JsonErrorHandler attribute,
+        /// Unlike the other write actions this one has no JsonErrorHandler attribute,
         /// and its result is built by hand below.
         /// </summary>
+        [HttpPost]
         [ToolOperationAuthorize(ToolOperation.ShowListView, ToolOperation.EditItems)]
         public async Task<ContentResult> DeleteNotificationSenders(List<NotificationSenderModel> items)
         {
