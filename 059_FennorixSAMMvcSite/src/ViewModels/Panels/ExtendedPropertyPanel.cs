@@ -119,7 +119,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
                         Name = ToolbarActions.Add,
                         IconClass = IconClasses.Add,
                         KeepAlways = true,
-                        type = ItemActionType.AddRow,
+                        Type = ItemActionType.AddRow,
                         Description = Qframework.Web.Mvc.Properties.Resources.Add,
                     }
                     },
