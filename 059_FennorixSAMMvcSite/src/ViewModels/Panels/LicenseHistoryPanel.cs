@@ -3,6 +3,7 @@ using Fennorix.SAM.Mvc.Site.Properties;
 using Qframework.Web.Mvc.Models.CustomProperties;
 using Qframework.Web.Mvc.Properties;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
@@ -29,7 +30,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
         {
             var dataList = entries.Select(entry => new Dictionary<string, object>
             {
-                { Qframework.Web.Shared.Resources.ColumnNames.TimeStamp, entry.TimeStamp.ToString("yyyy/MM/dd HH:mm:ss") },
+                { Qframework.Web.Shared.Resources.ColumnNames.TimeStamp, entry.TimeStamp.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) },
                 { Qframework.Web.Shared.Resources.ColumnNames.MemberName, entry.MemberName},
                 { "LicenseId",entry.LicenseId },
                 { Qframework.Web.Shared.Resources.ColumnNames.IpAddress,entry.IpAddress },
