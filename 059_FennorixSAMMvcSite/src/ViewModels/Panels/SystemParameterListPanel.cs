@@ -68,7 +68,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
             // status, so non-editable rows get no row actions.
             tableProperty.StatusColumn = Constants.SystemParameters.Status;
             tableProperty.ShowColumns = true;
-            tableProperty.DefaultAction = userCanManageConfiguration ? UIConstants.ListItemActions.View : UIConstants.ListItemActions.Edit;
+            tableProperty.DefaultAction = userCanManageConfiguration ? UIConstants.ListItemActions.Edit : UIConstants.ListItemActions.View;
             Properties.Add(tableProperty);
         }
 
