@@ -26,6 +26,7 @@ namespace Fennorix.Shared.Mvc.Site.Controllers
     public abstract class OAuthBaseController<TSession> : Controller
         where TSession : FennorixSessionBase
     {
+        private const string StateNonceKey = "OAuthStateNonce";
         protected abstract OAuthConfiguration Configuration { get; }
         protected FennorixSessionBaseManager<TSession> SessionManager { get; set; }
         protected string AuthorizationUrl
@@ -67,6 +68,9 @@ namespace Fennorix.Shared.Mvc.Site.Controllers
 
         public async Task<ViewResult> HandleAuthorizationResponse(string code)
         {
+            var expectedNonce = Session[StateNonceKey] as string;
+            Session.Remove(StateNonceKey);
+            if (string.IsNullOrEmpty(expectedNonce) || expectedNonce != Request.QueryString["nonce"]) return OnErrorRedirect();
             try
             {
                 var accessTokenResponse = await GetAccessToken(code);
@@ -155,9 +159,11 @@ namespace Fennorix.Shared.Mvc.Site.Controllers
         protected string GetStateValue()
         {
             var handleAuthorizationResponseUrl = new Uri(Request.Url, Url.Content(nameof(HandleAuthorizationResponse))).ToString();
-            // State holds the handler URL plus tenantId, encrypted so it cannot be read or changed
-            // in transit. The callback decrypts it to choose where to redirect.
-            return EncryptionHelper.EncryptToString($"{handleAuthorizationResponseUrl}?tenantId={SessionManager.SessionTenantId}");
+            // State holds the handler URL plus tenantId and a nonce kept in the session, encrypted so
+            // it cannot be read or changed in transit. The callback decrypts it to choose where to redirect.
+            var nonce = Guid.NewGuid().ToString("N");
+            Session[StateNonceKey] = nonce;
+            return EncryptionHelper.EncryptToString($"{handleAuthorizationResponseUrl}?tenantId={SessionManager.SessionTenantId}&nonce={nonce}");
         }
 
         private string GetHandleAuthorizationResponseUrlFromState()
@@ -165,8 +171,8 @@ namespace Fennorix.Shared.Mvc.Site.Controllers
             var originalState = EncryptionHelper.DecryptToString(Request.QueryString["state"]);
             var handleAuthorizationResponseUriBuilder = new UriBuilder(originalState);
             var queryString = HttpUtility.ParseQueryString(handleAuthorizationResponseUriBuilder.Query);
-            // Keeps tenantId from the decrypted URL and adds the provider's code. The result looks
-            // like ".../HandleAuthorizationResponse?tenantId=5&code=abc".
+            // Keeps tenantId and nonce from the decrypted URL and adds the provider's code. The result
+            // looks like ".../HandleAuthorizationResponse?tenantId=5&nonce=...&code=abc".
             queryString["code"] = Request.QueryString["code"];
             handleAuthorizationResponseUriBuilder.Query = queryString.ToString();
             return handleAuthorizationResponseUriBuilder.ToString();
