@@ -256,20 +256,22 @@ namespace Fennorix.Web.ServicesAPI.Controllers
                 {
                     for (int i = 0; i < row.Dimensions.Count; i++)
                     {
-                        // Null dimension cells are skipped, so a row with gaps yields fewer info
-                        // entries than it has dimensions.
-                        if (row.Dimensions[i] != null)
+                        // Each position keeps its slot; a null cell leaves it open for a later row.
+                        while (infoList.Count <= i)
                         {
-                            infoList.Add(new ChartDimensionInfo()
+                            infoList.Add(null);
+                        }
+                        if (row.Dimensions[i] != null && infoList[i] == null)
+                        {
+                            infoList[i] = new ChartDimensionInfo()
                             {
                                 DataType = row.Dimensions[i].DataType,
                                 SortByText = row.Dimensions[i].RequiresDataDescription
-                            });
+                            };
                         }
                     }
 
-                    // The list never holds nulls, so this check passes once the first row is
-                    // processed and later rows are not read.
+                    // Once every position has info, later rows are not read.
                     if (infoList.All(d => d != null))
                     {
                         break;
