@@ -47,9 +47,8 @@ namespace Fennorix.Web.Services
             }
             else if(logon.Contains("@"))
             {
-                // The pattern is case-sensitive and its unescaped dots match any character, so
-                // only lower-case addresses take this branch.
-                System.Text.RegularExpressions.Regex validateEmailRegex = new System.Text.RegularExpressions.Regex("^[_a-z0-9-]+(.[_a-z0-9-]+)*@[a-z0-9-]+(.[a-z0-9-]+)*(\\.[a-z]{2,4})$");
+                // The pattern's unescaped dots match any character.
+                System.Text.RegularExpressions.Regex validateEmailRegex = new System.Text.RegularExpressions.Regex("^[_a-z0-9-]+(.[_a-z0-9-]+)*@[a-z0-9-]+(.[a-z0-9-]+)*(\\.[a-z]{2,4})$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 if (validateEmailRegex.IsMatch(logon))
                 {
                     // A matching address is kept whole as the login name and is looked up under

@@ -87,7 +87,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
                 // A value matching this pattern is taken as a whole e-mail address. It is looked
                 // up under the OAuth directory type and is not split into user and domain.
                 const string regex = @"^[_a-z0-9-]+(.[_a-z0-9-]+)*@[a-z0-9-]+(.[a-z0-9-]+)*(\.[a-z]{2,4})$";
-                var reg = new System.Text.RegularExpressions.Regex(regex);
+                var reg = new System.Text.RegularExpressions.Regex(regex, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
                 if (reg.IsMatch(logon))
                 {
