@@ -4,7 +4,7 @@ using Fennorix.Web.Mvc;
 using Fennorix.Web.ServicesAPI.Messages;
 using System;
 using System.Threading.Tasks;
-using System.Web.Mvc;
+using System.Web.Http;
 using FlowMessage = Fennorix.BusinessLayer.Messages.Flows.FlowMessage;
 
 namespace Fennorix.Web.ServicesAPI.Controllers
@@ -67,7 +67,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             return result.FlowId;
         }
 
-        [HttpPut]
+        [HttpPut, HttpPost]
         public async Task<Guid> StartFlowNow(Guid templateId, string name, string description = "")
         {
             var result = await FlowActions.StartFlowNow(templateId, name, description);
@@ -75,7 +75,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             return result.FlowId;
         }
 
-        [HttpPut]
+        [HttpPut, HttpPost]
         public async Task<Guid> StartFlowNowCorrelativeId(long templateCorrelativeId, string name, string description = "")
         {
             // Same as StartFlowNow, but the template is chosen by its numeric correlative id.
