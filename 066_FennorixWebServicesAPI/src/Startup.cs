@@ -53,7 +53,7 @@ namespace Fennorix.Web.ServicesAPI
                 Provider = new AppOAuthProvider(PublicClientId),
                 AuthorizeEndpointPath = new PathString("/Account/ExternalLogin"),
                 AccessTokenExpireTimeSpan = TimeSpan.FromHours(Int32.Parse(ConfigurationManager.AppSettings["AccessTokenExpireHours"])),
-                AllowInsecureHttp = true,
+                AllowInsecureHttp = Boolean.Parse(ConfigurationManager.AppSettings["AllowInsecureHttp"]),
             };
 
             app.UseOAuthAuthorizationServer(OAuthOptions);
