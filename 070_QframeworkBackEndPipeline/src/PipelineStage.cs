@@ -42,6 +42,11 @@ namespace Qframework.BackEnd.Pipeline
         {
             _handlerConfig = new HandlerConfig(config);
             _pipelineConfig = pipelineConfig;
+
+            if (_handlerConfig.ShareInstance)
+                _globalHandler = Activate(true);
+            else
+                Activate(true);
         }
 
         private object Activate(bool avaliate)
