@@ -110,6 +110,7 @@ namespace Qframework.BackEnd.Pipeline.Receivers
             switch (Protocol.ToLower())
             {
                 case "ipc":
+                    properties["portName"] = Port.ToString();
                     _channel = new System.Runtime.Remoting.Channels.Ipc.IpcChannel(properties, null, serverProvider);
                     break;
                 case "http":
