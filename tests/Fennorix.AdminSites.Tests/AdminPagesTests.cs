@@ -105,6 +105,38 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        /// <summary>
+        /// The directory explorer opened to import a directory user's data into a user is given no node; opened to import
+        /// users into a node, its form carries the node.
+        /// </summary>
+        [Fact]
+        public void TheDirectoryExplorerOpensForAUsersDataWithoutANodeAndCarriesTheNodeItImportsInto()
+        {
+            var url = Sites.OrganizationUrl;
+            using (var browser = LoggedOn(url))
+            {
+                var user = browser.GetAsync(url + "SecurityProvider/ShowLdapSecurityProviders?IncludesUserTable=true&SingleSelection=true&IsUserSelect=true&ItemName=Ulla&ItemId=" + Guid.NewGuid()).Result;
+                var node = Post(browser, url + "SecurityProvider/ShowDirectoryProviders", "IncludesUserTable", "true", "ItemName", "Organization", "ItemId", Root, "nodeId", Root);
+
+                Assert.Equal(System.Net.HttpStatusCode.OK, user.StatusCode);
+                Assert.Contains("id=\"DirectoryExplorer\"", user.Content.ReadAsStringAsync().Result);
+                Assert.Contains("name=\"NodeId\" value=\"" + Root + "\"", node);
+            }
+        }
+
+        [Fact]
+        public void TheResourcesScriptIsAClosedObjectWithQuotedValues()
+        {
+            var url = Sites.OrganizationUrl;
+            using (var browser = LoggedOn(url))
+            {
+                var script = browser.GetStringAsync(url + "Layout/Resources").Result;
+
+                Assert.Contains("True:\"", script);
+                Assert.EndsWith("};", script.TrimEnd());
+            }
+        }
+
         internal static HttpClient LoggedOn(string url)
         {
             var browser = Sites.Browser();

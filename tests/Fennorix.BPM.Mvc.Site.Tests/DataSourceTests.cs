@@ -24,14 +24,14 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             }
         }
 
-        private static JObject TestSqlQuery(string query)
+        private static JObject TestSqlQuery(string query, string login = "administrator")
         {
             return Post("ComponentIntegration/TestSqlQuery", new Dictionary<string, string>
                 {
                     { "connectionProperties.Provider", "Npgsql" },
                     { "connectionProperties.ConnectionString", "Host=127.0.0.1;Username=fennorix;Password=fennorix;Database=fennorix" },
                     { "query", query },
-                    { "inputParameters[0].Key", "login" }, { "inputParameters[0].Value", "administrator" },
+                    { "inputParameters[0].Key", "login" }, { "inputParameters[0].Value", login },
                     { "outputParameters[0].Key", "0" }, { "outputParameters[0].Value", "Login" },
                     { "dataSourceValidations.IsDescriptionRequired", "true" }
                 });
@@ -46,6 +46,16 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             Assert.Equal("administrator", (string)table["dataList"].Single()["login_name"]);
             Assert.Equal("Login", (string)panel["modelObject"]["login_name"]);
             Assert.Equal(string.Empty, (string)panel["modelObject"]["name"]);
+        }
+
+        [Fact]
+        public void ADatabaseQueryOfNoRowsGivesAnEmptyResult()
+        {
+            var panel = TestSqlQuery("SELECT login_name, name FROM app_user WHERE login_name = @login", "nobody");
+
+            var table = panel["properties"].First(p => (string)p["name"] == "QueryResult");
+            Assert.Empty(table["dataList"]);
+            Assert.Empty((JObject)panel["modelObject"]);
         }
 
         [Fact]

@@ -54,5 +54,23 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 Assert.Contains("<td>Review</td>", stages);
             }
         }
+
+        [Fact]
+        public void AVersionPostedToTheStartFormActionShowsItsStartForm()
+        {
+            using (var browser = Sites.Browser())
+            {
+                browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
+                var startForm = Guid.NewGuid().ToString();
+                var editForm = Guid.NewGuid().ToString();
+                var version = "{\"Id\":\"" + Guid.NewGuid() + "\",\"TemplateId\":\"" + Guid.NewGuid() + "\",\"FlowFormConfig\":{\"CustomForm\":{\"Id\":\"" + startForm
+                    + "\"}},\"FlowEditFormConfig\":{\"CustomForm\":{\"Id\":\"" + editForm + "\"}}}";
+
+                var form = Post(browser, "Templates/FlowForm", new Dictionary<string, string> { { "templateVersion", version }, { "isReadOnly", "true" } });
+
+                Assert.Contains("value=\"" + startForm + "\"", form);
+                Assert.DoesNotContain(editForm, form);
+            }
+        }
     }
 }

@@ -164,7 +164,7 @@ namespace Fennorix.Backend.API.Tests
         /// <summary>
         /// Runs the SQL on the database the README creates; the first value it selects.
         /// </summary>
-        private static string Psql(string sql)
+        internal static string Psql(string sql)
         {
             var start = new ProcessStartInfo("psql", "-h 127.0.0.1 -U fennorix -d fennorix -v ON_ERROR_STOP=1 -q -At")
             {

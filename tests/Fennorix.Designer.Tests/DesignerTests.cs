@@ -131,6 +131,23 @@ namespace Fennorix.Designer.Tests
         }
 
         [Fact]
+        public void NotificationTask_TakesAnIncomingConnection()
+        {
+            Shape notice = Add<UserNotificationTask>(120, 90);
+            Connect(Add<StartEvent>(20, 100), ConnectorLocation.Right, notice, ConnectorLocation.Left);
+            Connect(notice, ConnectorLocation.Right, Add<EndEvent>(340, 100), ConnectorLocation.Left);
+        }
+
+        [Fact]
+        public void FennorixBpmn_OpeningTagWithoutAttributes_StaysWellFormed()
+        {
+            var graph = new System.Xml.XmlDocument();
+            graph.LoadXml("<definitions xmlns:qflowbpmn=\"urn:qflowbpmn\"><qflowbpmn:formulaTask><name>F</name></qflowbpmn:formulaTask></definitions>");
+            XDocument converted = XDocument.Parse(GraphXmlHelper.FennorixBPMNToStandardBPMN(graph));
+            Assert.Equal("formulaTask", converted.Root.Element("task").Attribute("fennorixType").Value);
+        }
+
+        [Fact]
         public void BpmnImport_WithoutAProcess_IsRefused()
         {
             XNamespace model = "http://www.omg.org/spec/BPMN/20100524/MODEL";

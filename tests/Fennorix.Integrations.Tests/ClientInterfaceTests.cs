@@ -72,6 +72,17 @@ namespace Fennorix.Integrations.Tests
             Assert.IsType<FunctionalException>(Assert.Throws<AggregateException>(() => connector.AddNewCommentToCard("card-9", "")).InnerException);
         }
 
+        [Fact]
+        public void TrelloCreatesACardWithoutMembers()
+        {
+            var trello = new FakeTrello();
+
+            string id = new TrelloConnector(trello).CreateCard(new Card { Name = "Call", BoardName = "Sales", ListName = "To do", LabelNames = new List<string>() });
+
+            Assert.Equal("card-9", id);
+            Assert.Empty(trello.Created.MemberIds);
+        }
+
         private class FakeWhatsApp : IWhatsAppClient
         {
             public List<SendMessageRequest> Sent = new List<SendMessageRequest>();
@@ -227,8 +238,8 @@ namespace Fennorix.Integrations.Tests
                 EmailSubject = "Please sign",
                 Documents = new List<Fennorix.Integrations.DocuSign.DocumentDTO> { new Fennorix.Integrations.DocuSign.DocumentDTO(fileName, new byte[] { 1, 2 }) },
                 SignersEmails = new List<string> { "a@example.org", "", "b@example.org" },
-                SignersNames = new List<string> { "Ana", "Bea" },
-                SignersOrder = new List<int> { 2 },
+                SignersNames = new List<string> { "Ana", "", "Bea" },
+                SignersOrder = new List<int> { 2, 1 },
                 CarbonCopyEmails = new List<string>(),
                 CarbonCopyNames = new List<string>(),
                 Expiration = new ExpirationInputDTO(),

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Threading;
 using Fennorix.Integrations.Atlassian.Jira;
 using Fennorix.Integrations.FennorixAI;
 using Fennorix.Integrations.Redmine;
@@ -47,6 +48,17 @@ namespace Fennorix.Integrations.Tests
 
                 var error = Assert.IsType<FunctionalException>(Assert.Throws<AggregateException>(() => jira.AddComment("ALPHA-9", "hi")).InnerException);
                 Assert.Equal("Issue does not exist\nbody: Field required\n", error.Message);
+            }
+        }
+
+        [Fact]
+        public void JiraReportsAnErrorReplyWithoutABodyAsAFunctionalError()
+        {
+            using (var server = new LocalHttpServer(r => Reply(401, "")))
+            {
+                var jira = new JiraCloud("me@example.org", "expired", server.Url.TrimEnd('/'));
+
+                Assert.IsType<FunctionalException>(Assert.Throws<AggregateException>(() => jira.AddComment("ALPHA-9", "hi")).InnerException);
             }
         }
 
@@ -174,6 +186,36 @@ namespace Fennorix.Integrations.Tests
                 Assert.Equal(SingProcessStatusDTO.Signed, tuId.GetSignProcessStatus(new GetSignProcessStatusDTO { SignProcessId = "sp1" }).Status);
                 Assert.Equal(SingProcessStatusDTO.NotFound, tuId.GetSignProcessStatus(new GetSignProcessStatusDTO { SignProcessId = "sp2" }).Status);
                 Assert.Throws<FunctionalException>(() => tuId.CreateSignProcess(new CreateSignProcessDTO { Document = new byte[0] }));
+            }
+        }
+
+        /// <summary>Runs nothing posted to it while its thread is blocked in a call, as a UI thread.</summary>
+        private sealed class BlockedThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state)
+            {
+            }
+        }
+
+        [Fact]
+        public void TuIDCreatesTheSignProcessWhenCalledFromAThreadWithASynchronizationContext()
+        {
+            using (var server = new LocalHttpServer(r => r.Path.EndsWith("/token")
+                ? Reply(200, "{\"access_token\":\"tk\",\"token_type\":\"Bearer\"}")
+                : Reply(201, "{\"id\":\"sp1\",\"tasks\":{\"pending\":[{\"id\":\"t1\"}]},\"documents\":[{\"id\":\"d1\"}]}")))
+            {
+                var tuId = new TuIDConnector(server.Url, "YXBpOmtleQ==", "main");
+                object outcome = null;
+                var caller = new Thread(() =>
+                {
+                    SynchronizationContext.SetSynchronizationContext(new BlockedThreadContext());
+                    try { outcome = tuId.CreateSignProcess(new CreateSignProcessDTO { Document = new byte[] { 37, 80, 68, 70 } }).Id; }
+                    catch (Exception ex) { outcome = ex; }
+                }) { IsBackground = true };
+                caller.Start();
+
+                Assert.True(caller.Join(TimeSpan.FromSeconds(30)));
+                Assert.Equal("sp1", outcome);
             }
         }
     }

@@ -46,5 +46,26 @@ namespace Fennorix.Models.Tests
             Assert.True(copy.DossierIsFieeSynchronized);
             Assert.Equal(new[] { "a", "b" }, copy.GetSimpleData(dataId).Values);
         }
+
+        [Fact]
+        public void ActuationRequestsTravelAsXmlWithTheirIds()
+        {
+            var request = new NewActuationRequest(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+            var pdf = new ActuationPdfRequest(Guid.NewGuid(), true);
+
+            var copy = (NewActuationRequest)FromXml(typeof(NewActuationRequest), request);
+            var pdfCopy = (ActuationPdfRequest)FromXml(typeof(ActuationPdfRequest), pdf);
+
+            Assert.Equal((request.DossierId, request.ActuationTemplateId, request.ActuationTemplateVersionId), (copy.DossierId, copy.ActuationTemplateId, copy.ActuationTemplateVersionId));
+            Assert.Equal((pdf.ActuationId, true), (pdfCopy.ActuationId, pdfCopy.RemoveWatermarks));
+        }
+
+        private static object FromXml(Type type, object message)
+        {
+            var serializer = new XmlSerializer(type);
+            var writer = new StringWriter();
+            serializer.Serialize(writer, message);
+            return serializer.Deserialize(new StringReader(writer.ToString()));
+        }
     }
 }

@@ -101,6 +101,9 @@ namespace Fennorix.Steps.Tests
             Assert.Contains("if (Qframework.Common.DatabaseHelper.CompareColumns(this._Customer.Provider, this.Customer.@Customer) && _Orders.Validate(", code);
             Assert.Contains("Name = \"@Customer\", DbType = DbType.String, Value = customer})", code);
             Assert.Contains("Orders __CurrentOrders = this._Orders.GetDirtyRecord(Id, Customer, this.@Id, this.@Customer);", code);
+            Assert.Contains("_Orders.Validate(Id = @Id))", code);
+            Assert.Contains("if (((orderId?)orderId:null))", code);
+            Assert.Contains("return __CurrentOrders;", code);
             Assert.DoesNotContain("Total", code);
             Assert.All(calls, c => Assert.Equal(new[] { "System.Data.SqlClient", ConnectionString, "Sales_DB" }, c.Take(3)));
         }
@@ -120,7 +123,15 @@ namespace Fennorix.Steps.Tests
             string code = query.GenerateCode();
 
             Assert.Contains("__fennorix_compConnection.Query(\"SELECT Customer FROM Orders WHERE Id = @Id\",new {Direction = ParameterDirection.Input, Name = \"@Id\", DbType = DbType.Int32, Value = order_id)); }", code);
-            Assert.Equal("DatabaseHelper srv01ATSalesDB = new DatabaseHelper(\"System.Data.SqlClient\", \"Data Source=srv-01\\\\SQL;Initial Catalog=Sales_DB\", Database = Sales_DB);", component.InitializationCode());
+            Assert.Equal("DatabaseHelper srv01ATSalesDB = new DatabaseHelper(\"System.Data.SqlClient\", \"Data Source=srv-01\\\\SQL;Initial Catalog=Sales_DB\", Database = \"Sales_DB\");", component.InitializationCode());
+        }
+
+        [Fact]
+        public void DatabaseOnANamedInstanceGetsAVariableNameWithoutTheBackslash()
+        {
+            var component = new DatabaseComponent("System.Data.SqlClient", @"srv-01\SQL", "Sales_DB", ConnectionString);
+
+            Assert.StartsWith("DatabaseHelper srv01SQLATSalesDB = new DatabaseHelper(", component.InitializationCode());
         }
 
         [Fact]
@@ -165,6 +176,19 @@ namespace Fennorix.Steps.Tests
             Assert.Contains("using (ClientContext clientLeave_Requests = SharePointHelper.CreateClientContext(configLeave_Requests.SiteUrl,", component.InitializationCode());
             Assert.Equal(string.Empty, contentType.GetMembers().OfType<UploadDocumentCall>().Single().GenerateCode());
             Assert.Equal(new[] { "http://sp.local/sites/hr", "False", "svc", "secret", listId.ToString() }, queries.Last().Take(5));
+        }
+
+        [Fact]
+        public void SharePointDomainUserAndPasswordStayValidLiteralsInTheGeneratedCode()
+        {
+            Guid listId = Guid.NewGuid();
+            var component = new SharePointComponent("http://sp.local/sites/hr", true, @"CORP\svc", "pa\"ss", listId);
+            component.ExecuteQueryFunc = parameters => Set(Table("Lists", new[] { "Id", "Name" }, new object[] { listId.ToString(), "Leave Requests" }));
+
+            string code = component.InitializationCode();
+
+            Assert.Contains("configLeave_Requests.UserName = \"CORP\\\\svc\";", code);
+            Assert.Contains("configLeave_Requests.Password = \"pa\\\"ss\";", code);
         }
 
         [Fact]
@@ -255,6 +279,14 @@ namespace Fennorix.Steps.Tests
 
             var unreachable = new RestWebServiceComponent(null, config);
             Assert.Throws<FunctionalException>(() => unreachable.Classes);
+        }
+
+        [Fact]
+        public void RestPasswordWithABackslashOrQuoteStaysAValidLiteralInTheGeneratedCode()
+        {
+            var component = new RestWebServiceComponent(new Uri("http://orders.local/api/"), false, @"CORP\svc", "pa\\ss\"");
+
+            Assert.EndsWith(", false, @\"CORP\\svc\",\"pa\\\\ss\\\"\");\n", component.InitializationCode());
         }
     }
 }

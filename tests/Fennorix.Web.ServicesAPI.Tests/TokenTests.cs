@@ -94,6 +94,35 @@ namespace Fennorix.Web.ServicesAPI.Tests
         }
 
         [Fact]
+        public void AFlowStartNowSentWithPutReachesTheBackEnd()
+        {
+            string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString();
+            Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'REST PUT start'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
+                + $" INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}'); INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);");
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+
+            var start = Send(HttpMethod.Put, $"api/WebStart/StartFlowNow?templateId={template}&name=By%20PUT", token, new StringContent(""));
+
+            Assert.Equal(HttpStatusCode.Unauthorized, start.StatusCode);
+            Assert.Contains("No licence covers ActiveFlows", start.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void AUserIsFoundByHisEMailLogonWrittenWithCapitals()
+        {
+            var id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var token = (string)JObject.Parse(RequestToken("Fennorix.2026").Content.ReadAsStringAsync().Result)["access_token"];
+            var created = Send(HttpMethod.Post, "api/WebOrganization/CreateUser", token, new StringContent($"{{\"Name\":\"ann{id}@example.com\",\"Description\":\"By e-mail\",\"UserNodeId\":\"11111111-1111-1111-1111-111111111111\"}}", System.Text.Encoding.UTF8, "application/json"));
+
+            var answer = Send(HttpMethod.Get, $"api/WebOrganization/GetUserByLogon?logon=Ann{id}%40Example.com", token, null);
+
+            var text = answer.Content.ReadAsStringAsync().Result;
+            Assert.Equal(HttpStatusCode.OK, created.StatusCode);
+            Assert.True(answer.StatusCode == HttpStatusCode.OK, text);
+            Assert.Equal($"ann{id}@example.com", (string)JObject.Parse(text)["LoginName"]);
+        }
+
+        [Fact]
         public void AWaitingStepFinalizedByItsTemplateStepsNameLeavesTheOthersWaiting()
         {
             string[] id = new string[8];
