@@ -718,8 +718,8 @@ namespace Qframework.Common
 	}
 	#endregion
 
-	#region WorkMiteRex
-	public enum WorkMiteRex
+	#region WorkQueueOperation
+	public enum WorkQueueOperation
 	{
 		Visualize,
 		Actuate,

@@ -249,7 +249,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             string workQueueStructureMenu = "{";
             workQueueStructureMenu += "\"items\":[";
 
-            List<OrganizationNodeRequestResponse> orgNodeList = await new OrganizationInfo(SessionManager).GetOrganizationNodeList(new OrganizationNodeChildrenRequest(OrganizationNodeChildrenRequest.RootNodeId, WorkMiteRex.Use.ToString(), true) { IncludeDisabledNodes = false });
+            List<OrganizationNodeRequestResponse> orgNodeList = await new OrganizationInfo(SessionManager).GetOrganizationNodeList(new OrganizationNodeChildrenRequest(OrganizationNodeChildrenRequest.RootNodeId, WorkQueueOperation.Use.ToString(), true) { IncludeDisabledNodes = false });
             // Only enabled, valid nodes the user can use as work queues are kept. The count used
             // below to trim the trailing comma is taken after this filter.
             orgNodeList.RemoveAll((node) => !node.IsWorkQueue || !node.IsValid());

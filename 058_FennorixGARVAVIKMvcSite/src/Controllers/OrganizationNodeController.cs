@@ -236,8 +236,8 @@ using Qframework.Common.Exceptions;
         [HttpPost]
         public async Task<ContentResult> EvaluateUserWorkMiteRexs(Guid nodeId, List<SecurityRoleModel> securityRoles)
         {
-            var result = await this.NodeActions.EvaluateUserWorkMiteRexs(nodeId, securityRoles);
-            return this.Content(this.SerializeOkJson(this.GetViewableUserWorkMiteRexs(result)), MimeTypes.ApplicationJson);
+            var result = await this.NodeActions.EvaluateUserWorkQueueOperations(nodeId, securityRoles);
+            return this.Content(this.SerializeOkJson(this.GetViewableUserWorkQueueOperations(result)), MimeTypes.ApplicationJson);
         } 
 
         [HttpGet]
@@ -314,15 +314,15 @@ using Qframework.Common.Exceptions;
 
         //////////////////////////////////////////////////////////////////////////
         // Private methods
-        private List<UserWorkQueuePermissionViewModel> GetViewableUserWorkMiteRexs(List<UserOperationsModel> userOperations)
+        private List<UserWorkQueuePermissionViewModel> GetViewableUserWorkQueueOperations(List<UserOperationsModel> userOperations)
         {
             var result = userOperations.OrderBy(o => o.Name).Select(uo =>
                 new UserWorkQueuePermissionViewModel
                 {
                     Name = uo.Name,
-                    Visualize = uo.Operations.Contains(WorkMiteRex.Visualize.ToString()),
-                    Actuate = uo.Operations.Contains(WorkMiteRex.Actuate.ToString()),
-                    Sign = uo.Operations.Contains(WorkMiteRex.Sign.ToString())
+                    Visualize = uo.Operations.Contains(WorkQueueOperation.Visualize.ToString()),
+                    Actuate = uo.Operations.Contains(WorkQueueOperation.Actuate.ToString()),
+                    Sign = uo.Operations.Contains(WorkQueueOperation.Sign.ToString())
                 });
 
             return result.ToList();
@@ -359,11 +359,11 @@ using Qframework.Common.Exceptions;
 
         private async Task<WorkQueueConfigurationViewModel> GetWorkQueueConfigurationViewModel(WorkQueueConfigurationModel workQueueModel, string nodeName, PanelType panelType, bool allowCollapse)
         {
-            var securityRolesEvaluation = this.NodeActions.EvaluateUserWorkMiteRexs(workQueueModel.NodeId, workQueueModel.SecurityRoles);
+            var securityRolesEvaluation = this.NodeActions.EvaluateUserWorkQueueOperations(workQueueModel.NodeId, workQueueModel.SecurityRoles);
             var areMembersVisible = this.GARVAVIKSecurityActions.IsOperationAllowed(workQueueModel.NodeId, OrganizationNodeOperation.ManageSecurity);
             var allowEdit = this.GARVAVIKSecurityActions.IsOperationAllowed(workQueueModel.NodeId, OrganizationNodeOperation.Edit);
 
-            return new WorkQueueConfigurationViewModel(workQueueModel, nodeName, this.GetViewableUserWorkMiteRexs(await securityRolesEvaluation), await allowEdit, await areMembersVisible) { PanelType = panelType, AllowCollapse = allowCollapse };
+            return new WorkQueueConfigurationViewModel(workQueueModel, nodeName, this.GetViewableUserWorkQueueOperations(await securityRolesEvaluation), await allowEdit, await areMembersVisible) { PanelType = panelType, AllowCollapse = allowCollapse };
         }
 
         private List<string> ValidateWorkQueueConfiguration(WorkQueueConfigurationModel workQueueConfiguration)

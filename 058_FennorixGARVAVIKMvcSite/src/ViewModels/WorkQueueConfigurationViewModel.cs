@@ -78,11 +78,11 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
                 model.SecurityRoles,
                 new List<PermissionItem>
                 {
-                    new PermissionItem (WorkMiteRex.View.ToString(),GlobalizationHelper.GetFriendlyName(WorkMiteRex.View) ),
-                    new PermissionItem (WorkMiteRex.Manage.ToString(),GlobalizationHelper.GetFriendlyName(WorkMiteRex.Manage)),
-                    new PermissionItem (WorkMiteRex.Sign.ToString(),GlobalizationHelper.GetFriendlyName(WorkMiteRex.Sign)),
+                    new PermissionItem (WorkQueueOperation.View.ToString(),GlobalizationHelper.GetFriendlyName(WorkQueueOperation.View) ),
+                    new PermissionItem (WorkQueueOperation.Manage.ToString(),GlobalizationHelper.GetFriendlyName(WorkQueueOperation.Manage)),
+                    new PermissionItem (WorkQueueOperation.Sign.ToString(),GlobalizationHelper.GetFriendlyName(WorkQueueOperation.Sign)),
                 },
-                new PermissionItem(WorkMiteRex.View.ToString(), GlobalizationHelper.GetFriendlyName(WorkMiteRex.View) ),
+                new PermissionItem(WorkQueueOperation.View.ToString(), GlobalizationHelper.GetFriendlyName(WorkQueueOperation.View) ),
                 model.NodeId.ToString(), false, true
                 ));
 
@@ -104,7 +104,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
 
             usersTableProperty.Columns.Add(new ColumnModel
             {
-                Field = WorkMiteRex.View.ToString(),
+                Field = WorkQueueOperation.View.ToString(),
                 Title = SiteResources.Visualize,
                 Align = "center",
                 Searchable = false,
@@ -114,7 +114,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
 
             usersTableProperty.Columns.Add(new ColumnModel
             {
-                Field = WorkMiteRex.Manage.ToString(),
+                Field = WorkQueueOperation.Manage.ToString(),
                 Title = SiteResources.Actuate,
                 Align = "center",
                 Searchable = false,
@@ -124,7 +124,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
 
             usersTableProperty.Columns.Add(new ColumnModel
             {
-                Field = WorkMiteRex.Sign.ToString(),
+                Field = WorkQueueOperation.Sign.ToString(),
                 Title = SiteResources.Sign,
                 Align = "center",
                 Searchable = false,
@@ -138,9 +138,9 @@ namespace Fennorix.GARVAVIK.Mvc.Site.ViewModels
             usersTableProperty.DataList = usersOperations.Select(e => new Dictionary<string, object>
                 {
                     { "Name", e.Name},
-                    {WorkMiteRex.View.ToString(), e.Visualize},
-                    {WorkMiteRex.Manage.ToString(), e.Actuate},
-                    {WorkMiteRex.Sign.ToString(), e.Sign}
+                    {WorkQueueOperation.View.ToString(), e.Visualize},
+                    {WorkQueueOperation.Manage.ToString(), e.Actuate},
+                    {WorkQueueOperation.Sign.ToString(), e.Sign}
                 }).ToList();
 
             properties.Add(usersTableProperty);

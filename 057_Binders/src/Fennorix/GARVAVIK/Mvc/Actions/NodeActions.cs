@@ -105,7 +105,7 @@ namespace Fennorix.GARVAVIK.Mvc.Actions
         public Task UpdateWorkQueuePermissions(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
             securityRoles == null || securityRoles.Count == 0 ? Task.CompletedTask : UpdateOrganizationNodePermissions(nodeId, securityRoles);
 
-        public Task<List<UserOperationsModel>> EvaluateUserWorkMiteRexs(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
+        public Task<List<UserOperationsModel>> EvaluateUserWorkQueueOperations(Guid nodeId, List<SecurityRoleModel> securityRoles) =>
             Connector.PutAsync<List<UserOperationsModel>>("EvaluateUserNodeOperations", new SecurityOrganizationNodeOperationRequest { NodeId = nodeId, Roles = ModelToMessageHelper.TransformSecurityRole(securityRoles ?? new List<SecurityRoleModel>(), nodeId.ToString()) });
 
         public async Task<OrganizationNodeModel> GetOrganizationNode(Guid nodeId) => ToModel(await Connector.PutAsync<JObject>("GetOrganizationNode", new OrganizationNodeRequestResponse(nodeId)));
