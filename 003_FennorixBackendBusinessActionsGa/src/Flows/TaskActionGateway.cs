@@ -103,8 +103,7 @@ namespace Fennorix.Backend.BusinessActionsGateway.Flows
         public byte[] GetTaskHash(TaskMessage req)
         {
             // Blocks on the asynchronous hash computation and returns the bytes unchanged.
-            var task = TaskAction.GetTaskHash(req).GetAwaiter().GetResult();
-            return task;
+            return TaskAction.GetTaskHash(req).GetAwaiter().GetResult();
         }
 
         /// <summary>

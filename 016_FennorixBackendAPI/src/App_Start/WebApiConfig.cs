@@ -29,8 +29,8 @@ namespace Fennorix.Backend.API
                 ? new FromUriAttribute().GetBinding(parameter) : null);
 
             config.Formatters.Remove(config.Formatters.XmlFormatter);
-            ((JsonMediaTypeFormatter)config.Formatters.JsonFormatter).SerializerSettings.ContractResolver = new DefaultContractResolver();
-            ((JsonMediaTypeFormatter)config.Formatters.JsonFormatter).SerializerSettings.Converters.Add(new Controllers.DashboardItemMessageConverter());
+            config.Formatters.JsonFormatter.SerializerSettings.ContractResolver = new DefaultContractResolver();
+            config.Formatters.JsonFormatter.SerializerSettings.Converters.Add(new Controllers.DashboardItemMessageConverter());
         }
     }
 }

@@ -55,8 +55,7 @@ namespace Fennorix.BackEnd.BusinessActions.Engine
 
         private SenderConfigurationDataAdapter TenantSenderConfigurations()
         {
-            SenderConfigurationDataAdapter configurations = DataAdapterFactory.Instance.GetSenderConfigurationDataAdapter(SessionTenantId);
-            return configurations;
+            return DataAdapterFactory.Instance.GetSenderConfigurationDataAdapter(SessionTenantId);
         }
     }
 }

@@ -48,9 +48,9 @@ namespace Fennorix.BackEnd.BusinessActions.Helpers
             var themAttachments = new List<AttachmentMessageBase>();
             // Filters to document fields up front, so the inner overload's type check always
             // passes here.
-            foreach (var flow1 in flow.Data.Where(f => f.TemplateData.ControlType == ControlType.Document))
+            foreach (var flowData in flow.Data.Where(f => f.TemplateData.ControlType == ControlType.Document))
             {
-                themAttachments.AddRange(GetFlowDataAttachments(flow1, attachmentMessages));
+                themAttachments.AddRange(GetFlowDataAttachments(flowData, attachmentMessages));
             }
 
             return themAttachments;

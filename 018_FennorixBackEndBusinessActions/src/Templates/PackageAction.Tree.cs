@@ -59,8 +59,7 @@ namespace Fennorix.BackEnd.BusinessActions.Templates
         {
             using (var context = new DataAccessContext())
             {
-                var response = this.ReadTree(packageId, false, context);
-                return response;
+                return this.ReadTree(packageId, false, context);
             }
         }
 

@@ -97,8 +97,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             // ContentType; a missing key throws KeyNotFoundException.
             Dictionary<string, string> systemParam = JsonConvert.DeserializeObject<Dictionary<string, string>>(parameterJson);
 
-            var file = this.File(Convert.FromBase64String(systemParam["Value"]), systemParam["ContentType"]);
-            return file;
+            return this.File(Convert.FromBase64String(systemParam["Value"]), systemParam["ContentType"]);
         }
 
         [AllowAnonymous]
@@ -109,8 +108,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
             string parameterJson = await new SecurityActions((SessionManagerBase)this.SessionManager).GetPublicSystemParameter(global::Fennorix.BusinessLayer.Messages.BusinessLayerMessages.LogoParameterName, null);
             Dictionary<string, string> systemParam = JsonConvert.DeserializeObject<Dictionary<string, string>>(parameterJson);
 
-            var file = this.File(Convert.FromBase64String(systemParam["Value"]), systemParam["ContentType"]);
-            return file;
+            return this.File(Convert.FromBase64String(systemParam["Value"]), systemParam["ContentType"]);
         }
 
 

@@ -630,23 +630,23 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 		public async Task<ActionResult> PackageProperties(SimplePackageRequest item, CancellationToken cancellationToken = new CancellationToken())
 		{
 			cancellationToken = this.LinkCancellationAndDisconnectedToken(cancellationToken);
-			var item2 = await this.PackageActions.GetPackageTempModel(item, cancellationToken);
+			var packageModel = await this.PackageActions.GetPackageTempModel(item, cancellationToken);
 			bool isReadOnly;
 			PackagePropertiesPanel viewModel;
-			if (item2 is TemplateVersionModel)
+			if (packageModel is TemplateVersionModel)
 			{
-				viewModel = new TemplateVersionPropertiesPanel((TemplateVersionModel)item2);
+				viewModel = new TemplateVersionPropertiesPanel((TemplateVersionModel)packageModel);
 			}
-			else if (item2 is TemplateModel)
+			else if (packageModel is TemplateModel)
 			{
-				viewModel = new TemplatePropertiesPanel((TemplateModel)item2);
+				viewModel = new TemplatePropertiesPanel((TemplateModel)packageModel);
 			}
 			else
 			{
-				viewModel = new PackagePropertiesPanel(item2);
+				viewModel = new PackagePropertiesPanel(packageModel);
 			}
 
-			isReadOnly = item2.CheckoutStatus == CheckoutStatus.NotCheckedOut
+			isReadOnly = packageModel.CheckoutStatus == CheckoutStatus.NotCheckedOut
 					|| !await this.BPMSecurityActions.IsOperationAllowed(item.Id, PackageOperation.Update);
 
 			if (isReadOnly)

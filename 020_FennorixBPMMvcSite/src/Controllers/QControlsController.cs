@@ -174,25 +174,25 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         public async Task<ContentResult> GetRoleMembersSelector(bool isMultivalued, string search)
         {
             var securityMembers = await DataSourceActions.GetSecurityMembers(search, isMultivalued);
-            var templateRoleMembsers = new List<TemplateRoleMemberModel>();
+            var templateRoleMembers = new List<TemplateRoleMemberModel>();
             foreach (var e in securityMembers)
             {
                 var templateRoleMember = new TemplateRoleMemberModel(e.Id,
                     (TemplateRoleMemberType) Enum.Parse(typeof (TemplateRoleMemberType), e.SecurityMemberType.ToString()),
                     e.Name, e.Description);
-                templateRoleMembsers.Add(templateRoleMember);
+                templateRoleMembers.Add(templateRoleMember);
             }
 
             var templateRoles = await BackendActions.GetTemplateSystemRoles();
             foreach (var role in
-                templateRoles.Where(e => BPMPropertiesHelper.ContainsRole(((TemplateBrowsableItemModel)e).Name, search)))
+                templateRoles.Where(e => BPMPropertiesHelper.ContainsRole(e.Name, search)))
             {
-                var valueTextViewModel = new TemplateRoleMemberModel(((TemplateBrowsableItemModel)role).Id, TemplateRoleMemberType.TemplateRole,
-                    ((TemplateBrowsableItemModel)role).Name, ((TemplateBrowsableItemModel)role).Description);
-                templateRoleMembsers.Add(valueTextViewModel);
+                var valueTextViewModel = new TemplateRoleMemberModel(role.Id, TemplateRoleMemberType.TemplateRole,
+                    role.Name, role.Description);
+                templateRoleMembers.Add(valueTextViewModel);
             }
 
-            var selectableItems = templateRoleMembsers
+            var selectableItems = templateRoleMembers
                 .OrderBy(x => x.Name)
                 .Take(10)
                 .Select(e => new JsonValueTextViewModel

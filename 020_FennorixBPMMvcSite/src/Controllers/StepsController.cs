@@ -167,7 +167,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         {
             var stepTypes = BackendActions.GetStepClass(templateStepClassId);
 
-            var klasa= Activator.CreateInstance(Type.GetType(stepTypes.StepConfigTypeName + "," + stepTypes.StepConfigAssemblyName));
+            var stepConfig= Activator.CreateInstance(Type.GetType(stepTypes.StepConfigTypeName + "," + stepTypes.StepConfigAssemblyName));
 
             //get designs
             var index = stepTypes.DesignTypeName.IndexOf(stepTypes.AssemblyName);
@@ -184,11 +184,11 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
                 namespacePrefix = "Fennorix.SubProcess";
                 designAssemblyName = "Fennorix.SubProcess.PlugIn";
             }
-            var designsKlasa = Activator.CreateInstance(Type.GetType(namespacePrefix + assemblyName + "," + designAssemblyName)) as StepConfigBase;
+            var designStepConfig = Activator.CreateInstance(Type.GetType(namespacePrefix + assemblyName + "," + designAssemblyName)) as StepConfigBase;
             
             var templateStepModel = new TemplateStepModel(templateId,templateVersionId,templateStepId,templateStepClassId)
             {
-                ConfigurationXml = SerializationUtility.ObjectToXml(designsKlasa)
+                ConfigurationXml = SerializationUtility.ObjectToXml(designStepConfig)
             };
             return Content(ControllersHelper.SerializeOkJson(this, templateStepModel), JsonContentType);
         }

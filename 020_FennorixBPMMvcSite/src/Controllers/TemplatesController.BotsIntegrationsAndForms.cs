@@ -151,19 +151,19 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 				Operation = data.Operation,
 				TemplateIntegrationId = data.Id
 			};
-			var dxipListId = data.Operation.InParameters.Select(x => x.DataSourceItemId).ToList();
-			var dxopListId = data.Operation.OutParameters.Select(x => x.DataSourceItemId).ToList();
+			var inParameterItemIds = data.Operation.InParameters.Select(x => x.DataSourceItemId).ToList();
+			var outParameterItemIds = data.Operation.OutParameters.Select(x => x.DataSourceItemId).ToList();
 			var globalIds = new List<Guid>();
-			globalIds.AddRange(dxipListId);
-			globalIds.AddRange(dxopListId);
+			globalIds.AddRange(inParameterItemIds);
+			globalIds.AddRange(outParameterItemIds);
 			// Unbound parameters carry Guid.Empty and are left out of the lookup. Duplicate ids
 			// stay in the list.
 			globalIds.RemoveAll(a => a == Guid.Empty);
 			var items = await ClientActions.GetIntegrationComponentDescriptorByIds(globalIds);
 			// Descriptors are split by id membership, so a descriptor used as both input and
 			// output appears in both lists.
-			var listIn = items.Where(x => dxipListId.Contains(x.Id)).ToList();
-			var listOut = items.Where(x => dxopListId.Contains(x.Id)).ToList();
+			var listIn = items.Where(x => inParameterItemIds.Contains(x.Id)).ToList();
+			var listOut = items.Where(x => outParameterItemIds.Contains(x.Id)).ToList();
 			integrationOperation.ListIn = listIn.Select(x => new IntegrationComponentDescriptorViewModel(x)).ToList();
 			integrationOperation.ListOut = listOut.Select(x => new IntegrationComponentDescriptorViewModel(x)).ToList();
 			var panel = new TemplateIntegrationOperationPanel(integrationOperation, show_empty_boxes);

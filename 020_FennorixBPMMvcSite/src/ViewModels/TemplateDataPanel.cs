@@ -58,27 +58,27 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels
             // value can be shown; a null GroupName becomes an empty entry rather than a null
             // Value.
             var items = new List<SelectListItem>() { new SelectListItem() { Value = groupName, Text = groupName } };
-            var propertie = PropertiesHelper.CreateGenericSelectorProperty("GroupName", Fennorix.BPM.Mvc.Site.Properties.Resources.GroupName + ":", this.TextGroupIdName, items, pos++, Qframework.Common.ItemScope.all, string.Empty, false, true, ModuleName + ".GetGroupNames", false, string.Empty);
-            propertie.DefaultValue = groupName;
+            var groupNameProperty = PropertiesHelper.CreateGenericSelectorProperty("GroupName", Fennorix.BPM.Mvc.Site.Properties.Resources.GroupName + ":", this.TextGroupIdName, items, pos++, Qframework.Common.ItemScope.all, string.Empty, false, true, ModuleName + ".GetGroupNames", false, string.Empty);
+            groupNameProperty.DefaultValue = groupName;
             // data-inputtag marks the selector as a tag-style input; the LineBlock selector below
             // sets the same attribute.
-            propertie.HtmlAttributes = new Dictionary<string, object>()
+            groupNameProperty.HtmlAttributes = new Dictionary<string, object>()
             {
                 { "data-inputtag", "true" }
             };
-            Properties.Add(propertie);
+            Properties.Add(groupNameProperty);
 
             // Same pattern as GroupName: a null LineBlock becomes an empty string and is seeded as
             // the only item and the default.
             string lineBlock = model.LineBlock ?? string.Empty;
-            var items1 = new List<SelectListItem>() { new SelectListItem() { Value = lineBlock, Text = lineBlock } };
-            var propertie1 = PropertiesHelper.CreateGenericSelectorProperty("LineBlock", Fennorix.BPM.Mvc.Site.Properties.Resources.LineBlock + ":", this.TextGroupIdName, items1, pos++, Qframework.Common.ItemScope.all, string.Empty, false, true, ModuleName + ".GetLineBlockNames", false, string.Empty);
-            propertie1.HtmlAttributes = new Dictionary<string, object>()
+            var lineBlockItems = new List<SelectListItem>() { new SelectListItem() { Value = lineBlock, Text = lineBlock } };
+            var lineBlockProperty = PropertiesHelper.CreateGenericSelectorProperty("LineBlock", Fennorix.BPM.Mvc.Site.Properties.Resources.LineBlock + ":", this.TextGroupIdName, lineBlockItems, pos++, Qframework.Common.ItemScope.all, string.Empty, false, true, ModuleName + ".GetLineBlockNames", false, string.Empty);
+            lineBlockProperty.HtmlAttributes = new Dictionary<string, object>()
             {
                 { "data-inputtag", "true" }
             };
-            propertie1.DefaultValue = lineBlock;
-            Properties.Add(propertie1);
+            lineBlockProperty.DefaultValue = lineBlock;
+            Properties.Add(lineBlockProperty);
 
             Properties.Add(PropertiesHelper.CreateBooleanProperty("IsArray", Fennorix.BPM.Mvc.Site.Properties.Resources.IsMultivalued, this.TextGroupIdName, pos++, Qframework.Common.ItemScope.all, model.IsArray));
 

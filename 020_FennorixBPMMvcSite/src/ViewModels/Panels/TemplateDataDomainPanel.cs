@@ -671,17 +671,17 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
                 // delete actions.
                 if (p.Name == JsGlobal.Attributes)
                 {
-                    var p1 = (TablePropertyModel)p;
-                    p1.CustomActions = new Dictionary<string, Dictionary<string, ItemActionModel>>();
-                    p1.Columns.Clear();
-                    p1.Columns.Add(new ColumnModel
+                    var argumentsTable = (TablePropertyModel)p;
+                    argumentsTable.CustomActions = new Dictionary<string, Dictionary<string, ItemActionModel>>();
+                    argumentsTable.Columns.Clear();
+                    argumentsTable.Columns.Add(new ColumnModel
                     {
                         Field = JsGlobal.ArgumentsName,
                         Title = Resources.Key,
                         Formatter = JsGlobal.Html
                     });
 
-                    p1.Columns.Add(new ColumnModel
+                    argumentsTable.Columns.Add(new ColumnModel
                     {
                         Field = JsGlobal.ArgumentsValue,
                         Title = Resources.Value,
@@ -696,13 +696,13 @@ namespace Fennorix.BPM.Mvc.Site.ViewModels.Panels
                     continue;
                 }
 
-                var p2 = (p as BPMComplexCheckboxModel);
+                var complexCheckbox = (p as BPMComplexCheckboxModel);
 
                 // The nested date picker is not itself in Properties, so it has to be lowered
                 // here. Without this it would stay editable under a read-only checkbox.
-                if (p2.Subcomponent != null && p2.Subcomponent.Scope > ItemScope.ReadOnly)
+                if (complexCheckbox.Subcomponent != null && complexCheckbox.Subcomponent.Scope > ItemScope.ReadOnly)
                 {
-                    p2.Subcomponent.Scope = ItemScope.ReadOnly;
+                    complexCheckbox.Subcomponent.Scope = ItemScope.ReadOnly;
                 }
             }
         }
