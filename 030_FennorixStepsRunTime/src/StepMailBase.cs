@@ -88,9 +88,9 @@ namespace Fennorix.Steps.RunTime
                     return sender;
                 }
             }
-            var senderIDisabled = tenantSenders.FirstOrDefault();
+            var fallbackSender = tenantSenders.FirstOrDefault();
 
-            return senderIDisabled;
+            return fallbackSender;
         }
 
         public static async Task LoadAttachmentsAsync(MailNotificationRequest mailNotificationMessage, string[] attachmentPaths, FlowThread thread, Guid tenantId, DataAccessContext readContext)

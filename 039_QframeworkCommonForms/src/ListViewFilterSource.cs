@@ -20,12 +20,12 @@ namespace Qframework.Common.Forms
                     // Keys are trimmed before lookup, so " Name" matches column "Name".
                     if (columnIndexDictionary.ContainsKey(target.Key.Trim()))
                     {
-                        string text1 = item.SubItems[columnIndexDictionary[target.Key.Trim()]].Text.Trim();
+                        string itemText = item.SubItems[columnIndexDictionary[target.Key.Trim()]].Text.Trim();
                         // Unlike the table source, an empty value is passed on to Contains instead
                         // of being skipped.
-                        string text2 = target.Value.Trim();
+                        string filterText = target.Value.Trim();
                         // Both sides are trimmed, so padding never affects the match.
-                        if (!StringHelper.Contains(text1, text2, CaseSensitive, AccentSensitive))
+                        if (!StringHelper.Contains(itemText, filterText, CaseSensitive, AccentSensitive))
                         {
                             isValid = false;
                             break;

@@ -19,8 +19,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         {
             get
             {
-                var x = kpiId;
-                return x;
+                return kpiId;
             }
             set
             {
@@ -34,8 +33,7 @@ namespace Fennorix.BusinessLayer.Messages.Templates
         {
             get
             {
-                var x = isPersonal;
-                return x;
+                return isPersonal;
             }
             set
             {
