@@ -370,27 +370,27 @@ namespace Fennorix.Bpmn.Design.Activities
 		{
 			// Corners are rounded over 5 units, with the middle curve point a third of that in
 			// from the corner.
-			const float b = 5;
-			float cornerDiff = b / 3;
+			const float cornerSize = 5;
+			float cornerDiff = cornerSize / 3;
 			var path = new GraphicsPath();
 			RectangleF r = Rectangle;
 			//Define Curve_shape
 			var points = new PointF[]
                     {
-			new PointF(r.X + b, r.Y),
-			new PointF(r.Right - b, r.Y),
+			new PointF(r.X + cornerSize, r.Y),
+			new PointF(r.Right - cornerSize, r.Y),
 			new PointF(r.Right - cornerDiff, r.Y + cornerDiff),
-			new PointF(r.Right, r.Y + b),
+			new PointF(r.Right, r.Y + cornerSize),
 
-			new PointF(r.Right, r.Bottom - b),
+			new PointF(r.Right, r.Bottom - cornerSize),
 			new PointF(r.Right - cornerDiff, r.Bottom - cornerDiff),
-			new PointF(r.Right - b, r.Bottom),
-			new PointF(r.X + b, r.Bottom),
+			new PointF(r.Right - cornerSize, r.Bottom),
+			new PointF(r.X + cornerSize, r.Bottom),
 
 			new PointF(r.X + cornerDiff, r.Bottom - cornerDiff),
-			new PointF(r.X, r.Bottom - b),
+			new PointF(r.X, r.Bottom - cornerSize),
 
-			new PointF(r.X, r.Y + b),
+			new PointF(r.X, r.Y + cornerSize),
 			new PointF(r.X + cornerDiff, r.Y + cornerDiff)
 			};
 
@@ -403,8 +403,8 @@ namespace Fennorix.Bpmn.Design.Activities
 			path.AddLine(points[9], points[10]);
 			path.AddCurve(new PointF[] { points[10], points[11], points[0] }, 1f);
 
-			using (var b1 = CreateBackgroundBrush())
-				g.FillPath(b1, path);
+			using (var backgroundBrush = CreateBackgroundBrush())
+				g.FillPath(backgroundBrush, path);
 
 			using (Pen p = new Pen(MarkerColor, 2))
 				g.DrawPath(p, path);

@@ -140,7 +140,7 @@ namespace Fennorix.Bpmn.Design.Artifacts
             var right = new RectangleF(shapeRectangle.X + shapeRectangle.Width - HitTolerance,  shapeRectangle.Y - HitTolerance,  HitTolerance + HitTolerance,shapeRectangle.Height + 2 * HitTolerance);
             if (right.Contains(point))
                 return true;
-            var down = new RectangleF(shapeRectangle.X - 5, shapeRectangle.Y + shapeRectangle.Height - HitTolerance, shapeRectangle.Width + 2 * HitTolerance, HitTolerance + HitTolerance);
+            var down = new RectangleF(shapeRectangle.X - HitTolerance, shapeRectangle.Y + shapeRectangle.Height - HitTolerance, shapeRectangle.Width + 2 * HitTolerance, HitTolerance + HitTolerance);
             if (down.Contains(point))
                 return true;
             var left = new RectangleF(shapeRectangle.X - HitTolerance, shapeRectangle.Y - HitTolerance , HitTolerance + HitTolerance, shapeRectangle.Height + 2 * HitTolerance);
@@ -251,8 +251,8 @@ namespace Fennorix.Bpmn.Design.Artifacts
     [Serializable]
     internal class GroupShapeTracker : ShapeTracker
     {
-        internal GroupShapeTracker(Windows.Controls.GraphDesign.Interfaces.IGraphSite site, RectangleF r, bool s)
-            : base(site, r, s)
+        internal GroupShapeTracker(Windows.Controls.GraphDesign.Interfaces.IGraphSite site, RectangleF rectangle, bool resizable)
+            : base(site, rectangle, resizable)
         {
         }
 
@@ -276,10 +276,10 @@ namespace Fennorix.Bpmn.Design.Artifacts
                         // No zero case
                         if (x == 0 && y == 0)
                             continue;
-                        Point gripp = new Point(x, y);
-                        RectangleF rr = Grip(gripp);
+                        Point gripPoint = new Point(x, y);
+                        RectangleF rr = Grip(gripPoint);
                         if (rr.Contains(p))
-                            return gripp;
+                            return gripPoint;
                     }
             }
             // Grips take precedence over the border band. A border hit returns (0,0) and anything

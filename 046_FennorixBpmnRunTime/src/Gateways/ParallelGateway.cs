@@ -60,8 +60,7 @@ namespace Fennorix.Bpmn.RunTime.Gateways
                             foreach (var thr in thread.ParentThread.ChildThreads)
                                 if (thr.Id != thread.Id)
                                 {
-                                    var ecm = new FlowThreadRequest(thr.FlowId, thr.Id, tenantId);
-                                    PipelineDispatcher.Instance.DispatchInternal(ecm, ActionId, "FinalizeFlowThread");
+                                    PipelineDispatcher.Instance.DispatchInternal(new FlowThreadRequest(thr.FlowId, thr.Id, tenantId), ActionId, "FinalizeFlowThread");
                                 }
                         }
                         thread.ThreadStatus = ThreadStatus.Running;

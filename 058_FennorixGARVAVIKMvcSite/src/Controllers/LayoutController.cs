@@ -52,8 +52,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
             // key throws KeyNotFoundException and invalid Base64 throws FormatException.
             var data = JsonConvert.DeserializeObject<Dictionary<string, string>>(logo);
             var bytes = Convert.FromBase64String(data["blobBytes"]);
-            var file = File(bytes, data["mimeType"]);
-            return file;
+            return File(bytes, data["mimeType"]);
         }
 
         [AllowAnonymous]
@@ -72,8 +71,7 @@ namespace Fennorix.GARVAVIK.Mvc.Site.Controllers
             var logo = await SecurityActions.GetPublicSystemParameter("TenantLogo", null);
             var data = JsonConvert.DeserializeObject<Dictionary<string, string>>(logo);
             var bytes = Convert.FromBase64String(data["blobBytes"]);
-            var file = File(bytes, data["mimeType"]);
-            return file;
+            return File(bytes, data["mimeType"]);
         }
     }
 }

@@ -317,8 +317,7 @@ namespace Fennorix.SAM.Mvc.Site.Controllers
             // The full list for the member type is fetched again after deletion instead of
             // trimming the posted items, so the page redraws from the stored state even when some
             // of the posted items did not match anything.
-            var idsem = await ExtendedPropertiesActions.GetExtendedProperties(securityMemberType);
-            result.Data = idsem;
+            result.Data = await ExtendedPropertiesActions.GetExtendedProperties(securityMemberType);
             return Content(JsonHelper.SerializeObjectWithoutCamel(result, DateParseHandling.DateTime).ToString(), "application/json");
         }
 

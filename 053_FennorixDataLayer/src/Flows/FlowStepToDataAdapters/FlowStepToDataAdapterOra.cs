@@ -16,8 +16,7 @@ namespace Fennorix.DataLayer.Flows.FlowStepToDataAdapters
         /// </summary>
         protected override void ValidateResponse(FlowStepTo persistibleObject, Qframework.Common.DataLayer.DataAccessContext context)
         {
-            var flowStepTo = persistibleObject;
-            if (!string.IsNullOrEmpty(flowStepTo.ResponseKey) && DataAccessHelper.ExecuteScalar(
+            if (!string.IsNullOrEmpty(persistibleObject.ResponseKey) && DataAccessHelper.ExecuteScalar(
                     "SELECT TOP(1) f.FlowProvidedId FROM fennorix.FlowStepTos r " +
                     "    INNER JOIN fennorix.FlowSteps s ON r.FlowStepId = s.FlowStepId " +
                     "    INNER JOIN fennorix.Flows f ON s.FlowProvidedId = f.FlowProvidedId " +

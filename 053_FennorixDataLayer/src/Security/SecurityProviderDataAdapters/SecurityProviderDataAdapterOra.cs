@@ -69,8 +69,7 @@ where DIRECTORY_ID = :DIRECTORY_ID and PROVIDER_ID = :PROVIDER_ID and TENANT_ID 
                     // The update counts as a success only if at least one row matched all three
                     // keys: directory, provider and tenant. If no row matched, the code falls
                     // through to the insert.
-                    var intRecordsUpdated = OraHelper.ExecuteNonQuery(context, CommandType.Text, strSql, updateParams) > 0;
-                    updateSuccess = intRecordsUpdated;
+                    updateSuccess = OraHelper.ExecuteNonQuery(context, CommandType.Text, strSql, updateParams) > 0;
                 }
                 finally
                 {

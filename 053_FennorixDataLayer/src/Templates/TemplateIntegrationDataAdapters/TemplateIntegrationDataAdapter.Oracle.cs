@@ -25,7 +25,7 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
         public override List<TemplateIntegration> GetParentsIntegrations(PackageBase package, DataAccessContext context)
         {
             // Holds the integration being read from the current row.
-            TemplateIntegration granTemplateIntegration;
+            TemplateIntegration templateIntegration;
             var parentIntegrations = new List<TemplateIntegration>();
 
             // Only rows whose container is the given package and whose tenant is the current one
@@ -42,10 +42,10 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
                 // yields an empty list, never null.
                 while (reader.Read())
                 {
-                    granTemplateIntegration = new TemplateIntegration();
-                    ReadTemplateIntegration(granTemplateIntegration, reader);
+                    templateIntegration = new TemplateIntegration();
+                    ReadTemplateIntegration(templateIntegration, reader);
 
-                    parentIntegrations.Add(granTemplateIntegration);
+                    parentIntegrations.Add(templateIntegration);
                 }
             }
             return parentIntegrations;
@@ -120,19 +120,19 @@ namespace Fennorix.DataLayer.Templates.TemplateIntegrationDataAdapters
             DataAccessHelper.ExecuteNonQuery(query, context);
 
             // insert all operations for the agent integration
-            foreach (TemplateIntegrationOperation granAgentIntegrationOperation in persistibleObject.OperationVersions)
+            foreach (TemplateIntegrationOperation operationVersion in persistibleObject.OperationVersions)
             {
                 OracleParameter[] oraParams =
                 {
                     new OracleParameter("AContainerId", OracleDbType.Char, Convert.ToString(TenantId),ParameterDirection.Input),
                     new OracleParameter("AName", OracleDbType.Char, Convert.ToString(persistibleObject.Id),ParameterDirection.Input),
-                    new OracleParameter("ADescription", OracleDbType.Varchar2, 64, granAgentIntegrationOperation.OperationName,ParameterDirection.Input),
-                    OraHelper.NvlXml("integrationInfo", granAgentIntegrationOperation.OperationInfo, context),
-                    new OracleParameter("AProdOpName", OracleDbType.Clob, OracleHelperParameterCache.ToOracleClob(granAgentIntegrationOperation.Description, OraHelper.GetClob(context)), ParameterDirection.Input)
+                    new OracleParameter("ADescription", OracleDbType.Varchar2, 64, operationVersion.OperationName,ParameterDirection.Input),
+                    OraHelper.NvlXml("integrationInfo", operationVersion.OperationInfo, context),
+                    new OracleParameter("AProdOpName", OracleDbType.Clob, OracleHelperParameterCache.ToOracleClob(operationVersion.Description, OraHelper.GetClob(context)), ParameterDirection.Input)
                 };
 
                 query = "INSERT INTO FENNORIX_AGENTINTEGRATIONOPVERSION(OPVERSIONID, TENANTID, AGENTINTEGRATIONID, OPERATIONAME, OPERATIONINFO, DESCRIPTION"
-                                + ") VALUES (newid(),:ATenantId,:AAgentIntegrationId,:AOpNme," + OraHelper.NvlXmlParam("integrationInfo", granAgentIntegrationOperation.OperationInfo)
+                                + ") VALUES (newid(),:ATenantId,:AAgentIntegrationId,:AOpNme," + OraHelper.NvlXmlParam("integrationInfo", operationVersion.OperationInfo)
                                 + " ,:ADescription)";
                 // Each operation version gets its own parameter array, which is disposed right
                 // after its insert.

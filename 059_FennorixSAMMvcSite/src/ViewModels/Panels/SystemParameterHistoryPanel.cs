@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Fennorix.BusinessLayer.Models.Configuration;
 using Qframework.Web.Mvc.Models.CustomProperties;
-using Qes = Fennorix.SAM.Mvc.Site.Properties.Resources;
-using Qwmr = Qframework.Web.Mvc.Properties.Resources;
+using SiteResources = Fennorix.SAM.Mvc.Site.Properties.Resources;
+using FrameworkResources = Qframework.Web.Mvc.Properties.Resources;
 
 
 namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
@@ -16,7 +16,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
     /// A null name selects the general title; otherwise the name is looked up as a resource key.
     /// </summary>
     public SystemParameterHistoryPanel(SystemParameterLogEntriesModel systemParameterLogEntries, string systemParameterName)
-      : base(systemParameterName == null ? Qes.SystemParametersHistory : Qes.HistoryOf.Replace("#SystemParameter#", Qes.ResourceManager.GetString(systemParameterName)))
+      : base(systemParameterName == null ? SiteResources.SystemParametersHistory : SiteResources.HistoryOf.Replace("#SystemParameter#", SiteResources.ResourceManager.GetString(systemParameterName)))
     {
       _isGeneralPanel = systemParameterName == null;
 
@@ -51,7 +51,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
       tableColumns.Insert(0, new ColumnModel
       {
         Field = "EventName",
-        Title = Qwmr.Item,
+        Title = FrameworkResources.Item,
         Formatter = "Qframework.Grid.SelectionItemFormatter",
         SearchFormatter = true,
         Sorter = "Qframework.Grid.SelectionItemSorter",
@@ -63,7 +63,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
       tableColumns.Insert(2, new ColumnModel
       {
         Field = "Value",
-        Title = Qwmr.Value,
+        Title = FrameworkResources.Value,
         Formatter = ModuleName + "FormatValue",
         SearchFormatter = true,
         Sortable = false

@@ -23,7 +23,7 @@ namespace Welsato.Common.Forms
         private List<ActuationTemplateMessage> actuationsTemplates;
         private Guid nodeId = Guid.Empty;
         private Guid dataId = Guid.Empty;
-        private TagHelper tg;
+        private TagHelper tagHelper;
         private OrganizationNodeRequestResponse nodeTree;
         private TemplateDataMessage.TemplateDataDataTable applicationData;
         private DataDomainMessage.DataDomainDataTable dataDomains;
@@ -106,7 +106,7 @@ namespace Welsato.Common.Forms
                 this.actuationsTemplates = new List<ActuationTemplateMessage>();
             }
 
-            this.tg = tagHelper;
+            this.tagHelper = tagHelper;
 
             this.nodeTree = nodeTree;
 
@@ -141,7 +141,7 @@ namespace Welsato.Common.Forms
 
             // GetTags uses Dictionary.Add, so two procedure data entries with the same Id throw an
             // ArgumentException here.
-            this.tg = new TagHelper(this.GetTags(procedureData));
+            this.tagHelper = new TagHelper(this.GetTags(procedureData));
             this.nodeTree = nodeTree;
             this.applicationData = applicationData;
             this.dataDomains = dataDomains;
@@ -238,7 +238,7 @@ namespace Welsato.Common.Forms
 
                 // Subjects are edited with readable tag names and stored with ids. This reverses
                 // the ReplaceIdsWithNames call in SetAlerts.
-                pam.Subject = this.tg.ReplaceNamesWithIds(pam.Subject);
+                pam.Subject = this.tagHelper.ReplaceNamesWithIds(pam.Subject);
 
                 ppem.Alerts.Add(pam);
             }
@@ -352,7 +352,7 @@ namespace Welsato.Common.Forms
 
                 ProcedureAlertMessage alertProcessed =
                     new ProcedureAlertMessage(alert.Id, alert.Name, alert.Timeout, alert.UseRunningDays,
-                        this.tg.ReplaceIdsWithNames(alert.Subject), alert.NotifyAlertAddressees, alert.NotifyOwners,
+                        this.tagHelper.ReplaceIdsWithNames(alert.Subject), alert.NotifyAlertAddressees, alert.NotifyOwners,
                         alert.NotifyActuators, otherAddressees);
 
                 this.listViewAlerts.Items.Add(new AlertListItem(alertProcessed));
@@ -571,7 +571,7 @@ namespace Welsato.Common.Forms
         {
             ProcedureAlertMessage pam = new ProcedureAlertMessage();
 
-            FrmAlert selFrmAlert = new FrmAlert(this.backendActions, pam, this.tg);
+            FrmAlert selFrmAlert = new FrmAlert(this.backendActions, pam, this.tagHelper);
 
             if (selFrmAlert.ShowDialog() == DialogResult.OK)
             {
@@ -599,9 +599,9 @@ namespace Welsato.Common.Forms
         {
             if (this.listViewAlerts.SelectedItems.Count > 0)
             {
-                if (this.listViewAlerts.SelectedItems[0] is AlertListItem lvipa)
+                if (this.listViewAlerts.SelectedItems[0] is AlertListItem alertItem)
                 {
-                    FrmAlert frm = new FrmAlert(this.backendActions, lvipa.ProcedureAlert, this.tg);
+                    FrmAlert frm = new FrmAlert(this.backendActions, alertItem.ProcedureAlert, this.tagHelper);
                     
                     if (this.isReadOnly)
                     {
@@ -610,7 +610,7 @@ namespace Welsato.Common.Forms
 
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
-                        lvipa.ProcedureAlert = frm.Alert;
+                        alertItem.ProcedureAlert = frm.Alert;
                     }
                 }
             }

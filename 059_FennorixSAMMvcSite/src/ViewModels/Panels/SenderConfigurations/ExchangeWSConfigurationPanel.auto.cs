@@ -27,7 +27,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
         /// </summary>
         protected int tabOrder;
         
-        private ExchangeWSConfigurationModel wi;
+        private ExchangeWSConfigurationModel configuration;
 
         /// <summary>
         /// Constructor de la clase base del ViewModel de tipo ExchangeWSConfigurationPanel
@@ -47,7 +47,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
             this.AddNameProperty(string.Format(Fennorix.SAM.Mvc.Site.Properties.Resources.NotificationSenderConfiguration, Fennorix.SAM.Mvc.Site.Properties.Resources.ExchangeWS), Qframework.Common.ItemScope.InDetail);
             // This is assigned after the base setup calls. GetPanelProperties reads every field
             // from it, so a null configuration fails only when the properties are built.
-            this.wi = configuration;
+            this.configuration = configuration;
         }
 
         /// <summary>
@@ -77,19 +77,19 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
             // numbering. Keys must be unique, because Dictionary.Add throws on a duplicate.
             int tabIndex;
             Dictionary<string, PropertyModel> properties = new Dictionary<string, PropertyModel>();
-            properties.Add("t9xdt9ey6", PropertiesHelper.CreateProperty("t9xdt9ey6", Qframework.Web.Mvc.Properties.Resources.Url+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wi.Url /* System.String */));
-            properties.Add("twuh5paka", PropertiesHelper.CreateComboBoxProperty("twuh5paka", Fennorix.SAM.Mvc.Site.Properties.Resources.ExchangeVersion+":", "tqnb4ukce", this.LoadTipoConfiguracionComboData(), tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, false, this.wi.ExchangeVersion /* Qframework.Common.ExchangeVersion */));
+            properties.Add("t9xdt9ey6", PropertiesHelper.CreateProperty("t9xdt9ey6", Qframework.Web.Mvc.Properties.Resources.Url+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.Url /* System.String */));
+            properties.Add("twuh5paka", PropertiesHelper.CreateComboBoxProperty("twuh5paka", Fennorix.SAM.Mvc.Site.Properties.Resources.ExchangeVersion+":", "tqnb4ukce", this.LoadTipoConfiguracionComboData(), tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, false, this.configuration.ExchangeVersion /* Qframework.Common.ExchangeVersion */));
             // A null or empty message class is shown as "IPM.Note", the MAPI class of an ordinary
             // email message.
-            properties.Add("tr8vlj44s", PropertiesHelper.CreateProperty("tr8vlj44s", Fennorix.SAM.Mvc.Site.Properties.Resources.MessageClass+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.wi.MessageClass) ? "IPM.Note" : this.wi.MessageClass /* System.String */));
-            properties.Add("tlh2civ2h", PropertiesHelper.CreateProperty("tlh2civ2h", Qframework.Web.Mvc.Properties.Resources.User+":", "tcbxjir8u", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wi.UserName /* System.String */));
+            properties.Add("tr8vlj44s", PropertiesHelper.CreateProperty("tr8vlj44s", Fennorix.SAM.Mvc.Site.Properties.Resources.MessageClass+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.configuration.MessageClass) ? "IPM.Note" : this.configuration.MessageClass /* System.String */));
+            properties.Add("tlh2civ2h", PropertiesHelper.CreateProperty("tlh2civ2h", Qframework.Web.Mvc.Properties.Resources.User+":", "tcbxjir8u", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.UserName /* System.String */));
             // The stored password never reaches the page. When a user name exists, a fixed mask is
             // shown; when it is empty, the field is empty too.
-            Qframework.Web.Mvc.Models.CustomProperties.PropertyModel oPropTFNT3WFW = PropertiesHelper.CreateProperty("tfnt3wfw", Qframework.Web.Mvc.Properties.Resources.Password+":", "tcbxjir8u", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.wi.UserName) ? string.Empty : "-+-+-+-+-+-+-+-+-+" /* System.String */);
+            Qframework.Web.Mvc.Models.CustomProperties.PropertyModel oPropTFNT3WFW = PropertiesHelper.CreateProperty("tfnt3wfw", Qframework.Web.Mvc.Properties.Resources.Password+":", "tcbxjir8u", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.configuration.UserName) ? string.Empty : "-+-+-+-+-+-+-+-+-+" /* System.String */);
             oPropTFNT3WFW.HtmlAttributes = new Dictionary<string, object>() {
 					{ "data-passwordlength", "9"}};
             properties.Add("tfnt3wfw", oPropTFNT3WFW);
-            properties.Add("tiqozs66p", PropertiesHelper.CreateProperty("tiqozs66p", Fennorix.SAM.Mvc.Site.Properties.Resources.SystemEmail+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wi.SystemEmail /* System.String */));
+            properties.Add("tiqozs66p", PropertiesHelper.CreateProperty("tiqozs66p", Fennorix.SAM.Mvc.Site.Properties.Resources.SystemEmail+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.SystemEmail /* System.String */));
             return properties;
         }
         

@@ -26,7 +26,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
         /// </summary>
         protected int tabOrder;
         
-        private ExtendedMAPIConfigurationModel wn;
+        private ExtendedMAPIConfigurationModel configuration;
 
         /// <summary>
         /// Constructor de la clase base del ViewModel de tipo ExtendedMAPIConfigurationPanel
@@ -46,7 +46,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
             this.AddNameProperty(string.Format(Fennorix.SAM.Mvc.Site.Properties.Resources.NotificationSenderConfiguration, Fennorix.SAM.Mvc.Site.Properties.Resources.ExtendedMAPI), Qframework.Common.ItemScope.InDetail);
             // This is assigned after the base setup calls. GetPanelProperties reads every field
             // from it, so a null configuration fails only when the properties are built.
-            this.wn = configuration;
+            this.configuration = configuration;
         }
 
         /// <summary>
@@ -76,16 +76,16 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
             // numbering. Keys must be unique, because Dictionary.Add throws on a duplicate.
             int tabIndex;
             Dictionary<string, PropertyModel> properties = new Dictionary<string, PropertyModel>();
-            properties.Add("tjwtif5dk", PropertiesHelper.CreateProperty("tjwtif5dk", Fennorix.SAM.Mvc.Site.Properties.Resources.ServerName+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wn.ServerName /* System.String */));
-            properties.Add("t7h8r6mmk", PropertiesHelper.CreateProperty("t7h8r6mmk", Fennorix.SAM.Mvc.Site.Properties.Resources.Mailbox+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wn.Mailbox /* System.String */));
+            properties.Add("tjwtif5dk", PropertiesHelper.CreateProperty("tjwtif5dk", Fennorix.SAM.Mvc.Site.Properties.Resources.ServerName+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.ServerName /* System.String */));
+            properties.Add("t7h8r6mmk", PropertiesHelper.CreateProperty("t7h8r6mmk", Fennorix.SAM.Mvc.Site.Properties.Resources.Mailbox+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.Mailbox /* System.String */));
             // This uses the same key and the same "IPM.Note" default for a null or empty value as
             // the Exchange panel's message class field.
-            properties.Add("tr8vlj44s", PropertiesHelper.CreateProperty("tr8vlj44s", Fennorix.SAM.Mvc.Site.Properties.Resources.MessageClass+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.wn.MessageClass) ? "IPM.Note" : this.wn.MessageClass /* System.String */));
-            properties.Add("tofyvg9u1", PropertiesHelper.CreateProperty("tofyvg9u1", Qframework.Web.Mvc.Properties.Resources.Name+":", "t5so5f7ac", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wn.ProfileName /* System.String */));
+            properties.Add("tr8vlj44s", PropertiesHelper.CreateProperty("tr8vlj44s", Fennorix.SAM.Mvc.Site.Properties.Resources.MessageClass+":", "tqnb4ukce", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.configuration.MessageClass) ? "IPM.Note" : this.configuration.MessageClass /* System.String */));
+            properties.Add("tofyvg9u1", PropertiesHelper.CreateProperty("tofyvg9u1", Qframework.Web.Mvc.Properties.Resources.Name+":", "t5so5f7ac", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.ProfileName /* System.String */));
             // The mask depends on ProfileName, not on any password value. A named profile shows a
             // fixed mask and no profile shows an empty field, so the stored password never reaches
             // the page.
-            Qframework.Web.Mvc.Models.CustomProperties.PropertyModel oPropTxd9as4p = PropertiesHelper.CreateProperty("txd9as4p", Qframework.Web.Mvc.Properties.Resources.Password+":", "t5so5f7ac", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.wn.ProfileName) ? string.Empty : "-+-+-+-+-+-+-+-+-+" /* System.String */);
+            Qframework.Web.Mvc.Models.CustomProperties.PropertyModel oPropTxd9as4p = PropertiesHelper.CreateProperty("txd9as4p", Qframework.Web.Mvc.Properties.Resources.Password+":", "t5so5f7ac", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, string.IsNullOrEmpty(this.configuration.ProfileName) ? string.Empty : "-+-+-+-+-+-+-+-+-+" /* System.String */);
             oPropTxd9as4p.HtmlAttributes = new Dictionary<string, object>() {
 					{ "data-passwordlength", "9"}};
             properties.Add("txd9as4p", oPropTxd9as4p);

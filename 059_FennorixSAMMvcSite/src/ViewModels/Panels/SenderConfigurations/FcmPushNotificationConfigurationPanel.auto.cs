@@ -26,7 +26,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
         /// </summary>
         protected int tabOrder;
         
-        private FcmPushNotificationConfigurationModel wo;
+        private FcmPushNotificationConfigurationModel configuration;
 
         /// <summary>
         /// Constructor de la clase base del ViewModel de tipo FcmPushNotificationConfigurationPanel
@@ -46,7 +46,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
             this.AddNameProperty(string.Format(Fennorix.SAM.Mvc.Site.Properties.Resources.NotificationSenderConfiguration, Fennorix.SAM.Mvc.Site.Properties.Resources.FcmPushNotifications), Qframework.Common.ItemScope.InDetail);
             // This is assigned after the base setup calls. GetPanelProperties reads every field
             // from it, so a null configuration fails only when the properties are built.
-            this.wo = configuration;
+            this.configuration = configuration;
         }
 
         /// <summary>
@@ -78,14 +78,14 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels.SenderConfigurations {
             Dictionary<string, PropertyModel> properties = new Dictionary<string, PropertyModel>();
             // The five client fields all belong to group "txpj0hq8c" and are passed as stored,
             // with no default filled in for null or empty values.
-            properties.Add("t046g66d4", PropertiesHelper.CreateProperty("t046g66d4", Fennorix.SAM.Mvc.Site.Properties.Resources.ProjectId+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wo.ProjectId /* System.String */));
-            properties.Add("t2aa0gxbc", PropertiesHelper.CreateProperty("t2aa0gxbc", Fennorix.SAM.Mvc.Site.Properties.Resources.WebAPIKey+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wo.WebAPIKey /* System.String */));
-            properties.Add("toszrt4se", PropertiesHelper.CreateProperty("toszrt4se", Fennorix.SAM.Mvc.Site.Properties.Resources.ApplicationId+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wo.AppId /* System.String */));
-            properties.Add("t0y0glm71", PropertiesHelper.CreateProperty("t0y0glm71", Fennorix.SAM.Mvc.Site.Properties.Resources.MessagingSenderId+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wo.MessagingSenderId /* System.String */));
-            properties.Add("thu9tabx0", PropertiesHelper.CreateProperty("thu9tabx0", Fennorix.SAM.Mvc.Site.Properties.Resources.AuthenticationDomain+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wo.AuthDomain /* System.String */));
+            properties.Add("t046g66d4", PropertiesHelper.CreateProperty("t046g66d4", Fennorix.SAM.Mvc.Site.Properties.Resources.ProjectId+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.ProjectId /* System.String */));
+            properties.Add("t2aa0gxbc", PropertiesHelper.CreateProperty("t2aa0gxbc", Fennorix.SAM.Mvc.Site.Properties.Resources.WebAPIKey+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.WebAPIKey /* System.String */));
+            properties.Add("toszrt4se", PropertiesHelper.CreateProperty("toszrt4se", Fennorix.SAM.Mvc.Site.Properties.Resources.ApplicationId+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.AppId /* System.String */));
+            properties.Add("t0y0glm71", PropertiesHelper.CreateProperty("t0y0glm71", Fennorix.SAM.Mvc.Site.Properties.Resources.MessagingSenderId+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.MessagingSenderId /* System.String */));
+            properties.Add("thu9tabx0", PropertiesHelper.CreateProperty("thu9tabx0", Fennorix.SAM.Mvc.Site.Properties.Resources.AuthenticationDomain+":", "txpj0hq8c", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.AuthDomain /* System.String */));
             // The server configuration is a text area and sits alone in its own group, whose key
             // matches the property key.
-            properties.Add("t1slr6622", PropertiesHelper.CreateTextAreaProperty("t1slr6622", Fennorix.SAM.Mvc.Site.Properties.Resources.ServerConfiguration+":", "t1slr6622", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.wo.ServerConfiguration /* System.String */));
+            properties.Add("t1slr6622", PropertiesHelper.CreateTextAreaProperty("t1slr6622", Fennorix.SAM.Mvc.Site.Properties.Resources.ServerConfiguration+":", "t1slr6622", tabIndex = this.tabOrder++, Qframework.Common.ItemScope.InDetailAndEdit, this.configuration.ServerConfiguration /* System.String */));
             return properties;
         }
         
