@@ -198,13 +198,13 @@ namespace Fennorix.Sharepoint.WebParts.Controls
         /// ColumnId. It returns null when the data column is not described, and that hides the
         /// column.
         /// </summary>
-        private ColumnMessage GetColumnMessage(DataColumn e)
+        private ColumnMessage GetColumnMessage(DataColumn column)
         {
             ColumnMessage cm = null;
             bool find = false;
             for (int i = 0; !find && i < viewMessage.Columns.Length; i++)
             {
-                if (e.ColumnName == viewMessage.Columns[i].ColumnId)
+                if (column.ColumnName == viewMessage.Columns[i].ColumnId)
                 {
                     find = true;
                     cm = viewMessage.Columns[i];
@@ -319,12 +319,12 @@ namespace Fennorix.Sharepoint.WebParts.Controls
                 case ViewState.Rendering:
                     TableRow row;
                     TableCell cell;
-                    Table tablePenrenderan;
+                    Table titleTable;
 
-                    tablePenrenderan = new Table();
+                    titleTable = new Table();
                     row = new TableRow();
                     cell = new TableCell();
-                    tablePenrenderan.Rows.Add(row);
+                    titleTable.Rows.Add(row);
                     //header
                     row = new TableRow();
                     cell = new TableCell();
@@ -333,12 +333,11 @@ namespace Fennorix.Sharepoint.WebParts.Controls
                     labelTitle.Font.Bold = true;
                     cell.Controls.Add(labelTitle);
                     row.Cells.Add(cell);
-                    tablePenrenderan.Rows.Add(row);
+                    titleTable.Rows.Add(row);
 
-                    tablePenrenderan.RenderControl(writer);
+                    titleTable.RenderControl(writer);
                 
-                    string cdiv = "</div>";
-                    writer.WriteLine(cdiv);
+                    writer.WriteLine("</div>");
                     writer.WriteLine("<br />");
                     table.RenderControl(writer);
                     break; 

@@ -98,8 +98,7 @@ namespace Fennorix.Web.Services
             var simpleUsers = new List<SimpleUserMessage>();
             foreach (var user in users)
             {
-                var su = Transformer.TransformItem(user);
-                simpleUsers.Add(su);
+                simpleUsers.Add(Transformer.TransformItem(user));
             }
             return simpleUsers.ToArray();
         }
@@ -111,8 +110,7 @@ namespace Fennorix.Web.Services
             var simpleUsers = new List<SimpleUserMessage>();
             foreach (var user in users)
             {
-                var su = Transformer.TransformItem(user);
-                simpleUsers.Add(su);
+                simpleUsers.Add(Transformer.TransformItem(user));
             }
             return simpleUsers.ToArray();
         }

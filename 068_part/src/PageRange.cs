@@ -49,27 +49,27 @@ public sealed class PageRange
         return this.GetStart() <= p.GetStart() && this.GetEnd() >= p.GetEnd();
     }
 
-    public void FindDivisorPair(out int idx, out int gran)
+    public void FindDivisorPair(out int page, out int pageSize)
     {
-        // For example, range 0..9 takes this branch and gives idx 1 and gran 10.
+        // For example, range 0..9 takes this branch and gives page 1 and pageSize 10.
         if (this.GetEnd() - this.GetStart() > this.GetStart() - 1)
         {
-            idx = 1;
-            gran = this.GetEnd() + 1;
+            page = 1;
+            pageSize = this.GetEnd() + 1;
             return;
         }
         else
         {
-            idx = 2;
-            gran = this.GetStart();
+            page = 2;
+            pageSize = this.GetStart();
             for (int i = 1; i < 2 * this.GetStart() + this.GetEnd(); i++)
             {
                 // Tries sizes starting at the range length and returns the first one that divides
-                // the start index exactly. For example 20..29 gives gran 10 and idx 3.
+                // the start index exactly. For example 20..29 gives pageSize 10 and page 3.
                 if (this.GetStart() % (this.GetEnd() - this.GetStart() + i) == 0)
                 {
-                    idx = (int)(this.GetStart() / (this.GetEnd() - this.GetStart() + i)) + 1;
-                    gran = this.GetEnd() - this.GetStart() + i;
+                    page = this.GetStart() / (this.GetEnd() - this.GetStart() + i) + 1;
+                    pageSize = this.GetEnd() - this.GetStart() + i;
                     return;
                 }
             }

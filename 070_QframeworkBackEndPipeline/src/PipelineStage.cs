@@ -49,7 +49,7 @@ namespace Qframework.BackEnd.Pipeline
                 Activate(true);
         }
 
-        private object Activate(bool avaliate)
+        private object Activate(bool validateInterface)
         {
             object instance = null;
             try
@@ -76,7 +76,7 @@ namespace Qframework.BackEnd.Pipeline
                     Resources.ResourceManager.GetString("UnableToInitializeHandler", Thread.CurrentThread.CurrentCulture), _handlerConfig.Name), e);
             }
 
-            if (avaliate)
+            if (validateInterface)
             {
                 switch (_handlerConfig.ActivationMode)
                 {

@@ -289,11 +289,9 @@ namespace Qframework.BackEnd.Pipeline
                 // First pass only counts, to size actionsInfo. The filter (skip comments,
                 // "enabled" defaulting to true) must stay identical to the second loop, or slots
                 // are left null or indexes run past the array.
-                foreach (XmlNode tmpAction in BackEndConfiguration.Instance.GetSection("actions"))
+                foreach (XmlNode action in BackEndConfiguration.Instance.GetSection("actions"))
                 {
-                    XmlNode action = tmpAction;
-
-                    if (!(tmpAction is XmlComment))
+                    if (!(action is XmlComment))
                         if (XmlHelper.GetAttributeValue(action, "enabled", true))
                             numActions++;
                 }
@@ -361,10 +359,8 @@ namespace Qframework.BackEnd.Pipeline
             if (receivers == null)
                 throw new TechnicalException(Resources.ReceiversNotConfigured);
 
-            foreach (ReceiverElement tmpReceiver in receivers.Receivers)
+            foreach (ReceiverElement receiver in receivers.Receivers)
             {
-                ReceiverElement receiver = tmpReceiver;
-
                 // Only Remoting takes settings here; WCF and ClassicWS entries are accepted and
                 // ignored.
                 switch (receiver.ConnectionMethod)
@@ -383,10 +379,8 @@ namespace Qframework.BackEnd.Pipeline
                 }
             }
 
-            foreach (ServiceActionInfo tmpActionInfo in actionsInfo)
+            foreach (ServiceActionInfo actionInfo in actionsInfo)
             {
-                ServiceActionInfo actionInfo = tmpActionInfo;
-
                 // Remoting, only remote connections 
                 if (BackEnd.Pipeline.Receivers.RemotingServiceRequestReceiver.Enabled)
                     if ((actionInfo.ActionInf.PublishMethod == "Remoting") || (("," + 

@@ -38,11 +38,8 @@ sealed class ValueHolder<T0>
             // The constant product overflows by design, hence unchecked.
             var hash = 171400267 * -1521134295;
             var comparer = EqualityComparer<T0>.Default;
-            var obj = this;
 
-            var result = hash + comparer.GetHashCode(obj.item0);
-
-            return result;
+            return hash + comparer.GetHashCode(item0);
         }
     }
 

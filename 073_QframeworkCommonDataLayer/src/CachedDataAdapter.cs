@@ -34,11 +34,9 @@ namespace Qframework.Common.DataLayer
 
         public void Fill(TEntity entity, DataAccessContext context)
         {
-            var cache = this.cache;
-
             // The wrapped adapter is only called through the DBCache callback, so whether a fill
             // reaches the database is decided by DBCache.
-            cache.Fill(entity, e => adapter.Fill(e, context));
+            this.cache.Fill(entity, e => adapter.Fill(e, context));
         }
 
         internal static CachedDataAdapter<TEntity> GetCached(Guid tenantId, Guid id)

@@ -57,44 +57,44 @@ namespace Qframework.Common.DataLayer
             _dataProvider = xmlConfig.Attributes.GetNamedItem("DataProvider").Value;
 
             XmlNode tempNode;
-            XmlNode jnl = xmlConfig.SelectSingleNode("Database");
-            if (jnl != null)
+            XmlNode databaseNode = xmlConfig.SelectSingleNode("Database");
+            if (databaseNode != null)
             {
                 // Server is required whenever a Database element exists; the other attributes
                 // there are optional and stay empty.
-                _serverName = jnl.Attributes.GetNamedItem("Server").Value;
-                tempNode = jnl.Attributes.GetNamedItem("Database");
+                _serverName = databaseNode.Attributes.GetNamedItem("Server").Value;
+                tempNode = databaseNode.Attributes.GetNamedItem("Database");
                 if (tempNode != null)
                     _database = tempNode.Value;
-                tempNode = jnl.Attributes.GetNamedItem("AttachDBFileName");
+                tempNode = databaseNode.Attributes.GetNamedItem("AttachDBFileName");
                 if (tempNode != null)
                     _attachDBFileName = tempNode.Value;
-                tempNode = jnl.Attributes.GetNamedItem("FailoverPartner");
+                tempNode = databaseNode.Attributes.GetNamedItem("FailoverPartner");
                 if (tempNode != null)
                     _failoverPartner = tempNode.Value;
             }
 
-            XmlNode ioa = xmlConfig.SelectSingleNode("Authentication");
-            if (ioa != null)
+            XmlNode authenticationNode = xmlConfig.SelectSingleNode("Authentication");
+            if (authenticationNode != null)
             {
                 // Compared case-insensitively, so "True" and "TRUE" both enable integrated
                 // security; any other text, including "yes", disables it.
-                _integratedAuthentication = ioa.Attributes.GetNamedItem("IntegratedSecurity").Value.ToLower() == "true";
+                _integratedAuthentication = authenticationNode.Attributes.GetNamedItem("IntegratedSecurity").Value.ToLower() == "true";
                 if (!_integratedAuthentication)
                 {
                     // Child elements take precedence over attributes; when a UserName element
                     // exists, a Password element with an Encrypted attribute must also exist or
                     // this throws.
-                    if (ioa["UserName"] != null)
+                    if (authenticationNode["UserName"] != null)
                     {
-                        _userName = ioa["UserName"].InnerText;
-                        if (ioa["Password"].Attributes["Encrypted"].Value == "true")
+                        _userName = authenticationNode["UserName"].InnerText;
+                        if (authenticationNode["Password"].Attributes["Encrypted"].Value == "true")
                         {
                             try
                             {
                                 // Only a CryptographicException is wrapped; other failures from
                                 // unprotecting propagate unchanged.
-                                _password = DataProtectionHelper.UnprotectData(ioa["Password"].InnerText);
+                                _password = DataProtectionHelper.UnprotectData(authenticationNode["Password"].InnerText);
                             }
                             catch (System.Security.Cryptography.CryptographicException ex)
                             {
@@ -102,31 +102,31 @@ namespace Qframework.Common.DataLayer
                             }
                         }
                         else
-                            _password = ioa["Password"].InnerText;
+                            _password = authenticationNode["Password"].InnerText;
                     }
                     else
                     {
                         // Attribute form keeps the password as plain text, with no decryption.
-                        tempNode = ioa.Attributes.GetNamedItem("UserName");
+                        tempNode = authenticationNode.Attributes.GetNamedItem("UserName");
                         if (tempNode != null)
                             _userName = tempNode.Value;
-                        tempNode = ioa.Attributes.GetNamedItem("Password");
+                        tempNode = authenticationNode.Attributes.GetNamedItem("Password");
                         if (tempNode != null)
                             _password = tempNode.Value;
                     }
                 }
 
-                tempNode = ioa.Attributes.GetNamedItem("PersistSecurityInfo");
+                tempNode = authenticationNode.Attributes.GetNamedItem("PersistSecurityInfo");
                 if (tempNode != null)
                     _persistSecurityInfo = tempNode.Value;
 
-                tempNode = ioa.Attributes.GetNamedItem("ProxyUserId");
+                tempNode = authenticationNode.Attributes.GetNamedItem("ProxyUserId");
                 if (tempNode != null)
                     _proxyUserId = tempNode.Value;
-                tempNode = ioa.Attributes.GetNamedItem("ProxyPassword");
+                tempNode = authenticationNode.Attributes.GetNamedItem("ProxyPassword");
                 if (tempNode != null)
                     _proxyPassword = tempNode.Value;
-                tempNode = ioa.Attributes.GetNamedItem("DbaPrivilege");
+                tempNode = authenticationNode.Attributes.GetNamedItem("DbaPrivilege");
                 if (tempNode != null)
                     _dbaPrivilege = tempNode.Value;
             }
@@ -134,48 +134,48 @@ namespace Qframework.Common.DataLayer
 
             // Numeric attributes go through Convert.ToInt32, so non-numeric text throws
             // FormatException and out-of-range values throw OverflowException.
-            XmlNode hug = xmlConfig.SelectSingleNode("ConnectionPool");
-            if (hug != null)
+            XmlNode connectionPoolNode = xmlConfig.SelectSingleNode("ConnectionPool");
+            if (connectionPoolNode != null)
             {
-                tempNode = hug.Attributes.GetNamedItem("ConnectionTimeout");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("ConnectionTimeout");
                 if (tempNode != null)
                     _connectionTimeout = Convert.ToInt32(tempNode.Value);
-                tempNode = hug.Attributes.GetNamedItem("ValidateConnection");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("ValidateConnection");
                 if (tempNode != null)
                     _validateConnection = tempNode.Value.ToLower() == "true";
-                tempNode = hug.Attributes.GetNamedItem("ConnectionLifetime");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("ConnectionLifetime");
                 if (tempNode != null)
                     _connectionLifeTime = Convert.ToInt32(tempNode.Value);
-                tempNode = hug.Attributes.GetNamedItem("Pooling");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("Pooling");
                 if (tempNode != null)
                     _pooling = tempNode.Value;
-                tempNode = hug.Attributes.GetNamedItem("StatementCachePurge");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("StatementCachePurge");
                 if (tempNode != null)
                     _statementCachePurge = tempNode.Value.ToLower() == "true";
-                tempNode = hug.Attributes.GetNamedItem("StatementCacheSize");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("StatementCacheSize");
                 if (tempNode != null)
                     _statementCacheSize = Convert.ToInt32(tempNode.Value);
-                tempNode = hug.Attributes.GetNamedItem("DecrPoolSize");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("DecrPoolSize");
                 if (tempNode != null)
                     _decrPoolSize = Convert.ToInt32(tempNode.Value);
-                tempNode = hug.Attributes.GetNamedItem("IncrPoolSize");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("IncrPoolSize");
                 if (tempNode != null)
                     _incrPoolSize = Convert.ToInt32(tempNode.Value);
-                tempNode = hug.Attributes.GetNamedItem("MinPoolSize");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("MinPoolSize");
                 if (tempNode != null)
                     _minPoolSize = Convert.ToInt32(tempNode.Value);
-                tempNode = hug.Attributes.GetNamedItem("MaxPoolSize");
+                tempNode = connectionPoolNode.Attributes.GetNamedItem("MaxPoolSize");
                 if (tempNode != null)
                     _maxPoolSize = Convert.ToInt32(tempNode.Value);
             }
 
-            XmlNode oag = xmlConfig.SelectSingleNode("Options");
-            if (oag != null)
+            XmlNode optionsNode = xmlConfig.SelectSingleNode("Options");
+            if (optionsNode != null)
             {
-                tempNode = oag.Attributes.GetNamedItem("Enlist");
+                tempNode = optionsNode.Attributes.GetNamedItem("Enlist");
                 if (tempNode != null)
                     _enlist = tempNode.Value;
-                tempNode = oag.Attributes.GetNamedItem("MetadataPooling");
+                tempNode = optionsNode.Attributes.GetNamedItem("MetadataPooling");
                 if (tempNode != null)
                     _metadataPooling = tempNode.Value.ToLower() == "true";
             }

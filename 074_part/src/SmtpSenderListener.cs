@@ -36,8 +36,7 @@ public sealed class SmtpSenderListener : SenderListener
 	{
 		if (disposing)
 		{
-			IContainer container = components;
-			container?.Dispose();
+			components?.Dispose();
 		}
 		base.Dispose(disposing);
 	}

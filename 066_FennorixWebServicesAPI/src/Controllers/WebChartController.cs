@@ -228,7 +228,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
 
                 // Null dimensions are kept as null entries so that positions stay aligned with the
                 // chart's dimension order.
-                List<ChartDataValue> dimenstionValues = new List<ChartDataValue>();
+                List<ChartDataValue> dimensionValues = new List<ChartDataValue>();
 
                 foreach (var dimension in item.Dimensions)
                 {
@@ -237,10 +237,10 @@ namespace Fennorix.Web.ServicesAPI.Controllers
                     {
                         dimensionValue = new ChartDataValue { Key = dimension.Key, Text = dimension.Text };
                     }
-                    dimenstionValues.Add(dimensionValue);
+                    dimensionValues.Add(dimensionValue);
                 }
 
-                chartItem.DimensionValues = dimenstionValues.ToArray();
+                chartItem.DimensionValues = dimensionValues.ToArray();
 
                 items.Add(chartItem);
             }

@@ -195,7 +195,6 @@ namespace Fennorix.Web.ServicesAPI.Controllers
             if (request.TemplateDataToInclude.Length > 0)
             {
                 var templateData = await this.PackageActions.GetTemplateDataWholeBranch(NewPackageRequest.RootPackageId, string.Empty);
-                var dt = templateData;
 
                 StringBuilder buildString = new StringBuilder("Name IN (");
                 foreach (var dataName in request.TemplateDataToInclude)
@@ -211,7 +210,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
 
                 // The cast to TemplateDataRow[] relies on the table returned by
                 // GetTemplateDataWholeBranch being typed, so Select returns rows of that type.
-                var selectedRows = (TemplateDataRow[])dt.Select(buildString.ToString());
+                var selectedRows = (TemplateDataRow[])templateData.Select(buildString.ToString());
                 // Matching rows are copied into a smaller table so the name lookup per requested
                 // item below searches only the preselected rows.
                 var selectedTemplates = new TemplateDataDataTable();

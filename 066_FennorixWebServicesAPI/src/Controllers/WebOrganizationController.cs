@@ -167,9 +167,7 @@ namespace Fennorix.Web.ServicesAPI.Controllers
 
             foreach (var item in response)
             {
-                var bufffer = Transformer.TransformItem(item);
-
-                list.Add(bufffer);
+                list.Add(Transformer.TransformItem(item));
             }
 
             return list.ToArray();

@@ -69,8 +69,7 @@ namespace Qframework.BackEnd.Pipeline.Receivers
         /// <returns>O resultado da execução da ação.</returns>
         public object Execute(string actionName, object request)
         {
-            object arg_Request = request;
-            return ServiceInterface.DispatchAction(arg_Request, actionName);
+            return ServiceInterface.DispatchAction(request, actionName);
         }
 
         #endregion
