@@ -59,18 +59,21 @@ namespace Fennorix.Integrations.Atlassian.Jira
         #region Private GET,POST, PUT and DELETE Async method (used to call jira cloud api)
 
         /// <summary>
-        /// Reads an error reply body. Returns null when the body is empty or not JSON.
+        /// Reads an error reply body. A body that is empty or not JSON gives a FunctionalException
+        /// with the reply's status instead.
         /// </summary>
-        private static JiraErrorResponse ParseErrorResponse(string responseContent)
+        private static JiraErrorResponse ParseErrorResponse(HttpResponseMessage response, string responseContent)
         {
+            JiraErrorResponse errorResponse = null;
             try
             {
-                return JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
+                errorResponse = JsonConvert.DeserializeObject<JiraErrorResponse>(responseContent);
             }
             catch (JsonException)
             {
-                return null;
             }
+
+            return errorResponse ?? throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
         }
 
         /// <summary>
@@ -103,11 +106,7 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
-                if (jsonResponse == null)
-                {
-                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
-                }
+                JiraErrorResponse jsonResponse = ParseErrorResponse(response, responseContent);
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 // The message lists ErrorMessages one per line, then one "key: value" line per
@@ -153,11 +152,7 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
-                if (jsonResponse == null)
-                {
-                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
-                }
+                JiraErrorResponse jsonResponse = ParseErrorResponse(response, responseContent);
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
@@ -195,11 +190,7 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
-                if (jsonResponse == null)
-                {
-                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
-                }
+                JiraErrorResponse jsonResponse = ParseErrorResponse(response, responseContent);
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
@@ -237,11 +228,7 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
-                if (jsonResponse == null)
-                {
-                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
-                }
+                JiraErrorResponse jsonResponse = ParseErrorResponse(response, responseContent);
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
@@ -275,11 +262,7 @@ namespace Fennorix.Integrations.Atlassian.Jira
                 }
 
                 // Error Handling                    
-                JiraErrorResponse jsonResponse = ParseErrorResponse(responseContent);
-                if (jsonResponse == null)
-                {
-                    throw new FunctionalException($"{(int)response.StatusCode} {response.ReasonPhrase}");
-                }
+                JiraErrorResponse jsonResponse = ParseErrorResponse(response, responseContent);
                 List<string> errors = jsonResponse.ErrorMessages;
 
                 var errorText = string.Join("\n", errors);
