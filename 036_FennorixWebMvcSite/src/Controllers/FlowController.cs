@@ -365,8 +365,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             // response is always OK overall, with one result per item.
             foreach (FlowSimpleModel flow in items)
             {
-                // Permission is checked against the flow's own version, as stored on the server.
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
+                if (await IsFlowsAdminAllowedAsync(flow.FlowId))
                 {
                     try
                     {
@@ -410,7 +409,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowSimpleModel flow in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
+                if (await IsFlowsAdminAllowedAsync(flow.FlowId))
                 {
                     try
                     {
@@ -447,7 +446,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowSimpleModel flow in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
+                if (await IsFlowsAdminAllowedAsync(flow.FlowId))
                 {
                     try
                     {
@@ -484,7 +483,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowSimpleModel flow in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flow.FlowId)).VersionId))
+                if (await IsFlowsAdminAllowedAsync(flow.FlowId))
                 {
                     try
                     {
@@ -521,7 +520,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowThreadModel flowThread in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flowThread.FlowId)).VersionId))
+                if (await IsFlowsAdminAllowedAsync(flowThread.FlowId))
                 {
                     try
                     {
@@ -558,7 +557,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
             foreach (FlowThreadModel flowThread in items)
             {
-                if (await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flowThread.FlowId)).VersionId))
+                if (await IsFlowsAdminAllowedAsync(flowThread.FlowId))
                 {
                     try
                     {
@@ -585,6 +584,14 @@ namespace Fennorix.Web.Mvc.Site.Controllers
                 Content(
                     JsonHelper.SerializeObjectWithoutCamel(new JsonResultViewModel { Result = JsonResultType.OK, Data = result }).ToString(),
                     "application/json");
+        }
+
+        /// <summary>
+        /// Whether the user administers flows of the flow's own version, as stored on the server.
+        /// </summary>
+        private async Task<bool> IsFlowsAdminAllowedAsync(Guid flowId)
+        {
+            return await PackageActions.IsOperationAllowedAsync(PackageOperation.FennorixFlowsAdmin, (await FlowActions.GetFlowInfoAsync(flowId)).VersionId);
         }
 
         [JsonErrorHandler]
