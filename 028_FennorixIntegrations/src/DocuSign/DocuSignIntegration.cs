@@ -340,15 +340,23 @@ namespace Fennorix.Integrations.DocuSign
             return string.Empty;
         }
 
+        /// <summary>
+        /// The values whose e-mail, at the same position, is given; values past the e-mails stay.
+        /// </summary>
+        private static List<T> WithGivenEmail<T>(List<T> values, List<string> emails)
+        {
+            return values.Where((x, i) => i >= emails.Count || !string.IsNullOrEmpty(emails[i])).ToList();
+        }
+
         private void RemoveEmptyValues(EnvelopeInformation envelopeInformation)
         {
             var emails = envelopeInformation.SignersEmails;
             envelopeInformation.SignersEmails = emails.Where(x => !string.IsNullOrEmpty(x)).ToList();
-            envelopeInformation.SignersNames = envelopeInformation.SignersNames.Where((x, i) => !string.IsNullOrEmpty(x) && (i >= emails.Count || !string.IsNullOrEmpty(emails[i]))).ToList();
-            envelopeInformation.SignersOrder = envelopeInformation.SignersOrder.Where((x, i) => i >= emails.Count || !string.IsNullOrEmpty(emails[i])).ToList();
+            envelopeInformation.SignersNames = WithGivenEmail(envelopeInformation.SignersNames, emails).Where(x => !string.IsNullOrEmpty(x)).ToList();
+            envelopeInformation.SignersOrder = WithGivenEmail(envelopeInformation.SignersOrder, emails);
             var ccEmails = envelopeInformation.CarbonCopyEmails;
             envelopeInformation.CarbonCopyEmails = ccEmails.Where(x => !string.IsNullOrEmpty(x)).ToList();
-            envelopeInformation.CarbonCopyNames = envelopeInformation.CarbonCopyNames.Where((x, i) => !string.IsNullOrEmpty(x) && (i >= ccEmails.Count || !string.IsNullOrEmpty(ccEmails[i]))).ToList();
+            envelopeInformation.CarbonCopyNames = WithGivenEmail(envelopeInformation.CarbonCopyNames, ccEmails).Where(x => !string.IsNullOrEmpty(x)).ToList();
         }
 
         private void ValidateInconsistentInformation(EnvelopeInformation envelopeInformation)
