@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Qframework.Common;
 using Qframework.Web.Mvc;
@@ -41,6 +42,15 @@ namespace Qframework.Web.Tests
 
             Assert.DoesNotContain("</script>", JsonHelper.SerializeObjectWithoutCamelAndEscape(role));
             Assert.Contains("\"name\":", JsonHelper.SerializeObjectLowercase(role));
+        }
+
+        [Fact]
+        public void TypeNamesAreReadForTheProductsOwnTypesOnly()
+        {
+            var role = JsonHelper.DeserializeObject<object>("{'$type':'Qframework.Web.Mvc.Models.SimpleSecurityRoleModel, Qframework.Web.Mvc','Name':'Readers'}", TypeNameHandling.Auto);
+
+            Assert.Equal("Readers", Assert.IsType<SimpleSecurityRoleModel>(role).Name);
+            Assert.Throws<JsonSerializationException>(() => JsonHelper.DeserializeObject<object>("{'$type':'System.Collections.ArrayList, mscorlib','$values':['Readers']}", TypeNameHandling.Auto));
         }
     }
 }
