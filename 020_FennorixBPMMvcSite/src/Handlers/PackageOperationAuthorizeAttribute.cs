@@ -49,11 +49,13 @@ namespace Fennorix.BPM.Mvc.Site.Handlers
         /// Request(Method call) parameter name.
         /// </param>
         /// <param name="operations">Operations to be authorized for current user</param>
+        /// <remarks>In a JSON context the package id is the posted item's Id.</remarks>
         public PackageOperationAuthorizeAttribute(string requestParameterName, bool isJsonContext, params PackageOperation[] operations)
         {
             RequestParameterName = requestParameterName;
             IsJsonContext = isJsonContext;
             Operations = operations;
+            Path = new[] { "Id" };
         }
 
         /// <summary>
