@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -10,7 +11,8 @@ using Xunit;
 namespace Fennorix.Web.Mvc.Site.Tests
 {
     /// <summary>
-    /// The user's own KPIs and dashboards in the menus, a dashboard's items, the Home link and the role forms' operations.
+    /// The user's own KPIs and dashboards in the menus, a dashboard's items, the Home link, the role forms' operations and the
+    /// user's own view, chart, KPI and dashboard deleted.
     /// </summary>
     public class PersonalItemsTests
     {
@@ -59,6 +61,42 @@ namespace Fennorix.Web.Mvc.Site.Tests
                 });
 
                 Assert.Contains("ViewId=" + MyTasksViewId, browser.GetStringAsync("Dashboard/Display?isPersonal=true&dashboardId=" + id).Result);
+            }
+        }
+
+        /// <summary>
+        /// A GET of the delete address that each list's link gives (as a link or an image of another site would ask it) deletes
+        /// nothing; a DELETE of it deletes the item.
+        /// </summary>
+        [Fact]
+        public void AViewAChartAKpiAndADashboardAreDeletedByADeleteAndNotByAGet()
+        {
+            using (var browser = Portal.NewBrowser())
+            {
+                Portal.LogOn(browser);
+                string name = "Deleted " + Guid.NewGuid().ToString("N");
+                Post(browser, "Views/Edit", new Dictionary<string, string>
+                {
+                    { "PackageId", Database.RootPackageId }, { "ListType", "MyTasks" }, { "IsPersonal", "true" }, { "Name", name }, { "PageSize", "10" },
+                    { "Columns.Index", "4" }, { "Columns[4].Id", "TaskName" }, { "Columns[4].Name", "Task" }
+                });
+                Post(browser, "Chart/Edit", new Dictionary<string, string>
+                {
+                    { "PackageId", Database.RootPackageId }, { "ChartType", "TaskDoughnutChart" }, { "IsPersonal", "true" }, { "Name", name },
+                    { "GraphicType", "ClusteredColumn" }, { "Aggregation", "Distinct" }, { "Measure.Id", "FlowStepToId" }, { "Dimensions[0].Id", "TaskName" },
+                    { "Columns.Index", "0" }, { "Columns[0].Id", "TaskName" }
+                });
+                Post(browser, "Kpi/Edit", new Dictionary<string, string> { { "Name", name }, { "KpiType", "CurrentFlows" }, { "IsPersonal", "true" }, { "PackageId", Database.RootPackageId } });
+                NewPersonalDashboard(browser, name);
+                string[] lists = { "Views/All", "Chart/Index", "Kpi/Index", "Dashboard/Index" };
+                var deletes = lists.Select(list => list.Split('/')[0] + "/Delete?"
+                    + WebUtility.HtmlDecode(Regex.Match(browser.GetStringAsync(list).Result, "/" + list.Split('/')[0] + "/\\w+\\?([^\"]+)\">" + name + "<").Groups[1].Value)).ToList();
+                Assert.All(deletes, delete => Assert.Contains("isPersonal=True", delete));
+
+                deletes.ForEach(delete => browser.GetAsync(delete).Wait());
+                Assert.All(lists, list => Assert.Contains(">" + name + "</a>", browser.GetStringAsync(list).Result));
+                Assert.All(deletes, delete => Assert.Equal("OK", (string)JObject.Parse(browser.DeleteAsync(delete).Result.Content.ReadAsStringAsync().Result)["Result"]));
+                Assert.All(lists, list => Assert.DoesNotContain(">" + name + "</a>", browser.GetStringAsync(list).Result));
             }
         }
 

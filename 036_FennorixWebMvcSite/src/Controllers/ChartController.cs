@@ -144,7 +144,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
         }
 
         [JsonErrorHandler]
-        [HttpGet]
+        [HttpDelete]
         public async Task<ContentResult> Delete(Guid chartId, bool isPersonal)
         {
             await ChartActions.DeletePackageChart(chartId, isPersonal);

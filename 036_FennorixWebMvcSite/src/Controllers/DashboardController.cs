@@ -160,9 +160,9 @@ namespace Fennorix.Web.Mvc.Site.Controllers
             return Content(JsonHelper.SerializeObjectWithoutCamel(result, Newtonsoft.Json.DateParseHandling.DateTime).ToString(), "application/json");
         }
 
-        // GET: /Dashboard/Delete
+        // DELETE: /Dashboard/Delete
         [JsonErrorHandler]
-        [HttpGet]
+        [HttpDelete]
         public async Task<ContentResult> Delete(Guid dashboardId, bool isPersonal)
         {
             await DashboardActions.DeleteCustomDashboard(dashboardId, isPersonal);

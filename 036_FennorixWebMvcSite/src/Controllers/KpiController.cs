@@ -192,7 +192,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
         }
 
         [JsonErrorHandler]
-        [HttpGet]
+        [HttpDelete]
         public async Task<ContentResult> Delete(Guid kpiId, bool isPersonal)
         {
             await KpiActions.DeletePackageKpi(kpiId, isPersonal);

@@ -561,6 +561,7 @@ namespace Fennorix.Web.Mvc.Site.Controllers
 
 
         [JsonErrorHandler]
+        [HttpDelete]
         public async Task<ContentResult> Delete(Guid viewId, bool isPersonal)
         {
             await ViewActions.DeletePackageView(viewId, isPersonal);
