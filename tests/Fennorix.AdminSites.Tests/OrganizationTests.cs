@@ -183,6 +183,27 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        /// <summary>
+        /// A node is disabled and deleted only by a post: a GET of those addresses, as a link or an image of another page sends it,
+        /// changes nothing.
+        /// </summary>
+        [Fact]
+        public void ANodeIsDeletedByAPostAndNotByAGet()
+        {
+            var url = Sites.OrganizationUrl;
+            var name = "Archive " + Guid.NewGuid().ToString("N");
+            using (var browser = AdminPagesTests.LoggedOn(url))
+            {
+                var node = CreateNode(browser, url, name);
+                browser.GetAsync(url + "OrganizationNode/DisableNode?nodeId=" + node).Wait();
+                browser.GetAsync(url + "OrganizationNode/DeleteOrganizationNode?nodeId=" + node).Wait();
+                Assert.Matches("\"Name\":\"" + name + "\"[^}]*\"Enabled\":true", browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result);
+
+                Assert.Contains("\"result\":\"OK\"", Post(browser, url + "OrganizationNode/DeleteOrganizationNode", new Dictionary<string, string> { { "nodeId", node } }).Content.ReadAsStringAsync().Result);
+                Assert.DoesNotContain(name, browser.GetStringAsync(url + "OrganizationNode/GetOrganizationTree").Result);
+            }
+        }
+
         private static string CreateNode(HttpClient browser, string url, string name)
         {
             var created = Post(browser, url + "OrganizationNode/Create", new Dictionary<string, string> { { "parentId", "11111111-1111-1111-1111-111111111111" }, { "name", name } }).Content.ReadAsStringAsync().Result;

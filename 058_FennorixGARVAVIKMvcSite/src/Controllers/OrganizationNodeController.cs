@@ -62,7 +62,7 @@ using Qframework.Common.Exceptions;
         }
 
         [JsonErrorHandler(false)]
-        [HttpGet]
+        [HttpPost]
         public async Task<ContentResult> EnableNode(Guid nodeId)
         {
             await this.NodeActions.EnableNode(nodeId);
@@ -70,14 +70,14 @@ using Qframework.Common.Exceptions;
         }
 
         [JsonErrorHandler(false)]
-        [HttpGet]
+        [HttpPost]
         public async Task<ContentResult> DisableNode(Guid nodeId)
         {
             await this.NodeActions.DisableNode(nodeId);
             return this.Content(this.SerializeOkJson(), MimeTypes.ApplicationJson);
         }
 
-        [HttpGet]
+        [HttpPost]
         [JsonErrorHandler(false)]
         public async Task<ContentResult> DeleteOrganizationNode(Guid nodeId)
         {
