@@ -50,9 +50,9 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
             AddProperty(propertyName);
 
             // Id and the external connection are hidden fields, so they are posted back with the
-            // form.
+            // form. A read-only form is not saved, so it is not given the connection.
             AddProperty(PropertiesHelper.CreateHiddenProperty("Id", GeneralConstants.GeneralHeader, index++, tenantModel.Id.ToString(), TooltipsConstants.TenantId));
-            AddProperty(PropertiesHelper.CreateHiddenProperty("externalDBConnection", GeneralConstants.GeneralHeader, index++, tenantModel.ExternalDBConnection, TooltipsConstants.TenantTypePanelTooltip));
+            AddProperty(PropertiesHelper.CreateHiddenProperty("externalDBConnection", GeneralConstants.GeneralHeader, index++, isReadOnly ? string.Empty : tenantModel.ExternalDBConnection, TooltipsConstants.TenantTypePanelTooltip));
             AddProperty(PropertiesHelper.CreateProperty("UrlDomain", Fennorix.BusinessLayer.Models.Properties.Resources.UrlDomainForTenant + GeneralConstants.Colons, GeneralConstants.GeneralHeader, index++,
                 ItemScope.None, tenantModel.UrlDomain, string.Empty, string.Empty, TooltipsConstants.TenantUrlDomainPanelTooltip));
             // Type cannot be edited here. A new tenant is sent as Internal, and an existing one
