@@ -88,7 +88,7 @@ namespace Fennorix.SAM.Mvc.Site.ViewModels.Panels
                                                                                    0,
                                                                                    0,
                                                                                    null,
-                                                                                   int.Parse(value));
+                                                                                   string.IsNullOrEmpty(value) ? (decimal?)null : decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
 
 
                     break;
