@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Fennorix.Backend.BusinessActionsGateway.Lists;
 using Fennorix.BackEnd.BusinessActions.Engine;
 using Fennorix.BackEnd.BusinessActions.Flows;
 using Fennorix.BackEnd.BusinessActions.Lists;
@@ -114,6 +115,30 @@ namespace Fennorix.Flows.Tests
                 DataAccessHelper.ExecuteNonQuery("UPDATE flow_step_action_to SET time_read = now() WHERE id = @id", context, DataAccessHelper.CreateParameter(context, "id", toId));
             Assert.Empty(Run(id => new PackageLists(id).GetMyActions(Request("ActionToId"))).ListData.Rows);
             Assert.Equal(1, Run(id => new PackageLists(id).GetAllMyActions(Request("ActionToId"))).RecordsCount);
+        }
+
+        [Fact]
+        public void AllActionsToListTheActionsAddressedToAnotherUserToo()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Guid flowId = Start(version, "Delegated");
+            Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
+            Guid actionId = Guid.NewGuid(), toId = Guid.NewGuid();
+            using (var context = new DataAccessContext())
+            {
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action (id, flow_step_id, flow_id, action_type) VALUES (@id, @step, @flow, @type)", context,
+                    DataAccessHelper.CreateParameter(context, "id", actionId), DataAccessHelper.CreateParameter(context, "step", stepId),
+                    DataAccessHelper.CreateParameter(context, "flow", flowId), DataAccessHelper.CreateParameter(context, "type", (int)ActionType.Remind));
+                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action_to (id, flow_step_action_id, user_id, subject) VALUES (@id, @action, @user, 'Reminder')", context,
+                    DataAccessHelper.CreateParameter(context, "id", toId), DataAccessHelper.CreateParameter(context, "action", actionId),
+                    DataAccessHelper.CreateParameter(context, "user", Guid.NewGuid()));
+            }
+
+            var gateway = new PackageListsGateway();
+            ListResponse all = Run(id => { gateway.Initialize(id); return gateway.GetAllActionsTo(Request("ActionToId")); });
+            Assert.Equal(toId, all.ListData.Rows.Cast<DataRow>().Single()[0]);
         }
 
         [Fact]

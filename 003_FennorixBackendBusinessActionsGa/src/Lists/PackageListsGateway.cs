@@ -113,12 +113,9 @@ namespace Fennorix.Backend.BusinessActionsGateway.Lists
             return PackageLists.GetAllActions(req);
         }
 
-        /// <summary>
-        /// This forwards to PackageLists.GetAllMyActions, not to a method named GetAllActionsTo.
-        /// </summary>
         public ListResponse GetAllActionsTo(PackageListRequest req)
         {
-            return PackageLists.GetAllMyActions(req);
+            return PackageLists.GetAllActionsTo(req);
         }
 
         public ListResponse GetNotifications(PackageListRequest req)
