@@ -130,9 +130,9 @@ namespace Fennorix.DataLayer.Flows.FlowDataDataAdapters
                 {
                     DataAccessHelper.ExecuteNonQuery(
                         "INSERT INTO [LOG.Flow.Data] (Id, FlowId, TemplateDataId,  [ValidFrom], [ValidUntil], " +
-                            "[StepName.I], [StepToName.I], [UserName.I], [EditAction.I], [FlowName.U], [TemplateDataName.U]," +
+                            "[StepId.I], [StepToId.I], [UserId.I], [StepName.I], [EditAction.I], [FlowName.U], [TemplateDataName.U]," +
                             " [TavXml.U])" +
-                            " SELECT Id, FlowId, TemplateDataId," + DataAccessHelper.ForDateTimeOffset(TimestampFactory.Instance.UTCNow) +
+                            " SELECT TD.Id, FlowId, TemplateDataId," + DataAccessHelper.SqlString(DataAccessHelper.ForDateTimeOffset(TimestampFactory.Instance.UTCNow)) +
                             ", '9999-12-31', " +
                             (currentStep != null ? "'" + currentStep.FlowStepId.ToString() + "'" : "NULL") +
                             ", " +
