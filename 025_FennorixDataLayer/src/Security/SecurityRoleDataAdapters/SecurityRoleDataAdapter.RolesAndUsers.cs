@@ -48,11 +48,14 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
 
             string tempString = "";
 
-            // Same single-instance pattern as above, so the list holds one role or is empty even
-            // when the table has several.
-            if (this.GetAllRecords(role, tempString, false))
+            // One object per enabled role of the table, each filled as the lookup by name fills it.
+            using (DataAccessContext context = new DataAccessContext())
             {
-                roles.Add(role);
+                foreach (SecurityRole found in this.GetSecurityRoles(false, true, context))
+                {
+                    this.Fill(found, context);
+                    roles.Add(found);
+                }
             }
 
             return roles;
