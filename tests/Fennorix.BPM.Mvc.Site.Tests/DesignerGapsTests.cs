@@ -90,11 +90,12 @@ namespace Fennorix.BPM.Mvc.Site.Tests
                 {
                     { "template[TemplateModel]", model }, { "template[ContainerId]", Root }, { "template[CreateParentPackage]", "false" }
                 });
-                var templates = JArray.Parse(Read(browser.GetAsync("Templates/TemplateDataList").Result));
+                var tree = Read(browser.GetAsync("QControls/GetPackageTree?parentId=" + Root).Result);
+                var data = JArray.Parse(Read(browser.GetAsync("Templates/TemplateDataList?templateId=" + (string)created["data"]["id"]).Result));
 
                 Assert.Equal(name, (string)created["data"]["name"]);
-                var template = Assert.Single(templates, t => (string)t["Name"] == name);
-                Assert.Equal("StartDate", (string)Assert.Single(template["Data"])["Name"]);
+                Assert.Contains(name, tree);
+                Assert.Equal("StartDate", (string)Assert.Single(data)["Name"]);
             }
         }
     }

@@ -52,6 +52,28 @@ namespace Fennorix.BPM.Mvc.Site.Tests
         }
 
         [Fact]
+        public void TheDataListByIdsReadsTheDataOfThatTemplatesWorkingCopy()
+        {
+            using (var browser = Sites.Browser())
+            {
+                browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
+                var name = "Expenses " + Guid.NewGuid().ToString("N").Substring(0, 8);
+                var templateId = (string)JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "element[ContainerId]", Root }, { "element[Name]", name }, { "element[Description]", "x" },
+                    { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
+                })).Result))["data"]["id"];
+                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+                var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"Amount\"}]}";
+                Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result);
+
+                var data = JArray.Parse(Read(browser.GetAsync("Templates/TemplateDataList?templateId=" + templateId).Result));
+
+                Assert.Equal("Amount", (string)Assert.Single(data)["Name"]);
+            }
+        }
+
+        [Fact]
         public void ARoleAddedThroughTheRolePanelToACheckedOutTemplateStandsInItsRoleListAndANewDataDomainsPanelOpensEditable()
         {
             using (var browser = Sites.Browser())

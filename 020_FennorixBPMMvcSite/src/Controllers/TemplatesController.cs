@@ -58,11 +58,11 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
         [JsonErrorHandler(false)]
         public async Task<ActionResult> TemplateDataList(Guid? packageId, Guid? templateId, Guid? versionId, CancellationToken cancellationToken = default(CancellationToken))
         {
-            // All templates are fetched; the package, template and version ids are not used by
-            // this call.
-            // Json.NET writes the data domains' DataType as the type's name (MVC's serializer refuses a Type).
-            var task = BackendActions.GetTemplatesAsync();
-            var entity = await task;
+            // The data of the template's working copy (else the package's) the ids name; a version's
+            // data are its template's, as for the role list.
+            // Written by Json.NET, as the data domain list is.
+            var task = PackageActions.GetTemplateTemp(templateId ?? packageId.GetValueOrDefault(), cancellationToken);
+            var entity = (await task).Data;
             return Content(JsonConvert.SerializeObject(entity), "application/json");
         }
         #endregion
