@@ -75,7 +75,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration
                 {
                     if(splitTargetName[i].Contains(" "))
                     {
-                        splitTargetName[i] = @"[" + splitTargetName[i] + @"[";
+                        splitTargetName[i] = @"[" + splitTargetName[i] + @"]";
                     }
                 }
                 return string.Join(".", splitTargetName);
@@ -87,7 +87,7 @@ namespace Fennorix.ComponentIntegration.DatabaseIntegration
         /// </summary>
         protected string CodeFriendlyTargetName
         {
-            get { return this.SqlFriendlyTargetName.Replace("[", @""""); }
+            get { return this.SqlFriendlyTargetName.Replace("[", @"""").Replace("]", @""""); }
         }
 
         #region Arguments

@@ -127,6 +127,19 @@ namespace Fennorix.Steps.Tests
         }
 
         [Fact]
+        public void DatabaseTargetPartWithASpaceIsClosedWithItsBracket()
+        {
+            DatabaseComponent component = DatabaseComponent(new List<string[]>());
+            var upsert = new UpsertCall("dbo.Order Lines", component.Classes.OfType<UpsertsClass>().Single());
+            var queries = new List<string>();
+            component.ExecuteQueryFunc = arguments => { queries.Add(arguments[3]); return new DataSet(); };
+
+            Assert.NotNull(upsert.TableSchema);
+
+            Assert.Equal("SELECT * FROM dbo.[Order Lines]", queries[0]);
+        }
+
+        [Fact]
         public void DatabaseOnANamedInstanceGetsAVariableNameWithoutTheBackslash()
         {
             var component = new DatabaseComponent("System.Data.SqlClient", @"srv-01\SQL", "Sales_DB", ConnectionString);
