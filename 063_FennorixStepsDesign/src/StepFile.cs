@@ -22,9 +22,9 @@ namespace Fennorix.Steps.Design
 		public override ValidationResult ValidateNode()
 		{
 			ValidationResult validationResult = new ValidationResult(this);
-			// The step is valid only when both the left and the top connector carry at least one
-			// link; a missing link on either side adds one error.
-			if (base.Connectors.GetConnector(ConnectorLocation.Left).Connections.Count == 0 || base.Connectors.GetConnector(ConnectorLocation.Top).Connections.Count == 0)
+			// The step is valid only when it has at least one incoming and one outgoing link,
+			// whichever connectors carry them; a missing one adds one error.
+			if (GetInputConnections().Count == 0 || GetOutputConnections().Count == 0)
 			{
 				validationResult.AddError(string.Format(Resources.StepValidationMessage, base.Name));
 			}

@@ -21,9 +21,9 @@ namespace Fennorix.Steps.Design
         public override ValidationResult ValidateNode()
         {
             ValidationResult validationResult = new ValidationResult(this);
-            // Either side lacking an incoming link is an error; each validation call builds a
+            // Lacking an incoming or an outgoing link is an error; each validation call builds a
             // fresh result, so errors do not pile up across calls.
-            if (base.Connectors.GetConnector(ConnectorLocation.Left).Connections.Count == 0 || base.Connectors.GetConnector(ConnectorLocation.Top).Connections.Count == 0)
+            if (GetInputConnections().Count == 0 || GetOutputConnections().Count == 0)
             {
                 validationResult.AddError(string.Format(Resources.StepValidationMessage, base.Name));
             }

@@ -139,6 +139,18 @@ namespace Fennorix.Designer.Tests
         }
 
         [Fact]
+        public void FileAndForkSteps_LinkedInAndOut_AreValid()
+        {
+            foreach (StepDesignBase step in new StepDesignBase[] { new StepFile(), new StepFork() })
+            {
+                new StepFile().Connectors.GetConnector(ConnectorLocation.Right).ConnectTo(step.Connectors.GetConnector(ConnectorLocation.Left));
+                step.Connectors.GetConnector(ConnectorLocation.Right).ConnectTo(new StepFile().Connectors.GetConnector(ConnectorLocation.Left));
+
+                Assert.True(step.ValidateNode().IsValid);
+            }
+        }
+
+        [Fact]
         public void FennorixBpmn_OpeningTagWithoutAttributes_StaysWellFormed()
         {
             var graph = new System.Xml.XmlDocument();
