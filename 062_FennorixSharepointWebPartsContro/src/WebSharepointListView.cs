@@ -394,9 +394,8 @@ namespace Fennorix.Sharepoint.WebParts.Controls
             // Proceed if no exception is caught
             if (viewState != ViewState.InternalError)
             {
-                // Reads Tables[0] before the null check below, so that check only takes effect
-                // once this line has passed.
-                viewData = viewDataResponse.Data.Tables[0];
+                // No response leaves viewData null, and the check below shows no data.
+                viewData = viewDataResponse?.Data.Tables[0];
 
                 // Evaluate data returned.
                 if (viewDataResponse == null || viewDataResponse.Data.Tables[0].Rows.Count == 0)
