@@ -68,9 +68,10 @@ public abstract class FennorixBackendRepositoryBase
     }
 
     /// <summary>
-    /// TException must have a constructor that takes a single string message, or Activator throws.
-    /// Any exception in the try block, including the one HandleResponse throws, comes out as a
-    /// TException with the localized errorKey text.
+    /// TException must have constructors that take a string message, and a message and an inner
+    /// exception, or Activator throws. Any exception in the try block, including the one
+    /// HandleResponse throws, comes out as a TException with the localized errorKey text and that
+    /// exception as its inner exception.
     /// </summary>
     protected async Task<HttpResponseMessage> HandleRequest<TException>(Func<Task<HttpResponseMessage>> request, string errorKey) where TException : Exception, new()
     {
@@ -82,7 +83,7 @@ public abstract class FennorixBackendRepositoryBase
         }
         catch (Exception ex)
         {
-            throw (TException)Activator.CreateInstance(typeof(TException), _localizationService.Localize(errorKey))!;
+            throw (TException)Activator.CreateInstance(typeof(TException), _localizationService.Localize(errorKey), ex)!;
         }
     }
 

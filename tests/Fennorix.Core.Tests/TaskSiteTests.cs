@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -120,5 +121,18 @@ public class TaskSiteTests : IAsyncLifetime
         Assert.Equal(Guid.Empty.ToString(), request.Headers["SessionId"]);
         Assert.Equal(HttpStatusCode.BadRequest, answer.StatusCode);
         Assert.Equal("UnexpectedErrorLoadingTask", (string?)JObject.Parse(await answer.Content.ReadAsStringAsync())["Message"]);
+    }
+
+    [Fact]
+    public async System.Threading.Tasks.Task A_back_end_failure_keeps_the_back_ends_message_as_the_cause()
+    {
+        using var scope = _site.Services.CreateScope();
+        var tasks = scope.ServiceProvider.GetRequiredService<Fennorix.Task.Angular.Site.Domain.Tasks.IFlowTaskRepository>();
+        var token = "eyJhbGciOiJIUzI1NiJ9." + Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"exp\":0}")).TrimEnd('=') + ".c2ln";
+
+        var failure = await Assert.ThrowsAsync<Fennorix.Task.Angular.Site.Domain.Exceptions.TaskResponseException>(() => tasks.GetGuestTaskRenderInfo(token));
+
+        Assert.Equal("UnexpectedErrorLoadingTask", failure.Message);
+        Assert.Equal("An error has occurred.", failure.InnerException?.Message);
     }
 }
