@@ -400,7 +400,7 @@ namespace Fennorix.Web.Services
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.TemplateName.ToString()));
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.Description.ToString()));
             request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.Creator.ToString()));
-            request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.Created.ToString()));
+            request.ColumnsToRetrieve.Add(new Qframework.BusinessLayer.Messages.Lists.ColumnDescriptionBase(ListColumnType.FlowProgress.ToString()));
             
             Qframework.BusinessLayer.Messages.Lists.FilterCondition filter;
             Int64 number;
@@ -424,8 +424,7 @@ namespace Fennorix.Web.Services
             foreach (DataRow row in response.ListData.Rows)
             {
                 // Positional read: 0 Id, 1 FlowNumber, 2 TemplateName, 3 Description, 4 Creator, 5
-                // Created. The Created cell is parsed as a Byte, so any text outside 0 to 255 or
-                // not an integer throws FormatException or OverflowException.
+                // FlowProgress, the percentage of the flow's steps done, as a Byte.
                 flows.Add(new Flow(new Guid(row[0].ToString()), Int64.Parse(row[1].ToString()), row[2].ToString(), row[3].ToString(), row[4].ToString(), Byte.Parse(row[5].ToString())));
             }
 

@@ -61,7 +61,8 @@ namespace Fennorix.DataLayer.Lists
             { "PdfTemplateFilePath", "CAST(NULL AS text)" },
             { "Description", "f.description" },
             { "Creator", "(SELECT u.name FROM app_user u WHERE u.id = f.starter_user_id)" },
-            { "Created", "(SELECT CAST(100 * count(*) FILTER (WHERE s2.status IN (9, 11)) / GREATEST(count(*), 1) AS smallint) FROM flow_step s2 WHERE s2.flow_id = f.id)" },
+            { "Created", "f.time_started" },
+            { "FlowProgress", "(SELECT CAST(100 * count(*) FILTER (WHERE s2.status IN (9, 11)) / GREATEST(count(*), 1) AS smallint) FROM flow_step s2 WHERE s2.flow_id = f.id)" },
             { "LastModification", "(SELECT max(t2.time_responded) FROM flow_step_to t2 WHERE t2.flow_id = f.id)" },
             { "LastModify", "(SELECT u.login_name FROM flow_step_to t2 JOIN app_user u ON u.id = t2.user_id WHERE t2.flow_id = f.id AND t2.time_responded IS NOT NULL ORDER BY t2.time_responded DESC LIMIT 1)" },
             { "LastModifyFullname", "(SELECT u.name FROM flow_step_to t2 JOIN app_user u ON u.id = t2.user_id WHERE t2.flow_id = f.id AND t2.time_responded IS NOT NULL ORDER BY t2.time_responded DESC LIMIT 1)" }
