@@ -17,8 +17,9 @@ namespace Fennorix.Web.ServicesAPI.Tests
         [Fact]
         public void TheListViewWebPartsBlocksAreScriptAndNoneOfItsTextShows()
         {
+            // The host page shows the first 50 rows by template name, so the template's name sorts before the other tests' ones.
             string template = Guid.NewGuid().ToString(), version = Guid.NewGuid().ToString();
-            TokenTests.Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', 'Scripted'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
+            TokenTests.Psql($"INSERT INTO package (id, tenant_id, container_id, package_type, name) VALUES ('{template}', '{Services.TenantId}', 'e4e28a10-960c-4078-bec7-6f9a3f93e940', 'Template', '0 Scripted'), ('{version}', '{Services.TenantId}', '{template}', 'Version', 'V1');"
                 + $" INSERT INTO template (id, production_version_id) VALUES ('{template}', '{version}'); INSERT INTO template_version (id, template_id, is_draft) VALUES ('{version}', '{template}', false);");
             var config = new ServerConfig(Services.BackendApiUrl, "FennorixWebSite", "WebSite");
             var session = new SessionManager().LoginAsync(config, "administrator", "Fennorix.2026", "127.0.0.1", null, null, null, false).Result;
@@ -35,7 +36,7 @@ namespace Fennorix.Web.ServicesAPI.Tests
 
             var scripts = string.Concat(Regex.Matches(page, "<script[^>]*>(.*?)</script>", RegexOptions.Singleline).Cast<Match>().Select(m => m.Groups[1].Value));
             var outside = Regex.Replace(page, "<script[^>]*>.*?</script>", "", RegexOptions.Singleline);
-            Assert.Contains(">Scripted</td>", page);
+            Assert.Contains(">0 Scripted</td>", page);
             Assert.DoesNotContain("var elementId", outside);
             Assert.DoesNotContain("itemActionMenuContent", outside);
             // The row block runs: its HTML comment marks stand on lines of their own.
