@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
@@ -60,41 +59,6 @@ namespace Qframework.Web.Mvc
         public static object DeserializeObject(string json, Type type, TypeNameHandling typeNameHandling = TypeNameHandling.None, DateParseHandling dateParseHandling = DateParseHandling.DateTime)
         {
             return JsonConvert.DeserializeObject(json, type, CreateSettings(new DefaultContractResolver(), dateParseHandling, typeNameHandling));
-        }
-
-        /// <summary>
-        /// Restricts the types Json.NET may create from "$type" names: primitives, string, Guid,
-        /// DateTime, System.Collections.Generic types, and anything in a Fennorix. or Qframework.
-        /// namespace, checked recursively for array elements and generic arguments.
-        /// </summary>
-        private sealed class ApplicationTypesBinder : DefaultSerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                var type = base.BindToType(assemblyName, typeName);
-                if (!IsAllowed(type))
-                {
-                    throw new JsonSerializationException("Type not allowed: " + typeName);
-                }
-                return type;
-            }
-
-            private static bool IsAllowed(Type type)
-            {
-                if (type.IsArray)
-                {
-                    return IsAllowed(type.GetElementType());
-                }
-                if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed))
-                {
-                    return false;
-                }
-                string typeNamespace = type.Namespace ?? string.Empty;
-                return type.IsPrimitive || type == typeof(string) || type == typeof(Guid) || type == typeof(DateTime)
-                    || typeNamespace == "System.Collections.Generic"
-                    || typeNamespace.StartsWith("Fennorix.", StringComparison.Ordinal)
-                    || typeNamespace.StartsWith("Qframework.", StringComparison.Ordinal);
-            }
         }
 
         private class LowercaseContractResolver : DefaultContractResolver
