@@ -42,11 +42,7 @@ namespace Fennorix.DataLayer.Security.SecurityRoleDataAdapters
         /// <returns>All security roles in the table.</returns>
         public List<SecurityRole> GetRoles()
         {
-            SecurityRole role = new SecurityRole(string.Empty);
-
             List<SecurityRole> roles = new List<SecurityRole>();
-
-            string tempString = "";
 
             // One object per enabled role of the table, each filled as the lookup by name fills it.
             using (DataAccessContext context = new DataAccessContext())
