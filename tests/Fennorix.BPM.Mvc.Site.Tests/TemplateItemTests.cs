@@ -21,6 +21,20 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             return body;
         }
 
+        /// <summary>
+        /// A new template of the name under the root, added and checked out; gives its id.
+        /// </summary>
+        private static string AddCheckedOutTemplate(HttpClient browser, string name)
+        {
+            var templateId = (string)JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
+            {
+                { "element[ContainerId]", Root }, { "element[Name]", name }, { "element[Description]", "x" },
+                { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
+            })).Result))["data"]["id"];
+            Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+            return templateId;
+        }
+
         [Fact]
         public void TheRoleListReadsATemplatesWorkingCopyWithADataItemOfNoDescriptionAndTheRolePanelCountsTheStoredRolesMembers()
         {
@@ -28,12 +42,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             {
                 browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
                 var name = "Travel " + Guid.NewGuid().ToString("N").Substring(0, 8);
-                var templateId = (string)JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
-                {
-                    { "element[ContainerId]", Root }, { "element[Name]", name }, { "element[Description]", "x" },
-                    { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
-                })).Result))["data"]["id"];
-                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+                var templateId = AddCheckedOutTemplate(browser, name);
                 var roleId = Guid.NewGuid().ToString();
                 var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"Days\"}],\"Roles\":[{\"Id\":\"" + roleId + "\",\"Name\":\"Traveller\",\"IsMultiUser\":false}]}";
                 Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result);
@@ -58,12 +67,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             {
                 browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
                 var name = "Expenses " + Guid.NewGuid().ToString("N").Substring(0, 8);
-                var templateId = (string)JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
-                {
-                    { "element[ContainerId]", Root }, { "element[Name]", name }, { "element[Description]", "x" },
-                    { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
-                })).Result))["data"]["id"];
-                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+                var templateId = AddCheckedOutTemplate(browser, name);
                 var template = "{\"Id\":\"" + templateId + "\",\"Name\":\"" + name + "\",\"Data\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"Amount\"}]}";
                 Read(browser.PostAsync("Package/UpdateTemplateTemp", new FormUrlEncodedContent(new Dictionary<string, string> { { "packageItem", template }, { "json", template } })).Result);
 
@@ -80,12 +84,7 @@ namespace Fennorix.BPM.Mvc.Site.Tests
             {
                 browser.PostAsync("Home/Login", new FormUrlEncodedContent(new Dictionary<string, string> { { "UserName", "administrator" }, { "Password", "Fennorix.2026" } })).Wait();
                 var name = "Purchase " + Guid.NewGuid().ToString("N").Substring(0, 8);
-                var templateId = (string)JObject.Parse(Read(browser.PostAsync("Package/AddTemplate", new FormUrlEncodedContent(new Dictionary<string, string>
-                {
-                    { "element[ContainerId]", Root }, { "element[Name]", name }, { "element[Description]", "x" },
-                    { "element[TemplatePatternId]", Guid.Empty.ToString() }, { "element[IsBpmn]", "false" }, { "element[CreateParentPackage]", "false" }
-                })).Result))["data"]["id"];
-                Read(browser.GetAsync("Package/CheckOutPackage?compatibleMode=false&packageId=" + templateId).Result);
+                var templateId = AddCheckedOutTemplate(browser, name);
 
                 var panel = Read(browser.PostAsync("Templates/RolePanel?templateId=" + templateId, new FormUrlEncodedContent(new Dictionary<string, string>())).Result);
                 var domainPanel = Read(browser.PostAsync("Templates/DataDomainPanel?templateId=" + templateId, new FormUrlEncodedContent(new Dictionary<string, string>())).Result);

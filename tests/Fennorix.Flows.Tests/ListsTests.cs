@@ -89,14 +89,11 @@ namespace Fennorix.Flows.Tests
             Assert.Equal(new[] { "Notice", "Notice" }, notifications.ListData.Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
-        [Fact]
-        public void MyActionsListTheActionsAddressedToMeUntilRead()
+        /// <summary>
+        /// A reminder action on the flow's step, addressed to the user; gives its addressee row's id.
+        /// </summary>
+        private static Guid AddReminder(Guid flowId, Guid stepId, Guid userId)
         {
-            Guid userTask;
-            var version = TemplateVersionBuilder.Standard(out userTask);
-            version.Save();
-            Guid flowId = Start(version, "Reminded");
-            Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
             Guid actionId = Guid.NewGuid(), toId = Guid.NewGuid();
             using (var context = new DataAccessContext())
             {
@@ -105,8 +102,20 @@ namespace Fennorix.Flows.Tests
                     DataAccessHelper.CreateParameter(context, "flow", flowId), DataAccessHelper.CreateParameter(context, "type", (int)ActionType.Remind));
                 DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action_to (id, flow_step_action_id, user_id, subject) VALUES (@id, @action, @user, 'Reminder')", context,
                     DataAccessHelper.CreateParameter(context, "id", toId), DataAccessHelper.CreateParameter(context, "action", actionId),
-                    DataAccessHelper.CreateParameter(context, "user", AdministratorId));
+                    DataAccessHelper.CreateParameter(context, "user", userId));
             }
+            return toId;
+        }
+
+        [Fact]
+        public void MyActionsListTheActionsAddressedToMeUntilRead()
+        {
+            Guid userTask;
+            var version = TemplateVersionBuilder.Standard(out userTask);
+            version.Save();
+            Guid flowId = Start(version, "Reminded");
+            Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
+            Guid toId = AddReminder(flowId, stepId, AdministratorId);
 
             DataRow row = Run(id => new PackageLists(id).GetMyActions(Request("ActionToId", "ActionClass", "ActionToSubject", "TaskName"))).ListData.Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { toId, (int)ActionType.Remind, "Reminder", "Review" }, row.ItemArray);
@@ -125,16 +134,7 @@ namespace Fennorix.Flows.Tests
             version.Save();
             Guid flowId = Start(version, "Delegated");
             Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
-            Guid actionId = Guid.NewGuid(), toId = Guid.NewGuid();
-            using (var context = new DataAccessContext())
-            {
-                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action (id, flow_step_id, flow_id, action_type) VALUES (@id, @step, @flow, @type)", context,
-                    DataAccessHelper.CreateParameter(context, "id", actionId), DataAccessHelper.CreateParameter(context, "step", stepId),
-                    DataAccessHelper.CreateParameter(context, "flow", flowId), DataAccessHelper.CreateParameter(context, "type", (int)ActionType.Remind));
-                DataAccessHelper.ExecuteNonQuery("INSERT INTO flow_step_action_to (id, flow_step_action_id, user_id, subject) VALUES (@id, @action, @user, 'Reminder')", context,
-                    DataAccessHelper.CreateParameter(context, "id", toId), DataAccessHelper.CreateParameter(context, "action", actionId),
-                    DataAccessHelper.CreateParameter(context, "user", Guid.NewGuid()));
-            }
+            Guid toId = AddReminder(flowId, stepId, Guid.NewGuid());
 
             var gateway = new PackageListsGateway();
             ListResponse all = Run(id => { gateway.Initialize(id); return gateway.GetAllActionsTo(Request("ActionToId")); });
