@@ -266,7 +266,10 @@ namespace Fennorix.BusinessLayer.DirectoryServices
         /// Under Mono, System.DirectoryServices runs over Novell's LDAP client: disposing a connection that
         /// is bound as a user sends an unbind and closes the stream under the connection's reader thread,
         /// whose unhandled exception (ObjectDisposedException) ends the process. Bound anonymously again, the
-        /// connection's disposal only stops its reader. .NET's own client has no such connection.
+        /// connection's disposal only stops its reader. The bind returns as soon as its answer is queued, and
+        /// the reader then records it on the connection; a disposal in between takes the connection from under
+        /// the reader (a NullReferenceException that ends the process too). A read of the root entry waits
+        /// until the reader is done with the bind. .NET's own client has no such connection.
         /// </summary>
         private static void EndUserBind(Component component)
         {
@@ -275,6 +278,7 @@ namespace Fennorix.BusinessLayer.DirectoryServices
             if (bound != null && (bool)bound.GetValue(connection))
             {
                 connection.GetType().GetMethod("Bind", new[] { typeof(string), typeof(string) }).Invoke(connection, new object[] { null, null });
+                connection.GetType().GetMethod("Read", new[] { typeof(string) }).Invoke(connection, new object[] { string.Empty });
             }
         }
 
