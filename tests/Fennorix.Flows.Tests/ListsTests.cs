@@ -114,7 +114,7 @@ namespace Fennorix.Flows.Tests
             var version = TemplateVersionBuilder.Standard(out userTask);
             version.Save();
             Guid flowId = Start(version, "Reminded");
-            Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
+            Guid stepId = WaitingTask(flowId).FlowStepId;
             Guid toId = AddReminder(flowId, stepId, AdministratorId);
 
             DataRow row = Run(id => new PackageLists(id).GetMyActions(Request("ActionToId", "ActionClass", "ActionToSubject", "TaskName"))).ListData.Rows.Cast<DataRow>().Single();
@@ -133,7 +133,7 @@ namespace Fennorix.Flows.Tests
             var version = TemplateVersionBuilder.Standard(out userTask);
             version.Save();
             Guid flowId = Start(version, "Delegated");
-            Guid stepId = Run(id => new OperationAction(id).GetFlowWaitingStepsByFlowId(flowId)).Single().FlowStepId;
+            Guid stepId = WaitingTask(flowId).FlowStepId;
             Guid toId = AddReminder(flowId, stepId, Guid.NewGuid());
 
             var gateway = new PackageListsGateway();
