@@ -330,8 +330,6 @@ namespace Fennorix.Common
         Undefined = 0,
         Diverging = 1,
         Converging = 2,
-        Divergence = 3,
-        Convergence = 4
     }
     [CLSCompliant(true)]
     public enum GraphicChartType

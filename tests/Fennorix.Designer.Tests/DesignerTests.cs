@@ -215,6 +215,22 @@ namespace Fennorix.Designer.Tests
             Assert.Contains(connection.From.BelongsTo, steps);
         }
 
+        [Fact]
+        public void InclusiveGateway_SavedAsDiverging_KeepsItsDefaultConnector()
+        {
+            Shape gateway = Add<InclusiveGateway>(120, 100);
+            Connect(Add<StartEvent>(20, 100), ConnectorLocation.Right, gateway, ConnectorLocation.Left);
+            Connect(gateway, ConnectorLocation.Right, Add<EndEvent>(340, 100), ConnectorLocation.Left);
+            Connect(gateway, ConnectorLocation.Bottom, Add<EndEvent>(340, 300), ConnectorLocation.Left);
+            gateway.Connectors.GetConnector(ConnectorLocation.Bottom).IsDefault = true;
+
+            ((InclusiveGateway)gateway).SaveConfiguration();
+
+            var config = (Fennorix.Bpmn.Configuration.Gateways.InclusiveGatewayConfiguration)((InclusiveGateway)gateway).Configuration;
+            Assert.NotNull(config.DivergenceConfiguration);
+            Assert.Equal("Bottom", config.DivergenceConfiguration.DefaultConnector);
+        }
+
         /// <summary>The template version as the export writes it: its graph with every XML as text.</summary>
         private static PackageMessage ToPackage(TemplateVersionRequestResponse version)
         {

@@ -76,7 +76,7 @@ namespace Fennorix.Bpmn.Design.Gateways
         protected override void OnConfigurationLoaded()
         {
             ExclusiveGatewayConfiguration config = Configuration as ExclusiveGatewayConfiguration;
-            if (config.Behavior == GatewayBehavior.Divergence)
+            if (config.Behavior == GatewayBehavior.Diverging)
             {
                 SetDefaultConnector(config);
             }
@@ -91,7 +91,7 @@ namespace Fennorix.Bpmn.Design.Gateways
             base.SaveConfiguration();
             ExclusiveGatewayConfiguration config = Configuration as ExclusiveGatewayConfiguration;
             // Any behavior other than divergence drops the divergence data.
-            if (config.Behavior == GatewayBehavior.Divergence)
+            if (config.Behavior == GatewayBehavior.Diverging)
             {
                 if (config.DivergenceConfiguration == null)
                 {
@@ -127,7 +127,7 @@ namespace Fennorix.Bpmn.Design.Gateways
             {
                 ExclusiveGatewayConfiguration config =
                 Configuration as ExclusiveGatewayConfiguration;
-                if (config.Behavior == GatewayBehavior.Divergence)
+                if (config.Behavior == GatewayBehavior.Diverging)
                 {
                     GatewayDivergenceConfiguration gdc = config.DivergenceConfiguration;
 

@@ -69,7 +69,7 @@ namespace Fennorix.Bpmn.Design.Gateways
         {
             InclusiveGatewayConfiguration config = Configuration as InclusiveGatewayConfiguration;
             // Only a diverging gateway has a default connector to restore from the saved settings.
-            if (config.Behavior == GatewayBehavior.Divergence)
+            if (config.Behavior == GatewayBehavior.Diverging)
             {
                 SetDefaultConnector(config);
             }
@@ -85,7 +85,7 @@ namespace Fennorix.Bpmn.Design.Gateways
             InclusiveGatewayConfiguration config = Configuration as InclusiveGatewayConfiguration;
             // Divergence keeps only divergence data, convergence only convergence data, anything
             // else neither.
-            if (config.Behavior == GatewayBehavior.Divergence)
+            if (config.Behavior == GatewayBehavior.Diverging)
             {
                 config.ConvergenceConfiguration = null;
                 if (config.DivergenceConfiguration == null)
@@ -101,7 +101,7 @@ namespace Fennorix.Bpmn.Design.Gateways
                 Connector defaultConnector = Connectors["_Default"];
                 gdc.DefaultConnector = defaultConnector == null ? null : defaultConnector.ConnectorLocation.ToString();
             }
-            else if (config.Behavior == GatewayBehavior.Convergence)
+            else if (config.Behavior == GatewayBehavior.Converging)
             {
                 config.DivergenceConfiguration = null;
                 if (config.ConvergenceConfiguration == null)

@@ -81,11 +81,11 @@ namespace Fennorix.Bpmn.Design.Gateways
             ParallelGatewayConfiguration config = Configuration as ParallelGatewayConfiguration;
             // Only convergence keeps a ConvergenceConfiguration; divergence and any other behavior
             // drop it so stale selections are not stored.
-            if (config.Behavior == GatewayBehavior.Divergence)
+            if (config.Behavior == GatewayBehavior.Diverging)
             {
                 config.ConvergenceConfiguration = null;
             }
-            else if (config.Behavior == GatewayBehavior.Convergence)
+            else if (config.Behavior == GatewayBehavior.Converging)
             {
                 if (config.ConvergenceConfiguration == null)
                 {
