@@ -26,9 +26,7 @@ namespace Fennorix.BusinessLayer.DirectoryServices
                 dirConfigInfo = doc.DocumentElement;
             }
 
-            // This overload never passes a clientId, so a provider of the cloud type reaching the
-            // switch would fail on clientId.Value.
-            return GetService(serviceType, provider.FQDN, provider.NetBiosName, dirConfigInfo);
+            return GetService(serviceType, provider.FQDN, provider.NetBiosName, dirConfigInfo, provider.ClientId, provider.AuthorityAudience, provider.DirectoryId);
         }
 
         public static IDirectoryService GetService(DirectoryServicesType serviceType, string fqdn, string netBiosName,

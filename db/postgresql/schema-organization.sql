@@ -69,7 +69,10 @@ CREATE TABLE security_provider (
     enabled boolean NOT NULL DEFAULT true,
     fqdn varchar(256),
     netbios_name varchar(256),
-    additional_info text
+    additional_info text,
+    client_id uuid,
+    authority_audience varchar(64),
+    directory_id uuid
 );
 
 CREATE TABLE user_profile (

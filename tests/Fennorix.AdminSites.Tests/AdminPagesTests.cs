@@ -124,6 +124,28 @@ namespace Fennorix.AdminSites.Tests
             }
         }
 
+        /// <summary>
+        /// A cloud directory saved on its page (disabled, so that no logon goes to it) reads back with its application's ids.
+        /// </summary>
+        [Fact]
+        public void ACloudProviderSavedOnItsPageKeepsItsApplicationsIds()
+        {
+            var url = Sites.OrganizationUrl;
+            string name = "Cloud " + Guid.NewGuid().ToString("N"), clientId = Guid.NewGuid().ToString(), directoryId = Guid.NewGuid().ToString();
+            using (var browser = LoggedOn(url))
+            {
+                Json(browser, url + "SecurityProvider/SaveSecurityProviderConfiguration", "{\"SecurityProviderId\":\"" + Guid.Empty + "\",\"Name\":\"" + name +
+                    "\",\"ServiceType\":\"AzureActiveDirectory\",\"IsEnabled\":false,\"ClientId\":\"" + clientId + "\",\"DirectoryId\":\"" + directoryId + "\",\"AuthorityAudience\":\"AzureAdMyOrg\"}");
+                var list = browser.GetStringAsync(url + "SecurityProvider/ShowSecurityProviders").Result;
+                var providerId = Regex.Match(list, "securityProviderId=([0-9a-f-]+)\">" + name + "<").Groups[1].Value;
+                var page = browser.GetStringAsync(url + "SecurityProvider/ShowSecurityProviderProperties?securityProviderId=" + providerId).Result;
+
+                Assert.Contains("name=\"ClientId\" value=\"" + clientId + "\"", page);
+                Assert.Contains("name=\"DirectoryId\" value=\"" + directoryId + "\"", page);
+                Assert.Contains("name=\"AuthorityAudience\" value=\"AzureAdMyOrg\"", page);
+            }
+        }
+
         [Fact]
         public void TheResourcesScriptIsAClosedObjectWithQuotedValues()
         {

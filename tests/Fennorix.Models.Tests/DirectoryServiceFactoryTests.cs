@@ -29,9 +29,10 @@ namespace Fennorix.Models.Tests
             Assert.IsType<NTDomain>(DirectoryServiceFactory.GetService(Provider(DirectoryServicesType.NTDomain)));
             // Any type without its own service is taken as a native domain.
             Assert.IsType<NTDomain>(DirectoryServiceFactory.GetService(Provider(DirectoryServicesType.Local)));
-            Assert.IsType<AzureActiveDirectory>(DirectoryServiceFactory.GetService(DirectoryServicesType.AzureActiveDirectory,
-                null, null, null, Guid.NewGuid(), "AzureAdMyOrg", Guid.NewGuid()));
-            Assert.Throws<InvalidOperationException>(() => DirectoryServiceFactory.GetService(Provider(DirectoryServicesType.AzureActiveDirectory)));
+            SecurityProviderMessage.SecurityProviderRow cloud = Provider(DirectoryServicesType.AzureActiveDirectory);
+            cloud.ClientId = Guid.NewGuid();
+            cloud.AuthorityAudience = "AzureAdMyOrg";
+            Assert.IsType<AzureActiveDirectory>(DirectoryServiceFactory.GetService(cloud));
         }
 
         [Fact]

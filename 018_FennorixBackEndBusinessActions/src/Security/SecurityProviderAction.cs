@@ -107,7 +107,10 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 Enabled = model.IsEnabled,
                 Fqdn = model.Fqdn,
                 NetBiosName = model.NetBiosName,
-                AdditionalInfo = DirectoryServicePropertiesModel.ToXml(model.AdditionalInfo)
+                AdditionalInfo = DirectoryServicePropertiesModel.ToXml(model.AdditionalInfo),
+                ClientId = model.ClientId,
+                AuthorityAudience = model.AuthorityAudience,
+                DirectoryId = model.DirectoryId
             };
             using (var context = new DataAccessContext())
             {
@@ -173,6 +176,9 @@ namespace Fennorix.BackEnd.BusinessActions.Security
                 Fqdn = provider.Fqdn,
                 NetBiosName = provider.NetBiosName,
                 AdditionalInfo = DirectoryServicePropertiesModel.FromXml(provider.AdditionalInfo),
+                ClientId = provider.ClientId,
+                AuthorityAudience = provider.AuthorityAudience,
+                DirectoryId = provider.DirectoryId,
                 IsDefault = provider.Id == defaultId
             };
         }

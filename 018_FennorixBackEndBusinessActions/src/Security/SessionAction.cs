@@ -116,6 +116,9 @@ namespace Fennorix.BackEnd.BusinessActions.Security
             row.FQDN = provider.Fqdn;
             row.NetBiosName = provider.NetBiosName;
             row.AdditionalInfo = provider.AdditionalInfo ?? string.Empty;
+            row.ClientId = provider.ClientId;
+            row.AuthorityAudience = provider.AuthorityAudience;
+            row.DirectoryId = provider.DirectoryId;
             string localLogon;
             if (!DirectoryServiceFactory.GetService(row).LogOnUser(req.UserName, req.Password, out localLogon))
                 throw new FunctionalException(Resources.InvalidCredentials);

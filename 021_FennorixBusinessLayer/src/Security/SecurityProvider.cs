@@ -23,10 +23,10 @@ namespace Fennorix.BusinessLayer.Security
 
         public string Description { get; set; }
 
-        public Guid ClientId { get; set; }
+        public Guid? ClientId { get; set; }
 
         public string AuthorityAudience { get; set; }
 
-        public Guid DirectoryId { get; set; }
+        public Guid? DirectoryId { get; set; }
     }
 }

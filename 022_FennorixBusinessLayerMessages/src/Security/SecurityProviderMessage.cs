@@ -38,6 +38,9 @@ namespace Fennorix.BusinessLayer.Messages.Security
                 AddColumn("FQDN", typeof(string));
                 AddColumn("NetBiosName", typeof(string));
                 AddColumn("AdditionalInfo", typeof(string));
+                AddColumn("ClientId", typeof(Guid));
+                AddColumn("AuthorityAudience", typeof(string));
+                AddColumn("DirectoryId", typeof(Guid));
             }
 
             protected SecurityProviderDataTable(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -151,6 +154,24 @@ namespace Fennorix.BusinessLayer.Messages.Security
             {
                 get { return Get<string>("AdditionalInfo"); }
                 set { this["AdditionalInfo"] = value; }
+            }
+
+            public Guid? ClientId
+            {
+                get { return this["ClientId"] as Guid?; }
+                set { this["ClientId"] = (object)value ?? DBNull.Value; }
+            }
+
+            public string AuthorityAudience
+            {
+                get { return this["AuthorityAudience"] as string; }
+                set { this["AuthorityAudience"] = (object)value ?? DBNull.Value; }
+            }
+
+            public Guid? DirectoryId
+            {
+                get { return this["DirectoryId"] as Guid?; }
+                set { this["DirectoryId"] = (object)value ?? DBNull.Value; }
             }
         }
     }

@@ -14,7 +14,7 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
     /// </summary>
     public class SecurityProviderDataAdapter : GenericDataAdapter<SecurityProvider>, ISecurityProviderDataAdapter
     {
-        private const string ProviderColumns = "SELECT id, name, directory_type, enabled, fqdn, netbios_name, additional_info FROM security_provider WHERE tenant_id = @tenant";
+        private const string ProviderColumns = "SELECT id, name, directory_type, enabled, fqdn, netbios_name, additional_info, client_id, authority_audience, directory_id FROM security_provider WHERE tenant_id = @tenant";
 
         protected override void FillImplementation(SecurityProvider persistibleObject, DataAccessContext context)
         {
@@ -27,6 +27,9 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
             persistibleObject.Fqdn = provider.Fqdn;
             persistibleObject.NetBiosName = provider.NetBiosName;
             persistibleObject.AdditionalInfo = provider.AdditionalInfo;
+            persistibleObject.ClientId = provider.ClientId;
+            persistibleObject.AuthorityAudience = provider.AuthorityAudience;
+            persistibleObject.DirectoryId = provider.DirectoryId;
         }
 
         protected override void DropImplementation(SecurityProvider persistibleObject, DataAccessContext context)
@@ -105,17 +108,19 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
         public virtual void Save(SecurityProvider provider, DataAccessContext context)
         {
             if (OrganizationSql.Execute("UPDATE security_provider SET name = @name, directory_type = @type, enabled = @enabled, fqdn = @fqdn, netbios_name = @netbios, " +
-                                        "additional_info = @info WHERE tenant_id = @tenant AND id = @id", context, "id", provider.Id, "tenant", TenantId, "name", provider.Name,
-                    "type", provider.DirectoryType, "enabled", provider.Enabled, "fqdn", provider.Fqdn, "netbios", provider.NetBiosName, "info", provider.AdditionalInfo) == 0)
+                                        "additional_info = @info, client_id = @client, authority_audience = @audience, directory_id = @directory WHERE tenant_id = @tenant AND id = @id", context, "id", provider.Id,
+                    "tenant", TenantId, "name", provider.Name, "type", provider.DirectoryType, "enabled", provider.Enabled, "fqdn", provider.Fqdn, "netbios", provider.NetBiosName,
+                    "info", provider.AdditionalInfo, "client", provider.ClientId, "audience", provider.AuthorityAudience, "directory", provider.DirectoryId) == 0)
                 Create(provider, context);
         }
 
         public virtual void Create(SecurityProvider provider, DataAccessContext context)
         {
-            OrganizationSql.Execute("INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, additional_info) " +
-                                    "VALUES (@id, @tenant, @name, @type, @enabled, @fqdn, @netbios, @info)", context,
+            OrganizationSql.Execute("INSERT INTO security_provider (id, tenant_id, name, directory_type, enabled, fqdn, netbios_name, additional_info, client_id, authority_audience, directory_id) " +
+                                    "VALUES (@id, @tenant, @name, @type, @enabled, @fqdn, @netbios, @info, @client, @audience, @directory)", context,
                 "id", provider.Id, "tenant", TenantId, "name", provider.Name, "type", provider.DirectoryType, "enabled", provider.Enabled,
-                "fqdn", provider.Fqdn, "netbios", provider.NetBiosName, "info", provider.AdditionalInfo);
+                "fqdn", provider.Fqdn, "netbios", provider.NetBiosName, "info", provider.AdditionalInfo, "client", provider.ClientId,
+                "audience", provider.AuthorityAudience, "directory", provider.DirectoryId);
         }
 
         private static SecurityProvider ReadProvider(IDataReader reader)
@@ -128,7 +133,10 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
                 Enabled = reader.GetBoolean(3),
                 Fqdn = OrganizationSql.String(reader, 4),
                 NetBiosName = OrganizationSql.String(reader, 5),
-                AdditionalInfo = OrganizationSql.String(reader, 6)
+                AdditionalInfo = OrganizationSql.String(reader, 6),
+                ClientId = reader.IsDBNull(7) ? (Guid?)null : reader.GetGuid(7),
+                AuthorityAudience = OrganizationSql.String(reader, 8),
+                DirectoryId = reader.IsDBNull(9) ? (Guid?)null : reader.GetGuid(9)
             };
         }
     }
