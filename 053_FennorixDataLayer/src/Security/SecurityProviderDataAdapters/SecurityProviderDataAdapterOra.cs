@@ -22,9 +22,9 @@ namespace Fennorix.DataLayer.Security.SecurityProviderDataAdapters
                 throw new FunctionalException(Resources.OnlyOneGoogleMicrosoftProviderPerTenantAllowed);
             }
 
-            // The same fragment is spliced into both the update and the insert, so the XML column
-            // is written by either path. It has to stay in step with the NvlXml parameter added to
-            // each parameter list.
+            // The same value expression is spliced into both the update and the insert, so the XML
+            // column is written by either path. It has to stay in step with the NvlXml parameter
+            // added to each parameter list.
             var verifystatements = OraHelper.NvlXmlParam("AdditionalInfoXml", persistibleObject.AdditionalInfo);
             bool updateSuccess = false;
 
@@ -39,8 +39,8 @@ DESCRIPTION = :DESCRIPTION,
 DIRECTORY_TYPE = :DIRECTORY_TYPE,
 IS_ENABLED = :IS_ENABLED,
 FQDN = :FQDN,
-NETBIOS_NAME = :NETBIOS_NAME
-" + verifystatements + @",
+NETBIOS_NAME = :NETBIOS_NAME,
+ADDITIONAL_INFO = " + verifystatements + @",
 CLIENT_ID = :CLIENT_ID,
 AUTHORITY_AUDIENCE = :AUTHORITY_AUDIENCE
 where DIRECTORY_ID = :DIRECTORY_ID and PROVIDER_ID = :PROVIDER_ID and TENANT_ID = :TENANT_ID
@@ -97,8 +97,8 @@ DESCRIPTION,
 DIRECTORY_TYPE,
 IS_ENABLED,
 FQDN,
-NETBIOS_NAME, " +
-verifystatements + @",
+NETBIOS_NAME,
+ADDITIONAL_INFO,
 PROVIDER_ID,
 TENANT_ID,
 CLIENT_ID,
@@ -112,7 +112,7 @@ values (
 		:IS_ENABLED,
 		:FQDN,
 		:NETBIOS_NAME,
-		:AdditionalInfoXml,
+		" + verifystatements + @",
 		:PROVIDER_ID,
 		:TENANT_ID,
 		:CLIENT_ID,
