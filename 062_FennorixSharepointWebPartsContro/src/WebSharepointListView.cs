@@ -239,7 +239,7 @@ namespace Fennorix.Sharepoint.WebParts.Controls
             if (!Page.ClientScript.IsClientScriptBlockRegistered(typeof(WebSharepointListView), "TheBestNick"))
             {
                 string scriptGlobalBlock = Fennorix.Sharepoint.WebParts.BusinessLayer.FennorixConfig.GetGlobalScriptBlock();
-                scriptGlobalBlock = scriptGlobalBlock.Replace("$FennorixUrl", FennorixUrl);
+                scriptGlobalBlock = scriptGlobalBlock?.Replace("$FennorixUrl", FennorixUrl);
                 if (scriptGlobalBlock != null && scriptGlobalBlock != string.Empty)
                     Page.ClientScript.RegisterClientScriptBlock(typeof(WebSharepointListView), "TheBestNick", scriptGlobalBlock, true);
             }
@@ -257,13 +257,13 @@ namespace Fennorix.Sharepoint.WebParts.Controls
             StringBuilder sb = new StringBuilder();
             sb.Append("itemActionMenuContent = '<div style=\"background:#F9FFBF\">';");
             // Each action is appended as a JavaScript string literal delimited by single quotes,
-            // and the action text is inserted as it stands.
+            // and the action text is encoded for such a literal.
             foreach (CustomAction customAction in CustomActions)
             {
                 sb.Append("itemActionMenuContent = itemActionMenuContent + '<div>';");
                 sb.Append("itemActionMenuContent = itemActionMenuContent + '<a href=# onclick=\"" + RenderClientFunction(customAction.ClientFunction) + "\">';");
                 sb.Append("itemActionMenuContent = itemActionMenuContent + '");
-                sb.Append(customAction.Text + "';");
+                sb.Append(HttpUtility.JavaScriptStringEncode(customAction.Text) + "';");
             }
             sb.Append("itemActionMenuContent = itemActionMenuContent + '</div>';");
 

@@ -41,6 +41,8 @@ namespace Fennorix.Web.ServicesAPI.Tests
             Assert.DoesNotContain("itemActionMenuContent", outside);
             // The row block runs: its HTML comment marks stand on lines of their own.
             Assert.Contains("\nvar elementId = 'ListView';", scripts);
+            // The host's action label "Show the version's Id" is encoded inside its single-quoted literal.
+            Assert.Contains("itemActionMenuContent = itemActionMenuContent + 'Show the version\\u0027s Id';", scripts);
         }
     }
 }
