@@ -122,9 +122,10 @@ namespace Fennorix.DataSource.Design.Forms
                     sb.Append(" ");
                     sb.Append(lvJoins.Items[i].SubItems[1].Text);
                     sb.Append(" ");
-                    // The value also goes through Add, so a typed value containing a dot or a
-                    // space is split and bracketed like a column name.
-                    sb.Append(Add(lvJoins.Items[i].SubItems[2].Text));
+                    // A listed column goes through Add like the column; a typed literal is
+                    // appended as typed.
+                    string value = lvJoins.Items[i].SubItems[2].Text;
+                    sb.Append(cboValue.Items.Contains(value) ? Add(value) : value);
                 }
 
                 

@@ -34,9 +34,14 @@ namespace Fennorix.Forms.Tests
                 Control<ComboBox>(builder, "cboTable1").SelectedItem = "app_user.tenant_id";
                 Control<ComboBox>(builder, "cboValue").Text = "tenant.id";
                 Control<Button>(builder, "btnAddJoin").PerformClick();
+                // A typed literal with a space is kept as typed, not bracketed like a column name.
+                Control<ComboBox>(builder, "cboTable1").SelectedItem = "tenant.name";
+                Control<ComboBox>(builder, "cboTable2").SelectedItem = "<>";
+                Control<ComboBox>(builder, "cboValue").Text = "'No such tenant'";
+                Control<Button>(builder, "btnAddJoin").PerformClick();
 
                 string query = builder.GetQuery();
-                Assert.Equal("SELECT app_user.login_name,tenant.name FROM app_user,tenant WHERE app_user.tenant_id = tenant.id", query);
+                Assert.Equal("SELECT app_user.login_name,tenant.name FROM app_user,tenant WHERE app_user.tenant_id = tenant.id AND tenant.name <> 'No such tenant'", query);
                 // Other tests add users to the same database, so the administrator's row is looked for among all.
                 DataTable result = DBDataSource.ExecuteQuery(config.ProviderInvariantName, config.ConnectionString, config.Database, query).Tables[0];
                 Assert.Contains(new object[] { "administrator", "Default" }, result.Rows.Cast<DataRow>().Select(row => row.ItemArray));
