@@ -948,6 +948,7 @@ namespace Fennorix.BPM.Mvc.Site.Controllers
 			if (downloadFormat == ExportFileFormat.Bpmn && package is TemplateVersionModel)
 			{
 				useBpmn = true;
+				extension = GlobalConstants.ExtensionNames.BPMNExtension;
 			}
 			else
 			{
